@@ -1,0 +1,4 @@
+internal sealed class HashConstants
+{
+    public static int HashSeed = 734003200;
+}

@@ -1,0 +1,12 @@
+internal sealed class DefaultOptionProvider : SegmentRecord
+{
+    public override string GetKind()
+    {
+        return ResourceStrings.LookupString(-337312409);
+    }
+
+    public override bool IsEnabled()
+    {
+        return false;
+    }
+}

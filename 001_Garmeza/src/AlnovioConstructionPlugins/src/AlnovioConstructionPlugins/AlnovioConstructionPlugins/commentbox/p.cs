@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+[SchemaVersion(1)]
+[Payload(0)]
+internal sealed class ItemList : List<LongPoint>
+{
+    public override string ToString()
+    {
+        string text = string.Empty;
+        foreach (LongPoint item in this)
+        {
+            text = text + item.ToString() + "";
+        }
+        return text;
+    }
+}

@@ -1,0 +1,18 @@
+using System.Net.Http;
+using Calbedex.Plugins.Core.Upload.RPC.Models;
+
+
+internal sealed class PluginWebFileClient : PluginWebClientBase
+{
+    private readonly PluginWebApi _api;
+
+    #region [Cstr]
+
+    public PluginWebFileClient(HttpClient client, ClientOptions options)
+        : base(options.GetServiceUrl(), client)
+    {
+        _api = new PluginWebApi(options);
+    }
+
+    #endregion
+}

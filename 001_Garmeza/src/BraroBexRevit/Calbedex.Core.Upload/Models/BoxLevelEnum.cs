@@ -1,0 +1,11 @@
+namespace Calbedex.Plugins.Core.RPC
+{
+	public enum BoxLevelEnum
+	{
+		None = 1,
+		Linked,
+		Light,
+		Standard,
+		Pro
+	}
+}

@@ -1,0 +1,14 @@
+namespace Calbedex.Plugins.Core.RPC
+{
+	/// <summary>
+	/// Supported plugin modules
+	/// </summary>
+	public enum CADModulesEnum
+	{
+		Comments = 1,
+		Upload,
+		ClashDetection,
+		ModelSelection,
+		ModelValidation
+	}
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+namespace Calbedex.Plugins.Core.RPC
+{
+	/// <summary>
+	/// Custom rpc model class
+	/// </summary>
+	public class FmUploadData
+	{
+		public List<int> BuildingModelIds;
+
+		public int BuildingBaseId;
+
+		public int BaseBuildingModelId;
+
+		public List<RoomLevelMapping> RoomLevelMappings;
+
+		public Commit3d BIMData;
+	}
+}

@@ -1,0 +1,11 @@
+namespace Calbedex.Plugins.Core.RPC
+{
+	public enum AssetTypeEnum
+	{
+		Document = 1,
+		Drawing,
+		Model,
+		Building,
+		Area
+	}
+}

@@ -1,0 +1,17 @@
+namespace PririLorExport
+{
+	/// <summary>
+	/// The different upup validation states
+	/// </summary>
+	public enum ProcessingStatus
+	{
+		InvalidValue = 0,
+		Empty = 1,
+		ProcessingModels = 2,
+		ProcessingPreview = 3,
+		AwaitingAcceptance = 4,
+		ProcessingFull = 5,
+		Failed = 6,
+		Ready = 7
+	}
+}

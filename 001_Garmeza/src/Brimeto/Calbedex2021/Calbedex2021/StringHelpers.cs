@@ -1,0 +1,7 @@
+internal static partial class StringHelpers
+{
+	public static string JoinNonEmpty(string separator, string[] values)
+	{
+		return JoinNonEmpty(separator, values, true);
+	}
+}

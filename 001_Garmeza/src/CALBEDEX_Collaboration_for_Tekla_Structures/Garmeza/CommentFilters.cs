@@ -1,0 +1,3 @@
+internal sealed class CommentFilters : EntityValidator2<ModelNode2>
+{
+}

@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using Calbedex.Plugins.Core.Comments;
+using Calbedex.Plugins.Core.RPC.Commands;
+using TalbeZa.Core.SharedCommands;
+using TalbeZa.Core.SharedCommands.MessageBoxCommands;
+
+public abstract class CommentsPluginBase : ComponentHostBase
+{
+	public Notifier MessageRouter;
+
+	private CommentServiceCommands commentCommands;
+
+	public static Func<string> SessionKeyProvider;
+
+	private static readonly object sessionKeyLock = new object();
+
+	protected abstract IWebViewHost2 CreateRouteTable(ref List<ServiceCommands> commands);
+
+	protected abstract CommentApiClient CreateCommentService();
+
+	public override string GetDisplayName()
+	{
+		return GetSessionView().GetSessionOptions().GetBaseUrl();
+	}
+
+	public static string ResolveSessionKey()
+	{
+		object obj = sessionKeyLock;
+		lock (obj)
+		{
+			return SessionKeyProvider?.Invoke();
+		}
+	}
+
+	protected sealed override ExportContext BuildExportContext()
+	{
+		List<ServiceCommands> list = new List<ServiceCommands>();
+		IWebViewHost2 view = CreateRouteTable(ref list);
+		list.Add(new WebViewSharedCommands
+		{
+			WebViewSharedCommandsBehaviour = new ValueNotifier()
+		});
+		list.Add(new SessionCommands());
+		CommentApiClient commentService = CreateCommentService();
+		commentCommands = new CommentServiceCommands(commentService, this);
+		list.Add(commentCommands);
+		return new ExportContext
+		{
+			View = view,
+			Services = list
+		};
+	}
+
+	public override void CollectServices(ref List<ServiceCommands> services)
+	{
+		base.CollectServices(ref services);
+		services.Add(commentCommands);
+	}
+
+	protected override bool CanClose()
+	{
+		string text = default(string);
+		IUploadSessionView session = GetSessionView();
+		ArgumentGuards.ThrowIfNull(session, ResourceStrings.LookupString(-337363054), ResourceStrings.LookupString(-337362945));
+		if (session.HasSession())
+		{
+			if (PluginProvider.IsBlocked())
+			{
+				string title = MessageCatalog.BlockedTitle.Translate();
+				string message = MessageCatalog.BlockedMessage.Translate();
+				text = message;
+				MessageBoxButtonSpec button = new MessageBoxButtonSpec
+				{
+					ButtonType2 = ButtonType2.CustomAction,
+					Text = MessageCatalog.OkButton.Translate(),
+					Callback = delegate
+					{
+					}
+				};
+				MessageBoxButtonSpec[] buttons = new MessageBoxButtonSpec[1] { button };
+				Action onClosed = delegate
+				{
+				};
+				MessageBoxHelper.ShowMessage(title, text, MessageBoxIcon.Error, onClosed, buttons);
+				EndSession();
+				return false;
+			}
+		}
+		if (!session.HasSession() || !EnsureCommentsAccess())
+		{
+			EndSession();
+			return false;
+		}
+		return session.HasSession();
+	}
+
+	private bool EnsureCommentsAccess()
+	{
+		if (!PluginProvider.IsSessionCurrent())
+		{
+			GetSessionView().ResetSession();
+		}
+		return HasCommentsFeature();
+	}
+
+	private bool HasCommentsFeature()
+	{
+		if (!PluginProvider.IsRestricted())
+		{
+			return PluginProvider.HasFeature(PluginFeature.Comments, true);
+		}
+		return false;
+	}
+
+	protected sealed override void OnAttached()
+	{
+		MessageRouter = new Notifier(OnNotification);
+	}
+
+	public void NavigateToComments(LongId reportId)
+	{
+		LongId? projectId = GetOptions().ProjectId;
+		LongId value = projectId.Value;
+		ImportOptions obj = new ImportOptions();
+		obj.SetName(ResourceStrings.LookupString(-337362985));
+		obj.SetScale(0.75);
+		obj.SetWeight(0.75);
+		obj.SetIsEnabled(true);
+		string text = GetDisplayName() + ResourceStrings.LookupString(-337363007);
+		obj.SetCode(new Uri(text + ResourceStrings.LookupString(-337367521) + value.ToString() + ResourceStrings.LookupString(-337363409) + reportId.ToString()).ToString());
+		List<ServiceCommands> list = new List<ServiceCommands>();
+		WebViewSharedCommands item = new WebViewSharedCommands
+		{
+			WebViewSharedCommandsBehaviour = new ValueNotifier()
+		};
+		list.Add(item);
+		list.Add(new SessionCommands());
+		obj.SetItems(list);
+		ThreadingHelper.InvokeOnContext(delegate
+		{
+			IWebViewHost2 view = GetContext().RegisterPlugin(obj);
+			GetContext().LaunchPlugin(view);
+		}, null);
+	}
+
+	public void OpenCommentsPage()
+	{
+		Logger.LogDebug(ResourceStrings.LookupString(-337363434) + ResolveSessionKey(), null);
+		LongId? projectId = GetOptions().ProjectId;
+		LongId value = projectId.Value;
+		ImportOptions obj2 = new ImportOptions();
+		obj2.SetName(ResourceStrings.LookupString(-337363349));
+		obj2.SetScale(0.75);
+		obj2.SetWeight(0.75);
+		obj2.SetIsEnabled(true);
+		string text = GetDisplayName() + ResourceStrings.LookupString(-337363007);
+		obj2.SetCode(new Uri(text + ResourceStrings.LookupString(-337367521) + value.ToString() + ResourceStrings.LookupString(-337363372)).ToString());
+		List<ServiceCommands> list = new List<ServiceCommands>();
+		WebViewSharedCommands item = new WebViewSharedCommands
+		{
+			WebViewSharedCommandsBehaviour = new ValueNotifier()
+		};
+		list.Add(item);
+		list.Add(new SessionCommands());
+		list.Add(commentCommands);
+		obj2.SetItems(list);
+		ThreadingHelper.InvokeOnContext(delegate
+		{
+			IWebViewHost2 view = GetContext().RegisterPlugin(obj2);
+			GetContext().ApplyToPlugin(view, delegate(CommentClientService client)
+			{
+				client.ReloadPage();
+			});
+			GetContext().LaunchPlugin(view);
+		}, null);
+	}
+
+	protected override void OnOperationCompleted(string eventName, Notifier.NoticeKind messageType, int projectId)
+	{
+		IWebViewHost2 view = GetContext().GetLastPlugin();
+		GetContext().ApplyToPlugin(view, delegate(CommentClientService client)
+		{
+			client.SendMessage(eventName, messageType, projectId);
+		});
+	}
+
+	protected override void OnViewChanged(ModelChangedEventArgs md)
+	{
+		base.OnViewChanged(md);
+		if (!GetSessionView().TryRequireAccess(PluginFeature.Comments, false))
+		{
+			EndSession();
+			DetachView();
+			MessageBoxHelper.ShowNotice();
+		}
+	}
+
+	private void OnNotification(string eventName, Notifier.NoticeKind messageType, int projectId)
+	{
+		OnOperationCompleted(eventName, messageType, projectId);
+	}
+}

@@ -1,0 +1,16 @@
+using System.Runtime.Serialization;
+
+namespace Calbedex.Plugins.Core.RPC
+{
+    /// <summary>
+    /// Model
+    /// </summary>
+    public class BoxCommentLocationModelColoring
+    {
+        [DataMember(IsRequired = false)]
+        public string AuthoringToolID { get; set; } = null;
+
+        public string IfcGuid { get; set; }
+        public string Color { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Calbedex.Plugins.Core.RPC
+{
+    public class UploadResult
+    {
+        public int BuildingModelBaseID { get; set; }
+        public int BuildingModelID { get; set; }
+        public List<UploadResultDrawingInfo> Drawings { get; set; }
+    }
+}

@@ -1,0 +1,5 @@
+using FluentValidation;
+
+internal sealed class PlaceholderValidator : EntityValidator2<QueryOptions>
+{
+}

@@ -1,0 +1,7 @@
+internal sealed class ScaleProvider : ScaledNode
+{
+    public double GetScale()
+    {
+        return GetScaleFactor();
+    }
+}

@@ -1,0 +1,26 @@
+#nullable disable
+internal sealed class ProjectItem
+{
+  private string name;
+  private ahr owner;
+  private string path;
+  private long revision;
+
+  public string Name
+  {
+    get => this.name;
+    set => this.name = value;
+  }
+
+  public ahr GetOwner() => this.owner;
+
+  public void SetOwner(ahr value) => this.owner = value;
+
+  public string GetPath() => this.path;
+
+  public void SetPath(string value) => this.path = value;
+
+  public long GetRevision() => this.revision;
+
+  public void SetRevision(long value) => this.revision = value;
+}

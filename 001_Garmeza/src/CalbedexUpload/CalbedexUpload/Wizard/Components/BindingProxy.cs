@@ -1,0 +1,26 @@
+using System.Windows;
+
+namespace Calbedex.Plugins.Tekla.Upload.Wizard.Components
+{
+	public class BindingProxy : Freezable
+	{
+		public static readonly DependencyProperty DataProperty = DependencyProperty.Register("Data", typeof(object), typeof(BindingProxy), (PropertyMetadata)new UIPropertyMetadata((PropertyChangedCallback)null));
+
+		public object Data
+		{
+			get
+			{
+				return GetValue(DataProperty);
+			}
+			set
+			{
+				SetValue(DataProperty, value);
+			}
+		}
+
+		protected override Freezable CreateInstanceCore()
+		{
+			return new BindingProxy();
+		}
+	}
+}

@@ -1,0 +1,659 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Xml;
+using Calbedex.Plugins.Core.Upload.RPC.Models;
+using FluentValidation;
+using FluentValidation.Results;
+
+internal static class PluginFileMapper2
+{
+	[CompilerGenerated]
+	private sealed class FolderMatch
+	{
+		public string folderId;
+
+		internal bool MatchesFolder(ProjectDataRecord record)
+		{
+			return record.Guid == folderId;
+		}
+	}
+
+	[CompilerGenerated]
+	private sealed class CollectionMatch
+	{
+		public string collectionId;
+
+		internal bool MatchesCollection(Layer layer)
+		{
+			return layer.Guid == collectionId;
+		}
+	}
+
+	[CompilerGenerated]
+	private sealed class EntryMatch
+	{
+		public WebFileRecord entry;
+
+		internal bool MatchesEntry(ProjectSection section)
+		{
+			return section.Guid == entry.imh();
+		}
+	}
+
+	[CompilerGenerated]
+	[Serializable]
+	private sealed class PropertyFilter
+	{
+		public static Func<PluginWeb_Property, bool> cachedPredicate;
+
+		public static readonly PropertyFilter instance = new PropertyFilter();
+
+		internal bool IsIncludedProperty(PluginWeb_Property property)
+		{
+			return PropertyExtensions.HasMasterId(property);
+		}
+	}
+
+	public static List<WebFileRecord> BuildFileEntries(List<PluginWeb_File> files, List<ProjectSection> sections, FileRegistry registry, bool withProperties)
+	{
+		List<WebFileRecord> list = new List<WebFileRecord>();
+		foreach (PluginWeb_File pluginWeb_File in files)
+		{
+			EntryMatch entryMatch = new EntryMatch();
+			Guards.WarnUnlessTrue(pluginWeb_File.IsDrawing(), ResourceStrings.LookupString(-337330213));
+			entryMatch.entry = new WebFileRecord(pluginWeb_File);
+			ProjectSection section = sections.Find(entryMatch.MatchesEntry);
+			if (!Guards.CheckNotNull(section, ResourceStrings.LookupString(-337330567) + pluginWeb_File.NativeCadName + ResourceStrings.LookupString(-337330578)))
+			{
+				FolderMatch folderMatch = new FolderMatch();
+				entryMatch.entry.UpdateNotes(section.GetTitle());
+				folderMatch.folderId = CadFilePropertyProvider.GetDropdownEntryId(pluginWeb_File);
+				if (!string.IsNullOrEmpty(folderMatch.folderId))
+				{
+					entryMatch.entry.imv(folderMatch.folderId);
+					int.TryParse(section.GetItems().Find(folderMatch.MatchesFolder)?.GetPayload(), out var result);
+					entryMatch.entry.imw(result);
+				}
+			}
+			string reference = pluginWeb_File.GetPropertyIfExists((LongId)(-987L))?.TextValue ?? pluginWeb_File.Title;
+			entryMatch.entry.imx(SystemHelpers.StripSuffix(reference.Trim()));
+			string drawingNumber = SystemHelpers.ReplaceSuffix(pluginWeb_File.GetPropertyIfExists((LongId)(-991L))?.TextValue ?? pluginWeb_File.FileName, ResourceStrings.LookupString(-337330527));
+			entryMatch.entry.imy(drawingNumber);
+			PropertyDraft value = (withProperties ? CreatePropertyDraft(pluginWeb_File, entryMatch.entry) : null);
+			entryMatch.entry.imz(value);
+			list.Add(entryMatch.entry);
+		}
+		return list;
+	}
+
+	public static List<IfcUploadFile> BuildRecordEntries(List<PluginWeb_File> files, List<ReportSection> sections, List<Layer> layers, bool selected, bool withProperties)
+	{
+		List<IfcUploadFile> list = new List<IfcUploadFile>();
+		foreach (PluginWeb_File pluginWeb_File in files)
+		{
+			CollectionMatch collectionMatch = new CollectionMatch();
+			Guards.WarnUnlessTrue(pluginWeb_File.IsModel(), ResourceStrings.LookupString(-337330540));
+			IfcUploadFile uploadFile = new IfcUploadFile(pluginWeb_File);
+			string displayValue = CadFilePropertyProvider.GetDropdownDisplayValue(pluginWeb_File);
+			uploadFile.ApplyFileName(displayValue);
+			uploadFile.ApplyValid(pluginWeb_File.RoomsExport.Key);
+			collectionMatch.collectionId = CadFilePropertyProvider.GetDropdownEntryId(pluginWeb_File);
+			uploadFile.imv(collectionMatch.collectionId);
+			Layer layer = ((layers != null) ? layers.Find(collectionMatch.MatchesCollection) : null);
+			if (layer != null)
+			{
+				if (!int.TryParse(layer.mkd(), out var result))
+				{
+					Logger.LogWarning(ResourceStrings.LookupString(-337331906), null);
+				}
+				uploadFile.imw(result);
+			}
+			uploadFile.imx(string.Empty);
+			string drawingNumber = SystemHelpers.ReplaceSuffix(pluginWeb_File.GetPropertyIfExists((LongId)(-991L))?.TextValue ?? pluginWeb_File.FileName, ResourceStrings.LookupString(-337335321));
+			uploadFile.imy(drawingNumber);
+			PropertyDraft value = (withProperties ? CreatePropertyDraft(pluginWeb_File, uploadFile) : null);
+			uploadFile.imz(value);
+			list.Add(uploadFile);
+			uploadFile.SetSelected(selected);
+		}
+		return list;
+	}
+
+	private static PropertyDraft CreatePropertyDraft(PluginWeb_File file, ComponentInfo component)
+	{
+		string idText = ty.gox(file);
+		LongId? maxValue = default(LongId?);
+		if (!string.IsNullOrEmpty(idText))
+		{
+			LongId result;
+			bool parsed = LongId.TryParse(idText, out result);
+			if (parsed)
+			{
+				maxValue = result;
+			}
+		}
+		PropertyDraft draft = new PropertyDraft
+		{
+			Deadline = file.BoxData.FolderId,
+			Name = component.tcx
+		};
+		draft.SetLabel(file.BoxData.BoxName);
+		draft.Code = file.DrawingExternalId;
+		draft.SetVersion(file.BoxData.MasterId);
+		draft.SetNote(file.BoxData.Version);
+		draft.SetUnit(file.BoxData.Path);
+		draft.SetIsActive(file.FileAssetType == ViewKind.Model || file.FileAssetType == ViewKind.IFC);
+		List<PluginWeb_Property> properties = file.Properties;
+		Func<PluginWeb_Property, bool> predicate = PropertyFilter.cachedPredicate;
+		if (predicate == null)
+		{
+			predicate = PropertyFilter.instance.IsIncludedProperty;
+			PropertyFilter.cachedPredicate = predicate;
+		}
+		draft.SetItems(properties.Where(predicate).Select(PluginWeb_Property.ToPririLorProperty).Cast<IRecordStamp>().ToList());
+		draft.SetMaxValue(maxValue);
+		draft.SetIsRequired(false);
+		draft.SetTag(null);
+		return draft;
+	}
+}
+internal sealed class ModelLoader : IWebViewFactory
+{
+	public static readonly ModelLoader Validating = new ModelLoader(validate: true);
+
+	public static readonly ModelLoader Direct = new ModelLoader(validate: false);
+
+	private readonly bool validate;
+
+	private ModelLoader(bool validate = true)
+	{
+		this.validate = validate;
+	}
+
+	public IUploadSessionView Load(IWebViewHost host)
+	{
+		IUploadSessionView session = AppSession.GetInstance(host);
+		if (session == null)
+		{
+			return null;
+		}
+		if (validate && !session.HasSession())
+		{
+			return LoadModel(session, host);
+		}
+		return session;
+	}
+
+	private static IUploadSessionView LoadModel(IUploadSessionView session, IWebViewHost host)
+	{
+		HandleCache cache = new HandleCache(session);
+		using (MessageBoxHelper.GetSession().__n06296fb071ee1e7f7f25f284(MessageCatalog.ird))
+		{
+			ExportJob job = cache.knn();
+			if (job == null)
+			{
+				using (new ProfilingScope())
+				{
+					job = cache.knv(host);
+				}
+			}
+			if (job == null)
+			{
+				Logger.LogInfo(ResourceStrings.LookupString(-337371464), null);
+				session.RefreshSession();
+				return null;
+			}
+			session.RemoveModel(job);
+		}
+		return session;
+	}
+}
+internal sealed class UserGroupContainer : FileRequestBase
+{
+	private List<IdentifiedItem> userGroups;
+
+	public List<IdentifiedItem> UserGroups
+	{
+		get
+		{
+			return userGroups;
+		}
+		set
+		{
+			userGroups = value;
+		}
+	}
+}
+internal abstract class EntityValidator2<T> : AbstractValidator<T>
+{
+	public ValidationResult ValidateAndReport(T instance, MessageBoxOptions options)
+	{
+		ValidationResult validationResult = Validate(instance);
+		if (!validationResult.IsValid)
+		{
+			ValidationReporter.ReportResult(validationResult.Errors, options);
+		}
+		return validationResult;
+	}
+
+	public override ValidationResult Validate(ValidationContext<T> context)
+	{
+		if (context == null || context.InstanceToValidate == null)
+		{
+			ValidationResult obj = new ValidationResult();
+			ValidationFailure item = new ValidationFailure
+			{
+				ErrorMessage = string.Format(ResourceStrings.LookupString(-337323620), this)
+			};
+			obj.Errors.Add(item);
+			return obj;
+		}
+		ValidationResult validationResult = base.Validate(context);
+		if (!validationResult.IsValid && !context.IsChildContext)
+		{
+			ValidationReporter.ReportFailures(validationResult.Errors, this, context.InstanceToValidate);
+		}
+		return validationResult;
+	}
+}
+internal sealed partial class DataBlockWriter
+{
+	public sealed class DataBlock
+	{
+		public BinaryWriter writer;
+
+		public biq kind;
+
+		public int GetPosition()
+		{
+			return (int)writer.BaseStream.Position;
+		}
+
+		public int GetLength()
+		{
+			return (int)writer.BaseStream.Length;
+		}
+
+		public void Close()
+		{
+			writer.Close();
+			writer.Dispose();
+		}
+	}
+
+	[DefaultMember("Item")]
+	public sealed class DataBlockCollection : IDisposable
+	{
+		public List<DataBlock> blocks = new List<DataBlock>();
+
+		public DataBlockCollection(List<biq> kinds)
+		{
+			foreach (biq item in kinds)
+			{
+				blocks.Add(new DataBlock
+				{
+					kind = item,
+					writer = new BinaryWriter(new MemoryStream())
+				});
+			}
+		}
+
+		public DataBlockCollection(bool split)
+		{
+			if (split)
+			{
+				blocks.Add(new DataBlock
+				{
+					kind = biq.kdint_colored_writer,
+					writer = new BinaryWriter(new MemoryStream())
+				});
+				blocks.Add(new DataBlock
+				{
+					kind = biq.kdint_three_delta_writer,
+					writer = new BinaryWriter(new MemoryStream())
+				});
+				blocks.Add(new DataBlock
+				{
+					kind = biq.kdu16_colored_writer,
+					writer = new BinaryWriter(new MemoryStream())
+				});
+			}
+			else
+			{
+				blocks.Add(new DataBlock
+				{
+					writer = new BinaryWriter(new MemoryStream())
+				});
+			}
+		}
+
+		public DataBlock GetBlock(int index)
+		{
+			return blocks[index];
+		}
+
+		public void Dispose()
+		{
+			foreach (DataBlock item in blocks)
+			{
+				item.Close();
+			}
+			blocks.Clear();
+		}
+
+		public int FindBlockIndex(biq kind)
+		{
+			for (int num = blocks.Count - 1; num >= 0; num--)
+			{
+				if (blocks[num].kind == kind)
+				{
+					return num;
+				}
+			}
+			for (int num2 = blocks.Count - 1; num2 >= 0; num2--)
+			{
+				if (blocks[num2].kind == biq.kd_null_writer)
+				{
+					return num2;
+				}
+			}
+			return blocks.Count - 1;
+		}
+
+		public int AllocateBlock(int size, biq kind)
+		{
+			int num = FindBlockIndex(kind);
+			if (blocks[num].GetLength() + size > 700000000)
+			{
+				DataBlock block = new DataBlock
+				{
+					writer = new BinaryWriter(new MemoryStream()),
+					kind = blocks[num].kind
+				};
+				blocks.Add(block);
+				return blocks.Count - 1;
+			}
+			return num;
+		}
+	}
+
+	[StructLayout(LayoutKind.Explicit, Pack = 2)]
+	public sealed class BufferView
+	{
+		[FieldOffset(0)]
+		public byte[] bytes;
+
+		[FieldOffset(0)]
+		public short[] shorts;
+
+		[FieldOffset(0)]
+		public int[] ints;
+	}
+
+	public static NumberFormatInfo invariantNumberFormat = new CultureInfo(ResourceStrings.LookupString(-337329421), useUserOverride: false).NumberFormat;
+
+	public static void WriteDataBlocks(XmlWriter writer, DataBlockCollection blocks)
+	{
+		for (int i = 0; i < blocks.blocks.Count; i++)
+		{
+			writer.WriteStartElement(ResourceStrings.LookupString(-337302417));
+			writer.WriteAttributeString(ResourceStrings.LookupString(-337329243), ResourceStrings.LookupString(-337302436) + i.ToString(ResourceStrings.LookupString(-337325544)));
+			blocks.GetBlock(i).writer.Flush();
+			if (blocks.GetBlock(i).kind == biq.kdpos_writer)
+			{
+				int num = blocks.GetBlock(i).GetLength();
+				byte[] buffer = ((MemoryStream)blocks.GetBlock(i).writer.BaseStream).GetBuffer();
+				writer.WriteAttributeString(ResourceStrings.LookupString(-337310294), ResourceStrings.LookupString(-337302338));
+				byte[] array = new byte[num];
+				Buffer.BlockCopy(buffer, 0, array, 0, num);
+				for (int j = 0; j < num; j += 4)
+				{
+					buffer[j / 4 + 0] = array[j];
+					buffer[j / 4 + num / 4] = array[j + 1];
+					buffer[j / 4 + num / 4 * 2] = array[j + 2];
+					buffer[j / 4 + num / 4 * 3] = array[j + 3];
+				}
+				writer.WriteAttributeString(ResourceStrings.LookupString(-337310314), ResourceStrings.LookupString(-337302338));
+				for (int num2 = num - 1; num2 > 0; num2--)
+				{
+					buffer[num2] -= buffer[num2 - 1];
+				}
+			}
+			else if (blocks.GetBlock(i).kind == biq.kdpos_delta_writer)
+			{
+				int num3 = blocks.GetBlock(i).GetLength();
+				byte[] buffer2 = ((MemoryStream)blocks.GetBlock(i).writer.BaseStream).GetBuffer();
+				writer.WriteAttributeString(ResourceStrings.LookupString(-337310325), ResourceStrings.LookupString(-337302338));
+				byte[] array2 = new byte[num3];
+				Buffer.BlockCopy(buffer2, 0, array2, 0, num3);
+				for (int k = 0; k < num3; k += 8)
+				{
+					buffer2[k / 8 + 0] = array2[k];
+					buffer2[k / 8 + num3 / 8] = array2[k + 1];
+					buffer2[k / 8 + num3 / 8 * 2] = array2[k + 2];
+					buffer2[k / 8 + num3 / 8 * 3] = array2[k + 3];
+					buffer2[k / 8 + num3 / 8 * 4] = array2[k + 4];
+					buffer2[k / 8 + num3 / 8 * 5] = array2[k + 5];
+					buffer2[k / 8 + num3 / 8 * 6] = array2[k + 6];
+					buffer2[k / 8 + num3 / 8 * 7] = array2[k + 7];
+				}
+				writer.WriteAttributeString(ResourceStrings.LookupString(-337310314), ResourceStrings.LookupString(-337302338));
+				for (int num4 = num3 - 1; num4 > 0; num4--)
+				{
+					buffer2[num4] -= buffer2[num4 - 1];
+				}
+			}
+			else if (blocks.GetBlock(i).kind == biq.kdint_colored_writer || blocks.GetBlock(i).kind == biq.kdu16_colored_writer || blocks.GetBlock(i).kind == biq.kdint_writer)
+			{
+				int num5 = blocks.GetBlock(i).GetLength() / 2;
+				BufferView view = new BufferView();
+				view.bytes = ((MemoryStream)blocks.GetBlock(i).writer.BaseStream).GetBuffer();
+				short[] array3 = view.shorts;
+				if (blocks.GetBlock(i).kind == biq.kdu16_colored_writer)
+				{
+					writer.WriteAttributeString(ResourceStrings.LookupString(-337302447), ResourceStrings.LookupString(-337302338));
+					short[] array4 = new short[num5];
+					Buffer.BlockCopy(array3, 0, array4, 0, num5 * 2);
+					for (int l = 0; l < num5; l += 4)
+					{
+						array3[l / 4 + 0] = array4[l];
+						array3[l / 4 + num5 / 4] = array4[l + 1];
+						array3[l / 4 + num5 / 4 * 2] = array4[l + 2];
+						array3[l / 4 + num5 / 4 * 3] = array4[l + 3];
+					}
+				}
+				else if (blocks.GetBlock(i).kind == biq.kdint_writer)
+				{
+					writer.WriteAttributeString(ResourceStrings.LookupString(-337310217), ResourceStrings.LookupString(-337302338));
+					short[] array5 = new short[num5];
+					Buffer.BlockCopy(array3, 0, array5, 0, num5 * 2);
+					for (int m = 0; m < num5; m += 3)
+					{
+						array3[m / 3 + 0] = array5[m];
+						array3[m / 3 + num5 / 3] = array5[m + 1];
+						array3[m / 3 + num5 / 3 * 2] = array5[m + 2];
+					}
+				}
+				writer.WriteAttributeString(ResourceStrings.LookupString(-337302351), ResourceStrings.LookupString(-337302338));
+				for (int num6 = num5 - 1; num6 > 0; num6--)
+				{
+					array3[num6] -= array3[num6 - 1];
+				}
+			}
+			else if (blocks.GetBlock(i).kind == biq.kducolored_writer)
+			{
+				int num7 = blocks.GetBlock(i).GetLength();
+				byte[] buffer3 = ((MemoryStream)blocks.GetBlock(i).writer.BaseStream).GetBuffer();
+				writer.WriteAttributeString(ResourceStrings.LookupString(-337310314), ResourceStrings.LookupString(-337302338));
+				for (int num8 = num7 - 1; num8 > 0; num8--)
+				{
+					buffer3[num8] -= buffer3[num8 - 1];
+				}
+			}
+			else if (blocks.GetBlock(i).kind == biq.kdint_three_delta_writer)
+			{
+				int num9 = blocks.GetBlock(i).GetLength() / 4;
+				BufferView view2 = new BufferView();
+				view2.bytes = ((MemoryStream)blocks.GetBlock(i).writer.BaseStream).GetBuffer();
+				int[] ints = view2.ints;
+				writer.WriteAttributeString(ResourceStrings.LookupString(-337302361), ResourceStrings.LookupString(-337302338));
+				for (int num10 = num9 - 1; num10 > 0; num10--)
+				{
+					ints[num10] -= ints[num10 - 1];
+				}
+			}
+			writer.WriteEndElement();
+		}
+	}
+
+	public static string WriteBlockHeader(XmlWriter writer, DataBlockCollection blocks, int count, string type, int blockIndex, int itemSize)
+	{
+		MemoryStream memoryStream = null;
+		if (blocks.GetBlock(blockIndex).GetPosition() > 700000000L && blocks.GetBlock(blockIndex).writer.BaseStream is MemoryStream memoryStream2)
+		{
+			memoryStream = memoryStream2;
+			if (memoryStream.Length + (long)itemSize * (long)count > memoryStream.Capacity)
+			{
+				int num = Math.Max(memoryStream.Capacity, (int)Math.Min(2147483591L, (memoryStream.Length + (long)itemSize * (long)count) * 11 / 10));
+				memoryStream.Capacity = num;
+			}
+		}
+		string text = ((blockIndex <= 0) ? blocks.GetBlock(blockIndex).GetPosition().ToString() : (blockIndex.ToString() + ResourceStrings.LookupString(-337315907) + blocks.GetBlock(blockIndex).GetPosition()));
+		writer.WriteAttributeString(ResourceStrings.LookupString(-337369434), text);
+		writer.WriteAttributeString(ResourceStrings.LookupString(-337302172), count.ToString());
+		writer.WriteAttributeString(ResourceStrings.LookupString(-337302182), type);
+		return text;
+	}
+
+	public static string WriteIntArray(XmlWriter writer, DataBlockCollection blocks, bool shortValues, int[] values, bool skipFourth, bool unsigned)
+	{
+		string typeName = ResourceStrings.LookupString(-337334861) + (unsigned ? ResourceStrings.LookupString(-337337752) : ResourceStrings.LookupString(-337302270)) + (shortValues ? ResourceStrings.LookupString(-337302157) : ResourceStrings.LookupString(-337302150));
+		int count = (skipFourth ? (values.Length / 4 * 3) : values.Length);
+		biq kind = (shortValues ? biq.kdint_colored_writer : biq.kdint_three_delta_writer);
+		int size = (shortValues ? (count * 2) : (count * 4));
+		int blockIndex = blocks.AllocateBlock(size, kind);
+		string result = WriteBlockHeader(writer, blocks, count, typeName, blockIndex, 12);
+		for (int i = 0; i < values.Length; i++)
+		{
+			if (skipFourth && (i & 3) == 3)
+			{
+				continue;
+			}
+			if (unsigned)
+			{
+				if (shortValues)
+				{
+					blocks.GetBlock(blockIndex).writer.Write((ushort)values[i]);
+				}
+				else
+				{
+					blocks.GetBlock(blockIndex).writer.Write((uint)values[i]);
+				}
+			}
+			else if (shortValues)
+			{
+				blocks.GetBlock(blockIndex).writer.Write((short)values[i]);
+			}
+			else
+			{
+				blocks.GetBlock(blockIndex).writer.Write(values[i]);
+			}
+		}
+		return result;
+	}
+
+	public static string FormatPoint(Vector2D point)
+	{
+		return point.X.ToString(invariantNumberFormat) + ResourceStrings.LookupString(-337367599) + point.Y.ToString(invariantNumberFormat);
+	}
+
+	public static void WritePointAttribute(XmlWriter writer, string name, Vector2D point)
+	{
+		writer.WriteAttributeString(name, point.ToString());
+	}
+
+	public static string FormatTriplet(Vector32 vector, string format)
+	{
+		string[] array = new string[5]
+		{
+			vector.X.ToString(format, invariantNumberFormat),
+			ResourceStrings.LookupString(-337367599),
+			null,
+			null,
+			null
+		};
+		array[2] = vector.Y.ToString(format, invariantNumberFormat);
+		array[3] = ResourceStrings.LookupString(-337367599);
+		array[4] = vector.Z.ToString(format, invariantNumberFormat);
+		return string.Concat(array);
+	}
+
+	public static string GetAttributeValue(XmlNode node, string name)
+	{
+		if (node.Attributes[name] != null)
+		{
+			return node.Attributes[name].Value;
+		}
+		return string.Empty;
+	}
+
+	public static int GetIntAttribute(XmlNode node, string name)
+	{
+		if (int.TryParse(GetAttributeValue(node, name), NumberStyles.Integer, NumberFormats.rfr, out var result))
+		{
+			return result;
+		}
+		return 0;
+	}
+
+	public static bool GetBoolAttribute(XmlNode node, string name)
+	{
+		if (bool.TryParse(GetAttributeValue(node, name), out var result))
+		{
+			return result;
+		}
+		return false;
+	}
+
+	public static string GetSafeAttribute(XmlNode node, string name)
+	{
+		string value = GetAttributeValue(node, name);
+		string result = string.Empty;
+		try
+		{
+			result = value;
+		}
+		catch (Exception)
+		{
+		}
+		return result;
+	}
+}
+internal static class RollbackResponseMapper
+{
+	public static SubmitState ToResultCode(this FmApiClient.RollbackResponseEnum response)
+	{
+		switch (response)
+		{
+		case FmApiClient.RollbackResponseEnum.CommitInProgress:
+			return SubmitState.pf_22147_commit_in_progress;
+		case FmApiClient.RollbackResponseEnum.UploadAlreadyCommitted:
+			return SubmitState.pf_22148_already_committed;
+		case FmApiClient.RollbackResponseEnum.RollbackSuccessful:
+			return SubmitState.pf_22149_rollback_success;
+		case FmApiClient.RollbackResponseEnum.UnknownError:
+		default:
+			return SubmitState.pf_22146_unknown_error;
+		}
+	}
+}
+internal sealed class KeyHolder : GenerationException
+{
+	private static readonly string key = ResourceStrings.LookupString(-337270856);
+}

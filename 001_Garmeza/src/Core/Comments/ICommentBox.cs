@@ -1,0 +1,5 @@
+internal interface ICommentBox {
+    void BoxCommentShow(LongId id);
+
+    void BoxCommentAdd();
+}

@@ -1,0 +1,9 @@
+namespace Calbedex.Plugins.Core.Comments.Models.Clash {
+    internal enum ClashResultStatus {
+        New = 0,
+        Active = 1,
+        Reviewed = 2,
+        Approved = 3,
+        Resolved = 4,
+    }
+}

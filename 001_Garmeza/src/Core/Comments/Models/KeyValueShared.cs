@@ -1,0 +1,6 @@
+namespace Calbedex.Plugins.Core.Comments.Models {
+    internal class KeyValueShared {
+        public string Key;
+        public string Value;
+    }
+}

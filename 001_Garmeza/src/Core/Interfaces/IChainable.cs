@@ -1,0 +1,7 @@
+internal interface IChainable {
+    string GetChainName();
+
+    IChainable Chain(IChainable next);
+
+    bool IsChainEnd();
+}

@@ -1,0 +1,7 @@
+internal interface ICommitHandler<TValue, TResult> {
+    void Commit(TValue value);
+
+    bool CanCommit(TValue value);
+
+    TResult Initialize();
+}

@@ -1,0 +1,3 @@
+public interface IContextProvider {
+    LongId GetContext();
+}

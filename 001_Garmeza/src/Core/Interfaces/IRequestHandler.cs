@@ -1,0 +1,5 @@
+using System.Collections.Generic;
+
+internal interface IRequestHandler {
+    ExportResult Handle(PluginDocument document, List<ExportPackage> packages);
+}

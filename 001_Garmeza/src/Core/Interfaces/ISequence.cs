@@ -1,0 +1,3 @@
+internal interface ISequence<T> : IHandleProvider {
+    IResettableValue<T> GetEnumerator();
+}

@@ -1,0 +1,5 @@
+internal interface ISettingsStore {
+    string GetSetting();
+
+    void SetSetting(string value);
+}

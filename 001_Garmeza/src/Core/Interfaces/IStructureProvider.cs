@@ -1,0 +1,3 @@
+internal interface IStructureProvider {
+    ImportOptions GetStructure();
+}

@@ -1,0 +1,11 @@
+internal interface IViewState {
+    string GetViewName();
+
+    LongId? GetSelectedItem();
+
+    void Refresh();
+
+    void SetZoom(double zoom);
+
+    bool IsDirty();
+}

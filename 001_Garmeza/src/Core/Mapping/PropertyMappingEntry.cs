@@ -1,0 +1,5 @@
+internal sealed class PropertyMappingEntry {
+    public string PropertyName;
+    public string PropertyValue;
+    public string SourceName;
+}

@@ -1,0 +1,3 @@
+internal sealed class ModelResponse : ListingBase {
+    public Alignment ResponseEnum;
+}

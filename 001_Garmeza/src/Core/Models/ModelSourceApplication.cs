@@ -1,0 +1,6 @@
+internal enum ModelSourceApplication {
+    Revit = 1,
+    ArchiCAD = 2,
+    Navisworks = 3,
+    Tekla = 4,
+}

@@ -1,0 +1,4 @@
+internal sealed class NameValuePair {
+    public string Key;
+    public string Value;
+}

@@ -1,0 +1,4 @@
+internal sealed class NamedPair {
+    public string Key;
+    public string Value;
+}

@@ -1,0 +1,6 @@
+using System;
+
+internal sealed class StateChangedEventArgs : EventArgs {
+    public bool IsSuccess;
+    public bool IsCancelled;
+}

@@ -1,0 +1,4 @@
+internal sealed class FolderLookupRequest : RequestBase<FolderListing> {
+    public long ProjectID;
+    public long FolderID;
+}

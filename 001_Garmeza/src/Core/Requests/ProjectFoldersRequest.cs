@@ -1,0 +1,3 @@
+internal sealed class ProjectFoldersRequest : RequestBase<FolderListResponse> {
+    public long ProjectID;
+}

@@ -1,0 +1,3 @@
+internal sealed class ProjectModelsRequest : RequestBase<ProjectHolder> {
+    public long ProjectID;
+}

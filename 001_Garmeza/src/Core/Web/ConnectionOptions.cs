@@ -1,0 +1,7 @@
+using System;
+
+public struct ConnectionOptions {
+    public Action<string, Exception> ErrorCallback;
+    public bool? IsSecure;
+    public Uri ServerUri;
+}

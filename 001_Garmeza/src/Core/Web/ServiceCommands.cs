@@ -1,0 +1,5 @@
+public abstract class ServiceCommands {
+    public abstract string CommandsNamespace {
+        get;
+    }
+}

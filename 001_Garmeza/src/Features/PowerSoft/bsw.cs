@@ -1,0 +1,105 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+sealed class DocumentationBuilder : SchemaBuilder
+{
+    protected override StringBuilder BuildHeader(bool shouldIncludeMeshes)
+    {
+        var sb = new StringBuilder();
+
+        sb.AppendLine(@"import bpy");
+        sb.AppendLine(@"print(""Height1"")");
+        sb.AppendLine(@"from queue import Queue");
+
+        if (shouldIncludeMeshes)
+        {
+            var verticesArrays = CollectMemberNames();
+            sb.AppendLine(@"vertices = Queue()");
+            if (verticesArrays.Items.Any())
+            {
+                sb.AppendLine(@"vertices.put((");
+
+                foreach (var verticesArrayString in verticesArrays.Items)
+                {
+                    sb.AppendLine(verticesArrayString);
+                }
+            }
+
+            sb.AppendLine();
+        }
+
+        return sb;
+    }
+
+    protected override StringBuilder BuildBody()
+    {
+        var fileContent = new StringBuilder();
+
+        fileContent.AppendLine();
+        fileContent.AppendLine(@"def create_ifc_raw_object(sp_serial):");
+        fileContent.AppendLine(string.Format(@"  mesh = bpy.data.meshes.new(sp_serial['{0}'])", GetContext().GetNameKey(), '{'));
+        if (!string.IsNullOrEmpty(GetContext().ParentFunctionCall))
+        {
+            fileContent.AppendLine();
+            fileContent.AppendLine($@"  {GetContext().ParentFunctionCall}");
+            fileContent.AppendLine();
+        }
+
+        foreach (var loopField in BuildFieldBlocks())
+        {
+            fileContent.AppendLine($@"{loopField}");
+        }
+
+        fileContent.AppendLine(string.Format(@"  return create_raw_object(mesh, private_attributes, material_name, material_color)", '}'));
+        fileContent.AppendLine();
+
+        return fileContent;
+    }
+
+    private IEnumerable<string> BuildFieldBlocks()
+    {
+        var result = new List<string>();
+
+        foreach (var field in Entries)
+        {
+            if (!string.IsNullOrEmpty(field.Condition))
+            {
+                continue;
+            }
+
+            var sb = new StringBuilder();
+
+            sb.AppendLine(ResourceStrings.LookupString(-337289229));
+            sb.AppendLine(ResourceStrings.LookupString(-337289242) + field.PropertyName);
+
+            if (SchemaTypeFactory.IsDecimal(field.ElementType.GetClrType()))
+            {
+                sb.AppendLine(ResourceStrings.LookupString(-337289255));
+            }
+
+            if (field.Arguments.Any(p => SchemaTypeFactory.IsDecimal(p.ValueType.GetClrType())))
+            {
+                sb.AppendLine($"  mesh.IfcAttributes.SetVolumeFaceAttribSimple()");
+            }
+
+            sb.AppendLine(ResourceStrings.LookupString(-337289497));
+
+            var propertyName = SchemaTypeFactory.ResolvePropertyName(field.PropertyName, false);
+            var fieldsProperties = string.Join(", ", field.Arguments.Select(p => SchemaTypeFactory.ResolvePropertyName(p.Name, false) + ResourceStrings.LookupString(-337372626) + SchemaTypeFactory.CreateContract(p.ValueType, FilterFlags.None).GetTypeExpression()));
+
+            if (field.IsList)
+            {
+                sb.AppendLine(ResourceStrings.LookupString(-337292868) + propertyName + ResourceStrings.LookupString(-337355847) + fieldsProperties + ResourceStrings.LookupString(-337292892));
+            }
+            else
+            {
+                sb.AppendLine(ResourceStrings.LookupString(-337292868) + propertyName + ResourceStrings.LookupString(-337355847) + fieldsProperties + ResourceStrings.LookupString(-337292901) + SchemaTypeFactory.CreateContract(field.ElementType.GetClrType(), FilterFlags.All).GetTypeExpression() + ResourceStrings.LookupString(-337292923));
+            }
+
+            result.Add(sb.ToString());
+        }
+
+        return result;
+    }
+}

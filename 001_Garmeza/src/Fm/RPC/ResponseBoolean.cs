@@ -1,0 +1,11 @@
+using NordeBexAssistantClient.UserService;
+
+namespace NordeBex.ClientLib.UserService
+{
+	public class ResponseBoolean
+	{
+		public bool Value;
+		public string Message;
+		public RemoteResponseExecutionResultEnum Result;
+	}
+}

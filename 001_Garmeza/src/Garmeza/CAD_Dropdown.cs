@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+
+namespace PluginCore.RPC
+{
+	public class CAD_Dropdown
+	{
+		private string value;
+
+		private int? selectedKey;
+
+		private int? originalKey;
+
+		private CAD_DropdownEntry selectedEntry;
+
+		private List<CAD_DropdownEntry> entries;
+
+		public string Value
+		{
+			get
+			{
+				return this.value;
+			}
+			set
+			{
+				this.value = value;
+			}
+		}
+
+		public int? SelectedKey
+		{
+			get
+			{
+				return selectedKey;
+			}
+			set
+			{
+				selectedKey = value;
+			}
+		}
+
+		public int? OriginalKey
+		{
+			get
+			{
+				return originalKey;
+			}
+			set
+			{
+				originalKey = value;
+			}
+		}
+
+		public CAD_DropdownEntry SelectedEntry
+		{
+			get
+			{
+				return selectedEntry;
+			}
+			set
+			{
+				selectedEntry = value;
+			}
+		}
+
+		public List<CAD_DropdownEntry> Entries
+		{
+			get
+			{
+				return entries;
+			}
+			set
+			{
+				entries = value;
+			}
+		}
+	}
+}

@@ -1,0 +1,200 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using Calbedex.Plugins.Core.Upload.RPC.Models;
+using Calbedex.Plugins.Core.Client.Shared.Models;
+using FluentValidation.Results;
+using TalbeZa.Core.SharedCommands.MessageBoxCommands;
+
+internal sealed class PropertyUploadHandler : IStructureProvider {
+    private readonly UploadPluginBase plugin;
+    private readonly PropertyConverter converter;
+    public PropertyUploadHandler(UploadPluginBase plugin) {
+        this.plugin = plugin;
+        this.converter = new PropertyConverter();
+    }
+
+    public ImportOptions GetStructure() {
+        var options = new ImportOptions();
+        string baseAddress;
+        options.SetName("PluginWebDataContext");
+        options.SetIndex(1000);
+        options.SetLevel(1200);
+        options.SetOffset(500);
+        options.SetPriority(600);
+        options.SetHandle(this.plugin.GetHandle());
+        baseAddress = this.plugin.GetDisplayName() + ResourceStrings.LookupString(-337363007);
+        options.SetCode(new Uri(string.Join("", new string[] {
+            baseAddress,
+            "/PRS"
+        })).ToString());
+        var services = new List<ServiceCommands>();
+        services.Add(new Calbedex.Plugins.Core.Upload.RPC.Commands.PropertyMappingServiceCommands(this));
+        options.SetItems(services);
+        this.plugin.CollectServices(ref services);
+        return options;
+    }
+    public List<PluginWeb_File> GetWebFiles() {
+        return this.plugin.GetUploadState2().dje_z8WXPWT9FR4WJYKA_ejd;
+    }
+    public List<KeyValueRpc_IdString> GetMappingOptions() {
+        List<FilePropertyHandler> propIds = this.plugin.GetUploadState2().iab();
+        List<KeyValueRpc_IdString> keyValueRpc_IdStrings = this.converter.ToKeyValueFromItems(propIds);
+        if (this.plugin.ValidateItem(bpj.Editable))
+            return keyValueRpc_IdStrings;
+        if (this.plugin.GetOptions().jtj())
+            keyValueRpc_IdStrings.Add(new KeyValueRpc_IdString((LongId)(-991L), MessageCatalog.iqu.__n584a98fa8cdfc759e84606a8()));
+        keyValueRpc_IdStrings.Add(new KeyValueRpc_IdString((LongId)(-987L), MessageCatalog.iqt.__n584a98fa8cdfc759e84606a8()));
+        return keyValueRpc_IdStrings;
+    }
+    public List<KeyValueRpc_IdString> GetCategoryOptions() {
+        var values = new List<KeyValueRpc_IdString>();
+        if (!this.plugin.ValidateItem(bpj.Editable))
+            values = PropertyConverter.DefaultKeyValues();
+        if (this.plugin.GetOptions().jtk())
+            return values;
+        var currentId = DisciplineHelper.lqo();
+        foreach (string propName in this.plugin.GetUploadSession().qxf()) {
+            values.Add(new KeyValueRpc_IdString((LongId)(long)currentId, propName));
+            currentId--;
+        }
+        return values;
+    }
+    public bool ApplyPropertyChanges() {
+        if (this.plugin == null)
+            return false;
+
+        var previousMapping = this.plugin.GetUploadState2().tcv.nbc();
+        this.plugin.GetUploadState2().tcv.nbb();
+        var currentMapping = this.plugin.GetUploadState2().tcv.nbc();
+        if (!this.converter.HasChanged(previousMapping, currentMapping)) {
+            Logger.LogDebug(ResourceStrings.LookupString(-337338584), null);
+            return false;
+        }
+
+        List<LongId> changedKeys = this.converter.GetChangedKeys(previousMapping, currentMapping);
+        foreach (LongId changedKey in changedKeys)
+        {
+            LongId key = changedKey;
+            FilePropertyHandler handler = this.plugin.GetUploadState2().iaa(h => (long)h.GetPropertyDefinitionId() == (long)key);
+            if (handler == null) {
+                Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337338539), key), null);
+                continue;
+            }
+            if ((long)key > 0L) {
+                handler.ProcessFiles(this.plugin, this.plugin.GetUploadState2().dje_z8WXPWT9FR4WJYKA_ejd);
+            }
+            else if ((long)key == -991L || (long)key == -987L) {
+                foreach (var file in this.plugin.GetUploadState2().dje_z8WXPWT9FR4WJYKA_ejd) {
+                    string boxName = string.Empty;
+                    string unsuccessfulReason = string.Empty;
+                    bool flag = false;
+                    if ((long)key == -991L) {
+                        var box = file.BoxData;
+                        if (box == null)
+                            continue;
+                        boxName = box.BoxName;
+                        flag = handler.ProcessFileProperty(this.plugin, file, (object)box.BoxName, ref unsuccessfulReason);
+                    }
+                    else if ((long)key == -987L) {
+                        var matchingFile = System.Linq.Enumerable.FirstOrDefault(this.plugin.GetUploadState2().hzh(), (Func<ExportRecord2, bool>)(f => f.GetOwner() == file.NativeFileGuid));
+                        boxName = matchingFile?.GetAuthor();
+                        flag = handler.ProcessFileProperty(this.plugin, file, (object)boxName, ref unsuccessfulReason);
+                    }
+                    if (!flag)
+                        Logger.LogDebug("Failed to set " + handler.GetDisplayName() + " on file " + file.NativeCadName + " with box name " + boxName + " because: " + unsuccessfulReason, null);
+                }
+            }
+        }
+        this.plugin.SetPropertyEditable(changedKeys, true);
+        this.plugin.RefreshFiles();
+        Logger.LogDebug("File scan completed, model saved.", null);
+        return true;
+    }
+    public List<KeyValueRpc_IdString> GetStoredMappings() {
+        Dictionary<string, string> mapping = this.plugin.GetUploadState2().tcv.nbc();
+        return this.converter.ToKeyValueList(mapping);
+    }
+    public List<KeyValueRpc_IdString> GetEmptyOptions() {
+        return new List<KeyValueRpc_IdString>();
+    }
+    public bool SaveProperties(List<PluginWeb_PropertyChanges> changes, List<KeyValueRpc_IdString> keyMappings, int index) {
+        List<ValidationResult> vrs;
+        if (!this.converter.Validate(changes, out vrs)) {
+            ValidationReporter.ReportResult(vrs, MessageBoxOptions.PrimaryBox);
+            Logger.LogError("One of the provided property changes failed validity checkings.", null);
+            return false;
+        }
+        if (!PluginProvider.osq()) {
+            var unresolvedIds = this.GetUnresolvedKeys(ref changes, this.plugin.GetUploadState2().hzd().__n21192cb48625facf718a15bb()).ToList();
+            if (unresolvedIds.Count != 0) {
+                var disallowedPropNames = string.Join(", ", this.plugin.GetUploadState2().iab().Where(x => unresolvedIds.Contains(x.GetPropertyDefinitionId())).Select(x => x.GetDisplayName()));
+                var btn = new MessageBoxButtonSpec() {
+                    ButtonType2 = ButtonType2.Cancel,
+                    Text = MessageCatalog.iqd.__n584a98fa8cdfc759e84606a8(),
+                    Callback = () => { return; }
+                };
+                MessageBoxHelper.ShowMessage(MessageCatalog.ito.__n584a98fa8cdfc759e84606a8(), disallowedPropNames, MessageBoxIcon.Warning, () => { }, new MessageBoxButtonSpec[] { btn });
+                return false;
+            }
+        }
+        var alist = this.ApplyKeyMapping(ref keyMappings);
+        bool save = true;
+        SystemHelpers.Measure(() => this.MergePropertyChanges(ref changes, save), ResourceStrings.LookupString(-337338796));
+        if (alist.Count > 0) {
+            this.plugin.SetPropertyEditable(alist, save);
+            this.plugin.SetPropertyValues(alist, save);
+        }
+        this.plugin.RefreshFiles();
+        return true;
+    }
+    private HashSet<LongId> GetUnresolvedKeys(ref List<PluginWeb_PropertyChanges> changes, List<IProjectEntry> entries) {
+        var unresolved = new HashSet<LongId>();
+        var entryCache = new Dictionary<string, IProjectEntry>();
+        foreach (var change in changes) {
+            foreach (var item in change.Changes.Where(p => !string.IsNullOrWhiteSpace(p.ToString()))) {
+                string propId = item.Key.ToString();
+                IProjectEntry prop;
+                if (!entryCache.TryGetValue(propId, out prop)) {
+                    prop = entries.FirstOrDefault(p => p.GetContext().ToString() == propId);
+                    entryCache[propId] = prop;
+                }
+                if (prop != null) {
+                    if (prop.GetEntryOptions() == PropertyKind.Date)
+                        item.Value = sm.gfi(item.Value);
+                    else if (prop.GetEntryOptions() == PropertyKind.List) {
+                        var val = item.Value as string;
+                        item.Value = prop.GetEntryProperties().FirstOrDefault(v => v.Value == val)?.Key;
+                    }
+                    if (item.Value == null)
+                        unresolved.Add(item.Key);
+                }
+            }
+        }
+        return unresolved;
+    }
+
+    private List<LongId> ApplyKeyMapping(ref List<KeyValueRpc_IdString> keyMappings) {
+        var value = this.plugin.GetUploadState2().tcv.nbc();
+        Dictionary<string, string> keyValues = this.converter.ToDictionary(keyMappings);
+        List<LongId> alist = this.converter.GetRemovedKeys(value, keyValues);
+        this.plugin.GetUploadState2().tcv.nba(keyValues);
+        Logger.LogDebug("Accepted key mapping: " + string.Join<LongId>(", ", alist), null);
+        return alist;
+    }
+    private void MergePropertyChanges(ref List<PluginWeb_PropertyChanges> changes, bool save) {
+        string empty = string.Empty;
+        if (changes == null || changes.Count <= 0)
+            return;
+        List<PropertyValueForFile> flatPropertyValuesForFiles = this.converter.ToPropertyValues(changes);
+        foreach (var propertyValueForFile in flatPropertyValuesForFiles) {
+            if (this.plugin.Start(propertyValueForFile.FileGuid, propertyValueForFile.KeyValueRPC_IDObject.Key, propertyValueForFile.KeyValueRPC_IDObject.Value, save))
+                continue;
+            if (empty != propertyValueForFile.FileGuid) {
+                empty = propertyValueForFile.FileGuid;
+                Logger.LogDebug("File not saved to DB " + propertyValueForFile.FileGuid + ", possibly saved as text file.", null);
+            }
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using Calbedex.Plugins.Core.Upload.RPC.Models;
+
+internal sealed class CustomButtonProvider : IWebCustomButtonProvider
+{
+    public void OnButtonClicked(UploadPluginBase plugin, List<string> selection)
+    {
+        var dataProvider = new UploadDataProvider(plugin);
+        ImportOptions options = dataProvider.GetStructure();
+        options.SetCallback(plugin.RequestWindowClose);
+        IWebViewHost2 host = plugin.GetContext().CreateView<ImportOptions>(options);
+        plugin.GetContext().ShowView(host);
+    }
+
+    public PluginWeb_CustomButton GetCustomButton()
+    {
+        return new PluginWeb_CustomButton
+        {
+            Id = ResourceStrings.LookupString(-337319239),
+            Icon = ResourceStrings.LookupString(-337319263),
+            SortPriority = 3,
+            Name = MessageCatalog.ImportButtonLabel.GetText(),
+            Placement = ButtonPlacement.Default
+        };
+    }
+}

@@ -1,0 +1,15 @@
+namespace PririLorExport
+{
+    partial class SiteDataClient
+    {
+
+        public enum CaptureElementTypeEnum
+        {
+            Invalid,
+            Pointcloud,
+            Image360,
+            Image2D,
+        }
+
+    }
+}

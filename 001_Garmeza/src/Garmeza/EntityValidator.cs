@@ -1,0 +1,3 @@
+internal sealed class EntityValidator : EntityValidator2<BuildingModelSource>
+{
+}

@@ -1,0 +1,3 @@
+internal sealed class RecordStore : EntityValidator2<PluginData2>
+{
+}

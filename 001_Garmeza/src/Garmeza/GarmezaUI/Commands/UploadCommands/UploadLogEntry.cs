@@ -1,0 +1,4 @@
+internal sealed class UploadLogEntry : ListingBase
+{
+   public long UploadLogID { get; set; }
+}

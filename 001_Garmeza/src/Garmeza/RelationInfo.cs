@@ -1,0 +1,6 @@
+public sealed class TimeInterval
+{
+    public long StartTicks { get; set; }
+    public long EndTicks { get; set; }
+    public string Label { get; set; }
+}

@@ -1,0 +1,13 @@
+using System;
+
+[AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Method | AttributeTargets.Interface | AttributeTargets.Delegate, AllowMultiple = false, Inherited = false)]
+[bgn]
+internal sealed class SchemaVersionAttribute : Attribute
+{
+	public readonly byte Version;
+
+	public SchemaVersionAttribute(byte version)
+	{
+		Version = version;
+	}
+}

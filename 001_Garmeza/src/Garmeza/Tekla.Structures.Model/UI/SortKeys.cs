@@ -1,0 +1,71 @@
+internal sealed class SortKeys
+{
+    public static string ToSortKey(string a_str)
+    {
+        if (string.IsNullOrEmpty(a_str))
+        {
+            return a_str;
+        }
+
+        System.Text.StringBuilder stringBuilder = null;
+        int start = 0;
+        bool IsNumber = char.IsNumber(a_str[0]);
+
+        for (int j = 1; j != a_str.Length; j++)
+        {
+            bool flag2 = char.IsNumber(a_str[j]);
+            if (IsNumber != flag2)
+            {
+                Split_letter_numbers_add(ref stringBuilder, a_str, start, j - 1, IsNumber);
+                start = j;
+                IsNumber = flag2;
+            }
+        }
+
+        if (stringBuilder == null && !IsNumber)
+        {
+            return a_str;
+        }
+
+        Split_letter_numbers_add(ref stringBuilder, a_str, start, a_str.Length - 1, IsNumber);
+        return stringBuilder.ToString();
+    }
+
+    private static void Split_letter_numbers_add(ref System.Text.StringBuilder stringBuilder, string str, int startIndex, int lastIndex, bool number)
+    {
+        if (stringBuilder == null)
+        {
+            stringBuilder = new System.Text.StringBuilder(str.Length + 10);
+        }
+
+        int num = lastIndex - startIndex + 1;
+        if (number)
+        {
+            if (num < 10)
+            {
+                stringBuilder.Append(new string('0', 10 - num));
+            }
+        }
+
+        stringBuilder.Append(str.Substring(startIndex, num));
+    }
+
+    public static int CombineHash(int[] ints)
+    {
+        if (ints.Length == 1)
+        {
+            return ints[0];
+        }
+
+        unchecked
+        {
+            int num = 17;
+            foreach (int num2 in ints)
+            {
+                num = num * 23 + num2;
+            }
+
+            return num;
+        }
+    }
+}

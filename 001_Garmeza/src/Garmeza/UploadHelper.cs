@@ -1,0 +1,81 @@
+using Calbedex.Plugins.Core.Upload.RPC.Models;
+using System;
+using System.Collections.Generic;
+using System.IO.Compression;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
+
+internal sealed class UploadHelper : IWebCustomButtonProvider
+{
+	public void OnButtonClicked(UploadPluginBase upload, List<string> files)
+	{
+		ILevelCreationService service = new ILevelCreationService(upload, files);
+		ImportOptions options = service.__ne3bd2431e6d35d0d9d88d1d9();
+		IWebViewHost2 host = upload.GetContext().__ne79e402eeb0839c001dc896d<ImportOptions>(options);
+		upload.GetContext().__n8a6781ec34b663e1049fe19c(host);
+	}
+
+	public PluginWeb_CustomButton GetCustomButton()
+	{
+		PluginWeb_CustomButton button = new PluginWeb_CustomButton();
+		button.Id = ResourceStrings.LookupString(-337319284);
+		button.Icon = ResourceStrings.LookupString(-337319176);
+		button.SortPriority = 1;
+		button.Name = MessageCatalog.iqw.__n584a98fa8cdfc759e84606a8();
+		button.Placement = ButtonPlacement.Default;
+		return button;
+	}
+
+	public static void ValidateUpload(UploadPluginBase upload)
+	{
+		List<PluginWeb_File> files = upload.GetUploadState2().dje_z8WXPWT9FR4WJYKA_ejd;
+		if (files.Exists(file => file.BoxData.Version != ResourceStrings.LookupString(-337334861)))
+		{
+			return;
+		}
+		if (EnumHelpers.IsEmptyOrNullSequence<PluginData2>(upload.GetUploadState().GetLinks()))
+		{
+			return;
+		}
+		ModelCollections collections = upload.__n1e9d6b73c8a2268669bafab3().__ne2250338ba7826359049024a().__n5738bf581702a6d0a3bc0f41().__n4ec536e2c533c9e4cc69b87c(upload.GetUploadState2().tcs.tfx, null);
+		bool hasScaledItems = collections?.GetItems()?.Any(item => item.GetScale().HasValue) ?? false;
+		bool hasFolders = collections?.GetFolders()?.Any() ?? false;
+		if (hasScaledItems | hasFolders)
+		{
+			return;
+		}
+		upload.RunUploadSafely(ResourceStrings.LookupString(-337319284), new List<string>());
+	}
+
+	public static List<ItemData> CollectUploadFiles(ComponentContext context, ImportResult result, out Dictionary<long, string> guidsByVersion)
+	{
+		List<EntryCopy> entries = ILevelCreationService.dib(context);
+		List<ItemData> list = new List<ItemData>();
+		guidsByVersion = new Dictionary<long, string>();
+		if (!entries.Any())
+		{
+			return list;
+		}
+		List<PluginWeb_File> modelFiles = context.tct.Where(file => file.IsModel()).ToList();
+		foreach (EntryCopy entry in entries)
+		{
+			if (!entry.IsFlagged() || modelFiles.All(file => file.NativeFileGuid != entry.Tags.FirstOrDefault()))
+			{
+				continue;
+			}
+			if (!list.Exists(existing => existing.GetTitle() == entry.Guid))
+			{
+				ItemData item = new ItemData();
+				item.SetTitle(entry.Guid);
+				item.Name = entry.Name;
+				item.SetWeight(entry.GetScale());
+				item.SetIsActive(true);
+				item.SetOwner(Layer2.Model);
+				list.Add(item);
+			}
+			guidsByVersion[entry.GetVersion()] = entry.Guid;
+		}
+		return list;
+	}
+}

@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+
+// 依存型の登録・取得
+internal sealed class ServiceContainer : EntityStoreBase
+{
+    // 役割別
+    private IDictionary<Type, IValueStore> stores;
+
+
+
+    // 依存型の登録
+    public override void __n4e9587eebac302e2f686ba6c<T>(IValueStore store)
+    {
+        if (stores == null) { stores = new Dictionary<Type, IValueStore>(); }
+        stores[typeof(T)] = store;
+    }
+
+
+    // 依存型の取得
+    public override T Load<T>()
+    {
+        T dependency = default(T);
+
+        IValueStore store;
+        if (stores.TryGetValue(typeof(T), out store))
+        {
+            dependency = store.Rent() as T;
+        }
+
+        if (dependency == null)
+        {
+            throw new InvalidOperationException(ResourceStrings.LookupString(-337272656));
+        }
+
+        dependency.__n9d1fb13f1867c5ee79dc0b8d(this);
+
+        return dependency;
+    }
+
+
+
+    // 依存型の解放
+    public override void Update<T>(ref T dependency)
+    {
+        if (dependency == null)
+        {
+            return;
+        }
+
+        dependency.__nc99d392e3c1516374db09abd(this);
+
+        IValueStore store;
+        if (stores.TryGetValue(typeof(T), out store))
+        {
+            store.Return(dependency);
+        }
+
+        dependency = default(T);
+    }
+}

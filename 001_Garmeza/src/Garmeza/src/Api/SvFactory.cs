@@ -1,0 +1,7 @@
+internal sealed class SvFactory : ScalarJsonConverter<LongId>
+{
+    internal override LongId ParseValue(string value)
+    {
+        return LongId.Parse(value);
+    }
+}

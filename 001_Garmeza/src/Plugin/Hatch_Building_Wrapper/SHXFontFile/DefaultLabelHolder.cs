@@ -1,0 +1,4 @@
+internal sealed class DefaultLabelHolder : GenerationException
+{
+    private static readonly string defaultLabel = ResourceStrings.LookupString(-337271243);
+}

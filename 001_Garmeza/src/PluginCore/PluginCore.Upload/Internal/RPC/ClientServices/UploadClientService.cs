@@ -1,0 +1,38 @@
+using PluginCore.Shared.Services;
+using PluginCore.Upload.RPC.Models;
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace PluginCore.Upload.RPC.ClientServices
+{
+	internal class UploadClientService : BaseClientService
+	{
+		public override string ClientServiceNamespace { get; } = "PluginCore.Upload.Clients";
+
+		public void UpdateCustomColumnsUI(List<PluginWeb_CustomColumn> customColumns)
+		{
+			ProcessCall(MethodBase.GetCurrentMethod(), new object[] {customColumns});
+		}
+
+		public void ExportProcessingInfoUI(PluginWeb_ExportResult exportResult)
+		{
+			ProcessCall(MethodBase.GetCurrentMethod(), new object[] {exportResult});
+		}
+
+		public void SetCancelInProgress()
+		{
+			ProcessCall(MethodBase.GetCurrentMethod(), Array.Empty<object>());
+		}
+
+		public void BlockUploadCancellation()
+		{
+			ProcessCall(MethodBase.GetCurrentMethod(), Array.Empty<object>());
+		}
+
+		public void UpdateAngularWebFiles(List<PluginWeb_File> updatedFiles)
+		{
+			ProcessCall(MethodBase.GetCurrentMethod(), new object[] {updatedFiles});
+		}
+	}
+}

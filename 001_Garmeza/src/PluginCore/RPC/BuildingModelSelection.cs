@@ -1,0 +1,34 @@
+using System;
+using System.Net.Http;
+using System.Windows;
+using System.Windows.Threading;
+using PluginCore.RPC.Dtos;
+using PluginCore.RPC.REST;
+using PluginCore.RPC.Facades;
+
+namespace PluginCore.RPC
+{
+    public class BuildingModelSelection
+    {
+        public string BuildingModelExternalId { get; set; }
+
+        public Boolean ShowMsgBox { get; set; }
+       
+        public string DisplayMessage { get; set; }
+
+        public string Title { get; set; }
+
+    }
+
+
+    public class BuildingStatus
+    {
+        public string Name { get; set; }
+
+        public BuildingStatusEnum Status { get; set; }
+
+        public string StatusDetail { get; set; }
+
+        public int SiteRightsID { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using FluentValidation;
+
+internal sealed class PolymorphicValidationRule : EntityValidator2<SettingsProvider>
+{
+    private sealed class ValidatorInitializer
+    {
+        public bool isRequired;
+
+        internal void RegisterValidator (FluentValidation.Validators.PolymorphicValidator<SettingsProvider, SettingsProvider> validator)
+        {
+            validator.Add<SettingsProvider>(new RequiredNamesValidator(isRequired));
+        }
+    }
+
+    [Serializable]
+    private sealed class MessageProvider
+    {
+        public static Func<SettingsProvider, string> cachedMessageSelector;
+
+        public static readonly MessageProvider Instance = new MessageProvider();
+
+        internal string BuildMessage (SettingsProvider settings)
+        {
+            return ResourceStrings.LookupString(-337335636) + settings.Key + ResourceStrings.LookupString(-337364304);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+static class RoomLevelMappingExtensions
+{
+    public static FmApiClient.RoomLevelMapping ToRoomLevelMapping(this FolderTag room)
+    {
+        return room == null
+            ? null
+            : new FmApiClient.RoomLevelMapping
+            {
+                RoomUniqueId = room.dbq(),
+                LevelUniqueId = room.dbs(),
+            };
+    }
+}

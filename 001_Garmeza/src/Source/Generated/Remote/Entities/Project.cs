@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+internal sealed class ProjectInfo3 : RequestBase<ProjectInfoResponse>
+{
+	public long ProjectID { get; set; }
+
+	public List<ModelRecord> Files { get; set; }
+
+	public long BuildingBaseID { get; set; }
+}

@@ -1,0 +1,398 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Collections;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Runtime.CompilerServices;
+using Tekla.Structures.Model;
+using Tekla.Structures.Model.UI;
+using System.Collections.Generic;
+using System.Windows.Threading;
+using System.ComponentModel;
+using System.Threading;
+using System.Linq;
+
+namespace PririLorExport
+{
+    /// <summary>
+    /// Interaction logic for ExportPage.xaml
+    /// </summary>
+    public sealed partial class ExportPage : System.Windows.Controls.UserControl, IUploadPage, INotifyChanged
+    {
+        public event CompletedHandler OptionsChanged;
+
+        public event EventHandler dje_qU4SEFKAD4QM2MXZWR7K9CZCEZS_ejd;
+
+        public ExportPage()
+        {
+            InitializeComponent();
+
+            if (DesignerProperties.GetIsInDesignMode(this))
+                return;
+
+            SetViewModel(new ExportPage.ExportViewModel());
+            GetViewModel().AddChangedHandler(Next_Enabled);
+        }
+
+        public ExportViewModel GetViewModel()
+        {
+            return (ExportViewModel)DataContext;
+        }
+
+        public void SetViewModel(ExportViewModel dataContext)
+        {
+            DataContext = dataContext;
+        }
+
+        public ExportOptions Options
+        {
+            get
+            {
+                return GetViewModel().Options;
+            }
+            set
+            {
+                GetViewModel().Options = value;
+            }
+        }
+
+        public string Title
+        {
+            get { return Localizer.jri(-587957472); }
+        }
+
+        public bool NextEnabled
+        {
+            get { return GetViewModel().NextEnabled; }
+        }
+
+        public bool IsExportBlocked()
+        {
+            return !GetViewModel().Options.qcf;
+        }
+
+        private void Combo_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ThreadPool.QueueUserWorkItem(new WaitCallback(GetViewModel().rav), Dispatcher);
+        }
+
+        private void Next_Enabled(object sender, EventArgs e)
+        {
+            dje_qU4SEFKAD4QM2MXZWR7K9CZCEZS_ejd?.Invoke(sender, e);
+        }
+
+        public void NoOp()
+        {
+        }
+
+        public void SaveOptions()
+        {
+            if (OptionsChanged == null)
+                return;
+
+            Options.qcg = GetViewModel().SelectedIndex > 0;
+            Options.qcj = GetViewModel().ExportElements;
+            Options.qck = GetViewModel().LinkWarningVisible;
+
+            Options.qch = GetViewModel().CurrentView?.Identifier.ID;
+            Options.qcj = GetViewModel().ExportElements;
+            Options.qci = GetViewModel().CurrentView?.Name;
+
+            OptionsChanged.Invoke();
+        }
+
+        public void RefreshModelObjects()
+        {
+            if (!GetViewModel().IsWatching)
+                GetViewModel().StartSelectionWatch();
+
+            GetViewModel().List = null;
+
+            ThreadPool.QueueUserWorkItem(new WaitCallback(GetViewModel().Initialize), Dispatcher);
+        }
+
+        public void LoadViews()
+        {
+            GetViewModel().rav(null);
+        }
+
+        public void StopWatching()
+        {
+            GetViewModel().StopSelectionWatch();
+        }
+
+        public sealed partial class ExportViewModel : ViewModelBase, INotifyChanged
+        {
+            public sealed class ExportItem : NamedEntry
+            {
+                private int elementCount;
+                private string name;
+
+                public int ElementCount
+                {
+                    get
+                    {
+                        return elementCount;
+                    }
+                    set
+                    {
+                        if (elementCount == value)
+                            return;
+
+                        elementCount = value;
+
+                        __n373312d15ec56d2fb3ec144f(Localizer.jri(-587957071));
+                        __n373312d15ec56d2fb3ec144f(Localizer.jri(-587860542));
+                    }
+                }
+
+                public override string Name
+                {
+                    get
+                    {
+                        if (elementCount <= 0)
+                            return name;
+
+                        return name + Localizer.jri(-587957050) + elementCount.ToString() + Localizer.jri(-587957044);
+                    }
+                    set
+                    {
+                        name = value;
+                    }
+                }
+            }
+
+            private ObservableList<ExportItem> list;
+            private bool nextEnabled;
+            private bool linkWarningVisible;
+            private bool noSelectedObjectsVisible;
+            private int selectedIndex;
+
+            private AsyncOperation asyncOperation = AsyncOperationManager.CreateOperation(null);
+            private System.Windows.Threading.Dispatcher uiDispatcher;
+
+            public ExportViewModel()
+            {
+            }
+
+            public bool IsWatching;
+            private static Tekla.Structures.Model.Events events = new Tekla.Structures.Model.Events();
+
+            private ExportOptions options;
+
+            public ExportOptions Options
+            {
+                get
+                {
+                    return options;
+                }
+                set
+                {
+                    options = value;
+                }
+            }
+
+            private List<ModelObject> exportElements;
+
+            public ObservableList<ExportItem> List
+            {
+                get
+                {
+                    return list;
+                }
+                set
+                {
+                    if (list == value)
+                        return;
+
+                    list = value;
+
+                    __n373312d15ec56d2fb3ec144f(Localizer.jri(-587961319));
+                }
+            }
+
+            public List<ModelObject> ExportElements
+            {
+                get
+                {
+                    return exportElements;
+                }
+                set
+                {
+                    exportElements = value;
+                }
+            }
+
+            private EventHandler changed;
+
+            public void AddChangedHandler(EventHandler value)
+            {
+                EventHandler eventHandler = changed;
+                while (true)
+                {
+                    EventHandler eventHandler2 = (EventHandler)Delegate.Combine(eventHandler, value);
+                    EventHandler eventHandler3 = Interlocked.CompareExchange(ref changed, eventHandler2, eventHandler);
+                    if ((object)eventHandler3 == eventHandler)
+                        break;
+                    eventHandler = eventHandler3;
+                }
+            }
+
+            public void RemoveChangedHandler(EventHandler value)
+            {
+                EventHandler eventHandler = changed;
+                while (true)
+                {
+                    EventHandler eventHandler2 = (EventHandler)Delegate.Remove(eventHandler, value);
+                    EventHandler eventHandler3 = Interlocked.CompareExchange(ref changed, eventHandler2, eventHandler);
+                    if ((object)eventHandler3 == eventHandler)
+                        break;
+                    eventHandler = eventHandler3;
+                }
+            }
+
+            public Tekla.Structures.Model.UI.View CurrentView;
+
+            public bool LinkWarningVisible
+            {
+                get
+                {
+                    return linkWarningVisible;
+                }
+                set
+                {
+                    if (value == linkWarningVisible)
+                        return;
+
+                    linkWarningVisible = value;
+
+                    __n373312d15ec56d2fb3ec144f(Localizer.jri(-587957036));
+                }
+            }
+
+            public bool NoSelectedObjectsVisible
+            {
+                get
+                {
+                    return noSelectedObjectsVisible;
+                }
+                set
+                {
+                    if (noSelectedObjectsVisible == value)
+                        return;
+
+                    noSelectedObjectsVisible = value;
+
+                    __n373312d15ec56d2fb3ec144f(Localizer.jri(-587957005));
+                }
+            }
+
+            public int SelectedIndex
+            {
+                get
+                {
+                    return selectedIndex;
+                }
+                set
+                {
+                    if (selectedIndex == value)
+                        return;
+
+                    selectedIndex = value;
+
+                    __n373312d15ec56d2fb3ec144f(Localizer.jri(-587957492));
+
+                    if (selectedIndex < 2)
+                        NextEnabled = true;
+                }
+            }
+
+            public bool NextEnabled
+            {
+                get
+                {
+                    return nextEnabled;
+                }
+                set
+                {
+                    if (nextEnabled == value)
+                        return;
+
+                    nextEnabled = value;
+
+                    __n373312d15ec56d2fb3ec144f(Localizer.jri(-587961910));
+
+                    asyncOperation.Post(delegate (object obj)
+                    {
+                        if (changed != null)
+                            changed(null, null);
+                    }, null);
+                }
+            }
+
+            internal override void Initialize(object state)
+            {
+                Dispatcher Dispatcher = state as Dispatcher;
+
+                if (Dispatcher == null)
+                    return;
+
+                SelectedIndex = 1;
+                NextEnabled = false;
+
+                IEnumerable<Tekla.Structures.Model.UI.View> views = ModelQueries.mcm(Options.qca);
+                IntPtr handle = ModelQueries.mct();
+                string viewName = AppServices.hjm().hjs(handle);
+
+                CurrentView = views != null ? views.FirstOrDefault(view => viewName.EndsWith(view.Name)) : null;
+
+                ModelObjectEnumerator.AutoFetch = false;
+
+                bool hasReferenceModels = Options.qca.GetModelObjectSelector()
+                    .GetAllObjectsWithType(new[] { typeof(ReferenceModelObject), typeof(ReferenceModel) })
+                    .GetSize() > 0;
+
+                NextEnabled = true;
+
+                // restore for other processings
+                ModelObjectEnumerator.AutoFetch = true;
+
+                uiDispatcher = uiDispatcher ?? Dispatcher;
+
+                base.__nf766d15a3464d1c9ca4d37b7(Dispatcher, () =>
+                {
+                    List<ExportItem> items = new List<ExportItem>();
+                    items.Add(new ExportItem() { Name = Localizer.jri(-587957129) });
+                    items.Add(new ExportItem() { Name = Localizer.jri(-587957110) });
+                    items.Add(new ExportItem() { Name = Localizer.jri(-587957096) });
+
+                    List = new ObservableList<ExportItem>(items);
+
+                    LinkWarningVisible = hasReferenceModels;
+                });
+            }
+
+            public void StartSelectionWatch()
+            {
+                IsWatching = true;
+                events.SelectionChange += OnSelectionChange;
+                events.Register();
+            }
+
+            public void StopSelectionWatch()
+            {
+                IsWatching = false;
+                events.UnRegister();
+            }
+
+            public void OnSelectionChange()
+            {
+                ThreadPool.QueueUserWorkItem(new WaitCallback(rav), uiDispatcher);
+
+                if (AppServices.hjb() != dje_q53PEJCGXYJSNS9AQTYRJEGW9F3DYLA5SGE8MY2MQ9GXR5AVPXRNU9FKSM962C8ESSW2BECUDFMAHCA2A5YBQJET8U8GA36BM4WWGF92_ejd.GetWindowHandle())
+                    AppServices.hjm().hjo(dje_q53PEJCGXYJSNS9AQTYRJEGW9F3DYLA5SGE8MY2MQ9GXR5AVPXRNU9FKSM962C8ESSW2BECUDFMAHCA2A5YBQJET8U8GA36BM4WWGF92_ejd.GetWindowHandle());
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using System.Web;
+
+internal interface IValueStore
+{
+	object Rent();
+	void Return(object value);
+}

@@ -1,0 +1,10 @@
+using System.Web;
+
+public enum ViewKind
+{
+    None,
+    View,
+    Drawing,
+    Model,
+    IFC
+}

@@ -1,0 +1,8 @@
+using System;
+using System.Web;
+
+internal enum TypeKind
+{
+	Class=0,
+	Enum=1,
+}

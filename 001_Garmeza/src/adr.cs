@@ -1,0 +1,13 @@
+using System.Web;
+
+using Calbedex.Plugins.Core.Client.Shared.Models;
+using Calbedex.Plugins.Core.Shared.Models;
+using Calbedex.Plugins.Core.Shared.Services;
+using Calbedex.Plugins.Core.Upload.RPC.Models;
+
+public interface IFlagsHolder
+{
+	bool IsEnabled { get; set; }
+	bool IsVisible { get; set; }
+	bool IsReadOnly { get; set; }
+}

@@ -1,0 +1,10 @@
+using System.Web;
+using Tekla.Structures.Geometry3d;
+
+public interface IElementInfo:IAnchorable
+{
+	Vector3D GetStartAnchor();
+	Vector3D EndAnchor { get; }
+	double Weight { get; }
+	bool IsValid();
+}

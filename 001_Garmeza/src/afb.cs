@@ -1,0 +1,6 @@
+using System.Web;
+
+internal interface IHandleProvider
+{
+	IRecyclable GetHandle();
+}

@@ -1,0 +1,4 @@
+sealed class ConfigKeys : GenerationException
+{
+    private static readonly string NotAvailable = "N/A";
+}

@@ -1,0 +1,37 @@
+internal static partial class Guards
+{
+	public static bool WarnUnlessTrue(bool value, string messageIfBad)
+	{
+		bool flag = !value;
+		if (flag)
+		{
+			Logger.LogDebug("Expected condition to be true: " + messageIfBad + ResourceStrings.LookupString(-337366086), null);
+		}
+		return value;
+	}
+
+	public static bool CheckNotNull(object value, string messageIfBad)
+	{
+		bool flag = value == null;
+		if (flag)
+		{
+			Logger.LogDebug("Expected not to be null: " + messageIfBad + ResourceStrings.LookupString(-337366086), null);
+		}
+		return !flag;
+	}
+
+	public static bool AlwaysValid(bool value, string messageIfBad)
+	{
+		return true;
+	}
+
+	public static bool ThrowUnlessTrue(bool value, string messageIfBad)
+	{
+		bool flag = !value;
+		if (flag)
+		{
+			throw new Guards.GuardException("Expected condition to be true: " + messageIfBad);
+		}
+		return true;
+	}
+}

@@ -1,0 +1,6 @@
+using System.Web;
+
+public interface IWebViewFactory
+{
+	IUploadSessionView Load(IWebViewHost host);
+}

@@ -1,0 +1,8 @@
+using System.Web;
+
+internal enum ScaleMode
+{
+	Letterbox,
+	Fill,
+	Fixed,
+}

@@ -1,0 +1,123 @@
+#nullable disable
+using System;
+using System.Net;
+using System.Reflection;
+using System.Threading;
+using App;
+
+public sealed class ErrorLogger : ILoginDialog
+{
+    private EventHandler<MessageEventArgs> loginHandler;
+    private EventHandler<bool> resultHandler;
+
+    public ErrorLogger()
+    {
+        LoginWindow.ErrorLogger = (Action<string, Exception>) ((str, ex) => HandleError(str, ex));
+        LoginWindow.StatusLogger = (Action<string>) (msg => LogError(msg));
+        LoginWindow.AddLoginCompletedHandler((EventHandler<MessageEventArgs>) ((ob, er) => ETABSErrorMessage(ob, er)));
+        LoginWindow.AddAuthStateChangedHandler((EventHandler<bool>) ((sender, state) =>
+        {
+            EventHandler<bool> eventHandler = this.resultHandler;
+            if (eventHandler == null)
+                return;
+            eventHandler(sender, state);
+        }));
+    }
+
+    private static void LogError(string msg) => Logger.LogTrace(msg, null);
+
+    private static void LogException(string message, Exception Ex)
+    {
+        if (Ex is AuthFacade.CredentialException || Ex is AuthFacade.SessionException || Ex is AuthFacade.LockoutException)
+            Logger.LogDebug(message, Ex);
+        else
+            Logger.LogError(message, Ex);
+    }
+
+    private static void HandleError(string str, Exception ex)
+    {
+        if (ex.InnerException != null)
+            HandleError(ex.Message, ex.InnerException);
+        LogException(str, ex);
+    }
+
+    public void AddLoginHandler(EventHandler<MessageEventArgs> value)
+    {
+        EventHandler<MessageEventArgs> eventHandler;
+        EventHandler<MessageEventArgs> comparand = loginHandler;
+        do
+        {
+            eventHandler = comparand;
+            EventHandler<MessageEventArgs> value1 = (EventHandler<MessageEventArgs>) Delegate.Combine((Delegate) eventHandler, (Delegate) value);
+            comparand = Interlocked.CompareExchange<EventHandler<MessageEventArgs>>(ref loginHandler, value1, eventHandler);
+        }
+        while (comparand != eventHandler);
+    }
+
+    public void RemoveLoginHandler(EventHandler<MessageEventArgs> value)
+    {
+        EventHandler<MessageEventArgs> eventHandler;
+        EventHandler<MessageEventArgs> comparand = loginHandler;
+        do
+        {
+            eventHandler = comparand;
+            EventHandler<MessageEventArgs> value1 = (EventHandler<MessageEventArgs>) Delegate.Remove((Delegate) eventHandler, (Delegate) value);
+            comparand = Interlocked.CompareExchange<EventHandler<MessageEventArgs>>(ref loginHandler, value1, eventHandler);
+        }
+        while (comparand != eventHandler);
+    }
+
+    public void AddResultHandler(EventHandler<bool> value)
+    {
+        EventHandler<bool> eventHandler;
+        EventHandler<bool> comparand = resultHandler;
+        do
+        {
+            eventHandler = comparand;
+            EventHandler<bool> value1 = (EventHandler<bool>) Delegate.Combine((Delegate) eventHandler, (Delegate) value);
+            comparand = Interlocked.CompareExchange<EventHandler<bool>>(ref resultHandler, value1, eventHandler);
+        }
+        while (comparand != eventHandler);
+    }
+
+    public void RemoveResultHandler(EventHandler<bool> value)
+    {
+        EventHandler<bool> eventHandler;
+        EventHandler<bool> comparand = resultHandler;
+        do
+        {
+            eventHandler = comparand;
+            EventHandler<bool> value1 = (EventHandler<bool>) Delegate.Remove((Delegate) eventHandler, (Delegate) value);
+            comparand = Interlocked.CompareExchange<EventHandler<bool>>(ref resultHandler, value1, eventHandler);
+        }
+        while (comparand != eventHandler);
+    }
+
+    private void ETABSErrorMessage(object ob, MessageEventArgs er)
+    {
+        EventHandler<MessageEventArgs> eventHandler = this.loginHandler;
+        if (eventHandler == null)
+            return;
+        eventHandler(ob, er);
+    }
+
+    public MessageEventArgs ShowLogin(
+        string title,
+        Func<string, string> data,
+        IntPtr window,
+        string editorKey,
+        Func<string, string> refFromKey)
+    {
+        return LoginWindow.ShowLogin(title, data, window, editorKey, refFromKey, Assembly.GetExecutingAssembly());
+    }
+
+    public void CloseLogin()
+    {
+        LoginWindow.PersistLoginLocation(Assembly.GetExecutingAssembly());
+    }
+
+    public NetworkCredential GetCredentials()
+    {
+        return NativeCredentials.ReadCredential(Assembly.GetExecutingAssembly().Location, NativeCredentials.CredentialType.Generic);
+    }
+}

@@ -1,0 +1,7 @@
+internal sealed class DefaultFactory : ComponentContext
+{
+	protected override UploadSettings CreateFactory()
+	{
+		return new XmlPropertySerializer();
+	}
+}

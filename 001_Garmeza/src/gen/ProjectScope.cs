@@ -1,0 +1,4 @@
+internal sealed class ProjectScope : RequestBase<FlowSettings>
+{
+	public long ProjectID { get; set; }
+}

@@ -1,0 +1,7 @@
+using System.Web;
+
+internal interface IStringConverter<T>
+{
+	string ConvertToText(T value);
+	T ConvertNullToEmpty(object value);
+}

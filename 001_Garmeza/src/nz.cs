@@ -1,0 +1,6 @@
+using System.Web;
+
+internal sealed class ProjectIdentity:RequestBase<LanguageModel>
+{
+	public long ProjectID;
+}

@@ -1,0 +1,139 @@
+public sealed class ModelUploadSettings
+{
+    private string title;
+    private string description;
+    private string note;
+    private string name;
+    private bool enabled;
+    private double? weight;
+    private Vector3D? primaryLevel;
+    private Vector3D? secondaryLevel;
+    private Vector3D? tertiaryLevel;
+    private string code;
+    private string remark;
+
+    private PlanType context;
+    private double? ratio;
+
+    public string GetTitle()
+    {
+        return title;
+    }
+
+    public void SetTitle(string value)
+    {
+        title = value;
+    }
+
+    public string Description
+    {
+        get => this.description;
+        set => this.description = value;
+    }
+
+    public string Note
+    {
+        get => this.note;
+        set => this.note = value;
+    }
+
+    public string Name
+    {
+        get => name;
+        set => name = value;
+    }
+
+    public bool GetEnabled()
+    {
+        return this.enabled;
+    }
+
+    public void SetEnabled(bool value)
+    {
+        this.enabled = value;
+    }
+
+    public double? GetWeight()
+    {
+        return this.weight;
+    }
+
+    public void SetWeight(double? value)
+    {
+        this.weight = value;
+    }
+
+    public Vector3D? PrimaryLevel
+    {
+        get => this.primaryLevel;
+        set => this.primaryLevel = value;
+    }
+
+    public Vector3D? SecondaryLevel
+    {
+        get => this.secondaryLevel;
+        set => this.secondaryLevel = value;
+    }
+
+    public Vector3D? TertiaryLevel
+    {
+        get => this.tertiaryLevel;
+        set => this.tertiaryLevel = value;
+    }
+
+    public string Code
+    {
+        get => this.code;
+        set => this.code = value;
+    }
+
+    public string GetRemark()
+    {
+        return this.remark;
+    }
+
+    public void SetRemark(string value)
+    {
+        this.remark = value;
+    }
+
+    public PlanType GetContext()
+    {
+        return this.context;
+    }
+
+    public void SetContext(PlanType value)
+    {
+        this.context = value;
+    }
+
+    public double? GetRatio()
+    {
+        return this.ratio;
+    }
+
+    public void SetRatio(double? value)
+    {
+        this.ratio = value;
+    }
+}
+
+public sealed class DataGateway
+{
+    private readonly IPluginDataProvider provider;
+
+    public DataGateway(IPluginDataProvider provider)
+    {
+        this.provider = provider;
+    }
+
+    public IPluginDataProvider GetGateway()
+    {
+        return this.provider;
+    }
+
+    public string ResolveValue()
+    {
+        return this.provider.ResolveValue();
+    }
+}

@@ -1,0 +1,7 @@
+using System.Web;
+
+public interface IClientSession
+{
+	void Attach(IUploadSessionView view);
+	void OnViewLoaded();
+}

@@ -1,0 +1,8 @@
+using System.Web;
+
+internal interface IRecyclable
+{
+	bool IsRecycled();
+	object GetValue();
+	void Recycle();
+}

@@ -1,0 +1,6 @@
+using System.Web;
+
+internal sealed class ProjectIdentityRecord:RequestBase<kf>
+{
+	public long ProjectID;
+}

@@ -1,0 +1,3 @@
+internal sealed class ValidatorRules : ValidatorBase2<IfcFileEntry>
+{
+} // ValidatorRules

@@ -1,0 +1,17 @@
+using FluentValidation;
+
+/// <summary>
+///     Based on: https://docs.fluentvalidation.net/en/latest/inheritance-rules.html
+/// </summary>
+internal sealed class InheritanceRuleValidator : ValidatorBase2<ProjectItem>
+{
+    public InheritanceRuleValidator()
+    {
+        ClassLevelCascadeMode = CascadeMode.Stop;
+
+        RuleFor(geojson => geojson).SetInheritanceValidator(v =>
+        {
+            v.Add(new AbstractDataValidator());
+        });
+    }
+}

@@ -1,0 +1,3 @@
+internal sealed class AccessValidator : ValidatorBase2<IVisibilityFlags>
+{
+}

@@ -1,0 +1,17 @@
+using Calbedex.Plugins.Core.Client.Shared.Models;
+using Calbedex.Plugins.Core.Config;
+using Calbedex.Plugins.Core.RPC;
+
+internal static class HostExtensions
+{
+    public static IProjectRepository CreateCadRequest(this ShardInfo shard, string davUrl, LongId id)
+    {
+        CadProgram cadProgram = VersionProvider.GetCadProgram();
+        return new DefaultCadRequest(shard.ServiceBaseUrl, davUrl, cadProgram, id);
+    }
+
+    public static bool IsSdsAllowed()
+    {
+        return ServiceLocator2.GetEnvironment() == Environment.Prod || FeatureFlags.IsEnabled(PluginConfigKey.EnableSDS);
+    }
+}

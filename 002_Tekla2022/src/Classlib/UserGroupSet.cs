@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+
+internal sealed class UserGroupSet : OperationResult
+{
+	private List<IdentifiedItem> userGroups;
+
+	public List<IdentifiedItem> UserGroups
+	{
+		get
+		{
+			return userGroups;
+		}
+		set
+		{
+			userGroups = value;
+		}
+	}
+}

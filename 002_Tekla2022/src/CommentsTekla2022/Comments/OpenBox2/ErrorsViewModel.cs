@@ -1,0 +1,12 @@
+using System.Xml.Linq;
+using FluentValidation;
+
+internal sealed class XElementValidator : ValidatorBase2<XElement>
+{
+    public XElementValidator()
+    {
+        base.ClassLevelCascadeMode = CascadeMode.Stop;
+        RuleFor((XElement element) => element.HasAttributes).Equal(true).WithErrorCode("-3");
+        RuleFor((XElement model) => model.Attribute((XName)"")).NotNull().WithErrorCode("-4");
+    }
+}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+
+internal sealed class PlaceholderNode : NamedEntity
+{
+    public sealed override string GetVersion()
+    {
+        return StringPool.GetString(744488098);
+    }
+
+    public sealed override IReadOnlyList<string> GetTags()
+    {
+        return new List<string>();
+    }
+
+    public sealed override IVersionToken Next()
+    {
+        return this;
+    }
+
+    public sealed override IVersionToken Compose()
+    {
+        return new CompositeItem(new IVersionToken[] { this, new LeafNode() });
+    }
+
+    public sealed override bool IsNewer()
+    {
+        return false;
+    }
+}

@@ -1,0 +1,4 @@
+internal sealed class LabelDefaults : ContextException
+{
+	private static readonly string defaultText = StringPool.GetString(744450891);
+}

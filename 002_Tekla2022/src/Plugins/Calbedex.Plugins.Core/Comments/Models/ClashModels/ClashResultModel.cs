@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using Calbedex.Plugins.Core.RPC;
+
+
+namespace Calbedex.Plugins.Core.Comments.Models.ClashModels
+{
+    internal class ClashResultModel
+    {
+        public string Description = null;
+        public string ClashGuid;
+        public string ClashName;
+        public DateTime CreationDate;
+        public string CreationAuthor;
+        public string LocationName;
+        public int BuildingBase;
+        public int BuildingID = 0;
+        public string ApprovedBy = null;
+        public string AssingedTo = null;
+
+        public ClashStatusKind ClashStatus;
+        public List<BoxCommentLocationModel> Location = new List<BoxCommentLocationModel>();
+    }
+}

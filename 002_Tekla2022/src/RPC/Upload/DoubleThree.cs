@@ -1,0 +1,42 @@
+namespace Calbedex.Plugins.Core.RPC
+{
+	public class DoubleThree
+	{
+		private double x;
+		private double y;
+		private double z;
+		public double X
+		{
+			get
+			{
+				return x;
+			}
+			set
+			{
+				x = value;
+			}
+		}
+		public double Y
+		{
+			get
+			{
+				return y;
+			}
+			set
+			{
+				y = value;
+			}
+		}
+		public double Z
+		{
+			get
+			{
+				return z;
+			}
+			set
+			{
+				z = value;
+			}
+		}
+	}
+}

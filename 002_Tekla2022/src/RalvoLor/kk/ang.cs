@@ -1,0 +1,16 @@
+internal static class UploadInfoExtensions
+{
+    public static CadModels.UploadInfo ToUploadInfo(this PublishRequest modelDataTransfer)
+    {
+        if (modelDataTransfer == null) { return null; }
+        return new CadModels.UploadInfo()
+        {
+            UploadSlotGuid = modelDataTransfer.Target,
+            FileName = modelDataTransfer.Name,
+            FileExternalId = modelDataTransfer.Source,
+            GeometrySelection = modelDataTransfer.GetHeader(),
+            BoundingVolume = modelDataTransfer.GetFooter(),
+            DbeData = modelDataTransfer.GetPayload(),
+        };
+    }
+}

@@ -1,0 +1,4 @@
+public abstract class CommandProviderBase
+{
+    public abstract string CommandsNamespace { get; }
+}

@@ -1,0 +1,11 @@
+namespace Calbedex.Plugins.Core.Upload.Dialog.Components.PropertyMapping
+{
+    internal enum CustomMappingPropertyId
+    {
+        UserInput = -1,
+        NameFormat0 = -2,
+        NameFormat1 = -3,
+        NameFormat2 = -4,
+        NameFormat3 = -5,
+    }
+}

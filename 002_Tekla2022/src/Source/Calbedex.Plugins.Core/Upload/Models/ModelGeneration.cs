@@ -1,0 +1,11 @@
+using System;
+
+namespace Calbedex.Plugins.Core.Upload.Models
+{
+    [Flags]
+    public enum ModelGeneration
+    {
+        None = 0,
+        UnScaledViews = 1,
+    }
+}

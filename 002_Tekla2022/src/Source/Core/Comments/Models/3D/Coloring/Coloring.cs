@@ -1,0 +1,8 @@
+namespace Calbedex.Plugins.Core.Comments.Models
+{
+    internal class Coloring
+    {
+        public string Color;
+        public string IfcGuid;
+    }
+}

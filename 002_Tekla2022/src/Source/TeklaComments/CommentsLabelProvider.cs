@@ -1,0 +1,7 @@
+internal sealed class CommentsLabelProvider : ServiceClientBase, IModelConverter
+{
+	public override string __n986cb8bdee304966232b8831()
+	{
+		return StringPool.GetString(744453233);
+	}
+}

@@ -1,0 +1,4 @@
+internal sealed class Constants
+{
+    public static int DefaultCode = 734003200;
+}

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+internal sealed class ValidationReport : EntityBase
+{
+    #region Properties
+
+    public string OverallError { get; set; }
+
+    public List<BuildReport> FileValidationResults { get; set; } = new List<BuildReport>();
+
+    #endregion Properties
+}

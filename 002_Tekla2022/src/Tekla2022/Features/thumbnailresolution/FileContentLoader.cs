@@ -1,0 +1,30 @@
+using System.IO;
+using System;
+
+internal static class FileContentLoader
+{
+    public static string LoadCleanedText(string path)
+    {
+        string result;
+        try
+        {
+            if (!File.Exists(path))
+            {
+                string text = string.Empty;
+                result = text;
+            }
+            else
+            {
+                string text = File.ReadAllText(path).Replace(StringPool.GetString(744402684), string.Empty).Replace(StringPool.GetString(744402705), string.Empty);
+                string text2 = StringPool.GetString(744402741) + text + StringPool.GetString(744402726);
+                result = text2;
+            }
+        }
+        catch (Exception ex)
+        {
+            Logger.LogCritical(StringPool.GetString(744402776) + path + StringPool.GetString(744402804), ex);
+            result = string.Empty;
+        }
+        return result;
+    }
+}

@@ -1,0 +1,4 @@
+internal sealed class UploadLogRecord : EntityBase
+{
+    public long UploadLogID { get; set; }
+}

@@ -1,0 +1,7 @@
+internal static class TextLookup
+{
+    internal static string ReadLookupText()
+    {
+        return StringPool.GetString(744366051);
+    }
+}

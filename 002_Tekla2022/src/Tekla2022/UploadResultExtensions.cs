@@ -1,0 +1,16 @@
+internal static class UploadResultExtensions
+{
+    public static BuildingModel ToBuildingModel(this CadModels.PluginUploadResult uploadResult)
+    {
+        if (uploadResult == null)
+        {
+            return null;
+        }
+        return new BuildingModel
+        {
+            HostModelGuid = uploadResult.BaseBuildingModelId,
+            HostModelId = uploadResult.BuildingModelId,
+            HostModelExternal = uploadResult.BuildingModelExternalId
+        };
+    }
+}

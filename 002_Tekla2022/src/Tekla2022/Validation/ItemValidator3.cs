@@ -1,0 +1,3 @@
+internal sealed class ItemValidator3 : ValidatorBase2<SheetFileModel>
+{
+}

@@ -1,0 +1,4 @@
+internal sealed class ContextFactory : FileCollection
+{
+    protected override DocumentBase CreateContext() => new BasePointXmlSerializer();
+}

@@ -1,0 +1,16 @@
+// ReSharper disable All
+
+internal sealed class UserProfile : OperationResult
+{
+    private IdentifiedItem userDiscipline;
+
+    public IdentifiedItem UserDiscipline
+    {
+        get
+        {
+            UserProfile self = this;
+            return self.userDiscipline;
+        }
+        set { this.userDiscipline = value; }
+    }
+}

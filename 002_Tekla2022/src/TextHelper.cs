@@ -1,0 +1,44 @@
+using System;
+using System.Linq;
+using System.IO;
+
+internal static class TextHelper
+{
+    public static bool TryGetFirstControlChar(string value, out char? controlChar)
+    {
+        if (!value.Any(new Func<char, bool>(char.IsControl)))
+        {
+            controlChar = default(char?);
+            return false;
+        }
+        controlChar = new char?(value.First(new Func<char, bool>(char.IsControl)));
+        return true;
+    }
+
+    public static bool HasControlChar(string value)
+    {
+        char? controlChar;
+        bool flag = TextHelper.TryGetFirstControlChar(value, out controlChar);
+        return flag;
+    }
+
+    public static string GetBaseName(string value)
+    {
+        string text = value;
+        if (Path.HasExtension(value))
+        {
+            int num = value.LastIndexOf('.');
+            if (value.Length <= num || value[num + 1] != ' ')
+            {
+                text = Path.GetFileNameWithoutExtension(value);
+            }
+        }
+        return text;
+    }
+
+    public static string WithExtension(string value, string extension)
+    {
+        string result = Path.ChangeExtension(value, extension);
+        return result;
+    }
+}

@@ -1,0 +1,49 @@
+namespace PluginCore.Upload.RPC.Models
+{
+    internal class PluginWeb_ExportResult
+    {
+        public ExportStatus Status;
+        public string Message;
+
+        public string WarningsRooms;
+
+        public string FileID;
+        public bool ProcessingFile;
+
+        public static PluginWeb_ExportResult Success(string warningsRooms, bool processingFile = false, string fileID = "")
+        {
+           return new PluginWeb_ExportResult
+           {
+               Status = ExportStatus.Success,
+               Message = string.Empty,
+               WarningsRooms = warningsRooms,
+               FileID = fileID,
+               ProcessingFile = processingFile
+           };
+        }
+
+        public static PluginWeb_ExportResult Failed(ExportStatus status, string message, string warningsRooms, bool processingFile = false, string fileID = "")
+        {
+            return new PluginWeb_ExportResult
+            {
+                Status = status,
+                Message = message,
+                WarningsRooms = warningsRooms,
+                FileID = fileID,
+                ProcessingFile = processingFile
+            };
+        }
+
+        public static PluginWeb_ExportResult Started(ExportStatus status)
+        {
+            return new PluginWeb_ExportResult
+            {
+                Status = status,
+                Message = string.Empty,
+                WarningsRooms = string.Empty,
+                FileID = string.Empty,
+                ProcessingFile = false
+            };
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Calbedex.Plugins.Core.RPC
+{
+    public class KeyValueStringString
+    {
+        public String Key { get; set; }
+        public String Value { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace PluginCore.RPC
+{
+    public class ViewRoom
+    {
+        public string Name { get; set; }
+        public string UniqueID { get; set; }
+    }
+}

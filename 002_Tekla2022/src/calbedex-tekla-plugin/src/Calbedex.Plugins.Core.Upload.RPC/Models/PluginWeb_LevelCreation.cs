@@ -1,0 +1,10 @@
+using Calbedex.Plugins.Core.Client.Shared.Models;
+
+
+namespace Calbedex.Plugins.Core.Upload.RPC.Models;
+
+internal class PluginWeb_LevelCreation : PluginWeb_LevelDataShared
+{
+    public string SourceModelFileName { get; set; }
+    public bool   IsExisting          { get; set; }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Calbedex.Plugins.Core.RPC.Models
+{
+    public class KeyValueBooleanNumber
+    {
+        public KeyValueBooleanNumber(Boolean key, int value)
+        {
+            Key = key;
+            Value = value;
+        }
+        public bool Key { get; set; }
+        public int Value { get; set; }
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+
+internal sealed class ItemKey : IEquatable<ItemKey> {
+  private readonly string      name;
+  private readonly TypeKind    kind;
+  private readonly SourceModel source;
+
+  public ItemKey(SourceModel source) {
+    this.source = source;
+    name = source.Name;
+    kind = source.GetTypeKind();
+  }
+
+  public string Name => name;
+
+  public TypeKind GetKind() => kind;
+
+  public SourceModel GetSource() => source;
+
+  public bool Equals(ItemKey other) =>
+      !Name.Equals(other.Name)
+          ? false
+          : GetKind() == other.GetKind();
+
+  public override bool Equals(object obj) {
+    ItemKey other = obj as ItemKey;
+
+    return other != null && Name.Equals(other.Name) &&
+           GetKind() == other.GetKind();
+  }
+
+  public override int GetHashCode() {
+    string   keyName = Name;
+    TypeKind keyKind = GetKind();
+
+    int result = (keyName + keyKind.ToString()).GetHashCode();
+    return result;
+  }
+}

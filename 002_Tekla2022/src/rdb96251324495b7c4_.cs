@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+
+internal sealed class GeometryHelpers
+{
+    public static bool IsInvalidDouble(double value)
+    {
+        if (double.IsInfinity(value))
+        {
+            return true;
+        }
+
+        return double.IsNaN(value);
+    }
+
+    public static bool IsInvalidPoint(Point2D point)
+    {
+        if (IsInvalidDouble(point.X))
+        {
+            return true;
+        }
+
+        return IsInvalidDouble(point.Y);
+    }
+
+    public static AffineTransform CreateBuilder()
+    {
+        AffineTransform transform = new AffineTransform();
+        transform.Reset();
+        return transform;
+    }
+
+    public static BoundingBox3 BuildPolyline(List<Point2D> points)
+    {
+        BoundingBox3 box = new BoundingBox3();
+        foreach (Point2D point in points)
+        {
+            box.Extend(point);
+        }
+
+        return box;
+    }
+
+    public static BoundingBox3 CreateRectangle(double x, double y, double width, double height)
+    {
+        return new BoundingBox3(new Point2D(x, y), new Point2D(x + width, y + height));
+    }
+
+    public static BoundingBox3 TranslateShape(BoundingBox3 box, AffineTransform transform)
+    {
+        return new BoundingBox3(transform.TransformPoint(box.Min), transform.TransformPoint(box.Max));
+    }
+} // GeometryHelpers

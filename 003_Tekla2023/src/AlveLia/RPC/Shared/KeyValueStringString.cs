@@ -1,0 +1,10 @@
+namespace Calbedex.Plugins.Core.RPC
+{
+    public class KeyValueStringString
+    {
+        public string Key { get; set; }
+
+        public string Value { get; set; }
+    }
+
+}

@@ -1,0 +1,8 @@
+namespace TalbeZa.SharedClientServices
+{
+    public class Language
+    {
+        public string LanguageKey;
+        public string LanguageValue;
+    }
+}

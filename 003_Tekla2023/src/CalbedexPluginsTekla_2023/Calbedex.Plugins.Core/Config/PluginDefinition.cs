@@ -1,0 +1,31 @@
+using Calbedex.Plugins.Core.Client.Shared.Models;
+using Calbedex.Plugins.Core.Validation.VersionValidation;
+
+namespace Calbedex.Plugins.Core.Config
+{
+    internal class PluginDefinition
+    {
+        public ConfigCollection<string> PluginConfigurations = new ConfigCollection<string>();
+
+        public CadProgram Type { get; set; }
+
+        public PluginVersion Version { get; set; }
+
+        public PluginConfigurationValidity ConfigValidity { get; set; }
+
+        public PluginDefinition(CadProgram type, PluginVersion version)
+        {
+            Type = type;
+            Version = version;
+        }
+
+        public enum PluginConfigurationValidity
+        {
+            VersionExactly,
+            VersionOrHigher,
+            VersionOrLower,
+            HigherThanVersion,
+            LowerThanVersion
+        }
+    }
+}

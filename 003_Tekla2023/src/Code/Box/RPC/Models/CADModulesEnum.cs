@@ -1,0 +1,12 @@
+namespace PluginCore.RPC
+{
+    public enum CADModulesEnum
+    {
+        Comments = 1,
+        Upload = 2,
+        ClashDetection = 3,
+        ModelSelection = 4,
+        ModelValidation = 5,
+    }
+
+}

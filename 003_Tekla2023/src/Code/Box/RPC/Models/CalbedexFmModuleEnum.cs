@@ -1,0 +1,28 @@
+namespace PluginCore.RPC
+{
+    public enum CalbedexFmModuleEnum
+    {
+        Unknown = 0,
+        BuildingArchive = 1,
+        SpaceManagement = 2,
+        LeaseManagement = 3,
+        Documentation = 4,
+        BuildingInspection = 6,
+        UserAdministration = 7,
+        BuildingParts = 8,
+        PreventiveMaintenance = 9,
+        Energy = 10,
+        EvacuationPlan = 11,
+        HelpDesk = 12,
+        Economy = 13,
+        CompanyAdministration = 14,
+        Projects = 15,
+        Dashboard = 16,
+        InventoryManagement = 17,
+        Location = 18,
+        AwsAdministration = 97,
+        Settings = 98,
+        System = 99
+    }
+
+}

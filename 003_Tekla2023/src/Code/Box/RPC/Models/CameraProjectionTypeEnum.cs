@@ -1,0 +1,10 @@
+namespace PluginCore.RPC
+{
+    public enum CameraProjectionTypeEnum
+    {
+        None = 0,
+        Perspective = 1,
+        Orthographic = 2,
+    }
+
+}

@@ -1,0 +1,8 @@
+namespace PluginCore.RPC.Models
+{
+    public class ClippingPlane
+    {
+        public ModelInfo Location;
+        public ModelInfo Direction;
+    }
+}

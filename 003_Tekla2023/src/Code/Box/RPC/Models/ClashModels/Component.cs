@@ -1,0 +1,11 @@
+using System.ComponentModel;
+using System.Windows.Markup;
+
+namespace PluginCore.RPC.Models
+{
+    public class Component
+    {
+        public string IfcGuid;
+        public string UniqueID;
+    }
+}

@@ -1,0 +1,11 @@
+namespace PluginCore.RPC.Models.ClashModels
+{
+    public enum ClashTestType
+    {
+        Hard = 0,
+        HardConservative = 1,
+        Clearance = 2,
+        Duplicate = 3,
+        Custom = 4
+    }
+}

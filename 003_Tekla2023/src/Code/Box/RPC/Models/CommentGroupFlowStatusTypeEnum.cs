@@ -1,0 +1,16 @@
+namespace PluginCore.RPC
+{
+    public enum CommentGroupFlowStatusTypeEnum
+    {
+        Undefined = 0,
+        New = 1,
+        HasBeenActioned = 2,
+        ShallBeActioned = 4,
+        Closed_Approved = 5,
+        Closed_Rejected = 6,
+        NotActioned = 7,
+        Active = 8,
+        Closed = 9,
+    }
+
+}

@@ -1,0 +1,9 @@
+namespace PluginCore.RPC
+{
+    public enum CommentStatusTypeEnum
+    {
+        open = 0,
+        closed = 1
+    }
+
+}

@@ -1,0 +1,10 @@
+namespace PluginCore.RPC
+{
+    public enum LocationImageTypeEnum
+    {
+        Location3D = 0,
+        Location2DNear = 1,
+        Location2DOverview = 2
+    }
+
+}

@@ -1,0 +1,18 @@
+using PluginCore.RPC;
+
+namespace PluginCore.Upload.RPC.Models
+{
+    enum CustomPropertyId
+    {
+        IfcModelPropertyConfig = -998,
+        ActiveViewPropertyId = -997,
+        BoxFolderPropertyConfig = -996,
+        CalbedexLevel = -995,
+        Discipline = -994,
+        Subdiscipline = -993,
+        DrawingNumber = -992,
+        FileName = -991,
+        FileVersion = -990,
+        UploadDate = -989
+    }
+}

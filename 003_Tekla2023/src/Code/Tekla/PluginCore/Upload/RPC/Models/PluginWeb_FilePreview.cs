@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using PluginCore.RPC;
+
+namespace PluginCore.Upload.RPC.Models
+{
+    class PluginWeb_FilePreview
+    {
+        public PostLocationImage Image;
+        public List<KeyValueStringString> DisplayProperties;
+    }
+}

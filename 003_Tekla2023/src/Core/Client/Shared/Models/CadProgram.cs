@@ -1,0 +1,11 @@
+namespace Calbedex.Plugins.Core.Client.Shared.Models
+{
+    public enum CadProgram : int
+    {
+        Unknown = 0,
+        Revit = 1,
+        ArchiCad = 2,
+        Navisworks = 3,
+        Tekla = 4,
+    }
+}

@@ -1,0 +1,13 @@
+namespace Calbedex.Plugins.Core.Logging
+{
+    internal enum LogLevel : int
+    {
+        Trace = 0,
+        Debug = 1,
+        Info = 2,
+        Warn = 3,
+        Error = 4,
+        Fatal = 5,
+        None = 6,
+    }
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using Calbedex.Plugins.Core.Client.Shared.Models;
+using Calbedex.Plugins.Core.Upload.RPC.Models;
+
+internal interface IMappingDataSource
+{
+    List<PluginWeb_File> GetMappingFiles();
+
+    List<KeyValueRpc_IdString> GetSourceProperties();
+
+    List<KeyValueRpc_IdString> GetTargetProperties();
+
+    List<KeyValueStringString> GetPropertyValuesOnFiles(List<string> files, string nativeCadName, LongId ownerCloudPropertyId);
+
+    List<KeyValueRpc_IdString> GetSavedMappings();
+
+    List<KeyValueRpc_IdString> GetSavedUserInputMappings();
+
+    bool RevertMappingToInitialState();
+}

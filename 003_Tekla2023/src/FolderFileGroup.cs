@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+
+internal sealed class FolderFileGroup : FolderBase
+{
+    private long? folderId;
+    private List<ProjectFile> files;
+
+    public long? FolderID
+    {
+        get => folderId;
+        set => folderId = value;
+    }
+
+    public List<ProjectFile> Files
+    {
+        get => files;
+        set => files = value;
+    }
+}

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+internal sealed class PolygonGeometry2 : GeometryBase
+{
+    private List<double[]> coordinates;
+    public PolygonGeometry2(List<double[]> coordinates)
+    {
+        thh = StringTable.nyb(-260635497);
+        Coordinates = coordinates;
+    }
+    [Newtonsoft.Json.JsonPropertyAttribute("coordinates")]
+    public List<double[]> Coordinates
+    {
+        get
+        {
+            return coordinates;
+        }
+        set
+        {
+            coordinates = value;
+        }
+    }
+}

@@ -1,0 +1,3 @@
+internal sealed class ConfigurationHost : BaseValidator<RequestState>
+{
+}

@@ -1,0 +1,4 @@
+internal sealed class UserProfile : OperationResult
+{
+    public NamedRecord2 UserDiscipline { get; set; }
+}

@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+internal static class TypeExtensions
+{
+    public static bool IsReferenceClass(this Type type)
+    {
+        return type.IsClass;
+    }
+
+    public static bool IsGenericKind(this Type type)
+    {
+        return type.IsGenericType;
+    }
+
+    public static bool IsEnumType(this Type type)
+    {
+        return type.IsEnum;
+    }
+
+    public static bool IsArrayType(this Type type)
+    {
+        return type.IsArray;
+    }
+
+    public static bool IsPublicType(this Type type)
+    {
+        return type.IsPublic;
+    }
+
+    public static Type GetFirstGenericArgument(this Type type)
+    {
+        return type.GetGenericArguments()[0];
+    }
+
+    public static IEnumerable<PropertyInfo> GetPublicInstanceProperties(this Type type)
+    {
+        return type.GetProperties(BindingFlags.Instance | BindingFlags.Public);
+    }
+
+    public static IEnumerable<FieldInfo> GetPublicInstanceFields(this Type type)
+    {
+        return type.GetFields(BindingFlags.Instance | BindingFlags.Public);
+    }
+}

@@ -1,0 +1,13 @@
+internal static class LabelProvider
+
+{
+
+    internal static string GetDefaultLabel()
+
+    {
+
+        return @"error=asdasdasdasdasdasdasd";
+
+    }
+
+}

@@ -1,0 +1,10 @@
+internal sealed class ImportResult
+{
+    public string FileGuid { get; set; }
+
+    public string Warning { get; set; }
+
+    public string Error { get; set; }
+
+    public string ServerError { get; set; }
+}

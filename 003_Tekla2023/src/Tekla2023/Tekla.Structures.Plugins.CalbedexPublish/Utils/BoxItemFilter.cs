@@ -1,0 +1,7 @@
+internal sealed class BoxItemFilter : BaseValidator<BoxItem>
+{
+    private bool IsEnabled(BoxItem item)
+    {
+        return Flags2.IsEnabled();
+    }
+}

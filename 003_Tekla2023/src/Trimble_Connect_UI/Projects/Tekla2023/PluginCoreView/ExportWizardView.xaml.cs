@@ -1,0 +1,798 @@
+using PluginCore;
+using PluginCore.RPC;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace App.Wizard
+{
+	public sealed partial class ExportWizardView : UserControl, IExportStep, IChangeNotifier
+	{
+		public sealed class ExportWizardModel : ViewModelBase, IChangeNotifier
+		{
+			private List<object> sites;
+
+			private List<object> buildings;
+
+			private List<object> buildingModels;
+
+			private object selectedSite;
+
+			private object selectedBuilding;
+
+			private object selectedModelItem;
+
+			private bool sitesEnabled;
+
+			private bool buildingsEnabled;
+
+			private bool buildingModelsEnabled;
+
+			private bool nextEnabled;
+
+			private string accountRestrictions;
+
+			private string message;
+
+			private ExportSettings exportSettings;
+
+			private EventHandler changeHandlers;
+
+			private DrawingExport options;
+
+			public string ExportKey;
+
+			public string ExportName;
+
+			public sealed class BuildingModelItem
+			{
+				private string fileName;
+
+				public bool IsSurroundings;
+
+				public string ModelName;
+
+				public ViewBuildingModel BuildingModel;
+
+				public string FileName { get => this.fileName; set => this.fileName = value; }
+			}
+
+			private AsyncOperation asyncOperation = AsyncOperationManager.CreateOperation(null);
+
+			public ExportWizardModel()
+			{
+				this.sites = new List<object>();
+				this.buildings = new List<object>();
+				this.buildingModels = new List<object>();
+			}
+
+			public void AddChangeHandler(EventHandler handler)
+			{
+				EventHandler previous;
+				EventHandler current;
+				do
+				{
+					previous = this.changeHandlers;
+					EventHandler combined = (EventHandler)Delegate.Combine(previous, handler);
+					current = Interlocked.CompareExchange(ref this.changeHandlers, combined, previous);
+				}
+				while ((object)current != previous);
+			}
+
+			public void RemoveChangeHandler(EventHandler handler)
+			{
+				EventHandler previous;
+				EventHandler current;
+				do
+				{
+					previous = this.changeHandlers;
+					EventHandler removed = (EventHandler)Delegate.Remove(previous, handler);
+					current = Interlocked.CompareExchange(ref this.changeHandlers, removed, previous);
+				}
+				while ((object)current != previous);
+			}
+
+			public DrawingExport Options { get => this.options; set => this.options = value; }
+
+			public List<object> Sites
+			{
+				get
+				{
+					return this.sites;
+				}
+				set
+				{
+					if (this.sites != value)
+					{
+						this.sites = value;
+						this.__n01f8377781a4c85cc7a54912("Sites");
+					}
+				}
+			}
+
+			public string AccountRestrictions
+			{
+				get
+				{
+					return this.accountRestrictions;
+				}
+				set
+				{
+					if (this.accountRestrictions != value)
+					{
+						this.accountRestrictions = value;
+						this.__n01f8377781a4c85cc7a54912("AccountRestrictions");
+					}
+				}
+			}
+
+			public List<object> Buildings
+			{
+				get
+				{
+					return this.buildings;
+				}
+				set
+				{
+					if (this.buildings != value)
+					{
+						this.buildings = value;
+						this.__n01f8377781a4c85cc7a54912("Buildings");
+					}
+				}
+			}
+
+			public List<object> BuildingModels
+			{
+				get
+				{
+					return this.buildingModels;
+				}
+				set
+				{
+					if (this.buildingModels != value)
+					{
+						this.buildingModels = value;
+						this.__n01f8377781a4c85cc7a54912("BuildingModels");
+					}
+				}
+			}
+
+			public bool SitesEnabled
+			{
+				get
+				{
+					return this.sitesEnabled;
+				}
+				set
+				{
+					if (this.sitesEnabled != value)
+					{
+						this.sitesEnabled = value;
+						this.__n01f8377781a4c85cc7a54912("SitesEnabled");
+					}
+				}
+			}
+
+			public bool BuildingsEnabled
+			{
+				get
+				{
+					return this.buildingsEnabled;
+				}
+				set
+				{
+					if (this.buildingsEnabled != value)
+					{
+						this.buildingsEnabled = value;
+						this.__n01f8377781a4c85cc7a54912("BuildingsEnabled");
+					}
+				}
+			}
+
+			public bool BuildingModelsEnabled
+			{
+				get
+				{
+					return this.buildingModelsEnabled;
+				}
+				set
+				{
+					if (this.buildingModelsEnabled != value)
+					{
+						this.buildingModelsEnabled = value;
+						this.__n01f8377781a4c85cc7a54912("ModelsEnabled");
+					}
+				}
+			}
+
+			public ExportSettings ExportSettings
+			{
+				get
+				{
+					return this.exportSettings;
+				}
+				set
+				{
+					if (this.exportSettings != value)
+					{
+						this.exportSettings = value;
+						this.__n01f8377781a4c85cc7a54912("ExportSettings");
+					}
+				}
+			}
+
+			public bool NextEnabled
+			{
+				get
+				{
+					return this.nextEnabled;
+				}
+				set
+				{
+					if (this.nextEnabled != value)
+					{
+						this.nextEnabled = value;
+						this.__n01f8377781a4c85cc7a54912("NextEnabled");
+						this.__n01f8377781a4c85cc7a54912("OkEnabled");
+						this.asyncOperation.Post(delegate
+						{
+							EventHandler eventHandler = this.changeHandlers;
+							eventHandler?.Invoke(null, null);
+						}, null);
+					}
+				}
+			}
+
+			public object SelectedSite
+			{
+				get
+				{
+					return this.selectedSite;
+				}
+				set
+				{
+					if (this.selectedSite != value)
+					{
+						this.selectedSite = value;
+						this.__n01f8377781a4c85cc7a54912("SelectedSite");
+					}
+				}
+			}
+
+			public object SelectedBuilding
+			{
+				get
+				{
+					return this.selectedBuilding;
+				}
+				set
+				{
+					if (this.selectedBuilding != value)
+					{
+						this.selectedBuilding = value;
+						this.__n01f8377781a4c85cc7a54912("SelectedBuilding");
+					}
+				}
+			}
+
+			public object SelectedModelItem
+			{
+				get
+				{
+					return this.selectedModelItem;
+				}
+				set
+				{
+					if (this.selectedModelItem != value)
+					{
+						this.selectedModelItem = value;
+						this.__n01f8377781a4c85cc7a54912("SelectedModelItem");
+						this.__n01f8377781a4c85cc7a54912("ModelDetailText");
+					}
+				}
+			}
+
+			public string Message
+			{
+				get
+				{
+					return this.message;
+				}
+				set
+				{
+					if (this.message != value)
+					{
+						this.message = value;
+						this.__n01f8377781a4c85cc7a54912("Message");
+					}
+				}
+			}
+
+			internal override void LoadSites(object state)
+			{
+				ExportSettings exportSettings = null;
+				this.ExportKey = Options.ProjectName;
+				this.ExportName = FolderLookup.iac(Options.Model);
+				MappingService mappingService = Options.CreateIdentity();
+				try
+				{
+					try
+					{
+						exportSettings = mappingService.eog(0, this.ExportKey, this.ExportName);
+					}
+					catch (Exception)
+					{
+					}
+					ExportSettings = exportSettings;
+					List<object> list = new List<object>();
+					ViewSite[] array;
+					try
+					{
+						array = mappingService.eol().ToArray();
+						if (array.Length > 1)
+						{
+							list.Add(new HeaderItem<string>(""));
+						}
+						else if (array.Length == 0)
+						{
+							list.Add(new HeaderItem<string>(""));
+						}
+						list.AddRange(array);
+					}
+					catch (Exception)
+					{
+						list.Add(new HeaderItem<string>(""));
+					}
+					object selectedSite = list[0];
+					if (exportSettings != null && exportSettings.SelectedSiteID != 0)
+					{
+						foreach (object item in list)
+						{
+							if (item is ViewSite)
+							{
+								ViewSite viewSite = item as ViewSite;
+								if (viewSite.ID == exportSettings.SelectedSiteID)
+								{
+									selectedSite = viewSite;
+									break;
+								}
+							}
+						}
+					}
+					foreach (object item2 in list)
+					{
+						if (!(item2 is ViewSite viewSite2))
+						{
+							continue;
+						}
+						StringBuilder stringBuilder = new StringBuilder();
+						ViewSiteApplicationTypeEnum[] array2 = viewSite2.Applications.Distinct().ToArray();
+						foreach (ViewSiteApplicationTypeEnum viewSiteApplicationTypeEnum in array2)
+						{
+							if (stringBuilder.Length > 0)
+							{
+								stringBuilder.Append("/");
+							}
+							string value = viewSiteApplicationTypeEnum.ToString().Replace("MultipoleGroundingSystem", "MPGS").Replace("LightingProtection", "LightPro")
+								.Replace("LightningProtection", "LightPro");
+							stringBuilder.Append(value);
+						}
+						if (stringBuilder.Length > 0)
+						{
+							viewSite2.Name = stringBuilder.ToString() + ": " + viewSite2.Name;
+						}
+					}
+					SelectedSite = selectedSite;
+					Sites = list;
+					if (exportSettings != null)
+					{
+						AccountRestrictions = exportSettings.ModelConflictMessage;
+					}
+				}
+				catch (Exception ex)
+				{
+					ErrorReporter.huf(ex, mappingService);
+				}
+				SitesEnabled = true;
+			}
+
+			internal void LoadBuildingsAsync(object state)
+			{
+				if (!(this.SelectedSite is ViewSite))
+				{
+					return;
+				}
+				ViewSite viewSite = (ViewSite)this.SelectedSite;
+				MappingService mappingService = Options.CreateIdentity();
+				ExportSettings exportSettings = null;
+				try
+				{
+					exportSettings = mappingService.eog(viewSite.ID, this.ExportKey, this.ExportName);
+				}
+				catch
+				{
+				}
+				ExportSettings = exportSettings;
+				if (ExportSettings != null)
+				{
+					AccountRestrictions = ExportSettings.ModelConflictMessage;
+				}
+				ViewBuilding[] array;
+				try
+				{
+					array = mappingService.eoj(viewSite.ID).ToArray();
+				}
+				catch
+				{
+					array = null;
+				}
+				List<object> list = new List<object>();
+				if (array == null)
+				{
+					list.Add(new HeaderItem<string>(""));
+				}
+				else
+				{
+					if (array.Length > 1)
+					{
+						list.Add(new HeaderItem<string>(""));
+					}
+					else if (array.Length == 0)
+					{
+						list.Add(new HeaderItem<string>(""));
+					}
+					list.AddRange(array);
+				}
+				object selectedBuilding = list[0];
+				if (exportSettings != null && exportSettings.SelectedBuildingID != 0)
+				{
+					foreach (object item in list)
+					{
+						if (item is ViewBuilding)
+						{
+							ViewBuilding viewBuilding = item as ViewBuilding;
+							if (viewBuilding.BuildingID == exportSettings.SelectedBuildingID)
+							{
+								selectedBuilding = viewBuilding;
+								break;
+							}
+						}
+					}
+				}
+				SelectedBuilding = selectedBuilding;
+				Buildings = list;
+				BuildingsEnabled = true;
+			}
+
+			internal void RefreshExportSettings(object state)
+			{
+				MappingService mappingService = Options.CreateIdentity();
+				this.NextEnabled = (this.SelectedModelItem is BuildingModelItem);
+				ViewBuildingModel viewBuildingModel = (this.NextEnabled ? ((BuildingModelItem)this.SelectedModelItem).BuildingModel : null);
+				ViewSite viewSite = SelectedSite as ViewSite;
+				ExportSettings exportSettings = null;
+				try
+				{
+					exportSettings = mappingService.eog(viewSite?.ID ?? 0, this.ExportKey, this.ExportName, viewBuildingModel?.ID ?? 0);
+				}
+				catch
+				{
+					AccountRestrictions = "";
+				}
+				ExportSettings = exportSettings;
+				if (exportSettings != null)
+				{
+					AccountRestrictions = exportSettings.ModelConflictMessage;
+				}
+			}
+
+			internal static void NormalizeFileName(BuildingModelItem item, bool stripSuffix)
+			{
+				string text = "_IFC_";
+				if (item.FileName.Contains(text) & stripSuffix)
+				{
+					item.FileName = item.FileName.Substring(0, item.FileName.IndexOf(text));
+				}
+				if (item.ModelName != "<root>" && item.ModelName != string.Empty)
+				{
+					item.FileName = item.FileName + text + item.ModelName;
+				}
+			}
+
+			internal void LoadBuildingModelsAsync(object state)
+			{
+				List<ViewBuildingModel> list = null;
+				if (!(this.SelectedBuilding is ViewBuilding))
+				{
+					return;
+				}
+				ViewBuilding viewBuilding = (ViewBuilding)this.SelectedBuilding;
+				MappingService mappingService = Options.CreateIdentity();
+				try
+				{
+					list = mappingService.eod(viewBuilding.BuildingID);
+				}
+				catch
+				{
+					list = null;
+				}
+				Options.SetIncludeDimensions(mappingService.eok(viewBuilding.BuildingID).LevelsAllowed);
+				List<object> list2 = new List<object>();
+				object obj = null;
+				if (list == null)
+				{
+					list2.Add(new PlaceholderItem<string>(""));
+				}
+				else
+				{
+					List<BuildingModelItem> list3 = new List<BuildingModelItem>();
+					foreach (ViewBuildingModel item in list)
+					{
+						BuildingModelItem modelItem = new BuildingModelItem
+						{
+							BuildingModel = item,
+							FileName = ((item.MainUpload != null) ? item.MainUpload.FileName : null),
+							ModelName = item.Name,
+							IsSurroundings = item.Surroundings
+						};
+						if (string.IsNullOrEmpty(modelItem.FileName))
+						{
+							modelItem.FileName = "";
+							if (obj == null)
+							{
+								obj = modelItem;
+							}
+						}
+						NormalizeFileName(modelItem, stripSuffix: false);
+						list3.Add(modelItem);
+					}
+					if (list3.Count > 0)
+					{
+						list2.Add(new PlaceholderItem<string>(""));
+					}
+					if (list3.All((BuildingModelItem existing) => existing.FileName != this.ExportName))
+					{
+						list2.Add(new BuildingModelItem
+						{
+							FileName = "",
+							ModelName = null,
+							IsSurroundings = false,
+							BuildingModel = null
+						});
+					}
+					list2.AddRange(list3);
+				}
+				if (obj == null)
+				{
+					obj = list2[0];
+				}
+				if (ExportSettings != null && ExportSettings.SelectedModelID != 0)
+				{
+					foreach (object item2 in list2)
+					{
+						ViewBuildingModel buildingModel = (item2 as BuildingModelItem)?.BuildingModel;
+						if (buildingModel != null && buildingModel.ID == ExportSettings.SelectedModelID)
+						{
+							obj = item2;
+							break;
+						}
+					}
+				}
+				SelectedModelItem = obj;
+				BuildingModels = list2;
+				BuildingModelsEnabled = true;
+				RefreshExportSettings(null);
+			}
+		}
+
+		public sealed class MessageEventArgs : EventArgs
+		{
+			private string message;
+
+			public string Message { get => this.message; set => this.message = value; }
+		}
+
+		private readonly bool isInitialized;
+
+		public EventHandler<MessageEventArgs> MessageRaised;
+
+		public ExportWizardView()
+		{
+			InitializeComponent();
+			if (!DesignerProperties.GetIsInDesignMode(this))
+			{
+				ExportWizardModel model = new ExportWizardModel();
+				base.DataContext = model;
+				GetViewModel().AddChangeHandler(OnModelChanged);
+			}
+		}
+
+		public event ChangedHandler Completed;
+
+		public event EventHandler StateChanged;
+
+		public DrawingExport Options
+		{
+			get
+			{
+				return GetViewModel().Options;
+			}
+			set
+			{
+				if (GetViewModel() != null)
+				{
+					GetViewModel().Options = value;
+				}
+			}
+		}
+
+		public void NoOpHook()
+		{
+		}
+
+		public string Title => "IFC";
+
+		public ExportWizardModel GetViewModel()
+		{
+			return (ExportWizardModel)base.DataContext;
+		}
+
+		public void SetViewModel(ExportWizardModel model)
+		{
+			base.DataContext = model;
+		}
+
+		public bool NextEnabled => GetViewModel().NextEnabled;
+
+		public bool GetIsInitialized()
+		{
+			return this.isInitialized;
+		}
+
+		public void NoOpPlaceholder()
+		{
+		}
+
+		public void RunExport()
+		{
+			if (this.Completed != null)
+			{
+				int iD = ((ViewSite)GetViewModel().SelectedSite).ID;
+				string proxyUrl = ((ViewSite)GetViewModel().SelectedSite).ProxyUrl;
+				int adminSiteRightsID = ((ViewSite)GetViewModel().SelectedSite).AdminSiteRightsID;
+				int buildingID = ((ViewBuilding)GetViewModel().SelectedBuilding).BuildingID;
+				int baseID = ((ViewBuilding)GetViewModel().SelectedBuilding).BaseID;
+				ExportWizardModel.BuildingModelItem modelItem = (ExportWizardModel.BuildingModelItem)GetViewModel().SelectedModelItem;
+				int selectedModelID = ((modelItem.BuildingModel != null) ? modelItem.BuildingModel.ID : 0);
+				string text = modelItem.BuildingModel?.MainUpload?.ExternalID;
+				if (text != null && text != GetViewModel().ExportKey)
+				{
+					MessageBox.Show("You are exporting to a model that is linked to a different F360 file. Continuing will disassociate the previously used Revit file and model, which could cause syncing problems. To prevent this issue, please open the original file and model to upload your changes, or copy the model to associate new Revit files and models to the Exported IFC model.");
+					return;
+				}
+				MappingService mappingService = Options.CreateIdentity();
+				BuildingModelSelection buildingModelSelection = mappingService.eop(iD, buildingID, selectedModelID, GetViewModel().ExportKey, GetViewModel().ExportName);
+				if (buildingModelSelection == null)
+				{
+					AppInfo.DialogHandle dialogHandle = AppInfo.GetMessageService().ffk("Unable to validate input.", null, false, false);
+					AppInfo.GetMessageService().ffp(dialogHandle, null);
+					return;
+				}
+				string buildingModelExternalId = buildingModelSelection.BuildingModelExternalId;
+				if (buildingModelExternalId != null && buildingModelExternalId.Trim() == string.Empty)
+				{
+					buildingModelExternalId = null;
+				}
+				string text2 = buildingModelExternalId ?? Guid.NewGuid().ToString();
+				DrawingExportSettings drawingExportSettings = mappingService.eof(buildingID, selectedModelID);
+				if (drawingExportSettings.BuildingModel?.MainUpload?.GeometrySelection != null)
+				{
+					Options.LoadFromXml(drawingExportSettings.BuildingModel.MainUpload.GeometrySelection);
+				}
+				if (buildingModelSelection.ShowMsgBox)
+				{
+					MessageBoxResult messageBoxResult = MessageBox.Show(buildingModelSelection.DisplayMessage, buildingModelSelection.Title, MessageBoxButton.YesNo);
+					if (messageBoxResult == MessageBoxResult.No)
+					{
+						return;
+					}
+				}
+				Options.PageCount = iD;
+				Options.Description = proxyUrl;
+				Options.ViewCount = adminSiteRightsID;
+				Options.DrawingCounter = buildingID;
+				Options.ViewCounter = baseID;
+				Options.PartCounter = selectedModelID;
+				Options.Author = buildingModelExternalId;
+				Options.Revision = text;
+				Options.ExportFolder = modelItem.ModelName;
+				if (!string.IsNullOrWhiteSpace(Options.ProjectTitle))
+				{
+					try
+					{
+						BoxClient boxClient = new BoxClient(Options.DrawingName, 0, Options.ProjectTitle);
+						Options.CadSettings = boxClient.fbi(adminSiteRightsID, selectedModelID);
+					}
+					catch (Exception ex)
+					{
+						if (ex is BoxClient.ServiceException)
+						{
+							MessageBox.Show(ex.Message);
+						}
+						if (ex is BoxClient.CancelledException)
+						{
+							MessageBox.Show("Unable to connect to this site.");
+						}
+						else
+						{
+							MessageBox.Show("Unable to validate input.");
+						}
+						return;
+					}
+				}
+				Options.len = text2;
+				this.Completed();
+			}
+		}
+
+		public void BeginLoadSites()
+		{
+			GetViewModel().Sites = new List<object>();
+			GetViewModel().SitesEnabled = false;
+			ThreadPool.QueueUserWorkItem(GetViewModel().LoadSites, Dispatcher);
+		}
+
+		protected void OnMessageRaised(object sender, MessageEventArgs e)
+		{
+			EventHandler<MessageEventArgs> eventHandler = this.MessageRaised;
+			eventHandler?.Invoke(this, e);
+		}
+
+		private void OnModelChanged(object sender, EventArgs e)
+		{
+			if (this.StateChanged != null)
+			{
+				this.StateChanged(sender, e);
+			}
+		}
+
+		private void OnSiteSelectionChanged(object sender, SelectionChangedEventArgs e)
+		{
+			GetViewModel().Buildings = new List<object>();
+			GetViewModel().BuildingsEnabled = false;
+			GetViewModel().BuildingModels = new List<object>();
+			GetViewModel().BuildingModelsEnabled = false;
+			GetViewModel().NextEnabled = false;
+			ThreadPool.QueueUserWorkItem(GetViewModel().LoadBuildingsAsync);
+		}
+
+		private void OnBuildingSelectionChanged(object sender, SelectionChangedEventArgs e)
+		{
+			GetViewModel().BuildingModels = new List<object>();
+			GetViewModel().BuildingModelsEnabled = false;
+			Options.KeepOrigin = false;
+			GetViewModel().NextEnabled = false;
+			ThreadPool.QueueUserWorkItem(GetViewModel().LoadBuildingModelsAsync);
+		}
+
+		private void OnModelSelectionChanged(object sender, SelectionChangedEventArgs e)
+		{
+			if (e.AddedItems.Count > 0)
+			{
+				ThreadPool.QueueUserWorkItem(GetViewModel().RefreshExportSettings);
+			}
+		}
+
+		private void OnHelpLinkClick(object sender, RoutedEventArgs e)
+		{
+			Process.Start("https://community.trimble.com/spaces/71/tekla-structures-plugin-archive/pages/1072");
+		}
+	}
+}

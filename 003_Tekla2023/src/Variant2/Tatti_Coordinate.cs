@@ -1,0 +1,20 @@
+using Newtonsoft.Json;
+using System.Collections.Generic;
+
+internal sealed class PolygonGeometry : GeometryBase
+{
+    private List<double[]> coordinates_;
+
+    public PolygonGeometry(List<double[]> coordinates)
+    {
+        type = "Point";
+        this.Coordinates = coordinates;
+    }
+
+    [JsonProperty("coordinates")]
+    public List<double[]> Coordinates
+    {
+        get => coordinates_;
+        set => coordinates_ = value;
+    }
+}

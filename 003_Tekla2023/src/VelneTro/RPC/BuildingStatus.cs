@@ -1,0 +1,12 @@
+using PluginCore.Message;
+
+namespace PluginCore.RPC
+{
+    public class BuildingStatus
+    {
+        public string Name { get; set; }
+        public BuildingStatusEnum Status { get; set; }
+        public string StatusDetail { get; set; }
+        public int SiteRightsID { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using System.Xml.Linq;
+
+internal sealed class XmlElementSource : ElementBase
+{
+    public override string GetLabel() => StringTable.nyb(-260659827);
+
+    public override XElement BuildElement() => base.BuildElement();
+}

@@ -1,0 +1,10 @@
+namespace Calbedex.Plugins.Core.Client.Build.Models
+{
+    public class FileNameValidationResult
+    {
+        public string FileGuid { get; set; }
+        public string Warning { get; set; }
+        public string Error { get; set; }
+        public string ServerError { get; set; }
+    }
+}

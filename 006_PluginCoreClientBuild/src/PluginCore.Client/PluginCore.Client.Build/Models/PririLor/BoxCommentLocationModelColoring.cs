@@ -1,0 +1,12 @@
+using System.Reflection;
+
+namespace Calbedex.Plugins.Core.Client.Build.Models.PririLor
+{
+    [Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = true)]
+    public class BoxCommentLocationModelColoring
+    {
+        public string AuthoringToolId { get; set; }
+        public string IfcGuid { get; set; }
+        public string Color { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Xml.Linq;
+using CalbedexShared.RPC.BaseClient;
+
+namespace Calbedex.Plugins.Core.Client.Shared.Exceptions
+{
+    public class MultifactorAuthenticationRequiredException : ServerException
+    {
+        public MultifactorAuthenticationRequiredException(string msg, XElement command, string url) : base("MFARequired", msg, command, url) { }
+    }
+}

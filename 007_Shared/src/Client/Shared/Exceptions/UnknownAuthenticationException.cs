@@ -1,0 +1,13 @@
+using System.Xml.Linq;
+using CalbedexShared.RPC.BaseClient;
+
+namespace Calbedex.Plugins.Core.Client.Shared.Exceptions
+{
+    public class UnknownAuthenticationException : ServerException
+    {
+        public UnknownAuthenticationException(string msg, XElement command, string url) : base("UnknownAuthentication", msg,
+            command, url)
+        {
+        }
+    }
+}

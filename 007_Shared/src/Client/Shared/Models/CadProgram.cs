@@ -1,0 +1,10 @@
+namespace Calbedex.Plugins.Core.Client.Shared.Models
+{
+    public enum CadProgram
+    {
+        Revit = 1,
+        ArchiCad = 2,
+        Navisworks = 3,
+        Tekla = 4,
+    }
+}

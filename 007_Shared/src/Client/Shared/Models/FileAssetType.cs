@@ -1,0 +1,11 @@
+namespace Calbedex.Plugins.Core.Client.Shared.Models
+{
+    public enum FileAssetType
+    {
+        None = 0,
+        View = 1,
+        Drawing = 2,
+        Model = 3,
+        IFC = 4
+    }
+}

@@ -1,0 +1,14 @@
+namespace Calbedex.Plugins.Core.Comments.Models.ClashModels
+{
+    using System;
+
+    internal class ClashTestModel
+    {
+        public string TestName;
+        public double Tolerance;
+        public int TotalClashes;
+        public ClashTestType TestType;
+        public ClashTestStatus TestStatus;
+        public DateTime LastTimeTestRan;
+    }
+}

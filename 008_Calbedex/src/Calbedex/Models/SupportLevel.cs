@@ -1,0 +1,11 @@
+namespace ChangeSummary
+{
+    internal enum SupportLevel
+    {
+        Supported,
+        Deprecated, 
+        Unsupported,
+        NoConfig
+    }
+
+}

@@ -1,0 +1,13 @@
+namespace Calbedex.Plugins.Core.RPC
+{
+    using System.Collections.Generic;
+
+    public class FmUploadData
+    {
+        public List<int> BuildingModelIds;
+        public int BuildingBaseId;
+        public int BaseBuildingModelId;
+        public List<RoomLevelMapping> RoomLevelMappings;
+        public Commit3d BIMData;
+    }
+}

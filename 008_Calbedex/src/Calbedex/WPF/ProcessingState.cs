@@ -1,0 +1,15 @@
+namespace ChangeSummary
+{
+    public enum ProcessingState
+    {
+        InvalidValue = 0,
+        Empty = 1,
+        ProcessingModels = 2,
+        ProcessingPreview = 3,
+        AwaitingAcceptance = 4,
+        ProcessingFull = 5,
+        Failed = 6,
+        Ready = 7
+    }
+
+}

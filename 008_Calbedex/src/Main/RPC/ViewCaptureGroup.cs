@@ -1,0 +1,8 @@
+namespace PluginCore.RPC
+{
+    public class ViewCaptureGroup
+    {
+        public int ID { get; set; }
+        public string Name { get; set; }
+    }
+}

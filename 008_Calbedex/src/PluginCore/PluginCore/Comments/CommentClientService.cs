@@ -1,0 +1,9 @@
+using PluginCore.Shared.Services;
+
+namespace PluginCore.Comments
+{
+    internal class CommentClientService : BaseClientService
+    {
+        public override string ClientServiceNamespace => "CommentClientService";
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+
+namespace PluginCore.RPC
+{
+    public class PririLorProperty
+    {
+        public int PropertyDefinitionMasterID { get; set; }
+        public PropertyTypeEnum PropertyType { get; set; }
+        public string DummyString { get; set; }
+        public DateTime? DummyDateTime { get; set; }
+        public List<string> DropdownValues { get; set; }
+        public string PropertyName { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace PluginCore.RPC
+{
+    public class KeyValueShared
+    {
+        public string Key { get; set; }
+        public string Value { get; set; }
+    }
+}

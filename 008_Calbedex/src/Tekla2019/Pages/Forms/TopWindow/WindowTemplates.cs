@@ -1,0 +1,251 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Web;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+
+
+namespace App.ExportWizard
+{
+    using static StringTable;
+
+    public abstract class BaseDialogWindow : Window, IDisposable, IComponentConnector
+    {
+        protected abstract string GetContentName();
+
+        protected BaseDialogWindow(HostedContent htp, int hti, int htj, string htz)
+        {
+            this.kpm = htp;
+            string arg = !string.IsNullOrWhiteSpace(AppInfo.bgd().ToString()) ? AppInfo.bgd().ToString() : string.Empty;
+            string arg2 = !string.IsNullOrWhiteSpace(AppInfo.bgg()) ? (bsw(522407392) + AppInfo.bgg() + bsw(522414191)) : string.Empty;
+            base.Title = bsw(522433730) + arg + bsw(522433749) + arg2 + bsw(522418364) + htz;
+            base.Height = (double)hti;
+            base.Width = (double)htj;
+            base.Closing += this.HandleClosing;
+            ComponentInitializer.gqa(this, bsw(522433702));
+            base.Icon = IconCache.bfl(bsw(522433717));
+            this.RootGrid.Children.Add(htp);
+        }
+
+        public virtual void HandleClosing(object htp, EventArgs hti)
+        {
+            base.Closing -= this.HandleClosing;
+            this.Dispose();
+        }
+
+        public virtual void SetImagePath(string htp)
+        {
+            base.Dispatcher.Invoke(delegate ()
+            {
+                this.kpm.Source = new Uri(htp);
+            });
+        }
+
+        public virtual void SetImageUrl(string htp, string hti, string htj)
+        {
+            string js = this.JoinParts(new string[]
+            {
+                htp,
+                htj,
+                hti
+            });
+            bool flag = this.kpm != null;
+            if (flag)
+            {
+                base.Dispatcher.Invoke(delegate ()
+                {
+                    this.kpm.Source = new Uri(js);
+                });
+            }
+        }
+
+        protected string JoinParts(string[] hli)
+        {
+            return string.Join(bsw(522419628), hli);
+        }
+
+        public void Dispose()
+        {
+            bool flag = this.RootGrid.Children.Contains(this.kpm);
+            if (flag)
+            {
+                this.RootGrid.Children.Remove(this.kpm);
+            }
+        }
+
+        [DebuggerNonUserCode]
+        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+        public void InitializeComponent()
+        {
+            bool hkn = this.kpo;
+            if (!hkn)
+            {
+                this.kpo = true;
+                Uri resourceLocator = new Uri(bsw(522433669), UriKind.Relative);
+                Application.LoadComponent(this, resourceLocator);
+            }
+        }
+
+        [DebuggerNonUserCode]
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+        void IComponentConnector.Connect(int connectionId, object target)
+        {
+            bool flag = connectionId == 1;
+            if (flag)
+            {
+                this.RootGrid = (Grid)target;
+            }
+            else
+            {
+                this.kpo = true;
+            }
+        }
+
+        private readonly HostedContent kpm;
+
+        internal Grid RootGrid;
+
+        private bool kpo;
+    }
+
+    public sealed class MailtoWindow : Window, IComponentConnector
+    {
+
+        public MailtoWindow()
+        {
+            this.SetViewModel(new MailtoWindow.MailViewModel());
+            this.InitializeComponent();
+        }
+
+        public static readonly DependencyProperty TextProperty = DependencyProperty.Register(bsw(522400168), typeof(string), typeof(MailtoWindow), new UIPropertyMetadata(string.Empty));
+
+        public string Text
+        {
+            get
+            {
+                return (string)base.GetValue(TextProperty);
+            }
+            set
+            {
+                base.SetValue(TextProperty, value);
+                this.GetViewModel().Text = value;
+            }
+        }
+
+        public void SetMailVisibility(bool htp)
+        {
+            this.GetViewModel().MailToVisibility = (htp ? Visibility.Visible : Visibility.Hidden);
+        }
+
+        public MailtoWindow.MailViewModel GetViewModel()
+        {
+            return (MailtoWindow.MailViewModel)base.DataContext;
+        }
+
+        public void SetViewModel(MailtoWindow.MailViewModel htp)
+        {
+            base.DataContext = htp;
+        }
+
+        private void OnCopyClick(object htp, RoutedEventArgs hti)
+        {
+            string text = bsw(522400150) + this.Text + bsw(522400101) + DialogService.ccd().ccn();
+            Clipboard.SetText(text);
+        }
+
+        [DebuggerNonUserCode]
+        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+        public void InitializeComponent()
+        {
+            bool flag = this.kpx;
+            if (!flag)
+            {
+                this.kpx = true;
+                Uri resourceLocator = new Uri(bsw(522399992), UriKind.Relative);
+                Application.LoadComponent(this, resourceLocator);
+            }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+        [DebuggerNonUserCode]
+        void IComponentConnector.Connect(int connectionId, object target)
+        {
+            int num = connectionId;
+            if (num != 1)
+            {
+                if (num != 2)
+                {
+                    this.kpx = true;
+                }
+                else
+                {
+                    ((Button)target).Click += delegate (object value, RoutedEventArgs e)
+                    {
+                        string s = bsw(522400118) + this.Text + bsw(522400035) + DialogService.ccd().ccn();
+                        string uri = HttpUtility.UrlPathEncode(s);
+                        string s2 = bsw(522400050) + uri;
+                        Process.Start(s2);
+                    };
+                }
+            }
+            else
+            {
+                ((Button)target).Click += this.OnCopyClick;
+            }
+        }
+
+        private bool kpx;
+
+        public sealed class MailViewModel : ViewModelBase
+        {
+            public string Text
+            {
+                get
+                {
+                    return this.kqd;
+                }
+                set
+                {
+                    bool flag = this.kqd == value;
+                    if (!flag)
+                    {
+                        this.kqd = value;
+                        this.__n672b189930caa966fefbc369(bsw(522400168));
+                    }
+                }
+            }
+
+            public Visibility MailToVisibility
+            {
+                get
+                {
+                    return this.kqe;
+                }
+                set
+                {
+                    bool flag = this.kqe == value;
+                    if (!flag)
+                    {
+                        this.kqe = value;
+                        this.__n672b189930caa966fefbc369(bsw(522400189));
+                    }
+                }
+            }
+            internal override void OnDataRefresh(object target)
+            {
+            }
+
+            private string kqd;
+
+            private Visibility kqe;
+        }
+    }
+}

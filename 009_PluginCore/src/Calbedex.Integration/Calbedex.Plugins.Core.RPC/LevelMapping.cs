@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Calbedex.Plugins.Core.RPC
+{
+    public class LevelMapping
+    {
+        public List<ViewLevel> Levels { get; set; }
+
+        public List<ResponseLevelsElevationMapping> ElevationMappings { get; set; }
+    }
+}

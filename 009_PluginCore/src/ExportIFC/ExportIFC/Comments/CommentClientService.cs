@@ -1,0 +1,16 @@
+#pragma warning disable CS1591
+
+namespace PluginCore.Comments
+{
+    internal class CommentClientService : PluginCore.Shared.Services.BaseClientService
+    {
+        public override string ClientServiceNamespace
+        {
+            get
+            {
+                return aga.hso(659984367);
+            }
+        }
+    }
+}
+#pragma warning restore CS1591

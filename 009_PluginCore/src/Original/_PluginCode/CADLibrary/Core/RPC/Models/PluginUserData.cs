@@ -1,0 +1,10 @@
+using System;
+
+namespace Calbedex.Plugins.Core.RPC
+{
+    public class PluginUserData
+    {
+        public long? LatestProjectID { get; set; }
+        public DateTime? LastLogProjectOpen { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calbedex.Plugins.Core.RPC
+{
+    public class ValidateFileNameData
+    {
+        public string FileName { get; set; }
+        public string GUID { get; set; }
+        public long FolderID { get; set; }
+    }
+}

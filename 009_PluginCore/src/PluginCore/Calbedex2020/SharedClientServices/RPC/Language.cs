@@ -1,0 +1,9 @@
+namespace TalbeZa.SharedClientServices
+{
+	public class Language
+	{
+		public string LanguageKey;
+
+		public string LanguageValue;
+	}
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using PluginCore.RPC.Models;
+using PluginCore.RPC.Models.ClashModels;
+
+namespace PluginCore.Interfaces
+{
+	internal interface IClashCommand
+	{
+		List<ClashTests> GetClashTests();
+
+		void SelectClashTest();
+
+		ClashTestModel GetClashTestMetaData(string clashID);
+
+		List<ClashResultModel> GetBatchClashResult(string clashID, int startIndex, int endIndex);
+	}
+}

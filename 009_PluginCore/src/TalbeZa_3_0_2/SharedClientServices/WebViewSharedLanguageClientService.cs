@@ -1,0 +1,21 @@
+#pragma warning disable CS1591
+
+namespace TalbeZa.SharedClientServices
+{
+    public class WebViewSharedLanguageClientService : yp
+    {
+        public override string ClientServiceNamespace
+        {
+            get
+            {
+                return aga.hso(659992974);
+            }
+        }
+
+        public void UpdateLanguage(Language language)
+        {
+            gdj(System.Reflection.MethodBase.GetCurrentMethod(), new object[] { language });
+        }
+    }
+}
+#pragma warning restore CS1591

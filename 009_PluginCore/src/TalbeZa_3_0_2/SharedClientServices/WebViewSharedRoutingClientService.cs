@@ -1,0 +1,21 @@
+#pragma warning disable CS1591
+
+namespace TalbeZa.SharedClientServices
+{
+    public class WebViewSharedRoutingClientService : yp
+    {
+        public const string BOXSYNC_MODULE = "boxsync";
+
+        public const string PLUGINS_MODULE = "plugins";
+
+        public override string ClientServiceNamespace
+        {
+            get
+            {
+                return aga.hso(659994199);
+            }
+        }
+
+    }
+}
+#pragma warning restore CS1591

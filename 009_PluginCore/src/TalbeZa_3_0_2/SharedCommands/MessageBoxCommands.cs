@@ -1,0 +1,56 @@
+namespace TalbeZa.SharedCommands
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial class MessageBoxCommands : t
+    {
+        public Action<int> OnMessageBoxButtonClickAction;
+
+        public MessageBoxComponentInfo MessageBoxInfo;
+
+        public override string CommandsNamespace
+        {
+            get
+            {
+                return aga.hso(659994134);
+            }
+        }
+
+        public MessageBoxComponentInfo GetMessageBoxInfo()
+        {
+            MessageBoxComponentInfo info = this.MessageBoxInfo;
+            if (info == null)
+            {
+                throw new Exception(aga.hso(659994127));
+            }
+            return info;
+        }
+
+        public void OnMessageBoxButtonClick(int buttonID)
+        {
+            this.OnMessageBoxButtonClickAction.Invoke(buttonID);
+        }
+
+        public class MessageBoxComponentButtonInfo
+        {
+            public int ButtonID;
+
+            public string ButtonText;
+
+            public asq ButtonType;
+        }
+
+        public class MessageBoxComponentInfo
+        {
+
+            public List<MessageBoxComponentButtonInfo> MessageBoxButtonInfos;
+
+            public string MessageBoxBodyText;
+
+            public string MessageBoxHeaderText;
+
+            public asp MessageBoxIconType;
+        }
+    }
+}

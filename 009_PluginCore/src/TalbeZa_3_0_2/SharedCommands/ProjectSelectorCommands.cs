@@ -1,0 +1,31 @@
+namespace TalbeZa.SharedCommands
+{
+    using System;
+    using System.Collections.Generic;
+
+    public class ProjectSelectorCommands : t
+    {
+
+        public Func<List<WebViewProject>> GetProjectsAction;
+
+        public Action<WebViewProject> SelectProjectAction;
+
+        public override string CommandsNamespace
+        {
+            get
+            {
+                return aga.hso(659994334);
+            }
+        }
+
+        public void SelectProject(WebViewProject webViewProject)
+        {
+            this.SelectProjectAction.Invoke(webViewProject);
+        }
+
+        public List<WebViewProject> GetProjects()
+        {
+            return this.GetProjectsAction.Invoke();
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Windows;
+
+namespace Calbedex.Plugins.Tekla.Upload.Wizard.Components
+{
+    public class BindingProxy : Freezable
+    {
+        public static readonly DependencyProperty DataProperty = DependencyProperty.Register("Data", typeof(object), typeof(BindingProxy), new UIPropertyMetadata(null));
+
+        protected override Freezable CreateInstanceCore()
+        {
+            return new BindingProxy();
+        }
+
+        public object Data
+        {
+            get { return this.GetValue(DataProperty); }
+            set { this.SetValue(DataProperty, value); }
+        }
+    }
+}

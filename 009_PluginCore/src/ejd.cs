@@ -1,0 +1,38 @@
+using System;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Data;
+
+namespace a
+{
+    public sealed partial class VisibilityToGridLengthConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            if (!(value is Visibility) || !((Visibility)value == Visibility.Visible) || !(parameter is string))
+            {
+                return new GridLength(0.0);
+            }
+            string text = parameter as string;
+            if (text == null)
+            {
+                return avf.lrr(-822503999);
+            }
+            if (text == avf.lrr(-822503999))
+            {
+                return new GridLength(0.0, GridUnitType.Auto);
+            }
+            if (text == avf.lrr(-822570575))
+            {
+                return new GridLength(1.0, GridUnitType.Star);
+            }
+            if (text.EndsWith(avf.lrr(-822570575)))
+            {
+                double starValue = double.Parse(text.Substring(0, text.Length - 1));
+                return new GridLength(starValue, GridUnitType.Star);
+            }
+            double pixelValue = double.Parse(text);
+            return new GridLength(pixelValue);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Calbedex.Plugins.Core.RPC;
+
+/// <summary>
+/// Types of applications using the plugin
+/// </summary>
+public enum ApplicationTypeEnum
+{
+    Unknown = 0,
+    CalbedexQA = 1,
+    CalbedexBV = 2,
+    CalbedexFM = 3,
+    CalbedexBP = 4,
+    CalbedexFreeBIM = 5,
+    PureBIM = 666
+}

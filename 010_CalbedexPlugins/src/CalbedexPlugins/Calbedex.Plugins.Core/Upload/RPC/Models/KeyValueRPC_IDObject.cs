@@ -1,0 +1,12 @@
+namespace Calbedex.Plugins.Core.Upload.RPC.Models;
+
+internal class KeyValueRPC_IDObject
+{
+    public long Key { get; set; }
+    public object Value { get; set; }
+
+    public override string ToString()
+    {
+        return Value as string;
+    }
+}

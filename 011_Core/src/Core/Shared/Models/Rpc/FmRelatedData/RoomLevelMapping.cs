@@ -1,0 +1,9 @@
+namespace Calbedex.Plugins.Core.RPC
+{
+	public class RoomLevelMapping
+	{
+		public string RoomUniqueId;
+
+		public string LevelUniqueId;
+	}
+}
