@@ -5,7 +5,7 @@ using System.Resources;
 
 [GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
 [DebuggerNonUserCode]
-internal sealed class ResourceStrings
+internal sealed partial class ResourceStrings
 {
     private static ResourceManager resourceManager;
 
