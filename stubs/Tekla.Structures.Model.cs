@@ -101,6 +101,14 @@ namespace Tekla.Structures.Model
 
         public ModelInfo GetInfo()
         {
+            try
+            {
+                System.IO.Directory.CreateDirectory(Info.ModelPath);
+            }
+            catch (Exception)
+            {
+                // The folder of the open model exists in the host; here it is made on demand.
+            }
             return Info;
         }
 
@@ -109,9 +117,9 @@ namespace Tekla.Structures.Model
             return Project;
         }
 
-        public ModelObjectSelector GetModelObjectSelector()
+        public ModelInternal.ModelObjectSelector GetModelObjectSelector()
         {
-            return new ModelObjectSelector();
+            return new ModelInternal.ModelObjectSelector();
         }
 
         public ModelObject SelectModelObject(Identifier identifier)
@@ -288,37 +296,6 @@ namespace Tekla.Structures.Model
             {
                 return new List<Events>(Registered);
             }
-        }
-    }
-
-    /// <summary>Selects objects of the model.</summary>
-    public class ModelObjectSelector
-    {
-        public ModelObjectEnumerator GetAllObjects()
-        {
-            return new ModelObjectEnumerator(ModelStore.All());
-        }
-
-        public ModelObjectEnumerator GetAllObjectsWithType(Type[] types)
-        {
-            return new ModelObjectEnumerator(ModelStore.All().Where(o => types.Any(t => t.IsInstanceOfType(o))));
-        }
-
-        public ModelObjectEnumerator GetObjectsByFilter(BinaryFilterExpressionCollection filter)
-        {
-            IEnumerable<ModelObject> objects = ModelStore.All();
-            foreach (BinaryFilterExpressionItem item in filter)
-            {
-                BinaryFilterExpression expression = item.Expression as BinaryFilterExpression;
-                NumericConstantFilterExpression constant = expression?.Right as NumericConstantFilterExpression;
-                if (expression != null && expression.Left is ObjectFilterExpressions.Type && constant != null)
-                {
-                    TeklaStructuresDatabaseTypeEnum wanted = (TeklaStructuresDatabaseTypeEnum)(int)constant.Value;
-                    bool equal = expression.Operator == NumericOperatorType.IS_EQUAL;
-                    objects = objects.Where(o => (o.DatabaseType == wanted) == equal);
-                }
-            }
-            return new ModelObjectEnumerator(objects);
         }
     }
 
@@ -1051,5 +1028,44 @@ namespace Tekla.Structures.Model
         }
 
         public Matrix TransformationMatrixToGlobal { get; private set; }
+    }
+}
+
+namespace Tekla.Structures.ModelInternal
+{
+    using Tekla.Structures.Model;
+
+    // The model's selector lives here, not in Tekla.Structures.Model, because callers name only
+    // Tekla.Structures.Model.UI.ModelObjectSelector and import both namespaces; they reach this one
+    // only through Model.GetModelObjectSelector().
+    /// <summary>Selects objects of the model.</summary>
+    public class ModelObjectSelector
+    {
+        public ModelObjectEnumerator GetAllObjects()
+        {
+            return new ModelObjectEnumerator(ModelStore.All());
+        }
+
+        public ModelObjectEnumerator GetAllObjectsWithType(Type[] types)
+        {
+            return new ModelObjectEnumerator(ModelStore.All().Where(o => types.Any(t => t.IsInstanceOfType(o))));
+        }
+
+        public ModelObjectEnumerator GetObjectsByFilter(BinaryFilterExpressionCollection filter)
+        {
+            IEnumerable<ModelObject> objects = ModelStore.All();
+            foreach (BinaryFilterExpressionItem item in filter)
+            {
+                BinaryFilterExpression expression = item.Expression as BinaryFilterExpression;
+                NumericConstantFilterExpression constant = expression?.Right as NumericConstantFilterExpression;
+                if (expression != null && expression.Left is ObjectFilterExpressions.Type && constant != null)
+                {
+                    TeklaStructuresDatabaseTypeEnum wanted = (TeklaStructuresDatabaseTypeEnum)(int)constant.Value;
+                    bool equal = expression.Operator == NumericOperatorType.IS_EQUAL;
+                    objects = objects.Where(o => (o.DatabaseType == wanted) == equal);
+                }
+            }
+            return new ModelObjectEnumerator(objects);
+        }
     }
 }

@@ -1,8 +1,8 @@
-sealed class ExportResult3 : ge
+sealed class ExportResult3 : FileReference2
 {
+    public ExportResult3(string assetPath) : base(assetPath) { }
 
-    [System.Runtime.CompilerServices.SpecialName]
-    public override string __nb387fa33e5bae972b0afeefa()
+    public override string GetAssetType()
     {
         return ResourceStrings.LookupString(-337338332);
     }

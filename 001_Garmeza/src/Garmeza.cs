@@ -175,8 +175,7 @@ internal sealed class MeasureSetting : FileSource {
         distance = spacing;
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
-    public override string __nb387fa33e5bae972b0afeefa() {
+    public override string GetElementName() {
         return ResourceStrings.LookupString(-337338226);
     }
 

@@ -1,6 +1,6 @@
 internal class NamedFileReference : FileReference2
 {
-	public override string __nb387fa33e5bae972b0afeefa()
+	public override string GetAssetType()
 	{
 		return ResourceStrings.LookupString(-337331002);
 	}

@@ -3,8 +3,8 @@ using Tekla.Structures.Geometry3d;
 
 public interface IElementInfo:IAnchorable
 {
-	Vector3D GetStartAnchor();
+	Vector3D StartAnchor { get; }
 	Vector3D EndAnchor { get; }
 	double Weight { get; }
-	bool IsValid();
+	bool IsLocked { get; }
 }

@@ -36,7 +36,7 @@ internal sealed class CircularArc : FormElement
     }
 
     // bounds
-    public override void ExtendBounds(BoundingBox2 bounds)
+    public override void CalculateLayout(BoundingBox2 bounds)
     {
         bounds.Include(StartPoint);
         bounds.Include(EndPoint);
@@ -81,7 +81,7 @@ internal sealed class CircularArc : FormElement
 
     // Is Measurable
     //
-    public override bool IsMeasurable()
+    public override bool IsValid()
     {
         return false;
     }

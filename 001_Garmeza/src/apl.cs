@@ -435,7 +435,7 @@ internal sealed class LabelAnnotation : FormElement
         endPoint.XY = endPoint.XY.RotatedAround(angle, center);
     }
 
-    public override void __nbbdcf4269ad7aded18ba941a(BoundingBox2 bounds)
+    public override void CalculateLayout(BoundingBox2 bounds)
     {
         bounds.Include(startPoint.XY);
         bounds.Include(endPoint.XY);
@@ -445,7 +445,7 @@ internal sealed class LabelAnnotation : FormElement
     {
     }
 
-    public override bool __n0971c7beaff42f353ab79d72()
+    public override bool IsValid()
     {
         return false;
     }

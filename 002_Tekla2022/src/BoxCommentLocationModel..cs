@@ -15,11 +15,11 @@ namespace Calbedex.Plugins.Core.RPC
 
         private Nullable<int> index;
 
-        private ProjectSelection viewPoint;
+        private Vector3D viewPoint;
 
-        private ProjectSelection direction;
+        private Vector3D direction;
 
-        private ProjectSelection upVector;
+        private Vector3D upVector;
 
         private Nullable<double> aspectRatio;
 
@@ -101,7 +101,7 @@ namespace Calbedex.Plugins.Core.RPC
             }
         }
 
-        public ProjectSelection ViewPoint
+        public Vector3D ViewPoint
         {
             get
             {
@@ -114,7 +114,7 @@ namespace Calbedex.Plugins.Core.RPC
             }
         }
 
-        public ProjectSelection Direction
+        public Vector3D Direction
         {
             get
             {
@@ -127,7 +127,7 @@ namespace Calbedex.Plugins.Core.RPC
             }
         }
 
-        public ProjectSelection UpVector
+        public Vector3D UpVector
         {
             get
             {

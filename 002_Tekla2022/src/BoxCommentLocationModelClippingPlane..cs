@@ -4,11 +4,11 @@ namespace Calbedex.Plugins.Core.RPC
 {
     public class BoxCommentLocationModelClippingPlane
     {
-        private ProjectSelection location;
+        private Vector3D location;
 
-        private ProjectSelection direction;
+        private Vector3D direction;
 
-        public ProjectSelection Location
+        public Vector3D Location
         {
             get
             {
@@ -21,7 +21,7 @@ namespace Calbedex.Plugins.Core.RPC
             }
         }
 
-        public ProjectSelection Direction
+        public Vector3D Direction
         {
             get
             {

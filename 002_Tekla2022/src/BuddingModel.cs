@@ -127,7 +127,7 @@ internal sealed class ImportJob : IVisibilityFlags
 
 internal static class AllocationExtensions
 {
-    public static RevisionInfo ToRecord(this CadModels.SuccessfulAllocation allocation)
+    public static RevisionInfo ToRecord(this BuildingApiClient.SuccessfulAllocation allocation)
     {
         if (allocation == null)
         {
@@ -536,7 +536,7 @@ internal sealed partial class FileDownloader : IDisposable
     }
 }
 
-internal sealed class ExistingFileItem : OperationResult
+internal sealed class ExistingFileItem : FileRequestBase
 {
     private FileRecord existingFile;
 

@@ -3,20 +3,20 @@ using Newtonsoft.Json.Linq;
 
 internal static class CadProgramExtensions
 {
-    public static CadModels.CadProgramEnum ToCadProgramEnum(this CadProgram This)
+    public static BuildingApiClient.CadProgramEnum ToCadProgramEnum(this CadProgram This)
     {
         switch (This)
         {
             case CadProgram.ArchiCad:
-                return CadModels.CadProgramEnum.ArchiCAD;
+                return BuildingApiClient.CadProgramEnum.ArchiCAD;
             case CadProgram.Navisworks:
-                return CadModels.CadProgramEnum.Navisworks;
+                return BuildingApiClient.CadProgramEnum.Navisworks;
             case CadProgram.Revit:
-                return CadModels.CadProgramEnum.Revit;
+                return BuildingApiClient.CadProgramEnum.Revit;
             case CadProgram.Tekla:
-                return CadModels.CadProgramEnum.Tekla;
+                return BuildingApiClient.CadProgramEnum.Tekla;
             default:
-                return CadModels.CadProgramEnum.Unknown;
+                return BuildingApiClient.CadProgramEnum.Unknown;
         }
     }
 }

@@ -17,7 +17,7 @@ internal sealed class DefaultEntry : NamedEntity
         return this;
     }
 
-    public sealed override IVersionToken MinTag()
+    public sealed override IVersionToken CreateWithValue()
     {
         return this;
     }

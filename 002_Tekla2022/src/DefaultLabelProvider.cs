@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 internal sealed class DefaultLabelProvider : XmlElementBase
 {
 	[SpecialName]
-	public override string GetLabel()
+	public override string GetElementName()
 	{
 		return StringPool.GetString(744388599);
 	}

@@ -2,7 +2,7 @@ using System;
 using FluentValidation;
 using FluentValidation.Validators;
 
-internal sealed class PolymorphicItemValidator : ValidatorBase2<GroupRecord>
+internal sealed class PolymorphicItemValidator : EntityValidator2<GroupRecord>
 {
 	public PolymorphicItemValidator()
 	{

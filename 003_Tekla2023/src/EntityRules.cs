@@ -1,11 +1,11 @@
 using FluentValidation;
 
-internal sealed class EntityRules : BaseValidator<ValidatedEntity>
+internal sealed class EntityRules : BaseValidator<BuildingModelSource>
 {
     public EntityRules()
     {
         this.ClassLevelCascadeMode = CascadeMode.Stop;
         this.RuleFor(entity => entity)
-            .SetInheritanceValidator(validator => validator.Add<ValidatedEntity>(new EntityValidator()));
+            .SetInheritanceValidator(validator => validator.Add<BuildingModelSource>(new EntityValidator()));
     }
 }

@@ -106,7 +106,7 @@ public sealed partial class MainWindow2 : Window
             }
         }
 
-        internal override void OnPropertyRaised(object sender)
+        internal void OnPropertyRaised(object sender)
         {
         }
     }

@@ -71,7 +71,7 @@ internal class SegmentRecord : FormElement
         this.EndPoint.XY = newEnd;
     }
 
-    public override void __nbbdcf4269ad7aded18ba941a(BoundingBox2 bounds)
+    public override void CalculateLayout(BoundingBox2 bounds)
     {
         bounds.Include(this.StartPoint.XY);
     }
@@ -80,7 +80,7 @@ internal class SegmentRecord : FormElement
     {
     }
 
-    public override bool __n0971c7beaff42f353ab79d72()
+    public override bool IsValid()
     {
         return false;
     }

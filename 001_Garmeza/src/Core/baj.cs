@@ -48,7 +48,7 @@ internal sealed class Segment : FormElement
         End *= scale;
     }
 
-    public override void ExtendBounds(BoundingBox2 bounding)
+    public override void CalculateLayout(BoundingBox2 bounding)
     {
         bounding.Include(Start);
         bounding.Include(End);
@@ -77,7 +77,7 @@ internal sealed class Segment : FormElement
         indexList.Add(this.Depth);
     }
 
-    public override bool IsClosed()
+    public override bool IsValid()
     {
         return false;
     }

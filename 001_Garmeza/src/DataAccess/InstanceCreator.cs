@@ -10,7 +10,7 @@ sealed class InstanceCreator : EntityStoreBase
         return e;
     }
 
-    public override void __n4e9587eebac302e2f686ba6c<T>(IValueStore b)
+    public override void CustomValueChanged<T>(IValueStore b)
     {
     }
 

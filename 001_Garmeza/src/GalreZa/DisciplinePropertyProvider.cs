@@ -37,7 +37,7 @@ internal sealed class DisciplinePropertyProvider : FilePropertyHandler
 		return 100;
 	}
 
-	public override int RequiredForAssetTypesHashCode()
+	public override int ExpectedSmallestAmbit()
 	{
 		return 20;
 	}
@@ -57,7 +57,7 @@ internal sealed class DisciplinePropertyProvider : FilePropertyHandler
 		return MessageCatalog.SubDisciplineDescription.GetText();
 	}
 
-	public override PluginWeb_Property ControllerProperty()
+	public override PluginWeb_Property GetEmptyPropertyObject()
 	{
 		PluginWeb_Property val = new PluginWeb_Property();
 		val.PropertyName = GetDisplayName();
@@ -90,7 +90,7 @@ internal sealed class DisciplinePropertyProvider : FilePropertyHandler
 		return false;
 	}
 
-	public override bool FileIsProcessable(UploadPluginBase plugin)
+	public override bool IsRequired(UploadPluginBase plugin)
 	{
 		foreach (PluginWeb_File item in plugin.GetUploadState2().Files)
 		{
@@ -132,7 +132,7 @@ internal sealed class DisciplinePropertyProvider : FilePropertyHandler
 		}
 	}
 
-	protected override bool SetIfcExportProperty(UploadPluginBase plugin, PluginWeb_File file, PluginWeb_Property property, object value, ref string errorMessage)
+	protected override bool ValidateFileProperty(UploadPluginBase plugin, PluginWeb_File file, PluginWeb_Property property, object value, ref string errorMessage)
 	{
 		if (property == null)
 		{

@@ -2,7 +2,7 @@ using System;
 using FluentValidation;
 using Tekla.Structures.Model;
 
-internal sealed class ModelObjectValidator : ObjectValidatorBase<Tekla.Structures.Model.ModelObject>
+internal sealed class ModelObjectValidator : AbstractValidator<Tekla.Structures.Model.ModelObject>
 {
     private static System.Collections.Generic.HashSet<System.Type>
         PluginWeb_ValidClasses = new System.Collections.Generic.HashSet<System.Type>

@@ -3,7 +3,7 @@ using Calbedex.Plugins.Core.Upload.RPC.Models;
 
 internal sealed class CustomButtonProvider : IWebCustomButtonProvider
 {
-    public void OnButtonClicked(UploadPluginBase plugin, List<string> selection)
+    public void OnCustomButtonClicked(UploadPluginBase plugin, List<string> selection)
     {
         var dataProvider = new UploadDataProvider(plugin);
         ImportOptions options = dataProvider.GetStructure();

@@ -1,4 +1,4 @@
-using TalbeZa.Core.SharedCommands.MessageBoxCommands;
+using static TalbeZa.Core.SharedCommands.MessageBoxCommands;
 using Tekla.Structures.Model;
 
 public sealed class ModelFileNameResolver : ExportWorkflowBase<BasePointSelector>

@@ -12,7 +12,7 @@ using Newtonsoft.Json;
 
 internal sealed class RequestBuilderBase : IIssueExporter
 {
-    public SchemaBuilder __n00c0e40ffefc18b8454a5705(PathRewriter pathRewriter, List<ReportRow> rows, List<MemberArgument> arguments, int id)
+    public SchemaBuilder BuildSchema(PathRewriter pathRewriter, List<ReportRow> rows, List<MemberArgument> arguments, int id)
     {
         return new DocumentationBuilder(pathRewriter, rows);
     }

@@ -3,7 +3,7 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
 
-internal sealed class RequiredDataMemberResolver : bqf
+internal sealed class RequiredDataMemberResolver : Newtonsoft.Json.Serialization.DefaultContractResolver
 {
     protected override Newtonsoft.Json.Serialization.JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
     {

@@ -8,7 +8,7 @@ using System.Runtime.CompilerServices;
 
 internal sealed class UploadHelper : IWebCustomButtonProvider
 {
-	public void OnButtonClicked(UploadPluginBase upload, List<string> files)
+	public void OnCustomButtonClicked(UploadPluginBase upload, List<string> files)
 	{
 		ILevelCreationService service = new ILevelCreationService(upload, files);
 		ImportOptions options = service.__ne3bd2431e6d35d0d9d88d1d9();

@@ -27,8 +27,7 @@ internal sealed class LabeledSetting : ModelNode
 
 
     #region プロパティメソッド
-    [System.Runtime.CompilerServices.SpecialName]
-    public override string __nb387fa33e5bae972b0afeefa()
+    public override string GetElementName()
     {
         return ResourceStrings.LookupString(-337331037);
     }

@@ -10,7 +10,7 @@ internal sealed class ServiceContainer : EntityStoreBase
 
 
     // 依存型の登録
-    public override void __n4e9587eebac302e2f686ba6c<T>(IValueStore store)
+    public override void CustomValueChanged<T>(IValueStore store)
     {
         if (stores == null) { stores = new Dictionary<Type, IValueStore>(); }
         stores[typeof(T)] = store;

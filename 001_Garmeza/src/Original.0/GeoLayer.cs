@@ -19,7 +19,7 @@ public class GeoLayer : GraphicElement
 	}
 
 
-	public override string __nb387fa33e5bae972b0afeefa()
+	public override string GetAssetType()
 	{
 		return ResourceStrings.LookupString(-337337594);
 	}

@@ -15,11 +15,11 @@ public sealed class PluginRegistry : IWebViewHost, IDisposable
             return;
         }
         string text = plugin.GetHostName();
-        this.RemovePlugin(text);
+        this.ClosePlugin(text);
         ConnectionOptions options = new ConnectionOptions
         {
             ErrorCallback = Logger.GetErrorHandler(),
-            IsSecure = new bool?(ValidationState.ForceValidation),
+            IsSecure = new bool?(ValidationState.IsReady),
             ServerUri = serverUri
         };
         if (this.plugins.ContainsKey(text))
@@ -87,7 +87,7 @@ public sealed class PluginRegistry : IWebViewHost, IDisposable
         return result;
     }
 
-    public IWebViewHost2? GetTopPlugin()
+    public IWebViewHost2? GetCurrentPlugin()
     {
         if (this.pluginStack == null || this.pluginStack.Count == 0)
         {
@@ -103,7 +103,7 @@ public sealed class PluginRegistry : IWebViewHost, IDisposable
 
     public IWebViewHost2? GetLastPlugin()
     {
-        IWebViewHost2? plugin = this.GetTopPlugin();
+        IWebViewHost2? plugin = this.GetCurrentPlugin();
         if (plugin != null)
         {
             return plugin;
@@ -129,7 +129,7 @@ public sealed class PluginRegistry : IWebViewHost, IDisposable
     public void ShutdownCurrent()
     {
         WebViewWindow? window;
-        if ((window = (this.GetTopPlugin() as WebViewWindow)) == null)
+        if ((window = (this.GetCurrentPlugin() as WebViewWindow)) == null)
         {
             return;
         }
@@ -153,7 +153,7 @@ public sealed class PluginRegistry : IWebViewHost, IDisposable
         registered.UseService<ClientServiceType>(action);
     }
 
-    public void RemovePlugin(string hostName)
+    public void ClosePlugin(string hostName)
     {
         if (this.disposed)
         {
@@ -227,7 +227,7 @@ public sealed class PluginRegistry : IWebViewHost, IDisposable
 
     private void CloseTopWindow()
     {
-        WebViewWindow? window = this.GetTopPlugin() as WebViewWindow;
+        WebViewWindow? window = this.GetCurrentPlugin() as WebViewWindow;
         if (window == null)
         {
             return;

@@ -9,7 +9,7 @@ internal sealed class OrderedElement : FileReference2
         this.version = version;
     }
 
-    public override string GetLocalName()
+    public override string GetAssetType()
     {
         return ResourceStrings.LookupString(-337330324);
     }

@@ -1,5 +1,5 @@
 using System;
-using TalbeZa.Core.SharedCommands.MessageBoxCommands;
+using static TalbeZa.Core.SharedCommands.MessageBoxCommands;
 using BoxIcon = TalbeZa.Core.SharedCommands.MessageBoxCommands.MessageBoxIcon;
 
 internal sealed class MessageBoxHelper

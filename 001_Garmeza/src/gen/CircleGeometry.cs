@@ -16,9 +16,9 @@ internal sealed class CircleGeometry : ShapeBase
 		Tolerance = tolerance;
 	}
 
-	protected override ShapeBase.CameraKind GetKind()
+	protected override CameraKind GetCameraKind()
 	{
-		return ShapeBase.CameraKind.Circle;
+		return CameraKind.Circle;
 	}
 
 	protected override string GetTypeName()

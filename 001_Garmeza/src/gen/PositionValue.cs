@@ -30,7 +30,7 @@ internal sealed class PositionValue : FormElement
 		Coordinate = Coordinate.RotatedAround(angle, center);
 	}
 
-	public override void ExpandBounds(BoundingBox2 bounds)
+	public override void CalculateLayout(BoundingBox2 bounds)
 	{
 		bounds.Include(Coordinate);
 	}
@@ -45,7 +45,7 @@ internal sealed class PositionValue : FormElement
 		return new XElement(ResourceStrings.LookupString(-337312378), new XAttribute(ResourceStrings.LookupString(-337323574), Coordinate.ToString3(format)), includeOrder ? new XAttribute(ResourceStrings.LookupString(-337310663), Order.ToString()) : null);
 	}
 
-	public override bool HasChildren()
+	public override bool IsValid()
 	{
 		return false;
 	}

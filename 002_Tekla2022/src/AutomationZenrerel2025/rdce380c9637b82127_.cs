@@ -1,7 +1,7 @@
 using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Plugins.Core.Upload.RPC.Models;
 
-internal sealed class PropertyChangeValidator : ValidatorBase2<PluginWeb_PropertyChanges>
+internal sealed class PropertyChangeValidator : EntityValidator2<PluginWeb_PropertyChanges>
 {
     private bool HandleValidation_property(KeyValueRpc_IdObject rcvr)
     {

@@ -395,7 +395,7 @@ internal sealed partial class UserSessions
 	}
 }
 
-internal sealed class FileResource : OperationResult
+internal sealed class FileResource : FileRequestBase
 {
 	public string FileId
 	{

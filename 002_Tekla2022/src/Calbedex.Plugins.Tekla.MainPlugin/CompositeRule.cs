@@ -33,7 +33,7 @@ internal sealed class CompositeRule : NamedEntity
         return this;
     }
 
-    public override IVersionToken ToComposite()
+    public override IVersionToken CreateWithValue()
     {
         return new CompositeItem(new IVersionToken[] { this, new LeafNode() });
     }

@@ -3,7 +3,7 @@ using FluentValidation;
 /// <summary>
 ///     Based on: https://docs.fluentvalidation.net/en/latest/inheritance-rules.html
 /// </summary>
-internal sealed class InheritanceRuleValidator : ValidatorBase2<ProjectItem>
+internal sealed class InheritanceRuleValidator : EntityValidator2<ProjectItem>
 {
     public InheritanceRuleValidator()
     {

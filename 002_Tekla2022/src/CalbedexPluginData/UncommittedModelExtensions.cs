@@ -1,7 +1,7 @@
 internal static class UncommittedModelExtensions
 {
     public static TimeRecord ToUploadRequest(this
-        CadModels.UncommittedModelInfo uncommittedModelInfo)
+        BuildingApiClient.UncommittedModelInfo uncommittedModelInfo)
     {
         if (uncommittedModelInfo == null) return null;
         TimeRecord timeRecord = new TimeRecord();

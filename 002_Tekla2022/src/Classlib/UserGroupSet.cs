@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-internal sealed class UserGroupSet : OperationResult
+internal sealed class UserGroupSet : FileRequestBase
 {
 	private List<IdentifiedItem> userGroups;
 

@@ -4,7 +4,7 @@ using FluentValidation;
 using FluentValidation.Validators;
 using Tekla.Structures.Model;
 
-internal sealed class ItemValidator2 : ValidatorBase2<ReportDocument>
+internal sealed class ItemValidator2 : EntityValidator2<ReportDocument>
 {
 	private readonly List<string> messages;
 

@@ -1,4 +1,4 @@
-internal sealed class StringProcessor : ValidatorBase2<string>
+internal sealed class StringProcessor : EntityValidator2<string>
 {
     private bool IsFreeOfControlChars(string value)
     {

@@ -1,6 +1,6 @@
 internal static class UploadResultExtensions
 {
-    public static BuildingModel ToBuildingModel(this CadModels.PluginUploadResult uploadResult)
+    public static BuildingModel ToBuildingModel(this BuildingApiClient.PluginUploadResult uploadResult)
     {
         if (uploadResult == null)
         {

@@ -1,6 +1,6 @@
 using System.Linq;
 
-internal sealed class PackageValidator : ValidatorBase2<FileItem>
+internal sealed class PackageValidator : EntityValidator2<FileItem>
 {
 	[System.Serializable]
 	private sealed class ValidationMessages

@@ -2,7 +2,7 @@ using System;
 using FluentValidation;
 using FluentValidation.Validators;
 
-internal sealed partial class PolymorphicItemValidator2 : ValidatorBase2<AllocationBuilder>
+internal sealed partial class PolymorphicItemValidator2 : EntityValidator2<AllocationBuilder>
 {
     [Serializable]
     private sealed class DelegateCache

@@ -19,7 +19,7 @@ internal sealed class GeoPosition : TypedModel
     }
 }
 
-internal sealed class UploadBundle : EntityBase
+internal sealed class UploadBundle : ListingBase
 {
     private bool _statusRequired;
     private List<ModelMetadata> _files;

@@ -96,7 +96,7 @@ internal sealed class EmptyDescriptor : NamedEntity
         return this;
     }
 
-    public sealed override IVersionToken Compose()
+    public sealed override IVersionToken CreateWithValue()
     {
         IVersionToken[] items = new IVersionToken[2];
         items[0] = this;

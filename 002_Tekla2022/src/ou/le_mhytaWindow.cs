@@ -185,7 +185,7 @@ internal sealed class Triangle : XmlElementBase2
 		return new Triangle(Point2D.Parse(element.Attribute("center").Value), Point2D.Parse(element.Attribute("P1").Value), Point2D.Parse(element.Attribute("P2").Value));
 	}
 }
-internal class OperationResult : EntityBase
+internal class OperationResult : ListingBase
 {
 	private bool success;
 

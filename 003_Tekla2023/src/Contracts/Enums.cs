@@ -47,14 +47,7 @@ internal enum CadSoftware : int
     Tekla = 4,
 }
 
-[System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "14.0.2.0 (NJsonSchema v11.0.0.0 (Newtonsoft.Json v13.0.0.0))")]
-internal enum BuildRole : int
-{
-    [EnumMember(Value = "Build_Admin")]
-    Build_Admin = 0,
-    [EnumMember(Value = "Build_Service")]
-    Build_Service = 1,
-}
+// BuildRole: declared in 001_Garmeza/src/im.cs (same values)
 
 internal enum ExportErrorCode : int
 {
@@ -76,13 +69,4 @@ public enum DialogButtons : int
     YesNo = 4,
 }
 
-public enum PluginFeature : int
-{
-    Unknown = 0,
-    Comments = 1,
-    Upload = 2,
-    ClashDetection = 3,
-    ModelSelection = 4,
-    ModelValidation = 5,
-    Collab = 6,
-}
+// PluginFeature: declared in 001_Garmeza/src/Core/Models/PluginFeature.cs (same values)

@@ -10,6 +10,10 @@ using Calbedex.Plugins.Core.Client.Build.Models;
 using Calbedex.Plugins.Core.Client.Build.Models.PririLor;
 using Calbedex.Plugins.Core.Client.Shared;
 using Calbedex.Plugins.Core.Client.Shared.Models;
+using BoxValidateFile = Calbedex.Plugins.Core.Client.Build.Models.BoxValidateFile;
+using CommitUploadFile = Calbedex.Plugins.Core.Client.Build.Models.CommitUploadFile;
+using CommitUploadModel = Calbedex.Plugins.Core.Client.Build.Models.CommitUploadModel;
+using ValidateFileNameData = Calbedex.Plugins.Core.Client.Build.Models.ValidateFileNameData;
 
 namespace Calbedex.Plugins.Core.Client.Build
 {

@@ -422,7 +422,7 @@ namespace ChangeSummary {
                 }
                 propertyChanged?.Invoke(this, null);
             }
-		    internal override void OnActivated(object parameter) {}
+		    internal void OnActivated(object parameter) {}
         }
     }
 }

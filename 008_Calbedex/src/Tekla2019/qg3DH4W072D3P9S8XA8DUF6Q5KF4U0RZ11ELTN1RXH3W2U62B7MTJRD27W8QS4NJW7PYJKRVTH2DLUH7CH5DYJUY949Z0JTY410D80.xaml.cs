@@ -319,7 +319,7 @@ namespace App.ExportWizard
                 this.visibilityChanged?.Invoke(this, null);
             }
 
-            internal override void OnStateChanged(object e)
+            internal void OnStateChanged(object e)
             {
             }
         }

@@ -106,7 +106,7 @@ namespace ExportWizard
                 }
             }
 
-            internal override void Initialize(object parameter)
+            internal void Initialize(object parameter)
             {
             }
         }

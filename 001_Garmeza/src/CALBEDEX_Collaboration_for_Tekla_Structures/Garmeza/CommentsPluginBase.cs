@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Calbedex.Plugins.Core.Comments;
 using Calbedex.Plugins.Core.RPC.Commands;
 using TalbeZa.Core.SharedCommands;
-using TalbeZa.Core.SharedCommands.MessageBoxCommands;
+using static TalbeZa.Core.SharedCommands.MessageBoxCommands;
 
 public abstract class CommentsPluginBase : ComponentHostBase
 {
@@ -17,7 +17,7 @@ public abstract class CommentsPluginBase : ComponentHostBase
 
 	protected abstract IWebViewHost2 CreateRouteTable(ref List<ServiceCommands> commands);
 
-	protected abstract CommentApiClient CreateCommentService();
+	protected abstract ICommentTarget CreateCommentService();
 
 	public override string GetDisplayName()
 	{
@@ -33,7 +33,7 @@ public abstract class CommentsPluginBase : ComponentHostBase
 		}
 	}
 
-	protected sealed override ExportContext BuildExportContext()
+	protected sealed override ExportContext CreateContext()
 	{
 		List<ServiceCommands> list = new List<ServiceCommands>();
 		IWebViewHost2 view = CreateRouteTable(ref list);
@@ -42,7 +42,7 @@ public abstract class CommentsPluginBase : ComponentHostBase
 			WebViewSharedCommandsBehaviour = new ValueNotifier()
 		});
 		list.Add(new SessionCommands());
-		CommentApiClient commentService = CreateCommentService();
+		ICommentTarget commentService = CreateCommentService();
 		commentCommands = new CommentServiceCommands(commentService, this);
 		list.Add(commentCommands);
 		return new ExportContext

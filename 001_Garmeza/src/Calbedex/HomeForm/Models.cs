@@ -388,7 +388,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
         base.OnViewChanged(e);
     }
 
-    protected sealed override ExportContext CreateExportContext()
+    protected sealed override ExportContext CreateContext()
     {
         var context = default(ExportContext);
         clientTarget = CreateClientTarget();

@@ -98,7 +98,7 @@ internal sealed class SessionStarter : IProjectContext
         _sessionEvent = value;
     }
 
-    public IProjectStore CurrentStore()
+    public IProjectStore ProjectStore()
     {
         return _store;
     }

@@ -1,5 +1,5 @@
 using System;
-using TalbeZa.Core.SharedCommands.MessageBoxCommands;
+using static TalbeZa.Core.SharedCommands.MessageBoxCommands;
 
 internal interface IDialogHost {
     void RegisterTranslator(string name, Func<string, object[], string> translate, Action<Action> invoke);

@@ -16,7 +16,7 @@ internal interface IUploadSession : IDisposable {
 
     bool CanContinue();
 
-    bool ValidateItem(IMatchFilter filter);
+    bool ValidateItem(ApplicationComponentBehaviourFlags filter);
 
     string GetDisplayName();
 

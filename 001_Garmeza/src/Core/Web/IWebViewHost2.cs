@@ -7,7 +7,7 @@ public interface IWebViewHost2 : IDisposable {
 
     string GetHostName();
 
-    void Navigate(FileKind kind, string address, ConnectionOptions options);
+    void Navigate(ProgramKind kind, string address, ConnectionOptions options);
 
     void UseService<ClientServiceType>(Action<ClientServiceType> action) where ClientServiceType : Calbedex.Plugins.Core.Shared.Services.BaseClientService, new();
 

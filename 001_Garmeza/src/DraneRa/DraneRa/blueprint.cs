@@ -567,7 +567,7 @@ internal class DrawingLoader {
 			contour.Points.AddRange(path);
 		}
 
-		foreach (int index in VertexIndexer.ComputeIndices(paths, ComparisonOp.Equal)) {
+		foreach (int index in VertexIndexer.ComputeIndices(paths, ComparisonOp.EvenOdd)) {
 			contour.Triangles.Add(index);
 		}
 	}

@@ -85,6 +85,8 @@ public sealed class ViewSynchronizer : IWorkQueue<View, Identifier>
         SetCamera(view, plane, zoomFactor, fieldOfView);
     }
 
+    void IWorkQueue<View, Identifier>.AddRange(ICollection<Identifier> values) => SelectObjects(values);
+
     public void SelectObjects(
         ICollection<Identifier> identifiers)
     {

@@ -11,7 +11,7 @@ internal sealed class CustomButtonRegistration : IWebCustomButtonProvider
         upload.GetContext().UpdatePerspective(perspective);
     }
 
-    public void AfterImportFromFolder(UploadPluginBase upload, List<string> attachmentPaths)
+    public void OnCustomButtonClicked(UploadPluginBase upload, List<string> attachmentPaths)
     {
         Register(upload, upload.GetUploadState2().Tracker);
     }

@@ -248,12 +248,9 @@ internal sealed class BezierCurve : FormElement
 		}
 	}
 
-	public override bool IsClosed
+	public override bool IsValid()
 	{
-		get
-		{
-			return false;
-		}
+		return false;
 	}
 
 	private List<double> SolveQuadratic(double a, double b, double c)
@@ -313,7 +310,7 @@ internal sealed class BezierCurve : FormElement
 		return list;
 	}
 
-	public override void UpdateBounds(BoundingBox2 box)
+	public override void CalculateLayout(BoundingBox2 box)
 	{
 		box.Include(EvaluateBezier(0.0));
 		box.Include(EvaluateBezier(1.0));

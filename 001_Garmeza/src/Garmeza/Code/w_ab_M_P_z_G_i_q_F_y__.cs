@@ -29,7 +29,7 @@ internal sealed class EmbeddedBlob : FormElement
     {
     }
 
-    public override void __nbbdcf4269ad7aded18ba941a(BoundingBox2 matrix)
+    public override void CalculateLayout(BoundingBox2 matrix)
     {
     }
 
@@ -37,8 +37,7 @@ internal sealed class EmbeddedBlob : FormElement
     {
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
-    public override bool __n0971c7beaff42f353ab79d72()
+    public override bool IsValid()
     {
         return true;
     }

@@ -34,7 +34,7 @@ internal sealed class RotationBetween : ModelNode
         return vector.X < 0d || vector.Y < 0d || vector.Z < 0d;
     }
 
-    public override string ElementName => ResourceStrings.LookupString(-337332605);
+    public override string GetElementName() => ResourceStrings.LookupString(-337332605);
 
     public override XElement ToXElement()
     {

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Microsoft.VisualBasic.FileIO;
 
 internal sealed class FileSystemHelpers
 {
@@ -11,7 +10,7 @@ internal sealed class FileSystemHelpers
 
     public static void DeleteFile(string path)
     {
-        FileInfo info = FileSystem.GetFileInfo(path);
+        FileInfo info = new FileInfo(path);
         if (info.Exists)
             info.Delete();
     }

@@ -116,6 +116,8 @@ public abstract class ComponentHostBase : IUploadSession, IDisposable
     /// </summary>
     protected virtual void OnReloading() { }
     public IUploadSessionView GetSessionView() => this.sessionView;
+    IUploadSessionView IUploadSession.GetView() => GetSessionView();
+    void IUploadSession.BeginSession() => TryClose();
     /// <summary>
     /// Function is called when this user interface component has been initialised. 
     /// </summary>

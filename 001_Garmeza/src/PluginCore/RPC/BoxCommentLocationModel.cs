@@ -10,9 +10,9 @@ namespace PluginCore.RPC
         private PostLocationImage snapshot;
         private string snapshotCachePath;
         private int? index;
-        private vz viewPoint;
-        private vz direction;
-        private vz upVector;
+        private Vector3D viewPoint;
+        private Vector3D direction;
+        private Vector3D upVector;
         private double? aspectRatio;
         private double fieldOfView;
         private double? viewToWorldScale;
@@ -91,7 +91,7 @@ namespace PluginCore.RPC
             }
         }
 
-        public vz ViewPoint
+        public Vector3D ViewPoint
         {
             get
             {
@@ -104,7 +104,7 @@ namespace PluginCore.RPC
             }
         }
 
-        public vz Direction
+        public Vector3D Direction
         {
             get
             {
@@ -117,7 +117,7 @@ namespace PluginCore.RPC
             }
         }
 
-        public vz UpVector
+        public Vector3D UpVector
         {
             get
             {

@@ -2,10 +2,10 @@ namespace PluginCore.RPC
 {
     public class BoxCommentLocationModelClippingPlane
     {
-        private vz location;
-        private vz direction;
+        private Vector3D location;
+        private Vector3D direction;
 
-        public vz Location
+        public Vector3D Location
         {
             get
             {
@@ -18,7 +18,7 @@ namespace PluginCore.RPC
             }
         }
 
-        public vz Direction
+        public Vector3D Direction
         {
             get
             {

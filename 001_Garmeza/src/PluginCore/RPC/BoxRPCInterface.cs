@@ -1,12 +1,10 @@
+using Calbedex.Plugins.Core.Client.Shared.Models;
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using System.Web;
 using System.Runtime.Serialization;
 using System.Windows;
-using PluginCore.RPC.Dtos;
-using PluginCore.RPC.REST;
-using PluginCore.RPC.Facades;
 
 namespace PluginCore.RPC
 {

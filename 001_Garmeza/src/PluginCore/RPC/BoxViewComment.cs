@@ -4,9 +4,6 @@ using Newtonsoft.Json;
 using System.Web;
 using System.Windows;
 using System.Windows.Threading;
-using PluginCore.RPC.Dtos;
-using PluginCore.RPC.REST;
-using PluginCore.RPC.Facades;
 
 namespace PluginCore.RPC
 {

@@ -2,9 +2,6 @@ using System;
 using System.Net.Http;
 using System.Windows;
 using System.Windows.Threading;
-using PluginCore.RPC.Dtos;
-using PluginCore.RPC.REST;
-using PluginCore.RPC.Facades;
 
 namespace PluginCore.RPC
 {

@@ -1,3 +1,4 @@
+using Calbedex.Plugins.Core.RPC;
 using System.Collections.Generic;
 
 namespace PluginCore.RPC
@@ -208,7 +209,7 @@ namespace PluginCore.RPC
             }
         }
 
-        public HStatusDataObject? MeasurePlane
+        public DoubleFour? MeasurePlane
         {
             get
             {
@@ -314,7 +315,7 @@ namespace PluginCore.RPC
 
         private List<int> workPackageFilterIds;
 
-        private HStatusDataObject? measurePlane;
+        private DoubleFour? measurePlane;
 
         private string measurements;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Calbedex.Plugins.Core.Config;
-using TalbeZa.Core.SharedCommands.MessageBoxCommands;
+using static TalbeZa.Core.SharedCommands.MessageBoxCommands;
 
 public sealed class UploadWindowPlugin : UploadPluginBase
 {
@@ -74,7 +74,7 @@ public sealed class UploadWindowPlugin : UploadPluginBase
         GetContext().Show(window);
     }
 
-    protected override PluginPlacement FindPlacement (List<PluginPlacement> placements , UploadSettings settings)
+    protected override PluginPlacement SelectPlacement (List<PluginPlacement> placements , UploadSettings settings)
     {
         ItemMatcher matcher = new ItemMatcher();
         XmlPropertySerializer serializer = settings as XmlPropertySerializer;
@@ -102,7 +102,7 @@ public sealed class UploadWindowPlugin : UploadPluginBase
         return new DefaultFactory();
     }
 
-    protected override void CloseWindow ()
+    protected override void OnSessionClosing ()
     {
         window.Close();
     }

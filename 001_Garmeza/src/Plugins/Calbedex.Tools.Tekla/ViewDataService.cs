@@ -30,7 +30,7 @@ public class ViewDataService : IPluginWebApi {
             _internalService.AllocateModelsByName(cadResourceId, resourceIds, version, configurationId, deleteInactiveRelations));
     }
 
-    public DocumentRecord GetViewBuildingModel(long configurationId, string resourceId) {
+    public DocumentRecord GetFolder(long configurationId, string resourceId) {
         return BuildingModelMapper2.ToDocumentRecord(_internalService.GetViewBuildingModel(configurationId, resourceId));
     }
 
@@ -38,7 +38,7 @@ public class ViewDataService : IPluginWebApi {
         return _internalService.GetViewBuildingModels(configurationId, resourceId).ConvertAll(BuildingModelMapper2.ToDocumentRecord);
     }
 
-    public List<ModelReference> GetBoundingVolumes(long modelId) {
+    public List<ModelReference> GetModelReferences(long modelId) {
         var volumes = _internalService.GetBoundingVolumesForModel(modelId).ConvertAll(BoundingVolumeExtensions.ToBoundingVolume);
         // Remove nulls
         return volumes.FindAll(it => it != null);
@@ -83,7 +83,7 @@ public class ViewDataService : IPluginWebApi {
             _internalService.UploadBuildingModel3d(configurationId, BuildingModelUploadMapper.ToBuildingModelUpload(sharedSettings)));
     }
 
-    public List<string> GetAcceptedFilextension(long configurationId, RowIndex cadProgramType) {
+    public List<string> GetRowValues(long configurationId, RowIndex cadProgramType) {
         return _internalService.GetModelExternalIds(configurationId, cadProgramType.GetIndex());
     }
 

@@ -25,7 +25,7 @@ internal sealed partial class ModelPropertyHandler : FilePropertyHandler
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override int GetGroupOrder()
+    public override int ExpectedSmallestAmbit()
     {
         return 3;
     }
@@ -58,7 +58,7 @@ internal sealed partial class ModelPropertyHandler : FilePropertyHandler
         return MessageCatalog.VisaAttributeDescription.GetText();
     }
 
-    public override Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Property CreateProperty()
+    public override Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Property GetEmptyPropertyObject()
     {
         Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Property plugin_Property = new Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Property();
         plugin_Property.PropertyName = GetDisplayName();
@@ -82,7 +82,7 @@ internal sealed partial class ModelPropertyHandler : FilePropertyHandler
         return false;
     }
 
-    public override bool IsEnabledFor(UploadPluginBase plugin)
+    public override bool IsRequired(UploadPluginBase plugin)
     {
         return true;
     }
@@ -99,7 +99,7 @@ internal sealed partial class ModelPropertyHandler : FilePropertyHandler
         }
     }
 
-    protected override bool ApplyValue(UploadPluginBase plugin, Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_File notUsed, Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Property plugin_Property, object id, ref string error)
+    protected override bool ValidateFileProperty(UploadPluginBase plugin, Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_File notUsed, Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Property plugin_Property, object id, ref string error)
     {
         plugin_Property.TextValue = System.Convert.ToString(id);
         return true;

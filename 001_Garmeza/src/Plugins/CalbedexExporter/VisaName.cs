@@ -36,7 +36,7 @@ internal sealed class CadTitlePropertyHandler : FilePropertyHandler
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override int GetGroupOrder()
+    public override int ExpectedSmallestAmbit()
     {
         return 1;
     }
@@ -59,7 +59,7 @@ internal sealed class CadTitlePropertyHandler : FilePropertyHandler
         return MessageCatalog.VisaNameDescription.GetText();
     }
 
-    public override Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Property CreateProperty()
+    public override Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Property GetEmptyPropertyObject()
     {
         Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Property plugin_Property = new Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Property();
         plugin_Property.PropertyName = GetDisplayName();
@@ -71,7 +71,7 @@ internal sealed class CadTitlePropertyHandler : FilePropertyHandler
         return plugin_Property;
     }
 
-    public override bool IsEnabledFor(UploadPluginBase plugin)
+    public override bool IsRequired(UploadPluginBase plugin)
     {
         return true;
     }
@@ -127,7 +127,7 @@ internal sealed class CadTitlePropertyHandler : FilePropertyHandler
         }
     }
 
-    protected override bool ApplyValue(UploadPluginBase plugin, Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_File pluginWeb_File, Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Property plugin_Property, object id, ref string error)
+    protected override bool ValidateFileProperty(UploadPluginBase plugin, Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_File pluginWeb_File, Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Property plugin_Property, object id, ref string error)
     {
         if (pluginWeb_File.IsModel())
         {

@@ -71,7 +71,7 @@ internal sealed class ProjectSession : IPluginHost
         }
     }
 
-    public string GetSummary()
+    public string GetHostName()
     {
         string text = ResourceStrings.LookupString(-337351065);
         var text2 = currentShard?.Name;

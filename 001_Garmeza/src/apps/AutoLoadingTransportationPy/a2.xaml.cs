@@ -107,7 +107,7 @@ namespace App
             _closeAllowed = true;
         }
 
-        public void Navigate(FileKind kind, string address, ConnectionOptions connection)
+        public void Navigate(ProgramKind kind, string address, ConnectionOptions connection)
         {
             ScriptWebView browser = new ScriptWebView(kind, address, connection.ErrorCallback, connection.IsSecure);
             AddBrowserControl(browser);

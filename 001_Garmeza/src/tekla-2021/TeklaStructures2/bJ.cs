@@ -7,7 +7,7 @@ using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 
-internal sealed class RemoteClient : bew
+internal sealed class RemoteClient : ClientBase
 {
 	private readonly PluginWebApi webApi;
 
@@ -162,10 +162,51 @@ internal sealed class FileReference : FileRequestBase
 }
 internal sealed class ObjectTagProvider : ApiClientBase, IModelImporter
 {
+	public ObjectTagProvider(string baseUrl, string projectKey, string apiKey, ModelSourceApplication cacheType, Dictionary<Type, TimeSpan> customTimeouts)
+		: base(baseUrl, projectKey, apiKey, cacheType, customTimeouts)
+	{
+	}
+
 	[System.Runtime.CompilerServices.SpecialName]
 	public override string GetEndpointPath()
 	{
 		return ResourceStrings.LookupString(-337264770);
+	}
+
+	// Each call posts its request to the endpoint under the call's own name and reads the typed answer.
+	public UserGroupContainer GetUserGroups(ProjectEntry entry)
+	{
+		return PostRequest(entry, nameof(GetUserGroups));
+	}
+
+	public UserDisciplineProvider GetDisciplines(ProjectRequest2 request)
+	{
+		return PostRequest(request, nameof(GetDisciplines));
+	}
+
+	public amf ImportFileRecord(ProjectFileRecord record)
+	{
+		return PostRequest(record, nameof(ImportFileRecord));
+	}
+
+	public ExistingFileRequest GetExistingFile(ProjectFile file)
+	{
+		return PostRequest(file, nameof(GetExistingFile));
+	}
+
+	public FileResponseBatch GetFileResponses(ProjectRequest request)
+	{
+		return PostRequest(request, nameof(GetFileResponses));
+	}
+
+	public FileReference GetFileReference(ProjectFileRequest2 request)
+	{
+		return PostRequest(request, nameof(GetFileReference));
+	}
+
+	public ResponseType GetDownloadInfo(ProjectFileRequest request)
+	{
+		return PostRequest(request, nameof(GetDownloadInfo));
 	}
 }
 internal static class ViewLevelExtensions
@@ -226,7 +267,7 @@ public sealed class DrawingSet : IPluginContext
 		markers = value;
 	}
 
-	public List<IProjectEntry> __n21192cb48625facf718a15bb()
+	public List<IProjectEntry> GetEntries()
 	{
 		return GetItems();
 	}
@@ -368,7 +409,7 @@ internal sealed class TimedRequest : FmApiClient
 		}
 	}
 
-	public override bool __nb39ac09dabb639aa39526924(string errorCode, string message, System.Xml.Linq.XElement response, string details, string origin, string extra)
+	public override bool HandleStatus(string errorCode, string message, System.Xml.Linq.XElement response, string details, string origin, string extra)
 	{
 		if (errorCode == ResourceStrings.LookupString(-337369119))
 		{

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Validates if the uploading can proceed
 /// </summary>
-internal sealed class FileListValidator : ValidatorBase2<FileCollection>
+internal sealed class FileListValidator : EntityValidator2<FileCollection>
 {
     private bool HasCadNamedModel(
         List<PluginWeb_File> list)

@@ -16,7 +16,7 @@ internal sealed class Node : NamedEntity {
             return this;
         }
 
-        public sealed override IVersionToken __n46e368dbacca7dd01d366a71()
+        public sealed override IVersionToken CreateWithValue()
         {
             return new CompositeItem(new IVersionToken[]{this, new LeafNode()});
         }

@@ -1,22 +1,22 @@
 static class ApplicationTypeMapping
 {
-    public static SiteApplication ToAmf(this CadModels.ApplicationTypeEnum dlxApp)
+    public static SiteApplication ToAmf(this BuildingApiClient.ApplicationTypeEnum dlxApp)
     {
         switch (dlxApp)
         {
-            case CadModels.ApplicationTypeEnum.Unknown:
+            case BuildingApiClient.ApplicationTypeEnum.Unknown:
                 return SiteApplication.Unknown;
-            case CadModels.ApplicationTypeEnum.CalbedexQA:
+            case BuildingApiClient.ApplicationTypeEnum.CalbedexQA:
                 return SiteApplication.Model;
-            case CadModels.ApplicationTypeEnum.CalbedexBV:
+            case BuildingApiClient.ApplicationTypeEnum.CalbedexBV:
                 return SiteApplication.Mobile;
-            case CadModels.ApplicationTypeEnum.CalbedexFM:
+            case BuildingApiClient.ApplicationTypeEnum.CalbedexFM:
                 return SiteApplication.CalbedexFM;
-            case CadModels.ApplicationTypeEnum.CalbedexBP:
+            case BuildingApiClient.ApplicationTypeEnum.CalbedexBP:
                 return SiteApplication.Bridge;
-            case CadModels.ApplicationTypeEnum.CalbedexFreeBIM:
+            case BuildingApiClient.ApplicationTypeEnum.CalbedexFreeBIM:
                 return SiteApplication.FreeBIM;
-            case CadModels.ApplicationTypeEnum.PureBIM:
+            case BuildingApiClient.ApplicationTypeEnum.PureBIM:
                 return SiteApplication.PureBIM;
         }
         return SiteApplication.Unknown;

@@ -1,6 +1,6 @@
 static class ElevationMappingConverter
 {
-    public static ElevationEntry ToElevationEntry(this CadModels.ResponseLevelsElevationMapping obj)
+    public static ElevationEntry ToElevationEntry(this BuildingApiClient.ResponseLevelsElevationMapping obj)
     {
         if (obj == null)
             return null;

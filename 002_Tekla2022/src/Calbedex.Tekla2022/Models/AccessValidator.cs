@@ -1,3 +1,3 @@
-internal sealed class AccessValidator : ValidatorBase2<IVisibilityFlags>
+internal sealed class AccessValidator : EntityValidator2<IVisibilityFlags>
 {
 }

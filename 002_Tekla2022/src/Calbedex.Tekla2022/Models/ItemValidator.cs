@@ -1,6 +1,6 @@
 using System.Linq;
 
-internal sealed class ItemValidator : ValidatorBase2<UploadSession>
+internal sealed class ItemValidator : EntityValidator2<UploadSession>
 {
     bool IsDirty(UploadSession session)
     {

@@ -1,6 +1,6 @@
 internal static class DrawingInfoMapper
 {
-    public static LabelSet2 ToDrawingRecord(this CadModels.DrawingInfo drawing)
+    public static LabelSet2 ToDrawingRecord(this BuildingApiClient.DrawingInfo drawing)
     {
         if (drawing == null)
         {

@@ -1,9 +1,9 @@
 internal static class UploadInfoExtensions
 {
-    public static CadModels.UploadInfo ToUploadInfo(this PublishRequest modelDataTransfer)
+    public static BuildingApiClient.UploadInfo ToUploadInfo(this PublishRequest modelDataTransfer)
     {
         if (modelDataTransfer == null) { return null; }
-        return new CadModels.UploadInfo()
+        return new BuildingApiClient.UploadInfo()
         {
             UploadSlotGuid = modelDataTransfer.Target,
             FileName = modelDataTransfer.Name,

@@ -14,7 +14,7 @@ struct FormattedValue
     public override string ToString() => string.Format("{0} := {1}", this.vector, this.argument);
 }
 
-sealed class SelectableItemList : ValidatorBase2<FileDocument>
+sealed class SelectableItemList : EntityValidator2<FileDocument>
 {
     [Serializable]
     sealed class ItemPredicates

@@ -6,7 +6,7 @@ internal static class ViewSiteMapper
     /// <summary>
     /// Maps a site description to its summary, or null for no site.
     /// </summary>
-    public static ProjectSummary ToSiteInfo(this CadModels.ViewSite site)
+    public static ProjectSummary ToSiteInfo(this BuildingApiClient.ViewSite site)
     {
         if (site == null)
         {
@@ -15,9 +15,9 @@ internal static class ViewSiteMapper
         ProjectSummary summary = new ProjectSummary();
         summary.Id = site.ID;
         summary.Name = site.Name;
-        List<CadModels.ApplicationTypeEnum> applications = site.Applications;
+        List<BuildingApiClient.ApplicationTypeEnum> applications = site.Applications;
         summary.Applications = applications != null
-            ? applications.ConvertAll(new Converter<CadModels.ApplicationTypeEnum, SiteApplication>(ApplicationTypeMapping.ToAmf))
+            ? applications.ConvertAll(new Converter<BuildingApiClient.ApplicationTypeEnum, SiteApplication>(ApplicationTypeMapping.ToAmf))
             : null;
         summary.AdminSiteRightsId = site.AdminSiteRightsID;
         summary.ProxyUrl = site.ProxyUrl;

@@ -1,4 +1,4 @@
-internal sealed class UploadLogRecord : EntityBase
+internal sealed class UploadLogRecord : ListingBase
 {
     public long UploadLogID { get; set; }
 }

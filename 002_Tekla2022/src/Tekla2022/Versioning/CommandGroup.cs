@@ -19,7 +19,7 @@ internal sealed class CommandGroup : NamedEntity
         return this;
     }
 
-    public sealed override IVersionToken Expand()
+    public sealed override IVersionToken CreateWithValue()
     {
         var tokens = new IVersionToken[2];
         tokens[0] = this;

@@ -3,55 +3,55 @@
 /// </summary>
 internal static class LevelUserTypeExtensions
 {
-    public static AuthOptions ToLevelKind(this CadModels.LevelUserTypeEnum levelUserType)
+    public static AuthOptions ToLevelKind(this BuildingApiClient.LevelUserTypeEnum levelUserType)
     {
-        CadModels.LevelUserTypeEnum obj = levelUserType;
+        BuildingApiClient.LevelUserTypeEnum obj = levelUserType;
         switch (obj)
         {
-            case CadModels.LevelUserTypeEnum.Invalid:
+            case BuildingApiClient.LevelUserTypeEnum.Invalid:
                 return AuthOptions.Invalid;
-            case CadModels.LevelUserTypeEnum.Unknown:
+            case BuildingApiClient.LevelUserTypeEnum.Unknown:
                 return AuthOptions.Unknown;
-            case CadModels.LevelUserTypeEnum.Normal:
+            case BuildingApiClient.LevelUserTypeEnum.Normal:
                 return AuthOptions.Normal;
-            case CadModels.LevelUserTypeEnum.InsertedStorey:
+            case BuildingApiClient.LevelUserTypeEnum.InsertedStorey:
                 return AuthOptions.InsertedStorey;
-            case CadModels.LevelUserTypeEnum.TopStorey:
+            case BuildingApiClient.LevelUserTypeEnum.TopStorey:
                 return AuthOptions.TopStorey;
-            case CadModels.LevelUserTypeEnum.Mezzanin:
+            case BuildingApiClient.LevelUserTypeEnum.Mezzanin:
                 return AuthOptions.Mezzanin;
-            case CadModels.LevelUserTypeEnum.CrawlSpace:
+            case BuildingApiClient.LevelUserTypeEnum.CrawlSpace:
                 return AuthOptions.CrawlSpace;
-            case CadModels.LevelUserTypeEnum.Parterre:
+            case BuildingApiClient.LevelUserTypeEnum.Parterre:
                 return AuthOptions.Parterre;
             default:
                 return AuthOptions.Unknown;
         }
     }
 
-    public static CadModels.LevelUserTypeEnum ToLevelUserTypeEnum(this AuthOptions levelUserType)
+    public static BuildingApiClient.LevelUserTypeEnum ToLevelUserTypeEnum(this AuthOptions levelUserType)
     {
         AuthOptions obj = levelUserType;
         switch (obj)
         {
             case AuthOptions.Unknown:
-                return CadModels.LevelUserTypeEnum.Unknown;
+                return BuildingApiClient.LevelUserTypeEnum.Unknown;
             case AuthOptions.Invalid:
-                return CadModels.LevelUserTypeEnum.Invalid;
+                return BuildingApiClient.LevelUserTypeEnum.Invalid;
             case AuthOptions.CrawlSpace:
-                return CadModels.LevelUserTypeEnum.CrawlSpace;
+                return BuildingApiClient.LevelUserTypeEnum.CrawlSpace;
             case AuthOptions.Parterre:
-                return CadModels.LevelUserTypeEnum.Parterre;
+                return BuildingApiClient.LevelUserTypeEnum.Parterre;
             case AuthOptions.Normal:
-                return CadModels.LevelUserTypeEnum.Normal;
+                return BuildingApiClient.LevelUserTypeEnum.Normal;
             case AuthOptions.InsertedStorey:
-                return CadModels.LevelUserTypeEnum.InsertedStorey;
+                return BuildingApiClient.LevelUserTypeEnum.InsertedStorey;
             case AuthOptions.TopStorey:
-                return CadModels.LevelUserTypeEnum.TopStorey;
+                return BuildingApiClient.LevelUserTypeEnum.TopStorey;
             case AuthOptions.Mezzanin:
-                return CadModels.LevelUserTypeEnum.Mezzanin;
+                return BuildingApiClient.LevelUserTypeEnum.Mezzanin;
             default:
-                return CadModels.LevelUserTypeEnum.Unknown;
+                return BuildingApiClient.LevelUserTypeEnum.Unknown;
         }
     }
 }

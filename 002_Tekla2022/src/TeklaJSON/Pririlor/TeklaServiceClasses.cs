@@ -26,7 +26,7 @@ static class BoxPropertyDropdownExtensions
         }
     }
 }
-internal sealed class EntityValidator : ValidatorBase2<FileUploadItem>
+internal sealed class EntityValidator : EntityValidator2<FileUploadItem>
 {
     public EntityValidator()
     {

@@ -1,29 +1,29 @@
 internal static class DrawingTypeMapper
 {
-    public static CadModels.DrawingTypeEnum ToDrawingType(this DrawingKind kind)
+    public static BuildingApiClient.DrawingTypeEnum ToDrawingType(this DrawingKind kind)
     {
         switch (kind)
         {
             case DrawingKind.Drawing:
-                return CadModels.DrawingTypeEnum.Drawing;
+                return BuildingApiClient.DrawingTypeEnum.Drawing;
             case DrawingKind.FloorPlan:
-                return CadModels.DrawingTypeEnum.FloorPlan;
+                return BuildingApiClient.DrawingTypeEnum.FloorPlan;
             case DrawingKind.CeilingPlan:
-                return CadModels.DrawingTypeEnum.CeilingPlan;
+                return BuildingApiClient.DrawingTypeEnum.CeilingPlan;
             case DrawingKind.EngineeringPlan:
-                return CadModels.DrawingTypeEnum.EngineeringPlan;
+                return BuildingApiClient.DrawingTypeEnum.EngineeringPlan;
             case DrawingKind.AreaPlan:
-                return CadModels.DrawingTypeEnum.AreaPlan;
+                return BuildingApiClient.DrawingTypeEnum.AreaPlan;
             case DrawingKind.Elevation:
-                return CadModels.DrawingTypeEnum.Elevation;
+                return BuildingApiClient.DrawingTypeEnum.Elevation;
             case DrawingKind.Section:
-                return CadModels.DrawingTypeEnum.Section;
+                return BuildingApiClient.DrawingTypeEnum.Section;
             case DrawingKind.Detail:
-                return CadModels.DrawingTypeEnum.Detail;
+                return BuildingApiClient.DrawingTypeEnum.Detail;
             case DrawingKind.Sheet:
-                return CadModels.DrawingTypeEnum.Sheet;
+                return BuildingApiClient.DrawingTypeEnum.Sheet;
             case DrawingKind.Document:
-                return CadModels.DrawingTypeEnum.Document;
+                return BuildingApiClient.DrawingTypeEnum.Document;
             default:
                 throw new UnsupportedEnumException(kind);
         }

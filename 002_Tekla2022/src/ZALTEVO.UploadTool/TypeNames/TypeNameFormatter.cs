@@ -30,7 +30,7 @@ internal class TypeNameFormatter : NamedEntity
         return this;
     }
 
-    public sealed override IVersionToken AppendLeaf()
+    public sealed override IVersionToken CreateWithValue()
     {
         return new CompositeItem(new IVersionToken[] { this, new LeafNode() });
     }
@@ -133,7 +133,7 @@ internal sealed class ParenthesizedTypeName : NamedEntity
         return this;
     }
 
-    public sealed override IVersionToken AppendLeaf()
+    public sealed override IVersionToken CreateWithValue()
     {
         return new CompositeItem(new IVersionToken[] { this, new LeafNode() });
     }

@@ -1,8 +1,8 @@
 internal static class ModelVectorExtensions
 {
-    public static CadModels.BuildingModel2dUploadVec3 ToUploadVec3(this Vector32 point)
+    public static BuildingApiClient.BuildingModel2dUploadVec3 ToUploadVec3(this Vector32 point)
     {
-        var uploadPoint = new CadModels.BuildingModel2dUploadVec3();
+        var uploadPoint = new BuildingApiClient.BuildingModel2dUploadVec3();
         uploadPoint.X = point.X;
         uploadPoint.Y = point.Y;
         uploadPoint.Z = point.Z;

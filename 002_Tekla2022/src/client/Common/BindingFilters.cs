@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 // 筛选条件校验器
-internal sealed class BindingFilters : ValidatorBase2<ItemFilter>
+internal sealed class BindingFilters : EntityValidator2<ItemFilter>
 {
     // 校验规则使用的条件
     [Serializable]

@@ -5,7 +5,7 @@ public sealed class ProfileData
     private double? weight;
     private string code;
     private string category;
-    private LevelCode owner;
+    private Layer2 owner;
     public string Name
     {
         get
@@ -49,11 +49,11 @@ public sealed class ProfileData
     {
         category = value;
     }
-    public LevelCode GetOwner()
+    public Layer2 GetOwner()
     {
         return owner;
     }
-    public void SetOwner(LevelCode value)
+    public void SetOwner(Layer2 value)
     {
         owner = value;
     }

@@ -522,7 +522,7 @@ public sealed class DocumentHost : ICalbedexClient, IDisposable
 
 		internal void ExecuteCommands()
 		{
-			document.ShowMessage(CadRuntimeInfo.GetProgramKind(), CadRuntimeInfo.GetPluginVersionText(), options);
+			document.ShowMessage(ValidationState.GetProgramKind(), ValidationState.GetPluginVersionString(), options);
 			if (commands == null)
 			{
 				return;
@@ -569,7 +569,7 @@ public sealed class DocumentHost : ICalbedexClient, IDisposable
 		context.options = new ReportOptions
 		{
 			ErrorCallback = Logger.GetErrorCallback(),
-			ShowDialog = CadRuntimeInfo.IsReady,
+			ShowDialog = ValidationState.IsReady,
 			HelpUrl = helpUrl
 		};
 		if (windowsByLocation.ContainsKey(assetLocation))

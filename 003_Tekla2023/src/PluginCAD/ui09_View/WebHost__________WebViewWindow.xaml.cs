@@ -28,8 +28,8 @@ namespace WebHost
         /// </summary>
         public WebViewWindow(IClientWindow window)
         {
-            string programType = !String.IsNullOrWhiteSpace(CadRuntimeInfo.GetProgramType().ToString()) ? CadRuntimeInfo.GetProgramType().ToString() : String.Empty;
-            string versionText = !String.IsNullOrWhiteSpace(CadRuntimeInfo.GetPluginVersionText()) ? $" ― Version: {CadRuntimeInfo.GetPluginVersionText()}." : String.Empty;
+            string programType = !String.IsNullOrWhiteSpace(ValidationState.GetProgramType().ToString()) ? ValidationState.GetProgramType().ToString() : String.Empty;
+            string versionText = !String.IsNullOrWhiteSpace(ValidationState.GetPluginVersionString()) ? $" ― Version: {ValidationState.GetPluginVersionString()}." : String.Empty;
             BaseUrl = window?.PluginUrl;
 
             Title = "Calbedex Fast Drawing [" + programType + "]" + versionText + " " + window?.Caption;

@@ -4,7 +4,7 @@ using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Plugins.Core.Validation.VersionValidation;
 
 /// <summary>Represents Tekla environment variables.</summary>
-internal static class CadRuntimeInfo
+internal static class ValidationState
 {
     private static CADVersion currentCADVersion;
 
@@ -92,7 +92,7 @@ internal static class CadRuntimeInfo
 
     /// <summary>Gets current CAD product name version.</summary>
     /// <returns>A CAD product name version.</returns>
-    public static string GetCadName()
+    public static string GetName()
     {
         return currentCADVersion?.Name ?? string.Empty;
     }
@@ -106,14 +106,14 @@ internal static class CadRuntimeInfo
 
     /// <summary>Gets additional CAD logging info.</summary>
     /// <returns>A dictionary of strings.</returns>
-    public static Dictionary<string, string> GetAdditionalLoggingHeaderInfo()
+    public static Dictionary<string, string> GetLoggingHeaderInfo()
     {
         return currentCADVersion?.AdditionalLoggingHeaderInfo ?? new Dictionary<string, string>();
     }
 
     /// <summary>Gets current plugin version.</summary>
     /// <returns>A plugin version.</returns>
-    public static string GetPluginVersionText()
+    public static string GetPluginVersionString()
     {
         return currentPluginVersion?.ToString() ?? string.Empty;
     }
@@ -146,7 +146,7 @@ internal static class CadRuntimeInfo
 
     /// <summary>Gets the run time id as a string.</summary>
     /// <returns>A string identifying the run time of the plugin.</returns>
-    public static string GetInstanceId()
+    public static string GetSessionId()
     {
         lock (LockerRunTimeID)
         {

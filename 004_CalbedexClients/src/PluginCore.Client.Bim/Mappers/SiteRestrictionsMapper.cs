@@ -1,4 +1,4 @@
-using Calbedex.Plugins.Core.Client.Bim.GeneratedClients.CADClient;
+using static Calbedex.Plugins.Core.Client.Bim.GeneratedClients.CADClient;
 
 namespace Calbedex.Plugins.Core.Client.Bim.Mappers
 {

@@ -1,4 +1,3 @@
-using UploadResultDrawingInfoCommitFlow = Calbedex.Plugins.Core.Client.Bim.GeneratedClients.CadPluginsClient.UploadResultDrawingInfo;
 using UploadResultDrawingInfoBimEntry = Calbedex.Plugins.Core.Client.Bim.GeneratedClients.CADClient.UploadResultDrawingInfo;
 
 namespace Calbedex.Plugins.Core.Client.Bim.Mappers

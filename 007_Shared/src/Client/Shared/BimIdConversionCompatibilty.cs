@@ -16,7 +16,7 @@ namespace Calbedex.Plugins.Core.Client.Shared
             return SafeLongToInt(rpcId.ToLong());
         }
 
-        public static int SafeLongToInt(long l)
+        public static int SafeLongToInt(this long l)
         {
             if (l > int.MaxValue || l < int.MinValue)
                 throw new OverflowException(

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using CalbedexShared.RPC.BaseClient;
+using static CalbedexShared.RPC.BaseClient;
 using Calbedex.Plugins.Core.Client.Shared.Exceptions;
 
 namespace Calbedex.Plugins.Core.Client.Shared

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using Tekla.Structures.Model;
+using Grid = Tekla.Structures.Model.Grid;
 
 namespace ChangeSummary
 {
@@ -267,7 +268,7 @@ namespace ChangeSummary
 				}
 			}
 
-			internal override void Load(object state)
+			internal void Load(object state)
 			{
 				DrawingsEnabled = Options.HasDrawings();
 				bool noChanges = false;

@@ -77,7 +77,7 @@ namespace ChangeSummary
                 }
             }
 
-            internal override void RefreshBindings(object state)
+            internal void RefreshBindings(object state)
             {
             }
         }

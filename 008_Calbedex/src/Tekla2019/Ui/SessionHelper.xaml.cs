@@ -141,7 +141,7 @@ namespace App.ExportWizard
 				}
 			}
 
-			internal override void OnChanged(object value)
+			internal void OnChanged(object value)
 			{
 			}
 		}

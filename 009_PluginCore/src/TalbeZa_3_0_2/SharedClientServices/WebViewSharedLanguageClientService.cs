@@ -2,7 +2,7 @@
 
 namespace TalbeZa.SharedClientServices
 {
-    public class WebViewSharedLanguageClientService : yp
+    public class WebViewSharedLanguageClientService : ServiceClientBase
     {
         public override string ClientServiceNamespace
         {
@@ -14,7 +14,7 @@ namespace TalbeZa.SharedClientServices
 
         public void UpdateLanguage(Language language)
         {
-            gdj(System.Reflection.MethodBase.GetCurrentMethod(), new object[] { language });
+            NotifyRemote(System.Reflection.MethodBase.GetCurrentMethod(), new object[] { language });
         }
     }
 }

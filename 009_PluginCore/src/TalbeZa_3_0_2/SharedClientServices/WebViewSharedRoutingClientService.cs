@@ -2,7 +2,7 @@
 
 namespace TalbeZa.SharedClientServices
 {
-    public class WebViewSharedRoutingClientService : yp
+    public class WebViewSharedRoutingClientService : ServiceClientBase
     {
         public const string BOXSYNC_MODULE = "boxsync";
 

@@ -35,7 +35,7 @@ namespace Norsarel.Extension
                 }
             }
 
-            internal override void Update(object value)
+            internal void Update(object value)
             {
             }
         }

@@ -27,8 +27,8 @@ namespace Calbedex.Plugins.Core.Upload.RPC.Models
 			this.ValidationErrors = result.Properties;
 			this.ProcessingProgressInfo = new PluginWeb_ProcessingProgressInfo
 			{
-				Text = (result.Options?.Text?.Get() ?? string.Empty),
-				Percent = result.Options?.Percent
+				Text = (result.Options?.Message?.Get() ?? string.Empty),
+				Percent = result.Options?.LineNumber
 			};
 		}
 	}

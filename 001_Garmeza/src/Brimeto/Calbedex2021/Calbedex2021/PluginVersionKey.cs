@@ -1,4 +1,4 @@
-using Calbedex.Plugins.Core.Validation;
+using VersionValidation = Calbedex.Plugins.Core.Validation.VersionValidation;
 
 internal sealed class PluginVersionKey
 {

@@ -11,7 +11,7 @@ namespace Calbedex.Plugins.Core.Comments.Models
         /// <summary>
         /// ViewState from RIG
         /// </summary>
-        public ViewStateInfo ViewState { get; set; }
+        public Calbedex.Plugins.Core.RPC.ViewStateEnum ViewState { get; set; }
 
         /// <summary>
         /// Instance id of the BuildingBase entity

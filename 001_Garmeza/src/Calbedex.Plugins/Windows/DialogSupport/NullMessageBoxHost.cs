@@ -19,7 +19,7 @@ internal sealed class NullMessageBoxHost : IDialogHost
     {
     }
 
-    public void ShowMessageBoxModeless(string title, string message, TalbeZa.Core.SharedCommands.MessageBoxCommands.MessageBoxIcon icon, Action onClosed, params TalbeZa.Core.SharedCommands.MessageBoxCommands.MessageBoxButtonSpec[] buttons)
+    public void PostMessageBox(string title, string message, TalbeZa.Core.SharedCommands.MessageBoxCommands.MessageBoxIcon icon, Action onClosed, params TalbeZa.Core.SharedCommands.MessageBoxCommands.MessageBoxButtonSpec[] buttons)
     {
     }
 
@@ -33,7 +33,7 @@ internal sealed class NullMessageBoxHost : IDialogHost
         return new NoOpObserver();
     }
 
-    public DialogResult ShowNotice(string title, string message, MessageBoxButtons buttons, MessageBoxIcon icon)
+    public DialogResult ShowNotice(string title, string message, MessageBoxButtons buttons, TalbeZa.Core.SharedCommands.MessageBoxCommands.MessageBoxIcon icon)
     {
         return DialogResult.Cancel;
     }

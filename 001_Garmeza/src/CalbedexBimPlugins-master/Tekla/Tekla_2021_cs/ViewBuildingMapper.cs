@@ -1,4 +1,4 @@
-using BuildingApiClient;
+using static BuildingApiClient;
 
 #nullable disable
 internal static class ViewBuildingMapper

@@ -32,7 +32,7 @@ public sealed class TeklaPlugin : CommentsPluginBase
         return this.changeHandler;
     }
 
-    protected override CommentCommands CreateCommentService()
+    protected override ICommentTarget CreateCommentService()
     {
         return new Calbedex.Plugins.Tekla.Comments.TeklaCommentsCommands(this);
     }
@@ -72,7 +72,7 @@ public sealed class TeklaPlugin : CommentsPluginBase
         return this.model;
     }
 
-    protected override void StopSessionWorkers()
+    protected override void OnSessionClosing()
     {
     }
 

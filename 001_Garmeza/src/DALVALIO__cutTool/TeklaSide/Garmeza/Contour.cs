@@ -68,7 +68,7 @@ internal sealed partial class Contour : FormElement
 		}
 	}
 
-	public override void UpdateBounds(BoundingBox2 bounds)
+	public override void CalculateLayout(BoundingBox2 bounds)
 	{
 		BoundingBox2 box = new BoundingBox2();
 		foreach (Vector2D point in this.Points)
@@ -179,12 +179,9 @@ internal sealed partial class Contour : FormElement
 		return result;
 	}
 
-	public override bool IsCollection
+	public override bool IsValid()
 	{
-		get
-		{
-			return false;
-		}
+		return false;
 	}
 
 	public static Contour Parse(string[] list, bool hasArrow)

@@ -48,11 +48,11 @@ internal sealed class ContourGroup : FormElement
 		}
 	}
 
-	public override void UpdateBounds(BoundingBox2 bounds)
+	public override void CalculateLayout(BoundingBox2 bounds)
 	{
 		foreach (FormElement child in this.Children)
 		{
-			child.UpdateBounds(bounds);
+			child.CalculateLayout(bounds);
 		}
 	}
 
@@ -83,12 +83,9 @@ internal sealed class ContourGroup : FormElement
 		return element;
 	}
 
-	public override bool IsCollection
+	public override bool IsValid()
 	{
-		get
-		{
-			return false;
-		}
+		return false;
 	}
 
 	internal static ContourGroup ParseChildren(XElement element, int order)

@@ -103,7 +103,7 @@ internal sealed class LinkAnnotation : FormElement
         Destination = Destination.RotatedAround(scale, origin);
     }
 
-    public override void __nbbdcf4269ad7aded18ba941a(BoundingBox2 prt) { }
+    public override void CalculateLayout(BoundingBox2 prt) { }
 
     public override void CollectItems(ref List<Vector2D> box, ref List<int> connect, BoundingBox2 dwg) { }
 
@@ -137,7 +137,7 @@ internal sealed class LinkAnnotation : FormElement
         return new LinkAnnotation(_corner, dimensionsX, dimensionsY, type, uRIText);
     }
 
-    public override bool __n0971c7beaff42f353ab79d72()
+    public override bool IsValid()
     {
         return true;
     }

@@ -14,7 +14,7 @@ public sealed class ExternalDrawingProcessor : IDrawingExporter
         _io_exe = System.IO.Path.Combine(_tempFile, "Calbedex_io_drawing_" + exe_version);
     }
 
-    public bool RunExportPlugin(Tekla.Structures.Drawing.DrawingHandler drawingHandler,
+    public bool ExportDrawing(Tekla.Structures.Drawing.DrawingHandler drawingHandler,
                                 Tekla.Structures.Drawing.Drawing drawing,
                                 string tempDirectory,
                                 TemplateFile info)

@@ -5,7 +5,7 @@ using System.Linq;
 using Calbedex.Plugins.Core.Upload.RPC.Models;
 using Calbedex.Plugins.Core.Client.Shared.Models;
 using FluentValidation.Results;
-using TalbeZa.Core.SharedCommands.MessageBoxCommands;
+using static TalbeZa.Core.SharedCommands.MessageBoxCommands;
 
 internal sealed class PropertyUploadHandler : IStructureProvider {
     private readonly UploadPluginBase plugin;
@@ -41,7 +41,7 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
     public List<KeyValueRpc_IdString> GetMappingOptions() {
         List<FilePropertyHandler> propIds = this.plugin.GetUploadState2().iab();
         List<KeyValueRpc_IdString> keyValueRpc_IdStrings = this.converter.ToKeyValueFromItems(propIds);
-        if (this.plugin.ValidateItem(bpj.Editable))
+        if (this.plugin.ValidateItem(ApplicationComponentBehaviourFlags.Editable))
             return keyValueRpc_IdStrings;
         if (this.plugin.GetOptions().jtj())
             keyValueRpc_IdStrings.Add(new KeyValueRpc_IdString((LongId)(-991L), MessageCatalog.iqu.__n584a98fa8cdfc759e84606a8()));
@@ -50,7 +50,7 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
     }
     public List<KeyValueRpc_IdString> GetCategoryOptions() {
         var values = new List<KeyValueRpc_IdString>();
-        if (!this.plugin.ValidateItem(bpj.Editable))
+        if (!this.plugin.ValidateItem(ApplicationComponentBehaviourFlags.Editable))
             values = PropertyConverter.DefaultKeyValues();
         if (this.plugin.GetOptions().jtk())
             return values;

@@ -3,8 +3,7 @@ using System.Linq;
 using System.Xml.Linq;
 
 internal sealed class ReferenceItemElement : ModelNode {
-    [System.Runtime.CompilerServices.SpecialName]
-    public override string __nb387fa33e5bae972b0afeefa() => "Text";
+    public override string GetElementName() => "Text";
 
     public sealed override void AddChild(ModelNode node) {
         var filter = new ReferenceItemElement.ReferenceFilter();

@@ -40,7 +40,7 @@ internal sealed class Triangle : FormElement
         PointC = PointC.RotatedAround(dblAngle, pnt);
     }
 
-    public override void __nbbdcf4269ad7aded18ba941a(BoundingBox2 ktr) {
+    public override void CalculateLayout(BoundingBox2 ktr) {
     }
 
     public override void CollectItems(
@@ -73,7 +73,7 @@ internal sealed class Triangle : FormElement
             zTag ? new XAttribute("Type", Order.ToString()) : null);
     }
 
-    public override bool __n0971c7beaff42f353ab79d72() => true;
+    public override bool IsValid() => true;
 
     internal static Triangle FromXml(XElement xeBranch) =>
         new Triangle(

@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Plugins.Core.Upload.RPC.Models;
-using TalbeZa.Core.SharedCommands.MessageBoxCommands;
+using static TalbeZa.Core.SharedCommands.MessageBoxCommands;
 using Tekla.Structures.Drawing;
 using Tekla.Structures.DrawingInternal;
 using Tekla.Structures.Geometry3d;
@@ -587,5 +587,16 @@ public sealed partial class DrawingExporter : ExportPipeline<BasePointSelector>
 
     public override void PrepareStep(ExportPackage package, BasePointSelector batchData, IfcUploadFile modelFile, DefaultRule exportSettings)
     {
+    }
+
+    // A drawing export has one step whatever the key, and no steps for the user to choose.
+    public override ExportResult RunKeyedStep(ExportPackage package, BasePointSelector batchData, string key, IfcUploadFile modelFile, DefaultRule exportSettings)
+    {
+        return RunStep(package, batchData, modelFile, exportSettings);
+    }
+
+    public override List<PluginLabelData> GetStepDefinitions()
+    {
+        return new List<PluginLabelData>();
     }
 }

@@ -16,7 +16,7 @@ internal sealed class TimedCadProgram : BuildingApiClient
         }
     }
 
-    public override bool HandleErrorResponse(string errorCode, string message, XElement response, string details, string method, string url)
+    public override bool HandleStatus(string errorCode, string message, XElement response, string details, string method, string url)
     {
         if (errorCode == ResourceStrings.LookupString(-337369119))
         {

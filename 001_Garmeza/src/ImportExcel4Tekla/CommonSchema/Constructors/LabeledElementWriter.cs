@@ -9,7 +9,7 @@ internal sealed class LabeledElementWriter : FileReference2 {
         }
         return element;
     }
-    public override string GetElementName() {
+    public override string GetAssetType() {
         return ResourceStrings.LookupString(-337330379);
     }
 }

@@ -240,7 +240,7 @@ internal sealed class TypeScriptWriter : ContractWriter {
         }
         return factories.ToString();
     }
-    public override void WriteEnum(Type type) {
+    public override void WriteType(Type type) {
         TypeScriptWriter.NamespacePrefixFilter filter = new TypeScriptWriter.NamespacePrefixFilter();
         filter.Type = type;
         if (settings.GetFlagFour()) {

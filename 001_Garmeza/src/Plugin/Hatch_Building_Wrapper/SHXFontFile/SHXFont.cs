@@ -5,6 +5,11 @@ using System.Linq;
 
 internal sealed class FontFaceLoader : FontLoader
 {
+    public FontFaceLoader()
+        : base(null, null)
+    {
+    }
+
     public override IBinaryReader LoadFace(byte[] buffer, FontLoadFlags type)
     {
         if (buffer != null && buffer.Length != 0)
@@ -12,6 +17,12 @@ internal sealed class FontFaceLoader : FontLoader
             return new FontFace(FreeTypeLibrary, 72u, buffer, type);
         }
 
+        return null;
+    }
+
+    public override IBinaryReader LoadFaceByName(string src, bool bold, bool italic)
+    {
+        // This loader reads only the fonts embedded in a drawing: no installed font is available by name.
         return null;
     }
 
@@ -192,7 +203,7 @@ internal sealed class FontFace : IBinaryReader
         return face.GetKerning(left, right, KerningMode.Default).X.ToDouble() / (1024.0 * fontScalingFactor);
     }
 
-    public double GetDescent(uint glyph)
+    public double ReadValueAt(uint glyph)
     {
         return (double)(face.Glyph.Metrics.Height - face.Glyph.Metrics.HorizontalBearingY) / (1024.0 * fontScalingFactor);
     }

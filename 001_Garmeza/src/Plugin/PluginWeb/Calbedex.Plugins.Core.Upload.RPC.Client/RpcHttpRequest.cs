@@ -32,7 +32,7 @@ internal sealed class GeoLocation : ModelNode
         this.signature = signature;
     }
 
-    public override string ElementName { get { return "Request"; } }
+    public override string GetElementName() { return "Request"; }
 
     public override XElement ToXElement()
     {

@@ -7,7 +7,7 @@ namespace Calbedex.Plugins.Core.Comments.Models
     {
         public List<KeyValueStringString> Metadata { get; set; }
         public byte[] Data { get; set; }
-        public MediaType Type { get; set; }
+        public Calbedex.Plugins.Core.RPC.LocationImageTypeEnum Type { get; set; }
         public string FileName { get; set; }
         public string BinaryStoreGuid { get; set; }
     }

@@ -1,6 +1,8 @@
 internal sealed class NamedItem2 : FileReference2
 {
-    public override string GetTypeName()
+    public NamedItem2(string assetPath) : base(assetPath) { }
+
+    public override string GetAssetType()
     {
         return ResourceStrings.LookupString(-337330960);
     }

@@ -23,7 +23,7 @@ internal sealed class SizedElement : FileReference2
         this.extraXml = extraXml;
     }
 
-    public override string __nb387fa33e5bae972b0afeefa()
+    public override string GetAssetType()
     {
         return ResourceStrings.LookupString(-337338216);
     }

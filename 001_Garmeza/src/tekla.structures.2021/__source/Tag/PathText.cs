@@ -179,7 +179,7 @@ internal sealed class PathText : FormElement
 	{
 	}
 
-	public override void ExtendBounds(BoundingBox2 bounds)
+	public override void CalculateLayout(BoundingBox2 bounds)
 	{
 		double num = ((LengthOverride != 0f) ? LengthOverride : ((double)(Size * (float)Text.Length) * 0.6));
 		Vector2D start = new Vector2D(0.0 - num, 0.0 - (double)Size * 0.1);
@@ -198,7 +198,7 @@ internal sealed class PathText : FormElement
 		bounds.Include(Position + start + extent);
 	}
 
-	public override bool IsComposite()
+	public override bool IsValid()
 	{
 		return false;
 	}

@@ -11,7 +11,7 @@ internal sealed class UserAccount
     public bool IsMFARequired { get; set; }
     public long SiteRightID { get; set; }
     public DateTime? LastUsedByUser { get; set; }
-    public List<SiteModule> Modules { get; set; }
+    public List<Calbedex.Plugins.Core.Client.Build.Models.PririLor.CadModule> Modules { get; set; }
     public bool BoxFolderRequired { get; set; }
     public long SiteID { get; set; }
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
-internal sealed class StatusFilter : ValidatorBase2<Message>
+internal sealed class StatusFilter : EntityValidator2<Message>
 {
     private static bool IsSupportedApplication(List<SiteApplication> applications)
     {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-internal sealed class ValidationContainer : EntityBase
+internal sealed class ValidationContainer : ListingBase
 {
     private List<ImportStatus> _validationResults = new List<ImportStatus>();
 

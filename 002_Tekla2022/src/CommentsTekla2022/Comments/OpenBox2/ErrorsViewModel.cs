@@ -1,7 +1,7 @@
 using System.Xml.Linq;
 using FluentValidation;
 
-internal sealed class XElementValidator : ValidatorBase2<XElement>
+internal sealed class XElementValidator : EntityValidator2<XElement>
 {
     public XElementValidator()
     {

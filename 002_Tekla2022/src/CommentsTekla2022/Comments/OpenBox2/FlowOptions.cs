@@ -1,4 +1,4 @@
-internal sealed class FlowOptions : EntityBase
+internal sealed class FlowOptions : ListingBase
 {
     private bool useNewFlow;
 

@@ -17,7 +17,7 @@ internal sealed class PlaceholderNode : NamedEntity
         return this;
     }
 
-    public sealed override IVersionToken Compose()
+    public sealed override IVersionToken CreateWithValue()
     {
         return new CompositeItem(new IVersionToken[] { this, new LeafNode() });
     }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-internal sealed class ValidationReport : EntityBase
+internal sealed class ValidationReport : ListingBase
 {
     #region Properties
 

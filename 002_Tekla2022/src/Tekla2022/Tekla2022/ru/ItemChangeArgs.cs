@@ -29,7 +29,7 @@ public sealed class ItemChangeArgs<T> : EventArgs
     }
 }
 
-internal sealed class ElementValidator : ValidatorBase2<PublishPage>
+internal sealed class ElementValidator : EntityValidator2<PublishPage>
 {
     internal static string BuildMessage(PublishPage page)
     {

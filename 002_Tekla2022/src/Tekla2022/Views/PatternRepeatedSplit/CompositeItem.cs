@@ -37,7 +37,7 @@ internal sealed partial class CompositeItem : NamedEntity
                 }
         }
     }
-    public sealed override IVersionToken __n46e368dbacca7dd01d366a71()
+    public sealed override IVersionToken CreateWithValue()
     {
         if (Items.Any((IVersionToken item) => item is LeafNode))
         {

@@ -40,7 +40,7 @@ internal abstract class ServiceClientBase
 		};
 	}
 
-	protected TResponse Post<TResponse>(RequestBase<TResponse> request, string relativePath) where TResponse : EntityBase
+	protected TResponse Post<TResponse>(RequestBase<TResponse> request, string relativePath) where TResponse : ListingBase
 	{
 		string content = JsonConvert.SerializeObject(request);
 		Uri serviceUri = new Uri(baseAddress + __n986cb8bdee304966232b8831());
@@ -95,7 +95,7 @@ internal abstract class ServiceClientBase
 			.GetResult();
 	}
 
-	private CancellationTokenSource CreateCancellation<TResponse>(RequestBase<TResponse> request) where TResponse : EntityBase
+	private CancellationTokenSource CreateCancellation<TResponse>(RequestBase<TResponse> request) where TResponse : ListingBase
 	{
 		CancellationTokenSource cancellationTokenSource = new CancellationTokenSource();
 		TimeSpan value;

@@ -2,7 +2,7 @@
 
 internal static class BuildingModelUploadMapper
 {
-    public static CadModels.BuildingModel3dUpload ToBuildingModelUpload(this ViewState self) => self == null
+    public static BuildingApiClient.BuildingModel3dUpload ToBuildingModelUpload(this ViewState self) => self == null
         ? null
-        : new CadModels.BuildingModel3dUpload { UploadInfo = self.Viewport == null ? null : UploadInfoExtensions.ToUploadInfo(self.Viewport), PolygonCount = self.GetFirstLevel(), RoomCount = self.GetSecondLevel(), GrossPolygonCount = self.GetThirdLevel(), };
+        : new BuildingApiClient.BuildingModel3dUpload { UploadInfo = self.Viewport == null ? null : UploadInfoExtensions.ToUploadInfo(self.Viewport), PolygonCount = self.GetFirstLevel(), RoomCount = self.GetSecondLevel(), GrossPolygonCount = self.GetThirdLevel(), };
 }

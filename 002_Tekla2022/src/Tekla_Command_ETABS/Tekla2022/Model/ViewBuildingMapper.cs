@@ -2,7 +2,7 @@
 
 internal static class ViewBuildingMapper
 {
-    public static Metadata ToBuildingView(this CadModels.ViewBuilding self)
+    public static Metadata ToBuildingView(this BuildingApiClient.ViewBuilding self)
     {
         if (self == null)
             return null;

@@ -3,7 +3,7 @@
 
 internal static class ViewLevelMapper
 {
-    public static ServerEntry ToLevelInfo(this CadModels.ViewLevel self)
+    public static ServerEntry ToLevelInfo(this BuildingApiClient.ViewLevel self)
     {
         if (self == null)
             return null;

@@ -1,6 +1,6 @@
 // ReSharper disable All
 
-internal sealed class UserProfile : OperationResult
+internal sealed class UserProfile : FileRequestBase
 {
     private IdentifiedItem userDiscipline;
 

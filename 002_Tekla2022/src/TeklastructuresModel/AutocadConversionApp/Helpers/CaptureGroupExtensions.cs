@@ -1,13 +1,13 @@
 internal static class CaptureElementExtensions
 {
-    public static CadModels.CaptureElementTypeEnum ToCaptureElementType(this CaptureData captureElementType)
+    public static BuildingApiClient.CaptureElementTypeEnum ToCaptureElementType(this CaptureData captureElementType)
     {
         return captureElementType switch
         {
-            CaptureData.Invalid => CadModels.CaptureElementTypeEnum.Invalid,
-            CaptureData.PointCloud => CadModels.CaptureElementTypeEnum.Pointcloud,
-            CaptureData.Image360 => CadModels.CaptureElementTypeEnum.Image360,
-            CaptureData.Image2D => CadModels.CaptureElementTypeEnum.Image2D,
+            CaptureData.Invalid => BuildingApiClient.CaptureElementTypeEnum.Invalid,
+            CaptureData.PointCloud => BuildingApiClient.CaptureElementTypeEnum.Pointcloud,
+            CaptureData.Image360 => BuildingApiClient.CaptureElementTypeEnum.Image360,
+            CaptureData.Image2D => BuildingApiClient.CaptureElementTypeEnum.Image2D,
             _ => throw new UnsupportedEnumException(captureElementType),
         };
     }

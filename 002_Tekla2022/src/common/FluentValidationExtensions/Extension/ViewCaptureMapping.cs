@@ -1,6 +1,6 @@
 internal static class ViewCaptureMapping
 {
-    public static IdentifiedItem2 ToCaptureInfo(this CadModels.ViewCaptureGroup group)
+    public static IdentifiedItem2 ToCaptureInfo(this BuildingApiClient.ViewCaptureGroup group)
     {
         if (group == null)
             return null;

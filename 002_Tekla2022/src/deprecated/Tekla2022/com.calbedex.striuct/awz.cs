@@ -212,7 +212,7 @@ internal sealed class EmptyNode : NamedEntity
 		return this;
 	}
 
-	public sealed override IVersionToken Expand()
+	public sealed override IVersionToken CreateWithValue()
 	{
 		IVersionToken[] obj = new IVersionToken[2] { this, null };
 		LeafNode obj2 = new LeafNode();

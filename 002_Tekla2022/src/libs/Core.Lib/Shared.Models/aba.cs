@@ -4,7 +4,7 @@ using FluentValidation;
 /// <summary>
 /// Validator für die abstrakten Daten
 /// </summary>
-internal sealed class AbstractDataValidator : ValidatorBase2<Plugin_AbstractData>
+internal sealed class AbstractDataValidator : EntityValidator2<Plugin_AbstractData>
 {
 	/// <summary>
 	/// Konstruktor

@@ -56,10 +56,10 @@ public sealed class WebViewWindow : WebHost.WebViewWindow, IWindowHost
     {
         // Create plugin window
         var webView = new WebViewControl(
-            CadRuntimeInfo.GetProgramKind(),
-            CadRuntimeInfo.GetPluginVersionText(),
+            ValidationState.GetProgramKind(),
+            ValidationState.GetPluginVersionString(),
             Logger.GetInstance(),
-            CadRuntimeInfo.IsReady
+            ValidationState.IsReady
         );
 
         var webViewSharedCmds = new WebViewSharedCommands();

@@ -8,7 +8,7 @@ internal static class ServiceExtensions
     public static IProjectService CreateSyncJob(
         this ServiceDescriptor caller, string sessionId, LongId notifier)
     {
-        CadProgram cadProgram = CadRuntimeInfo.GetProgramType();
+        CadProgram cadProgram = ValidationState.GetProgramType();
         return new SessionState(caller.ServiceBaseUrl, sessionId,
             cadProgram, notifier);
     }

@@ -1,4 +1,4 @@
-using Calbedex.Plugins.Core.Client.Bim.GeneratedClients.CadPluginsClient;
+using static Calbedex.Plugins.Core.Client.Bim.GeneratedClients.CadPluginsClient;
 using Calbedex.Plugins.Core.Client.Shared.Exceptions;
 using Calbedex.Plugins.Core.Client.Shared.Models;
 
@@ -16,17 +16,17 @@ namespace Calbedex.Plugins.Core.Client.Bim.Mappers
                 case ApplicationTypeEnum.Unknown:
                     return ApplicationType.Unknown;
                 case ApplicationTypeEnum.CalbedexQA:
-                    return ApplicationType.CalbedexQA;
+                    return ApplicationType.CalbedexQa;
                 case ApplicationTypeEnum.CalbedexBV:
-                    return ApplicationType.CalbedexBV;
+                    return ApplicationType.CalbedexBv;
                 case ApplicationTypeEnum.CalbedexFM:
-                    return ApplicationType.CalbedexFM;
+                    return ApplicationType.CalbedexFm;
                 case ApplicationTypeEnum.CalbedexBP:
-                    return ApplicationType.CalbedexBP;
+                    return ApplicationType.CalbedexBp;
                 case ApplicationTypeEnum.CalbedexFreeBIM:
-                    return ApplicationType.CalbedexFreeBIM;
+                    return ApplicationType.CalbedexFreeBim;
                 case ApplicationTypeEnum.PureBIM:
-                    return ApplicationType.PureBIM;
+                    return ApplicationType.PureBim;
                 default:
                     throw new UnknownEnumMappingException(viewSiteApplicationType);
             }
@@ -39,15 +39,15 @@ namespace Calbedex.Plugins.Core.Client.Bim.Mappers
                 case GeneratedClients.CADClient.ViewSiteApplicationTypeEnum.Unknown:
                     return ApplicationType.Unknown;
                 case GeneratedClients.CADClient.ViewSiteApplicationTypeEnum.CalbedexQA:
-                    return ApplicationType.CalbedexQA;
+                    return ApplicationType.CalbedexQa;
                 case GeneratedClients.CADClient.ViewSiteApplicationTypeEnum.CalbedexBV:
-                    return ApplicationType.CalbedexBV;
+                    return ApplicationType.CalbedexBv;
                 case GeneratedClients.CADClient.ViewSiteApplicationTypeEnum.CalbedexFM:
-                    return ApplicationType.CalbedexFM;
+                    return ApplicationType.CalbedexFm;
                 case GeneratedClients.CADClient.ViewSiteApplicationTypeEnum.CalbedexBP:
-                    return ApplicationType.CalbedexBP;
+                    return ApplicationType.CalbedexBp;
                 case GeneratedClients.CADClient.ViewSiteApplicationTypeEnum.CalbedexFreeBIM:
-                    return ApplicationType.CalbedexFreeBIM;
+                    return ApplicationType.CalbedexFreeBim;
                 default:
                     throw new UnknownEnumMappingException(viewSiteApplicationType);
             }
@@ -60,15 +60,15 @@ namespace Calbedex.Plugins.Core.Client.Bim.Mappers
             {
                 case ApplicationType.Unknown:
                     return GeneratedClients.CADClient.ViewSiteApplicationTypeEnum.Unknown;
-                case ApplicationType.CalbedexQA:
+                case ApplicationType.CalbedexQa:
                     return GeneratedClients.CADClient.ViewSiteApplicationTypeEnum.CalbedexQA;
-                case ApplicationType.CalbedexBV:
+                case ApplicationType.CalbedexBv:
                     return GeneratedClients.CADClient.ViewSiteApplicationTypeEnum.CalbedexBV;
-                case ApplicationType.CalbedexFM:
+                case ApplicationType.CalbedexFm:
                     return GeneratedClients.CADClient.ViewSiteApplicationTypeEnum.CalbedexFM;
-                case ApplicationType.CalbedexBP:
+                case ApplicationType.CalbedexBp:
                     return GeneratedClients.CADClient.ViewSiteApplicationTypeEnum.CalbedexBP;
-                case ApplicationType.CalbedexFreeBIM:
+                case ApplicationType.CalbedexFreeBim:
                     return GeneratedClients.CADClient.ViewSiteApplicationTypeEnum.CalbedexFreeBIM;
                 default:
                     throw new UnknownEnumMappingException(viewSiteApplicationType);
@@ -82,17 +82,17 @@ namespace Calbedex.Plugins.Core.Client.Bim.Mappers
             {
                 case ApplicationType.Unknown:
                     return ApplicationTypeEnum.Unknown;
-                case ApplicationType.CalbedexQA:
+                case ApplicationType.CalbedexQa:
                     return ApplicationTypeEnum.CalbedexQA;
-                case ApplicationType.CalbedexBV:
+                case ApplicationType.CalbedexBv:
                     return ApplicationTypeEnum.CalbedexBV;
-                case ApplicationType.CalbedexFM:
+                case ApplicationType.CalbedexFm:
                     return ApplicationTypeEnum.CalbedexFM;
-                case ApplicationType.CalbedexBP:
+                case ApplicationType.CalbedexBp:
                     return ApplicationTypeEnum.CalbedexBP;
-                case ApplicationType.CalbedexFreeBIM:
+                case ApplicationType.CalbedexFreeBim:
                     return ApplicationTypeEnum.CalbedexFreeBIM;
-                case ApplicationType.PureBIM:
+                case ApplicationType.PureBim:
                     return ApplicationTypeEnum.PureBIM;
                 default:
                     throw new UnknownEnumMappingException(viewSiteApplicationType);

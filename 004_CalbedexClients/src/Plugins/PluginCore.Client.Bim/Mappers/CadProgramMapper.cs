@@ -1,4 +1,4 @@
-using Calbedex.Plugins.Core.Client.Bim.GeneratedClients.CadPluginsClient;
+using static Calbedex.Plugins.Core.Client.Bim.GeneratedClients.CadPluginsClient;
 using Calbedex.Plugins.Core.Client.Shared.Exceptions;
 using GeneratedCadBimClient = Calbedex.Plugins.Core.Client.Bim.GeneratedClients.CADClient;
 using InternalModel = Calbedex.Plugins.Core.Client.Shared.Models;

@@ -1,4 +1,4 @@
-using Calbedex.Plugins.Core.Client.Build.GeneratedClients.PririLorServiceClient;
+using static Calbedex.Plugins.Core.Client.Build.GeneratedClients.PririLorServiceClient;
 using Calbedex.Plugins.Core.Client.Shared.Exceptions;
 using Calbedex.Plugins.Core.Client.Shared.Models;
 
@@ -13,15 +13,15 @@ namespace Calbedex.Plugins.Core.Client.Build.Mappers.PririLor
                 case ApplicationTypeEnum.Unknown:
                     return ApplicationType.Unknown;
                 case ApplicationTypeEnum.CalbedexQA:
-                    return ApplicationType.CalbedexQA;
+                    return ApplicationType.CalbedexQa;
                 case ApplicationTypeEnum.CalbedexBV:
-                    return ApplicationType.CalbedexBV;
+                    return ApplicationType.CalbedexBv;
                 case ApplicationTypeEnum.CalbedexFM:
-                    return ApplicationType.CalbedexFM;
+                    return ApplicationType.CalbedexFm;
                 case ApplicationTypeEnum.CalbedexBP:
-                    return ApplicationType.CalbedexBP;
+                    return ApplicationType.CalbedexBp;
                 case ApplicationTypeEnum.CalbedexFreeBIM:
-                    return ApplicationType.CalbedexFreeBIM;
+                    return ApplicationType.CalbedexFreeBim;
                 default:
                     throw new UnknownEnumMappingException(viewSiteApplicationType);
             }
@@ -33,15 +33,15 @@ namespace Calbedex.Plugins.Core.Client.Build.Mappers.PririLor
             {
                 case ApplicationType.Unknown:
                     return ApplicationTypeEnum.Unknown;
-                case ApplicationType.CalbedexQA:
+                case ApplicationType.CalbedexQa:
                     return ApplicationTypeEnum.CalbedexQA;
-                case ApplicationType.CalbedexBV:
+                case ApplicationType.CalbedexBv:
                     return ApplicationTypeEnum.CalbedexBV;
-                case ApplicationType.CalbedexFM:
+                case ApplicationType.CalbedexFm:
                     return ApplicationTypeEnum.CalbedexFM;
-                case ApplicationType.CalbedexBP:
+                case ApplicationType.CalbedexBp:
                     return ApplicationTypeEnum.CalbedexBP;
-                case ApplicationType.CalbedexFreeBIM:
+                case ApplicationType.CalbedexFreeBim:
                     return ApplicationTypeEnum.CalbedexFreeBIM;
                 default:
                     throw new UnknownEnumMappingException(viewSiteApplicationType);

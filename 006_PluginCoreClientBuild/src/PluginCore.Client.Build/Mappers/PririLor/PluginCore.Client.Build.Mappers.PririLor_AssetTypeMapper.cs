@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Calbedex.Plugins.Core.Client.Build.GeneratedClients.PririLorServiceClient;
+using static Calbedex.Plugins.Core.Client.Build.GeneratedClients.PririLorServiceClient;
 using Calbedex.Plugins.Core.Client.Shared.Exceptions;
 using Calbedex.Plugins.Core.Client.Shared.Models;
 

@@ -1,9 +1,10 @@
 using System;
-using Calbedex.Plugins.Core.Client.Build.GeneratedClients.PririLorServiceClient;
+using static Calbedex.Plugins.Core.Client.Build.GeneratedClients.PririLorServiceClient;
 using Calbedex.Plugins.Core.Client.Build.Models.PririLor;
 using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Shared.RPC;
 using PluginsBoxApi.Entities;
+using PririLorFile = Calbedex.Plugins.Core.Client.Build.Models.PririLor.PririLorFile;
 
 namespace Calbedex.Plugins.Core.Client.Build.Mappers.PririLor
 {
@@ -38,7 +39,7 @@ namespace Calbedex.Plugins.Core.Client.Build.Mappers.PririLor
             };
         }
 
-        internal static PririLorFile MapToInternal(this PririLorFile boxFile)
+        internal static PririLorFile MapToInternal(this GeneratedClients.PririLorServiceClient.PririLorFile boxFile)
         {
             if (boxFile == null)
             {
@@ -84,14 +85,14 @@ namespace Calbedex.Plugins.Core.Client.Build.Mappers.PririLor
             };
         }
 
-        internal static PririLorFile MapToPririLorFile(this PririLorFile pririLorFile)
+        internal static GeneratedClients.PririLorServiceClient.PririLorFile MapToPririLorFile(this PririLorFile pririLorFile)
         {
             if (pririLorFile == null)
             {
                 return null;
             }
 
-            return new PririLorFile
+            return new GeneratedClients.PririLorServiceClient.PririLorFile
             {
                 Name = pririLorFile.Name,
                 ExistingBoxName = pririLorFile.ExistingBoxName,

@@ -1,9 +1,8 @@
 using System.Xml.Linq;
 using Calbedex.Plugins.Core.Client.Shared;
 using Calbedex.Plugins.Core.Client.Shared.Exceptions;
-using Calbedex.Plugins.Core.Client.Shared.Rpc;
 using Calbedex.Shared.RPC;
-using CalbedexShared.RPC.BaseClient;
+using static CalbedexShared.RPC.BaseClient;
 
 namespace Calbedex.Plugins.Core.Client.Build.GeneratedClients;
 internal class BoxService : PririLorServiceClient

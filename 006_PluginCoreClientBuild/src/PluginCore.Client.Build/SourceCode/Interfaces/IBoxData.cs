@@ -35,7 +35,7 @@ public interface IBoxPropertyDefinition : IBoxPropertyId
 
     List<FileAssetType> GetRequiredForAssetTypes();
 
-    PropertyType GetPropertyType();
+    Models.PropertyType GetPropertyType();
 
     bool GetIsEditable();
 

@@ -1,4 +1,4 @@
-using Calbedex.Plugins.Core.Client.Build.GeneratedClients.PririLorServiceClient;
+using static Calbedex.Plugins.Core.Client.Build.GeneratedClients.PririLorServiceClient;
 using Calbedex.Plugins.Core.Client.Build.Models.PririLor;
 
 namespace Calbedex.Plugins.Core.Client.Build.Mappers.PririLor

@@ -1,4 +1,4 @@
-using Calbedex.Plugins.Core.Client.Build.GeneratedClients.PririLorServiceClient;
+using static Calbedex.Plugins.Core.Client.Build.GeneratedClients.PririLorServiceClient;
 using Calbedex.Plugins.Core.Client.Build.Interfaces;
 using Calbedex.Plugins.Core.Client.Build.Models;
 using Calbedex.Plugins.Core.Client.Build.Models.PririLor;
@@ -10,12 +10,12 @@ namespace Calbedex.Plugins.Core.Client.Build.Mappers.PririLor
 {
     internal static class BoxSettingsMapper
     {
-        internal static IBoxSettings MapToInternal(this PririLorSettings boxSettings)
+        internal static IBoxSettings MapToInternal(this GeneratedClients.PririLorServiceClient.PririLorSettings boxSettings)
         {
             if (boxSettings == null)
                 return null;
 
-            return new PririLorSettings
+            return new Models.PririLor.PririLorSettings
             {
                 ProjectId = boxSettings.ProjectID,
                 AllowedDrawingExtension = boxSettings.AllowedDrawingExtension,

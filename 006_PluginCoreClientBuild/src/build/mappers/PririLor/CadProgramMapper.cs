@@ -1,4 +1,4 @@
-using Calbedex.Plugins.Core.Client.Build.GeneratedClients.PririLorServiceClient;
+using static Calbedex.Plugins.Core.Client.Build.GeneratedClients.PririLorServiceClient;
 using Calbedex.Plugins.Core.Client.Shared.Exceptions;
 using Calbedex.Plugins.Core.Client.Shared.Models;
 using PluginsBoxApi.Entities;
@@ -14,7 +14,7 @@ namespace Calbedex.Plugins.Core.Client.Build.Mappers.PririLor
                 case ProgramEnum.Revit:
                     return CadProgram.Revit;
                 case ProgramEnum.ArchiCAD:
-                    return CadProgram.Archicad;
+                    return CadProgram.ArchiCad;
                 case ProgramEnum.Navisworks:
                     return CadProgram.Navisworks;
                 case ProgramEnum.Tekla:
@@ -31,7 +31,7 @@ namespace Calbedex.Plugins.Core.Client.Build.Mappers.PririLor
             case CADProgramEnum.Revit:
                 return CadProgram.Revit;
             case CADProgramEnum.ArchiCAD:
-                return CadProgram.Archicad;
+                return CadProgram.ArchiCad;
             case CADProgramEnum.Navisworks:
                 return CadProgram.Navisworks;
             case CADProgramEnum.Tekla:
@@ -47,7 +47,7 @@ namespace Calbedex.Plugins.Core.Client.Build.Mappers.PririLor
             {
                 case CadProgram.Revit:
                     return ProgramEnum.Revit;
-                case CadProgram.Archicad:
+                case CadProgram.ArchiCad:
                     return ProgramEnum.ArchiCAD;
                 case CadProgram.Navisworks:
                     return ProgramEnum.Navisworks;
@@ -64,7 +64,7 @@ namespace Calbedex.Plugins.Core.Client.Build.Mappers.PririLor
             {
             case CadProgram.Revit:
                 return CADProgramEnum.Revit;
-            case CadProgram.Archicad:
+            case CadProgram.ArchiCad:
                 return CADProgramEnum.ArchiCAD;
             case CadProgram.Navisworks:
                 return CADProgramEnum.Navisworks;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
-using CalbedexShared.RPC.BaseClient;
+using static CalbedexShared.RPC.BaseClient;
 
 namespace Calbedex.Plugins.Core.Client.Shared.Exceptions
 {

@@ -1,5 +1,5 @@
 using System.Xml.Linq;
-using CalbedexShared.RPC.BaseClient;
+using static CalbedexShared.RPC.BaseClient;
 
 namespace Calbedex.Plugins.Core.Client.Shared.Exceptions
 {

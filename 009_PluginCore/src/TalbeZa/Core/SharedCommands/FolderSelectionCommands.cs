@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace TalbeZa.Core.SharedCommands
 {
-    internal class FolderSelectionCommands : WebViewCommandsBase
+    internal class FolderSelectionCommands : ServiceCommands
     {
         public Func<FolderSelectionComponentInfo> GetFolderSelectionComponentInfoFunc;
         public Action OnCancelButtonClickedAction;
@@ -31,9 +31,9 @@ namespace TalbeZa.Core.SharedCommands
 
         public class FolderSelectionFolder
         {
-            public Shared.Types.EntityId? FolderID;
+            public Calbedex.Plugins.Core.RPC.EntityId? FolderID;
             public string Name;
-            public Shared.Types.EntityId FileCollectionID;
+            public Calbedex.Plugins.Core.RPC.EntityId FileCollectionID;
             public FolderSelectionFileCollectionType FolderFileCollectionType;
             public bool? Selected;
             public List<FolderSelectionFolder> Children = new List<FolderSelectionFolder>();

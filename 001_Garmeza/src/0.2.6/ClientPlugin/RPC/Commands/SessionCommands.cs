@@ -1,6 +1,7 @@
 using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Plugins.Core.Config;
 using System;
+using Calbedex.Plugins.Core.Comments;
 
 namespace Calbedex.Plugins.Core.RPC.Commands
 {

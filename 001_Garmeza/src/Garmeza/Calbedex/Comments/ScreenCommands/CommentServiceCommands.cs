@@ -13,7 +13,7 @@ namespace Calbedex.Plugins.Core.Comments
     {
         #region Internal fields
 
-        internal CommentCommandHandler CommentCommands;
+        internal ICommentTarget CommentCommands;
 
         private readonly CommentsPluginBase _host;
 
@@ -26,7 +26,7 @@ namespace Calbedex.Plugins.Core.Comments
         /// </summary>
         /// <param name="commands">Actual implementation from the Core project</param>
         /// <param name="host">The host of the program. Provides base functionalities.</param>
-        internal CommentServiceCommands(CommentCommandHandler commands, CommentsPluginBase host)
+        internal CommentServiceCommands(ICommentTarget commands, CommentsPluginBase host)
             : base(host)
         {
             this.CommentCommands = commands;

@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 using App;
-using TalbeZa.Core.SharedCommands.MessageBoxCommands;
+using static TalbeZa.Core.SharedCommands.MessageBoxCommands;
 using CommandIcon = TalbeZa.Core.SharedCommands.MessageBoxCommands.MessageBoxIcon;
 
 public sealed class MessageBoxService : IDialogHost

@@ -13,7 +13,7 @@ internal sealed class ConnectionWatcher : ComponentHostBase
         return this.cache;
     }
 
-    protected override ExportContext CreateExportContext()
+    protected override ExportContext CreateContext()
     {
         ImportOptions options;
         ExportContext context;
@@ -46,7 +46,7 @@ internal sealed class ConnectionWatcher : ComponentHostBase
                     ex);
                 return;
             }
-            RefreshState();
+            OnSessionClosing();
         }, null);
     }
 
@@ -60,7 +60,7 @@ internal sealed class ConnectionWatcher : ComponentHostBase
         ThreadingHelper.InvokeOnContext(new Action(AttachToRoot), null);
     }
 
-    protected override void RefreshState()
+    protected override void OnSessionClosing()
     {
         GetContext().Reset();
 

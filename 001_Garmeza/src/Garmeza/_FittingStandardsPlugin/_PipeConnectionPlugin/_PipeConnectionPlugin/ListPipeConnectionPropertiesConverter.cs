@@ -35,7 +35,7 @@ internal sealed class CadFilePropertyProvider : FilePropertyHandler
         return 150;
     }
 
-    public override int GetDisplayOrder()
+    public override int ExpectedSmallestAmbit()
     {
         return 10;
     }
@@ -50,7 +50,7 @@ internal sealed class CadFilePropertyProvider : FilePropertyHandler
         return PropertyKind.List;
     }
 
-    public override PluginWeb_Property CreateProperty()
+    public override PluginWeb_Property GetEmptyPropertyObject()
     {
         PluginWeb_Property property = new PluginWeb_Property();
         property.PropertyName = GetDisplayName();
@@ -73,7 +73,7 @@ internal sealed class CadFilePropertyProvider : FilePropertyHandler
         return file != null && file.IsModel();
     }
 
-    public override bool IsEnabled(UploadPluginBase plugin)
+    public override bool IsRequired(UploadPluginBase plugin)
     {
         return true;
     }
@@ -252,7 +252,7 @@ internal sealed class CadFilePropertyProvider : FilePropertyHandler
         BoxPropertyDropdownBuilder.AddEntry(dropdown, key.ToString(), CreateDefaultRecord().Name, null, CreateDefaultRecord().Guid);
     }
 
-    protected override bool TrySetValue(UploadPluginBase plugin, PluginWeb_File file, PluginWeb_Property property, object value, ref string error)
+    protected override bool ValidateFileProperty(UploadPluginBase plugin, PluginWeb_File file, PluginWeb_Property property, object value, ref string error)
     {
         bool result = false;
         if (property != null)
@@ -285,7 +285,7 @@ internal sealed class CadFilePropertyProvider : FilePropertyHandler
         return true;
     }
 
-    public override bool Validate(PluginWeb_File file, PluginWeb_Property property, out string error)
+    public override bool IsPropertyValueValid(PluginWeb_File file, PluginWeb_Property property, out string error)
     {
         bool valid = base.Validate(file, property, out error);
         if (!valid)

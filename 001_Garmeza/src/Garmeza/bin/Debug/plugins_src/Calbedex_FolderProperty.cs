@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Calbedex.Plugins.Core.Upload.RPC.Models;
 using Calbedex.Plugins.Core.Upload.Dialog.Properties;
+using CustomPropertyId = Calbedex.Plugins.Core.Upload.Dialog.Properties.CustomPropertyId;
 
 
 internal sealed class BoxFolderPropertyProvider : FilePropertyHandler
@@ -39,7 +40,7 @@ internal sealed class BoxFolderPropertyProvider : FilePropertyHandler
         return 300;
     }
 
-    public override int GetMaximumGetWithoutRefreshSetCountTrigger()
+    public override int ExpectedSmallestAmbit()
     {
         return 10;
     }
@@ -64,7 +65,7 @@ internal sealed class BoxFolderPropertyProvider : FilePropertyHandler
         return false;
     }
 
-    public override PluginWeb_Property GetNativeProperty()
+    public override PluginWeb_Property GetEmptyPropertyObject()
     {
         return new PluginWeb_Property
         {
@@ -134,7 +135,7 @@ internal sealed class BoxFolderPropertyProvider : FilePropertyHandler
         return linkedFolder.HasWritePermission;
     }
 
-    public override bool CheckEnabledInPropertyDefinitionDialog(UploadPluginBase activeDatabase)
+    public override bool IsRequired(UploadPluginBase activeDatabase)
     {
         return false;
     }
@@ -173,7 +174,7 @@ internal sealed class BoxFolderPropertyProvider : FilePropertyHandler
 
 
 
-    protected override bool OnPropertyBaseDropdownValueUpdate(UploadPluginBase activeDatabase, PluginWeb_File fileInfo, PluginWeb_Property propertyValue, object value, ref string error)
+    protected override bool ValidateFileProperty(UploadPluginBase activeDatabase, PluginWeb_File fileInfo, PluginWeb_Property propertyValue, object value, ref string error)
     {
         if (propertyValue == null)
         {

@@ -215,7 +215,7 @@ namespace App
             string caption = string.Empty;
             ValidationResult2 status = VersionGate.LoadStatus();
             bool isSupported = status.IsValid();
-            bool hasUpdate = status.GetOutcome() == ValidationOutcome.UpdateAvailable;
+            bool hasUpdate = status.GetOutcome() == ValidationOutcome.Outdated;
             if (!isSupported)
             {
                 message = ResourceStrings.LookupString(-337325630) + DefaultLabels.GetDefaultTitle() + ResourceStrings.LookupString(-337326049);

@@ -25,7 +25,7 @@ internal sealed class CadFileReference : ModelNode
         this.guid = guid;
     }
 
-    public override string GetName() { return "CalbedexIFCDataExport";}
+    public override string GetElementName() { return "CalbedexIFCDataExport";}
 
     public override XElement ToXElement()
     {

@@ -2,7 +2,7 @@ using PluginCore.Shared.Interfaces;
 
 namespace PluginCore.Shared.Services
 {
-    public abstract class AbstractServiceCommand : ITslCommand
+    public abstract class AbstractServiceCommand : ServiceCommands
     {
         private readonly IHost _host;
 

@@ -4,28 +4,28 @@ using System.Reflection;
 
 namespace PluginCore.Shared.Services
 {
-	public class BaseClientService : IClientService
+	public class BaseClientService : ServiceClientBase
 	{
 		public override string ClientServiceNamespace { get; } = "PluginCore.Shared.Clients";
 
 		public void ReloadPage()
 		{
-			ProcessCall(MethodBase.GetCurrentMethod(), Array.Empty<object>());
+			NotifyRemote(MethodBase.GetCurrentMethod(), Array.Empty<object>());
 		}
 
 		public void LockPage()
 		{
-			ProcessCall(MethodBase.GetCurrentMethod(), Array.Empty<object>());
+			NotifyRemote(MethodBase.GetCurrentMethod(), Array.Empty<object>());
 		}
 
 		public void UnlockPage()
 		{
-			ProcessCall(MethodBase.GetCurrentMethod(), Array.Empty<object>());
+			NotifyRemote(MethodBase.GetCurrentMethod(), Array.Empty<object>());
 		}
 
 		public void SendMessage(string translatedMessage, NotificationType notificationType, int timeout)
 		{
-			ProcessCall(MethodBase.GetCurrentMethod(), new object[] {translatedMessage, notificationType, timeout});
+			NotifyRemote(MethodBase.GetCurrentMethod(), new object[] {translatedMessage, notificationType, timeout});
 		}
 	}
 }

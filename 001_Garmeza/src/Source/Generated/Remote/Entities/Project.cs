@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-internal sealed class ProjectInfo3 : RequestBase<ProjectInfoResponse>
+internal sealed class ProjectInfo3 : RequestBase<ValidationReport>
 {
 	public long ProjectID { get; set; }
 

@@ -1,4 +1,3 @@
-using PluginCore.Enum;
 using System;
 using System.Collections.Generic;
 using System.Linq;

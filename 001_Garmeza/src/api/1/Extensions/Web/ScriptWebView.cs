@@ -30,7 +30,7 @@ public sealed class ScriptWebView : WebView2
     }
 
     public ScriptWebView(
-        FileKind webviewHost,
+        ProgramKind webviewHost,
         string webviewHostVersion,
         Action<string, Exception> cbErr = null,
         bool? isDevEnabled = null)
@@ -189,7 +189,7 @@ public sealed class ScriptWebView : WebView2
         return false;
     }
 
-    private async Task InitializeWebviewAsync(FileKind webviewHost, string webviewHostVersion, bool? isDevEnabled, Action<string, Exception> cbErrorMessage)
+    private async Task InitializeWebviewAsync(ProgramKind webviewHost, string webviewHostVersion, bool? isDevEnabled, Action<string, Exception> cbErrorMessage)
     {
         this.CreationProperties = null;
 

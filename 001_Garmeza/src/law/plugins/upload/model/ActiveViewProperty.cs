@@ -21,7 +21,7 @@ internal sealed class ActiveViewProperty : FilePropertyHandler
         ViewKind.View,
     };
     public override int GetPriority() => 125;
-    public override int GetNumberOfIterations() => 11;
+    public override int ExpectedSmallestAmbit() => 11;
     public override bool SupportsEditing() => true;
     public override PropertyKind GetAssetKind() => PropertyKind.Text;
 
@@ -30,7 +30,7 @@ internal sealed class ActiveViewProperty : FilePropertyHandler
 
     public override string GetDescription() => MessageCatalog.ActiveViewPropertyDescription.GetText();
 
-    public override PluginWeb_Property GetPluginWebPropertyRow()
+    public override PluginWeb_Property GetEmptyPropertyObject()
     {
         var pluginWebProp = new PluginWeb_Property();
         pluginWebProp.PropertyName = GetDisplayName();
@@ -54,7 +54,7 @@ internal sealed class ActiveViewProperty : FilePropertyHandler
         return false;
     }
 
-    public override bool IsUserEditor(UploadPluginBase editorPermissions)
+    public override bool IsRequired(UploadPluginBase editorPermissions)
     {
         return true;
     }
@@ -108,7 +108,7 @@ internal sealed class ActiveViewProperty : FilePropertyHandler
         }
     }
 
-    protected override bool TrySetBoxFolderFromGuid(UploadPluginBase editorPermissions, PluginWeb_File tFile, PluginWeb_Property property, object val, ref string resultMessage)
+    protected override bool ValidateFileProperty(UploadPluginBase editorPermissions, PluginWeb_File tFile, PluginWeb_Property property, object val, ref string resultMessage)
     {
         var selectedGuid = Convert.ToString(val);
         property.IsFontSubtle = false;

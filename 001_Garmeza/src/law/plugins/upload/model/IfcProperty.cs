@@ -12,13 +12,13 @@ internal sealed class IfcProperty : FilePropertyHandler
         ViewKind.IFC,
     };
     public override int GetPriority() => 0;
-    public override int GetNumberOfIterations() => 0;
+    public override int ExpectedSmallestAmbit() => 0;
     public override bool SupportsEditing() => false;
     public override PropertyKind GetAssetKind() => PropertyKind.Text;
 
     public override string GetDescription() => MessageCatalog.IfcConfigurationDescription.GetText();
 
-    public override PluginWeb_Property GetPluginWebPropertyRow()
+    public override PluginWeb_Property GetEmptyPropertyObject()
     {
         var pluginWebProp = new PluginWeb_Property();
         pluginWebProp.PropertyName = GetDisplayName();
@@ -56,12 +56,12 @@ internal sealed class IfcProperty : FilePropertyHandler
         return false;
     }
 
-    public override bool IsUserEditor(UploadPluginBase editorPermissions)
+    public override bool IsRequired(UploadPluginBase editorPermissions)
     {
         return false;
     }
 
-    protected override bool TrySetBoxFolderFromGuid(UploadPluginBase editorPermissions, PluginWeb_File tFile, PluginWeb_Property property, object val, ref string resultMessage)
+    protected override bool ValidateFileProperty(UploadPluginBase editorPermissions, PluginWeb_File tFile, PluginWeb_Property property, object val, ref string resultMessage)
     {
         if (property != null)
         {

@@ -16,13 +16,13 @@ internal sealed class ModelProperty : FilePropertyHandler
         ViewKind.View,
     };
     public override int GetPriority() => 350;
-    public override int GetNumberOfIterations() => 3;
+    public override int ExpectedSmallestAmbit() => 3;
     public override bool SupportsEditing() => true;
     public override PropertyKind GetAssetKind() => PropertyKind.Folder;
 
     public override string GetDescription() => MessageCatalog.ModelPropertyDescription.GetText();
 
-    public override PluginWeb_Property GetPluginWebPropertyRow()
+    public override PluginWeb_Property GetEmptyPropertyObject()
     {
         var pluginWebProp = new PluginWeb_Property();
         pluginWebProp.PropertyName = GetDisplayName();
@@ -80,12 +80,12 @@ internal sealed class ModelProperty : FilePropertyHandler
     {
         return true;
     }
-    public override bool IsUserEditor(UploadPluginBase editorPermissions)
+    public override bool IsRequired(UploadPluginBase editorPermissions)
     {
         return PluginProvider.IsUserEditor();
     }
 
-    protected override bool TrySetBoxFolderFromGuid(UploadPluginBase editorPermissions, PluginWeb_File tFile, PluginWeb_Property property, object val, ref string resultMessage)
+    protected override bool ValidateFileProperty(UploadPluginBase editorPermissions, PluginWeb_File tFile, PluginWeb_Property property, object val, ref string resultMessage)
     {
         if (property == null)
         {

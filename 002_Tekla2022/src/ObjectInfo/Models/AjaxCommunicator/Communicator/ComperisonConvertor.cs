@@ -1,6 +1,6 @@
 using System;
 
-internal sealed class LabelProvider : ValidatorBase2<ModelContext>
+internal sealed class LabelProvider : EntityValidator2<ModelContext>
 {
 	[Serializable]
 	private sealed class LabelCache

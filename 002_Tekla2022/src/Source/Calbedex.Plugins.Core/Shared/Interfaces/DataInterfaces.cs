@@ -94,7 +94,7 @@ internal interface IModelMapper
     UploadOptions2 MapSiteRights(SiteRightsContext context);
     UserProjectAccess MapProjectQuery(ProjectQuery query);
     FolderResult MapFolder(FolderInput input);
-    FolderContainer MapProjectRequest(ProjectRequest2 request);
+    FolderContainer MapProjectRequest(ProjectIdFolderRequest request);
     LanguageTranslation MapLanguage(ProjectLanguageRequest request);
     LanguageResult MapDocument(ProjectDocument document);
     UserProjectState MapSettings(SettingsInput input);

@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 
-internal sealed class FileReference
+internal sealed class SourceFileReference
 {
     public string FileName;
     public string GUID;
     public long FolderID;
 }
 
-internal sealed class UserProjectAccess : EntityBase
+internal sealed class UserProjectAccess : ListingBase
 {
     public List<UserAccount> AccessibleProjects;
 }
@@ -24,7 +24,7 @@ internal sealed class SelectionState
     public string Description;
 }
 
-internal sealed class UserProjectState : EntityBase
+internal sealed class UserProjectState : ListingBase
 {
     public long? LatestProjectID;
     public DateTime? LastLogProjectOpen;
@@ -91,7 +91,7 @@ public struct SelectionBundle
     public List<CommandProviderBase> Commands;
 }
 
-internal sealed class UploadResponse : EntityBase
+internal sealed class UploadResponse : ListingBase
 {
     public ResponseCode2 ResponseEnum;
 }
@@ -133,16 +133,9 @@ internal sealed class NameValuePair2
     public string Value;
 }
 
-internal sealed class InvocationRecord
-{
-    public string ServiceName;
-    public string MethodName;
-    public MethodBase Method;
-    public object[] Arguments;
-    public bool IsAsync;
-}
+// InvocationRecord: built from 001_Garmeza/src/Core/Models/InvocationRecord.cs.
 
-internal sealed class ProjectFileInfo : OperationResult
+internal sealed class ProjectFileInfo : FileRequestBase
 {
     public string FileId;
     public string FileName;
@@ -150,7 +143,7 @@ internal sealed class ProjectFileInfo : OperationResult
     public long DisciplineId;
 }
 
-internal sealed class LanguageTranslation : EntityBase
+internal sealed class LanguageTranslation : ListingBase
 {
     public string LanguageID;
     public string LanguageValue;

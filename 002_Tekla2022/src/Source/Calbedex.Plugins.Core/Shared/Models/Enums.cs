@@ -15,14 +15,7 @@ public enum DrawingKind
     Document = 40,
 }
 
-[GeneratedCode("NJsonSchema", "14.0.2.0 (NJsonSchema v11.0.0.0 (Newtonsoft.Json v13.0.0.0))")]
-internal enum BuildRole
-{
-    [EnumMember(Value = "Build_Admin")]
-    Build_Admin = 0,
-    [EnumMember(Value = "Build_Service")]
-    Build_Service = 1,
-}
+// BuildRole: the same enum is built from 001_Garmeza/src/im.cs.
 
 public enum PropertyType
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-internal sealed class ProjectRequest2 : RequestBase<FolderContainer>
+internal sealed class ProjectIdFolderRequest : RequestBase<FolderContainer>
 {
     public long ProjectID;
 }

@@ -120,7 +120,7 @@ public abstract class UploadHandlerBase2<T> where T : UploadSession
         return true;
     }
 
-    private bool ValidateFiles(List<FileItem> list, ValidatorBase2<FileItem> validator)
+    private bool ValidateFiles(List<FileItem> list, EntityValidator2<FileItem> validator)
     {
         ArgumentChecks.NotNull(validator, StringPool.GetString(744386693), StringPool.GetString(744386741));
 

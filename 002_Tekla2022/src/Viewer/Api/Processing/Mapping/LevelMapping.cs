@@ -1,4 +1,4 @@
-using ViewerLevelInfo = CadModels.LevelInfo;
+using ViewerLevelInfo = BuildingApiClient.LevelInfo;
 
 internal static class LevelInfoMapper
 {

@@ -3,19 +3,19 @@ using System;
 internal sealed class ItemKey : IEquatable<ItemKey> {
   private readonly string      name;
   private readonly TypeKind    kind;
-  private readonly SourceModel source;
+  private readonly TypeBinding source;
 
-  public ItemKey(SourceModel source) {
+  public ItemKey(TypeBinding source) {
     this.source = source;
     name = source.Name;
-    kind = source.GetTypeKind();
+    kind = source.CreateBinder();
   }
 
   public string Name => name;
 
   public TypeKind GetKind() => kind;
 
-  public SourceModel GetSource() => source;
+  public TypeBinding GetSource() => source;
 
   public bool Equals(ItemKey other) =>
       !Name.Equals(other.Name)

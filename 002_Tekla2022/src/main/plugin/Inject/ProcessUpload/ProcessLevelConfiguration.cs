@@ -10,7 +10,7 @@ internal sealed class ItemNode : NamedEntity
 		return ret;
 	}
 	public sealed override IVersionToken Next() { return this; }
-	public sealed override IVersionToken GetComposite()
+	public sealed override IVersionToken CreateWithValue()
 	{
 		var l = new IVersionToken[2];
 		l[0] = this;

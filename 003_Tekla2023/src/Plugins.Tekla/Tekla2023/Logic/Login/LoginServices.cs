@@ -34,7 +34,7 @@ internal sealed class PluginSessionManager : IServiceLocator
         this.pluginRuntime = pluginRuntime;
         string requestId = pluginRuntime.GetHostName();
         Logger.ToFileAndDebugBuild(StringTable.Get(-260694425));
-        CadProgram cadProgram = CadRuntimeInfo.GetProgramType();
+        CadProgram cadProgram = ValidationState.GetProgramType();
         Descriptor descriptor = pluginRuntime.GetNavigation().Descriptor;
         this.SetApiService(this.GetApiServiceFor(cadProgram, descriptor.Title));
         Logger.GetInstance().SetApiService(this.GetApiService());
@@ -156,7 +156,7 @@ internal sealed class PluginSessionManager : IServiceLocator
         Logger.ToFileAndDebugBuild(string.Format(StringTable.Get(-260694703), MethodBase.GetCurrentMethod()?.Name, projectId));
         string hostName = this.pluginRuntime.GetHostName();
         string projectName = this.pluginRuntime.GetNavigation().GetProjectName();
-        CadProgram cadProgram = CadRuntimeInfo.GetProgramType();
+        CadProgram cadProgram = ValidationState.GetProgramType();
         Logger.ToFileAndDebugBuild(string.Format(StringTable.Get(-260694674), projectName, cadProgram));
         this.SetProjectService(new SessionState(projectName, hostName, cadProgram, projectId));
     }
@@ -183,7 +183,7 @@ internal sealed class PluginSessionManager : IServiceLocator
 
     internal void RefreshProject(IPluginRuntime runtime)
     {
-        CadProgram cadProgram = CadRuntimeInfo.GetProgramType();
+        CadProgram cadProgram = ValidationState.GetProgramType();
         Descriptor descriptor = runtime.GetNavigation().Descriptor;
         this.SetApiService(this.GetApiServiceFor(cadProgram, descriptor.Title));
     }

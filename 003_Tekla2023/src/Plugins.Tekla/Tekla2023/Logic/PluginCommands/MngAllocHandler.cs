@@ -10,7 +10,7 @@ internal static class ModelAllocationExtensions
     /// </summary>
     /// <param name="allocResult">The allocation result from the daluxplus service.</param>
     /// <returns>The allocation result ready for rendering in the GUI.</returns>
-    public static AllocationResultModel ToAllocationResult(this Allocation.ModelAllocationResult allocResult)
+    public static AllocationResultModel ToAllocationResult(this BuildingApiClient.ModelAllocationResult allocResult)
     {
         if (allocResult == null)
             return null;

@@ -53,7 +53,7 @@ internal static class TempWorkspace
     /// </summary>
     private static string GetWorkingDirectory()
     {
-        CadProgram cad = CadRuntimeInfo.GetProgramType();
+        CadProgram cad = ValidationState.GetProgramType();
         string cadProcessName = cad.ToString();
 
         string pathToTemp = GetUserTempRoot();
@@ -99,7 +99,7 @@ internal static class TempWorkspace
 
     public static void CleanupStaleDirectories()
     {
-        CadProgram cad = CadRuntimeInfo.GetProgramType();
+        CadProgram cad = ValidationState.GetProgramType();
         string cadProcessName = cad.ToString();
         Logger.LogInfo(StringTable.Get(-260651529) + cadProcessName + StringTable.Get(-260651629), null);
         string tempDir = GetUserTempRoot();
@@ -140,8 +140,8 @@ internal static class TempWorkspace
 
     private static string GetProcessName()
     {
-        if (CadRuntimeInfo.GetProgramType() == CadProgram.Navisworks)
+        if (ValidationState.GetProgramType() == CadProgram.Navisworks)
             return StringTable.Get(-260651608);
-        return CadRuntimeInfo.GetProgramType().ToString();
+        return ValidationState.GetProgramType().ToString();
     }
 }

@@ -1,4 +1,4 @@
-using Calbedex.Plugins.Core.Client.Bim.GeneratedClients.CadPluginsClient;
+using static Calbedex.Plugins.Core.Client.Bim.GeneratedClients.CadPluginsClient;
 
 namespace Calbedex.Plugins.Core.Client.Bim.Models
 {

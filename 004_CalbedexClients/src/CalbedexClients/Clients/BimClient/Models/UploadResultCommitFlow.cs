@@ -1,4 +1,4 @@
-using Calbedex.Plugins.Core.Client.Bim.GeneratedClients.CadPluginsClient;
+using static Calbedex.Plugins.Core.Client.Bim.GeneratedClients.CadPluginsClient;
 using Calbedex.Plugins.Core.Client.Bim.Interfaces;
 
 namespace Calbedex.Plugins.Core.Client.Bim.Models

@@ -1,6 +1,6 @@
 using Calbedex.Plugins.Core.Client.Shared;
 using Calbedex.Plugins.Core.Client.Shared.Exceptions;
-using CalbedexShared.RPC.BaseClient;
+using static CalbedexShared.RPC.BaseClient;
 using System;
 using System.Linq;
 

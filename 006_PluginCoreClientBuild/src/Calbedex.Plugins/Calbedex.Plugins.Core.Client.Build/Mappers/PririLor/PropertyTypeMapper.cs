@@ -1,5 +1,5 @@
 using System;
-using Calbedex.Plugins.Core.Client.Build.GeneratedClients.PririLorServiceClient;
+using static Calbedex.Plugins.Core.Client.Build.GeneratedClients.PririLorServiceClient;
 using Calbedex.Plugins.Core.Client.Build.Models;
 using Calbedex.Plugins.Core.Client.Shared.Exceptions;
 

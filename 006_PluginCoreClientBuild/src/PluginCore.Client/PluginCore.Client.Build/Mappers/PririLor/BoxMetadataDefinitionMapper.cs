@@ -17,14 +17,14 @@ namespace Calbedex.Plugins.Core.Client.Build.Mappers
             List<FileAssetType> assetTypes = new List<FileAssetType>();
             if (isDrawingMetadata)
             {
-                assetTypes.Add(FileAssetType._2D);
-                assetTypes.Add(FileAssetType.AREA2);
+                assetTypes.Add(FileAssetType.DynamicBox);
+                assetTypes.Add(FileAssetType.CalbedexModelDrawing);
             }
 
             if (isModelMetadata)
             {
-                assetTypes.Add(FileAssetType._3D);
-                assetTypes.Add(FileAssetType.DOLLHOUSE);
+                assetTypes.Add(FileAssetType.Model3D);
+                assetTypes.Add(FileAssetType.PointCloudModel);
             }
 
             return new Models.BoxMetadataDefinition

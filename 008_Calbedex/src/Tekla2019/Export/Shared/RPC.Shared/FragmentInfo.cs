@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using Calbedex.Plugins.Core.RPC;
 
 namespace PluginCore.RPC
 {

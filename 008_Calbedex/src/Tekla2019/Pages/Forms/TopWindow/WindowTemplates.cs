@@ -239,7 +239,7 @@ namespace App.ExportWizard
                     }
                 }
             }
-            internal override void OnDataRefresh(object target)
+            internal void OnDataRefresh(object target)
             {
             }
 

@@ -1,3 +1,4 @@
+using Calbedex.Plugins.Core.RPC;
 namespace PluginCore.JALVERA
 {
     public class JALVERA_SystemAttribute
@@ -8,7 +9,7 @@ namespace PluginCore.JALVERA
         private string mMatchName;
         private string mColumnName;
         private string mName;
-        private JALVERA_SystemAttributeTypeEnum mType;
+        private RPC_SystemAttributeTypeEnum mType;
         private string mMatchedAttributeName;
         #endregion
         #region Public Proeprties
@@ -17,7 +18,7 @@ namespace PluginCore.JALVERA
         public string MatchName { get => mMatchName; set => mMatchName = value; }
         public string ColumnName { get => mColumnName; set => mColumnName = value; }
         public string Name { get => mName; set => mName = value; }
-        public JALVERA_SystemAttributeTypeEnum Type { get => mType; set => mType = value; }
+        public RPC_SystemAttributeTypeEnum Type { get => mType; set => mType = value; }
         public string MatchedAttributeName { get => mMatchedAttributeName; set => mMatchedAttributeName = value; }
         #endregion
     }

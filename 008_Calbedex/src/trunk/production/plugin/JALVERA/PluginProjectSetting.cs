@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Calbedex.Plugins.Core.RPC;
 
 namespace PluginCore.JALVERA
 {

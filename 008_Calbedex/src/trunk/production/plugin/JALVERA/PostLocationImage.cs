@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using PluginCore.RPC;
+using LocationImageTypeEnum = Calbedex.Plugins.Core.RPC.LocationImageTypeEnum;
 
 namespace PluginCore.JALVERA
 {

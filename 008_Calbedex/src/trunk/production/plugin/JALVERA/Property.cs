@@ -1,3 +1,4 @@
+using PluginCore.RPC;
 namespace PluginCore.JALVERA
 {
     public class Property

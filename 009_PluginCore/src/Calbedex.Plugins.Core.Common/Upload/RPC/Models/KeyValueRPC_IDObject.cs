@@ -2,7 +2,7 @@ namespace Calbedex.Plugins.Core.Upload.RPC.Models
 {
     internal class KeyValueRPC_IDObject
     {
-        public Shared.Types.EntityId Key { get; set; }
+        public Calbedex.Plugins.Core.RPC.EntityId Key { get; set; }
         public object Value { get; set; }
         public override string ToString() {
             return this.Value as string;

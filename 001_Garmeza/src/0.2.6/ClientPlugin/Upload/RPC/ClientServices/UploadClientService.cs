@@ -4,6 +4,8 @@ using Calbedex.Plugins.Core.Upload.Dialog.Properties;
 using Calbedex.Plugins.Core.Upload.RPC.Models;
 using System.Collections.Generic;
 using System.Reflection;
+using CustomPropertyId = Calbedex.Plugins.Core.Upload.Dialog.Properties.CustomPropertyId;
+using CustomMappingPropertyId = Calbedex.Plugins.Core.Upload.Dialog.Components.PropertyMapping.CustomMappingPropertyId;
 
 namespace Calbedex.Plugins.Core.Upload.RPC.ClientServices
 {

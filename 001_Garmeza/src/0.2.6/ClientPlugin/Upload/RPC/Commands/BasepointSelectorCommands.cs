@@ -1,6 +1,7 @@
-using TalbeZa.Core.SharedCommands.MessageBoxCommands;
+using static TalbeZa.Core.SharedCommands.MessageBoxCommands;
 using Calbedex.Plugins.Core.Upload.RPC.Models;
 using System.Collections.Generic;
+using Calbedex.Plugins.Core.Comments;
 
 namespace Calbedex.Plugins.Core.Upload.RPC.Commands
 {

@@ -5,7 +5,7 @@ internal sealed class DefaultOptionProvider : SegmentRecord
         return ResourceStrings.LookupString(-337312409);
     }
 
-    public override bool IsEnabled()
+    public override bool IsValid()
     {
         return false;
     }

@@ -1,6 +1,6 @@
 internal sealed class NamedProvider : FileSource
 {
-    public override string GetName()
+    public override string GetElementName()
     {
         return ResourceStrings.LookupString(-337330987);
     }

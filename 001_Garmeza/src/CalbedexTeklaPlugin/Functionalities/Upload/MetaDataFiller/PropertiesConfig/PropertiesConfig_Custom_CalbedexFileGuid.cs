@@ -22,7 +22,7 @@ internal sealed partial class PropertiesConfig_Custom_CalbedexFileGuid : FilePro
     public override string GetDisplayName() => lookupKey;
     public override LongId GetPropertyDefinitionId() => definitionId;
     public override List<ViewKind> GetAssetTypes() => assetTypes;
-    public override int GetWeightValue() => sortOrder;
+    public override int ExpectedSmallestAmbit() => sortOrder;
     public override int GetPriority() => columnWidth;
     public override bool SupportsEditing() => isVisible;
     public override PropertyKind GetAssetKind() => propertyType;
@@ -30,7 +30,7 @@ internal sealed partial class PropertiesConfig_Custom_CalbedexFileGuid : FilePro
     public override bool ShouldSkip() => isFontSubtle;
     public override string GetDescription() => MessageCatalog.CustomPropertyDescription.Translate();
 
-    public override PluginWeb_Property GetPropertyWithAllConfigFields()
+    public override PluginWeb_Property GetEmptyPropertyObject()
     {
         var property = new PluginWeb_Property()
         {
@@ -68,7 +68,7 @@ internal sealed partial class PropertiesConfig_Custom_CalbedexFileGuid : FilePro
                 }
 
                 // Add our property to files that has matching key in file properties
-                var p = GetPropertyWithAllConfigFields();
+                var p = GetEmptyPropertyObject();
                 p.TextValue = value;
                 f.Properties.Add(p);
             }
@@ -80,7 +80,7 @@ internal sealed partial class PropertiesConfig_Custom_CalbedexFileGuid : FilePro
         }
     }
 
-    protected override bool HandleCollected(UploadPluginBase Settings, PluginWeb_File file, PluginWeb_Property property,
+    protected override bool ValidateFileProperty(UploadPluginBase Settings, PluginWeb_File file, PluginWeb_Property property,
         object v, ref string error)
     {
         throw new NotImplementedException(ResourceStrings.LookupString(-337316428));
@@ -102,7 +102,7 @@ internal sealed partial class PropertiesConfig_Custom_CalbedexFileGuid : FilePro
         return p.TextValue;
     }
 
-    public override bool SkipIfPropertyContainsValue(UploadPluginBase settings)
+    public override bool IsRequired(UploadPluginBase settings)
     {
         return false;
     }
@@ -118,7 +118,7 @@ internal sealed partial class PropertiesConfig_Custom_CalbedexFileGuid : FilePro
         return false;
     }
 
-    public override bool CollectableFromMappedMagicView(PluginWeb_File selFile, PluginWeb_Property property,
+    public override bool IsPropertyValueValid(PluginWeb_File selFile, PluginWeb_Property property,
         out string message)
     {
         message = String.Empty;

@@ -20,7 +20,7 @@ internal sealed partial class PropertiesConfig_Discipline : FilePropertyHandler
 
     public override List<ViewKind> GetAssetTypes() => new List<ViewKind> { ViewKind.Drawing, ViewKind.View };
 
-    public override int GetWeightValue() => 19;
+    public override int ExpectedSmallestAmbit() => 19;
     public override int GetPriority() => 100;
     public override bool SupportsEditing() => true;
 
@@ -28,7 +28,7 @@ internal sealed partial class PropertiesConfig_Discipline : FilePropertyHandler
 
     public override string GetDescription() => MessageCatalog.DisciplineDescription.Translate();
 
-    public override PluginWeb_Property GetPropertyWithAllConfigFields()
+    public override PluginWeb_Property GetEmptyPropertyObject()
     {
         var property = new PluginWeb_Property()
         {
@@ -63,7 +63,7 @@ internal sealed partial class PropertiesConfig_Discipline : FilePropertyHandler
         return false;
     }
 
-    public override bool SkipIfPropertyContainsValue(UploadPluginBase settings)
+    public override bool IsRequired(UploadPluginBase settings)
     {
         foreach (var f in settings.GetUploadState2().Files)
         {
@@ -110,7 +110,7 @@ internal sealed partial class PropertiesConfig_Discipline : FilePropertyHandler
         }
     }
 
-    protected override bool HandleCollected(UploadPluginBase Settings, PluginWeb_File file, PluginWeb_Property property, object v, ref string error)
+    protected override bool ValidateFileProperty(UploadPluginBase Settings, PluginWeb_File file, PluginWeb_Property property, object v, ref string error)
     {
         if (property == null)
         {

@@ -7,11 +7,11 @@ internal sealed class PropertiesConfig_Tekla_BoxVersion : FilePropertyHandler
     public override string GetDisplayName() => MessageCatalog.BoxVersionName.Translate();
     public override LongId GetPropertyDefinitionId() => (LongId)(-990L);
     public override List<ViewKind> GetAssetTypes() => new List<ViewKind> { ViewKind.Model, ViewKind.IFC, ViewKind.Drawing, ViewKind.View };
-    public override int GetWeightValue() => 2;
+    public override int ExpectedSmallestAmbit() => 2;
     public override int GetPriority() => 75;
     public override bool SupportsEditing() => true;
     public override PropertyKind GetAssetKind() => PropertyKind.Text;
-    public override PluginWeb_Property GetPropertyWithAllConfigFields()
+    public override PluginWeb_Property GetEmptyPropertyObject()
     {
         var property = new PluginWeb_Property()
         {
@@ -57,7 +57,7 @@ internal sealed class PropertiesConfig_Tekla_BoxVersion : FilePropertyHandler
         }
     }
 
-    protected override bool HandleCollected(UploadPluginBase Settings, PluginWeb_File file, PluginWeb_Property property, object v, ref string error)
+    protected override bool ValidateFileProperty(UploadPluginBase Settings, PluginWeb_File file, PluginWeb_Property property, object v, ref string error)
     {
         if (!CheckEditable(Settings, file, out _))
         {
@@ -78,7 +78,7 @@ internal sealed class PropertiesConfig_Tekla_BoxVersion : FilePropertyHandler
         return null;
     }
     
-    public override bool SkipIfPropertyContainsValue(UploadPluginBase settings)
+    public override bool IsRequired(UploadPluginBase settings)
     {
         return PluginProvider.IsConnected();
     }

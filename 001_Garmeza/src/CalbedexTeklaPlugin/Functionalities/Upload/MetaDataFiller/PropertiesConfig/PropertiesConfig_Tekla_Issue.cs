@@ -7,7 +7,7 @@ internal sealed class PropertiesConfig_Tekla_Issue : FilePropertyHandler
     public override string GetDisplayName() => MessageCatalog.IssueName.Translate();
     public override LongId GetPropertyDefinitionId() => (LongId)(-992L);
     public override List<ViewKind> GetAssetTypes() => new List<ViewKind> { ViewKind.Drawing };
-    public override int GetWeightValue() => 15;
+    public override int ExpectedSmallestAmbit() => 15;
     public override int GetPriority() => 100;
     public override bool SupportsEditing() => true;
 
@@ -15,7 +15,7 @@ internal sealed class PropertiesConfig_Tekla_Issue : FilePropertyHandler
 
     public override string GetDescription() => MessageCatalog.FromCode(ValidationState.GetProgramType().ToString()).Translate();
 
-    public override PluginWeb_Property GetPropertyWithAllConfigFields()
+    public override PluginWeb_Property GetEmptyPropertyObject()
     {
         var property = new PluginWeb_Property()
         {
@@ -40,7 +40,7 @@ internal sealed class PropertiesConfig_Tekla_Issue : FilePropertyHandler
         return false;
     }
 
-    public override bool SkipIfPropertyContainsValue(UploadPluginBase settings){
+    public override bool IsRequired(UploadPluginBase settings){
         return settings.GetUploadState().GetSections().Count > 0;
     }
 
@@ -60,7 +60,7 @@ internal sealed class PropertiesConfig_Tekla_Issue : FilePropertyHandler
         }
     }
 
-    protected override bool HandleCollected(UploadPluginBase Settings, PluginWeb_File file, PluginWeb_Property property, object v, ref string error)
+    protected override bool ValidateFileProperty(UploadPluginBase Settings, PluginWeb_File file, PluginWeb_Property property, object v, ref string error)
     {
         if (!CheckEditable(Settings, file, out _))
         {

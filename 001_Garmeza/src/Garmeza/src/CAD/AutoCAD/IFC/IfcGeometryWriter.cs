@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using ExportIFC;
 using Tekla.Structures.Model;
 using Point = Tekla.Structures.Geometry3d.Point;
 

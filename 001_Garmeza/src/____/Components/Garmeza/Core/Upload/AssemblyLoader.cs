@@ -47,7 +47,7 @@ internal static class AssemblyLoader
 				Logger.LogError(ResourceStrings.LookupString(-337353418));
 				return;
 			}
-			Dictionary<string, AssemblyReference> references = AssemblyRegistry.lzz(content);
+			Dictionary<string, PluginInfo> references = AssemblyBindingReader.ReadAssemblyBindings(content);
 			if (Enumerable.Any(references))
 			{
 				RegisterResolver(references);
@@ -59,23 +59,23 @@ internal static class AssemblyLoader
 		}
 	}
 
-	private static void RegisterResolver(Dictionary<string, AssemblyReference> references)
+	private static void RegisterResolver(Dictionary<string, PluginInfo> references)
 	{
 		try
 		{
 			ResolveEventHandler resolveEventHandler = (object sender, ResolveEventArgs args) =>
 			{
 				AssemblyName assemblyName = new AssemblyName(args.Name);
-				if (!references.TryGetValue(assemblyName.Name, out AssemblyReference reference))
+				if (!references.TryGetValue(assemblyName.Name, out PluginInfo reference))
 				{
 					Logger.LogTrace(ResourceStrings.LookupString(-337352530) + assemblyName?.Name + ResourceStrings.LookupString(-337352451));
 					return null;
 				}
 				try
 				{
-					Logger.LogTrace(string.Format(ResourceStrings.LookupString(-337352489), assemblyName?.Name, assemblyName?.Version, reference != null ? reference.kco : null));
-					assemblyName.Version = reference.kco;
-					assemblyName.SetPublicKeyToken(new AssemblyName(ResourceStrings.LookupString(-337351922) + reference.kcn).GetPublicKeyToken());
+					Logger.LogTrace(string.Format(ResourceStrings.LookupString(-337352489), assemblyName?.Name, assemblyName?.Version, reference != null ? reference.Version : null));
+					assemblyName.Version = reference.Version;
+					assemblyName.SetPublicKeyToken(new AssemblyName(ResourceStrings.LookupString(-337351922) + reference.Name).GetPublicKeyToken());
 					assemblyName.CultureInfo = System.Globalization.CultureInfo.InvariantCulture;
 					string directoryName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 					if (string.IsNullOrWhiteSpace(directoryName))
@@ -88,7 +88,7 @@ internal static class AssemblyLoader
 				}
 				catch (Exception innerException)
 				{
-					Logger.LogError(string.Format(ResourceStrings.LookupString(-337351720), assemblyName.Name, reference.kco), innerException);
+					Logger.LogError(string.Format(ResourceStrings.LookupString(-337351720), assemblyName.Name, reference.Version), innerException);
 					return null;
 				}
 			};

@@ -273,12 +273,12 @@ internal sealed partial class PathGeometry
     public int StyleId;
     public string StyleName;
     public int Depth;
-    public abstract void AddElements(List<FormElement> elements, int depth, int group);
+    public abstract void AppendItems(List<FormElement> elements, int depth, int group);
     public Shape(int depth) { Depth = depth; }
     public List<FormElement> AddElements(int depth, int group)
     {
       List<FormElement> elements = new List<FormElement>();
-      AddElements(elements, depth, group);
+      AppendItems(elements, depth, group);
       return elements;
     }
     public List<FormElement> AddElements(int group, bool raised)
@@ -295,7 +295,7 @@ internal sealed partial class PathGeometry
         depth = Math.Max(0, depth + 1 + 256 + 65536);
       }
 
-      AddElements(elements, depth, group);
+      AppendItems(elements, depth, group);
     }
   }
 

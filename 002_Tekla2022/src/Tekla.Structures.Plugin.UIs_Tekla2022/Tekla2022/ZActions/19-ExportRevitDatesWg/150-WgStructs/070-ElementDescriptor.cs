@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-internal sealed class ElementDescriptor : SourceModel
+internal sealed class ElementDescriptor : TypeBinding
 {
     private readonly string _name;
     private readonly bool _flagged;
@@ -30,7 +30,7 @@ internal sealed class ElementDescriptor : SourceModel
         return this._flagged;
     }
 
-    public override TypeKind Kind()
+    public override TypeKind CreateBinder()
     {
         return TypeKind.Class;
     }

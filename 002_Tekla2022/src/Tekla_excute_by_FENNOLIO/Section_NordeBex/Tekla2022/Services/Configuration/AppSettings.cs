@@ -1,4 +1,4 @@
-internal sealed class UploadOptions2 : EntityBase
+internal sealed class UploadOptions2 : ListingBase
 {
     public long ProjectID { get; set; }
     public bool HasBoxPage { get; set; }

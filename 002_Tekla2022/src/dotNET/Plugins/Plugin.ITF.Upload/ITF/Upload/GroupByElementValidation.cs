@@ -1,7 +1,7 @@
 using System;
 using FluentValidation.Validators;
 
-internal sealed class UbValidator : ValidatorBase2<PluginSettings4>
+internal sealed class UbValidator : EntityValidator2<PluginSettings4>
 {
     [Serializable]
     private sealed class ValidationHandlers

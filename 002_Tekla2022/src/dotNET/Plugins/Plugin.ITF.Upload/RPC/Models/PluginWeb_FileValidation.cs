@@ -2,7 +2,7 @@ using System;
 using Calbedex.Plugins.Core.Upload.RPC.Models;
 using FluentValidation;
 
-internal sealed class PluginWebFileValidator : ValidatorBase2<PluginWeb_File>
+internal sealed class PluginWebFileValidator : EntityValidator2<PluginWeb_File>
 {
     public PluginWebFileValidator()
     {

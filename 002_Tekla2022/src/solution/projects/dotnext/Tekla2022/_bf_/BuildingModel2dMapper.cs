@@ -2,14 +2,14 @@ using System;
 
 internal static class BuildingModel2dMapper
 {
-    public static CadModels.BuildingModel2dUpload ToBuildingModel2d(this ViewOptions options)
+    public static BuildingApiClient.BuildingModel2dUpload ToBuildingModel2d(this ViewOptions options)
     {
         if (options == null)
         {
             return null;
         }
 
-        return new CadModels.BuildingModel2dUpload
+        return new BuildingApiClient.BuildingModel2dUpload
         {
             UploadInfo = ((options.Root != null) ? UploadInfoExtensions.ToUploadInfo(options.Root) : null),
             Type = DrawingTypeMapper.ToDrawingType(options.GetTarget()),

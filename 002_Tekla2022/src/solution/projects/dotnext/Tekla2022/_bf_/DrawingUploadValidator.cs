@@ -3,7 +3,7 @@ using FluentValidation;
 using System.Xml.Linq;
 using System.Xml;
 
-internal sealed partial class DrawingUploadValidator : ValidatorBase2<FileDocument>
+internal sealed partial class DrawingUploadValidator : EntityValidator2<FileDocument>
 {
     public DrawingUploadValidator()
     {

@@ -1,10 +1,10 @@
 internal static class ModelUploadMapping
 {
-    public static Allocation.BuildingModel3dUpload ToModel3dUpload(this TileGrid model)
+    public static BuildingApiClient.BuildingModel3dUpload ToModel3dUpload(this TileGrid model)
     {
         if (model == null)
             return null;
-        Allocation.BuildingModel3dUpload m = new Allocation.BuildingModel3dUpload();
+        BuildingApiClient.BuildingModel3dUpload m = new BuildingApiClient.BuildingModel3dUpload();
         arr tiles = model.Tiles;
         m.UploadInfo = tiles == null ? null : aho.jmd(tiles);
         m.PolygonCount = model.GetRowCount();

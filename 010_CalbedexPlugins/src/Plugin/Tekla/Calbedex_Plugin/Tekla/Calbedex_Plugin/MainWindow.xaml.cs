@@ -137,7 +137,7 @@ namespace ExportWizard
                 set { if (title == value) return; title = value; OnPropertyChanged("BrandColor"); }
             }
 
-            internal override void Refresh(object state) { }
+            internal void Refresh(object state) { }
         }
     }
 

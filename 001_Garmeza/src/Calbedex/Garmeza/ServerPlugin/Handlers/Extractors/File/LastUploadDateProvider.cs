@@ -13,13 +13,13 @@ internal sealed class LastUploadDateProvider : FilePropertyHandler
 
     public override int GetPriority() => 175;
 
-    public override int GetGroupOrder() => 4;
+    public override int ExpectedSmallestAmbit() => 4;
 
     public override bool SupportsEditing() => true;
 
     public override PropertyKind GetAssetKind() => PropertyKind.Date;
 
-    public override PluginWeb_Property CreatePluginWeb_Property()
+    public override PluginWeb_Property GetEmptyPropertyObject()
     {
         var pw_Property = new PluginWeb_Property()
         {
@@ -39,7 +39,7 @@ internal sealed class LastUploadDateProvider : FilePropertyHandler
         return pw_Property;
     }
 
-    public override bool IsApplicableForModel(UploadPluginBase model)
+    public override bool IsRequired(UploadPluginBase model)
     {
         return true;
     }
@@ -77,7 +77,7 @@ internal sealed class LastUploadDateProvider : FilePropertyHandler
         }
     }
 
-    protected override bool TryControllingAndSetPropertyValue(UploadPluginBase model, PluginWeb_File file, PluginWeb_Property pw_Property, object value, ref string error)
+    protected override bool ValidateFileProperty(UploadPluginBase model, PluginWeb_File file, PluginWeb_Property pw_Property, object value, ref string error)
     {
         var isValid = CheckEditable(model, file, out var checkError);
 

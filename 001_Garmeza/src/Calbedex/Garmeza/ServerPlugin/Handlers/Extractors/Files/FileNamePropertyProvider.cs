@@ -13,13 +13,13 @@ internal sealed class FileNamePropertyProvider : FilePropertyHandler
 
     public override int GetPriority() => 425;
 
-    public override int GetGroupOrder() => 1;
+    public override int ExpectedSmallestAmbit() => 1;
 
     public override bool SupportsEditing() => true;
 
     public override PropertyKind GetAssetKind() => PropertyKind.Text;
 
-    public override Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Property CreatePluginWeb_Property()
+    public override Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Property GetEmptyPropertyObject()
     {
         var pw_Property = new PluginWeb_Property()
         {
@@ -41,7 +41,7 @@ internal sealed class FileNamePropertyProvider : FilePropertyHandler
         return pw_Property;
     }
 
-    public override bool IsApplicableForModel(UploadPluginBase model)
+    public override bool IsRequired(UploadPluginBase model)
     {
         return true;
     }
@@ -102,7 +102,7 @@ internal sealed class FileNamePropertyProvider : FilePropertyHandler
         return fileName;
     }
 
-    protected override bool TryControllingAndSetPropertyValue(UploadPluginBase model, PluginWeb_File file, PluginWeb_Property pw_Property, object value, ref string error)
+    protected override bool ValidateFileProperty(UploadPluginBase model, PluginWeb_File file, PluginWeb_Property pw_Property, object value, ref string error)
     {
         string newValue = Convert.ToString(value);
 

@@ -1,6 +1,6 @@
 internal static class BoundingVolumeExtensions
 {
-    public static BoundingVolume ToBoundingVolumeModel(this CadModels.BoundingVolumeForModel x)
+    public static BoundingVolume ToBoundingVolumeModel(this BuildingApiClient.BoundingVolumeForModel x)
     {
         if (x is null)
             return null;

@@ -1,12 +1,12 @@
 internal static class BoundsExtensions
 {
-	public static Allocation.AppAABB ToAppAabb(this Box3D boundingBox)
+	public static BuildingApiClient.AppAABB ToAppAabb(this Box3D boundingBox)
 	{
 		if (boundingBox == null)
 		{
 			return null;
 		}
-		return new Allocation.AppAABB
+		return new BuildingApiClient.AppAABB
 		{
 			XMin = boundingBox.GetMinX(),
 			XMax = boundingBox.GetMaxX(),

@@ -1,6 +1,6 @@
 internal static class LevelMappingExtensions
 {
-    public static ItemLists ToViewModel(this CadModels.LevelMapping levelMapping)
+    public static ItemLists ToViewModel(this BuildingApiClient.LevelMapping levelMapping)
     {
         if (levelMapping == null)
         {

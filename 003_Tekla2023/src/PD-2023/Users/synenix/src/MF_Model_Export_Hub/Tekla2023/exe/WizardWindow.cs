@@ -145,7 +145,7 @@ namespace App.Wizard
                 }
             }
 
-            internal override void OnInitialize(object x)
+            internal void OnInitialize(object x)
             {
             }
         }

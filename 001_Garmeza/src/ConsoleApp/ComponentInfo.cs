@@ -1,0 +1,121 @@
+using Calbedex.Plugins.Core.Upload.RPC.Models;
+
+/// <summary>
+/// Base of the files of an upload (IfcUploadFile for models, WebFileRecord for drawings and views):
+/// what the web page sent for the file (PluginWeb_File) plus what the upload fills in later.
+/// </summary>
+public abstract class ComponentInfo
+{
+    // Native CAD name of the file, as the web page sent it
+    public readonly string tcx;
+
+    private string title;
+
+    private ViewKind assetType;
+
+    private PropertyDraft draft;
+
+    private ItemCollection tags;
+
+    private SnapshotInfo snapshot;
+
+    private readonly string nativeGuid;
+
+    private readonly long buildingModelId;
+
+    private readonly string externalId;
+
+    private string folderId;
+
+    private int sortOrder;
+
+    private string label;
+
+    protected ComponentInfo(PluginWeb_File file)
+    {
+        tcx = file.NativeCadName;
+        nativeGuid = file.NativeFileGuid;
+        buildingModelId = (long)file.BuildingModelId;
+        externalId = file.BuildingModelExternalId;
+        assetType = file.FileAssetType;
+    }
+
+    public string tcy
+    {
+        get { return title; }
+        private set { title = value; }
+    }
+
+    public ViewKind tcz
+    {
+        get { return assetType; }
+        private set { assetType = value; }
+    }
+
+    public PropertyDraft tda
+    {
+        get { return draft; }
+        private set { draft = value; }
+    }
+
+    public ItemCollection tdb
+    {
+        get { return tags; }
+        private set { tags = value; }
+    }
+
+    public PropertyDraft Draft => tda;
+
+    public string Label => label;
+
+    // Native file guid: the key of the file within a document
+    public string imh()
+    {
+        return nativeGuid;
+    }
+
+    public long imj()
+    {
+        return buildingModelId;
+    }
+
+    public string imn()
+    {
+        return externalId;
+    }
+
+    public int imp()
+    {
+        return sortOrder;
+    }
+
+    public SnapshotInfo imt()
+    {
+        return snapshot;
+    }
+
+    public void imv(string value)
+    {
+        folderId = value;
+    }
+
+    public void imw(int value)
+    {
+        sortOrder = value;
+    }
+
+    public void imx(string value)
+    {
+        tcy = value;
+    }
+
+    public void imy(string value)
+    {
+        label = value;
+    }
+
+    public void imz(PropertyDraft value)
+    {
+        tda = value;
+    }
+}

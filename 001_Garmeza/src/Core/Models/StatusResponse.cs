@@ -1,0 +1,5 @@
+/// <summary>
+/// The service's answer to a YaRequest (IEntityMapper.MapStatusRequest).
+/// </summary>
+internal sealed class StatusResponse : ListingBase {
+}

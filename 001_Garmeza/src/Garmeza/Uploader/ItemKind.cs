@@ -1,0 +1,16 @@
+/// <summary>
+/// Phase of the model that an export is for; it orders exports (Garmezaav.ScoreFor).
+/// </summary>
+public enum ItemKind
+{
+    Advance,
+    Concept,
+    Design,
+    Engineering,
+    FabricationPart,
+    FabricationPartOnEnvelope,
+    FabricationAssembly,
+    Analytical,
+    Erection,
+    Upload,
+}

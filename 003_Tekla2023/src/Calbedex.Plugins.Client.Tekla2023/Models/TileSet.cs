@@ -1,0 +1,6 @@
+/// <summary>
+/// The tiles of a <see cref="TileGrid"/>.
+/// </summary>
+public sealed class TileSet
+{
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using Calbedex.Plugins.Core.Client.Shared.Models;
+using Calbedex.Plugins.Core.Validation.VersionValidation;
+using Xunit;
+
+namespace Garmeza.Tests
+{
+    public class StartTests
+    {
+        private sealed class RecordingLoginDialog : ILoginDialog
+        {
+            public int Closed;
+
+            public void AddLoginHandler(EventHandler<MessageEventArgs> handler) { }
+            public void RemoveLoginHandler(EventHandler<MessageEventArgs> handler) { }
+            public void AddResultHandler(EventHandler<bool> handler) { }
+            public void RemoveResultHandler(EventHandler<bool> handler) { }
+            public MessageEventArgs ShowLogin(string address, Func<string, string> translate, IntPtr owner, string title, Func<string, string> resolve) => null;
+            public void CloseLogin() => Closed++;
+            public NetworkCredential GetCredentials() => Closed == 0 ? new NetworkCredential("user", "secret") : null;
+        }
+
+        [Fact]
+        public void ClearSourceClosesTheLoginOfTheActiveSource()
+        {
+            RecordingLoginDialog dialog = new RecordingLoginDialog();
+            ActiveSourceRelay.SetSource(dialog);
+            Assert.True(ActiveSourceRelay.GetInstance().HasSource());
+
+            ActiveSourceRelay.GetInstance().ClearSource();
+
+            Assert.Equal(1, dialog.Closed);
+            Assert.False(ActiveSourceRelay.GetInstance().HasSource());
+        }
+
+        [Fact]
+        public void StartCommandNamesAreTheArgumentsThatTeklaPasses()
+        {
+            Assert.Equal("-clearsource", ResourceStrings.LookupString(-337324142));
+            Assert.Equal("-boxlist", ResourceStrings.LookupString(-337324491));
+            Assert.Equal("-boxadd", ResourceStrings.LookupString(-337324502));
+            Assert.Equal("-boxopen", ResourceStrings.LookupString(-337324519));
+        }
+
+        [Fact]
+        public void ValidationStateHoldsTheVersionsThatTheStartRegisters()
+        {
+            CADVersion cad = new CADVersion(CadProgram.Tekla, "Export to Web", "2021.0", "2021.0.2021-03-01.21.0.1", "english", null);
+            ValidationState.Initialize(cad, new PluginVersion("2.3.1"));
+
+            Assert.True(ValidationState.IsInitialized());
+            Assert.Equal(CadProgram.Tekla, ValidationState.GetProgramType());
+            Assert.Equal(ProgramKind.Tekla, ValidationState.GetProgramKind());
+            Assert.Equal("2.3.1", ValidationState.GetPluginVersionString());
+            Assert.Equal("Export to Web", ValidationState.GetName());
+        }
+    }
+
+    public class VersionGateTests
+    {
+        private static readonly PluginVersion Current = new PluginVersion("2.3.1");
+
+        [Fact]
+        public void ListedVersionIsValidUnlessItsUpdateFlagIsSet()
+        {
+            ValidationResult2 valid = VersionGate.ResolveStatus(Current, new List<PluginVersionKey> { new PluginVersionKey(new PluginVersion("2.3.1"), false) });
+            ValidationResult2 outdated = VersionGate.ResolveStatus(Current, new List<PluginVersionKey> { new PluginVersionKey(new PluginVersion("2.3.1"), true) });
+
+            Assert.Equal(ValidationOutcome.Valid, valid.GetOutcome());
+            Assert.True(valid.IsValid());
+            Assert.Equal(ValidationOutcome.Outdated, outdated.GetOutcome());
+            Assert.True(outdated.IsValid());
+        }
+
+        [Fact]
+        public void UnlistedOrUnreadableVersionIsUnsupportedAndNoListIsUnavailable()
+        {
+            List<PluginVersionKey> sources = new List<PluginVersionKey> { new PluginVersionKey(new PluginVersion("2.2.0"), false) };
+
+            Assert.Equal(ValidationOutcome.Unsupported, VersionGate.ResolveStatus(Current, sources).GetOutcome());
+            Assert.Equal(ValidationOutcome.Unsupported, VersionGate.ResolveStatus(new PluginVersion("latest"), sources).GetOutcome());
+            Assert.False(VersionGate.ResolveStatus(null, sources).IsValid());
+            Assert.Equal(ValidationOutcome.Unavailable, VersionGate.ResolveStatus(Current, new List<PluginVersionKey>()).GetOutcome());
+        }
+    }
+}
