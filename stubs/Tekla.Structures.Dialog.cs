@@ -20,6 +20,11 @@ namespace Tekla.Structures.Dialog
             get { return IntPtr.Zero; }
         }
     }
+
+    /// <summary>Display unit types of dialog values; the code only casts numbers to it.</summary>
+    public enum dotdiaUnitTypes_e
+    {
+    }
 }
 
 // The namespaces below are imported by some files that use none of their types; each holds only an

@@ -59,6 +59,46 @@ namespace Tekla.Structures.Model.UI
         {
             return new ClipPlaneCollection(ClipPlanes);
         }
+
+        internal static List<View> GetInsertedViews()
+        {
+            lock (Views)
+            {
+                return new List<View>(Views);
+            }
+        }
+    }
+
+    /// <summary>Enumerates model views.</summary>
+    public class ModelViewEnumerator : IEnumerator
+    {
+        private readonly List<View> views;
+        private int index = -1;
+
+        internal ModelViewEnumerator(List<View> views)
+        {
+            this.views = views;
+        }
+
+        public View Current
+        {
+            get { return views[index]; }
+        }
+
+        object IEnumerator.Current
+        {
+            get { return Current; }
+        }
+
+        public bool MoveNext()
+        {
+            return ++index < views.Count;
+        }
+
+        public void Reset()
+        {
+            index = -1;
+        }
     }
 
     /// <summary>Redraws and lists model views.</summary>
@@ -66,6 +106,12 @@ namespace Tekla.Structures.Model.UI
     {
         /// <summary>How many redraws were asked for.</summary>
         public static int RedrawCount { get; private set; }
+
+        /// <summary>All views that were inserted.</summary>
+        public static ModelViewEnumerator GetAllViews()
+        {
+            return new ModelViewEnumerator(View.GetInsertedViews());
+        }
 
         public static bool RedrawView(View view)
         {

@@ -7,15 +7,15 @@ public class DefaultPipeline : FileListHolder
         SetFiles(new List<FilePropertyHandler>
         {
             new LastUploadDateProvider(),
-            new DocumentPropertyProvider(),
-            new DisciplineIds(),
+            new BoxFolderPropertyProvider(),
+            new PropertiesConfig_Discipline(),
             new DisciplinePropertyProvider(),
             new IfcProperty(),
         });
 
         if (getSitePluginsPlugins)
         {
-            GetFiles().Add(new SiteFilePropertyProvider());
+            GetFiles().Add(new CadFilePropertyProvider());
             GetFiles().Add(new ModelProperty());
             GetFiles().Add(new FileNamePropertyProvider());
         }

@@ -7,7 +7,7 @@ public sealed class ExportSession : CommentSession
 
     public ExportSession(WebFileRecord messagesWindow, ExportPackage stateInfo, string initialSessionId, string datasetId) : base(messagesWindow, stateInfo)
     {
-        var headers = GetOptions().qsg();
+        var headers = GetOptions().GetLoadedPackage();
 
         {
             ArgumentGuards.ThrowIfNull<ModelUploadSettings>(headers.tez, ResourceStrings.LookupString(-337335517), ResourceStrings.LookupString(-337335535));
@@ -52,7 +52,7 @@ public sealed class ExportSession : CommentSession
     public void RefreshHeader()
     {
         ArgumentGuards.ThrowIfNull<Dataset>(ReportData.Model, ResourceStrings.LookupString(-337335465), ResourceStrings.LookupString(-337335488));
-        ReportData.Model.tib = GetOptions().qsg().tey;
+        ReportData.Model.tib = GetOptions().GetLoadedPackage().tey;
     }
 
 }

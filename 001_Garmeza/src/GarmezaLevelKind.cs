@@ -12,4 +12,5 @@ public enum Layer2
     Mezzanin,
     CrawlSpace,
     Parterre,
+    Custom,
 }

@@ -6,18 +6,14 @@ using System.ComponentModel;
 public interface IDialogWindow
 {
 	string Title { get; set; }
-	double GetHeight();
-	void SetHeight(double height);
-	SizeToContent GetSizeToContent();
-	void SetSizeToContent(System.Windows.SizeToContent sizeToContent);
+	double Height { get; set; }
+	SizeToContent SizeToContent { get; set; }
 	double Width { get; set; }
 
-	void AddClosingHandler(System.ComponentModel.CancelEventHandler handler);
-	void RemoveClosingHandler(System.ComponentModel.CancelEventHandler handler);
+	event System.ComponentModel.CancelEventHandler Closing;
 
 	bool? ShowDialog();
-	bool? GetDialogResult();
-	void SetDialogResult(System.Nullable<bool> result);
+	bool? DialogResult { get; set; }
 	void Close();
 
     ScriptWebView GetHost();

@@ -333,7 +333,7 @@ internal sealed class PropertyChangeValidator : EntityValidator2<Calbedex.Plugin
     private bool IsValidPropertyValue(Calbedex.Plugins.Core.Client.Shared.Models.KeyValueRpc_IdObject property)
     {
         bool isValid = true;
-        if ((long)property.Key == DisciplineIds.fixedDefinitionId || (long)property.Key == DisciplinePropertyProvider.opt)
+        if ((long)property.Key == PropertiesConfig_Discipline.fixedDefinitionId || (long)property.Key == DisciplinePropertyProvider.PropertyId)
         {
             string? text = property.Value as string;
             if (text != null)

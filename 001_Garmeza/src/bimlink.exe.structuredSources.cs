@@ -111,7 +111,7 @@ public class GraphicElement : FileReference2
         SetTranslation(translation);
     }
 
-    public override string GetElementName()
+    public override string GetAssetType()
     {
         return ResourceStrings.LookupString(-337337594);
     }

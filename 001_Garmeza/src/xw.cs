@@ -40,7 +40,7 @@ public sealed class ComponentRegistry
                 if (bootstrapModule != null)
                 {
                     Logger.LogDebug("Executing pre boot for: " + bootstrapModule.GetType().Name, null);
-                    bootstrapModule.PreBoot(context);
+                    bootstrapModule.Attach(context);
                     _modulesExecuted.Add(bootstrapModule);
                 }
             }
@@ -59,7 +59,7 @@ public sealed class ComponentRegistry
             try
             {
                 Logger.LogDebug("Executing post boot for: " + boostrapModule.GetType().Name, null);
-                boostrapModule.PostBoot();
+                boostrapModule.OnViewLoaded();
             }
             catch (Exception exception)
             {

@@ -1,5 +1,10 @@
 internal sealed partial class DocumentReference : FileReference2
 {
+    public DocumentReference(string assetPath)
+        : base(assetPath)
+    {
+    }
+
     public override string GetAssetType()
     {
         return ResourceStrings.LookupString(-337330407);

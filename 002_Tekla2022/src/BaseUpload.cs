@@ -23,7 +23,7 @@ public sealed partial class DrawingExporter : UploadHandlerBase2<BasePointSettin
 	private List<Tekla.Structures.Model.ModelObject> exportedObjects;
 
 	public DrawingExporter(Tekla.Structures.Model.Model model)
-		: base(VersionProvider.GetProductName(), VersionProvider.GetProductVersion())
+		: base(ValidationState.GetName(), VersionProvider.GetProductVersion())
 	{
 		this.model = model;
 	}
@@ -74,7 +74,7 @@ public sealed partial class DrawingExporter : UploadHandlerBase2<BasePointSettin
 		}
 		catch (Exception ex)
 		{
-			Logger.LogCritical(StringPool.GetString(744485714), ex);
+			Logger.LogFatal(StringPool.GetString(744485714), ex);
 		}
 	}
 
@@ -117,12 +117,12 @@ public sealed partial class DrawingExporter : UploadHandlerBase2<BasePointSettin
 		}
 		catch (FileNotFoundException ex)
 		{
-			Logger.LogCritical(StringPool.GetString(744485840), ex);
+			Logger.LogFatal(StringPool.GetString(744485840), ex);
 			return ExportResult.Create(ExportStatus.FAILED, CommandFactory.ExportFailed, false, string.Empty);
 		}
 		catch (Exception ex)
 		{
-			Logger.LogCritical(StringPool.GetString(744485840), ex);
+			Logger.LogFatal(StringPool.GetString(744485840), ex);
 			return ExportResult.Create(ExportStatus.FAILED, CommandFactory.ExportFailed, false, string.Empty);
 		}
 		finally
@@ -141,7 +141,7 @@ public sealed partial class DrawingExporter : UploadHandlerBase2<BasePointSettin
 		double tolerance = data.Tolerance;
 		Vector32 geometry = data.Geometry;
 		Vector32 anchor = data.Anchor;
-		Logger.LogInformation(StringPool.GetString(744485870), null);
+		Logger.LogInfo(StringPool.GetString(744485870), null);
 		if (settings.GetIsDirty())
 		{
 			Tekla.Structures.Model.UI.View view = ModelHelpers2.FindViewById(model, settings.SourceId);
@@ -162,7 +162,7 @@ public sealed partial class DrawingExporter : UploadHandlerBase2<BasePointSettin
 				return ExportResult.Create(ExportStatus.FAILED, CommandFactory.NoMarkedObjectsFound, false, string.Empty);
 			}
 
-			Logger.LogInformation(StringPool.GetString(744484901), null);
+			Logger.LogInfo(StringPool.GetString(744484901), null);
 			string localBounds;
 			ComputeOrientedBounds(points, -geometry, 0.5, anchor, tolerance, out localBounds, out worldBounds);
 			BoundingBox2 exportBounds = ParseBounds(worldBounds, 20d);
@@ -313,7 +313,7 @@ public sealed partial class DrawingExporter : UploadHandlerBase2<BasePointSettin
 
 	public override void DeleteDocument(FileItem file, BasePointSettings settings, IfcFileEntry entry)
 	{
-		Logger.LogInformation(StringPool.GetString(744386971), null);
+		Logger.LogInfo(StringPool.GetString(744386971), null);
 		LinkedFile metadata = MetadataWriter.Write(model, file.OutputFolder, handleRegistry, exportedObjects);
 		file.LinkedFiles.Add(metadata);
 	}
@@ -363,7 +363,7 @@ public sealed partial class DrawingExporter : UploadHandlerBase2<BasePointSettin
 
 		if (writer == null)
 		{
-			Logger.LogCritical(StringPool.GetString(744485198) + drawing.Name, null);
+			Logger.LogFatal(StringPool.GetString(744485198) + drawing.Name, null);
 			return ExportResult.Create(ExportStatus.FAILED, CommandFactory.ExportFailed, true, sheet.GetNativeGuid());
 		}
 
@@ -488,7 +488,7 @@ public sealed partial class DrawingExporter : UploadHandlerBase2<BasePointSettin
 		BoundingBox3 bounds = FileCatalog.ComputeBounds(elements, false, false, null);
 		if (bounds.Size().X < 1e-9f)
 		{
-			Logger.LogInformation(StringPool.GetString(744485352) + (sheetView != null ? StringPool.GetString(744488452) : StringPool.GetString(744488465)) + StringPool.GetString(744411404) + drawing.Name, null);
+			Logger.LogInfo(StringPool.GetString(744485352) + (sheetView != null ? StringPool.GetString(744488452) : StringPool.GetString(744488465)) + StringPool.GetString(744411404) + drawing.Name, null);
 			batch.SkippedDrawings[sheet.GetNativeGuid()] = drawing.Name;
 			try
 			{

@@ -125,7 +125,7 @@ internal sealed class ImportJob : IVisibilityFlags
     }
 }
 
-internal static class AllocationExtensions
+internal static class AllocationRecordExtensions
 {
     public static RevisionInfo ToRecord(this BuildingApiClient.SuccessfulAllocation allocation)
     {
@@ -564,7 +564,7 @@ public sealed class DrawingRequest
     private double angle;
     private string code;
     private string description;
-    private List<CommandProviderBase> items;
+    private List<ServiceCommands> items;
     private Action callback;
     private bool enabled = true;
     private IntPtr handle = IntPtr.Zero;
@@ -659,12 +659,12 @@ public sealed class DrawingRequest
         this.description = value;
     }
 
-    public List<CommandProviderBase> GetItems()
+    public List<ServiceCommands> GetItems()
     {
         return this.items;
     }
 
-    public void SetItems(List<CommandProviderBase> value)
+    public void SetItems(List<ServiceCommands> value)
     {
         this.items = value;
     }

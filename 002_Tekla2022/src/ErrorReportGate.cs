@@ -13,7 +13,7 @@ public static class ErrorReportGate
 		{
 			return false;
 		}
-		Action<string, Exception> errorHandler = (string text, Exception exception) => Logger.LogCritical(text, exception);
+		Action<string, Exception> errorHandler = (string text, Exception exception) => Logger.LogFatal(text, exception);
 		return WebView2Installer.DownloadAndInstall(errorHandler);
 	}
 }

@@ -161,7 +161,7 @@ internal sealed class ExportProgressTracker
 
       public ExportResult RecordUpload( int size , long revisionId )
          {
-            Logger.LogInformation( StringPool.GetString( 744379352 ) , null );
+            Logger.LogInfo( StringPool.GetString( 744379352 ) , null );
 
             if ( size > 120000000 )
                {
@@ -200,7 +200,7 @@ internal static class PluginVersionChecker
 
         public static bool IsPluginAllowed( string validationUrl )
         {
-            return ValidateVersion( VersionProvider.gzk() , validationUrl );
+            return ValidateVersion( ValidationState.GetPluginVersion() , validationUrl );
         }
 
         public static bool ValidateVersion( Calbedex.Plugins.Core.Validation.VersionValidation.PluginVersion pluginVersion , string validationUrl )
@@ -256,7 +256,7 @@ internal static class PluginVersionChecker
 
   public static Status GetVersionStatus()
         {
-            return GetVersionStatus( VersionProvider.gzk() );
+            return GetVersionStatus( ValidationState.GetPluginVersion() );
         }
 
         public static Status GetVersionStatus( Calbedex.Plugins.Core.Validation.VersionValidation.PluginVersion pluginVersion )
@@ -271,7 +271,7 @@ internal static class PluginVersionChecker
 
             if ( pluginVersion is null || !pluginVersion.IsValid )
                 {
-                    Logger.LogCritical( string.Format( StringPool.GetString( 744362018 ) , pluginVersion ) , null );
+                    Logger.LogFatal( string.Format( StringPool.GetString( 744362018 ) , pluginVersion ) , null );
                     return new Status( VersionStatus.Unsupported );
                 }
 

@@ -286,7 +286,7 @@ public class UploadSession
 		return GetAllItems().Find((FileUploadItem item) => item.GetNativeGuid() == nativeGuid);
 	}
 
-	protected virtual void OnLoaded(FileCollection files, IPluginHost host, DataClient client, ChunkInfo chunk, IVisibilityFlags options)
+	protected virtual void OnLoaded(FileCollection files, ITeklaHost host, DataClient client, ChunkInfo chunk, IVisibilityFlags options)
 	{
 	}
 
@@ -314,7 +314,7 @@ public class UploadSession
 		return folders;
 	}
 
-	public void Initialize(FileCollection files, IPluginHost host, DataClient client, ChunkInfo chunk, IVisibilityFlags options)
+	public void Initialize(FileCollection files, ITeklaHost host, DataClient client, ChunkInfo chunk, IVisibilityFlags options)
 	{
 		Subject = host.GetSubject();
 		Source = host.GetSettings();

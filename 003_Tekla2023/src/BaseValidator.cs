@@ -23,7 +23,7 @@ internal abstract class BaseValidator<T> : AbstractValidator<T>
         {
             if (!context.IsChildContext)
             {
-                ErrorReporter.dzc(result.Errors, this, context.InstanceToValidate);
+                ValidationReporter.ReportFailures(result.Errors, this, context.InstanceToValidate);
             }
         }
 
@@ -41,7 +41,7 @@ internal abstract class BaseValidator<T> : AbstractValidator<T>
         var result = base.Validate(item);
         if (!result.IsValid)
         {
-            ErrorReporter.dzj(result.Errors, options);
+            ValidationReporter.ReportResult(result, options);
         }
 
         return result;

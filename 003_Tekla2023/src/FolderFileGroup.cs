@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-internal sealed class FolderFileGroup : FolderBase
+internal sealed class FolderFileGroup : ListingBase
 {
     private long? folderId;
     private List<ProjectFile> files;

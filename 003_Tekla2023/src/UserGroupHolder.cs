@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-internal sealed class UserGroupHolder : OperationResult
+internal sealed class UserGroupHolder : FileRequestBase
 {
     private List<NamedRecord2> userGroups;
 

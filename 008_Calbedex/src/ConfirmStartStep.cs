@@ -196,7 +196,7 @@ namespace App.ExportWizard
 
 			public DrawingExportModel Options { get; set; }
 
-			internal void Load(object state)
+			internal override void Load(object state)
 			{
 				base.RunOnDispatcher((Dispatcher)state, new Action(this.BuildSummary));
 				this.OnPropertyChanged(StringTable.Get(522404628));

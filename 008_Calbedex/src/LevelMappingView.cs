@@ -284,7 +284,7 @@ namespace ChangeSummary {
                 }
             }
 
-            internal void LoadLevels(object dispatcher) {
+            internal override void LoadLevels(object dispatcher) {
                 LevelMappingView.LevelMappingViewModel.LoadContext context = new LevelMappingView.LevelMappingViewModel.LoadContext();
                 context.Owner = this;
                 this.NextEnabled = false;

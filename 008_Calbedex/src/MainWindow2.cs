@@ -106,7 +106,7 @@ public sealed partial class MainWindow2 : Window
             }
         }
 
-        internal void OnPropertyRaised(object sender)
+        internal override void OnPropertyRaised(object sender)
         {
         }
     }

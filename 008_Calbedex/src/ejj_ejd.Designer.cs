@@ -7,7 +7,7 @@ namespace ChangeSummary {
 		private bool disposed;
 		public DrawingPreviewControl()
 		{
-			ComponentLoader.fnc(this, StringTable.bxz(2140934573));
+			InitializeComponent();
 		}
 
 		public void AddElement(System.Windows.UIElement element)

@@ -2,7 +2,7 @@ using System.Net.Http;
 using Calbedex.Plugins.Core.Upload.RPC.Models;
 
 
-internal sealed class PluginWebFileClient : PluginWebClientBase
+internal sealed class PluginWebFileClient : ClientBase
 {
     private readonly PluginWebApi _api;
 

@@ -134,7 +134,7 @@ public abstract class FilePropertyHandler
     {
         if (property.IsRequired && string.IsNullOrEmpty(GetFileValue(file)))
         {
-            reason = MessageCatalog.FromName(GetDisplayName()).Translation();
+            reason = MessageCatalog.FromName(GetDisplayName()).Translate();
             return false;
         }
 

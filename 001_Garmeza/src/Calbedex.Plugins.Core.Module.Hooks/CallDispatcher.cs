@@ -70,7 +70,7 @@ internal sealed class CallDispatcher<T0, T1>
         string[] requestParts = request.Split(splitSeparator, 3);
 
         if (requestParts.Length != 3)
-            throw new XElementSerializer.ahi(ResourceStrings.LookupString(-337292836) + request);
+            throw new XElementSerializer.InvalidValueException(ResourceStrings.LookupString(-337292836) + request);
 
         return requestParts;
     }
@@ -82,7 +82,7 @@ internal sealed class CallDispatcher<T0, T1>
         {
             chunks = DecodeRequest(encodedData);
         }
-        catch (XElementSerializer.ahi e)
+        catch (XElementSerializer.InvalidValueException e)
         {
             if (rethrowExceptions)
                 throw;
@@ -112,9 +112,9 @@ internal sealed class CallDispatcher<T0, T1>
 
             if (e is auy)
                 status = atz.MethodNotFound;
-            else if (e is XElementSerializer.ahh)
+            else if (e is XElementSerializer.RequiredValueException)
                 status = atz.ParameterMissing;
-            else if (e is XElementSerializer.ahi)
+            else if (e is XElementSerializer.InvalidValueException)
                 status = atz.InvalidRequest;
             else
                 status = atz.Error;
@@ -178,7 +178,7 @@ internal sealed class CallDispatcher<T0, T1>
                 }
                 catch (Exception e)
                 {
-                    throw new XElementSerializer.ahi(string.Format(ResourceStrings.LookupString(-337293223), result, methodParameter.ParameterType, e.Message));
+                    throw new XElementSerializer.InvalidValueException(string.Format(ResourceStrings.LookupString(-337293223), result, methodParameter.ParameterType, e.Message));
                 }
             }
             else if (methodParameter.HasDefaultValue)
@@ -187,7 +187,7 @@ internal sealed class CallDispatcher<T0, T1>
             }
             else
             {
-                throw new XElementSerializer.ahh(ResourceStrings.LookupString(-337293141) + actionName + ResourceStrings.LookupString(-337372626) + methodParameter.Name);
+                throw new XElementSerializer.RequiredValueException(ResourceStrings.LookupString(-337293141) + actionName + ResourceStrings.LookupString(-337372626) + methodParameter.Name);
             }
         }
 

@@ -134,7 +134,7 @@ internal sealed class PluginSettingsProvider : IPluginConfig
     {
         PluginVersion currentPluginVersion = ValidationState.GetPluginVersion();
 
-        if (pluginDefinition.Version == currentPluginVersion && pluginDefinition.ConfigValidity == PluginDefinition.PluginConfigurationValidity.VersionOnly)
+        if (pluginDefinition.Version == currentPluginVersion && pluginDefinition.ConfigValidity == PluginDefinition.PluginConfigurationValidity.VersionExactly)
             return true;
         if (pluginDefinition.Version <= currentPluginVersion && pluginDefinition.ConfigValidity == PluginDefinition.PluginConfigurationValidity.VersionOrHigher)
             return true;

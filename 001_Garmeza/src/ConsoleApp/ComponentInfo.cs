@@ -29,6 +29,8 @@ public abstract class ComponentInfo
 
     private int sortOrder;
 
+    private long size;
+
     private string label;
 
     protected ComponentInfo(PluginWeb_File file)
@@ -66,6 +68,11 @@ public abstract class ComponentInfo
 
     public PropertyDraft Draft => tda;
 
+    // code of the file in its model folder (ModelFolderUpdater)
+    public string Code { get; set; }
+
+    public string Title => tcy;
+
     public string Label => label;
 
     // Native file guid: the key of the file within a document
@@ -77,6 +84,21 @@ public abstract class ComponentInfo
     public long imj()
     {
         return buildingModelId;
+    }
+
+    public string GetFileId()
+    {
+        return imh();
+    }
+
+    public string GetGuid()
+    {
+        return imh();
+    }
+
+    public long GetModelId()
+    {
+        return imj();
     }
 
     public string imn()
@@ -117,5 +139,11 @@ public abstract class ComponentInfo
     public void imz(PropertyDraft value)
     {
         tda = value;
+    }
+
+    // size of the file in its model folder (ModelFolderUpdater)
+    public void SetSize(long value)
+    {
+        size = value;
     }
 }

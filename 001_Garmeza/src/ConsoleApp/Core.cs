@@ -193,14 +193,14 @@ internal sealed class ModelLoader : IWebViewFactory
 	private static IUploadSessionView LoadModel(IUploadSessionView session, IWebViewHost host)
 	{
 		HandleCache cache = new HandleCache(session);
-		using (MessageBoxHelper.GetSession().__n06296fb071ee1e7f7f25f284(MessageCatalog.ird))
+		using (MessageBoxHelper.GetSession().GetWindowState(MessageCatalog.ird))
 		{
-			ExportJob job = cache.knn();
+			ExportJob job = cache.AssignLicense();
 			if (job == null)
 			{
 				using (new ProfilingScope())
 				{
-					job = cache.knv(host);
+					job = cache.ShowLicenseSelector(host);
 				}
 			}
 			if (job == null)

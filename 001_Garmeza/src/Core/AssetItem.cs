@@ -49,6 +49,10 @@ public sealed class AssetItem
 
     public string StorageKey { get => tey; set => tey = value; }
 
+    public string UploadId { get => tey; set => tey = value; }
+
+    public string FileName { get => ter; set => ter = value; }
+
     public ModelUploadSettings TeklaAssemblyPath { get => tez; set => tez = value; }
 
     public bool kdp()

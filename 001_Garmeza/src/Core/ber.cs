@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using FileUploader = Calbedex.Plugins.Core.Client.BinaryStore.BinaryStoreService;
 
 /// <summary>
 /// Uploads the archives of exported packages and stores the received keys on the assets
@@ -33,7 +34,7 @@ internal sealed class AssetWriter
                 string key = keys[keyIndex];
                 byte[] content = File.ReadAllBytes(archivePath);
                 string token = HashHelper.ComputeToken(content);
-                uploader.UploadFile(content, Path.GetFileName(archivePath), key, token);
+                uploader.Upload(content, Path.GetFileName(archivePath), key, token);
                 asset.StorageKey = key;
                 keyIndex++;
             }

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using Calbedex.Plugins.Core.Client.Shared.Exceptions;
 using Calbedex.Plugins.Core.Upload.RPC.Models;
+using FileUploader = Calbedex.Plugins.Core.Client.BinaryStore.BinaryStoreService;
 
 internal sealed class ExportUploader : IRequestHandler
 {
@@ -286,7 +287,7 @@ internal sealed class ExportUploader : IRequestHandler
             return;
         }
 
-        Logger.LogDebug(ResourceStrings.LookupString(-337342929) + settings.Settings?.Model?.Name + ResourceStrings.LookupString(-337342964) + settings.Key + ResourceStrings.LookupString(-337364304), null);
+        Logger.LogDebug(ResourceStrings.LookupString(-337342929) + settings.Settings?.Target?.Name + ResourceStrings.LookupString(-337342964) + settings.Key + ResourceStrings.LookupString(-337364304), null);
         TimeInterval interval = webApi.UpdateFolderSettings(settings.Timestamp, settings.Settings);
         Logger.LogDebug(ResourceStrings.LookupString(-337342852), null);
         settings.ApplySnapshot(interval);
@@ -373,7 +374,7 @@ internal sealed class ExportUploader : IRequestHandler
         {
             if (group.GetSource() != null && !validator.Validate(group.GetSource()).IsValid)
             {
-                Logger.LogError(ResourceStrings.LookupString(-337344251) + group.GetSource().Settings?.Model?.Name + ResourceStrings.LookupString(-337342964) + group.GetSource().Key + ResourceStrings.LookupString(-337344152), null);
+                Logger.LogError(ResourceStrings.LookupString(-337344251) + group.GetSource().Settings?.Target?.Name + ResourceStrings.LookupString(-337342964) + group.GetSource().Key + ResourceStrings.LookupString(-337344152), null);
                 return false;
             }
 
@@ -405,7 +406,7 @@ internal sealed class ExportUploader : IRequestHandler
                 MessageCatalog.ContactSupport
             });
             status = ExportStatus.FAILED;
-            Logger.LogError(message.GetText(), preconditionException);
+            Logger.LogError(message.ToPlainText(), preconditionException);
         }
         else if (exception is AuthenticationException authenticationException)
         {
@@ -415,7 +416,7 @@ internal sealed class ExportUploader : IRequestHandler
                 MessageCatalog.ContactSupport
             });
             status = ExportStatus.SERVER_REJECTED_AUTHENTICATION;
-            Logger.LogError(message.GetText(), authenticationException);
+            Logger.LogError(message.ToPlainText(), authenticationException);
         }
         else if (exception is ExportException2 exportException)
         {
@@ -425,31 +426,31 @@ internal sealed class ExportUploader : IRequestHandler
                 MessageCatalog.ContactSupport
             });
             status = ExportStatus.FAILED;
-            Logger.LogError(message.GetText(), exportException);
+            Logger.LogError(message.ToPlainText(), exportException);
         }
         else if (exception is ChangeDuringUploadException changeException)
         {
             message = MessageCatalog.ChangedDuringUpload;
             status = ExportStatus.FAILED;
-            Logger.LogError(message.GetText(), changeException);
+            Logger.LogError(message.ToPlainText(), changeException);
         }
         else if (exception is UploadInProgressException inProgressException)
         {
             message = MessageCatalog.UploadInProgress;
             status = ExportStatus.FAILED;
-            Logger.LogError(message.GetText(), inProgressException);
+            Logger.LogError(message.ToPlainText(), inProgressException);
         }
         else if (exception is RemoteXmlClient.OperationCanceled canceledException)
         {
             message = MessageCatalog.ConnectionTimeout;
             status = ExportStatus.CONNECTION_ERROR;
-            Logger.LogError(message.GetText(), canceledException);
+            Logger.LogError(message.ToPlainText(), canceledException);
         }
         else if (exception is RemoteXmlClient.ClientException clientException)
         {
             message = MessageCatalog.ConnectionFailed;
             status = ExportStatus.CONNECTION_ERROR;
-            Logger.LogError(message.GetText(), clientException);
+            Logger.LogError(message.ToPlainText(), clientException);
         }
         else if (exception is RemoteXmlClient.ValidationException2 validationException)
         {
@@ -459,19 +460,19 @@ internal sealed class ExportUploader : IRequestHandler
                 MessageCatalog.ExportFailed
             });
             status = ExportStatus.CRITICAL_FAILURE;
-            Logger.LogError(message.GetText(), validationException);
+            Logger.LogError(message.ToPlainText(), validationException);
         }
         else if (exception is AggregateFailure aggregateFailure)
         {
             message = MessageCatalog.ConnectionFailed;
             status = ExportStatus.CONNECTION_ERROR;
-            Logger.LogError(ResourceStrings.LookupString(-337344099) + Environment.NewLine + ResourceStrings.LookupString(-337367599) + message.GetText(), aggregateFailure);
+            Logger.LogError(ResourceStrings.LookupString(-337344099) + Environment.NewLine + ResourceStrings.LookupString(-337367599) + message.ToPlainText(), aggregateFailure);
         }
         else
         {
             message = MessageCatalog.UnknownError;
             status = ExportStatus.CONNECTION_ERROR;
-            Logger.LogError(message.GetText(), exception);
+            Logger.LogError(message.ToPlainText(), exception);
         }
 
         return new ExportResult2(message, status);

@@ -109,7 +109,7 @@ internal sealed class DisciplinePropertyProvider : FilePropertyHandler
 
 	public override void ProcessFiles(UploadPluginBase plugin, List<PluginWeb_File> processedFiles)
 	{
-		PluginWeb_DisciplineSelection selection = plugin.GetUploadState2().DisciplineSelection.GetCurrent();
+		PluginWeb_DisciplineSelection selection = plugin.GetUploadState2().UploadSettings.GetExportDiscipline();
 		if (selection == null)
 		{
 			return;

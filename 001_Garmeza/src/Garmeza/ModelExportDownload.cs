@@ -24,7 +24,7 @@ public sealed class ModelFileNameResolver : ExportWorkflowBase<BasePointSelector
             MessageBoxHelper.ShowMessageAlternate(
                 MessageCatalog.ExportErrorTitle.GetText(),
                 MessageCatalog.ModelFileNameMissing.GetText(),
-                MessageBoxIcon.Error,
+                TalbeZa.Core.SharedCommands.MessageBoxCommands.MessageBoxIcon.Error,
                 () => { },
                 new[] { new MessageBoxButtonSpec { Text = Utils.Strings.OkOnly, ButtonType2 = ButtonType2.Primary } });
             errorMessage = ErrorMessages.ExportModel_Error_ModelFileName;

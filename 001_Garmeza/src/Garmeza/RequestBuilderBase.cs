@@ -216,6 +216,11 @@ public sealed class QueryOptions
         return totalCount;
     }
 
+    // The project (Take) and the building (Skip) under the names that PluginDocument, boy.cs and UploadHelper read.
+    internal long tfx => take;
+
+    internal long tfw => skip;
+
     public void SetTotalCount(long value)
     {
         totalCount = value;

@@ -477,7 +477,7 @@ internal partial class XElementSerializer
 				field.SetValue(target, ReadValue(field.FieldType, field.Name, GetDataMemberValue(field, target), element, type.ToString(), resources));
 			}
 		}
-		PropertyInfo[] array = TypeExtensions.GetPublicProperties(type);
+		PropertyInfo[] array = TypeExtensions.GetPublicProperties(type).ToArray();
 		foreach (PropertyInfo propertyInfo in array)
 		{
 			if (propertyInfo.CanWrite && propertyInfo.CanRead && !(propertyInfo.PropertyType.FullName == ResourceStrings.LookupString(-337285911)))
@@ -666,7 +666,7 @@ internal partial class XElementSerializer
 		else
 		{
 			bool flag = false;
-			PropertyInfo[] array = TypeExtensions.GetPublicProperties(value.GetType());
+			PropertyInfo[] array = TypeExtensions.GetPublicProperties(value.GetType()).ToArray();
 			foreach (PropertyInfo propertyInfo in array)
 			{
 				if (propertyInfo.CanRead && WriteValue(propertyInfo.PropertyType, propertyInfo.Name, propertyInfo.GetValue(value, null), element, value.GetType()))
@@ -674,7 +674,7 @@ internal partial class XElementSerializer
 					flag = true;
 				}
 			}
-			FieldInfo[] array2 = TypeExtensions.GetPublicFields(value.GetType());
+			FieldInfo[] array2 = TypeExtensions.GetPublicFields(value.GetType()).ToArray();
 			foreach (FieldInfo fieldInfo in array2)
 			{
 				if (WriteValue(fieldInfo.FieldType, fieldInfo.Name, fieldInfo.GetValue(value), element, value.GetType()))

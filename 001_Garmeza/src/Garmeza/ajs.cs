@@ -33,7 +33,7 @@ internal sealed class ServiceContainer : EntityStoreBase
             throw new InvalidOperationException(ResourceStrings.LookupString(-337272656));
         }
 
-        dependency.__n9d1fb13f1867c5ee79dc0b8d(this);
+        dependency.Store(this);
 
         return dependency;
     }
@@ -48,7 +48,7 @@ internal sealed class ServiceContainer : EntityStoreBase
             return;
         }
 
-        dependency.__nc99d392e3c1516374db09abd(this);
+        dependency.Restore(this);
 
         IValueStore store;
         if (stores.TryGetValue(typeof(T), out store))

@@ -324,7 +324,7 @@ internal class BuildingApiClient : RemoteXmlClient
 		public string ProxyUrl;
 	}
 
-	public BuildingApiClient(string apiToken, BuildingApiClient.CadProgramEnum client, string appId) : base(appId, false)
+	public BuildingApiClient(string apiToken, BuildingApiClient.CadProgramEnum client, string appId) : base(appId, null, false)
 	{
 		this.apiToken = apiToken;
 		this.cadProgram = client;
@@ -340,37 +340,37 @@ internal class BuildingApiClient : RemoteXmlClient
 
 	public System.Collections.Generic.List<BuildingApiClient.BoundingVolumeForModel> GetBoundingVolumesForModel(long modelId)
 	{
-		return (System.Collections.Generic.List<BuildingApiClient.BoundingVolumeForModel>)this.Deserializer.jqi(typeof(System.Collections.Generic.List<BuildingApiClient.BoundingVolumeForModel>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337368567)).AddAttribute<long>(ResourceStrings.LookupString(-337368475), modelId)), ResourceStrings.LookupString(-337368502), null);
+		return (System.Collections.Generic.List<BuildingApiClient.BoundingVolumeForModel>)this.Deserializer.ReadValue(typeof(System.Collections.Generic.List<BuildingApiClient.BoundingVolumeForModel>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337368567)).AddAttribute<long>(ResourceStrings.LookupString(-337368475), modelId)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public System.Collections.Generic.List<BuildingApiClient.ViewBuilding> GetViewBuildings(long siteId)
 	{
-		return (System.Collections.Generic.List<BuildingApiClient.ViewBuilding>)this.Deserializer.jqi(typeof(System.Collections.Generic.List<BuildingApiClient.ViewBuilding>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337368391)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId)), ResourceStrings.LookupString(-337368502), null);
+		return (System.Collections.Generic.List<BuildingApiClient.ViewBuilding>)this.Deserializer.ReadValue(typeof(System.Collections.Generic.List<BuildingApiClient.ViewBuilding>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337368391)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public System.Collections.Generic.List<BuildingApiClient.ViewBuilding> GetViewBuildingsByFilter(long siteId, string filter)
 	{
-		return (System.Collections.Generic.List<BuildingApiClient.ViewBuilding>)this.Deserializer.jqi(typeof(System.Collections.Generic.List<BuildingApiClient.ViewBuilding>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337368425)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId).AddAttribute(ResourceStrings.LookupString(-337368333), filter)), ResourceStrings.LookupString(-337368502), null);
+		return (System.Collections.Generic.List<BuildingApiClient.ViewBuilding>)this.Deserializer.ReadValue(typeof(System.Collections.Generic.List<BuildingApiClient.ViewBuilding>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337368425)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId).AddAttribute(ResourceStrings.LookupString(-337368333), filter)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public BuildingApiClient.ModelAllocationResult AllocateModelsByName(string name, System.Collections.Generic.List<string> externalIds, string filter, long buildingId, bool resolveConflicts)
 	{
-		return (BuildingApiClient.ModelAllocationResult)this.Deserializer.jqi(typeof(BuildingApiClient.ModelAllocationResult), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369736)).AddAttribute(ResourceStrings.LookupString(-337369766), name).AddSerialized<System.Collections.Generic.List<string>>(ResourceStrings.LookupString(-337369787), externalIds).AddAttribute(ResourceStrings.LookupString(-337368333), filter).AddAttribute<long>(ResourceStrings.LookupString(-337369828), buildingId).AddAttribute<bool>(ResourceStrings.LookupString(-337369847), resolveConflicts)), ResourceStrings.LookupString(-337368502), null);
+		return (BuildingApiClient.ModelAllocationResult)this.Deserializer.ReadValue(typeof(BuildingApiClient.ModelAllocationResult), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369736)).AddAttribute(ResourceStrings.LookupString(-337369766), name).AddSerialized<System.Collections.Generic.List<string>>(ResourceStrings.LookupString(-337369787), externalIds).AddAttribute(ResourceStrings.LookupString(-337368333), filter).AddAttribute<long>(ResourceStrings.LookupString(-337369828), buildingId).AddAttribute<bool>(ResourceStrings.LookupString(-337369847), resolveConflicts)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public BuildingApiClient.ModelAllocationResult AllocateModelsByList(System.Collections.Generic.List<string> externalIds, string filter, long buildingId, bool resolveConflicts)
 	{
-		return (BuildingApiClient.ModelAllocationResult)this.Deserializer.jqi(typeof(BuildingApiClient.ModelAllocationResult), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337368361)).AddSerialized<System.Collections.Generic.List<string>>(ResourceStrings.LookupString(-337369806), externalIds).AddAttribute(ResourceStrings.LookupString(-337368333), filter).AddAttribute<long>(ResourceStrings.LookupString(-337369828), buildingId).AddAttribute<bool>(ResourceStrings.LookupString(-337369847), resolveConflicts)), ResourceStrings.LookupString(-337368502), null);
+		return (BuildingApiClient.ModelAllocationResult)this.Deserializer.ReadValue(typeof(BuildingApiClient.ModelAllocationResult), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337368361)).AddSerialized<System.Collections.Generic.List<string>>(ResourceStrings.LookupString(-337369806), externalIds).AddAttribute(ResourceStrings.LookupString(-337368333), filter).AddAttribute<long>(ResourceStrings.LookupString(-337369828), buildingId).AddAttribute<bool>(ResourceStrings.LookupString(-337369847), resolveConflicts)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public BuildingApiClient.ViewBuildingModel GetViewBuildingModel(long siteId, string modelExternalId)
 	{
-		return (BuildingApiClient.ViewBuildingModel)this.Deserializer.jqi(typeof(BuildingApiClient.ViewBuildingModel), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369679)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId).AddAttribute(ResourceStrings.LookupString(-337369712), modelExternalId)), ResourceStrings.LookupString(-337368502), null);
+		return (BuildingApiClient.ViewBuildingModel)this.Deserializer.ReadValue(typeof(BuildingApiClient.ViewBuildingModel), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369679)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId).AddAttribute(ResourceStrings.LookupString(-337369712), modelExternalId)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public System.Collections.Generic.List<BuildingApiClient.ViewBuildingModel> GetViewBuildingModels(long buildingId, string filter)
 	{
-		return (System.Collections.Generic.List<BuildingApiClient.ViewBuildingModel>)this.Deserializer.jqi(typeof(System.Collections.Generic.List<BuildingApiClient.ViewBuildingModel>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369608)).AddAttribute<long>(ResourceStrings.LookupString(-337369828), buildingId).AddAttribute(ResourceStrings.LookupString(-337368333), filter)), ResourceStrings.LookupString(-337368502), null);
+		return (System.Collections.Generic.List<BuildingApiClient.ViewBuildingModel>)this.Deserializer.ReadValue(typeof(System.Collections.Generic.List<BuildingApiClient.ViewBuildingModel>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369608)).AddAttribute<long>(ResourceStrings.LookupString(-337369828), buildingId).AddAttribute(ResourceStrings.LookupString(-337368333), filter)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public void AddViewCapture(string captureName, long captureGroupId, string captureExternalId, BuildingApiClient.CaptureElementTypeEnum captureType, System.DateTime captureDate, BuildingApiClient.AppAABB bounds)
@@ -380,22 +380,22 @@ internal class BuildingApiClient : RemoteXmlClient
 
 	public BuildingApiClient.ViewCaptureGroup GetViewCaptureGroup(long siteId, string captureGroupName)
 	{
-		return (BuildingApiClient.ViewCaptureGroup)this.Deserializer.jqi(typeof(BuildingApiClient.ViewCaptureGroup), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337370024)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId).AddAttribute(ResourceStrings.LookupString(-337370042), captureGroupName)), ResourceStrings.LookupString(-337368502), null);
+		return (BuildingApiClient.ViewCaptureGroup)this.Deserializer.ReadValue(typeof(BuildingApiClient.ViewCaptureGroup), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337370024)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId).AddAttribute(ResourceStrings.LookupString(-337370042), captureGroupName)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public System.Collections.Generic.List<BuildingApiClient.ViewCaptureGroup> GetViewCaptureGroups(long siteId)
 	{
-		return (System.Collections.Generic.List<BuildingApiClient.ViewCaptureGroup>)this.Deserializer.jqi(typeof(System.Collections.Generic.List<BuildingApiClient.ViewCaptureGroup>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369927)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId)), ResourceStrings.LookupString(-337368502), null);
+		return (System.Collections.Generic.List<BuildingApiClient.ViewCaptureGroup>)this.Deserializer.ReadValue(typeof(System.Collections.Generic.List<BuildingApiClient.ViewCaptureGroup>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369927)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public System.Collections.Generic.List<BuildingApiClient.ViewLevel> GetViewLevels(long buildingId, System.Collections.Generic.List<BuildingApiClient.LevelInfo> levels)
 	{
-		return (System.Collections.Generic.List<BuildingApiClient.ViewLevel>)this.Deserializer.jqi(typeof(System.Collections.Generic.List<BuildingApiClient.ViewLevel>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369954)).AddAttribute<long>(ResourceStrings.LookupString(-337368475), buildingId).AddSerialized<System.Collections.Generic.List<BuildingApiClient.LevelInfo>>(ResourceStrings.LookupString(-337369983), levels)), ResourceStrings.LookupString(-337368502), null);
+		return (System.Collections.Generic.List<BuildingApiClient.ViewLevel>)this.Deserializer.ReadValue(typeof(System.Collections.Generic.List<BuildingApiClient.ViewLevel>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369954)).AddAttribute<long>(ResourceStrings.LookupString(-337368475), buildingId).AddSerialized<System.Collections.Generic.List<BuildingApiClient.LevelInfo>>(ResourceStrings.LookupString(-337369983), levels)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public BuildingApiClient.LevelMapping GetLevelMapping(long buildingId, string filter)
 	{
-		return (BuildingApiClient.LevelMapping)this.Deserializer.jqi(typeof(BuildingApiClient.LevelMapping), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369866)).AddAttribute<long>(ResourceStrings.LookupString(-337368475), buildingId).AddAttribute(ResourceStrings.LookupString(-337368333), filter)), ResourceStrings.LookupString(-337368502), null);
+		return (BuildingApiClient.LevelMapping)this.Deserializer.ReadValue(typeof(BuildingApiClient.LevelMapping), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369866)).AddAttribute<long>(ResourceStrings.LookupString(-337368475), buildingId).AddAttribute(ResourceStrings.LookupString(-337368333), filter)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public void DeleteApiSession(string session)
@@ -405,62 +405,62 @@ internal class BuildingApiClient : RemoteXmlClient
 
 	public System.Collections.Generic.List<BuildingApiClient.ViewSite> GetViewSites()
 	{
-		return (System.Collections.Generic.List<BuildingApiClient.ViewSite>)this.Deserializer.jqi(typeof(System.Collections.Generic.List<BuildingApiClient.ViewSite>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369919))), ResourceStrings.LookupString(-337368502), null);
+		return (System.Collections.Generic.List<BuildingApiClient.ViewSite>)this.Deserializer.ReadValue(typeof(System.Collections.Generic.List<BuildingApiClient.ViewSite>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369919))), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public BuildingApiClient.SiteRestrictions GetSiteRestrictions(long siteId, long? buildingId)
 	{
-		return (BuildingApiClient.SiteRestrictions)this.Deserializer.jqi(typeof(BuildingApiClient.SiteRestrictions), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369298)).AddAttribute<long>(ResourceStrings.LookupString(-337368475), siteId).AddSerialized<long?>(ResourceStrings.LookupString(-337369328), buildingId)), ResourceStrings.LookupString(-337368502), null);
+		return (BuildingApiClient.SiteRestrictions)this.Deserializer.ReadValue(typeof(BuildingApiClient.SiteRestrictions), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369298)).AddAttribute<long>(ResourceStrings.LookupString(-337368475), siteId).AddSerialized<long?>(ResourceStrings.LookupString(-337369328), buildingId)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public BuildingApiClient.PluginUploadResult UploadBuildingModel2d(long buildingId, BuildingApiClient.BuildingModel2dUpload upload, string filter)
 	{
-		return (BuildingApiClient.PluginUploadResult)this.Deserializer.jqi(typeof(BuildingApiClient.PluginUploadResult), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369224)).AddAttribute<long>(ResourceStrings.LookupString(-337369240), buildingId).AddSerialized<BuildingApiClient.BuildingModel2dUpload>(ResourceStrings.LookupString(-337369258), upload).AddAttribute(ResourceStrings.LookupString(-337368333), filter)), ResourceStrings.LookupString(-337368502), null);
+		return (BuildingApiClient.PluginUploadResult)this.Deserializer.ReadValue(typeof(BuildingApiClient.PluginUploadResult), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369224)).AddAttribute<long>(ResourceStrings.LookupString(-337369240), buildingId).AddSerialized<BuildingApiClient.BuildingModel2dUpload>(ResourceStrings.LookupString(-337369258), upload).AddAttribute(ResourceStrings.LookupString(-337368333), filter)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public BuildingApiClient.PluginUploadResult UploadBuildingModel3d(long buildingId, BuildingApiClient.BuildingModel3dUpload upload)
 	{
-		return (BuildingApiClient.PluginUploadResult)this.Deserializer.jqi(typeof(BuildingApiClient.PluginUploadResult), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369278)).AddAttribute<long>(ResourceStrings.LookupString(-337369240), buildingId).AddSerialized<BuildingApiClient.BuildingModel3dUpload>(ResourceStrings.LookupString(-337369167), upload)), ResourceStrings.LookupString(-337368502), null);
+		return (BuildingApiClient.PluginUploadResult)this.Deserializer.ReadValue(typeof(BuildingApiClient.PluginUploadResult), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369278)).AddAttribute<long>(ResourceStrings.LookupString(-337369240), buildingId).AddSerialized<BuildingApiClient.BuildingModel3dUpload>(ResourceStrings.LookupString(-337369167), upload)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public System.Collections.Generic.List<string> GetModelExternalIds(long siteId, int count)
 	{
-		return (System.Collections.Generic.List<string>)this.Deserializer.jqi(typeof(System.Collections.Generic.List<string>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369187)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId).AddAttribute<int>(ResourceStrings.LookupString(-337369212), count)), ResourceStrings.LookupString(-337368502), null);
+		return (System.Collections.Generic.List<string>)this.Deserializer.ReadValue(typeof(System.Collections.Generic.List<string>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), this.ExecuteRequest(this.CreateRequest(ResourceStrings.LookupString(-337369187)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId).AddAttribute<int>(ResourceStrings.LookupString(-337369212), count)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public async System.Threading.Tasks.Task<System.Collections.Generic.List<BuildingApiClient.BoundingVolumeForModel>> GetBoundingVolumesForModelAsync(long modelId)
 	{
-		return (System.Collections.Generic.List<BuildingApiClient.BoundingVolumeForModel>)this.Deserializer.jqi(typeof(System.Collections.Generic.List<BuildingApiClient.BoundingVolumeForModel>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337368567)).AddAttribute<long>(ResourceStrings.LookupString(-337368475), modelId)), ResourceStrings.LookupString(-337368502), null);
+		return (System.Collections.Generic.List<BuildingApiClient.BoundingVolumeForModel>)this.Deserializer.ReadValue(typeof(System.Collections.Generic.List<BuildingApiClient.BoundingVolumeForModel>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337368567)).AddAttribute<long>(ResourceStrings.LookupString(-337368475), modelId)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public async System.Threading.Tasks.Task<System.Collections.Generic.List<BuildingApiClient.ViewBuilding>> GetViewBuildingsAsync(long siteId)
 	{
-		return (System.Collections.Generic.List<BuildingApiClient.ViewBuilding>)this.Deserializer.jqi(typeof(System.Collections.Generic.List<BuildingApiClient.ViewBuilding>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337368391)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId)), ResourceStrings.LookupString(-337368502), null);
+		return (System.Collections.Generic.List<BuildingApiClient.ViewBuilding>)this.Deserializer.ReadValue(typeof(System.Collections.Generic.List<BuildingApiClient.ViewBuilding>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337368391)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public async System.Threading.Tasks.Task<System.Collections.Generic.List<BuildingApiClient.ViewBuilding>> GetViewBuildingsByFilterAsync(long siteId, string filter)
 	{
-		return (System.Collections.Generic.List<BuildingApiClient.ViewBuilding>)this.Deserializer.jqi(typeof(System.Collections.Generic.List<BuildingApiClient.ViewBuilding>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337368425)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId).AddAttribute(ResourceStrings.LookupString(-337368333), filter)), ResourceStrings.LookupString(-337368502), null);
+		return (System.Collections.Generic.List<BuildingApiClient.ViewBuilding>)this.Deserializer.ReadValue(typeof(System.Collections.Generic.List<BuildingApiClient.ViewBuilding>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337368425)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId).AddAttribute(ResourceStrings.LookupString(-337368333), filter)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public async System.Threading.Tasks.Task<BuildingApiClient.ModelAllocationResult> AllocateModelsByNameAsync(string name, System.Collections.Generic.List<string> externalIds, string filter, long buildingId, bool resolveConflicts)
 	{
-		return (BuildingApiClient.ModelAllocationResult)this.Deserializer.jqi(typeof(BuildingApiClient.ModelAllocationResult), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369736)).AddAttribute(ResourceStrings.LookupString(-337369766), name).AddSerialized<System.Collections.Generic.List<string>>(ResourceStrings.LookupString(-337369787), externalIds).AddAttribute(ResourceStrings.LookupString(-337368333), filter).AddAttribute<long>(ResourceStrings.LookupString(-337369828), buildingId).AddAttribute<bool>(ResourceStrings.LookupString(-337369847), resolveConflicts)), ResourceStrings.LookupString(-337368502), null);
+		return (BuildingApiClient.ModelAllocationResult)this.Deserializer.ReadValue(typeof(BuildingApiClient.ModelAllocationResult), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369736)).AddAttribute(ResourceStrings.LookupString(-337369766), name).AddSerialized<System.Collections.Generic.List<string>>(ResourceStrings.LookupString(-337369787), externalIds).AddAttribute(ResourceStrings.LookupString(-337368333), filter).AddAttribute<long>(ResourceStrings.LookupString(-337369828), buildingId).AddAttribute<bool>(ResourceStrings.LookupString(-337369847), resolveConflicts)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public async System.Threading.Tasks.Task<BuildingApiClient.ModelAllocationResult> AllocateModelsByListAsync(System.Collections.Generic.List<string> externalIds, string filter, long buildingId, bool resolveConflicts)
 	{
-		return (BuildingApiClient.ModelAllocationResult)this.Deserializer.jqi(typeof(BuildingApiClient.ModelAllocationResult), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337368361)).AddSerialized<System.Collections.Generic.List<string>>(ResourceStrings.LookupString(-337369806), externalIds).AddAttribute(ResourceStrings.LookupString(-337368333), filter).AddAttribute<long>(ResourceStrings.LookupString(-337369828), buildingId).AddAttribute<bool>(ResourceStrings.LookupString(-337369847), resolveConflicts)), ResourceStrings.LookupString(-337368502), null);
+		return (BuildingApiClient.ModelAllocationResult)this.Deserializer.ReadValue(typeof(BuildingApiClient.ModelAllocationResult), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337368361)).AddSerialized<System.Collections.Generic.List<string>>(ResourceStrings.LookupString(-337369806), externalIds).AddAttribute(ResourceStrings.LookupString(-337368333), filter).AddAttribute<long>(ResourceStrings.LookupString(-337369828), buildingId).AddAttribute<bool>(ResourceStrings.LookupString(-337369847), resolveConflicts)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public async System.Threading.Tasks.Task<BuildingApiClient.ViewBuildingModel> GetViewBuildingModelAsync(long siteId, string modelExternalId)
 	{
-		return (BuildingApiClient.ViewBuildingModel)this.Deserializer.jqi(typeof(BuildingApiClient.ViewBuildingModel), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369679)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId).AddAttribute(ResourceStrings.LookupString(-337369712), modelExternalId)), ResourceStrings.LookupString(-337368502), null);
+		return (BuildingApiClient.ViewBuildingModel)this.Deserializer.ReadValue(typeof(BuildingApiClient.ViewBuildingModel), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369679)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId).AddAttribute(ResourceStrings.LookupString(-337369712), modelExternalId)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public async System.Threading.Tasks.Task<System.Collections.Generic.List<BuildingApiClient.ViewBuildingModel>> GetViewBuildingModelsAsync(long buildingId, string filter)
 	{
-		return (System.Collections.Generic.List<BuildingApiClient.ViewBuildingModel>)this.Deserializer.jqi(typeof(System.Collections.Generic.List<BuildingApiClient.ViewBuildingModel>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369608)).AddAttribute<long>(ResourceStrings.LookupString(-337369828), buildingId).AddAttribute(ResourceStrings.LookupString(-337368333), filter)), ResourceStrings.LookupString(-337368502), null);
+		return (System.Collections.Generic.List<BuildingApiClient.ViewBuildingModel>)this.Deserializer.ReadValue(typeof(System.Collections.Generic.List<BuildingApiClient.ViewBuildingModel>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369608)).AddAttribute<long>(ResourceStrings.LookupString(-337369828), buildingId).AddAttribute(ResourceStrings.LookupString(-337368333), filter)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public async System.Threading.Tasks.Task AddViewCaptureAsync(string captureName, long captureGroupId, string captureExternalId, BuildingApiClient.CaptureElementTypeEnum captureType, System.DateTime captureDate, BuildingApiClient.AppAABB bounds)
@@ -470,22 +470,22 @@ internal class BuildingApiClient : RemoteXmlClient
 
 	public async System.Threading.Tasks.Task<BuildingApiClient.ViewCaptureGroup> GetViewCaptureGroupAsync(long siteId, string captureGroupName)
 	{
-		return (BuildingApiClient.ViewCaptureGroup)this.Deserializer.jqi(typeof(BuildingApiClient.ViewCaptureGroup), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337370024)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId).AddAttribute(ResourceStrings.LookupString(-337370042), captureGroupName)), ResourceStrings.LookupString(-337368502), null);
+		return (BuildingApiClient.ViewCaptureGroup)this.Deserializer.ReadValue(typeof(BuildingApiClient.ViewCaptureGroup), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337370024)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId).AddAttribute(ResourceStrings.LookupString(-337370042), captureGroupName)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public async System.Threading.Tasks.Task<System.Collections.Generic.List<BuildingApiClient.ViewCaptureGroup>> GetViewCaptureGroupsAsync(long siteId)
 	{
-		return (System.Collections.Generic.List<BuildingApiClient.ViewCaptureGroup>)this.Deserializer.jqi(typeof(System.Collections.Generic.List<BuildingApiClient.ViewCaptureGroup>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369927)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId)), ResourceStrings.LookupString(-337368502), null);
+		return (System.Collections.Generic.List<BuildingApiClient.ViewCaptureGroup>)this.Deserializer.ReadValue(typeof(System.Collections.Generic.List<BuildingApiClient.ViewCaptureGroup>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369927)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public async System.Threading.Tasks.Task<System.Collections.Generic.List<BuildingApiClient.ViewLevel>> GetViewLevelsAsync(long buildingId, System.Collections.Generic.List<BuildingApiClient.LevelInfo> levels)
 	{
-		return (System.Collections.Generic.List<BuildingApiClient.ViewLevel>)this.Deserializer.jqi(typeof(System.Collections.Generic.List<BuildingApiClient.ViewLevel>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369954)).AddAttribute<long>(ResourceStrings.LookupString(-337368475), buildingId).AddSerialized<System.Collections.Generic.List<BuildingApiClient.LevelInfo>>(ResourceStrings.LookupString(-337369983), levels)), ResourceStrings.LookupString(-337368502), null);
+		return (System.Collections.Generic.List<BuildingApiClient.ViewLevel>)this.Deserializer.ReadValue(typeof(System.Collections.Generic.List<BuildingApiClient.ViewLevel>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369954)).AddAttribute<long>(ResourceStrings.LookupString(-337368475), buildingId).AddSerialized<System.Collections.Generic.List<BuildingApiClient.LevelInfo>>(ResourceStrings.LookupString(-337369983), levels)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public async System.Threading.Tasks.Task<BuildingApiClient.LevelMapping> GetLevelMappingAsync(long buildingId, string filter)
 	{
-		return (BuildingApiClient.LevelMapping)this.Deserializer.jqi(typeof(BuildingApiClient.LevelMapping), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369866)).AddAttribute<long>(ResourceStrings.LookupString(-337368475), buildingId).AddAttribute(ResourceStrings.LookupString(-337368333), filter)), ResourceStrings.LookupString(-337368502), null);
+		return (BuildingApiClient.LevelMapping)this.Deserializer.ReadValue(typeof(BuildingApiClient.LevelMapping), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369866)).AddAttribute<long>(ResourceStrings.LookupString(-337368475), buildingId).AddAttribute(ResourceStrings.LookupString(-337368333), filter)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public async System.Threading.Tasks.Task DeleteApiSessionAsync(string session)
@@ -495,26 +495,26 @@ internal class BuildingApiClient : RemoteXmlClient
 
 	public async System.Threading.Tasks.Task<System.Collections.Generic.List<BuildingApiClient.ViewSite>> GetViewSitesAsync()
 	{
-		return (System.Collections.Generic.List<BuildingApiClient.ViewSite>)this.Deserializer.jqi(typeof(System.Collections.Generic.List<BuildingApiClient.ViewSite>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369919))), ResourceStrings.LookupString(-337368502), null);
+		return (System.Collections.Generic.List<BuildingApiClient.ViewSite>)this.Deserializer.ReadValue(typeof(System.Collections.Generic.List<BuildingApiClient.ViewSite>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369919))), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public async System.Threading.Tasks.Task<BuildingApiClient.SiteRestrictions> GetSiteRestrictionsAsync(long siteId, long? buildingId)
 	{
-		return (BuildingApiClient.SiteRestrictions)this.Deserializer.jqi(typeof(BuildingApiClient.SiteRestrictions), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369298)).AddAttribute<long>(ResourceStrings.LookupString(-337368475), siteId).AddSerialized<long?>(ResourceStrings.LookupString(-337369328), buildingId)), ResourceStrings.LookupString(-337368502), null);
+		return (BuildingApiClient.SiteRestrictions)this.Deserializer.ReadValue(typeof(BuildingApiClient.SiteRestrictions), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369298)).AddAttribute<long>(ResourceStrings.LookupString(-337368475), siteId).AddSerialized<long?>(ResourceStrings.LookupString(-337369328), buildingId)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public async System.Threading.Tasks.Task<BuildingApiClient.PluginUploadResult> UploadBuildingModel2dAsync(long buildingId, BuildingApiClient.BuildingModel2dUpload upload, string filter)
 	{
-		return (BuildingApiClient.PluginUploadResult)this.Deserializer.jqi(typeof(BuildingApiClient.PluginUploadResult), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369224)).AddAttribute<long>(ResourceStrings.LookupString(-337369240), buildingId).AddSerialized<BuildingApiClient.BuildingModel2dUpload>(ResourceStrings.LookupString(-337369258), upload).AddAttribute(ResourceStrings.LookupString(-337368333), filter)), ResourceStrings.LookupString(-337368502), null);
+		return (BuildingApiClient.PluginUploadResult)this.Deserializer.ReadValue(typeof(BuildingApiClient.PluginUploadResult), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369224)).AddAttribute<long>(ResourceStrings.LookupString(-337369240), buildingId).AddSerialized<BuildingApiClient.BuildingModel2dUpload>(ResourceStrings.LookupString(-337369258), upload).AddAttribute(ResourceStrings.LookupString(-337368333), filter)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public async System.Threading.Tasks.Task<BuildingApiClient.PluginUploadResult> UploadBuildingModel3dAsync(long buildingId, BuildingApiClient.BuildingModel3dUpload upload)
 	{
-		return (BuildingApiClient.PluginUploadResult)this.Deserializer.jqi(typeof(BuildingApiClient.PluginUploadResult), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369278)).AddAttribute<long>(ResourceStrings.LookupString(-337369240), buildingId).AddSerialized<BuildingApiClient.BuildingModel3dUpload>(ResourceStrings.LookupString(-337369167), upload)), ResourceStrings.LookupString(-337368502), null);
+		return (BuildingApiClient.PluginUploadResult)this.Deserializer.ReadValue(typeof(BuildingApiClient.PluginUploadResult), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369278)).AddAttribute<long>(ResourceStrings.LookupString(-337369240), buildingId).AddSerialized<BuildingApiClient.BuildingModel3dUpload>(ResourceStrings.LookupString(-337369167), upload)), ResourceStrings.LookupString(-337368502), null);
 	}
 
 	public async System.Threading.Tasks.Task<System.Collections.Generic.List<string>> GetModelExternalIdsAsync(long siteId, int count)
 	{
-		return (System.Collections.Generic.List<string>)this.Deserializer.jqi(typeof(System.Collections.Generic.List<string>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369187)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId).AddAttribute<int>(ResourceStrings.LookupString(-337369212), count)), ResourceStrings.LookupString(-337368502), null);
+		return (System.Collections.Generic.List<string>)this.Deserializer.ReadValue(typeof(System.Collections.Generic.List<string>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), await this.FetchXmlAsync(this.CreateRequest(ResourceStrings.LookupString(-337369187)).AddAttribute<long>(ResourceStrings.LookupString(-337368414), siteId).AddAttribute<int>(ResourceStrings.LookupString(-337369212), count)), ResourceStrings.LookupString(-337368502), null);
 	}
 }

@@ -7,6 +7,9 @@ internal class TimedOperation : RemoteXmlClient {
     public static Action<string, string, double> OnTimed;
     public static Action<MethodBase, Exception, string> OnError;
 
+    protected TimedOperation(string baseAddress, bool useHttpClient) : base(baseAddress, null, useHttpClient) {
+    }
+
     protected override XElement ExecuteRequest(RemoteXmlClient.RequestDescriptor request) {
         Stopwatch stopwatch = Stopwatch.StartNew();
         try {

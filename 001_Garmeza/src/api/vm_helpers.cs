@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 using static TalbeZa.Core.SharedCommands.MessageBoxCommands;
 using BoxIcon = TalbeZa.Core.SharedCommands.MessageBoxCommands.MessageBoxIcon;
 
@@ -18,7 +19,7 @@ internal sealed class MessageBoxHelper
         registerTranslator(view.GetSessionOptions().ece());
 
         view.AddStatusHandler(OnContextChanged);
-        view.__nbf87cecfe8219a648149cdcb(OnViewClosed);
+        view.AddViewChangedHandler(OnViewClosed);
     }
 
     private static void OnContextChanged(object obj, ContextEventArgs eventArgs)
@@ -78,7 +79,7 @@ internal sealed class MessageBoxHelper
     {
         using (new ProfilingScope())
         {
-            _commandsService.__na44bcee7a2814e9749363b73(title, message, type, callback, customButtons);
+            _commandsService.PostMessageBox(title, message, type, callback, customButtons);
         }
     }
 

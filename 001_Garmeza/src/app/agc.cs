@@ -444,6 +444,10 @@ internal partial class ProcessRunner
         {
         }
 
+        public TempDirectoryReader(string path, System.Text.Encoding encoding) : base(path, encoding)
+        {
+        }
+
         /// <summary>
         /// ストリームを閉じ、ディレクトリを削除する
         /// </summary>

@@ -17,8 +17,13 @@ internal sealed class XmlDocumentWriter : IMessageSink
         return document;
     }
 
-    public void AddNode(ModelNode node)
+    public void HandleNode(ModelNode node)
     {
         root.Add(node.ToXElement());
+    }
+
+    public void Handle(string message)
+    {
+        root.Add(new XComment(message));
     }
 }

@@ -479,7 +479,7 @@ public sealed class TempFileCopy : IDisposable
 		}
 		catch (IOException ex)
 		{
-			Logger.LogCritical(StringPool.GetString(744485591), ex);
+			Logger.LogFatal(StringPool.GetString(744485591), ex);
 			ModelHelpers2.IterateStrings(new string[]
 			{
 				ex.Message
@@ -501,7 +501,7 @@ public sealed class TempFileCopy : IDisposable
 		}
 		catch (Exception ex)
 		{
-			Logger.LogCritical(StringPool.GetString(744485466), ex);
+			Logger.LogFatal(StringPool.GetString(744485466), ex);
 		}
 	}
 
@@ -638,9 +638,9 @@ internal sealed class Annotation2 : XmlElementBase2
 		Baseline
 	}
 }
-internal sealed class FieldDescriptor
+internal sealed class GridFieldDescriptor
 {
-	public FieldDescriptor(Type dataType, string caption, ValueKind kind, bool isReadOnly = false)
+	public GridFieldDescriptor(Type dataType, string caption, ValueKind kind, bool isReadOnly = false)
 	{
 		this.dataType = dataType;
 		this.Category = FieldKind.IndexValue;
@@ -680,7 +680,7 @@ internal sealed class FieldDescriptor
 		}
 	}
 
-	public FieldDescriptor(Type dataType, string caption, string displayText, FieldKind category, bool isReadOnly = false, Type converterType = null)
+	public GridFieldDescriptor(Type dataType, string caption, string displayText, FieldKind category, bool isReadOnly = false, Type converterType = null)
 	{
 		this.dataType = dataType;
 		this.SetDisplayText(displayText);

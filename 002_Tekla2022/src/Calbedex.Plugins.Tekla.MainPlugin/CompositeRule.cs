@@ -2,52 +2,52 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-internal sealed class CompositeRule : NamedEntity
+internal sealed class CompositeRule : NamedItem
 {
-    private readonly IVersionToken _filterOperandLeft;
-    private readonly IVersionToken _filterOperandRight;
+    private readonly IVersionKey _filterOperandLeft;
+    private readonly IVersionKey _filterOperandRight;
 
-    public CompositeRule(IVersionToken filterOperandLeft, IVersionToken filterOperandRight)
+    public CompositeRule(IVersionKey filterOperandLeft, IVersionKey filterOperandRight)
     {
         _filterOperandLeft = filterOperandLeft;
         _filterOperandRight = filterOperandRight;
 
         if (!IsSupportedLeftOperand(filterOperandLeft))
         {
-            throw new ArgumentOutOfRangeException(nameof(filterOperandLeft), $"Invalid {nameof(filterOperandLeft)} operand: {filterOperandLeft.GetVersion()}");
+            throw new ArgumentOutOfRangeException(nameof(filterOperandLeft), $"Invalid {nameof(filterOperandLeft)} operand: {filterOperandLeft.Name()}");
         }
     }
 
-    public override string GetVersion()
+    public override string Name()
     {
-        return $"({_filterOperandLeft.GetVersion()}) = ({_filterOperandRight.GetVersion()})";
+        return $"({_filterOperandLeft.Name()}) = ({_filterOperandRight.Name()})";
     }
 
-    public override IReadOnlyList<string> GetTags()
+    public override IReadOnlyList<string> Aliases()
     {
-        return _filterOperandLeft.GetTags().Concat(_filterOperandRight.GetTags()).ToList();
+        return _filterOperandLeft.Aliases().Concat(_filterOperandRight.Aliases()).ToList();
     }
 
-    public override IVersionToken Next()
+    public override IVersionKey GetParent()
     {
         return this;
     }
 
-    public override IVersionToken CreateWithValue()
+    public override IVersionKey Source()
     {
-        return new CompositeItem(new IVersionToken[] { this, new LeafNode() });
+        return new CompositeItem(new IVersionKey[] { this, new ChildNode() });
     }
 
-    public override bool IsNewer()
+    public override bool IsReadOnly()
     {
         return false;
     }
 
-    private static bool IsSupportedLeftOperand(IVersionToken filterOperandLeft)
+    private static bool IsSupportedLeftOperand(IVersionKey filterOperandLeft)
     {
         if (filterOperandLeft is CompositeItem compositeItem)
         {
-            return compositeItem.Items.Where(item => !(item is LeafNode)).All(IsSupportedLeftOperand);
+            return compositeItem.Items.Where(item => !(item is ChildNode)).All(IsSupportedLeftOperand);
         }
 
         return filterOperandLeft is EmptyNode || filterOperandLeft is Node || filterOperandLeft is ItemNode || filterOperandLeft is CommandGroup;

@@ -35,7 +35,7 @@ public static partial class ModelHelpers2
         if (!identifierId.HasValue)
             return null;
 
-        return GetAllViews(model).FirstOrDefault(v => v.Identifier.ID == identifierId);
+        return BasePointHelper.GetAllViews(model).FirstOrDefault(v => v.Identifier.ID == identifierId);
     }
 
     public static string? ReadXmlAttribute(string? original)
@@ -156,11 +156,11 @@ public static partial class ModelHelpers2
     public static IntPtr FindDialogWindowHandle()
     {
         var frame = MainWindow.Frame.Handle;
-        var ole32 = ClientHost.FindWindowEx(frame, IntPtr.Zero, null, string.Empty);
-        var ole33 = ClientHost.FindWindowEx(ole32, IntPtr.Zero, null, null);
-        var tabWindow = ClientHost.FindWindowEx(ole33, IntPtr.Zero, "TeklaStructuresTab", null);
+        var ole32 = HandleValidator.FindWindowEx(frame, IntPtr.Zero, null, string.Empty);
+        var ole33 = HandleValidator.FindWindowEx(ole32, IntPtr.Zero, null, null);
+        var tabWindow = HandleValidator.FindWindowEx(ole33, IntPtr.Zero, "TeklaStructuresTab", null);
 
-        return ClientHost.GetNextWindow(tabWindow);
+        return HandleValidator.GetPreviousWindow(tabWindow);
     }
 
     public static void IterateStrings(string[] externalIdentifier)

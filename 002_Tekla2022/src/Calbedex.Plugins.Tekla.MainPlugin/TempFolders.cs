@@ -46,7 +46,7 @@ internal static class TempFolders
 
     private static string GetProvisionalFolderPath()
     {
-        var programName = VersionProvider.GetCadProgram().ToString();
+        var programName = ValidationState.GetProgramType().ToString();
 
         var userBaseFolder = GetUserTempRoot();
         var teklaFolder = rootFolderName;
@@ -79,8 +79,8 @@ internal static class TempFolders
 
     public static void CleanupStaleTempFolders()
     {
-        var programName = VersionProvider.GetCadProgram().ToString();
-        Logger.LogInformation($"Cleaning alive run on > TRANSMIT_INTO {programName}", null);
+        var programName = ValidationState.GetProgramType().ToString();
+        Logger.LogInfo($"Cleaning alive run on > TRANSMIT_INTO {programName}", null);
 
         // Getting the user base folder
         var userBaseFolder = GetUserTempRoot();
@@ -121,9 +121,9 @@ internal static class TempFolders
 
     private static string ProcessNameForCleanup()
     {
-        if (VersionProvider.GetCadProgram() == CadProgram.Navisworks)
+        if (ValidationState.GetProgramType() == CadProgram.Navisworks)
             return "_x64";
 
-        return VersionProvider.GetCadProgram().ToString();
+        return ValidationState.GetProgramType().ToString();
     }
 }

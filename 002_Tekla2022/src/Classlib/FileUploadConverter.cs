@@ -47,7 +47,7 @@ internal sealed class FileUploadConverter : UploadHandlerBase<PluginSettings4, E
 
 	private string GetFileName(string fileName)
 	{
-		fileName = EnvironmentInfo.hck(fileName);
+		fileName = SystemHelpers.StripSuffix(fileName);
 		fileName = EnsureExtension(fileName);
 		return fileName;
 	}

@@ -29,7 +29,7 @@ internal sealed class UploadProcess : WebViewHost
 				}
 				catch (Exception ex)
 				{
-					Logger.LogCritical(StringPool.GetString(744402200) + document?.Name + StringPool.GetString(744402214) + ex.Message, ex);
+					Logger.LogFatal(StringPool.GetString(744402200) + document?.Name + StringPool.GetString(744402214) + ex.Message, ex);
 					return;
 				}
 				__n3d0c0bfce127f0c50ffb7a87();
@@ -47,7 +47,7 @@ internal sealed class UploadProcess : WebViewHost
 		UiDispatcher2.InvokeOnUiThread(delegate
 		{
 			GetWebView().__n2b3bc5bdadbf8d7a9f9efef5(OnConnected);
-			Logger.LogInformation(StringPool.GetString(744410803), null);
+			Logger.LogInfo(StringPool.GetString(744410803), null);
 			__n5bb0df9f689d9a12066edeb2().__n6e444a43a2702836ae584039(GetWebView());
 		}, null);
 	}
@@ -68,7 +68,7 @@ internal sealed class UploadProcess : WebViewHost
 
 	private void OnConnected(object sender, EventArgs e)
 	{
-		Logger.LogInformation(StringPool.GetString(744402279), null);
+		Logger.LogInfo(StringPool.GetString(744402279), null);
 		if (GetWebView() != null)
 		{
 			GetWebView().RemoveConnectedHandler(OnConnected);

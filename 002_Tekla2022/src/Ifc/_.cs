@@ -33,7 +33,7 @@ internal sealed class MessageBoxService {
 private static IWebViewMessageService host = new StubDialogService();
 private static bool initialized = false;
 
-public static void Initialize(IPluginHost pluginHost) {
+public static void Initialize(ITeklaHost pluginHost) {
 if (initialized)
 return;
 initialized = true;

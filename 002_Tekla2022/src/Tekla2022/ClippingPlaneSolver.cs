@@ -42,7 +42,7 @@ internal static class ClippingPlaneSolver
             BoxCommentLocationModelClippingPlane matchedPlane = planes.Where((BoxCommentLocationModelClippingPlane plane) => plane != firstPlane).LastOrDefault((BoxCommentLocationModelClippingPlane plane) => VectorGeometry.IsParallel(plane.Direction, firstPlane.Direction, 0.001));
             if (matchedPlane == null)
             {
-                Logger.LogInformation(string.Format(StringPool.GetString(744420203), firstPlane.Location, firstPlane.Direction), null);
+                Logger.LogInfo(string.Format(StringPool.GetString(744420203), firstPlane.Location, firstPlane.Direction), null);
                 return false;
             }
             if (!pairs.Any((ValueTuple<int, int> pair) => pair.Item1 == i || pair.Item1 == planes.IndexOf(matchedPlane)))
@@ -52,7 +52,7 @@ internal static class ClippingPlaneSolver
         }
         if (pairs.Count != 3)
         {
-            Logger.LogCritical(string.Format(StringPool.GetString(744420314), pairs.Count), null);
+            Logger.LogFatal(string.Format(StringPool.GetString(744420314), pairs.Count), null);
             return false;
         }
         List<List<int>> combinations = new List<List<int>>
@@ -82,7 +82,7 @@ internal static class ClippingPlaneSolver
                 {
                     if (!VectorGeometry.IsRightAngle(selectedPlanes[i].GetNormal(), otherPlane.GetNormal(), 0.001))
                     {
-                        Logger.LogCritical(StringPool.GetString(744419356), null);
+                        Logger.LogFatal(StringPool.GetString(744419356), null);
                         return false;
                     }
                 }

@@ -29,7 +29,7 @@ internal sealed class PluginUploadController : IInfoProvider
         info.SetLevel(600);
         info.SetHandle(_plugin.GetHandle());
         string baseAddress = _plugin.GetSessionId() + StringPool.GetString(744420579);
-        List<CommandProviderBase> commands = new List<CommandProviderBase>();
+        List<ServiceCommands> commands = new List<ServiceCommands>();
         commands.Add(new DisciplineMappingServiceCommands(this));
         info.SetDescription(new Uri(string.Join(StringPool.GetString(744416573), baseAddress, StringPool.GetString(744379942))).ToString());
         info.SetItems(commands);

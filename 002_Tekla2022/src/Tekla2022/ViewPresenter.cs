@@ -46,7 +46,7 @@ public sealed class ViewPresenter : IRecordStore<View, Identifier>
 		bool flag = !triple.hvj();
 		if (flag)
 		{
-			Logger.LogCritical(string.Format(StringPool.GetString(744365758), triple.hvc(), triple.hve(), triple.hvg()), null);
+			Logger.LogFatal(string.Format(StringPool.GetString(744365758), triple.hvc(), triple.hve(), triple.hvg()), null);
 		}
 		else
 		{
@@ -89,7 +89,7 @@ public sealed class ViewPresenter : IRecordStore<View, Identifier>
 	private static View FindViewByWindowTitle(IList<View> views)
 	{
 		IntPtr modelHandle = ModelHelpers2.FindDialogWindowHandle();
-		string name = ClientHost.nng().nnm(modelHandle);
+		string name = HandleValidator.nng().nnm(modelHandle);
 		name = name.Substring(name.IndexOf('-') + 2);
 		return views.FirstOrDefault((View view) => view.Name == name);
 	}

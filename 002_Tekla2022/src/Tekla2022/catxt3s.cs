@@ -166,7 +166,7 @@ internal sealed class PackageValidator : EntityValidator2<FileItem>
 		{
 			file = current;
 			string path = System.IO.Path.Combine(dir, file.FilePath);
-			flag &= EnvironmentInfo.GetFileSize(path) > 0;
+			flag &= SystemHelpers.GetFileSize(path) > 0;
 		}
 		return flag;
 	}

@@ -39,7 +39,7 @@ internal sealed partial class LevelCreationUploader : IInfoProvider
 
         string levelCreationUrl = _TeklaPresenter.GetSessionId() + StringPool.GetString(744420579);
 
-        List<CommandProviderBase> levelCommunicationCommands = new List<CommandProviderBase>();
+        List<ServiceCommands> levelCommunicationCommands = new List<ServiceCommands>();
         LevelCreationServiceCommands levelCreationCommands = new LevelCreationServiceCommands(this);
         levelCommunicationCommands.Add(levelCreationCommands);
 
@@ -240,7 +240,7 @@ internal sealed partial class LevelCreationUploader : IInfoProvider
         }
 
         ExportLevelsToSketchfabFiles(fileNamesForExport);
-        Logger.LogInformation(StringPool.GetString(744378350), null);
+        Logger.LogInfo(StringPool.GetString(744378350), null);
         return true;
     }
 
@@ -271,7 +271,7 @@ internal sealed partial class LevelCreationUploader : IInfoProvider
 
         if (filesForSketchFabExport.Any())
         {
-            Logger.LogInformation(string.Format(StringPool.GetString(744377498), filesForSketchFabExport.Count), null);
+            Logger.LogInfo(string.Format(StringPool.GetString(744377498), filesForSketchFabExport.Count), null);
             _TeklaPresenter.UploadFiles(filesForSketchFabExport);
         }
     }

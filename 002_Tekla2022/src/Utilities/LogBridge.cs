@@ -26,10 +26,10 @@ public sealed class LogBridge : IAuthenticationService
 	{
 		if (exception is UserSessions.LoginRefusedException || exception is UserSessions.TemporaryLockException || exception is UserSessions.SessionExpiredException)
 		{
-			Logger.LogInformation(message, exception);
+			Logger.LogInfo(message, exception);
 			return;
 		}
-		Logger.LogCritical(message, exception);
+		Logger.LogFatal(message, exception);
 	}
 
 	private static void LogError(string message, Exception exception)

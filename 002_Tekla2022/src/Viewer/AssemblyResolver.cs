@@ -18,7 +18,7 @@ internal static class AssemblyResolver
                     AssemblyName loadedName = args.LoadedAssembly.GetName();
                     if (!args.LoadedAssembly.IsDynamic)
                     {
-                        Logger.LogInformation(string.Format(StringPool.GetString(744399742), loadedName.Name, loadedName.Version, args.LoadedAssembly.Location), null);
+                        Logger.LogInfo(string.Format(StringPool.GetString(744399742), loadedName.Name, loadedName.Version, args.LoadedAssembly.Location), null);
                     }
                 }
             }
@@ -32,21 +32,21 @@ internal static class AssemblyResolver
             string directory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             if (string.IsNullOrEmpty(directory))
             {
-                Logger.LogCritical(StringPool.GetString(744399189), null);
+                Logger.LogFatal(StringPool.GetString(744399189), null);
                 return;
             }
 
             string bindingFilePath = Path.Combine(directory, StringPool.GetString(744399232));
             if (string.IsNullOrEmpty(bindingFilePath))
             {
-                Logger.LogCritical(StringPool.GetString(744399274), null);
+                Logger.LogFatal(StringPool.GetString(744399274), null);
                 return;
             }
 
             string content = FileContentLoader.LoadCleanedText(bindingFilePath);
             if (string.IsNullOrEmpty(content))
             {
-                Logger.LogCritical(StringPool.GetString(744402452), null);
+                Logger.LogFatal(StringPool.GetString(744402452), null);
                 return;
             }
 
@@ -58,7 +58,7 @@ internal static class AssemblyResolver
         }
         catch (Exception ex)
         {
-            Logger.LogCritical(StringPool.GetString(744402558), ex);
+            Logger.LogFatal(StringPool.GetString(744402558), ex);
         }
     }
 
@@ -90,19 +90,19 @@ internal static class AssemblyResolver
                     }
 
                     Assembly assembly = Assembly.LoadFrom(Path.Combine(directory, requested.Name) + StringPool.GetString(744398999));
-                    Logger.LogInformation(string.Format(StringPool.GetString(744398986), args.Name, requested.Version), null);
+                    Logger.LogInfo(string.Format(StringPool.GetString(744398986), args.Name, requested.Version), null);
                     return assembly;
                 }
                 catch (Exception ex)
                 {
-                    Logger.LogCritical(string.Format(StringPool.GetString(744399098), requested.Name, binding.Version), ex);
+                    Logger.LogFatal(string.Format(StringPool.GetString(744399098), requested.Name, binding.Version), ex);
                     return null;
                 }
             };
         }
         catch (Exception ex)
         {
-            Logger.LogCritical(StringPool.GetString(744402622), ex);
+            Logger.LogFatal(StringPool.GetString(744402622), ex);
         }
     }
 }

@@ -79,32 +79,32 @@ internal static class CadProgramExtensions2
     }
 }
 
-internal sealed class EmptyDescriptor : NamedEntity
+internal sealed class EmptyDescriptor : NamedItem
 {
-    public sealed override string GetVersion()
+    public sealed override string Name()
     {
         return StringPool.GetString(744461264);
     }
 
-    public sealed override IReadOnlyList<string> GetTags()
+    public sealed override IReadOnlyList<string> Aliases()
     {
         return new List<string>();
     }
 
-    public sealed override IVersionToken Next()
+    public sealed override IVersionKey GetParent()
     {
         return this;
     }
 
-    public sealed override IVersionToken CreateWithValue()
+    public sealed override IVersionKey Source()
     {
-        IVersionToken[] items = new IVersionToken[2];
+        IVersionKey[] items = new IVersionKey[2];
         items[0] = this;
-        items[1] = new LeafNode();
+        items[1] = new ChildNode();
         return new CompositeItem(items);
     }
 
-    public sealed override bool IsNewer()
+    public sealed override bool IsReadOnly()
     {
         return false;
     }

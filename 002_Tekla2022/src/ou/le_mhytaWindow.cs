@@ -81,7 +81,7 @@ public sealed class UploadLayoutBuilder
 				this.Layout.CustomColumns.Add(column);
 				return;
 			}
-			Logger.LogInformation(string.Format(StringPool.GetString(744369679), column.Name, column.PropertyDefinitionMasterId), null);
+			Logger.LogInfo(string.Format(StringPool.GetString(744369679), column.Name, column.PropertyDefinitionMasterId), null);
 		}
 
 		public void SetUploadState(ICustomButtonSource source)
@@ -93,12 +93,12 @@ public sealed class UploadLayoutBuilder
 			Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_CustomButton button = source.CreateCustomButton();
 			if (button == null)
 			{
-				Logger.LogCritical(string.Format(StringPool.GetString(744369774), string.Empty, source), null);
+				Logger.LogFatal(string.Format(StringPool.GetString(744369774), string.Empty, source), null);
 				return;
 			}
 			if (this.plugins.ContainsKey(button.Id))
 			{
-				Logger.LogCritical(StringPool.GetString(744369859) + button.Id, null);
+				Logger.LogFatal(StringPool.GetString(744369859) + button.Id, null);
 				return;
 			}
 			this.Layout.CustomButtons.Add(button);

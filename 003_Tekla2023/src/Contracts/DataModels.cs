@@ -45,7 +45,7 @@ public struct ReportOptions
     public Uri HelpUrl;
 }
 
-internal sealed class FileUploadResponse : OperationResult
+internal sealed class FileUploadResponse : FileRequestBase
 {
     public List<FileEntry> FileResponses;
 }
@@ -104,7 +104,7 @@ internal sealed class BuildingModelsRequest : RequestBase<ResponseHolder>
     public List<long> BuildingModelIds;
 }
 
-internal sealed class AccessibleProjectsResponse : FolderBase
+internal sealed class AccessibleProjectsResponse : ListingBase
 {
     public List<UserProfile2> AccessibleProjects;
 }
@@ -154,7 +154,7 @@ internal sealed class ConfigEntry
     public string Value;
 }
 
-internal sealed class LanguageTranslation : FolderBase
+internal sealed class LanguageTranslation : ListingBase
 {
     public string LanguageID;
     public string LanguageValue;
@@ -198,7 +198,7 @@ internal sealed class TreeNode
     internal TreeNodeStatus Status;
 }
 
-internal sealed class RecentProjectState : FolderBase
+internal sealed class RecentProjectState : ListingBase
 {
     public long? LatestProjectID;
     public DateTime? LastLogProjectOpen;

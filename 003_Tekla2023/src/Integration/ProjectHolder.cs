@@ -1,4 +1,4 @@
-internal sealed class ProjectHolder : FolderBase
+internal sealed class ProjectHolder : ListingBase
 {
     private UserProfile2? project;
 

@@ -9,7 +9,7 @@ internal static class ArgumentGuard
         if (value == null)
         {
             var exception = new ArgumentNullException(paramName, message);
-            Logger.Error(StringTable.Get(-260696094) + paramName + StringTable.Get(-260696184) + message + StringTable.Get(-260688065), exception);
+            Logger.LogError(StringTable.Get(-260696094) + paramName + StringTable.Get(-260696184) + message + StringTable.Get(-260688065), exception);
             throw exception;
         }
     }
@@ -19,7 +19,7 @@ internal static class ArgumentGuard
         if (!value.HasValue || value.Value <= 0)
         {
             var exception = new ArgumentNullException(paramName, message);
-            Logger.Error(StringTable.Get(-260696131) + paramName + StringTable.Get(-260696184) + message + StringTable.Get(-260688065), exception);
+            Logger.LogError(StringTable.Get(-260696131) + paramName + StringTable.Get(-260696184) + message + StringTable.Get(-260688065), exception);
             throw exception;
         }
     }
@@ -29,7 +29,7 @@ internal static class ArgumentGuard
         if (!value.HasValue || value.Value <= 0L)
         {
             var exception = new ArgumentNullException(paramName, message);
-            Logger.Error(StringTable.Get(-260696131) + paramName + StringTable.Get(-260696184) + message + StringTable.Get(-260688065), exception);
+            Logger.LogError(StringTable.Get(-260696131) + paramName + StringTable.Get(-260696184) + message + StringTable.Get(-260688065), exception);
             throw exception;
         }
     }
@@ -39,7 +39,7 @@ internal static class ArgumentGuard
         if (values == null || !values.Any())
         {
             var exception = new ArgumentNullException(paramName, StringTable.Get(-260696244) + paramName + StringTable.Get(-260696221) + message);
-            Logger.Error(StringTable.Get(-260696319) + paramName + StringTable.Get(-260696184) + message, exception);
+            Logger.LogError(StringTable.Get(-260696319) + paramName + StringTable.Get(-260696184) + message, exception);
             throw exception;
         }
     }
@@ -49,7 +49,7 @@ internal static class ArgumentGuard
         if (string.IsNullOrEmpty(value))
         {
             var exception = new ArgumentNullException(paramName, message);
-            Logger.Error(StringTable.Get(-260696094) + paramName + StringTable.Get(-260696184) + message + StringTable.Get(-260688065), exception);
+            Logger.LogError(StringTable.Get(-260696094) + paramName + StringTable.Get(-260696184) + message + StringTable.Get(-260688065), exception);
             throw exception;
         }
     }

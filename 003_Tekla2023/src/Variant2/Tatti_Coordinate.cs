@@ -1,13 +1,13 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
 
-internal sealed class PolygonGeometry : GeometryBase
+internal sealed class PolygonGeometry : PolymorphicBase
 {
     private List<double[]> coordinates_;
 
     public PolygonGeometry(List<double[]> coordinates)
     {
-        type = "Point";
+        Type = "Point";
         this.Coordinates = coordinates;
     }
 

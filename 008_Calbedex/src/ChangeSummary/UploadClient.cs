@@ -6,7 +6,7 @@ using System.Web;
 
 namespace ChangeSummary
 {
-    internal class UploadClient : XmlServiceClient
+    internal class UploadClient : RemoteXmlClient
     {
 
         public enum FileTypeEnum
@@ -353,178 +353,178 @@ namespace ChangeSummary
             this.cadProgram = cadProgram;
         }
 
-        protected RequestData CreateRequest(string path)
+        protected RequestDescriptor CreateRequest(string path)
         {
-            var request = new RequestData(path, this.apiVersion);
+            var request = new RequestDescriptor(path, this.apiVersion);
             request
-                .Add(StringTable.Get(2140961491), this.authToken)
-                .AddObject(StringTable.Get(2140961480), this.cadProgram);
+                .AddAttribute(StringTable.Get(2140961491), this.authToken)
+                .AddSerialized(StringTable.Get(2140961480), this.cadProgram);
             return request;
         }
 
         public void UploadCapture(string captureGuid, int captureGroupId, string name, CaptureElementTypeEnum elementType, DateTime captureDate, AppAABB bounds)
         {
             var request = CreateRequest(StringTable.Get(2140961530));
-            Call(request
-                .Add(StringTable.Get(2140961511), captureGuid)
-                .Add(StringTable.Get(2140961429), captureGroupId)
-                .Add(StringTable.Get(2140961415), name)
-                .AddObject(StringTable.Get(2140961450), elementType)
-                .AddObject(StringTable.Get(2140961627), captureDate)
-                .AddObject(StringTable.Get(2140961615), bounds)
+            ExecuteRequest(request
+                .AddAttribute(StringTable.Get(2140961511), captureGuid)
+                .AddAttribute(StringTable.Get(2140961429), captureGroupId)
+                .AddAttribute(StringTable.Get(2140961415), name)
+                .AddSerialized(StringTable.Get(2140961450), elementType)
+                .AddSerialized(StringTable.Get(2140961627), captureDate)
+                .AddSerialized(StringTable.Get(2140961615), bounds)
             );
         }
 
         public ViewCaptureGroup GetCaptureGroup(int siteId, string name)
         {
-            XElement response = Call(CreateRequest(StringTable.Get(2140961604))
-                .Add(StringTable.Get(2140961646), siteId)
-                .Add(StringTable.Get(2140961561), name));
-            return (ViewCaptureGroup)ResponseParser.Parse(typeof(ViewCaptureGroup), StringTable.Get(2140961558), ResponseFormat.Current(), response, StringTable.Get(2140961538), null);
+            XElement response = ExecuteRequest(CreateRequest(StringTable.Get(2140961604))
+                .AddAttribute(StringTable.Get(2140961646), siteId)
+                .AddAttribute(StringTable.Get(2140961561), name));
+            return (ViewCaptureGroup)Deserializer.ReadValue(typeof(ViewCaptureGroup), StringTable.Get(2140961558), XElementSerializer.GetDbNull(), response, StringTable.Get(2140961538), null);
         }
 
         public List<ViewCaptureGroup> GetCaptureGroups(int siteId)
         {
-            XElement response = Call(CreateRequest(StringTable.Get(2140961587))
-                .Add(StringTable.Get(2140961646), siteId));
-            return (List<ViewCaptureGroup>)ResponseParser.Parse(typeof(List<ViewCaptureGroup>), StringTable.Get(2140961558), ResponseFormat.Current(), response, StringTable.Get(2140961538), null);
+            XElement response = ExecuteRequest(CreateRequest(StringTable.Get(2140961587))
+                .AddAttribute(StringTable.Get(2140961646), siteId));
+            return (List<ViewCaptureGroup>)Deserializer.ReadValue(typeof(List<ViewCaptureGroup>), StringTable.Get(2140961558), XElementSerializer.GetDbNull(), response, StringTable.Get(2140961538), null);
         }
 
         public List<string> GetFragmentIds(int buildingModelId, int fragmentType)
         {
-            XElement response = Call(CreateRequest(StringTable.Get(2140961758))
-                .Add(StringTable.Get(2140961734), buildingModelId)
-                .Add(StringTable.Get(2140961778), fragmentType));
-            return (List<string>)ResponseParser.Parse(typeof(List<string>), StringTable.Get(2140961558), ResponseFormat.Current(), response, StringTable.Get(2140961538), null);
+            XElement response = ExecuteRequest(CreateRequest(StringTable.Get(2140961758))
+                .AddAttribute(StringTable.Get(2140961734), buildingModelId)
+                .AddAttribute(StringTable.Get(2140961778), fragmentType));
+            return (List<string>)Deserializer.ReadValue(typeof(List<string>), StringTable.Get(2140961558), XElementSerializer.GetDbNull(), response, StringTable.Get(2140961538), null);
         }
 
         public List<ViewBuildingModel> GetBuildingModels(int buildingId)
         {
-            XElement response = Call(CreateRequest(StringTable.Get(2140961773))
-                .Add(StringTable.Get(2140961685), buildingId));
-            return (List<ViewBuildingModel>)ResponseParser.Parse(typeof(List<ViewBuildingModel>), StringTable.Get(2140961558), ResponseFormat.Current(), response, StringTable.Get(2140961538), null);
+            XElement response = ExecuteRequest(CreateRequest(StringTable.Get(2140961773))
+                .AddAttribute(StringTable.Get(2140961685), buildingId));
+            return (List<ViewBuildingModel>)Deserializer.ReadValue(typeof(List<ViewBuildingModel>), StringTable.Get(2140961558), XElementSerializer.GetDbNull(), response, StringTable.Get(2140961538), null);
         }
 
         public BuildingStatus GetBuildingStatus(int buildingId)
         {
-            XElement response = Call(CreateRequest(StringTable.Get(2140961668))
-                .Add(StringTable.Get(2140961685), buildingId));
-            return (BuildingStatus)ResponseParser.Parse(typeof(BuildingStatus), StringTable.Get(2140961558), ResponseFormat.Current(), response, StringTable.Get(2140961538), null);
+            XElement response = ExecuteRequest(CreateRequest(StringTable.Get(2140961668))
+                .AddAttribute(StringTable.Get(2140961685), buildingId));
+            return (BuildingStatus)Deserializer.ReadValue(typeof(BuildingStatus), StringTable.Get(2140961558), XElementSerializer.GetDbNull(), response, StringTable.Get(2140961538), null);
         }
 
         public DrawingExportSettings GetDrawingExportSettings(int buildingId, int? modelId)
         {
-            XElement response = Call(CreateRequest(StringTable.Get(2140961708))
-                .Add(StringTable.Get(2140961685), buildingId)
-                .AddObject(StringTable.Get(2140960845), modelId));
-            return (DrawingExportSettings)ResponseParser.Parse(typeof(DrawingExportSettings), StringTable.Get(2140961558), ResponseFormat.Current(), response, StringTable.Get(2140961538), null);
+            XElement response = ExecuteRequest(CreateRequest(StringTable.Get(2140961708))
+                .AddAttribute(StringTable.Get(2140961685), buildingId)
+                .AddSerialized(StringTable.Get(2140960845), modelId));
+            return (DrawingExportSettings)Deserializer.ReadValue(typeof(DrawingExportSettings), StringTable.Get(2140961558), XElementSerializer.GetDbNull(), response, StringTable.Get(2140961538), null);
         }
 
         public ExportSettings GetExportSettings(int siteId, string buildingName, string modelName, int modelId)
         {
-            XElement response = Call(CreateRequest(StringTable.Get(2140960887))
-                .Add(StringTable.Get(2140961646), siteId)
-                .Add(StringTable.Get(2140960799), buildingName)
-                .Add(StringTable.Get(2140961366), modelName)
-                .Add(StringTable.Get(2140960845), modelId));
-            return (ExportSettings)ResponseParser.Parse(typeof(ExportSettings), StringTable.Get(2140961558), ResponseFormat.Current(), response, StringTable.Get(2140961538), null);
+            XElement response = ExecuteRequest(CreateRequest(StringTable.Get(2140960887))
+                .AddAttribute(StringTable.Get(2140961646), siteId)
+                .AddAttribute(StringTable.Get(2140960799), buildingName)
+                .AddAttribute(StringTable.Get(2140961366), modelName)
+                .AddAttribute(StringTable.Get(2140960845), modelId));
+            return (ExportSettings)Deserializer.ReadValue(typeof(ExportSettings), StringTable.Get(2140961558), XElementSerializer.GetDbNull(), response, StringTable.Get(2140961538), null);
         }
 
         public LevelMapping GetLevelMapping(int buildingId, int? modelId)
         {
-            XElement response = Call(CreateRequest(StringTable.Get(2140960775))
-                .Add(StringTable.Get(2140961685), buildingId)
-                .AddObject(StringTable.Get(2140960845), modelId));
-            return (LevelMapping)ResponseParser.Parse(typeof(LevelMapping), StringTable.Get(2140961558), ResponseFormat.Current(), response, StringTable.Get(2140961538), null);
+            XElement response = ExecuteRequest(CreateRequest(StringTable.Get(2140960775))
+                .AddAttribute(StringTable.Get(2140961685), buildingId)
+                .AddSerialized(StringTable.Get(2140960845), modelId));
+            return (LevelMapping)Deserializer.ReadValue(typeof(LevelMapping), StringTable.Get(2140961558), XElementSerializer.GetDbNull(), response, StringTable.Get(2140961538), null);
         }
 
         public DrawingModelData GetDrawingModelData(int siteId, string drawingExternalId)
         {
-            XElement response = Call(CreateRequest(StringTable.Get(2140960823))
-                .Add(StringTable.Get(2140961646), siteId)
-                .Add(StringTable.Get(2140960989), drawingExternalId));
-            return (DrawingModelData)ResponseParser.Parse(typeof(DrawingModelData), StringTable.Get(2140961558), ResponseFormat.Current(), response, StringTable.Get(2140961538), null);
+            XElement response = ExecuteRequest(CreateRequest(StringTable.Get(2140960823))
+                .AddAttribute(StringTable.Get(2140961646), siteId)
+                .AddAttribute(StringTable.Get(2140960989), drawingExternalId));
+            return (DrawingModelData)Deserializer.ReadValue(typeof(DrawingModelData), StringTable.Get(2140961558), XElementSerializer.GetDbNull(), response, StringTable.Get(2140961538), null);
         }
 
         public List<ViewBuilding> GetBuildings(int siteId)
         {
-            XElement response = Call(CreateRequest(StringTable.Get(2140960965))
-                .Add(StringTable.Get(2140961646), siteId));
-            return (List<ViewBuilding>)ResponseParser.Parse(typeof(List<ViewBuilding>), StringTable.Get(2140961558), ResponseFormat.Current(), response, StringTable.Get(2140961538), null);
+            XElement response = ExecuteRequest(CreateRequest(StringTable.Get(2140960965))
+                .AddAttribute(StringTable.Get(2140961646), siteId));
+            return (List<ViewBuilding>)Deserializer.ReadValue(typeof(List<ViewBuilding>), StringTable.Get(2140961558), XElementSerializer.GetDbNull(), response, StringTable.Get(2140961538), null);
         }
 
         public SiteRestrictions GetSiteRestrictions(int buildingId, int? buildingModelId)
         {
-            XElement response = Call(CreateRequest(StringTable.Get(2140961006))
-                .Add(StringTable.Get(2140961685), buildingId)
-                .AddObject(StringTable.Get(2140960916), buildingModelId));
-            return (SiteRestrictions)ResponseParser.Parse(typeof(SiteRestrictions), StringTable.Get(2140961558), ResponseFormat.Current(), response, StringTable.Get(2140961538), null);
+            XElement response = ExecuteRequest(CreateRequest(StringTable.Get(2140961006))
+                .AddAttribute(StringTable.Get(2140961685), buildingId)
+                .AddSerialized(StringTable.Get(2140960916), buildingModelId));
+            return (SiteRestrictions)Deserializer.ReadValue(typeof(SiteRestrictions), StringTable.Get(2140961558), XElementSerializer.GetDbNull(), response, StringTable.Get(2140961538), null);
         }
 
         public List<ViewSite> GetSites()
         {
-            XElement response = Call(CreateRequest(StringTable.Get(2140960958)));
-            return (List<ViewSite>)ResponseParser.Parse(typeof(List<ViewSite>), StringTable.Get(2140961558), ResponseFormat.Current(), response, StringTable.Get(2140961538), null);
+            XElement response = ExecuteRequest(CreateRequest(StringTable.Get(2140960958)));
+            return (List<ViewSite>)Deserializer.ReadValue(typeof(List<ViewSite>), StringTable.Get(2140961558), XElementSerializer.GetDbNull(), response, StringTable.Get(2140961538), null);
         }
 
         public void DeleteBuildingModel(string externalId)
         {
             var request = CreateRequest(StringTable.Get(2140960931));
-            Call(request
-                .Add(StringTable.Get(2140961116), externalId)
+            ExecuteRequest(request
+                .AddAttribute(StringTable.Get(2140961116), externalId)
             );
         }
 
         public void DeleteDrawing(string externalId)
         {
             var request = CreateRequest(StringTable.Get(2140961098));
-            Call(request
-                .Add(StringTable.Get(2140961151), externalId)
+            ExecuteRequest(request
+                .AddAttribute(StringTable.Get(2140961151), externalId)
             );
         }
 
         public UploadResult UploadFragments(List<LevelInfo> levels, List<FragmentInfo> fragments, List<string> removedFileIds, int buildingId, int? buildingModelId, bool surroundings, string modelName, string externalId, string fileName, string programVersion)
         {
-            XElement response = Call(CreateRequest(StringTable.Get(2140961140))
-                .AddObject(StringTable.Get(2140961127), levels)
-                .AddObject(StringTable.Get(2140961042), fragments)
-                .AddObject(StringTable.Get(2140961026), removedFileIds)
-                .Add(StringTable.Get(2140961067), buildingId)
-                .AddObject(StringTable.Get(2140961242), buildingModelId)
-                .Add(StringTable.Get(2140961228), surroundings)
-                .Add(StringTable.Get(2140961265), modelName)
-                .Add(StringTable.Get(2140961249), externalId)
-                .Add(StringTable.Get(2140961162), fileName)
-                .Add(StringTable.Get(2140961209), programVersion));
-            return (UploadResult)ResponseParser.Parse(typeof(UploadResult), StringTable.Get(2140961558), ResponseFormat.Current(), response, StringTable.Get(2140961538), null);
+            XElement response = ExecuteRequest(CreateRequest(StringTable.Get(2140961140))
+                .AddSerialized(StringTable.Get(2140961127), levels)
+                .AddSerialized(StringTable.Get(2140961042), fragments)
+                .AddSerialized(StringTable.Get(2140961026), removedFileIds)
+                .AddAttribute(StringTable.Get(2140961067), buildingId)
+                .AddSerialized(StringTable.Get(2140961242), buildingModelId)
+                .AddAttribute(StringTable.Get(2140961228), surroundings)
+                .AddAttribute(StringTable.Get(2140961265), modelName)
+                .AddAttribute(StringTable.Get(2140961249), externalId)
+                .AddAttribute(StringTable.Get(2140961162), fileName)
+                .AddAttribute(StringTable.Get(2140961209), programVersion));
+            return (UploadResult)Deserializer.ReadValue(typeof(UploadResult), StringTable.Get(2140961558), XElementSerializer.GetDbNull(), response, StringTable.Get(2140961538), null);
         }
 
         public BuildingModelSelection GetBuildingModelSelection(int siteId, int buildingId, int? modelId, string externalId, string modelName)
         {
-            XElement response = Call(CreateRequest(StringTable.Get(2140961194))
-                .Add(StringTable.Get(2140961646), siteId)
-                .Add(StringTable.Get(2140961685), buildingId)
-                .AddObject(StringTable.Get(2140960845), modelId)
-                .Add(StringTable.Get(2140962381), externalId)
-                .Add(StringTable.Get(2140961366), modelName));
-            return (BuildingModelSelection)ResponseParser.Parse(typeof(BuildingModelSelection), StringTable.Get(2140961558), ResponseFormat.Current(), response, StringTable.Get(2140961538), null);
+            XElement response = ExecuteRequest(CreateRequest(StringTable.Get(2140961194))
+                .AddAttribute(StringTable.Get(2140961646), siteId)
+                .AddAttribute(StringTable.Get(2140961685), buildingId)
+                .AddSerialized(StringTable.Get(2140960845), modelId)
+                .AddAttribute(StringTable.Get(2140962381), externalId)
+                .AddAttribute(StringTable.Get(2140961366), modelName));
+            return (BuildingModelSelection)Deserializer.ReadValue(typeof(BuildingModelSelection), StringTable.Get(2140961558), XElementSerializer.GetDbNull(), response, StringTable.Get(2140961538), null);
         }
 
         public void CheckConnection()
         {
-            Call(CreateRequest(StringTable.Get(2140962419)));
+            ExecuteRequest(CreateRequest(StringTable.Get(2140962419)));
         }
 
         public bool CheckAccess(string inputJson)
         {
-            XElement response = Call(CreateRequest(StringTable.Get(2140962400)).Add(StringTable.Get(2140962314), inputJson));
-            return (bool)ResponseParser.Parse(typeof(bool), StringTable.Get(2140961558), ResponseFormat.Current(), response, StringTable.Get(2140961538), null);
+            XElement response = ExecuteRequest(CreateRequest(StringTable.Get(2140962400)).AddAttribute(StringTable.Get(2140962314), inputJson));
+            return (bool)Deserializer.ReadValue(typeof(bool), StringTable.Get(2140961558), XElementSerializer.GetDbNull(), response, StringTable.Get(2140961538), null);
         }
 
         public ResponseVersionInfo GetVersionInfo(string inputJson)
         {
-            XElement response = Call(CreateRequest(StringTable.Get(2140962366)).Add(StringTable.Get(2140962343), inputJson));
-            return (ResponseVersionInfo)ResponseParser.Parse(typeof(ResponseVersionInfo), StringTable.Get(2140961558), ResponseFormat.Current(), response, StringTable.Get(2140961538), null);
+            XElement response = ExecuteRequest(CreateRequest(StringTable.Get(2140962366)).AddAttribute(StringTable.Get(2140962343), inputJson));
+            return (ResponseVersionInfo)Deserializer.ReadValue(typeof(ResponseVersionInfo), StringTable.Get(2140961558), XElementSerializer.GetDbNull(), response, StringTable.Get(2140961538), null);
         }
     }
 }

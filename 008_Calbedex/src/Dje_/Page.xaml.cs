@@ -6,7 +6,7 @@ namespace a {
     public sealed partial class ElementHostPanel : UserControl, IDisposable {
         bool disposed;
 
-        public ElementHostPanel() => ComponentBootstrap.cvh(this, StringTable.lhp(258890520));
+        public ElementHostPanel() => InitializeComponent();
 
         public void AddElement(UIElement element) {
             ContentGrid.Children.Add(element);

@@ -91,7 +91,7 @@ public sealed partial class ChangeSummaryView
             }
         }
 
-        internal void RefreshOnDispatcher(object state)
+        internal override void RefreshOnDispatcher(object state)
         {
             Dispatcher dispatcher = (Dispatcher)state;
             __nac5c0dbac22963aaa051163b(dispatcher, this.BuildSummary);

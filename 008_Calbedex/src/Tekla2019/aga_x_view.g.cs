@@ -422,7 +422,7 @@ namespace ChangeSummary {
                 }
                 propertyChanged?.Invoke(this, null);
             }
-		    internal void OnActivated(object parameter) {}
+		    internal override void OnActivated(object parameter) {}
         }
     }
 }

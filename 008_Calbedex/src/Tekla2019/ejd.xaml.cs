@@ -87,7 +87,7 @@ namespace App.ExportWizard
 
         public sealed partial class ExportViewModel : ViewModelBase, IViewModel
         {
-            private ObservableList<ExportScopePage.ExportViewModel.ViewItem> list;
+            private ObservableItems<ExportScopePage.ExportViewModel.ViewItem> list;
             private DrawingExportModel options;
             private List<ModelObject> objects;
             private bool bNextEnabled;
@@ -107,7 +107,7 @@ namespace App.ExportWizard
                 set => this.options = value;
             }
 
-            public ObservableList<ExportScopePage.ExportViewModel.ViewItem> List
+            public ObservableItems<ExportScopePage.ExportViewModel.ViewItem> List
             {
                 get => this.list;
                 set
@@ -203,7 +203,7 @@ namespace App.ExportWizard
                 }
             }
 
-            internal void RefreshSelectionAsync(object stateObject)
+            internal override void RefreshSelectionAsync(object stateObject)
             {
                 if (!(stateObject is Dispatcher returnUIExecutor))
                     return;
@@ -224,7 +224,7 @@ namespace App.ExportWizard
                 this.dispatcher = this.dispatcher ?? returnUIExecutor;
                 this.RunOnDispatcher(returnUIExecutor, (Action)(() =>
                 {
-                    this.List = new ObservableList<ExportScopePage.ExportViewModel.ViewItem>(new List<ExportScopePage.ExportViewModel.ViewItem>
+                    this.List = new ObservableItems<ExportScopePage.ExportViewModel.ViewItem>(new List<ExportScopePage.ExportViewModel.ViewItem>
                     {
                         new ExportScopePage.ExportViewModel.ViewItem {Name = StringTable.Get(522403161)},
                         new ExportScopePage.ExportViewModel.ViewItem {Name = StringTable.Get(522403124)},

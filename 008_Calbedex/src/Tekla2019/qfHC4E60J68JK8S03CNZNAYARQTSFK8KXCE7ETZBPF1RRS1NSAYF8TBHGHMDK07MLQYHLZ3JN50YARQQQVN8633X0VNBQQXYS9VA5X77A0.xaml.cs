@@ -9,14 +9,14 @@ namespace App.ExportWizard
     public sealed partial class ContentHostControl : System.Windows.Controls.UserControl, IDisposable
     {
 
-        private HostedContent content;
+        private Microsoft.Web.WebView2.Wpf.WebView2 content;
 
         public ContentHostControl()
         {
             this.InitializeComponent();
         }
 
-        public void SetContent(HostedContent hostedContent) {
+        public void SetContent(Microsoft.Web.WebView2.Wpf.WebView2 hostedContent) {
             this.content = hostedContent;
             if(!this.RootGrid.Children.Contains(this.content))
                 this.RootGrid.Children.Add(this.content);

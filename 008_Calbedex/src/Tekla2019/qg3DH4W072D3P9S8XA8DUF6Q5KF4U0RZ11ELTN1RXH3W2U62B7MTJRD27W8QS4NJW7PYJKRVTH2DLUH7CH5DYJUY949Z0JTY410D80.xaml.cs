@@ -319,7 +319,7 @@ namespace App.ExportWizard
                 this.visibilityChanged?.Invoke(this, null);
             }
 
-            internal void OnStateChanged(object e)
+            internal override void OnStateChanged(object e)
             {
             }
         }

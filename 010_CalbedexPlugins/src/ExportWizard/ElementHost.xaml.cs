@@ -10,7 +10,7 @@ namespace ExportWizard
 
         public ElementHost()
         {
-            WindowHelper.dew(this, "ElementHost");
+            InitializeComponent();
         }
 
         public void AddElement(UIElement element)

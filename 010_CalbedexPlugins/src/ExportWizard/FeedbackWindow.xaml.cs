@@ -106,7 +106,7 @@ namespace ExportWizard
                 }
             }
 
-            internal void Initialize(object parameter)
+            internal override void Initialize(object parameter)
             {
             }
         }

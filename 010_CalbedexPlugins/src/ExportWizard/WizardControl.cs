@@ -350,7 +350,7 @@ namespace ExportWizard
                 stateChanged?.Invoke(this, null);
             }
 
-            internal void Activate(object parameter)
+            internal override void Activate(object parameter)
             {
             }
         }

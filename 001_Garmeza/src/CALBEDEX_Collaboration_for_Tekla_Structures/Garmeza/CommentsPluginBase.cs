@@ -21,7 +21,7 @@ public abstract class CommentsPluginBase : ComponentHostBase
 
 	public override string GetDisplayName()
 	{
-		return GetSessionView().GetSessionOptions().GetBaseUrl();
+		return GetSessionView().GetSessionOptions().GetInstanceUrl();
 	}
 
 	public static string ResolveSessionKey()
@@ -82,7 +82,7 @@ public abstract class CommentsPluginBase : ComponentHostBase
 				Action onClosed = delegate
 				{
 				};
-				MessageBoxHelper.ShowMessage(title, text, MessageBoxIcon.Error, onClosed, buttons);
+				MessageBoxHelper.ShowMessage(title, text, TalbeZa.Core.SharedCommands.MessageBoxCommands.MessageBoxIcon.Error, onClosed, buttons);
 				EndSession();
 				return false;
 			}
@@ -106,7 +106,7 @@ public abstract class CommentsPluginBase : ComponentHostBase
 
 	private bool HasCommentsFeature()
 	{
-		if (!PluginProvider.IsRestricted())
+		if (!PluginProvider.IsBlocked())
 		{
 			return PluginProvider.HasFeature(PluginFeature.Comments, true);
 		}
@@ -137,7 +137,7 @@ public abstract class CommentsPluginBase : ComponentHostBase
 		list.Add(item);
 		list.Add(new SessionCommands());
 		obj.SetItems(list);
-		ThreadingHelper.InvokeOnContext(delegate
+		ThreadingHelper.InvokeOnContext(delegate()
 		{
 			IWebViewHost2 view = GetContext().RegisterPlugin(obj);
 			GetContext().LaunchPlugin(view);
@@ -165,7 +165,7 @@ public abstract class CommentsPluginBase : ComponentHostBase
 		list.Add(new SessionCommands());
 		list.Add(commentCommands);
 		obj2.SetItems(list);
-		ThreadingHelper.InvokeOnContext(delegate
+		ThreadingHelper.InvokeOnContext(delegate()
 		{
 			IWebViewHost2 view = GetContext().RegisterPlugin(obj2);
 			GetContext().ApplyToPlugin(view, delegate(CommentClientService client)
@@ -191,7 +191,7 @@ public abstract class CommentsPluginBase : ComponentHostBase
 		if (!GetSessionView().TryRequireAccess(PluginFeature.Comments, false))
 		{
 			EndSession();
-			DetachView();
+			GetContext().ScheduleClose();
 			MessageBoxHelper.ShowNotice();
 		}
 	}

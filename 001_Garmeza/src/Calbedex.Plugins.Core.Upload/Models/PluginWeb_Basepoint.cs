@@ -8,7 +8,7 @@ namespace Calbedex.Plugins.Core.Upload.RPC.Models
         {
             DisplayName = nativeData?.Name;
             Id = nativeData?.Guid;
-            IsProjectBasepoint = nativeData?.IsProjectBasepoint() ?? false;
+            IsProjectBasepoint = nativeData?.IsLocked ?? false;
             Details = IsProjectBasepoint ? MessageCatalog.Default.ToDotFormat() : null;
         }
 

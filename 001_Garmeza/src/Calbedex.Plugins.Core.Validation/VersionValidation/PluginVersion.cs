@@ -43,6 +43,53 @@ namespace Calbedex.Plugins.Core.Validation.VersionValidation
             return !(x == y);
         }
 
+        /// <summary>Orders by the version numbers; versions that are not numbers come before all others, by their text.</summary>
+        public int CompareTo(PluginVersion other)
+        {
+            if (ReferenceEquals(other, null))
+            {
+                return 1;
+            }
+            if (IsValid && other.IsValid)
+            {
+                return _version.CompareTo(other._version);
+            }
+            if (IsValid != other.IsValid)
+            {
+                return IsValid ? 1 : -1;
+            }
+            return string.CompareOrdinal(_text, other._text);
+        }
+
+        public static bool operator <(PluginVersion x, PluginVersion y)
+        {
+            return Compare(x, y) < 0;
+        }
+
+        public static bool operator >(PluginVersion x, PluginVersion y)
+        {
+            return Compare(x, y) > 0;
+        }
+
+        public static bool operator <=(PluginVersion x, PluginVersion y)
+        {
+            return Compare(x, y) <= 0;
+        }
+
+        public static bool operator >=(PluginVersion x, PluginVersion y)
+        {
+            return Compare(x, y) >= 0;
+        }
+
+        private static int Compare(PluginVersion x, PluginVersion y)
+        {
+            if (ReferenceEquals(x, null))
+            {
+                return ReferenceEquals(y, null) ? 0 : -1;
+            }
+            return x.CompareTo(y);
+        }
+
         public override string ToString()
         {
             return _text;

@@ -254,7 +254,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
 
     public virtual List<ValidationResult> RunFileValidators(List<PluginWeb_File> fileList)
     {
-        var validator = new ItemValidationRules(ComparisonReports.BuildModelUpload(GetSessionView().GetSessionModel().GetWebApi(), GetUploadState2()).GetRules());
+        var validator = new ItemValidationRules(ComparisonReports.BuildModelUpload(GetSessionView().GetSessionModel().ProgramLink(), GetUploadState2()).GetRules());
 
         var models = LevelMappingSync.CollectObjects(GetUploadState2())
             .Where(it => HierarchyBuilder.IsInScope(it, GetUploadState2(), GetUploadState(), fileList))
@@ -348,7 +348,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
         IFlagsHolder flags = null;
         if (GetOptions().IsConsole())
         {
-            flags = GetSessionView().GetSessionModel().GetRepository().GetFlags(GetOptions().ProjectKey);
+            flags = GetSessionView().GetSessionModel().SessionEvent().GetFlags(GetOptions().ProjectKey);
             var folderId = GetOptions().FolderId;
             if (!new IdFilterProvider(folderId ?? (LongId)0L).Validate(flags).IsValid)
             {
@@ -358,7 +358,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
             }
         }
 
-        var settings = GetSessionView()?.GetSessionModel().GetWebApi().GetProjectSummary(GetUploadState2().Query.Take, GetUploadState2().Query.GetTotalCount());
+        var settings = GetSessionView()?.GetSessionModel().ProgramLink().GetProjectSummary(GetUploadState2().Query.Take, GetUploadState2().Query.GetTotalCount());
         if (settings == null)
         {
             Logger.LogFatal(ResourceStrings.LookupString(-337327049), null);
@@ -584,7 +584,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
 
     private void LoadContext(ComponentContext context, QueryOptions query, ImportResult importResult)
     {
-        context.Load(PluginProvider.GetSession().GetWebApi(), query.Skip, query.Take, importResult);
+        context.Load(PluginProvider.GetSession().ProgramLink(), query.Skip, query.Take, importResult);
     }
 
     protected virtual DefaultPipeline CreateLayoutBuilder()
@@ -594,7 +594,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
 
     protected override void OnOperationCompleted(string message, Notifier.NoticeKind kind, int value)
     {
-        var target = GetContext().GetActivePlugin();
+        var target = GetContext().GetCurrentPlugin();
         if (!GetContext().ContainsPlugin(target))
         {
             target = clientTarget;
@@ -660,7 +660,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
         }
 
         var context = CreateUploadContext();
-        using (MessageBoxHelper.GetSession().BeginProgress(MessageCatalog.FromCadProgram(ValidationState.GetProgramType())))
+        using (MessageBoxHelper.GetSession().GetWindowState(MessageCatalog.FromCadProgram(ValidationState.GetProgramType())))
         {
             SetUploadState(ImportResult.Load(GetUploadSession()));
             if (GetUploadState().GetGroups().Count == 0)
@@ -673,14 +673,14 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
                 return false;
             }
 
-            MessageBoxHelper.GetSession().ReportProgress(MessageCatalog.LoadingProject);
+            MessageBoxHelper.GetSession().SetWindowState(MessageCatalog.LoadingProject);
             UpdateContext(context, true);
             if (context.Query == null)
             {
                 return false;
             }
 
-            MessageBoxHelper.GetSession().ReportProgress(MessageCatalog.PreparingUpload);
+            MessageBoxHelper.GetSession().SetWindowState(MessageCatalog.PreparingUpload);
             if (!PrepareContext(context))
             {
                 Logger.LogError(ResourceStrings.LookupString(-337327640), null);
@@ -701,7 +701,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
 
     protected virtual PluginPlacement SelectPlacement(List<PluginPlacement> placements, UploadSettings settings)
     {
-        return placements.First(placement => placement.IsDefault());
+        return placements.First(placement => placement.IsLocked);
     }
 
     private bool PrepareContext(ComponentContext context)
@@ -725,7 +725,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
 
             if (PluginProvider.IsLevelMappingEnabled())
             {
-                var repository = PluginProvider.GetSession().GetRepository();
+                var repository = PluginProvider.GetSession().SessionEvent();
                 var projectId = PluginProvider.GetProjectId();
                 if (!projectId.HasValue)
                 {
@@ -803,7 +803,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
 
     public void RequestWindowClose()
     {
-        var target = GetContext().GetActivePlugin();
+        var target = GetContext().GetCurrentPlugin();
         if (!GetContext().ContainsPlugin(target))
         {
             target = clientTarget;
@@ -859,7 +859,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
     public List<PluginWeb_Folder> GetFolderTree()
     {
         ArgumentGuards.ThrowIfNull(GetSessionView(), ResourceStrings.LookupString(-337363054), ResourceStrings.LookupString(-337327315));
-        var folders = GetSessionView().GetSessionModel().GetRepository().GetFolders();
+        var folders = GetSessionView().GetSessionModel().SessionEvent().GetFolders();
         return BuildFolders(folders.ToLookup(folder => folder.GetSecondary()), null);
     }
 
@@ -944,7 +944,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
 
         try
         {
-            var repository = GetSessionView().GetSessionModel().GetRepository();
+            var repository = GetSessionView().GetSessionModel().SessionEvent();
             var folderId = GetOptions()?.FolderId;
             return repository.BuildQuery(folderId ?? (LongId)0L, values);
         }
@@ -963,7 +963,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
             var column = GetUploadState2().GetTableSettings().CustomColumns.Find(x => (long)x.PropertyDefinitionMasterId == (long)propertyId);
             if (column != null)
             {
-                var isVisible = handler.IsColumnVisible(this);
+                var isVisible = handler.IsVisible();
                 if (column.IsVisible != isVisible)
                 {
                     column.IsVisible = isVisible;
@@ -1278,7 +1278,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
         }
         file.PreviewSelections[index] = previewSelection;
 
-        if (previewSelection.Id == ExportKind.RoomExport)
+        if (previewSelection.Id == ExportType.RoomExport)
         {
             file.RoomsExport = new KeyValueBooleanNumber(previewSelection.Selected, file.RoomsExport.Value);
         }
@@ -1330,7 +1330,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
     {
         var take = @this.GetUploadState2().Query.Take;
         var totalCount = @this.GetUploadState2().Query.GetTotalCount();
-        return @this.GetSessionView().GetSessionModel().GetWebApi().GetProjectSummary(take, totalCount).GetAnimate();
+        return @this.GetSessionView().GetSessionModel().ProgramLink().GetProjectSummary(take, totalCount).GetAnimate();
     }
 
     private void HandleNotice(string message, Notifier.NoticeKind kind, int value)

@@ -28,7 +28,7 @@ internal sealed class SessionStarter : IProjectContext
         Logger.LogDebug(ResourceStrings.LookupString(-337378167), null);
 
         CadProgram cad = ValidationState.GetProgramType();
-        UploadSpec spec = view.GetSessionOptions().Spec;
+        UploadSpec spec = view.GetSessionOptions().CurrentTarget;
 
         SetProgramLink(CreateProgramLink(cad, spec.Key));
         Logger.GetInstance().SetLiveSink(ProgramLink());
@@ -68,13 +68,13 @@ internal sealed class SessionStarter : IProjectContext
         if (!customCredential)
         {
             LongId currentProject = (LongId)(view.GetSessionStatus().GetProject()?.Id ?? 0L);
-            spec = view.GetSessionOptions().Spec;
+            spec = view.GetSessionOptions().CurrentTarget;
             string label = spec.GetLabel();
             StartSession(accessToken, currentProject, label, cad);
         }
 
         string message = string.Empty;
-        spec = view.GetSessionOptions().Spec;
+        spec = view.GetSessionOptions().CurrentTarget;
         SetStore(new LogMessage(accessToken, message, spec.GetOrder(), null));
     }
 
@@ -196,7 +196,7 @@ internal sealed class SessionStarter : IProjectContext
     internal void RefreshProgramLink(IUploadSessionView view)
     {
         CadProgram cad = ValidationState.GetProgramType();
-        UploadSpec spec = view.GetSessionOptions().Spec;
+        UploadSpec spec = view.GetSessionOptions().CurrentTarget;
         SetProgramLink(CreateProgramLink(cad, spec.Key));
     }
 }

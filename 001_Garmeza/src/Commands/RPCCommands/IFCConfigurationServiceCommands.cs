@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Calbedex.Plugins.Core.Comments;
 
 namespace Calbedex.Plugins.Core.Upload.RPC.Commands
 {

@@ -1,5 +1,6 @@
 using Calbedex.Plugins.Core.Upload.RPC.Models;
 using System.Collections.Generic;
+using Calbedex.Plugins.Core.Comments;
 
 namespace Calbedex.Plugins.Core.Upload.RPC.Commands
 {

@@ -2,6 +2,7 @@ using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Plugins.Core.Upload.RPC.Models;
 using System.Collections.Generic;
 using System.Linq;
+using Calbedex.Plugins.Core.Comments;
 
 namespace Calbedex.Plugins.Core.Upload.RPC.Commands
 {

@@ -16,7 +16,7 @@ namespace Calbedex.Plugins.Core.Comments.Models
         public double FieldOfView { get; set; }
         public double? ViewToWorldScale { get; set; }
 
-        public ProjectionType CameraProjectionType { get; set; }
+        public Calbedex.Plugins.Core.RPC.CameraProjectionTypeEnum CameraProjectionType { get; set; }
 
         public List<BoxCommentLocationModelClippingPlane> ClippingPlanes { get; set; }
         public List<BoxCommentLocationModelComponent> SelectedElements { get; set; }

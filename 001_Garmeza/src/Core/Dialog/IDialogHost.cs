@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 using static TalbeZa.Core.SharedCommands.MessageBoxCommands;
 
 internal interface IDialogHost {

@@ -63,7 +63,7 @@ internal class DrawingLoader {
 				catch {
 				}
 			}
-			entity.IncludeBounds(bounds);
+			entity.AttachLayout(bounds);
 		}
 		return bounds;
 	}
@@ -275,7 +275,7 @@ internal class DrawingLoader {
 						break;
 
 					case "PSPLINE":
-						Arc arc = Arc.Parse(tokens);
+						Arc arc = ParseArc(tokens);
 						List<Vector2D> arcPoints = new List<Vector2D>();
 						List<int> arcIndices = new List<int>();
 
@@ -539,6 +539,20 @@ internal class DrawingLoader {
 			endpoints[segment.Start] = 1;
 			endpoints[segment.End] = 1;
 		}
+	}
+
+	// "PSPLINE cx cy rotation rx ry start end depth order [color]": an elliptical arc, numbers first and the ids last as in the other records.
+	private static Arc ParseArc(string[] tokens) {
+		return new Arc(
+			new Vector2D(double.Parse(tokens[1], NumberFormats.Invariant), double.Parse(tokens[2], NumberFormats.Invariant)),
+			double.Parse(tokens[3], NumberFormats.Invariant),
+			double.Parse(tokens[4], NumberFormats.Invariant),
+			double.Parse(tokens[5], NumberFormats.Invariant),
+			double.Parse(tokens[6], NumberFormats.Invariant),
+			double.Parse(tokens[7], NumberFormats.Invariant),
+			int.Parse(tokens[8]),
+			int.Parse(tokens[9]),
+			tokens.Length > 10 ? uint.Parse(tokens[10]) : (uint?) null);
 	}
 
 	private static void ReadArc(string[] tokens, List<FormElement> entities, Vector2D min, Vector2D max, bool collectEndpoints, Dictionary<Vector2D, int> endpoints) {
@@ -948,7 +962,7 @@ internal class DrawingLoader {
 				}
 
 				for (int i = 0; i < paths.Count; i++) {
-					AddContour(new Contour(contour.Depth, contour.Style, contour.Thickness, contour.Order, null, false, null) {Points = paths[i]}, entities);
+					AddContour(new Contour(contour.Depth, contour.EndDepth, contour.Thickness, contour.Order, null, false, null) {Points = paths[i]}, entities);
 				}
 				return;
 			}

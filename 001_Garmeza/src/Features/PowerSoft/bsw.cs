@@ -4,6 +4,11 @@ using System.Text;
 
 sealed class DocumentationBuilder : SchemaBuilder
 {
+    public DocumentationBuilder(PathRewriter rewriter, List<ReportRow> rows)
+        : base(rewriter, rows, new List<MemberArgument>())
+    {
+    }
+
     protected override StringBuilder BuildHeader(bool shouldIncludeMeshes)
     {
         var sb = new StringBuilder();
@@ -38,11 +43,11 @@ sealed class DocumentationBuilder : SchemaBuilder
 
         fileContent.AppendLine();
         fileContent.AppendLine(@"def create_ifc_raw_object(sp_serial):");
-        fileContent.AppendLine(string.Format(@"  mesh = bpy.data.meshes.new(sp_serial['{0}'])", GetContext().GetNameKey(), '{'));
-        if (!string.IsNullOrEmpty(GetContext().ParentFunctionCall))
+        fileContent.AppendLine(string.Format(@"  mesh = bpy.data.meshes.new(sp_serial['{0}'])", GetContext().GetKey(), '{'));
+        if (!string.IsNullOrEmpty(GetContext().Target))
         {
             fileContent.AppendLine();
-            fileContent.AppendLine($@"  {GetContext().ParentFunctionCall}");
+            fileContent.AppendLine($@"  {GetContext().Target}");
             fileContent.AppendLine();
         }
 
@@ -63,7 +68,7 @@ sealed class DocumentationBuilder : SchemaBuilder
 
         foreach (var field in Entries)
         {
-            if (!string.IsNullOrEmpty(field.Condition))
+            if (field.IsHidden)
             {
                 continue;
             }
@@ -71,30 +76,30 @@ sealed class DocumentationBuilder : SchemaBuilder
             var sb = new StringBuilder();
 
             sb.AppendLine(ResourceStrings.LookupString(-337289229));
-            sb.AppendLine(ResourceStrings.LookupString(-337289242) + field.PropertyName);
+            sb.AppendLine(ResourceStrings.LookupString(-337289242) + field.Name);
 
-            if (SchemaTypeFactory.IsDecimal(field.ElementType.GetClrType()))
+            if (SchemaTypeFactory.IsDecimal(field.Field.GetFieldType()))
             {
                 sb.AppendLine(ResourceStrings.LookupString(-337289255));
             }
 
-            if (field.Arguments.Any(p => SchemaTypeFactory.IsDecimal(p.ValueType.GetClrType())))
+            if (field.Arguments.Any(p => SchemaTypeFactory.IsDecimal(p.ValueType.GetFieldType())))
             {
                 sb.AppendLine($"  mesh.IfcAttributes.SetVolumeFaceAttribSimple()");
             }
 
             sb.AppendLine(ResourceStrings.LookupString(-337289497));
 
-            var propertyName = SchemaTypeFactory.ResolvePropertyName(field.PropertyName, false);
-            var fieldsProperties = string.Join(", ", field.Arguments.Select(p => SchemaTypeFactory.ResolvePropertyName(p.Name, false) + ResourceStrings.LookupString(-337372626) + SchemaTypeFactory.CreateContract(p.ValueType, FilterFlags.None).GetTypeExpression()));
+            var propertyName = SchemaTypeFactory.ResolvePropertyName(field.Name, false);
+            var fieldsProperties = string.Join(", ", field.Arguments.Select(p => SchemaTypeFactory.ResolvePropertyName(p.Name, false) + ResourceStrings.LookupString(-337372626) + SchemaTypeFactory.CreateContract(p.ValueType, FilterFlags.None).Name()));
 
-            if (field.IsList)
+            if (field.IsArray)
             {
                 sb.AppendLine(ResourceStrings.LookupString(-337292868) + propertyName + ResourceStrings.LookupString(-337355847) + fieldsProperties + ResourceStrings.LookupString(-337292892));
             }
             else
             {
-                sb.AppendLine(ResourceStrings.LookupString(-337292868) + propertyName + ResourceStrings.LookupString(-337355847) + fieldsProperties + ResourceStrings.LookupString(-337292901) + SchemaTypeFactory.CreateContract(field.ElementType.GetClrType(), FilterFlags.All).GetTypeExpression() + ResourceStrings.LookupString(-337292923));
+                sb.AppendLine(ResourceStrings.LookupString(-337292868) + propertyName + ResourceStrings.LookupString(-337355847) + fieldsProperties + ResourceStrings.LookupString(-337292901) + SchemaTypeFactory.CreateContract(field.Field.GetFieldType(), FilterFlags.All).Name() + ResourceStrings.LookupString(-337292923));
             }
 
             result.Add(sb.ToString());

@@ -124,7 +124,7 @@ internal sealed class ProfilingScope : System.IDisposable
         {
             if (disposing)
             {
-                MessageBoxHelper.GetSession().EndSession(true, false);
+                MessageBoxHelper.GetSession().SetWindowFlags(true, false);
             }
 
             disposed = true;

@@ -30,7 +30,7 @@ public abstract partial class ExportWorkflowBase<T0> where T0 : PluginDocument
         }
         this.OnUnavailable();
         uploadPlugin.SubscribeCompleted(this.OnExportRequested);
-        uploadPlugin.__nbb6cbabc45ff6436b9c6c89f();
+        uploadPlugin.RefreshFiles();
     }
 
     private void OnExportRequested(object sender, EventArgs e)
@@ -52,7 +52,7 @@ public abstract partial class ExportWorkflowBase<T0> where T0 : PluginDocument
 
         try
         {
-            uploadStatus = pzz();
+            uploadStatus = RunExport();
         }
         catch (Exception ex)
         {
@@ -65,18 +65,48 @@ public abstract partial class ExportWorkflowBase<T0> where T0 : PluginDocument
         LogStatus(uploadStatus);
     }
 
+    /// <summary>
+    /// Runs one export: asks about disk space and already uploaded items, builds the document from the selection
+    /// and hands it to the pipeline while its status and messages go to the web page.
+    /// </summary>
+    private ExportResult RunExport()
+    {
+        if (!HasEnoughDiskSpace() || !ConfirmSelectedItems())
+        {
+            return ExportResult.CreateWithFileAndMessage(ExportStatus.None, new MessageCatalog.FormattedMessage(string.Empty, Array.Empty<object>()), true, string.Empty);
+        }
+
+        T0 document = uploadPlugin.CreateAndPopulate<T0>(out MessageCatalog.FormattedMessage message);
+        if (!document.IsEnabled())
+        {
+            return ExportResult.CreateWithFileAndMessage(ExportStatus.FAILED, message.IsEmpty() ? (MessageCatalog.IMessage)MessageCatalog.irh : message, false, string.Empty);
+        }
+
+        ApplyDrawingMappings(document);
+        SubscribeToPipeline();
+        try
+        {
+            exportPipeline.OnBeforeItem(document);
+            return exportPipeline.Execute(document, new ScoreCalculator(document.Records?.Count ?? 0, document.DisciplineSet?.Entries?.Count ?? 0));
+        }
+        finally
+        {
+            UnsubscribeFromPipeline();
+        }
+    }
+
     private void ApplyDrawingMappings(T0 metadataContainer)
     {
         var downloadedFileGuiIds = new ResourceMaps();
         downloadedFileGuiIds.SetPrimaryMap(uploadPlugin.GetUploadState2().dje_z8WXPWT9FR4WJYKA_ejd.Where(file => file.IsDrawing() && !string.IsNullOrWhiteSpace(file.BuildingModelExternalId)).ToDictionary(file => file.NativeFileGuid, file => file.DrawingExternalId));
         downloadedFileGuiIds.SetSecondaryMap(new Dictionary<string, string>());
 
-        foreach (var metadataContainerUpload in metadataContainer.DisciplineSet.sxk)
+        foreach (var metadataContainerUpload in metadataContainer.DisciplineSet.Entries)
         {
             downloadedFileGuiIds.GetPrimaryMap()[metadataContainerUpload.imh()] = metadataContainerUpload.DrawingExternalId;
         }
 
-        var linkedModels = uploadPlugin.GetUploadState().prh().Where(source => downloadedFileGuiIds.GetPrimaryMap().ContainsKey(source.Guid) && source.GetItems() != null).ToList();
+        var linkedModels = uploadPlugin.GetUploadState().GetDocuments().Where(source => downloadedFileGuiIds.GetPrimaryMap().ContainsKey(source.Guid) && source.GetItems() != null).ToList();
 
         foreach (var drawingReferenceModel in linkedModels)
         {
@@ -89,7 +119,7 @@ public abstract partial class ExportWorkflowBase<T0> where T0 : PluginDocument
             }
         }
 
-        metadataContainer.DisciplineSet.ddz(downloadedFileGuiIds);
+        metadataContainer.DisciplineSet.SetOptions(downloadedFileGuiIds);
     }
 
     protected virtual void OnUnavailable()
@@ -102,8 +132,8 @@ public abstract partial class ExportWorkflowBase<T0> where T0 : PluginDocument
         Logger.LogInfo(ResourceStrings.LookupString(-337330049), null);
         ValidationEventArgs args = new ValidationEventArgs(ExportResult.CreateWithOptions(ExportStatus.PROCESSING, new ItemLocation
         {
-            fsh = MessageCatalog.iuu,
-            fsi = 0
+            Message = MessageCatalog.iuu,
+            LineNumber = 0
         }), string.Empty, string.Empty);
         this.OnPipelineStatus(this, args);
 
@@ -118,7 +148,7 @@ public abstract partial class ExportWorkflowBase<T0> where T0 : PluginDocument
 
     protected virtual void LogResult(ExportResult jobStatuses)
     {
-        Logger.LogInfo(string.Format(ResourceStrings.LookupString(-337330008), jobStatuses?.Status, jobStatuses?.File?.__nbcfc1e4cecb35c033d6ff38d() ?? string.Empty), null);
+        Logger.LogInfo(string.Format(ResourceStrings.LookupString(-337330008), jobStatuses?.Status, jobStatuses?.File?.ToPlainText() ?? string.Empty), null);
     }
 
     private bool HasEnoughDiskSpace()
@@ -148,7 +178,7 @@ public abstract partial class ExportWorkflowBase<T0> where T0 : PluginDocument
         var selectedItems = uploadPlugin.GetUploadState2().tct;
         var selectedItemsIds = selectedItems.Select(item => item.NativeFileGuid).ToList() ?? new List<string>();
 
-        if (uploadPlugin.GetUploadState2().hyr().dss(selectedItemsIds))
+        if (uploadPlugin.GetUploadState2().hyr().ContainsAny(selectedItemsIds))
         {
             var showWarningAnswer = MessageBoxHelper.QueryMessage(
                 ResourceStrings.LookupString(-337364232),
@@ -207,7 +237,7 @@ public abstract partial class ExportWorkflowBase<T0> where T0 : PluginDocument
             return false;
         }
 
-        if (uploadPlugin.__n1e9d6b73c8a2268669bafab3()?.IsAuthenticated() != true)
+        if (uploadPlugin.GetSessionView()?.IsAuthenticated() != true)
         {
             error = ResourceStrings.LookupString(-337329957);
             return false;
@@ -301,13 +331,13 @@ public struct MessageBoxOptions
         PrimaryBox.SetTitle(ResourceStrings.LookupString(-337364232));
         PrimaryBox.SetMessage(MessageCatalog.iqg.ToPlainText());
         PrimaryBox.SetCaption(string.Empty);
-        PrimaryBox.SetIcon(MessageBoxIcon.OK);
+        PrimaryBox.SetIcon(MessageBoxIcon.Information);
 
         SecondaryBox = new MessageBoxOptions();
         SecondaryBox.SetTitle(ResourceStrings.LookupString(-337364232));
         SecondaryBox.SetMessage(MessageCatalog.iqf.ToPlainText());
         SecondaryBox.SetCaption(string.Empty);
-        SecondaryBox.SetIcon(MessageBoxIcon.YesNo);
+        SecondaryBox.SetIcon(MessageBoxIcon.Question);
     }
 
     public string GetTitle()

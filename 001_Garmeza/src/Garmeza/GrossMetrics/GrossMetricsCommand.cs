@@ -9,7 +9,7 @@ internal sealed class AuxFactory
     }
 }
 
-internal sealed class AuxItem : TimedOperation
+internal sealed partial class AuxItem : TimedOperation
 {
     protected string primaryName;
     protected string secondaryName;

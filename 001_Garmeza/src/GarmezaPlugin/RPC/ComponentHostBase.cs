@@ -23,7 +23,7 @@ public abstract class ComponentHostBase : IUploadSession, IDisposable
     private void SetContext(IWebViewHost value) => context = value;
     private ApplicationComponentBehaviourFlags GetFlags() => flags;
     private void SetFlags(ApplicationComponentBehaviourFlags value) => flags = value;
-    private static T Create<T>(IWebViewHost uiMainThread, IUploadSessionView data, object[] args) where T : ComponentHostBase
+    internal static T Create<T>(IWebViewHost uiMainThread, IUploadSessionView data, object[] args) where T : ComponentHostBase
     {
         if (data == null) return null;
         if (!data.IsAuthenticated()) return null;
@@ -146,18 +146,18 @@ public abstract class ComponentHostBase : IUploadSession, IDisposable
                 MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             return false;
         }
-        return VersionGate.CheckVersion(sessionView.GetSessionOptions().GetVersion());
+        return VersionGate.CheckVersion(sessionView.GetSessionOptions().GetWebHost());
     }
     public void TryClose()
     {
         if (this.CanClose())
             OnCloseConfirmed();
     }
-    public ExportJob GetOptions() => sessionView.GetSessionStatus().GetExportJob();
+    public ExportJob GetOptions() => sessionView.GetSessionStatus().GetModel();
     protected void AddFlag(ApplicationComponentBehaviourFlags bti) => SetFlags(GetFlags() | bti);
     protected void RemoveFlag(ApplicationComponentBehaviourFlags bti) => SetFlags(GetFlags() & ~bti);
     public bool ValidateItem(ApplicationComponentBehaviourFlags biv) => GetFlags().HasFlag(biv);
-    public virtual string GetDisplayName() => sessionView.GetSessionOptions().GetName();
+    public virtual string GetDisplayName() => sessionView.GetSessionOptions().GetWebHost();
     protected virtual bool CanClose() => true;
     /// <summary>
     /// Set up basic plugin commands

@@ -10,7 +10,7 @@ internal class FmApiClient : RemoteXmlClient
     protected int viewId = 1;
 
     public FmApiClient(RequestInfo requestInfo, string appSettings)
-        : base(appSettings, false)
+        : base(appSettings, null, false)
     {
         this.requestInfo = requestInfo;
     }
@@ -26,7 +26,7 @@ internal class FmApiClient : RemoteXmlClient
     public bool UploadFmData(FmUploadData uploadData)
     {
         XElement response = ExecuteRequest(CreateRequest(ResourceStrings.LookupString(-337369389)).AddSerialized<FmUploadData>(ResourceStrings.LookupString(-337370818), uploadData));
-        return (bool)Deserializer.Deserialize(typeof(bool), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (bool)Deserializer.ReadValue(typeof(bool), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public void SetViewId(int viewId)
@@ -38,73 +38,73 @@ internal class FmApiClient : RemoteXmlClient
     public string GetModelName(long modelId)
     {
         XElement response = ExecuteRequest(CreateRequest(ResourceStrings.LookupString(-337370760)).AddAttribute<long>(ResourceStrings.LookupString(-337370789), modelId));
-        return (string)Deserializer.Deserialize(typeof(string), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (string)Deserializer.ReadValue(typeof(string), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public string SubmitFmMetaData(FmMetaData metaData)
     {
         XElement response = ExecuteRequest(CreateRequest(ResourceStrings.LookupString(-337370811)).AddSerialized<FmMetaData>(ResourceStrings.LookupString(-337370706), metaData));
-        return (string)Deserializer.Deserialize(typeof(string), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (string)Deserializer.ReadValue(typeof(string), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public List<FmBuildingInfo> GetFmBuildings()
     {
         XElement response = ExecuteRequest(CreateRequest(ResourceStrings.LookupString(-337370752)));
-        return (List<FmBuildingInfo>)Deserializer.Deserialize(typeof(List<FmBuildingInfo>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (List<FmBuildingInfo>)Deserializer.ReadValue(typeof(List<FmBuildingInfo>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public List<ProductItem> GetProducts(string filter)
     {
         XElement response = ExecuteRequest(CreateRequest(ResourceStrings.LookupString(-337370723)).AddAttribute(ResourceStrings.LookupString(-337369096), filter));
-        return (List<ProductItem>)Deserializer.Deserialize(typeof(List<ProductItem>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (List<ProductItem>)Deserializer.ReadValue(typeof(List<ProductItem>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public List<string> GetNameList()
     {
         XElement response = ExecuteRequest(CreateRequest(ResourceStrings.LookupString(-337370647)));
-        return (List<string>)Deserializer.Deserialize(typeof(List<string>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (List<string>)Deserializer.ReadValue(typeof(List<string>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public bool CheckFmAccess()
     {
         XElement response = ExecuteRequest(CreateRequest(ResourceStrings.LookupString(-337370665)));
-        return (bool)Deserializer.Deserialize(typeof(bool), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (bool)Deserializer.ReadValue(typeof(bool), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public string GetServerTime()
     {
         XElement response = ExecuteRequest(CreateRequest(ResourceStrings.LookupString(-337371082)));
-        return (string)Deserializer.Deserialize(typeof(string), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (string)Deserializer.ReadValue(typeof(string), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public ProductItem GetProduct(string productId)
     {
         XElement response = ExecuteRequest(CreateRequest(ResourceStrings.LookupString(-337371104)).AddAttribute(ResourceStrings.LookupString(-337369096), productId));
-        return (ProductItem)Deserializer.Deserialize(typeof(ProductItem), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (ProductItem)Deserializer.ReadValue(typeof(ProductItem), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public List<RevitFmRoomMapping> GetRoomMappings(long buildingBaseId)
     {
         XElement response = ExecuteRequest(CreateRequest(ResourceStrings.LookupString(-337371011)).AddAttribute<long>(ResourceStrings.LookupString(-337371039), buildingBaseId));
-        return (List<RevitFmRoomMapping>)Deserializer.Deserialize(typeof(List<RevitFmRoomMapping>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (List<RevitFmRoomMapping>)Deserializer.ReadValue(typeof(List<RevitFmRoomMapping>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public List<RPC_SystemAttribute> GetSystemAttributes()
     {
         XElement response = ExecuteRequest(CreateRequest(ResourceStrings.LookupString(-337371063)));
-        return (List<RPC_SystemAttribute>)Deserializer.Deserialize(typeof(List<RPC_SystemAttribute>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (List<RPC_SystemAttribute>)Deserializer.ReadValue(typeof(List<RPC_SystemAttribute>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public string GetApiVersion()
     {
         XElement response = ExecuteRequest(CreateRequest(ResourceStrings.LookupString(-337370959)));
-        return (string)Deserializer.Deserialize(typeof(string), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (string)Deserializer.ReadValue(typeof(string), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public bool HasProductAccess(string productId)
     {
         XElement response = ExecuteRequest(CreateRequest(ResourceStrings.LookupString(-337370980)).AddAttribute(ResourceStrings.LookupString(-337370999), productId));
-        return (bool)Deserializer.Deserialize(typeof(bool), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (bool)Deserializer.ReadValue(typeof(bool), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public void SetUserName(string userName)
@@ -116,19 +116,19 @@ internal class FmApiClient : RemoteXmlClient
     public RollbackResponseEnum RollbackUploads(List<long> uploadIds)
     {
         XElement response = ExecuteRequest(CreateRequest(ResourceStrings.LookupString(-337370918)).AddSerialized<List<long>>(ResourceStrings.LookupString(-337370937), uploadIds));
-        return (RollbackResponseEnum)Deserializer.Deserialize(typeof(RollbackResponseEnum), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (RollbackResponseEnum)Deserializer.ReadValue(typeof(RollbackResponseEnum), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public bool IsConnected()
     {
         XElement response = ExecuteRequest(CreateRequest(ResourceStrings.LookupString(-337370322)));
-        return (bool)Deserializer.Deserialize(typeof(bool), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (bool)Deserializer.ReadValue(typeof(bool), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public async Task<bool> UploadFmDataAsync(FmUploadData uploadData)
     {
         var response = await FetchXmlAsync(CreateRequest(ResourceStrings.LookupString(-337369389)).AddSerialized<FmUploadData>(ResourceStrings.LookupString(-337370818), uploadData));
-        return (bool)Deserializer.Deserialize(typeof(bool), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (bool)Deserializer.ReadValue(typeof(bool), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public async Task SetViewIdAsync(int viewId)
@@ -139,73 +139,73 @@ internal class FmApiClient : RemoteXmlClient
     public async Task<string> GetModelNameAsync(long modelId)
     {
         var response = await FetchXmlAsync(CreateRequest(ResourceStrings.LookupString(-337370760)).AddAttribute<long>(ResourceStrings.LookupString(-337370789), modelId));
-        return (string)Deserializer.Deserialize(typeof(string), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (string)Deserializer.ReadValue(typeof(string), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public async Task<string> SubmitFmMetaDataAsync(FmMetaData metaData)
     {
         var response = await FetchXmlAsync(CreateRequest(ResourceStrings.LookupString(-337370811)).AddSerialized<FmMetaData>(ResourceStrings.LookupString(-337370706), metaData));
-        return (string)Deserializer.Deserialize(typeof(string), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (string)Deserializer.ReadValue(typeof(string), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public async Task<List<FmBuildingInfo>> GetFmBuildingsAsync()
     {
         var response = await FetchXmlAsync(CreateRequest(ResourceStrings.LookupString(-337370752)));
-        return (List<FmBuildingInfo>)Deserializer.Deserialize(typeof(List<FmBuildingInfo>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (List<FmBuildingInfo>)Deserializer.ReadValue(typeof(List<FmBuildingInfo>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public async Task<List<ProductItem>> GetProductsAsync(string filter)
     {
         var response = await FetchXmlAsync(CreateRequest(ResourceStrings.LookupString(-337370723)).AddAttribute(ResourceStrings.LookupString(-337369096), filter));
-        return (List<ProductItem>)Deserializer.Deserialize(typeof(List<ProductItem>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (List<ProductItem>)Deserializer.ReadValue(typeof(List<ProductItem>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public async Task<List<string>> GetNameListAsync()
     {
         var response = await FetchXmlAsync(CreateRequest(ResourceStrings.LookupString(-337370647)));
-        return (List<string>)Deserializer.Deserialize(typeof(List<string>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (List<string>)Deserializer.ReadValue(typeof(List<string>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public async Task<bool> CheckFmAccessAsync()
     {
         var response = await FetchXmlAsync(CreateRequest(ResourceStrings.LookupString(-337370665)));
-        return (bool)Deserializer.Deserialize(typeof(bool), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (bool)Deserializer.ReadValue(typeof(bool), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public async Task<string> GetServerTimeAsync()
     {
         var response = await FetchXmlAsync(CreateRequest(ResourceStrings.LookupString(-337371082)));
-        return (string)Deserializer.Deserialize(typeof(string), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (string)Deserializer.ReadValue(typeof(string), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public async Task<ProductItem> GetProductAsync(string productId)
     {
         var response = await FetchXmlAsync(CreateRequest(ResourceStrings.LookupString(-337371104)).AddAttribute(ResourceStrings.LookupString(-337369096), productId));
-        return (ProductItem)Deserializer.Deserialize(typeof(ProductItem), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (ProductItem)Deserializer.ReadValue(typeof(ProductItem), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public async Task<List<RevitFmRoomMapping>> GetRoomMappingsAsync(long buildingBaseId)
     {
         var response = await FetchXmlAsync(CreateRequest(ResourceStrings.LookupString(-337371011)).AddAttribute<long>(ResourceStrings.LookupString(-337371039), buildingBaseId));
-        return (List<RevitFmRoomMapping>)Deserializer.Deserialize(typeof(List<RevitFmRoomMapping>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (List<RevitFmRoomMapping>)Deserializer.ReadValue(typeof(List<RevitFmRoomMapping>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public async Task<List<RPC_SystemAttribute>> GetSystemAttributesAsync()
     {
         var response = await FetchXmlAsync(CreateRequest(ResourceStrings.LookupString(-337371063)));
-        return (List<RPC_SystemAttribute>)Deserializer.Deserialize(typeof(List<RPC_SystemAttribute>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (List<RPC_SystemAttribute>)Deserializer.ReadValue(typeof(List<RPC_SystemAttribute>), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public async Task<string> GetApiVersionAsync()
     {
         var response = await FetchXmlAsync(CreateRequest(ResourceStrings.LookupString(-337370959)));
-        return (string)Deserializer.Deserialize(typeof(string), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (string)Deserializer.ReadValue(typeof(string), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public async Task<bool> HasProductAccessAsync(string productId)
     {
         var response = await FetchXmlAsync(CreateRequest(ResourceStrings.LookupString(-337370980)).AddAttribute(ResourceStrings.LookupString(-337370999), productId));
-        return (bool)Deserializer.Deserialize(typeof(bool), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (bool)Deserializer.ReadValue(typeof(bool), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public async Task SetUserNameAsync(string userName)
@@ -216,13 +216,13 @@ internal class FmApiClient : RemoteXmlClient
     public async Task<RollbackResponseEnum> RollbackUploadsAsync(List<long> uploadIds)
     {
         var response = await FetchXmlAsync(CreateRequest(ResourceStrings.LookupString(-337370918)).AddSerialized<List<long>>(ResourceStrings.LookupString(-337370937), uploadIds));
-        return (RollbackResponseEnum)Deserializer.Deserialize(typeof(RollbackResponseEnum), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (RollbackResponseEnum)Deserializer.ReadValue(typeof(RollbackResponseEnum), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public async Task<bool> IsConnectedAsync()
     {
         var response = await FetchXmlAsync(CreateRequest(ResourceStrings.LookupString(-337370322)));
-        return (bool)Deserializer.Deserialize(typeof(bool), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (bool)Deserializer.ReadValue(typeof(bool), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     public class FmBuildingInfo

@@ -1,5 +1,10 @@
 public sealed class ChangeHandler : App.WebViewWindow
 {
+    public ChangeHandler()
+        : base(CreateDefaultRange())
+    {
+    }
+
     private static ValueRange CreateDefaultRange()
     {
         ValueRange range = new ValueRange();
@@ -14,7 +19,7 @@ public sealed class ChangeHandler : App.WebViewWindow
     {
         if (e.IsModified)
         {
-            LongId id = e.Model.teo.Value;
+            LongId id = e.Model.Kind.Value;
             NavigateWithParameters(e.Message, ResourceStrings.LookupString(-337356388), id.ToString());
         }
     }

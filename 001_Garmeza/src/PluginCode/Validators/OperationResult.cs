@@ -20,8 +20,8 @@ public sealed class ExportResult
         {
             ErrorMessage = _errorMessage,
             IsCompleted = _IsCompleted,
-            Status = ExportStatus.IN_PROGRESS,
-            Options = new ItemLocation { Index = _index },
+            Status = ExportStatus.PROCESSING,
+            Options = new ItemLocation { LineNumber = _index },
         };
     }
 

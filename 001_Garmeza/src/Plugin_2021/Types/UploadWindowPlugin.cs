@@ -9,10 +9,15 @@ public sealed class UploadWindowPlugin : UploadPluginBase
 {
     private ItemFactory window;
 
+    public UploadWindowPlugin (IPluginDataProvider provider)
+        : base(provider)
+    {
+    }
+
     protected override void OnCreated ()
     {
         base.OnCreated();
-        layoutBuilder.Register(new PluginRegistrar());
+        layoutBuilder.AddProvider(new PluginRegistrar());
     }
 
     protected override IWebViewHost2 CreateClientTarget ()
@@ -51,7 +56,7 @@ public sealed class UploadWindowPlugin : UploadPluginBase
                     Text = MessageCatalog.OkButton.GetText(),
                     Callback = NoOpCallbacks.cachedHandler ?? (NoOpCallbacks.cachedHandler = NoOpCallbacks.Instance.DoNothing)
                 };
-                MessageBoxHelper.ShowMessage(MessageCatalog.MissingButtonsTitle.GetText(), MessageCatalog.MissingButtonsMessage.GetText(), MessageBoxIcon.Warning, () => { }, new MessageBoxButtonSpec[] { button });
+                MessageBoxHelper.ShowMessage(MessageCatalog.MissingButtonsTitle.GetText(), MessageCatalog.MissingButtonsMessage.GetText(), TalbeZa.Core.SharedCommands.MessageBoxCommands.MessageBoxIcon.Warning, () => { }, new MessageBoxButtonSpec[] { button });
                 return false;
             }
         }
@@ -60,7 +65,7 @@ public sealed class UploadWindowPlugin : UploadPluginBase
 
     protected override void OnCloseConfirmed ()
     {
-        long? projectId = GetOptions()?.ProjectId;
+        long? projectId = GetOptions()?.Revision;
         if ( !projectId.HasValue )
         {
             throw new Exception(ResourceStrings.LookupString(-337300423));
@@ -71,7 +76,7 @@ public sealed class UploadWindowPlugin : UploadPluginBase
         }
         string title = GetDisplayName() + ResourceStrings.LookupString(-337363007);
         window.NavigateWithParameters(title, ResourceStrings.LookupString(-337300469), projectId.Value.ToString());
-        GetContext().Show(window);
+        GetContext().LaunchPlugin(window);
     }
 
     protected override PluginPlacement SelectPlacement (List<PluginPlacement> placements , UploadSettings settings)

@@ -91,7 +91,7 @@ internal sealed partial class ModelPropertyHandler : FilePropertyHandler
     {
         if (EnumHelpers.IsEmptyOrNullSequence(GetItems()))
         {
-            SetItems(System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(plugin.GetUploadState().GetPluginData(), delegate(PluginData2 obj)
+            SetItems(System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(plugin.GetUploadState().GetLinks(), delegate(PluginData2 obj)
             {
                 EntryCopy result = new EntryCopy(obj);
                 return result;

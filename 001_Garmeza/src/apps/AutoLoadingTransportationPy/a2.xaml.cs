@@ -213,10 +213,7 @@ namespace App
             {
                 ThreadingHelper.RunOnNewThread(() =>
                 {
-                    method(new ClientServiceType
-                    {
-                        Source = _browserControl.Source
-                    });
+                    method(_browserControl.GetServiceAsync<ClientServiceType>().GetAwaiter().GetResult());
                 });
             }
         }

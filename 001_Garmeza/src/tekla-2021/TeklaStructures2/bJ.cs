@@ -107,7 +107,7 @@ internal struct ElementListKey : IEquatable<ElementListKey>
 		}
 		for (int i = 0; i < Elements.Count; i++)
 		{
-			if (Elements[i].ValueType.hkp() != other.Elements[i].ValueType.hkp())
+			if (Elements[i].ValueType.GetFieldType() != other.Elements[i].ValueType.GetFieldType())
 			{
 				return false;
 			}
@@ -127,7 +127,7 @@ internal struct ElementListKey : IEquatable<ElementListKey>
 
 	public override int GetHashCode()
 	{
-		return Elements.Aggregate(487, (int sum, MemberArgument item) => sum * 31 + item.ValueType.hkp().GetHashCode());
+		return Elements.Aggregate(487, (int sum, MemberArgument item) => sum * 31 + item.ValueType.GetFieldType().GetHashCode());
 	}
 }
 internal sealed class FileReference : FileRequestBase

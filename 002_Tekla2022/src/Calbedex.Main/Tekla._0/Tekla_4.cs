@@ -27,11 +27,11 @@ public sealed class ItemManager : IServiceHost, IDisposable
         this.handle = handle;
     }
 
-    public void RegisterCommands<CommandType>(IServiceClient ui, List<CommandType> commands, Uri localWsServerPath) where CommandType : CommandProviderBase
+    public void RegisterCommands<CommandType>(IServiceClient ui, List<CommandType> commands, Uri localWsServerPath) where CommandType : ServiceCommands
     {
         if (ui == null)
         {
-            Logger.LogInformation(StringPool.GetString(744398501), null);
+            Logger.LogInfo(StringPool.GetString(744398501), null);
             return;
         }
 
@@ -40,7 +40,7 @@ public sealed class ItemManager : IServiceHost, IDisposable
 
         ServiceOptions instanceConfig = new ServiceOptions
         {
-            LogAction = Logger.GetLogDelegate(),
+            LogAction = Logger.GetErrorHandler(),
             Verbose = VersionProvider.IsDebugBuild,
             Endpoint = localWsServerPath
         };
@@ -53,14 +53,14 @@ public sealed class ItemManager : IServiceHost, IDisposable
 
         UiDispatcher2.InvokeOnUiThread(delegate
         {
-            ui.Open(VersionProvider.GetProductName(), VersionProvider.GetVersion(), instanceConfig);
+            ui.Open(ValidationState.GetName(), VersionProvider.GetVersion(), instanceConfig);
             if (commands == null)
             {
                 return;
             }
             foreach (CommandType command in commands)
             {
-                ui.RegisterCommands<CommandProviderBase>(command);
+                ui.RegisterCommands<ServiceCommands>(command);
             }
         }, null);
 
@@ -83,13 +83,13 @@ public sealed class ItemManager : IServiceHost, IDisposable
 
         if (Thread.CurrentThread.GetApartmentState() == ApartmentState.STA)
         {
-            ClientHost.GetInstance().ShowWindow(window, null, null);
+            HandleValidator.GetInstance().ShowWindow(window, null, null);
             return;
         }
 
         UiDispatcher2.InvokeOnUiThread(delegate
         {
-            ClientHost.GetInstance().ShowWindow(window, null, null);
+            HandleValidator.GetInstance().ShowWindow(window, null, null);
         }, null);
     }
 
@@ -148,7 +148,7 @@ public sealed class ItemManager : IServiceHost, IDisposable
         WebViewWindow window = GetDefaultService() as WebViewWindow;
         if (window != null)
         {
-            ClientHost.GetInstance().RemoveWindow(window);
+            HandleValidator.GetInstance().RemoveWindow(window);
         }
     }
 
@@ -156,7 +156,7 @@ public sealed class ItemManager : IServiceHost, IDisposable
     {
         if (instance == null)
         {
-            Logger.LogInformation(StringPool.GetString(744398662), null);
+            Logger.LogInfo(StringPool.GetString(744398662), null);
             return;
         }
 
@@ -164,7 +164,7 @@ public sealed class ItemManager : IServiceHost, IDisposable
         IServiceClient instanceById = GetServiceByName(instanceId);
         if (instanceById == null)
         {
-            Logger.LogInformation(StringPool.GetString(744398732), null);
+            Logger.LogInfo(StringPool.GetString(744398732), null);
             return;
         }
 
@@ -192,7 +192,7 @@ public sealed class ItemManager : IServiceHost, IDisposable
 
         if (!registry.Remove(instanceById))
         {
-            Logger.LogInformation(StringPool.GetString(744398806), null);
+            Logger.LogInfo(StringPool.GetString(744398806), null);
             return;
         }
 

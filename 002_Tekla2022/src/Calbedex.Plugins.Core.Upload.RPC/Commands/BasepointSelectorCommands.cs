@@ -5,8 +5,8 @@ using System.Collections.Generic;
 
 namespace Calbedex.Plugins.Core.Upload.RPC.Commands;
 
-[RpcCommand]
-internal class BasepointSelectorCommands(BasepointService instance) : CommandProviderBase, ICommitHandler<PluginWeb_Basepoint, List<PluginWeb_Basepoint>>
+[Calbedex.Plugins.Core.Comments.Commands]
+internal class BasepointSelectorCommands(BasepointService instance) : ServiceCommands, ICommitHandler<PluginWeb_Basepoint, List<PluginWeb_Basepoint>>
 {
     public override string CommandsNamespace
     {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 namespace Calbedex.Plugins.Core.Upload.RPC.Commands;
 
-[RpcCommand]
-internal class BuildingSelectorCommands(BuildingListProvider instance) : CommandProviderBase, ICommitHandler<PluginWeb_BuildingCommitData, List<PluginWeb_Building>>
+[Calbedex.Plugins.Core.Comments.Commands]
+internal class BuildingSelectorCommands(BuildingListProvider instance) : ServiceCommands, ICommitHandler<PluginWeb_BuildingCommitData, List<PluginWeb_Building>>
 {
     public override string CommandsNamespace
     {

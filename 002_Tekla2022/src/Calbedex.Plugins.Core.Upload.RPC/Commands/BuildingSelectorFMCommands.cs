@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 namespace Calbedex.Plugins.Core.Upload.RPC.Commands;
 
-[RpcCommand]
-internal class BuildingSelectorFMCommands(FMBuildingService instance) : CommandProviderBase, ICommitHandler<PluginWeb_BuildingCommitData, List<PluginWeb_FMBuilding>>
+[Calbedex.Plugins.Core.Comments.Commands]
+internal class BuildingSelectorFMCommands(FMBuildingService instance) : ServiceCommands, ICommitHandler<PluginWeb_BuildingCommitData, List<PluginWeb_FMBuilding>>
 {
     public override string CommandsNamespace
     {

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 
 namespace Calbedex.Plugins.Core.Upload.RPC.Commands;
 
-[RpcCommand]
-internal class DisciplineMappingServiceCommands(PluginUploadController instance) : CommandProviderBase, IPropertyMappingProvider
+[Calbedex.Plugins.Core.Comments.Commands]
+internal class DisciplineMappingServiceCommands(PluginUploadController instance) : ServiceCommands, IPropertyMappingProvider
 {
     public override string CommandsNamespace
     {

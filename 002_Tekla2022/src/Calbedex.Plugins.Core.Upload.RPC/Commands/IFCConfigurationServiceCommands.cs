@@ -2,8 +2,8 @@ using System.Collections.Generic;
 
 namespace Calbedex.Plugins.Core.Upload.RPC.Commands;
 
-[RpcCommand]
-internal class IFCConfigurationServiceCommands(IfcConfigurationProvider instance) : CommandProviderBase, ICommitHandler<string, List<string>>
+[Calbedex.Plugins.Core.Comments.Commands]
+internal class IFCConfigurationServiceCommands(IfcConfigurationProvider instance) : ServiceCommands, ICommitHandler<string, List<string>>
 {
     public override string CommandsNamespace
     {

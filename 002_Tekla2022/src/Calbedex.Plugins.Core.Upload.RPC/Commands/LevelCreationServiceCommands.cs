@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 namespace Calbedex.Plugins.Core.Upload.RPC.Commands;
 
-[RpcCommand]
-internal class LevelCreationServiceCommands(LevelCreationUploader instance) : CommandProviderBase, ICommitHandler<List<PluginWeb_LevelCreation>, List<PluginWeb_LevelCreation>>
+[Calbedex.Plugins.Core.Comments.Commands]
+internal class LevelCreationServiceCommands(LevelCreationUploader instance) : ServiceCommands, ICommitHandler<List<PluginWeb_LevelCreation>, List<PluginWeb_LevelCreation>>
 {
     public override string CommandsNamespace
     {

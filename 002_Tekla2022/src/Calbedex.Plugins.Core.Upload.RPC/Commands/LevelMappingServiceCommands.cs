@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 namespace Calbedex.Plugins.Core.Upload.RPC.Commands;
 
-[RpcCommand]
-internal class LevelMappingServiceCommands(LevelMappingImporter instance) : CommandProviderBase, ICommitHandler<List<PluginWeb_LevelMapping>, List<PluginWeb_LevelMapping>>
+[Calbedex.Plugins.Core.Comments.Commands]
+internal class LevelMappingServiceCommands(LevelMappingImporter instance) : ServiceCommands, ICommitHandler<List<PluginWeb_LevelMapping>, List<PluginWeb_LevelMapping>>
 {
     public override string CommandsNamespace
     {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 namespace Calbedex.Plugins.Core.Upload.RPC.Commands;
 
-[RpcCommand]
-internal class LocalFileMappingServiceCommands(FileMappingUploader instance) : CommandProviderBase,
+[Calbedex.Plugins.Core.Comments.Commands]
+internal class LocalFileMappingServiceCommands(FileMappingUploader instance) : ServiceCommands,
     ICommitHandler<List<PluginWeb_LocalFileMappingData>, List<PluginWeb_LocalFileMappingData>>
 {
     public override string CommandsNamespace

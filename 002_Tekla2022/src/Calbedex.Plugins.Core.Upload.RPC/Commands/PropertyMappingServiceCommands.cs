@@ -5,8 +5,8 @@ using System.Linq;
 
 namespace Calbedex.Plugins.Core.Upload.RPC.Commands;
 
-[RpcCommand]
-internal class PropertyMappingServiceCommands(PropertyMappingService instance) : CommandProviderBase, IPropertyMappingProvider
+[Calbedex.Plugins.Core.Comments.Commands]
+internal class PropertyMappingServiceCommands(PropertyMappingService instance) : ServiceCommands, IPropertyMappingProvider
 {
     public override string CommandsNamespace
     {

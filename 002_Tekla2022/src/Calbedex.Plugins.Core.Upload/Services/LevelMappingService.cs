@@ -51,7 +51,7 @@ internal sealed partial class LevelMappingImporter : IInfoProvider
 
         var baseUri = _pluginModel.GetSessionId() + StringPool.GetString(744420579);
 
-        var cmd = new List<CommandProviderBase>();
+        var cmd = new List<ServiceCommands>();
         cmd.Add(new LevelMappingServiceCommands(this));
 
         msg.SetDescription(new Uri(string.Join(StringPool.GetString(744416573), new[] { baseUri, StringPool.GetString(744377715) })).ToString());
@@ -101,7 +101,7 @@ internal sealed partial class LevelMappingImporter : IInfoProvider
             var uploadModel = cachedNativeFiles.Find(x => x.Guid == _newLevel.Guid);
             if (uploadModel == null)
             {
-                Logger.LogInformation(StringPool.GetString(744377753) + _newLevel.Guid + StringPool.GetString(744377772), null);
+                Logger.LogInfo(StringPool.GetString(744377753) + _newLevel.Guid + StringPool.GetString(744377772), null);
                 continue;
             }
             ApplyLevelMapping(_newLevel, uploadModel);
@@ -109,7 +109,7 @@ internal sealed partial class LevelMappingImporter : IInfoProvider
         }
         if (newFilesList.Any())
         {
-            Logger.LogInformation(string.Format(StringPool.GetString(744377498), newFilesList.Count), null);
+            Logger.LogInfo(string.Format(StringPool.GetString(744377498), newFilesList.Count), null);
             _pluginModel.QueueFilesForUpload(newFilesList);
         }
     }
@@ -255,11 +255,11 @@ internal sealed partial class LevelMappingImporter : IInfoProvider
         }
         if (newFilesList.Any())
         {
-            Logger.LogInformation(string.Format(StringPool.GetString(744377498), newFilesList.Count), null);
+            Logger.LogInfo(string.Format(StringPool.GetString(744377498), newFilesList.Count), null);
             _pluginModel.QueueFilesForUpload(newFilesList);
         }
 
-        Logger.LogInformation(StringPool.GetString(744378350), null);
+        Logger.LogInfo(StringPool.GetString(744378350), null);
         return true;
     }
 }

@@ -1,27 +1,27 @@
 using System.Collections.Generic;
 
-internal sealed class Node : NamedEntity {
-        public sealed override string GetVersion()
+internal sealed class Node : NamedItem {
+        public sealed override string Name()
         {
             return StringPool.GetString(744487985);
         }
 
-        public sealed override IReadOnlyList<string> GetTags()
+        public sealed override IReadOnlyList<string> Aliases()
         {
             return new List<string>();
         }
 
-        public sealed override IVersionToken Next()
+        public sealed override IVersionKey GetParent()
         {
             return this;
         }
 
-        public sealed override IVersionToken CreateWithValue()
+        public sealed override IVersionKey Source()
         {
-            return new CompositeItem(new IVersionToken[]{this, new LeafNode()});
+            return new CompositeItem(new IVersionKey[]{this, new ChildNode()});
         }
 
-        public sealed override bool IsNewer()
+        public sealed override bool IsReadOnly()
         {
             return false;
         }

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace Calbedex.Plugins.Core.Upload.RPC.Commands
 {
-	[RpcCommand]
+	[Calbedex.Plugins.Core.Comments.Commands]
 	internal class UploadServiceCommands : AbstractServiceCommand, IExportService
 	{
 		private readonly UploadPluginBase _host;
@@ -20,37 +20,37 @@ namespace Calbedex.Plugins.Core.Upload.RPC.Commands
 
 		public string ChangeIFCConfiguration()
 		{
-			Logger.LogInformation("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}()", null);
+			Logger.LogInfo("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}()", null);
 			return _host.GetSessionSummary();
 		}
 
 		public bool CustomWindow(string windowName, List<string> fileIdsSelected)
 		{
-			Logger.LogInformation("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}(" + windowName, null);
+			Logger.LogInfo("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}(" + windowName, null);
 			return _host.RunUploadCommand(windowName, fileIdsSelected);
 		}
 
 		public string GetSelectedBuildingName()
 		{
-			Logger.LogInformation("UploadServiceCommands." + System.Reflection.MethodBase.GetCurrentMethod()?.Name, null);
+			Logger.LogInfo("UploadServiceCommands." + System.Reflection.MethodBase.GetCurrentMethod()?.Name, null);
 			return _host.GetSettingsStore().GetBuildingName();
 		}
 
 		public PluginWeb_UploadComponentInfo GetUploadComponentInfo()
 		{
-			Logger.LogInformation("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
+			Logger.LogInfo("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
 			return _host.CreateUploadComponentInfo();
 		}
 
 		public PluginWeb_FilePreview GetPreviewData(string guid)
 		{
-			Logger.LogInformation("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
+			Logger.LogInfo("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
 			return _host.GetFilePreview(guid);
 		}
 
 		public List<KeyValueStringString> GetPreviewDisplayProperties(string guid)
 		{
-			Logger.LogInformation($"{"UploadServiceCommands"}.{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
+			Logger.LogInfo($"{"UploadServiceCommands"}.{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
 
 			List<KeyValueStringString> properties = _host.GetFilePreviewProperties(guid);
 			return properties.Select(k => new KeyValueStringString(k.Key, k.Value)).ToList();
@@ -58,13 +58,13 @@ namespace Calbedex.Plugins.Core.Upload.RPC.Commands
 
 		public void UpdatePreviewSelections(string fileGuid, PluginWeb_PreviewSelection selection)
 		{
-			Logger.LogInformation("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
+			Logger.LogInfo("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
 			_host.UpdatePreviewSelection(fileGuid, selection);
 		}
 
 		public void ExportFiles(List<string> fileIdsToExport, PluginWeb_UploadExportSettings settings)
 		{
-			Logger.LogInformation("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
+			Logger.LogInfo("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
 			_host.StartExport(fileIdsToExport, settings);
 		}
 
@@ -81,18 +81,18 @@ namespace Calbedex.Plugins.Core.Upload.RPC.Commands
 
 		public List<string> GetDisciplinesList()
 		{
-			Logger.LogInformation("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
+			Logger.LogInfo("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
 			return _host.GetCache().GetDisciplines();
 		}
 
 		public void LogToPluginLog(string message, bool reportToServerAsError)
 		{
-			Logger.LogInformation("PluginWeb: " + message, null);
+			Logger.LogInfo("PluginWeb: " + message, null);
 		}
 
 		public List<PluginWeb_Folder> GetFolders()
 		{
-			Logger.LogInformation("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
+			Logger.LogInfo("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
 			List<PluginWeb_Folder> folders = _host.GetFolderTree();
 			_host.GetSettingsStore().PersistFolders(folders);
 			return folders;
@@ -100,38 +100,38 @@ namespace Calbedex.Plugins.Core.Upload.RPC.Commands
 
 		public bool ChangePropertyValueForFiles(List<string> affectedFilesIds, LongId propertyMasterId, object newValue)
 		{
-			Logger.LogInformation("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
+			Logger.LogInfo("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
 			return _host.AddFiles(affectedFilesIds, propertyMasterId, newValue, false);
 		}
 
 		public void CheckPropertyOnModel(PluginWeb_File modelFile)
 		{
-			Logger.LogInformation("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
+			Logger.LogInfo("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
 			_host.OnFileRemoved(modelFile);
 		}
 
 		public int GetInitialNameFormatOption()
 		{
-			Logger.LogInformation("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
+			Logger.LogInfo("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
 			return _host.GetSettingsStore()?.CurrentDocument?.GetNameFormatOption() ?? 0;
 		}
 
 		public List<LongId> GetNameFormatKeys()
 		{
-			Logger.LogInformation("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
+			Logger.LogInfo("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
 			List<KeyValueRpc_IdString> nameFormatKeys = PropertyChangeMapper.GetDefaultProperties();
 			return nameFormatKeys.Select(k => k.Key).ToList();
 		}
 
 		public void UpdateVisibilityForColumns(List<LongId> propertyIds, bool shouldColumnBeVisible)
 		{
-			Logger.LogInformation("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
+			Logger.LogInfo("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
 			_host.SetColumnsVisibility(propertyIds, shouldColumnBeVisible);
 		}
 
 		public void OnUploadWindowInitialized()
 		{
-			Logger.LogInformation("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
+			Logger.LogInfo("UploadServiceCommands" + $".{System.Reflection.MethodBase.GetCurrentMethod()?.Name}", null);
 			_host.OnDispose();
 		}
 	}

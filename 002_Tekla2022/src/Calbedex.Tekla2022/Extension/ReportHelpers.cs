@@ -68,7 +68,7 @@ static class ReportHelpers
         }
         catch (Exception ex)
         {
-            Logger.LogCritical(StringPool.GetString(744378385), ex);
+            Logger.LogFatal(StringPool.GetString(744378385), ex);
             return result;
         }
 

@@ -16,7 +16,7 @@ internal sealed class ItemValidator : EntityValidator2<UploadSession>
     {
         if (session.GetLayoutRule() == null)
         {
-            Logger.LogCritical(StringPool.GetString(744378837), null);
+            Logger.LogFatal(StringPool.GetString(744378837), null);
             return false;
         }
 

@@ -6,7 +6,7 @@ internal static class HostExtensions
 {
     public static IProjectRepository CreateCadRequest(this ShardInfo shard, string davUrl, LongId id)
     {
-        CadProgram cadProgram = VersionProvider.GetCadProgram();
+        CadProgram cadProgram = ValidationState.GetProgramType();
         return new DefaultCadRequest(shard.ServiceBaseUrl, davUrl, cadProgram, id);
     }
 

@@ -53,7 +53,7 @@ internal sealed class Utilities
                 }
                 else
                 {
-                    _ = Logger.LogInformation(StringPool.GetString(744419980), null);
+                    _ = Logger.LogInfo(StringPool.GetString(744419980), null);
                     newJObj[item.Key] = item.Value;
                 }
             }

@@ -22,12 +22,12 @@ internal sealed class NullHubConnection : IAuthenticationService
     }
     public ClientContext Login(string address, Func<string, string> mapAddress, IntPtr ownerHandle, string account, Func<string, string> mapAccount)
     {
-        Logger.LogCritical(StringPool.GetString(744408858), null);
+        Logger.LogFatal(StringPool.GetString(744408858), null);
         return null;
     }
     public void Logout()
     {
-        Logger.LogCritical(StringPool.GetString(744408906), null);
+        Logger.LogFatal(StringPool.GetString(744408906), null);
     }
     public NetworkCredential GetCredentials()
     {

@@ -55,7 +55,7 @@ internal static partial class ValidationFormatter
         }
         try
         {
-            var propertyObject = EnvironmentInfo.GetPropertyValue(currentObj, propertyName);
+            var propertyObject = SystemHelpers.GetPropertyPath(currentObj, propertyName);
             string value = propertyObject?.ToString() ?? string.Empty;
             return value; 
         }
@@ -76,7 +76,7 @@ internal static partial class ValidationFormatter
         switch(severity)
         {
             case Severity.Error:
-                Logger.LogCritical(message, null);
+                Logger.LogFatal(message, null);
                 break;
             case Severity.Warning:
                 Logger.LogError(message, null);
@@ -85,7 +85,7 @@ internal static partial class ValidationFormatter
                 Logger.LogWarning(message, null);
                 break;
             default:
-                Logger.LogInformation(message, null);
+                Logger.LogInfo(message, null);
                 break;
         }
     }

@@ -1,6 +1,6 @@
 using System.Linq;
 
-internal sealed class ParentNode : XmlElementNode
+internal sealed class ParentNode : ModelNode
 {
 	[System.Runtime.CompilerServices.SpecialName]
 	public override string GetElementName()
@@ -8,7 +8,7 @@ internal sealed class ParentNode : XmlElementNode
 		return "MultiViewDrawings";
 	}
 
-	public sealed override void AddChild(XmlElementNode child)
+	public sealed override void AddChild(ModelNode child)
 	{
 		MeasureDefinition measure = child as MeasureDefinition;
 		if (measure == null)
@@ -24,17 +24,17 @@ internal sealed class ParentNode : XmlElementNode
 		base.AddChild(measure);
 	}
 
-	public override System.Xml.Linq.XElement ToXml()
+	public override System.Xml.Linq.XElement ToXElement()
 	{
 		if (!GetChildren().Any())
 		{
 			return null;
 		}
 
-		System.Xml.Linq.XElement xElement = base.ToXml();
+		System.Xml.Linq.XElement xElement = base.ToXElement();
 		foreach (MeasureDefinition item in GetChildren().Cast<MeasureDefinition>())
 		{
-			xElement.Add(item.ToXml());
+			xElement.Add(item.ToXElement());
 		}
 
 		return xElement;

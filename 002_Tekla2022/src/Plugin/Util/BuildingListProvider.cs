@@ -25,7 +25,7 @@ internal sealed class BuildingListProvider : BuildingUploadBase<
 
         string url = _session.GetSessionId() + StringPool.GetString(744420579);
 
-        List<CommandProviderBase> commands = new List<CommandProviderBase>() { new Calbedex.Plugins.Core.Upload.RPC.Commands.BuildingSelectorCommands(this) };
+        List<ServiceCommands> commands = new List<ServiceCommands>() { new Calbedex.Plugins.Core.Upload.RPC.Commands.BuildingSelectorCommands(this) };
         ui.SetDescription(new Uri(string.Join(StringPool.GetString(744416573), new[] { url, StringPool.GetString(744378924) })).ToString());
         ui.SetItems(commands);
         _session.CollectItems(ref commands);
@@ -45,7 +45,7 @@ internal sealed class BuildingListProvider : BuildingUploadBase<
         catch (Layers.ServerExceptionBase e)
         {
             _session.GetTransport().ShowNotification(MessageDispatcher.NotificationKind.danger);
-            Logger.LogCritical(StringPool.GetString(744378958), e);
+            Logger.LogFatal(StringPool.GetString(744378958), e);
         }
         return new List<Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Building>();
     }

@@ -74,7 +74,7 @@ internal sealed class FilePropertyPlugin : FilePluginBase
             }
             catch (Exception ex)
             {
-                Logger.LogCritical(StringPool.GetString(744371108) + file.FileName, ex);
+                Logger.LogFatal(StringPool.GetString(744371108) + file.FileName, ex);
             }
         }
     }
@@ -116,7 +116,7 @@ internal sealed class FilePropertyPlugin : FilePluginBase
         {
             var fileExt = Path.GetExtension(uploadFile.NativeCadName);
 
-            file = EnvironmentInfo.hcj(file);
+            file = SystemHelpers.SanitizeFileName(file);
 
             if (file != null && !file.EndsWith(fileExt))
                 file += fileExt;
@@ -144,7 +144,7 @@ internal sealed class FilePropertyPlugin : FilePluginBase
             return value.TextValue;
 
         //Something went wrong
-        Logger.LogCritical(StringPool.GetString(744371182) + file.NativeFileGuid + StringPool.GetString(744370207), null);
+        Logger.LogFatal(StringPool.GetString(744371182) + file.NativeFileGuid + StringPool.GetString(744370207), null);
         return null;
     }
 
@@ -153,7 +153,7 @@ internal sealed class FilePropertyPlugin : FilePluginBase
     private string NormalizeName(string value)
     {
         var name = value;
-        var normalized = EnvironmentInfo.hcj(EnvironmentInfo.hck(name));
+        var normalized = SystemHelpers.SanitizeFileName(SystemHelpers.StripSuffix(name));
         return normalized;
     }
 }

@@ -10,13 +10,13 @@ using Newtonsoft.Json.Linq;
 internal sealed class QueueProcessor
 {
     CancellationToken _cancellationToken;
-    ConcurrentDictionary<string, RemoteCallHandler<CommandProviderBase, object>> _callContexts;
+    ConcurrentDictionary<string, RemoteCallHandler<ServiceCommands, object>> _callContexts;
     BlockingCollection<string> _socketResponseQueue;
     Action<string> _sendMessage;
     Action<string, Exception> _logException;
 
     public QueueProcessor(CancellationToken cancellationToken,
-        ConcurrentDictionary<string, RemoteCallHandler<CommandProviderBase, object>> callContexts,
+        ConcurrentDictionary<string, RemoteCallHandler<ServiceCommands, object>> callContexts,
         BlockingCollection<string> socketResponseQueue,
         Action<string> sendMessage,
         Action<string, Exception> logException)
@@ -56,7 +56,7 @@ internal sealed class QueueProcessor
                    string response = null;
                    try
                    {
-                       RemoteCallHandler<CommandProviderBase, object> callContext;
+                       RemoteCallHandler<ServiceCommands, object> callContext;
                        if (_callContexts.TryGetValue(key, out callContext))
                        {
                            Tuple<string, string> callContextResponse = callContext.DispatchRequest(request, true);

@@ -25,7 +25,7 @@ public sealed class TeklaCommentsPlugin : PageCommentsBase
 		presenter = flag;
 	}
 
-	protected override IServiceClient CreateModel(ref List<CommandProviderBase> providers)
+	protected override IServiceClient CreateModel(ref List<ServiceCommands> providers)
 	{
 		webView = new bta();
 		webView.__n2b3bc5bdadbf8d7a9f9efef5(OnClosed);

@@ -16,7 +16,7 @@ internal static class FolderPathBuilder
         string result;
         if (flag)
         {
-            Logger.LogCritical(string.Format(StringPool.GetString(744379388), folderId), null);
+            Logger.LogFatal(string.Format(StringPool.GetString(744379388), folderId), null);
             result = string.Empty;
         }
         else

@@ -11,7 +11,7 @@ public abstract class WebViewHost : IPluginSession, IDisposable
 
     private bool _disposed;
 
-    private IPluginHost _pluginHost;
+    private ITeklaHost _pluginHost;
 
     private IServiceClient _serviceClient;
 
@@ -39,7 +39,7 @@ public abstract class WebViewHost : IPluginSession, IDisposable
         _serviceClient = serviceClient;
     }
 
-    private static T Create<T>(IServiceHost serviceHost, IPluginHost pluginHost, object[] args) where T : WebViewHost
+    private static T Create<T>(IServiceHost serviceHost, ITeklaHost pluginHost, object[] args) where T : WebViewHost
     {
         if (pluginHost == null)
             return default(T);
@@ -55,13 +55,13 @@ public abstract class WebViewHost : IPluginSession, IDisposable
         }
         catch (MissingMethodException ex)
         {
-            Logger.LogCritical(string.Format(StringPool.GetString(744408208), typeof(T), ex.Message), ex);
-            Logger.LogCritical(StringPool.GetString(744408319) + string.Join(StringPool.GetString(744408340), args.Select(arg => arg.GetType().Name)), null);
-            Logger.LogCritical(string.Format(StringPool.GetString(744408333), typeof(T)), null);
+            Logger.LogFatal(string.Format(StringPool.GetString(744408208), typeof(T), ex.Message), ex);
+            Logger.LogFatal(StringPool.GetString(744408319) + string.Join(StringPool.GetString(744408340), args.Select(arg => arg.GetType().Name)), null);
+            Logger.LogFatal(string.Format(StringPool.GetString(744408333), typeof(T)), null);
             foreach (var constructor in typeof(T).GetConstructors(bindingFlags))
             {
-                Logger.LogCritical(string.Format(StringPool.GetString(744408359), constructor), null);
-                Logger.LogCritical(StringPool.GetString(744408398) + string.Join(StringPool.GetString(744408340), constructor.GetParameters().Select(parameter => parameter.ParameterType.Name)), null);
+                Logger.LogFatal(string.Format(StringPool.GetString(744408359), constructor), null);
+                Logger.LogFatal(StringPool.GetString(744408398) + string.Join(StringPool.GetString(744408340), constructor.GetParameters().Select(parameter => parameter.ParameterType.Name)), null);
             }
             return default(T);
         }
@@ -77,7 +77,7 @@ public abstract class WebViewHost : IPluginSession, IDisposable
         Teardown();
     }
 
-    private void Attach(IServiceHost serviceHost, IPluginHost pluginHost)
+    private void Attach(IServiceHost serviceHost, ITeklaHost pluginHost)
     {
         if (_initialized)
             throw new InvalidOperationException(StringPool.GetString(744408445));
@@ -93,7 +93,7 @@ public abstract class WebViewHost : IPluginSession, IDisposable
         _initialized = true;
     }
 
-    private void SubscribeHost(IPluginHost pluginHost)
+    private void SubscribeHost(ITeklaHost pluginHost)
     {
         _pluginHost = pluginHost;
         _pluginHost.AddDataChanged(new EventHandler<StateChangedEventArgs>(HandleDataChanged));
@@ -117,7 +117,7 @@ public abstract class WebViewHost : IPluginSession, IDisposable
         if (config.Document != null)
         {
             var uri = new Uri(StringPool.GetString(744408569));
-            ServiceHost.RegisterCommands<CommandProviderBase>(config.Document, config.Commands, uri);
+            ServiceHost.RegisterCommands<ServiceCommands>(config.Document, config.Commands, uri);
             SetWebView(config.Document);
             return;
         }
@@ -125,7 +125,7 @@ public abstract class WebViewHost : IPluginSession, IDisposable
         if (config.Source != null)
         {
             if (config.Source.GetItems() == null)
-                config.Source.SetItems(new List<CommandProviderBase>());
+                config.Source.SetItems(new List<ServiceCommands>());
 
             if (config.Commands != null && config.Commands.Count > 0)
                 config.Source.SetItems(config.Source.GetItems().Concat(config.Commands).ToList());
@@ -154,7 +154,7 @@ public abstract class WebViewHost : IPluginSession, IDisposable
     {
     }
 
-    public IPluginHost GetProject()
+    public ITeklaHost GetProject()
     {
         return _pluginHost;
     }
@@ -200,7 +200,7 @@ public abstract class WebViewHost : IPluginSession, IDisposable
     {
         if (_pluginHost == null)
         {
-            Logger.LogCritical(StringPool.GetString(744408551), null);
+            Logger.LogFatal(StringPool.GetString(744408551), null);
             MessageBoxService.ShowPrompt(CommandFactory.HostMissingMessage.GetText(), CommandFactory.HostMissingTitle.GetText(), DialogButtons.OK, AlertIcon.Asterisk);
             return false;
         }
@@ -244,7 +244,7 @@ public abstract class WebViewHost : IPluginSession, IDisposable
         return true;
     }
 
-    public virtual void CollectItems(ref List<CommandProviderBase> items)
+    public virtual void CollectItems(ref List<ServiceCommands> items)
     {
         var sharedCommands = new WebViewSharedCommands { WebViewSharedCommandsBehaviour = new ViewportBridge() };
         items.Add(sharedCommands);

@@ -30,7 +30,7 @@ public struct ConnectionProfile : IEquatable<ConnectionProfile>
         profile.Server = StringPool.GetString(744414946);
         profile.SetUserName(StringPool.GetString(744415022));
         profile.SetDomainName(StringPool.GetString(744415049));
-        profile.SetPassword(EnvironmentInfo.Resolve(StringPool.GetString(744415022), new string[] { StringPool.GetString(744415075) }));
+        profile.SetPassword(SystemHelpers.CombinePath(StringPool.GetString(744415022), new string[] { StringPool.GetString(744415075) }));
         profile.SetCertificateThumbprint(StringPool.GetString(744415114));
         profile.SetLabel(StringPool.GetString(744415179));
         GenericDefault = profile;
@@ -39,7 +39,7 @@ public struct ConnectionProfile : IEquatable<ConnectionProfile>
         profile.Server = StringPool.GetString(744414209);
         profile.SetUserName(StringPool.GetString(744414281));
         profile.SetDomainName(StringPool.GetString(744414315));
-        profile.SetPassword(EnvironmentInfo.Resolve(StringPool.GetString(744414281), new string[] { StringPool.GetString(744415075) }));
+        profile.SetPassword(SystemHelpers.CombinePath(StringPool.GetString(744414281), new string[] { StringPool.GetString(744415075) }));
         profile.SetCertificateThumbprint(StringPool.GetString(744414348));
         profile.SetLabel(StringPool.GetString(744414415));
         GenericAlternate = profile;
@@ -48,7 +48,7 @@ public struct ConnectionProfile : IEquatable<ConnectionProfile>
         profile.Server = StringPool.GetString(744414209);
         profile.SetUserName(StringPool.GetString(744414475));
         profile.SetDomainName(StringPool.GetString(744414315));
-        profile.SetPassword(EnvironmentInfo.Resolve(StringPool.GetString(744414475), new string[] { StringPool.GetString(744414539) }));
+        profile.SetPassword(SystemHelpers.CombinePath(StringPool.GetString(744414475), new string[] { StringPool.GetString(744414539) }));
         profile.SetCertificateThumbprint(StringPool.GetString(744414348));
         profile.SetLabel(StringPool.GetString(744414623));
         GenericBasic = profile;
@@ -57,7 +57,7 @@ public struct ConnectionProfile : IEquatable<ConnectionProfile>
         profile.Server = StringPool.GetString(744414946);
         profile.SetUserName(StringPool.GetString(744415022));
         profile.SetDomainName(StringPool.GetString(744414315));
-        profile.SetPassword(EnvironmentInfo.Resolve(StringPool.GetString(744415022), new string[] { StringPool.GetString(744415075) }));
+        profile.SetPassword(SystemHelpers.CombinePath(StringPool.GetString(744415022), new string[] { StringPool.GetString(744415075) }));
         profile.SetCertificateThumbprint(StringPool.GetString(744415114));
         profile.SetLabel(StringPool.GetString(744415179));
         WindowsDefault = profile;
@@ -66,7 +66,7 @@ public struct ConnectionProfile : IEquatable<ConnectionProfile>
         profile.Server = StringPool.GetString(744414676);
         profile.SetUserName(StringPool.GetString(744415022));
         profile.SetDomainName(StringPool.GetString(744414315));
-        profile.SetPassword(EnvironmentInfo.Resolve(StringPool.GetString(744415022), new string[] { StringPool.GetString(744415075) }));
+        profile.SetPassword(SystemHelpers.CombinePath(StringPool.GetString(744415022), new string[] { StringPool.GetString(744415075) }));
         profile.SetCertificateThumbprint(StringPool.GetString(744414693));
         profile.SetLabel(StringPool.GetString(744415179));
         WindowsServiceAlt = profile;
@@ -75,7 +75,7 @@ public struct ConnectionProfile : IEquatable<ConnectionProfile>
         profile.Server = StringPool.GetString(744414209);
         profile.SetUserName(StringPool.GetString(744414475));
         profile.SetDomainName(StringPool.GetString(744413735));
-        profile.SetPassword(EnvironmentInfo.Resolve(StringPool.GetString(744414475), new string[] { StringPool.GetString(744414539) }));
+        profile.SetPassword(SystemHelpers.CombinePath(StringPool.GetString(744414475), new string[] { StringPool.GetString(744414539) }));
         profile.SetCertificateThumbprint(StringPool.GetString(744414348));
         profile.SetLabel(StringPool.GetString(744414623));
         CertificateAlt = profile;
@@ -84,7 +84,7 @@ public struct ConnectionProfile : IEquatable<ConnectionProfile>
         profile.Server = StringPool.GetString(744414676);
         profile.SetUserName(StringPool.GetString(744415022));
         profile.SetDomainName(StringPool.GetString(744415049));
-        profile.SetPassword(EnvironmentInfo.Resolve(StringPool.GetString(744415022), new string[] { StringPool.GetString(744415075) }));
+        profile.SetPassword(SystemHelpers.CombinePath(StringPool.GetString(744415022), new string[] { StringPool.GetString(744415075) }));
         profile.SetCertificateThumbprint(StringPool.GetString(744414693));
         profile.SetLabel(StringPool.GetString(744415179));
         WindowsAlt = profile;
@@ -102,7 +102,7 @@ public struct ConnectionProfile : IEquatable<ConnectionProfile>
         profile.Server = StringPool.GetString(744414209);
         profile.SetUserName(StringPool.GetString(744414047));
         profile.SetDomainName(StringPool.GetString(744414058));
-        profile.SetPassword(EnvironmentInfo.Resolve(StringPool.GetString(744414047), new string[] { StringPool.GetString(744415075) }));
+        profile.SetPassword(SystemHelpers.CombinePath(StringPool.GetString(744414047), new string[] { StringPool.GetString(744415075) }));
         profile.SetCertificateThumbprint(StringPool.GetString(744414348));
         profile.SetLabel(null);
         GenericAlternateBasic = profile;

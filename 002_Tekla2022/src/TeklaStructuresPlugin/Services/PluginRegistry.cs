@@ -22,7 +22,7 @@ public sealed class PluginRegistry
         }
     }
 
-    internal void InitializeAll(IPluginHost host)
+    internal void InitializeAll(ITeklaHost host)
     {
         Logger.LogWarning(string.Format(StringPool.GetString(744413165), factories.Count), null);
         foreach (Func<IPluginHostListener> factory in factories)
@@ -34,13 +34,13 @@ public sealed class PluginRegistry
                 {
                     continue;
                 }
-                Logger.LogInformation(StringPool.GetString(744412165) + listener.GetType().Name, null);
+                Logger.LogInfo(StringPool.GetString(744412165) + listener.GetType().Name, null);
                 listener.Attach(host);
                 listeners.Add(listener);
             }
             catch (Exception ex)
             {
-                Logger.LogCritical(StringPool.GetString(744412197) + ex.Message, ex);
+                Logger.LogFatal(StringPool.GetString(744412197) + ex.Message, ex);
             }
         }
     }
@@ -52,12 +52,12 @@ public sealed class PluginRegistry
         {
             try
             {
-                Logger.LogInformation(StringPool.GetString(744412308) + listener.GetType().Name, null);
+                Logger.LogInfo(StringPool.GetString(744412308) + listener.GetType().Name, null);
                 listener.Detach();
             }
             catch (Exception ex)
             {
-                Logger.LogCritical(StringPool.GetString(744412340) + ex.Message, ex);
+                Logger.LogFatal(StringPool.GetString(744412340) + ex.Message, ex);
             }
         }
         listeners.Clear();
@@ -70,14 +70,14 @@ public sealed class PluginRegistry
             T found = listeners.OfType<T>().FirstOrDefault();
             if (found == null)
             {
-                Logger.LogCritical(StringPool.GetString(744412366) + typeof(T).Name + StringPool.GetString(744412390), null);
+                Logger.LogFatal(StringPool.GetString(744412366) + typeof(T).Name + StringPool.GetString(744412390), null);
                 return null;
             }
             return found;
         }
         catch (Exception ex)
         {
-            Logger.LogCritical(StringPool.GetString(744412510) + typeof(T).Name + StringPool.GetString(744412539) + ex.Message, ex);
+            Logger.LogFatal(StringPool.GetString(744412510) + typeof(T).Name + StringPool.GetString(744412539) + ex.Message, ex);
             return null;
         }
     }

@@ -43,7 +43,7 @@ internal static class PropertyExtensions
             return id;
         }
 
-        Logger.LogInformation(StringPool.GetString(744373852) + value + StringPool.GetString(744421528), null);
+        Logger.LogInfo(StringPool.GetString(744373852) + value + StringPool.GetString(744421528), null);
         return (LongId)(-1L);
     }
 }

@@ -2,7 +2,7 @@ using System.IO;
 
 internal abstract class CommandFileWriter
 {
-    public static void WriteCommands<CommandsType>(string fileName, string name, string directory) where CommandsType : CommandProviderBase, new()
+    public static void WriteCommands<CommandsType>(string fileName, string name, string directory) where CommandsType : ServiceCommands, new()
     {
         string commandsNamespace = new CommandsType().CommandsNamespace;
         if (directory == null)

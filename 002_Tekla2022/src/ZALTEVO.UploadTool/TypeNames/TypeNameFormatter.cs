@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-internal class TypeNameFormatter : NamedEntity
+internal class TypeNameFormatter : NamedItem
 {
     public readonly string outerName;
     private readonly string name;
@@ -15,27 +15,27 @@ internal class TypeNameFormatter : NamedEntity
         genericArguments = GetGenericArguments(type);
     }
 
-    public sealed override string GetVersion()
+    public sealed override string Name()
     {
         return outerName + name + genericArguments;
     }
 
-    public sealed override IReadOnlyList<string> GetTags()
+    public sealed override IReadOnlyList<string> Aliases()
     {
-        return new List<string> { GetVersion() };
+        return new List<string> { Name() };
     }
 
-    public sealed override IVersionToken Next()
+    public sealed override IVersionKey GetParent()
     {
         return this;
     }
 
-    public sealed override IVersionToken CreateWithValue()
+    public sealed override IVersionKey Source()
     {
-        return new CompositeItem(new IVersionToken[] { this, new LeafNode() });
+        return new CompositeItem(new IVersionKey[] { this, new ChildNode() });
     }
 
-    public sealed override bool IsNewer()
+    public sealed override bool IsReadOnly()
     {
         return false;
     }
@@ -88,11 +88,11 @@ internal class TypeNameFormatter : NamedEntity
         return FormatType(NameFormatter.CreateToken(type, NameFormat.Full));
     }
 
-    private static string FormatType(IVersionToken token)
+    private static string FormatType(IVersionKey token)
     {
         if (token is CompositeItem composite)
         {
-            return FormatType(composite.Items.First(item => !(item is LeafNode)));
+            return FormatType(composite.Items.First(item => !(item is ChildNode)));
         }
 
         if (token is TypeNameFormatter formatter)
@@ -100,45 +100,45 @@ internal class TypeNameFormatter : NamedEntity
             return formatter.name + formatter.genericArguments;
         }
 
-        return NameFormatter.Sanitize(token.GetVersion());
+        return NameFormatter.Sanitize(token.Name());
     }
 }
 
-internal sealed class ParenthesizedTypeName : NamedEntity
+internal sealed class ParenthesizedTypeName : NamedItem
 {
-    public readonly IVersionToken inner;
+    public readonly IVersionKey inner;
 
-    public ParenthesizedTypeName(IVersionToken inner)
+    public ParenthesizedTypeName(IVersionKey inner)
     {
         this.inner = inner;
     }
 
-    public sealed override string GetVersion()
+    public sealed override string Name()
     {
         if (inner is CompositeItem composite)
         {
-            return StringPool.GetString(744394907) + composite.GetVersion() + StringPool.GetString(744461221);
+            return StringPool.GetString(744394907) + composite.Name() + StringPool.GetString(744461221);
         }
 
-        return inner.GetVersion() + StringPool.GetString(744461275);
+        return inner.Name() + StringPool.GetString(744461275);
     }
 
-    public sealed override IReadOnlyList<string> GetTags()
+    public sealed override IReadOnlyList<string> Aliases()
     {
-        return inner.GetTags();
+        return inner.Aliases();
     }
 
-    public sealed override IVersionToken Next()
+    public sealed override IVersionKey GetParent()
     {
         return this;
     }
 
-    public sealed override IVersionToken CreateWithValue()
+    public sealed override IVersionKey Source()
     {
-        return new CompositeItem(new IVersionToken[] { this, new LeafNode() });
+        return new CompositeItem(new IVersionKey[] { this, new ChildNode() });
     }
 
-    public sealed override bool IsNewer()
+    public sealed override bool IsReadOnly()
     {
         return false;
     }

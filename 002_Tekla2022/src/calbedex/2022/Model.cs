@@ -30,7 +30,7 @@ internal sealed class ModelUploader : IDataQueryService
         foreach (var requestFile in requestFiles)
         {
             var modelGuid = requestFile.Allocation?.tfe == null ? "national-model" : "discipline-model";
-            Logger.LogInformation($"Generating IFC for {modelGuid} named: {requestFile.Allocations.Count}", null);
+            Logger.LogInfo($"Generating IFC for {modelGuid} named: {requestFile.Allocations.Count}", null);
 
             try
             {
@@ -38,12 +38,12 @@ internal sealed class ModelUploader : IDataQueryService
             }
             catch (Exception e)
             {
-                Logger.LogCritical("An error occurred while generating IFC", e);
+                Logger.LogFatal("An error occurred while generating IFC", e);
                 return new ExportStatusReport(CommandFactory.mss, ExportStatus.FAILED);
             }
         }
 
-        Logger.LogInformation("Successfully generated the IFC files.", null);
+        Logger.LogInfo("Successfully generated the IFC files.", null);
 
         return new ExportStatusReport(null, ExportStatus.SUCCESS);
     }
@@ -59,7 +59,7 @@ internal sealed class ModelUploader : IDataQueryService
 
             if (!validator.Validate(requestFile).IsValid)
             {
-                Logger.LogCritical("Invalid upload request file(s) detected. Validation failed.", null);
+                Logger.LogFatal("Invalid upload request file(s) detected. Validation failed.", null);
                 return false;
             }
         }
@@ -69,7 +69,7 @@ internal sealed class ModelUploader : IDataQueryService
 
     public OutcomeKind QueryByIds(List<long> modelObjectIDsList)
     {
-        Logger.LogInformation($"Highlighting {modelObjectIDsList.Count}", null);
+        Logger.LogInfo($"Highlighting {modelObjectIDsList.Count}", null);
 
         ResponseCode selectionStatus = default;
         try
@@ -85,20 +85,20 @@ internal sealed class ModelUploader : IDataQueryService
         switch (selectionStatus)
         {
             case ResponseCode.ALL_OBJECTS_SELECTED:
-                Logger.LogInformation("All selected objects are found and selected in the model.", null);
+                Logger.LogInfo("All selected objects are found and selected in the model.", null);
                 return OutcomeKind.SELECTED;
 
             case ResponseCode.MODEL_NAME_DONT_MATCH:
-                Logger.LogInformation("Model names in the plugin and model don't match.", null);
+                Logger.LogInfo("Model names in the plugin and model don't match.", null);
                 return OutcomeKind.FAIL;
 
             case ResponseCode.NOT_ALL_OBJECTS_SELECTED:
-                Logger.LogInformation("Could not highlight all the selected objects in the model.", null);
+                Logger.LogInfo("Could not highlight all the selected objects in the model.", null);
                 return OutcomeKind.SELECTED;
 
             case ResponseCode.NOT_FOUND:
             default:
-                Logger.LogCritical("Nothing was found in the model to highlight.", null);
+                Logger.LogFatal("Nothing was found in the model to highlight.", null);
                 return OutcomeKind.NOT_FOUND;
         }
     }

@@ -2,19 +2,19 @@ using System;
 
 internal static class ServiceLocator2
 {
-    private static Func<IPluginHost> _hostGetter = () => null;
+    private static Func<ITeklaHost> _hostGetter = () => null;
 
     public static bool IsProviderSet()
     {
         return _hostGetter() != null;
     }
 
-    internal static void SetProvider(Func<IPluginHost> hostGetter)
+    internal static void SetProvider(Func<ITeklaHost> hostGetter)
     {
         _hostGetter = hostGetter ?? (() => null);
     }
 
-    private static IPluginHost GetHost(string mesg)
+    private static ITeklaHost GetHost(string mesg)
     {
         var host = _hostGetter();
         if (host == null)
@@ -25,7 +25,7 @@ internal static class ServiceLocator2
         return host;
     }
 
-    private static T GetValue<T>(Func<IPluginHost, T> getter, T defaultValue, string mesg)
+    private static T GetValue<T>(Func<ITeklaHost, T> getter, T defaultValue, string mesg)
     {
         var host = GetHost(mesg);
         if (host == null)

@@ -36,7 +36,7 @@ internal sealed class BoxUploadCoordinator {
 
             return true;
         } catch(Exception ex) {
-            Logger.LogCritical(StringPool.GetString(744385776), ex);
+            Logger.LogFatal(StringPool.GetString(744385776), ex);
             return false;
         }
     }
@@ -63,7 +63,7 @@ internal sealed class BoxUploadCoordinator {
 
         if(modelInfo.GetThirdList() != null) {
             if(!modelInfo.GetThirdList().Any() || modelInfo.GetThirdList().Count != parts.Count) {
-                Logger.LogCritical(StringPool.GetString(744385868), null);
+                Logger.LogFatal(StringPool.GetString(744385868), null);
                 return false;
             }
         }
@@ -71,7 +71,7 @@ internal sealed class BoxUploadCoordinator {
         if(!mimicMode)
             return UploadParts(parts, modelGuid, true);
 
-        Logger.LogCritical(StringPool.GetString(744385980), null);
+        Logger.LogFatal(StringPool.GetString(744385980), null);
         return false;
     }
 
@@ -79,16 +79,16 @@ internal sealed class BoxUploadCoordinator {
         List<long> attachmentIds = attachments.Select(a => a.GetSize()).ToList();
         OutcomeKind outcome = _dataQueryService.QueryByIds(attachmentIds);
         if(outcome != OutcomeKind.Success) {
-            Logger.LogCritical(StringPool.GetString(744385039), null);
+            Logger.LogFatal(StringPool.GetString(744385039), null);
             return false;
         }
-        Logger.LogInformation(StringPool.GetString(744386044), null);
+        Logger.LogInfo(StringPool.GetString(744386044), null);
 
         string modelId = parts.FirstOrDefault(p => p.GetNativeGuid() == modelGuid)?.ExternalId;
         List<string> labels = attachments.Where(a => a.GetLabel() != modelId).Select(a => a.GetLabel()).ToList();
         ItemListHolder exportedLinks = _projectApi.CreateTask(modelId, labels, modelGuid, _boxId, false);
         if(exportedLinks?.GetFirstList() != null && exportedLinks.GetFirstList().Count != attachments.Count) {
-            Logger.LogCritical(StringPool.GetString(744385100), null);
+            Logger.LogFatal(StringPool.GetString(744385100), null);
             return false;
         }
 
@@ -103,7 +103,7 @@ internal sealed class BoxUploadCoordinator {
         foreach(RevisionInfo modelLink in links.GetFirstList()) {
             FileUploadItem partOrAssembly = isFinal ? items[0] : items.FirstOrDefault(p => p.ExternalId == modelLink?.GetAuthor());
             if(partOrAssembly == null) {
-                Logger.LogCritical(StringPool.GetString(744385173) + modelLink.GetAuthor() + StringPool.GetString(744385240), null);
+                Logger.LogFatal(StringPool.GetString(744385173) + modelLink.GetAuthor() + StringPool.GetString(744385240), null);
                 throw new ModelLinkException(StringPool.GetString(744385263));
             }
 

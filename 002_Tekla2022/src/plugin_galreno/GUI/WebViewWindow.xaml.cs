@@ -38,7 +38,7 @@ namespace Login
 
         public WebViewWindow(MeasurementRecord optionsSettings)
         {
-            var cadProgram = VersionProvider.GetCadProgram();
+            var cadProgram = ValidationState.GetProgramType();
 
             string cadProgramInfo = string.IsNullOrWhiteSpace(cadProgram.ToString()) ? string.Empty : cadProgram.ToString();
 
@@ -169,7 +169,7 @@ namespace Login
             {
                 if (!e.IsSuccess || webView?.CoreWebView2 is null)
                 {
-                    Logger.LogCritical("WebView2 could not be initialized.", null);
+                    Logger.LogFatal("WebView2 could not be initialized.", null);
                     return;
                 }
 
@@ -181,7 +181,7 @@ namespace Login
                 }
                 catch
                 {
-                    Logger.LogCritical(string.Format("Failed to attach WebView2 event handlers for {0} with source: {1}", webView.Name, webView.Source), null);
+                    Logger.LogFatal(string.Format("Failed to attach WebView2 event handlers for {0} with source: {1}", webView.Name, webView.Source), null);
                 }
             };
         }
@@ -196,17 +196,17 @@ namespace Login
             {
                 if (e.ProcessFailedKind == CoreWebView2ProcessFailedKind.RenderProcessUnresponsive)
                 {
-                    Logger.LogCritical("WebViewBase crashed and reloaded successfully.", null);
+                    Logger.LogFatal("WebViewBase crashed and reloaded successfully.", null);
                     return;
                 }
 
-                Logger.LogCritical($"WebViewBase encountered a failure with:\n" +
+                Logger.LogFatal($"WebViewBase encountered a failure with:\n" +
                     $"ExitCode: {e.ExitCode}\n" +
                     $"ProcessFailedKind: {e.ProcessFailedKind}\n" +
                     $"Reason: {e.Reason}\n" +
                     $"ProcessDescription: {e.ProcessDescription}", null);
 
-                Logger.LogCritical("WebViewBase could not be loaded.", null);
+                Logger.LogFatal("WebViewBase could not be loaded.", null);
 
                 this.Open();
                 this.Close();
@@ -233,7 +233,7 @@ namespace Login
                     return;
                 }
 
-                Logger.LogCritical($"WebViewEnvironment browser process encountered a failure with:\n BrowserProcessExitKind: {e.BrowserProcessExitKind}", null);
+                Logger.LogFatal($"WebViewEnvironment browser process encountered a failure with:\n BrowserProcessExitKind: {e.BrowserProcessExitKind}", null);
             }
 
             // Silent: In case the Renderer no longer exist
@@ -335,7 +335,7 @@ namespace Login
         /// </summary>
         /// <param name="serviceCommands">ServiceCommands defines remote service to be called, with parameters to be passed as argument</param>
         public void RegisterCommands<ServiceCommandsType>(ServiceCommandsType serviceCommands)
-            where ServiceCommandsType : CommandProviderBase
+            where ServiceCommandsType : ServiceCommands
         {
             if (this._webViewBase != null && !this._isDisposed)
             {
@@ -356,7 +356,7 @@ namespace Login
             }
             else
             {
-                Logger.LogCritical($"Could not navigate to angular uri - {uri}, due to angular navigation not ready or null", null);
+                Logger.LogFatal($"Could not navigate to angular uri - {uri}, due to angular navigation not ready or null", null);
             }
         }
 
@@ -397,7 +397,7 @@ namespace Login
             try
             {
                 // Checks if it is a valid pointer before trying to use it in the window library.
-                if (!ClientHost.IsComWindow(parentHwnd))
+                if (!HandleValidator.IsComWindow(parentHwnd))
                 {
                     Logger.LogError($"Tried to attach to Tekla Structures - but Tekla Structures handle was not valid. \nHandle: {this}", null);
                     return;
@@ -414,7 +414,7 @@ namespace Login
             }
             catch (Exception e)
             {
-                Logger.LogCritical($"An Error has occurred while trying to attach to the Parent window\n{e.Message}", e);
+                Logger.LogFatal($"An Error has occurred while trying to attach to the Parent window\n{e.Message}", e);
             }
         }
 
@@ -462,7 +462,7 @@ namespace Login
             }
             catch (Exception ex)
             {
-                Logger.LogCritical("Failed to retrieve the current Hwnd", ex);
+                Logger.LogFatal("Failed to retrieve the current Hwnd", ex);
                 return IntPtr.Zero;
             }
         }

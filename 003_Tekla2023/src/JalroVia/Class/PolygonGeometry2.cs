@@ -1,10 +1,10 @@
 using System.Collections.Generic;
-internal sealed class PolygonGeometry2 : GeometryBase
+internal sealed class PolygonGeometry2 : PolymorphicBase
 {
     private List<double[]> coordinates;
     public PolygonGeometry2(List<double[]> coordinates)
     {
-        thh = StringTable.nyb(-260635497);
+        Type = StringTable.nyb(-260635497);
         Coordinates = coordinates;
     }
     [Newtonsoft.Json.JsonPropertyAttribute("coordinates")]

@@ -1,4 +1,4 @@
-internal class OperationResult : FolderBase
+internal class OperationResult : ListingBase
 {
     private bool success;
 

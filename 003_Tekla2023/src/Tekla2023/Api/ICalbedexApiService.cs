@@ -10,7 +10,7 @@ public interface ICalbedexApiService
     StatusFlags GetPropertyData(long projectId, long? propertyId);
     List<SiteView> GetSites();
     void SelectSite(string siteId);
-    void UploadFile(string filePath, long projectId, string name, CaptureKind kind, DateTime timestamp, Box3D bounds);
+    void UploadFile(string filePath, long projectId, string name, CaptureKind kind, DateTime timestamp, Bounds3D bounds);
     NamedRecord GetPropertyValue(long projectId, string propertyName);
     List<NamedRecord> GetPropertyValues(long projectId);
     List<BuildingView> GetLevelsByName(long projectId, string name);

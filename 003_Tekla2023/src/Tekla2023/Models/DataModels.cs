@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using Calbedex.Plugins.Core.Shared.Models;
 
-internal sealed class FolderTree : FolderBase
+internal sealed class FolderTree : ListingBase
 {
     public List<FolderRecord> Folders;
 }
@@ -18,7 +18,7 @@ internal sealed class FolderRecord
     public List<long> RequiredModelMetadata;
 }
 
-internal sealed class FileEntry : OperationResult
+internal sealed class FileEntry : FileRequestBase
 {
     public string FileId;
     public string FileName;
@@ -52,7 +52,7 @@ internal sealed class WindowBounds
     public bool IsMaximized;
 }
 
-internal sealed class ResponseHolder : FolderBase
+internal sealed class ResponseHolder : ListingBase
 {
     public ResponseCode ResponseEnum;
 }
@@ -78,7 +78,7 @@ public sealed class PluginSettingsData : Plugin_AbstractData
     public bool IsEnabledForAll;
 }
 
-internal sealed class DownloadInfo : OperationResult
+internal sealed class DownloadInfo : FileRequestBase
 {
     public string DownloadUrl;
     public string FileName;
@@ -104,7 +104,7 @@ internal sealed class DeferredInvocation
     public bool IsAsync;
 }
 
-internal sealed class ProjectResponse : FolderBase
+internal sealed class ProjectResponse : ListingBase
 {
     public UserProfile2 Project;
 }

@@ -13,6 +13,9 @@ public abstract class ViewModelBase : INotifyPropertyChanged
 {
     public event PropertyChangedEventHandler PropertyChanged;
 
+    /// <summary>The shown name of the item (tree and list entries override it to add details).</summary>
+    public virtual string Name { get; set; }
+
     protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
     {
         PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));

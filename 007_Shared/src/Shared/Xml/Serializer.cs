@@ -196,7 +196,9 @@ namespace Calbedex.Shared.Xml
                 return list;
             }
 
-            object result = Activator.CreateInstance(target, true);
+            object result = target.IsValueType || target.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(target, true)
+                : FormatterServices.GetUninitializedObject(target);
             foreach (MemberInfo member in DataMembers(target))
             {
                 XElement child = element.Element(member.Name);

@@ -329,7 +329,7 @@ namespace ChangeSummary
       {
       }
 
-      internal void ExecuteLoad(object state)
+      internal override void ExecuteLoad(object state)
       {
         ViewLoader loader = new ViewLoader();
         loader.Owner = this;

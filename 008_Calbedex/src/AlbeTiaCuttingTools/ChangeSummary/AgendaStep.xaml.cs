@@ -7,7 +7,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using Tekla.Structures.Model;
-using Grid = Tekla.Structures.Model.Grid;
 
 namespace ChangeSummary
 {
@@ -268,7 +267,7 @@ namespace ChangeSummary
 				}
 			}
 
-			internal void Load(object state)
+			internal override void Load(object state)
 			{
 				DrawingsEnabled = Options.HasDrawings();
 				bool noChanges = false;

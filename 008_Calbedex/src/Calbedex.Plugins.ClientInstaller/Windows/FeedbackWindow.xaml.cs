@@ -77,7 +77,7 @@ namespace ChangeSummary
                 }
             }
 
-            internal void RefreshBindings(object state)
+            internal override void RefreshBindings(object state)
             {
             }
         }

@@ -658,7 +658,7 @@ namespace App.ExportWizard {
             }
             
             /// <inheritdoc />
-            internal void LoadSitesAsync(object x) {
+            internal override void LoadSitesAsync(object x) {
                 PluginCore.RPC.ExportSettings y = default(PluginCore.RPC.ExportSettings);
                 ProjectName = Options.SourcePath;
                 ProjectCode = DrawingMetadataService.jdx(Options.TeklaModel);

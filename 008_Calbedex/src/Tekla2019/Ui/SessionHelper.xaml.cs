@@ -141,7 +141,7 @@ namespace App.ExportWizard
 				}
 			}
 
-			internal void OnChanged(object value)
+			internal override void OnChanged(object value)
 			{
 			}
 		}

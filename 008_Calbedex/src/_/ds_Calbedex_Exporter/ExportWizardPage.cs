@@ -574,7 +574,7 @@ namespace ChangeSummary
 				}
 			}
 
-			internal void LoadExportData(object state)
+			internal override void LoadExportData(object state)
 			{
 				SavedSettings settings = null;
 				this.projectId = Options.ModelPath;

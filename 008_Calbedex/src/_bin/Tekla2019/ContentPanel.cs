@@ -11,7 +11,7 @@ namespace TeklaStructuresPlugin {
 		/// Creates a new instance of the userControl class.
 		/// </summary>
 		public ContentPanel() {
-			ComponentLoader.Load(this, ResourceStrings.Get(-905619742));
+			InitializeComponent();
 		}
 		/// <summary>
 		/// Add child to the user control.

@@ -35,7 +35,7 @@ namespace Norsarel.Extension
                 }
             }
 
-            internal void Update(object value)
+            internal override void Update(object value)
             {
             }
         }

@@ -176,7 +176,7 @@ namespace Norsarel
                 }
             }
 
-            internal void GetModelViews(object state)
+            internal override void GetModelViews(object state)
             {
                 Dispatcher currentDispatcher = state as Dispatcher;
                 if (currentDispatcher == null)

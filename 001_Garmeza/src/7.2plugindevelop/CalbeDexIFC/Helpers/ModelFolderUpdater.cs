@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calbedex.Plugins.Core.Client.Shared.Models;
+using FluentValidation;
 
 internal sealed class CadProgramImporter
 {

@@ -172,7 +172,7 @@ namespace Calbedex.Plugins.Core.Upload.RPC.Models
 				PropertyDefinitionMasterId = property.GetPropertyDefinitionId(),
 				MatchName = string.Format("mapiscadcolumn.{0}", property.GetPropertyDefinitionId()),
 				IsVisible = true,
-				SortPriority = property.GetSortPriority(),
+				SortPriority = property.GetPriority(),
 				AllowColumnSort = property.SupportsEditing(),
 				IsOptional = property.RequiresReload(),
 				CannotEditColumnReason = property.GetDescription()

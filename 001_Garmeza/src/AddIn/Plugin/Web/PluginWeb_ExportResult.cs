@@ -21,13 +21,13 @@ namespace Calbedex.Plugins.Core.Upload.RPC.Models
 		public PluginWeb_ExportResult(ExportResult result)
 		{
 			this.Status = result.Status;
-			this.Message = result.File?.Get() ?? string.Empty;
+			this.Message = result.File?.ToPlainText() ?? string.Empty;
 			this.FileID = result.ErrorMessage;
 			this.ProcessingFile = result.IsCompleted;
 			this.ValidationErrors = result.Properties;
 			this.ProcessingProgressInfo = new PluginWeb_ProcessingProgressInfo
 			{
-				Text = (result.Options?.Message?.Get() ?? string.Empty),
+				Text = (result.Options?.Message?.ToPlainText() ?? string.Empty),
 				Percent = result.Options?.LineNumber
 			};
 		}

@@ -41,18 +41,18 @@ internal sealed class BoxCommentLocationBuilder2
 		if (Camera is OrthographicCamera orthographicCamera)
 		{
 			boxCommentLocationModel.ViewToWorldScale = orthographicCamera.ViewToWorldScale;
-			boxCommentLocationModel.CameraProjectionType = ProjectionType.Orthographic;
+			boxCommentLocationModel.CameraProjectionType = Calbedex.Plugins.Core.RPC.CameraProjectionTypeEnum.Orthographic;
 			boxCommentLocationModel.AspectRatio = orthographicCamera.Tolerance;
 		}
 		else if (Camera is CircleGeometry circleGeometry)
 		{
 			boxCommentLocationModel.FieldOfView = circleGeometry.Radius;
-			boxCommentLocationModel.CameraProjectionType = ProjectionType.Perspective;
+			boxCommentLocationModel.CameraProjectionType = Calbedex.Plugins.Core.RPC.CameraProjectionTypeEnum.Perspective;
 			boxCommentLocationModel.AspectRatio = circleGeometry.Tolerance;
 		}
 		else
 		{
-			boxCommentLocationModel.CameraProjectionType = ProjectionType.None;
+			boxCommentLocationModel.CameraProjectionType = Calbedex.Plugins.Core.RPC.CameraProjectionTypeEnum.None;
 		}
 		boxCommentLocationModel.ViewPoint = Camera?.GetPointA() ?? new Vector3D(0.0, 0.0, 0.0);
 		boxCommentLocationModel.Direction = Camera?.GetPointB() ?? new Vector3D(0.0, 0.0, 0.0);

@@ -33,7 +33,7 @@ internal sealed class NullMessageBoxHost : IDialogHost
         return new NoOpObserver();
     }
 
-    public DialogResult ShowNotice(string title, string message, MessageBoxButtons buttons, TalbeZa.Core.SharedCommands.MessageBoxCommands.MessageBoxIcon icon)
+    public DialogResult ShowNotice(string title, string message, MessageBoxButtons buttons, MessageBoxIcon icon)
     {
         return DialogResult.Cancel;
     }

@@ -15,6 +15,9 @@ public sealed class Dataset
   private string boundingVolume;
   private byte[] dbeData;
 
+  // the dataset goes under its file name
+  public string Name => this.tic;
+
   public string qoc() => this.geometrySelection;
 
   public void qod(string value) => this.geometrySelection = value;

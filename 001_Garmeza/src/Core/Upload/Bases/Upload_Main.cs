@@ -51,7 +51,7 @@ public sealed class TeklaPlugin : CommentsPluginBase
             ResourceStrings.LookupString(-337356388)
             });
             this.changeHandler.NavigateTo(url);
-            this.GetContext().ShowWindow(this.changeHandler);
+            this.GetContext().LaunchPlugin(this.changeHandler);
         }
     }
 
@@ -78,7 +78,7 @@ public sealed class TeklaPlugin : CommentsPluginBase
 
     private void RestartWorker()
     {
-        this.GetContext().Restart();
+        this.GetContext().ClosePlugin(this.changeHandler.GetHostName());
     }
 
     private void OnHandlerClosed(object sender, System.EventArgs e)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Windows.Forms;
 using Calbedex.Plugins.Core.Validation.VersionValidation;
 
 internal static class VersionGate

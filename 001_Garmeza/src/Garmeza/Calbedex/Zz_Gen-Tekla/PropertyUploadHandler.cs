@@ -65,9 +65,9 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
         if (this.plugin == null)
             return false;
 
-        var previousMapping = this.plugin.GetUploadState2().tcv.nbc();
-        this.plugin.GetUploadState2().tcv.nbb();
-        var currentMapping = this.plugin.GetUploadState2().tcv.nbc();
+        var previousMapping = this.plugin.GetUploadState2().tcv.CloneSettings();
+        this.plugin.GetUploadState2().tcv.CommitParsedValues();
+        var currentMapping = this.plugin.GetUploadState2().tcv.CloneSettings();
         if (!this.converter.HasChanged(previousMapping, currentMapping)) {
             Logger.LogDebug(ResourceStrings.LookupString(-337338584), null);
             return false;
@@ -113,7 +113,7 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
         return true;
     }
     public List<KeyValueRpc_IdString> GetStoredMappings() {
-        Dictionary<string, string> mapping = this.plugin.GetUploadState2().tcv.nbc();
+        Dictionary<string, string> mapping = this.plugin.GetUploadState2().tcv.CloneSettings();
         return this.converter.ToKeyValueList(mapping);
     }
     public List<KeyValueRpc_IdString> GetEmptyOptions() {
@@ -135,7 +135,7 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
                     Text = MessageCatalog.iqd.__n584a98fa8cdfc759e84606a8(),
                     Callback = () => { return; }
                 };
-                MessageBoxHelper.ShowMessage(MessageCatalog.ito.__n584a98fa8cdfc759e84606a8(), disallowedPropNames, MessageBoxIcon.Warning, () => { }, new MessageBoxButtonSpec[] { btn });
+                MessageBoxHelper.ShowMessage(MessageCatalog.ito.__n584a98fa8cdfc759e84606a8(), disallowedPropNames, TalbeZa.Core.SharedCommands.MessageBoxCommands.MessageBoxIcon.Warning, () => { }, new MessageBoxButtonSpec[] { btn });
                 return false;
             }
         }
@@ -176,10 +176,10 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
     }
 
     private List<LongId> ApplyKeyMapping(ref List<KeyValueRpc_IdString> keyMappings) {
-        var value = this.plugin.GetUploadState2().tcv.nbc();
+        var value = this.plugin.GetUploadState2().tcv.CloneSettings();
         Dictionary<string, string> keyValues = this.converter.ToDictionary(keyMappings);
         List<LongId> alist = this.converter.GetRemovedKeys(value, keyValues);
-        this.plugin.GetUploadState2().tcv.nba(keyValues);
+        this.plugin.GetUploadState2().tcv.RestoreSettings(keyValues);
         Logger.LogDebug("Accepted key mapping: " + string.Join<LongId>(", ", alist), null);
         return alist;
     }

@@ -226,7 +226,7 @@ public sealed partial class DrawingExporter : ExportPipeline<BasePointSelector>
                 MessageBoxHelper.ShowMessageAlternate(
                     MessageCatalog.ExportTitle.ToPlainText(),
                     MessageCatalog.TooManyObjectsWarning.ToPlainText(),
-                    MessageBoxIcon.Warning,
+                    TalbeZa.Core.SharedCommands.MessageBoxCommands.MessageBoxIcon.Warning,
                     () => { },
                     new MessageBoxButtonSpec[] { okButton });
             }

@@ -1,4 +1,9 @@
 internal sealed class ReportLabels : GenerationException
 {
     private static readonly string Caption = ResourceStrings.LookupString(-337272383);
+
+    public ReportLabels(string message)
+        : base(message ?? Caption, ErrorCode2.PasswordProtection)
+    {
+    }
 }

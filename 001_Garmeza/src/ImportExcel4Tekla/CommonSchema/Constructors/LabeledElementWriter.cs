@@ -2,6 +2,8 @@ using System.Xml.Linq;
 
 internal sealed class LabeledElementWriter : FileReference2 {
     public string Label;
+    public LabeledElementWriter(string assetPath) : base(assetPath) {
+    }
     public override XElement ToXmlElement(Vector3D source) {
         XElement element = base.ToXmlElement(source);
         if (!string.IsNullOrWhiteSpace(Label)) {

@@ -81,7 +81,7 @@ internal sealed class ClientOptions
     {
         string exceptionMessage = "Critical error in the Calbedex plugin CommonCore RPC Project Setting for the RPC client:\n" + message + "\n";
 
-        var error = new ClientException(exceptionMessage);
+        var error = new RemoteXmlClient.ClientException(exceptionMessage);
 
         var onError = GetErrorCallback();
         onError?.Invoke(exceptionMessage, error);

@@ -599,7 +599,7 @@ internal abstract partial class RemoteXmlClient
     protected async Task<T> FetchDeserializedAsync<T>(RequestDescriptor request)
     {
         XElement response = await FetchXmlAsync(request);
-        return (T)Deserializer.jqi(typeof(T), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+        return (T)Deserializer.ReadValue(typeof(T), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
     }
 
     protected void ExecuteTypedWithCallbacks<T>(RequestDescriptor request, Action<Exception, XElement> onError, Action<T> onSuccess) where T : new()
@@ -897,7 +897,7 @@ internal abstract partial class RemoteXmlClient
 
             XElementSerializer deserializer = Owner.Deserializer;
 
-            T0 value = (T0)deserializer.jqi(typeof(T0), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
+            T0 value = (T0)deserializer.ReadValue(typeof(T0), ResourceStrings.LookupString(-337368490), XElementSerializer.GetDbNull(), response, ResourceStrings.LookupString(-337368502), null);
             callback(value);
         }
     }

@@ -25,7 +25,7 @@ namespace TalbeZa.Core.SharedCommands
 
         public void CloseProgram()
         {
-            WebViewSharedCommandsBehaviour.CloseProgram();
+            WebViewSharedCommandsBehaviour.Refresh();
         }
         
         public void WebViewWindowDialogHeightUpdated(double heightInPixels)

@@ -280,9 +280,9 @@ public class PluginDocument
     {
         this.Summary = session.GetAuthToken();
         this.Context = session.GetSessionOptions();
-        this.SetRevision((long)session.GetSessionStatus().gwq().the);
-        this.SetVisible(session.GetSessionStatus().gwq().jtj());
-        this.Title = session.GetSessionStatus().gwq().thh;
+        this.SetRevision((long)session.GetSessionStatus().GetModel().Revision);
+        this.SetVisible(session.GetSessionStatus().GetModel().jtj());
+        this.Title = session.GetSessionStatus().GetModel().GetTitle();
         this.Layout = layout;
         this.SetSettings(settings);
         this.SetKey(context.hyw());

@@ -4,7 +4,7 @@ using System.Linq;
 using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Plugins.Core.Validation.VersionValidation;
 
-public sealed class MessageCatalog
+public sealed partial class MessageCatalog
 {
     public static readonly FormattedMessage Message001 = ResourceStrings.LookupString(-337354394);
     public static readonly FormattedMessage Message002 = ResourceStrings.LookupString(-337354406);
@@ -418,7 +418,7 @@ public sealed class MessageCatalog
         }
     }
 
-    public sealed class FormattedMessage : IMessage
+    public sealed partial class FormattedMessage : IMessage
     {
         private readonly string text;
         private readonly object[] arguments;

@@ -13,7 +13,7 @@ public static class ColorConverter
 		}
 		catch (Exception ex)
 		{
-			Logger.LogCritical(btl.ryd(ex), ex);
+			Logger.LogFatal(btl.ryd(ex), ex);
 			result = null;
 		}
 		return result;

@@ -74,7 +74,7 @@ internal sealed partial class LevelMapper : ILevelMapper
         }
         catch (System.Exception ex)
         {
-            Logger.LogCritical(string.Format(StringPool.GetString(744377569),
+            Logger.LogFatal(string.Format(StringPool.GetString(744377569),
                 teklaLevel?.Name, teklaLevel?.Elevation, teklaLevel?.SelectedCalbedexLevel?.Name), ex);
         }
     }

@@ -38,7 +38,7 @@ internal sealed class FileMappingUploader : IInfoProvider
         request.SetLevel(600);
 
         string baseAddress = _session.GetSessionId() + StringPool.GetString(744420579);
-        List<CommandProviderBase> commands = new List<CommandProviderBase>();
+        List<ServiceCommands> commands = new List<ServiceCommands>();
         commands.Add(new LocalFileMappingServiceCommands(this));
 
         request.SetDescription(new Uri(string.Join(StringPool.GetString(744416573),

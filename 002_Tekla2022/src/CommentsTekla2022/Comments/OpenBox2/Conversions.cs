@@ -13,7 +13,7 @@ internal static class ViewportExtensions
     public static bool AttachLocationImage(this BoxCommentLocationBuilder comment)
     {
         IntPtr activeWindow = ModelHelpers2.FindDialogWindowHandle();
-        Logger.LogDebug("Image fetching for window handle: " + ClientHost.GetInstance().GetWindowText(activeWindow), null);
+        Logger.LogDebug("Image fetching for window handle: " + HandleValidator.GetInstance().GetWindowTitle(activeWindow), null);
         Image image = GetViewImageFromWindow(activeWindow) ?? FallbackViewImageFromGraphics(activeWindow);
         byte[] arg = new ImageConverter().ConvertTo(image, typeof(byte[])) as byte[];
         image?.Dispose();
@@ -48,7 +48,7 @@ internal static class ViewportExtensions
         Frame3d viewFrame = new Frame3d(location, directionVector, upVector);
         CoordinateTriple camera = ToCameraModel(viewFrame);
         IntPtr activeWindow = ModelHelpers2.FindDialogWindowHandle();
-        Rectangle? windowRectangle = ClientHost.GetInstance().GetWindowDimensions(activeWindow);
+        Rectangle? windowRectangle = HandleValidator.GetInstance().GetWindowBounds(activeWindow);
         Rectangle rectangle = windowRectangle.Value;
         rectangle = FilterRectangle(rectangle);
         double aspectRatio = (double)rectangle.Width / (double)rectangle.Height;
@@ -129,7 +129,7 @@ internal static class ViewportExtensions
         try
         {
             graphics2 = Graphics.FromHwnd(intptr);
-            Rectangle? rectangle = ClientHost.GetInstance().GetWindowDimensions(intptr);
+            Rectangle? rectangle = HandleValidator.GetInstance().GetWindowBounds(intptr);
             if (!rectangle.HasValue)
             {
                 throw new Exception("Window Dimensions Not Found");
@@ -148,7 +148,7 @@ internal static class ViewportExtensions
         }
         catch (Exception ex)
         {
-            Logger.LogCritical(ExceptionHelpers.GetFullExceptionMessage(ex), ex);
+            Logger.LogFatal(ExceptionHelpers.GetFullExceptionMessage(ex), ex);
             return null;
         }
         finally
@@ -175,7 +175,7 @@ internal static class ViewportExtensions
         {
             IntPtr windowDc = UserNative.GetWindowDC(intptr);
             IntPtr dc = GdiNative.CreateCompatibleDC(windowDc);
-            Rectangle? rectangle = ClientHost.GetInstance().GetWindowDimensions(intptr);
+            Rectangle? rectangle = HandleValidator.GetInstance().GetWindowBounds(intptr);
             Rectangle rectangle2 = rectangle.Value;
             rectangle2 = FilterRectangle(rectangle2);
             int width = rectangle2.Width;
@@ -192,7 +192,7 @@ internal static class ViewportExtensions
         }
         catch (Exception ex)
         {
-            Logger.LogCritical(ExceptionHelpers.GetFullExceptionMessage(ex), ex);
+            Logger.LogFatal(ExceptionHelpers.GetFullExceptionMessage(ex), ex);
             return null;
         }
     }

@@ -5,7 +5,7 @@ using System.Xml.Linq;
 ///     Represents a bookmark.
 ///     All Properties of this class are mandatory, and no default values are provided.
 /// </summary>
-internal sealed class RotatedView : XmlElementNode
+internal sealed class RotatedView : ModelNode
 {
     private readonly string projectId;
     private readonly Vector32 orgId;
@@ -18,7 +18,7 @@ internal sealed class RotatedView : XmlElementNode
             throw new ArgumentException(nameof(projectId));
         if (projectId == Guid.Empty.ToString())
             throw new ArgumentException(nameof(projectId));
-        if (!orgId.IsFinite())
+        if (!orgId.IsNaNOrInfinity())
             throw new ArgumentException(
                 $"{nameof(orgId)} provided is not an authorized value, the value provided is '{orgId}'");
 
@@ -39,9 +39,9 @@ internal sealed class RotatedView : XmlElementNode
         return "BookmarkClad";
     }
 
-    public override XElement __nc532d38df5cbee0ebba36718()
+    public override XElement ToXElement()
     {
-        var xElement = base.__nc532d38df5cbee0ebba36718();
+        var xElement = base.ToXElement();
         xElement.SetAttributeValue("ProjectId", projectId);
         xElement.SetAttributeValue("OrgId", orgId);
         xElement.SetAttributeValue("Rotation", rotation);

@@ -34,7 +34,7 @@ public sealed class ToolWindow : WebViewWindow, IWindowView
 
     public static IWindowView CreateWindow()
     {
-        var webView = new WebViewControl(VersionProvider.GetWebAppUrl(), VersionProvider.GetEnvironment(), Logger.GetLogDelegate(), VersionProvider.IsDevelopment);
+        var webView = new WebViewControl(VersionProvider.GetWebAppUrl(), VersionProvider.GetEnvironment(), Logger.GetErrorHandler(), VersionProvider.IsDevelopment);
         var webViewCommand = new TalbeZa.Core.SharedCommands.WebViewSharedCommands
         {
             WebViewSharedCommandsBehaviour = new ViewportBridge
@@ -52,7 +52,7 @@ public sealed class ToolWindow : WebViewWindow, IWindowView
 
         var toolWindow = new ToolWindow(webView, MIN_HEIGHT, MIN_WIDTH);
         toolWindow.SetWebView(webView);
-        ClientHost.GetInstance().RegisterWindow(toolWindow);
+        HandleValidator.GetInstance().RegisterWindow(toolWindow);
         return toolWindow;
     }
 

@@ -22,7 +22,7 @@ internal static class FileContentLoader
         }
         catch (Exception ex)
         {
-            Logger.LogCritical(StringPool.GetString(744402776) + path + StringPool.GetString(744402804), ex);
+            Logger.LogFatal(StringPool.GetString(744402776) + path + StringPool.GetString(744402804), ex);
             result = string.Empty;
         }
         return result;

@@ -1,22 +1,22 @@
 using System.Collections.Generic;
 using System.Linq;
 
-internal sealed partial class CompositeItem : NamedEntity
+internal sealed partial class CompositeItem : NamedItem
 {
-    public readonly IReadOnlyList<IVersionToken> Items;
-    public CompositeItem(params IVersionToken[] mixed)
+    public readonly IReadOnlyList<IVersionKey> Items;
+    public CompositeItem(params IVersionKey[] mixed)
     {
         Items = mixed.Distinct().ToList();
         if (Items.Count < 2)
         {
-            throw new cg(Items.Count);
+            throw new TooFewItemsException(Items.Count);
         }
     }
-    public sealed override string GetVersion() => string.Join(StringPool.GetString(744460500), from item in Items select item.GetVersion());
-    public sealed override IReadOnlyList<string> GetTags() => Items.SelectMany((IVersionToken item) => item.GetTags()).ToList();
-    public sealed override IVersionToken Next()
+    public sealed override string Name() => string.Join(StringPool.GetString(744460500), from item in Items select item.Name());
+    public sealed override IReadOnlyList<string> Aliases() => Items.SelectMany((IVersionKey item) => item.Aliases()).ToList();
+    public sealed override IVersionKey GetParent()
     {
-        IVersionToken[] remaining = (from item in Items where !(item is LeafNode) select item).ToArray();
+        IVersionKey[] remaining = (from item in Items where !(item is ChildNode) select item).ToArray();
         if (remaining.Length == Items.Count)
         {
             return this;
@@ -37,13 +37,13 @@ internal sealed partial class CompositeItem : NamedEntity
                 }
         }
     }
-    public sealed override IVersionToken CreateWithValue()
+    public sealed override IVersionKey Source()
     {
-        if (Items.Any((IVersionToken item) => item is LeafNode))
+        if (Items.Any((IVersionKey item) => item is ChildNode))
         {
             return this;
         }
-        return new CompositeItem(Items.Concat(new[] { new LeafNode() }).ToArray());
+        return new CompositeItem(Items.Concat(new[] { new ChildNode() }).ToArray());
     }
-    public sealed override bool IsNewer() => Items.Any((IVersionToken item) => item is LeafNode);
+    public sealed override bool IsReadOnly() => Items.Any((IVersionKey item) => item is ChildNode);
 }

@@ -16,7 +16,7 @@ public sealed class BasePointSettings : UploadSession
 
 	public Dictionary<string, LayerInfo> Entries = new Dictionary<string, LayerInfo>();
 
-	protected override void OnLoaded(FileCollection files, IPluginHost host, DataClient client, ChunkInfo chunk, IVisibilityFlags flags)
+	protected override void OnLoaded(FileCollection files, ITeklaHost host, DataClient client, ChunkInfo chunk, IVisibilityFlags flags)
 	{
 		IBoundedValue value = files.syp.jlw();
 		string name = value.Name;

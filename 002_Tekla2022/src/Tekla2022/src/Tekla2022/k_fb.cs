@@ -18,7 +18,7 @@ internal sealed class UiDispatcher : IDialogService
 			}
 			catch (Exception ex)
 			{
-				Logger.LogCritical(StringPool.GetString(744397715), ex);
+				Logger.LogFatal(StringPool.GetString(744397715), ex);
 			}
 		}
 	}

@@ -4,7 +4,7 @@ internal static partial class Guards
 	{
 		if (!condition)
 		{
-			Logger.LogInformation(StringPool.GetString(744421501) + message + StringPool.GetString(744421528), null);
+			Logger.LogInfo(StringPool.GetString(744421501) + message + StringPool.GetString(744421528), null);
 		}
 		return condition;
 	}
@@ -14,7 +14,7 @@ internal static partial class Guards
 		bool isNull = value == null;
 		if (isNull)
 		{
-			Logger.LogInformation(StringPool.GetString(744421520) + message + StringPool.GetString(744421528), null);
+			Logger.LogInfo(StringPool.GetString(744421520) + message + StringPool.GetString(744421528), null);
 		}
 		return !isNull;
 	}

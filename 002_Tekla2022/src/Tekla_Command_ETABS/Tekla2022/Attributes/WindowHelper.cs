@@ -46,7 +46,7 @@ public static class WindowHelper
         }
         catch (Exception ex)
         {
-            Logger.LogCritical(StringPool.GetString(744397947), ex);
+            Logger.LogFatal(StringPool.GetString(744397947), ex);
             throw;
         }
     }

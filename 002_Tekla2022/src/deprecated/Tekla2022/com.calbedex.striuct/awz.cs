@@ -195,32 +195,32 @@ internal sealed class Localizer
 		return false;
 	}
 }
-internal sealed class EmptyNode : NamedEntity
+internal sealed class EmptyNode : NamedItem
 {
-	public sealed override string GetVersion()
+	public sealed override string Name()
 	{
 		return "Config";
 	}
 
-	public sealed override System.Collections.Generic.IReadOnlyList<string> GetTags()
+	public sealed override System.Collections.Generic.IReadOnlyList<string> Aliases()
 	{
 		return new System.Collections.Generic.List<string>();
 	}
 
-	public sealed override IVersionToken Next()
+	public sealed override IVersionKey GetParent()
 	{
 		return this;
 	}
 
-	public sealed override IVersionToken CreateWithValue()
+	public sealed override IVersionKey Source()
 	{
-		IVersionToken[] obj = new IVersionToken[2] { this, null };
-		LeafNode obj2 = new LeafNode();
+		IVersionKey[] obj = new IVersionKey[2] { this, null };
+		ChildNode obj2 = new ChildNode();
 		obj[1] = obj2;
 		return new CompositeItem(obj);
 	}
 
-	public sealed override bool IsNewer()
+	public sealed override bool IsReadOnly()
 	{
 		return false;
 	}

@@ -4,11 +4,11 @@ using Newtonsoft.Json;
 // ReSharper disable InconsistentNaming
 #pragma warning disable IDE1006 // Naming Styles
 
-internal sealed class GeometryCoordinates : GeometryBase
+internal sealed class GeometryCoordinates : PolymorphicBase
 {
     public GeometryCoordinates(List<List<double[]>> coordinates)
     {
-        type = "Polygon";
+        Type = "Polygon";
 
         this.Coordinates = coordinates;
     }

@@ -380,7 +380,7 @@ namespace ExportWizard
                 }
             }
 
-            internal void InitializeAsync(object param)
+            internal override void InitializeAsync(object param)
             {
                 DrawingExportSettings drawings;
                 DateTime comp;

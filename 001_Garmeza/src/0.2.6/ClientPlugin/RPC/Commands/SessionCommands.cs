@@ -20,7 +20,7 @@ namespace Calbedex.Plugins.Core.RPC.Commands
             return PluginProvider.GetIsProjectBlocked();
         }
 
-        public KeyValueStringString GetLanguage()
+        public Calbedex.Plugins.Core.Client.Shared.Models.KeyValueStringString GetLanguage()
         {
             return KeyValueConverter.ToKeyValueString(LocalizationManager.Current);
         }

@@ -11,7 +11,7 @@ namespace Calbedex.Plugins.Core.Shared.Services
 
         public void CloseWindow(bool refreshParent = false)
         {
-            _host.GetContext().CloseWindow();
+            _host.GetContext().ScheduleClose();
         }
     }
 }

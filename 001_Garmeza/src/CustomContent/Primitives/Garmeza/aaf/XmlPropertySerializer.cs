@@ -60,9 +60,9 @@ XmlPropertySerializer : UploadSettings
         return GetRootName();
     }
 
-    protected override string __n808af01ae004719ecbe18a7f()
+    protected override string ExportABXElementName
     {
-        return ResourceStrings.LookupString(-337300177);
+        get { return ResourceStrings.LookupString(-337300177); }
     }
 
     public override string BuildSettingsXml(string primitiveMyString, ComponentInfo primitiveMyName, PluginDocument latestDataRowObject)
@@ -74,7 +74,7 @@ XmlPropertySerializer : UploadSettings
                 content += primitiveMyName.imn();
         }
 
-        string rootName = __n808af01ae004719ecbe18a7f();
+        string rootName = ExportABXElementName;
         XElement rootElement = new XElement(rootName);
         
         WriteHeaderElement(rootElement, primitiveMyString);
@@ -111,7 +111,7 @@ XmlPropertySerializer : UploadSettings
             return;
         }
         
-        string rootName = ResourceStrings.LookupString(-337320144) + __n808af01ae004719ecbe18a7f();
+        string rootName = ResourceStrings.LookupString(-337320144) + ExportABXElementName;
         int startIndex = content.IndexOf(rootName, StringComparison.Ordinal);
         if (startIndex < 0)
         {

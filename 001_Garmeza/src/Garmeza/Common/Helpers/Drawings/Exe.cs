@@ -373,7 +373,7 @@ internal sealed partial class ExternalTool : ProcessRunner
             if (parts[0] == ResourceStrings.LookupString(-337272103))
             {
                 int start = line.IndexOf(ResourceStrings.LookupString(-337315907)) + 1;
-                throw new aiu(line.Substring(start));
+                throw new DrawingException(line.Substring(start));
             }
         }
     }
@@ -743,7 +743,7 @@ internal sealed partial class ExternalTool : ProcessRunner
 
     private static void IncludeContour(Contour contour, BoundingBox2 bounds)
     {
-        contour.__nbbdcf4269ad7aded18ba941a(bounds);
+        contour.CalculateLayout(bounds);
 
         if (contour.Edges.Count > 0)
         {
@@ -840,7 +840,7 @@ internal sealed partial class ExternalTool : ProcessRunner
             return;
         }
 
-        element.__nbbdcf4269ad7aded18ba941a(bounds);
+        element.CalculateLayout(bounds);
     }
 
     public sealed class ExternalProcess : Process

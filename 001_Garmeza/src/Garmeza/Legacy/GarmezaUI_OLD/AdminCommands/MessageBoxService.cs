@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using System.Windows.Forms;
 using App;
 using static TalbeZa.Core.SharedCommands.MessageBoxCommands;
 using CommandIcon = TalbeZa.Core.SharedCommands.MessageBoxCommands.MessageBoxIcon;
@@ -52,7 +53,7 @@ public sealed class MessageBoxService : IDialogHost
       MessageBoxHost.ShowMessageBoxWithSize(options.GetTitle() ?? DefaultTitleText,
                               options.GetMessage() ?? DefaultCaption,
                               options.GetCaption(),
-                              options.GetIcon(),
+                              ToCommandIcon(options.GetIcon()),
                               options.GetHeight().HasValue ? options.GetHeight().Value : DefaultClosingButtonPadding,
                               options.GetWidth().HasValue ? options.GetWidth().Value : DefaultDisplayDuration,
                               options.GetCallback(),
@@ -75,6 +76,8 @@ public sealed class MessageBoxService : IDialogHost
       inside = false;
    }
 
+   void IDialogHost.PostMessageBox(string messageText, string messageTitle, CommandIcon messageType, Action fallback, MessageBoxButtonSpec[] buttonOptions) => ShowMessageBoxOnce(messageText, messageTitle, messageType, fallback, buttonOptions);
+
    public ButtonResult? ShowConfirmDialog(string titleText, string messageText, string captionText, string button01Text, string button02Text)
    {
       return MessageBoxHost.ShowDialog(titleText, messageText, captionText, button01Text, button02Text);
@@ -83,6 +86,24 @@ public sealed class MessageBoxService : IDialogHost
    public DialogResult ShowNotice(string messageText, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
    {
       return ToDialogResult(MessageBoxHelper2.ShowMessage(messageText, caption, ToMessageBoxButton(buttons), ToMessageBoxImage(icon)));
+   }
+
+   // The options carry the Windows icon; the web page's message box has its own set.
+   private static CommandIcon ToCommandIcon(MessageBoxIcon icon)
+   {
+      switch (icon)
+      {
+         case MessageBoxIcon.Error:
+            return CommandIcon.Error;
+         case MessageBoxIcon.Question:
+            return CommandIcon.Question;
+         case MessageBoxIcon.Exclamation:
+            return CommandIcon.Warning;
+         case MessageBoxIcon.Asterisk:
+            return CommandIcon.Asterisk;
+         default:
+            return CommandIcon.None;
+      }
    }
 
    private static System.Windows.MessageBoxButton ToMessageBoxButton(MessageBoxButtons buttons)

@@ -49,6 +49,17 @@ internal sealed class ProgressWindow : Window, IExportSession
       CloseWindow();
    }
 
+   /// <summary>Ends the operation; keepOpen leaves the window showing the last text until the user closes it.</summary>
+   public void OnFinished(bool success, bool keepOpen)
+   {
+      if (keepOpen)
+      {
+         RunOnWindowThread(() => Title = ResourceStrings.LookupString(-337354312));
+         return;
+      }
+      CloseWindow();
+   }
+
    public void Dispose()
    {
       CloseWindow();

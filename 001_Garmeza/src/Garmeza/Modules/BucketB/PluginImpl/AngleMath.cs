@@ -163,6 +163,8 @@ internal sealed class AngleMath
 
     public Vector3D Transform(Vector3D p) => Apply(p);
 
+    public Vector3D cnx(Vector3D v) => TransformVector(v);
+
     /// <summary>Transforms a direction (without the translation).</summary>
     public Vector3D TransformVector(Vector3D v)
     {

@@ -4,11 +4,24 @@ internal sealed class ConnectionWatcher : ComponentHostBase
 {
     private HandleCache cache;
 
+    /// <summary>
+    /// Opens the web window of the signed-in session over the host; it stays open until the user closes it.
+    /// </summary>
+    public static void OpenModal(IWebViewHost host)
+    {
+        ConnectionWatcher watcher = Create<ConnectionWatcher>(host, ModelLoader.Validating.Load(host), new object[0]);
+        if (watcher == null || !watcher.CanContinue())
+        {
+            return;
+        }
+        watcher.TryClose();
+    }
+
     private HandleCache GetCache()
     {
         if (this.cache == null)
         {
-            this.cache = new HandleCache(GetModel());
+            this.cache = new HandleCache(GetSessionView());
         }
         return this.cache;
     }
@@ -17,9 +30,9 @@ internal sealed class ConnectionWatcher : ComponentHostBase
     {
         ImportOptions options;
         ExportContext context;
-        using (MessageBoxHelper.GetSession().BeginOperation(MessageCatalog.Exporting))
+        using (MessageBoxHelper.GetSession().GetWindowState(MessageCatalog.Exporting))
         {
-            options = GetCache().Subscribe(new Action<ExportJob>(this.OnJobQueued));
+            options = GetCache().GetOpenCommands(new Action<ExportJob>(this.OnJobQueued));
             context = default(ExportContext);
             context.Host = options;
         }
@@ -29,15 +42,15 @@ internal sealed class ConnectionWatcher : ComponentHostBase
 
     private void OnJobQueued(ExportJob queue)
     {
-        if (!GetCache().TryBegin(queue))
+        if (!GetCache().SelectedLicense(queue))
         {
             return;
         }
-        ThreadingHelper.InvokeOnContext(delegate
+        ThreadingHelper.InvokeOnContext(delegate()
         {
             try
             {
-                GetModel().Synchronize(queue);
+                GetSessionView().AddModel(queue);
             }
             catch (Exception ex)
             {
@@ -62,7 +75,7 @@ internal sealed class ConnectionWatcher : ComponentHostBase
 
     protected override void OnSessionClosing()
     {
-        GetContext().Reset();
+        GetContext().ScheduleClose();
 
         EndSession();
     }
@@ -90,6 +103,6 @@ internal sealed class ConnectionWatcher : ComponentHostBase
     {
         GetRootElement().AddClosedHandler(new EventHandler(this.OnRootClosed));
         Logger.LogDebug(ResourceStrings.LookupString(-337377903), null);
-        GetContext().Attach(GetRootElement());
+        GetContext().SafeLaunchPlugin(GetRootElement());
     }
 }

@@ -287,7 +287,7 @@ internal sealed class CadFilePropertyProvider : FilePropertyHandler
 
     public override bool IsPropertyValueValid(PluginWeb_File file, PluginWeb_Property property, out string error)
     {
-        bool valid = base.Validate(file, property, out error);
+        bool valid = base.IsPropertyValueValid(file, property, out error);
         if (!valid)
         {
             error = MessageCatalog.InvalidSelectionText.GetText();

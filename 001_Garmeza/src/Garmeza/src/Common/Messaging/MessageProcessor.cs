@@ -84,7 +84,7 @@ internal sealed class MessageProcessor
         {
             Pair4<string, int> error = new Pair4<string, int>(ResourceStrings.LookupString(-337270402) + key + ResourceStrings.LookupString(-337373106), 1);
             result = JsonConvert.SerializeObject(error);
-            reportError(error.value, ex);
+            reportError(error.Value, ex);
         }
 
         if (result == null)

@@ -156,6 +156,54 @@ namespace App
         }
 
         /// <summary>
+        /// Receives the call to list the boxes: checks the plugin version and opens the box list of the model's project
+        /// </summary>
+        /// <returns></returns>
+        private int RecieveBoxListCommand()
+        {
+            this.Plugin?.Dispose();
+            PluginRegistry registry = new PluginRegistry(BasePointHelper.GetMainWindowHandle());
+            this.Plugin = ComponentHostBase.Create<TeklaPlugin>(registry, ModelLoader.Validating.Load(registry), new object[] { this.Model });
+            if (this.Plugin == null)
+            {
+                return 0;
+            }
+            if (!CheckPluginVersion(DefaultLabels.GetDefaultTitle(), this.Plugin.GetSessionView().GetSessionOptions()))
+            {
+                return 1;
+            }
+            this.Plugin.TryClose();
+            return 0;
+        }
+
+        /// <summary>
+        /// Receives the call to add to a box: checks the plugin version, opens the upload window and runs the upload of the model
+        /// </summary>
+        /// <returns></returns>
+        private int RecieveBoxAddCommand()
+        {
+            this.Plugin?.Dispose();
+            PluginRegistry registry = new PluginRegistry(BasePointHelper.GetMainWindowHandle());
+            IUploadSessionView session = ModelLoader.Validating.Load(registry);
+            this.Plugin = ComponentHostBase.Create<TeklaPlugin>(registry, session, new object[] { this.Model });
+            if (this.Plugin == null)
+            {
+                return 0;
+            }
+            if (!CheckPluginVersion(DefaultLabels.GetDefaultTitle(), session.GetSessionOptions()))
+            {
+                return 1;
+            }
+            UploadWindowPlugin upload = ComponentHostBase.Create<UploadWindowPlugin>(registry, session, new object[] { new TeklaModelDataProvider(this.Model) });
+            if (upload == null || !upload.CanContinue())
+            {
+                return 1;
+            }
+            upload.TryClose();
+            return 0;
+        }
+
+        /// <summary>
         /// Receives the call to open the plugin window
         /// </summary>
         /// <returns></returns>

@@ -37,7 +37,7 @@ public sealed class ModelWrapper {
         }
 
         public LongId? GetStatusById() {
-            long? id = this.job?.the;
+            long? id = this.job?.Revision;
             if (!id.HasValue) {
                 return default(LongId?);
             }
@@ -53,7 +53,7 @@ public sealed class ModelWrapper {
         }
 
         public bool HasSpecialFlag() {
-            return this.job?.thf?.Contains(Flag.Special) ?? default(bool);
+            return this.job?.Items?.Contains(Flag.Special) ?? default(bool);
         }
 
         public bool IsVisible() {

@@ -8,7 +8,7 @@ namespace Calbedex.Plugins.Core.RPC
         public int ID { get; set; }
         public string Name { get; set; }
 
-        public List<ViewSiteApplicationTypeEnum> Applications { get; set; }
+        public List<ApplicationTypeEnum> Applications { get; set; }
 
         public int AdminSiteRightsID { get; set; }
 

@@ -213,7 +213,7 @@ public sealed class ScriptWebView : WebView2
         this.CoreWebView2.Settings.AreBrowserAcceleratorKeysEnabled = false;
 
         // Add the Host Object.
-        this.CoreWebView2.AddHostObjectToScript("tsHost", new WebviewState() { WebViewHost = webviewHost.Name, WebViewHostVersion = webviewHostVersion });
+        this.CoreWebView2.AddHostObjectToScript("tsHost", new WebviewState() { WebViewHost = webviewHost.ToString(), WebViewHostVersion = webviewHostVersion });
 
         // Allow HostObjects with ExecuteScripts.
         this.CoreWebView2.Settings.AreHostObjectsAllowed = true;

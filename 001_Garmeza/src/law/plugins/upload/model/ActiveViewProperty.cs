@@ -71,7 +71,7 @@ internal sealed class ActiveViewProperty : FilePropertyHandler
         LevelMapper.RegisterLevels(collections.GetItems());
         if (EnumHelpers.IsEmptyOrNullSequence<ObjectCopy>(GetViewItems()))
         {
-            var rawItems = editorPermissions.GetUploadState().GetPluginData();
+            var rawItems = editorPermissions.GetUploadState().GetLinks();
             SetViewItems(rawItems.Select((item) =>
             {
                 var itemTemp = item;

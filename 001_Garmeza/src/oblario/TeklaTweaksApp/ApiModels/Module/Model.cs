@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using FluentValidation.Results;
+
 public sealed class ModelUploadSettings
 {
     private string title;
@@ -134,6 +138,56 @@ public sealed class DataGateway
 
     public string ResolveValue()
     {
-        return this.provider.ResolveValue();
+        return this.provider.GetName();
+    }
+
+    // What ImportResult.Create reads from the plugin's data: the sections that pass their validation (the others
+    // come back with their failures), the report sections, the placements, the flags (warnings), the data links
+    // and the layers (rows).
+
+    public List<ProjectSection> qxa(out List<Tuple<ValidationFailure, ProjectSection>> failures)
+    {
+        failures = new List<Tuple<ValidationFailure, ProjectSection>>();
+        List<ProjectSection> valid = new List<ProjectSection>();
+        ValidatorRegistry2 validator = new ValidatorRegistry2();
+        foreach (ProjectSection section in this.provider.GetSections() ?? new List<ProjectSection>())
+        {
+            ValidationResult result = validator.Validate(section);
+            if (result.IsValid)
+            {
+                valid.Add(section);
+                continue;
+            }
+            foreach (ValidationFailure failure in result.Errors)
+            {
+                failures.Add(Tuple.Create(failure, section));
+            }
+        }
+        return valid;
+    }
+
+    public List<ReportSection> qxb()
+    {
+        return this.provider.GetReportSections() ?? new List<ReportSection>();
+    }
+
+    public List<PluginPlacement> qxk()
+    {
+        return this.provider.GetPlacements() ?? new List<PluginPlacement>();
+    }
+
+    public List<PluginFlags> qwy()
+    {
+        return this.provider.GetPluginFlags() ?? new List<PluginFlags>();
+    }
+
+    public List<PluginData2> qxg()
+    {
+        return this.provider.GetPluginData() ?? new List<PluginData2>();
+    }
+
+    public List<Layer> qwz()
+    {
+        return this.provider.GetLayers() ?? new List<Layer>();
     }
 }

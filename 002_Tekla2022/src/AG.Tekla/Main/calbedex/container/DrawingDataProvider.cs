@@ -30,7 +30,7 @@ public sealed partial class DrawingDataProvider : IProjectDataProvider
         var tags = new List<GroupRecord>();
         IEnumerable<Tekla.Structures.Model.UI.View> views = ModelHelpers2.GetModelViews(_model);
         var hwnd = ModelHelpers2.FindDialogWindowHandle();
-        string viewName = ClientHost.GetInstance().GetName(hwnd);
+        string viewName = HandleValidator.GetInstance().GetName(hwnd);
         var subWindow = views?.FirstOrDefault(z => viewName.EndsWith(z.Name));
 
         if (subWindow != null)

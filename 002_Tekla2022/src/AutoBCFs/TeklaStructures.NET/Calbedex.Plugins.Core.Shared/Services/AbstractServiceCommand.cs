@@ -1,6 +1,6 @@
 namespace Calbedex.Plugins.Core.Shared.Services
 {
-    internal abstract class AbstractServiceCommand : CommandProviderBase
+    internal abstract class AbstractServiceCommand : ServiceCommands
     {
         private readonly WebViewHost _host;
 

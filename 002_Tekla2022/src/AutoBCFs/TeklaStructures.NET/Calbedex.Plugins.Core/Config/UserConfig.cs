@@ -116,7 +116,7 @@ namespace Calbedex.Plugins.Core.Config
             }
             catch (Exception e)
             {
-                Logger.LogCritical($"Unable to set property '{value}' for UserConfig. Exception: {e.Message}", e);
+                Logger.LogFatal($"Unable to set property '{value}' for UserConfig. Exception: {e.Message}", e);
             }
         }
 
@@ -130,7 +130,7 @@ namespace Calbedex.Plugins.Core.Config
             }
             catch (Exception e)
             {
-                Logger.LogCritical(
+                Logger.LogFatal(
                     $"Unable to retrieve property {nameof(propertyExpression)} for UserConfig. Default value '{default(T)}' for the userConfig property type will be returned.",
                     e);
             }
@@ -153,7 +153,7 @@ namespace Calbedex.Plugins.Core.Config
             }
             catch (Exception e)
             {
-                Logger.LogCritical("Unable to save UserConfig. Exception: " + e.Message, e);
+                Logger.LogFatal("Unable to save UserConfig. Exception: " + e.Message, e);
             }
         }
 
@@ -175,13 +175,13 @@ namespace Calbedex.Plugins.Core.Config
             }
             catch (Exception e)
             {
-                Logger.LogCritical("Unable to load UserConfig. Exception: " + e.Message, e);
+                Logger.LogFatal("Unable to load UserConfig. Exception: " + e.Message, e);
             }
         }
 
         private static string GetConfigFilePath()
         {
-            return Path.Combine(EnvironmentInfo.GetLocalDataFolder(), USER_CONFIG_FILENAME);
+            return Path.Combine(SystemHelpers.GetAppSettingsDirectory(), USER_CONFIG_FILENAME);
         }
     }
 }

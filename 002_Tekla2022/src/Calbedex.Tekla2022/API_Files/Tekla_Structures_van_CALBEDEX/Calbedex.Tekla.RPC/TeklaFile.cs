@@ -55,11 +55,11 @@ public sealed class ModelImporter
         {
             var file = File.ReadAllBytes(param.ReadWriteIfcPath);
             data = file;
-            Logger.LogInformation(StringPool.GetString(744383403) + (data.Length / 1024).ToString() + StringPool.GetString(744383447), null);
+            Logger.LogInfo(StringPool.GetString(744383403) + (data.Length / 1024).ToString() + StringPool.GetString(744383447), null);
         }
         catch (Exception ex)
         {
-            Logger.LogCritical(StringPool.GetString(744383437) + param.OutputDirectory + StringPool.GetString(744419730), ex);
+            Logger.LogFatal(StringPool.GetString(744383437) + param.OutputDirectory + StringPool.GetString(744419730), ex);
             throw;
         }
 

@@ -27,14 +27,7 @@ internal interface IUploadMapper
     List<ExportRecord> GetExportRecords();
 }
 
-internal interface IClashTestService
-{
-    List<ClashTestReferenceModel> GetClashTestReferences();
-    void ClearClashTests();
-    ClashTestModel GetClashTest(string testName);
-    List<ClashResultModel> GetClashResults(string testName, int skip, int take);
-    void SetTestStatus(string testName, string status);
-}
+// IClashTestService: built from 001_Garmeza/src/Core/Clash/IClashTestService.cs (this copy had no users).
 
 internal interface IXmlResourceReader
 {
@@ -42,12 +35,7 @@ internal interface IXmlResourceReader
     Stream OpenAttachmentStream(XElement element, string name);
 }
 
-internal interface ICommitHandler<TData, TResult>
-{
-    void Commit(TData data);
-    bool CanCommit(TData data);
-    TResult Initialize();
-}
+// ICommitHandler<,>: built from 001_Garmeza/src/Core/Interfaces/ICommitHandler.cs (same interface).
 
 internal interface IEventSink
 {
@@ -71,11 +59,7 @@ internal interface IModelConverter
     FileDownloadRequest ConvertGe(ElementInput input);
 }
 
-internal interface IFileUploader
-{
-    void UploadFile(byte[] data, string fileName, string contentType, string uploadId);
-    void UploadChunk(byte[] data, string fileName, string contentType, long offset, long totalLength, string uploadId);
-}
+// IFileUploader: built from 001_Garmeza/src/acm.cs (same interface).
 
 internal interface IStorageWriter
 {

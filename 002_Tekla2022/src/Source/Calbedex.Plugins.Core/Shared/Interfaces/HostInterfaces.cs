@@ -90,7 +90,7 @@ internal interface IPropertyProvider<T> : IStateHolder, IRefreshable
     new T GetState();
 }
 
-public interface IPluginHost : IEnvironmentInfo
+public interface ITeklaHost : IEnvironmentInfo
 {
     PluginRegistry GetDocuments();
     IProjectServices GetSelection();

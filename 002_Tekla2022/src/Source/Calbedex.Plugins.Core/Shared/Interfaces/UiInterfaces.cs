@@ -31,7 +31,7 @@ public interface ISessionHandle : IDisposable
 
 public interface IDialogDataProvider
 {
-    IPluginHost GetDialogData(IServiceHost host);
+    ITeklaHost GetDialogData(IServiceHost host);
 }
 
 public interface IWindowView
@@ -73,6 +73,6 @@ internal interface IDrawingValidator
 
 public interface IPluginHostListener
 {
-    void Attach(IPluginHost host);
+    void Attach(ITeklaHost host);
     void Detach();
 }

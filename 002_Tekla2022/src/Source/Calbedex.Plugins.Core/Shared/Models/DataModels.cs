@@ -88,7 +88,7 @@ public struct SelectionBundle
 {
     public IServiceClient Document;
     public DrawingRequest Source;
-    public List<CommandProviderBase> Commands;
+    public List<ServiceCommands> Commands;
 }
 
 internal sealed class UploadResponse : ListingBase

@@ -128,7 +128,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
 
     internal void StartExport(List<string> exportFiles, PluginWeb_UploadExportSettings exportSettings)
     {
-        Logger.LogInformation(string.Format(StringPool.GetString(744372611), exportFiles.Count), null);
+        Logger.LogInfo(string.Format(StringPool.GetString(744372611), exportFiles.Count), null);
         List<PluginWeb_File> list = GetSettingsStore().UploadFiles.Where((PluginWeb_File pcf) => exportFiles.Contains(pcf.NativeFileGuid)).ToList();
         if (exportFiles.Count != list.Count)
         {
@@ -146,7 +146,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
 
     private void HandleErrorInFileExport(List<string> filenames, List<PluginWeb_File> mappedPluginFiles)
     {
-        Logger.LogCritical(string.Format(StringPool.GetString(744372687), filenames?.Count, mappedPluginFiles?.Count), null);
+        Logger.LogFatal(string.Format(StringPool.GetString(744372687), filenames?.Count, mappedPluginFiles?.Count), null);
         SendExportResult(ExportResult.Create(ExportStatus.FAILED, CommandFactory.UploadFailed, false, string.Empty));
     }
 
@@ -216,7 +216,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
         Dictionary<string, string> dictionary = new Dictionary<string, string>();
         foreach (ValidationFailure error in validation.Errors)
         {
-            string singleValidationMessage = EnvironmentInfo.ParsePropertyKey(EnvironmentInfo.ParseFileGuid(error.ErrorMessage, ref fileGuid), ref propertyKey);
+            string singleValidationMessage = SystemHelpers.TryRemoveGroup(SystemHelpers.TryRemoveMatch(error.ErrorMessage, ref fileGuid), ref propertyKey);
             if (!string.IsNullOrEmpty(propertyKey))
             {
                 dictionary[propertyKey] = singleValidationMessage;
@@ -324,7 +324,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
             message = new CommandFactory.Message(ValidationFormatter.FormatResult(validationResult), Array.Empty<object>());
             if (!message.IsEmpty())
             {
-                Logger.LogCritical(message.FormatText(), null);
+                Logger.LogFatal(message.FormatText(), null);
             }
             session.SetIsLoaded(false);
             return session;
@@ -343,7 +343,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
         SelectionBundle bundle = default(SelectionBundle);
         m_clientService = CreateClientServiceHandle();
         bundle.Document = m_clientService;
-        List<CommandProviderBase> commands = new List<CommandProviderBase>();
+        List<ServiceCommands> commands = new List<ServiceCommands>();
         WebViewSharedCommands sharedCommands = new WebViewSharedCommands();
         sharedCommands.WebViewSharedCommandsBehaviour = new ViewportBridge();
         commands.Add(sharedCommands);
@@ -364,7 +364,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
         ICustomButtonSource plugin = m_layoutBuilder.FindPlugin(pluginName);
         if (plugin == null)
         {
-            Logger.LogCritical(StringPool.GetString(744359777) + pluginName + StringPool.GetString(744359857), null);
+            Logger.LogFatal(StringPool.GetString(744359777) + pluginName + StringPool.GetString(744359857), null);
             return false;
         }
         try
@@ -381,7 +381,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
                 Handler = () => { }
             };
             MessageBoxService.ShowMessageBox(CommandFactory.CommandFailedTitle.Localize(), CommandFactory.CommandFailedMessage.Localize(), MessageBoxIcon.Error, () => { }, new MessageBoxButtonAction[] { okButton });
-            Logger.LogCritical(StringPool.GetString(744359928) + pluginName, ex);
+            Logger.LogFatal(StringPool.GetString(744359928) + pluginName, ex);
             return false;
         }
     }
@@ -408,7 +408,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
         }
         catch (Layers.ServerExceptionBase ex)
         {
-            Logger.LogCritical(CommandFactory.ServerError.FormatText(), ex);
+            Logger.LogFatal(CommandFactory.ServerError.FormatText(), ex);
             MessageBoxButtonAction okButton = new MessageBoxButtonAction
             {
                 Kind = MessageBoxButtonType.Primary,
@@ -420,7 +420,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
         }
         catch (Layers.ConnectionException ex2)
         {
-            Logger.LogCritical(CommandFactory.ConnectionError.FormatText(), ex2);
+            Logger.LogFatal(CommandFactory.ConnectionError.FormatText(), ex2);
             MessageBoxButtonAction okButton2 = new MessageBoxButtonAction
             {
                 Kind = MessageBoxButtonType.Primary,
@@ -432,7 +432,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
         }
         catch (Layers.RequestException ex3)
         {
-            Logger.LogCritical(CommandFactory.RequestError.FormatText(), ex3);
+            Logger.LogFatal(CommandFactory.RequestError.FormatText(), ex3);
             MessageBoxButtonAction okButton3 = new MessageBoxButtonAction
             {
                 Kind = MessageBoxButtonType.Primary,
@@ -444,7 +444,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
         }
         catch (Exception ex4)
         {
-            Logger.LogCritical(StringPool.GetString(744359018), ex4);
+            Logger.LogFatal(StringPool.GetString(744359018), ex4);
             MessageBoxButtonAction okButton4 = new MessageBoxButtonAction
             {
                 Kind = MessageBoxButtonType.Primary,
@@ -459,7 +459,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
 
     internal PluginWeb_UploadComponentInfo CreateUploadComponentInfo()
     {
-        Logger.LogInformation(StringPool.GetString(744359086), null);
+        Logger.LogInfo(StringPool.GetString(744359086), null);
         PluginWeb_UploadComponentInfo uploadComponentInfo = new PluginWeb_UploadComponentInfo();
         try
         {
@@ -468,8 +468,8 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
             {
                 ShowValidationTip(GetFileStore().GetValidationFailures());
             }
-            EnvironmentInfo.RunStep(() => GetSettingsStore().LoadFiles(GetFileStore(), GetSettingsStore().Frame, GetSettingsStore().GetRequestSettings()), StringPool.GetString(744359207));
-            Logger.LogInformation(StringPool.GetString(744359245), null);
+            SystemHelpers.Measure(() => GetSettingsStore().LoadFiles(GetFileStore(), GetSettingsStore().Frame, GetSettingsStore().GetRequestSettings()), StringPool.GetString(744359207));
+            Logger.LogInfo(StringPool.GetString(744359245), null);
             RowSource rowSource = CreateExportRequest();
             List<FilePluginBase> plugins = GetSettingsStore().CreatePlugins(rowSource, GetSettingsStore().GetRequestSettings(), GetCache());
             GetSettingsStore().ApplyDefaults();
@@ -479,38 +479,38 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
             {
                 GetSettingsStore().SetFolders(GetFolderTree());
             }
-            Logger.LogInformation(StringPool.GetString(744359281), null);
-            EnvironmentInfo.RunStep(() => GetSettingsStore().InitializePlugins(this, plugins), StringPool.GetString(744359305));
+            Logger.LogInfo(StringPool.GetString(744359281), null);
+            SystemHelpers.Measure(() => GetSettingsStore().InitializePlugins(this, plugins), StringPool.GetString(744359305));
             uploadComponentInfo.Layout = layout;
             uploadComponentInfo.UploadFiles = GetSettingsStore().UploadFiles;
             uploadComponentInfo.LastUploadedFiles = GetSettingsStore().LastUploadedFiles;
-            Logger.LogInformation(StringPool.GetString(744359337), null);
+            Logger.LogInfo(StringPool.GetString(744359337), null);
             return uploadComponentInfo;
         }
         catch (Layers.ServerExceptionBase ex)
         {
-            Logger.LogCritical(CommandFactory.ServerError.FormatText(), ex);
+            Logger.LogFatal(CommandFactory.ServerError.FormatText(), ex);
             PluginWeb_ErrorOverlayParams param = new PluginWeb_ErrorOverlayParams(CommandFactory.ServerError.FormatText(), StringPool.GetString(744359423), false);
             SendErrorOverlay(param);
             return null;
         }
         catch (Layers.ConnectionException ex2)
         {
-            Logger.LogCritical(CommandFactory.ConnectionError.FormatText(), ex2);
+            Logger.LogFatal(CommandFactory.ConnectionError.FormatText(), ex2);
             PluginWeb_ErrorOverlayParams param2 = new PluginWeb_ErrorOverlayParams(CommandFactory.ConnectionError.FormatText(), StringPool.GetString(744359423), false);
             SendErrorOverlay(param2);
             return null;
         }
         catch (Layers.RequestException ex3)
         {
-            Logger.LogCritical(CommandFactory.RequestError.FormatText(), ex3);
+            Logger.LogFatal(CommandFactory.RequestError.FormatText(), ex3);
             PluginWeb_ErrorOverlayParams param3 = new PluginWeb_ErrorOverlayParams(CommandFactory.RequestError.FormatText(), StringPool.GetString(744359423), false);
             SendErrorOverlay(param3);
             return null;
         }
         catch (Exception ex4)
         {
-            Logger.LogCritical(StringPool.GetString(744359018), ex4);
+            Logger.LogFatal(StringPool.GetString(744359018), ex4);
             PluginWeb_ErrorOverlayParams param4 = new PluginWeb_ErrorOverlayParams(StringPool.GetString(744358429), StringPool.GetString(744359423), false);
             SendErrorOverlay(param4);
             return null;
@@ -589,7 +589,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
 
     protected sealed override bool CanStart()
     {
-        IPluginHost project = GetProject();
+        ITeklaHost project = GetProject();
         ArgumentChecks.NotNull(project, StringPool.GetString(744420528), StringPool.GetString(744358456));
         if (!project.IsLoggedIn() || !ServiceLocator2.IsModuleEnabled(PluginModule.Upload, true))
         {
@@ -597,12 +597,12 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
         }
         if (GetUser().AccountId == 0L)
         {
-            Logger.LogCritical(string.Format(StringPool.GetString(744358516), GetUser()), null);
+            Logger.LogFatal(string.Format(StringPool.GetString(744358516), GetUser()), null);
             MessageBoxService.ShowDefaultMessage();
             return false;
         }
         FileCollection session = CreateSession();
-        using (MessageBoxService.GetHost().BeginProgress(CommandFactory.CreateForProgram(VersionProvider.GetCadProgram())))
+        using (MessageBoxService.GetHost().BeginProgress(CommandFactory.CreateForProgram(ValidationState.GetProgramType())))
         {
             SetFileStore(DataClient.Create(GetCache()));
             if (GetFileStore().GetFiles().Count == 0)
@@ -625,7 +625,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
             MessageBoxService.GetHost().SetProgressMessage(CommandFactory.PreparingSession);
             if (!SynchronizeSession(session))
             {
-                Logger.LogCritical(StringPool.GetString(744358602), null);
+                Logger.LogFatal(StringPool.GetString(744358602), null);
                 return false;
             }
         }
@@ -686,14 +686,14 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
         }
         catch (Exception ex)
         {
-            Logger.LogCritical(StringPool.GetString(744358814), ex);
+            Logger.LogFatal(StringPool.GetString(744358814), ex);
             MessageBoxService.ShowDefaultMessage();
             return false;
         }
         return true;
     }
 
-    public override void CollectItems(ref List<CommandProviderBase> items)
+    public override void CollectItems(ref List<ServiceCommands> items)
     {
         base.CollectItems(ref items);
         items.Add(m_uploadServiceCommands);
@@ -768,7 +768,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
             session.ResetFrame(session.Frame, session.GetFrameSource());
             if (!SynchronizeSession(session))
             {
-                Logger.LogCritical(StringPool.GetString(744358602), null);
+                Logger.LogFatal(StringPool.GetString(744358602), null);
                 return;
             }
             string reason;
@@ -845,11 +845,11 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
                     updatedFiles.Add(file);
                     return;
                 }
-                Logger.LogInformation(string.Format(StringPool.GetString(744372475), plugin.GetPluginName(), file.NativeCadName, newValue, editableReasonMessage), null);
+                Logger.LogInfo(string.Format(StringPool.GetString(744372475), plugin.GetPluginName(), file.NativeCadName, newValue, editableReasonMessage), null);
             });
             if (!plugin.CanApplyToFiles(this, updatedFiles))
             {
-                Logger.LogInformation(string.Format(StringPool.GetString(744358074), plugin.GetPluginName(), list.Select((PluginWeb_File f) => f.NativeCadName).ToList()), null);
+                Logger.LogInfo(string.Format(StringPool.GetString(744358074), plugin.GetPluginName(), list.Select((PluginWeb_File f) => f.NativeCadName).ToList()), null);
             }
         }
         else
@@ -879,7 +879,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
         }
         catch (Exception ex)
         {
-            Logger.LogCritical(StringPool.GetString(744358300), ex);
+            Logger.LogFatal(StringPool.GetString(744358300), ex);
             return null;
         }
     }
@@ -899,7 +899,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
                     InvokeUploadService(service => service.UpdateColumnVisibility(columnId, flag), m_clientService);
                     return;
                 }
-                Logger.LogInformation(StringPool.GetString(744358304) + columnFromMasterId.GetPluginName() + StringPool.GetString(744358388), null);
+                Logger.LogInfo(StringPool.GetString(744358304) + columnFromMasterId.GetPluginName() + StringPool.GetString(744358388), null);
                 return;
             }
         }
@@ -911,12 +911,12 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
         PluginWeb_CustomColumn pluginWeb_CustomColumn = GetSettingsStore().GetPluginSettings().CustomColumns.Find((PluginWeb_CustomColumn pcc) => (long)pcc.PropertyDefinitionMasterId == (long)propertyMasterId);
         if (pluginWeb_CustomColumn == null)
         {
-            Logger.LogInformation(string.Format(StringPool.GetString(744361597), propertyMasterId), null);
+            Logger.LogInfo(string.Format(StringPool.GetString(744361597), propertyMasterId), null);
             return;
         }
         if (pluginWeb_CustomColumn.IsVisible == newStatus)
         {
-            Logger.LogInformation(string.Format(StringPool.GetString(744361637), propertyMasterId), null);
+            Logger.LogInfo(string.Format(StringPool.GetString(744361637), propertyMasterId), null);
             return;
         }
         FilePluginBase plugin = GetSettingsStore().FindPlugin((FilePluginBase p) => (long)p.GetMasterId() == (long)propertyMasterId);
@@ -927,7 +927,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
         }
         pluginWeb_CustomColumn.IsVisible = newStatus;
         InvokeUploadService(service => service.UpdateColumnVisibility(propertyMasterId, newStatus), m_clientService);
-        Logger.LogInformation(string.Format(StringPool.GetString(744361741), propertyMasterId, newStatus), null);
+        Logger.LogInfo(string.Format(StringPool.GetString(744361741), propertyMasterId, newStatus), null);
     }
 
     public void SetColumnsVisibility(List<LongId> propertiesMasterIds, bool newStatus)
@@ -935,7 +935,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
         List<PluginWeb_CustomColumn> list = GetSettingsStore().GetPluginSettings().CustomColumns.Where((PluginWeb_CustomColumn pcc) => propertiesMasterIds.Contains(pcc.PropertyDefinitionMasterId)).ToList();
         if (!list.Any())
         {
-            Logger.LogInformation(string.Format(StringPool.GetString(744361820), propertiesMasterIds.Count), null);
+            Logger.LogInfo(string.Format(StringPool.GetString(744361820), propertiesMasterIds.Count), null);
             return;
         }
         foreach (PluginWeb_CustomColumn property in list)
@@ -950,7 +950,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
     {
         if (property.IsVisible == newStatus)
         {
-            Logger.LogInformation(string.Format(StringPool.GetString(744361637), property.PropertyDefinitionMasterId), null);
+            Logger.LogInfo(string.Format(StringPool.GetString(744361637), property.PropertyDefinitionMasterId), null);
             return;
         }
         property.IsVisible = newStatus;
@@ -959,7 +959,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
         {
             columnFromMasterId.UpdateWebFilesWithSource(this, GetSettingsStore().UploadFiles);
         }
-        Logger.LogInformation(string.Format(StringPool.GetString(744361741), property.PropertyDefinitionMasterId, newStatus), null);
+        Logger.LogInfo(string.Format(StringPool.GetString(744361741), property.PropertyDefinitionMasterId, newStatus), null);
     }
 
     public void UpdateEditableProperties(List<LongId> propertyIds, bool skipUpdate)
@@ -986,7 +986,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
                 }
             }
         }
-        Logger.LogInformation(StringPool.GetString(744361859), null);
+        Logger.LogInfo(StringPool.GetString(744361859), null);
         if (!skipUpdate)
         {
             UploadSelectedFilesInWeb(GetSettingsStore().UploadFiles);
@@ -1020,7 +1020,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
                 }
             }
         }
-        Logger.LogInformation(StringPool.GetString(744361859), null);
+        Logger.LogInfo(StringPool.GetString(744361859), null);
         if (!skipUpdate)
         {
             UploadSelectedFilesInWeb(GetSettingsStore().UploadFiles);

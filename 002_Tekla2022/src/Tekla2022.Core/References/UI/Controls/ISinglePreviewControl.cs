@@ -64,7 +64,7 @@ public static class ImageResources
         }
         catch (Exception ex)
         {
-            Logger.LogCritical(StringPool.GetString(744397660), ex);
+            Logger.LogFatal(StringPool.GetString(744397660), ex);
         }
 
         return null;

@@ -61,7 +61,7 @@ internal static class AssemblyBindingReader
         catch (System.Exception ex)
         {
             // Log but do not throw
-            Logger.LogCritical("Error parsing app.config for assemblies", ex);
+            Logger.LogFatal("Error parsing app.config for assemblies", ex);
         }
         return result;
     }

@@ -2,8 +2,8 @@ namespace Calbedex.Plugins.Core.Comments.Models
 {
     public class BoxCommentLocationModelClippingPlane
     {
-        public Vector32 Location { get; set; }
-        public Vector32 Direction { get; set; }
+        public Vector3D Location { get; set; }
+        public Vector3D Direction { get; set; }
     }
 
     public class BoxCommentLocationModelColoring

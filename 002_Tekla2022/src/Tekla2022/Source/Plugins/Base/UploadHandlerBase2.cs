@@ -108,7 +108,7 @@ public abstract class UploadHandlerBase2<T> where T : UploadSession
         if (upload.Source.IsLicenseInvalid())
         {
             out_error = CommandFactory.InvalidLicense;
-            Logger.LogInformation(out_error.FormatText(), null);
+            Logger.LogInfo(out_error.FormatText(), null);
             return false;
         }
 
@@ -132,7 +132,7 @@ public abstract class UploadHandlerBase2<T> where T : UploadSession
                 string error_message = null;
                 foreach (ValidationFailure vf in vr.Errors)
                 {
-                    if (EnvironmentInfo.TryMapErrorMessage(vf.ErrorMessage, ref error_message))
+                    if (SystemHelpers.TryExtractMatch(vf.ErrorMessage, ref error_message))
                         break;
                 }
 
@@ -163,7 +163,7 @@ public abstract class UploadHandlerBase2<T> where T : UploadSession
         sns.keyValues.TryGetValue(file_name, out generated_name);
         ex.Export.FileNameToExport = generated_name;
 
-        Logger.LogInformation(StringPool.GetString(744390265) + file_name + StringPool.GetString(744390295) + generated_name + StringPool.GetString(744390280) + ex.Export.Guid, null);
+        Logger.LogInfo(StringPool.GetString(744390265) + file_name + StringPool.GetString(744390295) + generated_name + StringPool.GetString(744390280) + ex.Export.Guid, null);
     }
 
     private bool ValidateAllListsAreFilled(UploadSession sns)
@@ -202,7 +202,7 @@ public abstract class UploadHandlerBase2<T> where T : UploadSession
     {
         if (sns.GetLayoutRule() == null)
         {
-            Logger.LogCritical(StringPool.GetString(744390531) + Environment.NewLine + StringPool.GetString(744390572), null);
+            Logger.LogFatal(StringPool.GetString(744390531) + Environment.NewLine + StringPool.GetString(744390572), null);
             return ExportResult.Create(ExportStatus.FAILED, CommandFactory.NoSelection, false, string.Empty);
         }
 
@@ -217,7 +217,7 @@ public abstract class UploadHandlerBase2<T> where T : UploadSession
 
         if (sns.Options == null)
         {
-            Logger.LogCritical(StringPool.GetString(744390605), null);
+            Logger.LogFatal(StringPool.GetString(744390605), null);
             return null;
         }
 
@@ -335,14 +335,14 @@ public abstract class UploadHandlerBase2<T> where T : UploadSession
 
         try
         {
-            Logger.LogInformation(StringPool.GetString(744392370), null);
+            Logger.LogInfo(StringPool.GetString(744392370), null);
 
             this.RaiseProcessing(CommandFactory.ProcessingStarted, options.GetValue(OptionKey.ProgressStart));
             res = upl.Resolve(sns, this.batch.Handles);
         }
         catch (Exception ex)
         {
-            Logger.LogCritical(string.Format(StringPool.GetString(744389703), ex.GetType()), ex);
+            Logger.LogFatal(string.Format(StringPool.GetString(744389703), ex.GetType()), ex);
             res = ExportResult.Create(ExportStatus.CONNECTION_ERROR, CommandFactory.Combine(new CommandFactory.IMessage[] { CommandFactory.ConnectionFailed, CommandFactory.CheckLogHint }), false, string.Empty);
         }
         finally
@@ -460,7 +460,7 @@ public abstract class UploadHandlerBase2<T> where T : UploadSession
                 bad = string.Concat(StringPool.GetString(744389904), ex.Message);
             else
                 bad = StringPool.GetString(744389926);
-            Logger.LogCritical(string.Format(StringPool.GetString(744389703), ex.GetType()), ex);
+            Logger.LogFatal(string.Format(StringPool.GetString(744389703), ex.GetType()), ex);
             return new Tuple<LongId?, string>(null, bad);
         }
     }

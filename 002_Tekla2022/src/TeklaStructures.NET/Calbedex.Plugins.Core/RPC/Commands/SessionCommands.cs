@@ -12,8 +12,8 @@ namespace Calbedex.Plugins.Core.RPC.Commands
     using Shared.Models;
     using Upload.Dialog.HandleCache;
 
-    [RpcCommand]
-    internal class SessionCommands : CommandProviderBase
+    [Calbedex.Plugins.Core.Comments.Commands]
+    internal class SessionCommands : ServiceCommands
     {
         public override string CommandsNamespace => "session";
 

@@ -36,7 +36,7 @@ internal sealed class AuthSession : IProjectSource
     {
         if (!HostExtensions.IsSdsAllowed())
         {
-            Logger.LogInformation(StringPool.GetString(744399903), null);
+            Logger.LogInfo(StringPool.GetString(744399903), null);
             return null;
         }
 
@@ -59,7 +59,7 @@ internal sealed class AuthSession : IProjectSource
         }
         catch (Exception ex)
         {
-            Logger.LogCritical(StringPool.GetString(744400170) + ex.Message, ex);
+            Logger.LogFatal(StringPool.GetString(744400170) + ex.Message, ex);
             return null;
         }
     }
@@ -113,7 +113,7 @@ internal sealed class AuthSession : IProjectSource
             }
             catch (Exception ex)
             {
-                Logger.LogCritical(StringPool.GetString(744400239) + shard.Name, ex);
+                Logger.LogFatal(StringPool.GetString(744400239) + shard.Name, ex);
             }
         }
 
@@ -134,7 +134,7 @@ internal sealed class AuthSession : IProjectSource
         }
         catch (Exception ex)
         {
-            Logger.LogCritical(string.Format(StringPool.GetString(744400318), id), ex);
+            Logger.LogFatal(string.Format(StringPool.GetString(744400318), id), ex);
             throw;
         }
     }
@@ -144,7 +144,7 @@ internal sealed class AuthSession : IProjectSource
         ShardInfo? shard = shards!.FirstOrDefault(item => item.ShardId == id);
         if (shard == null)
         {
-            Logger.LogCritical(string.Format(StringPool.GetString(744400322), id, shards!.Count), null);
+            Logger.LogFatal(string.Format(StringPool.GetString(744400322), id, shards!.Count), null);
         }
 
         SetShard(shard);
@@ -174,11 +174,11 @@ internal sealed class AuthSession : IProjectSource
             }
             catch (Layers.kz ex)
             {
-                Logger.LogCritical(StringPool.GetString(744399393) + shard.Name + StringPool.GetString(744399427), ex);
+                Logger.LogFatal(StringPool.GetString(744399393) + shard.Name + StringPool.GetString(744399427), ex);
             }
             catch (Exception ex)
             {
-                Logger.LogCritical(StringPool.GetString(744399393) + shard.Name + StringPool.GetString(744399427), ex);
+                Logger.LogFatal(StringPool.GetString(744399393) + shard.Name + StringPool.GetString(744399427), ex);
             }
         }
 
@@ -186,12 +186,12 @@ internal sealed class AuthSession : IProjectSource
         if (levels.Count > 0)
         {
             ShardInfo latest = shards.First(item => item.ShardId == levels[0].Key);
-            Logger.LogInformation(StringPool.GetString(744399510) + latest.Name, null);
+            Logger.LogInfo(StringPool.GetString(744399510) + latest.Name, null);
             SetShard(latest);
             return;
         }
 
-        Logger.LogCritical(string.Format(StringPool.GetString(744399544), shards.Count), null);
+        Logger.LogFatal(string.Format(StringPool.GetString(744399544), shards.Count), null);
     }
 
     private IApiClientFactory CreateClientFactory(string baseUrl, string modelId, string? clientId)
@@ -199,7 +199,7 @@ internal sealed class AuthSession : IProjectSource
         string id = clientId ?? StringPool.GetString(744399586);
         string version = VersionProvider.gzg();
         string guid = VersionProvider.gzj();
-        CadProgram program = VersionProvider.gzd();
+        CadProgram program = ValidationState.GetProgramType();
         string programName = program.ToString();
         Dictionary<string, string> customHTTPHeaders = new Dictionary<string, string>
         {
@@ -208,20 +208,20 @@ internal sealed class AuthSession : IProjectSource
         customHTTPHeaders.Add(StringPool.GetString(744411091), !string.IsNullOrEmpty(version) ? version : StringPool.GetString(744399631));
         customHTTPHeaders.Add(StringPool.GetString(744399617), !string.IsNullOrEmpty(programName) ? programName : StringPool.GetString(744399631));
         customHTTPHeaders.Add(StringPool.GetString(744399662), !string.IsNullOrEmpty(guid) ? guid : StringPool.GetString(744399631));
-        return new btu(ServiceConfig.Create(baseUrl, modelId, null, Logger.GetLogDelegate(), customHTTPHeaders, default(TimeSpan), 1000, 3));
+        return new btu(ServiceConfig.Create(baseUrl, modelId, null, Logger.GetErrorHandler(), customHTTPHeaders, default(TimeSpan), 1000, 3));
     }
 
     private void SetShard(ShardInfo? shard)
     {
         currentShard = shard;
-        Logger.LogInformation(StringPool.GetString(744399706) + shard?.Name, null);
+        Logger.LogInfo(StringPool.GetString(744399706) + shard?.Name, null);
         try
         {
             changed?.Invoke(this, EventArgs.Empty);
         }
         catch (Exception ex)
         {
-            Logger.LogCritical(StringPool.GetString(744410196), ex);
+            Logger.LogFatal(StringPool.GetString(744410196), ex);
         }
     }
 }

@@ -45,25 +45,25 @@ internal abstract class BuildingUploadBase<T>(IWebViewSession webViewSession, Fi
         catch (Layers.ServerExceptionBase ex)
         {
             session.GetTransport().cci(MessageDispatcher.NotificationKind.danger);
-            Logger.LogCritical(StringPool.GetString(744379026), ex);
+            Logger.LogFatal(StringPool.GetString(744379026), ex);
             return false;
         }
         catch (Layers.lc ex2)
         {
             session.GetTransport().cci(MessageDispatcher.NotificationKind.danger);
-            Logger.LogCritical(StringPool.GetString(744379087), ex2);
+            Logger.LogFatal(StringPool.GetString(744379087), ex2);
             return false;
         }
         catch (Layers.lr ex3)
         {
             session.GetTransport().cci(MessageDispatcher.NotificationKind.danger);
-            Logger.LogCritical(StringPool.GetString(744379151), ex3);
+            Logger.LogFatal(StringPool.GetString(744379151), ex3);
             return false;
         }
         catch (Exception ex4)
         {
             session.GetTransport().cci(MessageDispatcher.NotificationKind.danger);
-            Logger.LogCritical(StringPool.GetString(744379212), ex4);
+            Logger.LogFatal(StringPool.GetString(744379212), ex4);
             return false;
         }
     }
@@ -83,7 +83,7 @@ internal abstract class BuildingUploadBase<T>(IWebViewSession webViewSession, Fi
             num = 0L;
         }
 
-        Logger.LogInformation(StringPool.GetString(744379271) + session.GetUser()?.Name + StringPool.GetString(744419730), null);
+        Logger.LogInfo(StringPool.GetString(744379271) + session.GetUser()?.Name + StringPool.GetString(744419730), null);
         List<FileEntry2> list = session.GetCache().dmu();
         var items = list.FirstOrDefault();
         if (items?.Guid != null)

@@ -124,7 +124,7 @@ public sealed class ItemSelection
                 this.matchedItem = client.GetBasePoints().Find((BasePointInfo n) => n.Guid == id);
                 if (this.matchedItem == null)
                 {
-                    Logger.LogCritical(StringPool.GetString(744374597) + id + StringPool.GetString(744374685), null);
+                    Logger.LogFatal(StringPool.GetString(744374597) + id + StringPool.GetString(744374685), null);
                 }
             }
         }

@@ -27,7 +27,7 @@ internal sealed class IfcConfigurationProvider : IInfoProvider
 		request.SetLabel("CalbedexAPI IFC Export Service");
 		string baseAddress = session.GetSessionId() + StringPool.GetString(744420579);
 		request.SetDescription(new Uri(string.Join(StringPool.GetString(744416573), new string[] { baseAddress, StringPool.GetString(744378185) })).ToString());
-		List<CommandProviderBase> commands = new List<CommandProviderBase>() 
+		List<ServiceCommands> commands = new List<ServiceCommands>() 
 			{ new IFCConfigurationServiceCommands(this) };
 		session.CollectItems(ref commands);
 		request.SetItems(commands);
@@ -50,7 +50,7 @@ internal sealed class IfcConfigurationProvider : IInfoProvider
 				return;
 			}
 		}
-		Logger.LogCritical("Can not find self stored file: " + file?.FileName + "with new config: " + json, null);
+		Logger.LogFatal("Can not find self stored file: " + file?.FileName + "with new config: " + json, null);
 	}
 
 	/// <param name="json"></param>

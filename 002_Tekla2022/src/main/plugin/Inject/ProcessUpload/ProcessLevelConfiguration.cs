@@ -1,24 +1,24 @@
 using System.Collections.Generic;
 
-internal sealed class ItemNode : NamedEntity
+internal sealed class ItemNode : NamedItem
 {
-	public sealed override string GetVersion() { return StringPool.GetString(744458756); }
-	public sealed override IReadOnlyList<string> GetTags()
+	public sealed override string Name() { return StringPool.GetString(744458756); }
+	public sealed override IReadOnlyList<string> Aliases()
 	{
 		var ret = new List<string>();
-		ret.Add(GetVersion());
+		ret.Add(Name());
 		return ret;
 	}
-	public sealed override IVersionToken Next() { return this; }
-	public sealed override IVersionToken CreateWithValue()
+	public sealed override IVersionKey GetParent() { return this; }
+	public sealed override IVersionKey Source()
 	{
-		var l = new IVersionToken[2];
+		var l = new IVersionKey[2];
 		l[0] = this;
-		l[1] = new LeafNode();
+		l[1] = new ChildNode();
 		CompositeItem gi = new CompositeItem(l);
 		return gi;
 	}
-	public sealed override bool IsNewer()
+	public sealed override bool IsReadOnly()
 	{
 		return false;
 	}

@@ -55,7 +55,7 @@ public class ViewerDataClient : ICalbedexApiService
 			select volume).ToList();
 	}
 
-	public void UploadFile(string model, long orderId, string appKey, CaptureKind status, DateTime time, Box3D fileType)
+	public void UploadFile(string model, long orderId, string appKey, CaptureKind status, DateTime time, Bounds3D fileType)
 	{
 		_client.gal(model, orderId, appKey, bbf.nvg(status), time, BoundsExtensions.ToAppAabb(fileType));
 	}
@@ -135,7 +135,7 @@ public class ViewerDataClient : ICalbedexApiService
 		return _client.gbc(orderId, levelId).ContinueWith((Task<List<Allocation.ViewBuildingModel>> task) => task.Result.ConvertAll((Allocation.ViewBuildingModel model) => bnq.qrl(model)));
 	}
 
-	public Task UpdateRecordAsync(string model, long orderId, string appKey, CaptureKind status, DateTime time, Box3D fileType)
+	public Task UpdateRecordAsync(string model, long orderId, string appKey, CaptureKind status, DateTime time, Bounds3D fileType)
 	{
 		return _client.gbd(model, orderId, appKey, bbf.nvg(status), time, BoundsExtensions.ToAppAabb(fileType));
 	}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using PluginCore.RPC;
+using FileAssetType = Calbedex.Plugins.Core.Client.Shared.Models.FileAssetType;
 
 namespace PluginCore.Upload.RPC.Models
 {

@@ -239,7 +239,7 @@ namespace App.ExportWizard
                     }
                 }
             }
-            internal void OnDataRefresh(object target)
+            internal override void OnDataRefresh(object target)
             {
             }
 

@@ -605,7 +605,7 @@ namespace ChangeSummary
                 item.SelectedViewPortIndex = selectedViewPortIndex;
             }
 
-            internal void ReloadItems(object state)
+            internal override void ReloadItems(object state)
             {
                 this.NextEnabled = false;
                 Dictionary<string, string> dictionary = new Dictionary<string, string>();
@@ -705,14 +705,14 @@ namespace ChangeSummary
                             createdAt = createdAt.ToLocalTime();
                             drawingItem.LastUpload = createdAt.ToString("g");
                         }
-                        drawingItem.ActionList = new List<ChangeSummary.DrawingPackage.DrawingEntry.EntryState>();
+                        drawingItem.ActionList = new List<ChangeSummary.DrawingPackage.DrawingEntry.UploadAction>();
                         if (dictionary.ContainsKey(drawingItem.ExternalID) || dictionary.ContainsKey(key))
                         {
-                            drawingItem.ActionList.Add(ChangeSummary.DrawingPackage.DrawingEntry.EntryState.Update);
+                            drawingItem.ActionList.Add(ChangeSummary.DrawingPackage.DrawingEntry.UploadAction.Update);
                         }
                         else
                         {
-                            drawingItem.ActionList.Add(ChangeSummary.DrawingPackage.DrawingEntry.EntryState.New);
+                            drawingItem.ActionList.Add(ChangeSummary.DrawingPackage.DrawingEntry.UploadAction.New);
                         }
                         drawingItem.Action = drawingItem.ActionList[0];
                         AssemblyDrawing assemblyDrawing = current as AssemblyDrawing;
@@ -786,9 +786,9 @@ namespace ChangeSummary
 
                 private string externalId;
 
-                private List<ChangeSummary.DrawingPackage.DrawingEntry.EntryState> actionList;
+                private List<ChangeSummary.DrawingPackage.DrawingEntry.UploadAction> actionList;
 
-                private ChangeSummary.DrawingPackage.DrawingEntry.EntryState action;
+                private ChangeSummary.DrawingPackage.DrawingEntry.UploadAction action;
 
                 public bool IsSelected
                 {
@@ -941,7 +941,7 @@ namespace ChangeSummary
                     }
                 }
 
-                public List<ChangeSummary.DrawingPackage.DrawingEntry.EntryState> ActionList
+                public List<ChangeSummary.DrawingPackage.DrawingEntry.UploadAction> ActionList
                 {
                     get
                     {
@@ -953,7 +953,7 @@ namespace ChangeSummary
                     }
                 }
 
-                public ChangeSummary.DrawingPackage.DrawingEntry.EntryState Action
+                public ChangeSummary.DrawingPackage.DrawingEntry.UploadAction Action
                 {
                     get
                     {

@@ -169,7 +169,7 @@ namespace ExportWizard {
                 set => _options = value;
             }
 
-            internal void DoEverything(object state) {
+            internal override void DoEverything(object state) {
                 NextEnabled = false;
                 var viewLevels = new List<ViewLevel>();
                 var externalIdsByElevation = new Dictionary<double, string>();

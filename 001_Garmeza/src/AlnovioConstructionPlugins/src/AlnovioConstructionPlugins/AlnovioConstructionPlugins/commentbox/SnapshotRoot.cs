@@ -2,7 +2,7 @@
 /// The model file of a snapshot export (ModelSnapshot.Root) and how it is to be shown:
 /// only its surroundings, with grid lines, with rooms (PrintOptionsMapper turns it into ViewOptions).
 /// </summary>
-internal sealed class SnapshotRoot
+public sealed class SnapshotRoot
 {
     private BuildingModelSource _building;
 

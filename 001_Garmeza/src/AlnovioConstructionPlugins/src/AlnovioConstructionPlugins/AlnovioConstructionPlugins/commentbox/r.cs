@@ -66,7 +66,7 @@ internal static class BoxCommentLocationBuilder
     public static ShapeBase BuildCameraModel(this Calbedex.Plugins.Core.Comments.Models.BoxCommentLocationModel boxCommentLocationModel)
     {
         ShapeBase camera;
-        if (boxCommentLocationModel.CameraProjectionType == ProjectionType.Perspective)
+        if (boxCommentLocationModel.CameraProjectionType == Calbedex.Plugins.Core.RPC.CameraProjectionTypeEnum.Perspective)
         {
             camera = new CircleGeometry(boxCommentLocationModel.UpVector, boxCommentLocationModel.ViewPoint, boxCommentLocationModel.Direction, boxCommentLocationModel.AspectRatio.GetValueOrDefault(1.0), boxCommentLocationModel.FieldOfView);
         }

@@ -66,7 +66,7 @@ internal sealed class AppSession : IUploadSessionView, IWebViewEnvironment
             return false;
         }
 
-        MessageBoxHelper.GetSession().ShowStatus(MessageCatalog.Initializing);
+        MessageBoxHelper.GetSession().GetWindowState(MessageCatalog.Initializing);
         ActiveSourceRelay.GetInstance().AddActiveChangedHandler(OnActiveChanged);
         SetSessionOptions(new EnvironmentConfig(EnvironmentParser.Parse(_controller)));
         _starter = new SessionStarter(this);
@@ -188,7 +188,7 @@ internal sealed class AppSession : IUploadSessionView, IWebViewEnvironment
         _instance = new AppSession(controller);
         PluginProvider.SetProvider(() => _instance);
 
-        using (MessageBoxHelper.GetSession().ShowStatus(MessageCatalog.Starting))
+        using (MessageBoxHelper.GetSession().GetWindowState(MessageCatalog.Starting))
         {
             if (!_instance.Initialize())
             {
@@ -432,7 +432,7 @@ internal sealed class AppSession : IUploadSessionView, IWebViewEnvironment
                 _starter.OnSessionUpdated(GetSessionStatus().GetStatus().Value);
             }
 
-            MessageBoxHelper.GetSession().SetStatus(MessageCatalog.LoadingModel);
+            MessageBoxHelper.GetSession().SetWindowState(MessageCatalog.LoadingModel);
             string name = _controller.GetName();
             LongId? status = GetSessionStatus().GetStatus();
             KeyValueConverter.RegisterHandler(name, status.GetValueOrDefault(), GetSessionModel().SessionEvent(), false);

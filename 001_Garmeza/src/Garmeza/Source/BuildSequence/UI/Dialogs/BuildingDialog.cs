@@ -34,6 +34,16 @@ sealed class BuildingSelectionStep : SelectorStepBase<PluginWeb_Building>
         return options;
     }
 
+    // The chosen building becomes the scope of the upload: the project (Take) and the building (Skip) of the context's query.
+    protected override void Apply(PluginWeb_Building building, ComponentContext context)
+    {
+        QueryOptions query = context.Query ?? new QueryOptions();
+        query.Take = controller.GetOptions()?.ProjectId ?? 0L;
+        query.Skip = (long)building.BuildingId;
+        context.Query = query;
+        context.SetActiveBuildingName(building.Name);
+    }
+
     public List<PluginWeb_Building> LoadBuildings()
     {
         IPluginWebApi webApi = controller

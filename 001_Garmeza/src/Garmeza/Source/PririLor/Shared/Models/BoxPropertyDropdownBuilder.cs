@@ -57,7 +57,7 @@ internal static class BoxPropertyDropdownBuilder
         foreach (var item in layerList)
         {
             list.Add(CustomColumnHelper.CreateDropdownEntry(item.GetHashCode().ToString(), item.Name, null,
-                item.GetEffectiveQualifier()));
+                item.Guid));
         }
 
         var boxPropertyDropdown = new BoxPropertyDropdown();

@@ -19,7 +19,7 @@ internal static class AssemblyLoader
 					assemblyName = name;
 					if (!args.LoadedAssembly.IsDynamic)
 					{
-						Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337352612), assemblyName.Name, assemblyName.Version, args.LoadedAssembly.Location));
+						Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337352612), assemblyName.Name, assemblyName.Version, args.LoadedAssembly.Location), null);
 					}
 				}
 			}
@@ -32,19 +32,19 @@ internal static class AssemblyLoader
 			string directory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 			if (string.IsNullOrEmpty(directory))
 			{
-				Logger.LogError(ResourceStrings.LookupString(-337352073));
+				Logger.LogError(ResourceStrings.LookupString(-337352073), null);
 				return;
 			}
 			string configPath = Path.Combine(directory, ResourceStrings.LookupString(-337352030));
 			if (string.IsNullOrEmpty(configPath))
 			{
-				Logger.LogError(ResourceStrings.LookupString(-337352056));
+				Logger.LogError(ResourceStrings.LookupString(-337352056), null);
 				return;
 			}
 			string content = FileTextReader.LoadTextContent(configPath);
 			if (string.IsNullOrEmpty(content))
 			{
-				Logger.LogError(ResourceStrings.LookupString(-337353418));
+				Logger.LogError(ResourceStrings.LookupString(-337353418), null);
 				return;
 			}
 			Dictionary<string, PluginInfo> references = AssemblyBindingReader.ReadAssemblyBindings(content);
@@ -68,12 +68,12 @@ internal static class AssemblyLoader
 				AssemblyName assemblyName = new AssemblyName(args.Name);
 				if (!references.TryGetValue(assemblyName.Name, out PluginInfo reference))
 				{
-					Logger.LogTrace(ResourceStrings.LookupString(-337352530) + assemblyName?.Name + ResourceStrings.LookupString(-337352451));
+					Logger.LogTrace(ResourceStrings.LookupString(-337352530) + assemblyName?.Name + ResourceStrings.LookupString(-337352451), null);
 					return null;
 				}
 				try
 				{
-					Logger.LogTrace(string.Format(ResourceStrings.LookupString(-337352489), assemblyName?.Name, assemblyName?.Version, reference != null ? reference.Version : null));
+					Logger.LogTrace(string.Format(ResourceStrings.LookupString(-337352489), assemblyName?.Name, assemblyName?.Version, reference != null ? reference.Version : null), null);
 					assemblyName.Version = reference.Version;
 					assemblyName.SetPublicKeyToken(new AssemblyName(ResourceStrings.LookupString(-337351922) + reference.Name).GetPublicKeyToken());
 					assemblyName.CultureInfo = System.Globalization.CultureInfo.InvariantCulture;
@@ -83,7 +83,7 @@ internal static class AssemblyLoader
 						throw new FileNotFoundException(ResourceStrings.LookupString(-337351817));
 					}
 					Assembly result = Assembly.LoadFrom(Path.Combine(directoryName, assemblyName.Name) + ResourceStrings.LookupString(-337351755));
-					Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337351768), args.Name, assemblyName.Version));
+					Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337351768), args.Name, assemblyName.Version), null);
 					return result;
 				}
 				catch (Exception innerException)

@@ -36,13 +36,13 @@ public sealed class ImportResult
 		List<Tuple<ValidationFailure, ProjectSection>> failureList;
 		result.SetDocuments(gateway.qxa(out failureList));
 		result.SetFailures(failureList);
-		Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337316820), result.GetDocuments().Count, failureList.Count));
+		Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337316820), result.GetDocuments().Count, failureList.Count), null);
 		result.SetGroups(gateway.qxb());
-		Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337316741), result.GetGroups().Count));
+		Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337316741), result.GetGroups().Count), null);
 		result.SetAttachments(gateway.qxk());
-		Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337316767), result.GetAttachments().Count));
+		Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337316767), result.GetAttachments().Count), null);
 		result.SetWarnings(gateway.qwy());
-		Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337316789), result.GetWarnings().Count));
+		Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337316789), result.GetWarnings().Count), null);
 		result.SetLinks(gateway.qxg());
 		result.SetSource(gateway.ResolveValue());
 		result.SetRows(gateway.qwz());

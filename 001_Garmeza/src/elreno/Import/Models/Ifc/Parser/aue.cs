@@ -171,7 +171,7 @@ internal sealed partial class PathGeometry
       float rotation = (float)textTransform.GetRotation();
       size *= (float)textTransform.GetYScale();
       float aspect = (float)textTransform.GetXScale() / (float)textTransform.GetYScale();
-      PathText.AlignmentMode alignment = PathText.AlignmentMode.Start;
+      PathText.AlignmentMode alignment = PathText.AlignmentMode.Left;
       bool bold = false;
       bool italic = false;
       bool underlined = false;
@@ -182,11 +182,11 @@ internal sealed partial class PathGeometry
         {
           if (anchorName == ResourceStrings.LookupString(-337305713))
           {
-            alignment = PathText.AlignmentMode.End;
+            alignment = PathText.AlignmentMode.Right;
           }
           else if (anchorName == ResourceStrings.LookupString(-337305725))
           {
-            alignment = PathText.AlignmentMode.Middle;
+            alignment = PathText.AlignmentMode.Center;
           }
         }
 
@@ -341,9 +341,9 @@ internal sealed partial class PathGeometry
       {
         Bounds = null;
         ContourBuilder clip = new ContourBuilder(default(int?), default(int?), default(double?), default(bool?), default(byte[]), clipPath, parent);
-        if (clip.Contours.Count > 0 && clip.Contours[0].Count > 0)
+        if (clip.Paths.Count > 0 && clip.Paths[0].Count > 0)
         {
-          if (clip.Contours[0].Count == 4)
+          if (clip.Paths[0].Count == 4)
           {
             BoundingBox2 box = clip.CollectAllPoints();
             if (parent != null && parent.Bounds != null)
@@ -358,7 +358,7 @@ internal sealed partial class PathGeometry
             return;
           }
 
-          Paths = clip.Contours;
+          Paths = clip.Paths;
         }
       }
     }

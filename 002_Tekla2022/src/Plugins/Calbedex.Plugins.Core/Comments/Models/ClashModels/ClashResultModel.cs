@@ -18,7 +18,7 @@ namespace Calbedex.Plugins.Core.Comments.Models.ClashModels
         public string ApprovedBy = null;
         public string AssingedTo = null;
 
-        public ClashStatusKind ClashStatus;
+        public Calbedex.Plugins.Core.Comments.Models.Clash.ClashResultStatus ClashStatus;
         public List<BoxCommentLocationModel> Location = new List<BoxCommentLocationModel>();
     }
 }

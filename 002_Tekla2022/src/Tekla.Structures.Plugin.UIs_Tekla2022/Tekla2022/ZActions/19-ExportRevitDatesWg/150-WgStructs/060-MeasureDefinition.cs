@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Linq;
 
-internal sealed class MeasureDefinition : XmlElementNode
+internal sealed class MeasureDefinition : ModelNode
 {
     private readonly string _name;
     private readonly double _value;
@@ -42,9 +42,9 @@ internal sealed class MeasureDefinition : XmlElementNode
         this._description = value;
     }
 
-    public override XElement __nc532d38df5cbee0ebba36718()
+    public override XElement ToXElement()
     {
-        XElement element = base.__nc532d38df5cbee0ebba36718();
+        XElement element = base.ToXElement();
         element.SetAttributeValue(StringPool.GetString(744419172), this._name);
         element.SetAttributeValue(StringPool.GetString(744388418), GetDescription());
         element.SetAttributeValue(StringPool.GetString(744388395), this._value);

@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Linq;
 
-internal sealed class RotationTransform : XmlElementNode
+internal sealed class RotationTransform : ModelNode
 {
     private readonly Vector32 origin;
     private readonly Vector32 axis;
@@ -9,10 +9,10 @@ internal sealed class RotationTransform : XmlElementNode
 
     public RotationTransform(Vector32 origin, Vector32 axis, double angle)
     {
-        if (!origin.IsFinite())
+        if (!origin.IsNaNOrInfinity())
             throw new ArgumentException(string.Format(StringPool.GetString(744390014),
                 StringPool.GetString(744390041), origin));
-        if (!axis.IsFinite() || axis == Vector32.Zero() || HasNegativeComponent(axis))
+        if (!axis.IsNaNOrInfinity() || axis == Vector32.Zero() || HasNegativeComponent(axis))
             throw new ArgumentException(string.Format(StringPool.GetString(744390014),
                 StringPool.GetString(744390026), axis));
         if (angle < -360.0d || angle > 360.0d)

@@ -36,7 +36,7 @@ internal sealed class PropertyChangeMapper : IKeyValueConverter
                 }
             }
 
-            Logger.LogInformation(string.Format(StringPool.GetString(744380172), keyValueRpc_IdStrings.Count), null);
+            Logger.LogInfo(string.Format(StringPool.GetString(744380172), keyValueRpc_IdStrings.Count), null);
             return keyValueRpc_IdStrings;
         }
 

@@ -137,7 +137,7 @@ namespace ExportWizard
                 set { if (title == value) return; title = value; OnPropertyChanged("BrandColor"); }
             }
 
-            internal void Refresh(object state) { }
+            internal override void Refresh(object state) { }
         }
     }
 

@@ -15,7 +15,7 @@ internal sealed partial class LevelMapper : ILevelMapper
         return LevelsByDescription;
     }
 
-    public List<PluginWeb_LevelMapping> CreateNewLevelMapping(List<ObjectCopy> levels, List<DrawingStyle> levelsInfo)
+    public List<PluginWeb_LevelMapping> CreateMappings(List<ObjectCopy> levels, List<DrawingStyle> levelsInfo)
     {
         // create mappings
         var newMapping = levels.Select(l => new PluginWeb_LevelMapping(l)).ToList();

@@ -1,4 +1,5 @@
 using System;
+using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Plugins.Core.RPC;
 using Calbedex.Plugins.Core.Validation.VersionValidation;
 
@@ -35,5 +36,101 @@ static class PluginProvider
     public static void InvokeTarget()
     {
         GetView(null)?.RefreshSession();
+    }
+
+    // The queries of the open session (the web page's SessionCommands and the upload read them); without a session they answer the fallback.
+
+    public static Calbedex.Plugins.Core.RPC.Environment GetEnvironment()
+    {
+        return Query(view => view.GetEnvironment(), Calbedex.Plugins.Core.RPC.Environment.None, nameof(GetEnvironment));
+    }
+
+    public static string GetUserEmail()
+    {
+        return Query(view => view.GetUserEmail(), string.Empty, nameof(GetUserEmail));
+    }
+
+    public static string GetUserFullName()
+    {
+        return Query(view => view.GetUserFullName(), string.Empty, nameof(GetUserFullName));
+    }
+
+    public static bool GetIsLoggedIn()
+    {
+        return Query(view => view.IsAuthenticated(), false, nameof(GetIsLoggedIn));
+    }
+
+    public static bool IsConnected()
+    {
+        return Query(view => view.HasSession(), false, nameof(IsConnected));
+    }
+
+    public static bool GetIsModulePermittedForProject(PluginFeature feature, bool showMessage)
+    {
+        return Query(view => view.TryRequireAccess(feature, showMessage), false, nameof(GetIsModulePermittedForProject));
+    }
+
+    public static bool HasFeature(PluginFeature feature, bool showMessage)
+    {
+        return GetIsModulePermittedForProject(feature, showMessage);
+    }
+
+    public static bool IsFeatureEnabled(PluginFeature feature, bool showMessage)
+    {
+        return GetIsModulePermittedForProject(feature, showMessage);
+    }
+
+    public static string GetProjectName()
+    {
+        return Query(view => view.GetSessionStatus()?.GetModel()?.Name ?? string.Empty, string.Empty, nameof(GetProjectName));
+    }
+
+    public static bool GetIsProjectBlocked()
+    {
+        return Query(view => view.GetSessionStatus()?.GetModel()?.GetIsLocked() ?? false, false, nameof(GetIsProjectBlocked));
+    }
+
+    public static bool IsBlocked()
+    {
+        return GetIsProjectBlocked();
+    }
+
+    /// <summary> The id of the session's project (0 without one). </summary>
+    public static long GetProjectId()
+    {
+        return Query(view => view.GetSessionStatus()?.GetModel()?.Revision ?? 0L, 0L, nameof(GetProjectId));
+    }
+
+    public static bool IsSessionCurrent()
+    {
+        return IsConnected();
+    }
+
+    /// <summary> Whether a session is open that the plugin's commands can work on. </summary>
+    public static bool IsAvailable()
+    {
+        return HasProvider() && IsConnected();
+    }
+
+    /// <summary> The session's project context (its web API, repository, store and host). </summary>
+    public static IProjectContext GetSession()
+    {
+        return Query(view => view.GetSessionModel(), null, nameof(GetSession));
+    }
+
+    public static IProjectContext GetInstance()
+    {
+        return GetSession();
+    }
+
+    public static IProjectContext osw()
+    {
+        return GetSession();
+    }
+
+    /// <summary> The host of the session's project (tokens and identifiers). </summary>
+    public static IPluginHost GetHost()
+    {
+        return GetSession()?.Credentials();
     }
 }

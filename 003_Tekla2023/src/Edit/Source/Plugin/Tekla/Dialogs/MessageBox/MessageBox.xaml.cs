@@ -11,7 +11,7 @@ namespace App.Wizard
 
         public MessageBoxControl()
         {
-            WindowHelper.ghq(this, ResourceStrings.GetString(1300047209));
+            WindowHelper.LoadViewComponent(this, ResourceStrings.GetString(1300047209));
         }
 
         public void SetContentElement(PreviewImage webView)

@@ -1,4 +1,4 @@
-internal sealed class UploadOptions : FolderBase
+internal sealed class UploadOptions : ListingBase
 {
     private long projectId;
 

@@ -1,6 +1,6 @@
 internal static class BoundsExtensions
 {
-	public static BuildingApiClient.AppAABB ToAppAabb(this Box3D boundingBox)
+	public static BuildingApiClient.AppAABB ToAppAabb(this Bounds3D boundingBox)
 	{
 		if (boundingBox == null)
 		{

@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// The web page called a method that the command class does not have (CallDispatcher.InvokeTarget).
+/// </summary>
+internal sealed class auy : Exception
+{
+    public auy(string message) : base(message)
+    {
+    }
+}

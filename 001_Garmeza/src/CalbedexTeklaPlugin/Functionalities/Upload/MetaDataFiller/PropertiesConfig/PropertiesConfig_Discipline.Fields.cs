@@ -1,0 +1,7 @@
+/// <summary>
+/// The property definition id of the discipline property (set by the static constructor).
+/// </summary>
+internal sealed partial class PropertiesConfig_Discipline
+{
+    private static readonly int fixedDefinitionId;
+}

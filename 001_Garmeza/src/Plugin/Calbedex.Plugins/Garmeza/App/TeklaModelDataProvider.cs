@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Calbedex.Plugins.Core.Shared.Models;
+
+namespace App
+{
+    /// <summary>
+    /// The data that the upload window reads from the open Tekla Structures model: one section for the model
+    /// (its name, file and project), and the model's and project's values by key.
+    /// </summary>
+    internal sealed class TeklaModelDataProvider : IPluginDataProvider
+    {
+        private readonly Tekla.Structures.Model.Model Model;
+
+        public TeklaModelDataProvider(Tekla.Structures.Model.Model model)
+        {
+            this.Model = model;
+        }
+
+        public string GetName() => this.Model.GetInfo().ModelName;
+
+        public List<ProjectSection> GetSections()
+        {
+            ProjectSection section = new ProjectSection();
+            section.SetTitle(GetName());
+            section.Code = this.Model.GetInfo().ModelPath;
+            section.Label = this.Model.GetProjectInfo().Name;
+            section.SetItems(new List<ProjectDataRecord>());
+            return new List<ProjectSection> { section };
+        }
+
+        public List<ProjectSection> GetSections(List<string> names) => GetSections().Where(section => names.Contains(section.GetTitle())).ToList();
+
+        public List<Layer> GetLayers() => new List<Layer>();
+
+        public List<ReportSection> GetReportSections() => new List<ReportSection>();
+
+        public List<PluginPlacement> GetPlacements() => new List<PluginPlacement>();
+
+        public List<PluginData2> GetPluginData() => new List<PluginData2>();
+
+        public List<PluginFlags> GetPluginFlags() => new List<PluginFlags>();
+
+        public List<string> GetKeys() => GetValues(GetName()).Keys.ToList();
+
+        public Dictionary<string, string> GetValues(string section)
+        {
+            Tekla.Structures.Model.ModelInfo info = this.Model.GetInfo();
+            Tekla.Structures.Model.ProjectInfo project = this.Model.GetProjectInfo();
+            return new Dictionary<string, string>
+            {
+                { "ModelName", info.ModelName },
+                { "ModelPath", info.ModelPath },
+                { "ProjectName", project.Name },
+                { "ProjectGUID", project.GUID }
+            };
+        }
+
+        public string GetValue(string section, string key) => GetValues(section).TryGetValue(key, out string value) ? value : null;
+
+        public string GetText(string key) => GetValue(GetName(), key);
+
+        public byte[] GetBytes(string key)
+        {
+            string text = GetText(key);
+            return text == null ? null : Encoding.UTF8.GetBytes(text);
+        }
+
+        public Dictionary<Plugin_AbstractData, string> GetDataMap() => GetSections().ToDictionary(section => (Plugin_AbstractData)section, section => section.Code);
+    }
+}
