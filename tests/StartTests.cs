@@ -58,6 +58,34 @@ namespace Garmeza.Tests
         }
     }
 
+    public class CommandTests
+    {
+        [Fact]
+        public void OpenWindowCommandOpensNothingWithoutASignedInSession()
+        {
+            PluginRegistry registry = new PluginRegistry(IntPtr.Zero);
+
+            ConnectionWatcher.OpenModal(registry);
+
+            Assert.Null(registry.GetLastPlugin());
+            Assert.Null(ComponentHostBase.Create<TeklaPlugin>(registry, null, new object[] { new Tekla.Structures.Model.Model() }));
+        }
+
+        [Fact]
+        public void BoxAddUploadsTheOpenModelAsOneSection()
+        {
+            Tekla.Structures.Model.Model model = new Tekla.Structures.Model.Model();
+            App.TeklaModelDataProvider provider = new App.TeklaModelDataProvider(model);
+
+            ProjectSection section = Assert.Single(provider.GetSections());
+
+            Assert.Equal(model.GetInfo().ModelName, section.GetTitle());
+            Assert.Equal(model.GetInfo().ModelPath, section.Code);
+            Assert.Equal(model.GetInfo().ModelPath, provider.GetValue(provider.GetName(), "ModelPath"));
+            Assert.Empty(provider.GetSections(new List<string> { "another model" }));
+        }
+    }
+
     public class VersionGateTests
     {
         private static readonly PluginVersion Current = new PluginVersion("2.3.1");

@@ -355,10 +355,17 @@ public sealed class BuildProperty : IProjectEntry, IContextProvider, IRecordStam
 }
 
 internal static class ContentExtensions {
+    // The drawing file at path: the entities and layers of its first sheet.
+    private static List<FormElement> LoadEntities(string path, out List<DrawingLoader.Layer> layers, Dictionary<string, string[]> attributes, bool collectEndpoints) {
+        DrawingLoader.DrawingDocument document = DrawingLoader.LoadDrawing(path, collectEndpoints, false, false, attributes).FirstOrDefault();
+        layers = document?.Layers ?? new List<DrawingLoader.Layer>();
+        return document?.Entities ?? new List<FormElement>();
+    }
+
     public static void ReplaceContents(this SceneState scene, string source, Dictionary<string, string[]> lookup) {
         scene.Parts?.Clear();
         scene.Connections?.Clear();
-        scene.Parts = adl.ikx(source, out scene.Connections, lookup, false);
+        scene.Parts = LoadEntities(source, out scene.Connections, lookup, false);
         scene.Connections.Reverse();
     }
 

@@ -13,4 +13,6 @@ public enum Layer2
     CrawlSpace,
     Parterre,
     Custom,
+    Model,
+    New,
 }

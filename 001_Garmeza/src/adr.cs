@@ -7,6 +7,7 @@ using Calbedex.Plugins.Core.Upload.RPC.Models;
 
 public interface IFlagsHolder
 {
+	LongId Target { get; set; }
 	bool IsEnabled { get; set; }
 	bool IsVisible { get; set; }
 	bool IsReadOnly { get; set; }

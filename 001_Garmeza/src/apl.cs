@@ -308,7 +308,7 @@ internal sealed partial class ItemValidator2 : EntityValidator2<AssetItem>
 
         internal bool HasQwq(AssetItem item)
         {
-            return item.tez.qwq() != null;
+            return item.tez.GetRatio() != null;
         }
 
         internal string BuildTerRevision(AssetItem item)
@@ -514,7 +514,7 @@ internal sealed class ItemNameValidator : EntityValidator2<WebFileRecord>
 
         internal void AddStringRule(PolymorphicValidator<WebFileRecord, string> validator)
         {
-            validator.Add<string>(new NonBlankFilter(source.tdd));
+            validator.Add<string>(new NonBlankFilter(source.IsReadOnly));
         }
     }
 }

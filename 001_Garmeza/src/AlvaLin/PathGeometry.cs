@@ -111,13 +111,13 @@ internal sealed partial class PathGeometry
 			set;
 		}
 
-		public List<int> Holes
+		public List<Vector2D> Holes
 		{
 			get;
 			set;
 		}
 
-		public int? StrokeWidth
+		public double? StrokeWidth
 		{
 			get;
 			set;
@@ -146,7 +146,7 @@ internal sealed partial class PathGeometry
 						value = FillColor.Value;
 					}
 				}
-				Contour contour = new Contour(FillColor.GetValueOrDefault(), value, StrokeWidth.GetValueOrDefault(), layerIndex, LineStyle, false, null);
+				Contour contour = new Contour(FillColor.GetValueOrDefault(), value, StrokeWidth.GetValueOrDefault(), layerIndex, ImageData, false, null);
 				bool? closed = Closed;
 				contour.IsClosed = (closed.HasValue ? closed.GetValueOrDefault() : contour.IsClosed);
 				contour.Holes = ((Holes.Count > 0) ? Holes : contour.Holes);

@@ -366,7 +366,7 @@ internal sealed class RenderWriter
 
     private void WriteLink(LinkAnnotation link, AffineMatrix matrix, double scale)
     {
-        if (link == null || link.Kind == LinkAnnotation.LinkType.None)
+        if (link == null || link.Kind == LinkAnnotation.LinkType.Unsupported)
         {
             return;
         }
@@ -391,8 +391,8 @@ internal sealed class RenderWriter
             case LinkAnnotation.LinkType.GoTo:
                 page = ParsePageReference(target, out _);
                 break;
-            case LinkAnnotation.LinkType.GoToPage:
-            case LinkAnnotation.LinkType.GoToDrawing:
+            case LinkAnnotation.LinkType.EmbeddedGoTo:
+            case LinkAnnotation.LinkType.RemoteGoTo:
                 page = ParsePageReference(target, out target);
                 break;
         }
@@ -533,7 +533,7 @@ internal sealed class RenderWriter
             list.Add(third);
         }
         PatternMapper mapper = new PatternMapper(RemoveDuplicateLoops(BuildLoops(points, list)));
-        return mapper.Simplify(8).GetPaths();
+        return mapper.Simplify(8).ToPaths();
     }
 
     private static List<List<Vector2D>> RemoveDuplicateLoops(List<List<Vector2D>> loops)
@@ -567,7 +567,7 @@ internal sealed class RenderWriter
         Vector2D corner2 = Vector2D.Zero();
         Vector2D corner3 = Vector2D.Zero();
         List<List<Vector2D>> outlines = new List<List<Vector2D>>();
-        int fillColor = EnsureOpaque(contour.FillColor);
+        int fillColor = EnsureOpaque(contour.EndDepth);
         int strokeColor = EnsureOpaque(contour.Depth);
         if (GetSettings().GetEnabled())
         {
@@ -730,7 +730,7 @@ internal sealed class RenderWriter
             {
                 fontText = ToPrivateUse(fontText);
             }
-            List<List<Vector2D>> paths = text.Paths?.Outlines ?? new List<List<Vector2D>>();
+            List<List<Vector2D>> paths = text.Paths?.Paths ?? new List<List<Vector2D>>();
             for (int i = 0; i < paths.Count; i++)
             {
                 paths[i] = paths[i].ConvertAll<Vector2D>(matrix.TransformPoint);

@@ -127,7 +127,7 @@ internal static class PluginFileMapper2
 
 	private static PropertyDraft CreatePropertyDraft(PluginWeb_File file, ComponentInfo component)
 	{
-		string idText = ty.gox(file);
+		string idText = file.GetPropertyIfExists((LongId)(-988L))?.DropdownValue?.SelectedEntry?.Key;
 		LongId? maxValue = default(LongId?);
 		if (!string.IsNullOrEmpty(idText))
 		{
@@ -237,7 +237,7 @@ internal abstract class EntityValidator2<T> : AbstractValidator<T>
 		ValidationResult validationResult = Validate(instance);
 		if (!validationResult.IsValid)
 		{
-			ValidationReporter.ReportResult(validationResult.Errors, options);
+			ValidationReporter.ReportResult(validationResult, options);
 		}
 		return validationResult;
 	}
@@ -656,4 +656,14 @@ internal static class RollbackResponseMapper
 internal sealed class KeyHolder : GenerationException
 {
 	private static readonly string key = ResourceStrings.LookupString(-337270856);
+
+	public KeyHolder()
+		: this(key)
+	{
+	}
+
+	public KeyHolder(string message)
+		: base(message ?? key, ErrorCode2.ExportAborted)
+	{
+	}
 }

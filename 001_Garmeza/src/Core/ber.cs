@@ -20,7 +20,7 @@ internal sealed class AssetWriter
     {
         int uploadCount = packages.Count(package => package.Documents.Any(reference => reference.IsLinked) || package.GetLegacyMode());
         List<string> keys = RequestUploadKeys(document.GetRevision(), uploadCount);
-        UploadSpec spec = document.Context.UploadSpec;
+        UploadSpec spec = document.Context.CurrentTarget;
         FileUploader uploader = new FileUploader(spec.GetFilter(), TimeSpan.FromMinutes(20));
 
         int keyIndex = 0;
@@ -43,7 +43,7 @@ internal sealed class AssetWriter
 
     private List<string> RequestUploadKeys(long revision, int count)
     {
-        IPluginWebApi webApi = PluginProvider.GetInstance().GetWebApi();
-        return webApi.GetUploadKeys(revision, new RowIndex(count));
+        IPluginWebApi webApi = PluginProvider.GetInstance().ProgramLink();
+        return webApi.GetRowValues(revision, new RowIndex(count));
     }
 }

@@ -38,7 +38,7 @@ internal sealed class PropertyMap : TypeBinding
     /// <param name="teklaType">Type to bind</param>
     public PropertyMap(Type teklaType, MemberTypeInfo[] accessors, List<ElementKey> entries) : base(teklaType)
     {
-        this.TypeName = Enumerable.First(SchemaTypeFactory.CreateContract(teklaType, FilterFlags.All).GetNames());
+        this.TypeName = Enumerable.First(SchemaTypeFactory.CreateContract(teklaType, FilterFlags.All).Aliases());
         this.Accessors = accessors;
         this.Entries = entries;
         this.IsGeneric = SchemaTypeFactory.HasGenericArguments(teklaType);

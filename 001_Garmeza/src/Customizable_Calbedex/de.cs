@@ -20,7 +20,7 @@ internal sealed class ExportUploader : IRequestHandler
         webApi = api;
         fileCount = document.FileCount;
         revision = document.GetRevision();
-        fileUploader = new FileUploader(document.Context.Connection.GetAddress(), TimeSpan.FromMinutes(20.0));
+        fileUploader = new FileUploader(document.Context.CurrentTarget.GetFilter(), TimeSpan.FromMinutes(20.0));
         isVisible = document.IsVisible();
         string visibility = isVisible ? ResourceStrings.LookupString(-337333728) : ResourceStrings.LookupString(-337333713);
         Logger.LogInfo(ResourceStrings.LookupString(-337333740) + visibility + ResourceStrings.LookupString(-337364304), null);
@@ -111,7 +111,7 @@ internal sealed class ExportUploader : IRequestHandler
                 }), false, string.Empty);
             }
 
-            result = document.Document.Complete(groups);
+            result = document.Document.ExportFolders(groups);
             if (result.GetStatus() != ExportStatus.SUCCESS)
             {
                 return ToExportResult(result);
@@ -136,7 +136,7 @@ internal sealed class ExportUploader : IRequestHandler
             {
                 List<PackageFile> files = group.ConvertItems();
                 Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337343225), files.Count, group.GetName()), null);
-                List<string> uploadIds = webApi.ReserveFileIds(revision, new RowIndex(files.Count));
+                List<string> uploadIds = webApi.GetRowValues(revision, new RowIndex(files.Count));
                 if (uploadIds.Count != files.Count)
                 {
                     Logger.LogError(ResourceStrings.LookupString(-337343145), null);

@@ -6,7 +6,7 @@ using Calbedex.Plugins.Core.Upload.RPC.Models;
 
 internal sealed class DisciplinePropertyProvider : FilePropertyHandler
 {
-	private static readonly int PropertyId = -993;
+	internal static readonly int PropertyId = -993;
 
 	public static string GetPropertyName()
 	{
@@ -127,7 +127,7 @@ internal sealed class DisciplinePropertyProvider : FilePropertyHandler
 			}
 			else if (!string.IsNullOrWhiteSpace(selection.SubDiscipline))
 			{
-				val.TextValue = plugin.GetUploadSession().ResolveSubDiscipline(processedFile.NativeFileGuid, selection.SubDiscipline);
+				val.TextValue = plugin.GetUploadSession().GetGateway().GetValue(selection.SubDiscipline, processedFile.NativeFileGuid);
 			}
 		}
 	}

@@ -8,8 +8,8 @@ internal sealed class CustomButtonProvider : IWebCustomButtonProvider
         var dataProvider = new UploadDataProvider(plugin);
         ImportOptions options = dataProvider.GetStructure();
         options.SetCallback(plugin.RequestWindowClose);
-        IWebViewHost2 host = plugin.GetContext().CreateView<ImportOptions>(options);
-        plugin.GetContext().ShowView(host);
+        IWebViewHost2 host = plugin.GetContext().RegisterPlugin<ImportOptions>(options);
+        plugin.GetContext().LaunchPlugin(host);
     }
 
     public PluginWeb_CustomButton GetCustomButton()

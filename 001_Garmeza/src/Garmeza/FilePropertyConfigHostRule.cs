@@ -1,5 +1,14 @@
+using FluentValidation;
+
 internal sealed class ReviewValidator : EntityValidator2<ExportSession>
 {
+    public ReviewValidator(bool enableRule)
+    {
+        RuleValidatorContext context = new RuleValidatorContext { EnableRule = enableRule };
+        RuleFor(session => session).SetInheritanceValidator(context.AddRuleValidator)
+            .WithName(LabelBuilder.Instance.BuildLabel);
+    }
+
     private sealed class RuleValidatorContext
     {
         public bool EnableRule;

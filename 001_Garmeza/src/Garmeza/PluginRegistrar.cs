@@ -9,7 +9,7 @@ internal sealed class PluginRegistrar : IPluginEventSink
   {
     if (UploadPluginBase.IsSameVersion(plugin))
       sink.AddColumn(new LayoutRenderer());
-    sink.AddColumn(new UploadProviderBase());
+    sink.AddColumn(new UploadHelper());
     sink.AddColumn(new CustomButtonProvider());
     sink.AddColumn(new CustomButtonRegistration());
     sink.SetColumnsVisible(false);

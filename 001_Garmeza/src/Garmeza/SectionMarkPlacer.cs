@@ -47,7 +47,7 @@ internal sealed partial class SectionMarkPlacer
                 right = ToContainerPoint(view, containerView, sectionMark.RightPoint);
             }
 
-            WebFileRecord sectionFile = basePointSelector.DisciplineSet.Files.FirstOrDefault(f => f.GetIdentifier() == identifier);
+            WebFileRecord sectionFile = basePointSelector.DisciplineSet.Entries.FirstOrDefault(f => f.GetFileId() == identifier);
             if (sectionFile == null)
             {
                 return;
@@ -55,11 +55,11 @@ internal sealed partial class SectionMarkPlacer
 
             left.X -= UnitConverter.ToInternalDistance(sectionMark.Attributes.LineWidthOffsetLeft);
             left.Y -= UnitConverter.ToInternalDistance(sectionMark.Attributes.LineLengthOffset);
-            drawingPart.DataPoints.Add(new GraphicElement.DataPoint { TargetId = identifier, Note = sectionFile.DrawingExternalId, Href = MarkHref, Offset = left.X, Size = left.Y });
+            drawingPart.DataPoints.Add(new GraphicElement.DataPoint { Fill = identifier, Note = sectionFile.DrawingExternalId, Href = MarkHref, Offset = left.X, Size = left.Y });
 
             right.X += UnitConverter.ToInternalDistance(sectionMark.Attributes.LineWidthOffsetRight);
             right.Y -= UnitConverter.ToInternalDistance(sectionMark.Attributes.LineLengthOffset);
-            drawingPart.DataPoints.Add(new GraphicElement.DataPoint { TargetId = identifier, Note = sectionFile.DrawingExternalId, Href = MarkHref, Offset = right.X, Size = right.Y });
+            drawingPart.DataPoints.Add(new GraphicElement.DataPoint { Fill = identifier, Note = sectionFile.DrawingExternalId, Href = MarkHref, Offset = right.X, Size = right.Y });
             return;
         }
 
@@ -83,13 +83,13 @@ internal sealed partial class SectionMarkPlacer
                 label = ToContainerPoint(view, containerView, detailMark.LabelPoint);
             }
 
-            WebFileRecord detailFile = basePointSelector.DisciplineSet.Files.FirstOrDefault(f => f.GetIdentifier() == identifier);
+            WebFileRecord detailFile = basePointSelector.DisciplineSet.Entries.FirstOrDefault(f => f.GetFileId() == identifier);
             if (detailFile == null)
             {
                 return;
             }
 
-            drawingPart.DataPoints.Add(new GraphicElement.DataPoint { TargetId = identifier, Note = detailFile.DrawingExternalId, Href = MarkHref, Offset = label.X, Size = label.Y });
+            drawingPart.DataPoints.Add(new GraphicElement.DataPoint { Fill = identifier, Note = detailFile.DrawingExternalId, Href = MarkHref, Offset = label.X, Size = label.Y });
             return;
         }
 
@@ -114,13 +114,13 @@ internal sealed partial class SectionMarkPlacer
                 position = ToContainerPoint(view, containerView, center);
             }
 
-            WebFileRecord viewFile = basePointSelector.DisciplineSet.Files.FirstOrDefault(f => f.GetIdentifier() == identifier);
+            WebFileRecord viewFile = basePointSelector.DisciplineSet.Entries.FirstOrDefault(f => f.GetFileId() == identifier);
             if (viewFile == null)
             {
                 return;
             }
 
-            drawingPart.DataPoints.Add(new GraphicElement.DataPoint { TargetId = identifier, Note = viewFile.DrawingExternalId, Href = MarkHref, Offset = position.X, Size = position.Y });
+            drawingPart.DataPoints.Add(new GraphicElement.DataPoint { Fill = identifier, Note = viewFile.DrawingExternalId, Href = MarkHref, Offset = position.X, Size = position.Y });
         }
     }
 

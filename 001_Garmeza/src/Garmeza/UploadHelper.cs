@@ -11,9 +11,9 @@ internal sealed class UploadHelper : IWebCustomButtonProvider
 	public void OnCustomButtonClicked(UploadPluginBase upload, List<string> files)
 	{
 		ILevelCreationService service = new ILevelCreationService(upload, files);
-		ImportOptions options = service.__ne3bd2431e6d35d0d9d88d1d9();
-		IWebViewHost2 host = upload.GetContext().__ne79e402eeb0839c001dc896d<ImportOptions>(options);
-		upload.GetContext().__n8a6781ec34b663e1049fe19c(host);
+		ImportOptions options = service.GetStructure();
+		IWebViewHost2 host = upload.GetContext().RegisterPlugin<ImportOptions>(options);
+		upload.GetContext().LaunchPlugin(host);
 	}
 
 	public PluginWeb_CustomButton GetCustomButton()
@@ -38,7 +38,7 @@ internal sealed class UploadHelper : IWebCustomButtonProvider
 		{
 			return;
 		}
-		ModelCollections collections = upload.__n1e9d6b73c8a2268669bafab3().__ne2250338ba7826359049024a().__n5738bf581702a6d0a3bc0f41().__n4ec536e2c533c9e4cc69b87c(upload.GetUploadState2().tcs.tfx, null);
+		ModelCollections collections = upload.GetSessionView().GetSessionModel().ProgramLink().GetProjectDetails(upload.GetUploadState2().tcs.tfx, null);
 		bool hasScaledItems = collections?.GetItems()?.Any(item => item.GetScale().HasValue) ?? false;
 		bool hasFolders = collections?.GetFolders()?.Any() ?? false;
 		if (hasScaledItems | hasFolders)

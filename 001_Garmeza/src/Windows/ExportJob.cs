@@ -26,8 +26,8 @@ public sealed class ExportJob : ProjectGroup
     public ExportJob(IPluginItem item)
     {
         Name = item.Name;
-        Revision = item.GetRevision() ?? 0;
-        Id = item.GetId() ?? 0;
+        Revision = (long)item.GetItemContext();
+        Id = item.GetLinkedId() ?? 0;
     }
 
     public LongId? Kind
@@ -150,7 +150,7 @@ public sealed class ExportJob : ProjectGroup
         }
         this.Items = items;
 
-        this.SetIsLocked(item.IsProtected());
+        this.SetIsLocked(item.IsSelected());
         this.SetKeepHistory(item.IsLocked());
     }
 

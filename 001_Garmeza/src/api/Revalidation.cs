@@ -139,7 +139,7 @@ internal sealed class HandleCache
         foreach (var license in licenses)
         {
             //Find existing license and use that license otherwise create a new one.
-            var calbedexLicense = returnLicenses.Find(item => item.Revision == license.GetRevision())
+            var calbedexLicense = returnLicenses.Find(item => item.Revision == (long)license.GetItemContext())
                                 ?? new ExportJob(license);
             calbedexLicense.LoadFromRequest(license);
             string fileName = hostLicenses?.Find(pair => pair.Value.GetItemContext().GetValue() == calbedexLicense.Kind?.GetValue()).Key;
@@ -187,7 +187,7 @@ internal sealed class HandleCache
         try
         {
             Logger.LogInfo(ResourceStrings.LookupString(-337376869), null);
-            projects = GetSession().SessionEvent().GetPluginItems();
+            projects = GetSession().SessionEvent().GetItems();
         }
         catch (RemoteXmlClient.ClientException ex)
         {
@@ -215,7 +215,7 @@ internal sealed class HandleCache
         try
         {
             string token = _applicationContext.GetAuthToken();
-            IProjectStore projectStore = GetSession()?.GetProjectStore();
+            IProjectStore projectStore = GetSession()?.ProjectStore();
             if (projectStore == null)
             {
                 return records;
@@ -247,7 +247,7 @@ internal sealed class HandleCache
     private List<ProjectGroup> GetAllProjects()
     {
         var projects = new List<ProjectGroup>();
-        foreach (UploadSpec spec in _applicationContext.GetSessionOptions().GetUploadSpecs())
+        foreach (UploadSpec spec in _applicationContext.GetSessionOptions().GetDeployTargets())
         {
             try
             {
@@ -312,7 +312,7 @@ internal sealed class HandleCache
     public ImportOptions GetOpenCommands(Action<ExportJob> onSelected)
     {
         List<ExportJob> licenses = GetListLicense();
-        string key = _applicationContext.GetSessionOptions().GetPublicKey();
+        string key = _applicationContext.GetSessionOptions().GetInstanceUrl();
         ProjectSelectorPage licenseView = new ProjectSelectorPage(onSelected, licenses, key);
         ImportOptions result = licenseView.GetStructure();
         result.SetItems(result.GetItems() ?? new List<ServiceCommands>());
@@ -340,25 +340,25 @@ internal sealed class HandleCache
 
         Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337377845), calbedexLicense.Name, calbedexLicense.Id), null);
         OperationResult validationResult = SetValidateMessageForLicense(_applicationContext, calbedexLicense);
-        CheckLicenseStatus licenseType = validationResult.GetStatus();
+        OperationStatus licenseType = validationResult.GetStatus();
         switch (licenseType)
         {
-            case CheckLicenseStatus.Pass:
+            case OperationStatus.Success:
                 return true;
-            case CheckLicenseStatus.NotConfirm:
+            case OperationStatus.Cancelled:
                 MessageBoxOptions confirmBox = MessageBoxOptions.SecondaryBox;
                 confirmBox.SetCaption(MessageCatalog.InvalidLicenseStatus.ToPlainText() + ResourceStrings.LookupString(-337367624) + MessageCatalog.InvalidLicenseStatusDetails.ToPlainText());
                 MessageBoxHelper.ShowMessage(confirmBox);
                 return false;
-            case CheckLicenseStatus.NotHaveRight:
+            case OperationStatus.Invalid:
                 ValidationReporter.ReportResult(validationResult.GetValidation(), MessageBoxOptions.PrimaryBox);
                 MessageCatalog.FormattedMessage message = new MessageCatalog.FormattedMessage(ValidationReporter.GetValidationMessage(validationResult.GetValidation()), Array.Empty<object>());
                 if (!message.IsEmpty())
                 {
-                    Logger.LogError(message.ToLogText(), null);
+                    Logger.LogError(message.ToFormattedText(), null);
                 }
                 return false;
-            case CheckLicenseStatus.NotUseThisLicense:
+            case OperationStatus.Error:
                 Logger.LogError(validationResult.GetCode(), null);
                 MessageBoxOptions errorBox = MessageBoxOptions.PrimaryBox;
                 errorBox.SetCaption(validationResult.GetMessage());
@@ -377,7 +377,7 @@ internal sealed class HandleCache
             return null;
         }
 
-        ProjectGroup project = GetAllProjects()?.Find(item => item.Id == currentItem.GetProjectId());
+        ProjectGroup project = GetAllProjects()?.Find(item => item.Id == currentItem.GetLinkedId());
         if (project == null)
         {
             return null;
@@ -394,7 +394,7 @@ internal sealed class HandleCache
         Logger.LogDebug(MethodBase.GetCurrentMethod()?.Name + ResourceStrings.LookupString(-337378273), null);
         try
         {
-            IPluginItem item = repository.GetCurrentItem();
+            IPluginItem item = repository.GetRootItem();
             Logger.LogDebug(MethodBase.GetCurrentMethod()?.Name + ResourceStrings.LookupString(-337378184) + item?.Name, null);
             return item;
         }
@@ -410,7 +410,7 @@ internal sealed class HandleCache
     {
         try
         {
-            return GetSession().GetProjectStore()?.GetExportRecord(_applicationContext.GetAuthToken());
+            return GetSession().ProjectStore()?.GetExportRecord(_applicationContext.GetAuthToken());
         }
         catch (Exception ex)
         {
@@ -424,4 +424,9 @@ internal sealed class HandleCache
 internal sealed class ExportGenerationException : GenerationException
 {
     private static readonly string LogTag = ResourceStrings.LookupString(-337271084);
+
+    public ExportGenerationException(string message, ErrorCode2 context)
+        : base(message ?? LogTag, context)
+    {
+    }
 }

@@ -17,7 +17,7 @@ internal static class ItemMapper
         };
 
         result.SetEnabled(folder.CanWrite);
-        result.SetPrimary((LongId)folder.ID);
+        result.SetPrimary((LongId)folder.Id);
 
         Nullable<long> pID = folder.ParentID;
 

@@ -16,7 +16,7 @@ internal sealed class MessageBoxHelper
         }
         _handlersWired = true;
 
-        registerTranslator(view.GetSessionOptions().ece());
+        registerTranslator(view.GetSessionOptions().GetIdToken());
 
         view.AddStatusHandler(OnContextChanged);
         view.AddViewChangedHandler(OnViewClosed);

@@ -152,6 +152,14 @@ public class ComponentContext
 
     public FilePropertyHandler FindHandler(Predicate<FilePropertyHandler> match) => handlers.Find(match);
 
+    /// <summary>The property definitions that the files carry (one per definition id), as the project's entries.</summary>
+    internal List<IProjectEntry> GetPropertyEntries() => files
+        .Where(file => file.Properties != null)
+        .SelectMany(file => file.Properties)
+        .GroupBy(property => (long)property.PropertyDefinitionMasterID)
+        .Select(group => (IProjectEntry)PluginWeb_Property.ToPririLorProperty(group.First()))
+        .ToList();
+
     internal FilePropertyHandler FindPropertyHandler(Predicate<FilePropertyHandler> match) => handlers.Find(match);
 
     internal FilePropertyHandler Find(Predicate<FilePropertyHandler> match) => handlers.Find(match);
@@ -159,6 +167,8 @@ public class ComponentContext
     internal FilePropertyHandler iaa(Predicate<FilePropertyHandler> match) => handlers.Find(match);
 
     public List<FilePropertyHandler> FindHandlers(Predicate<FilePropertyHandler> match) => handlers.FindAll(match);
+
+    public List<PluginWeb_File> GetFilesByType(Predicate<PluginWeb_File> match) => files.FindAll(match);
 
     public PluginWeb_File FindFileFromGuid(string guid) => files.FirstOrDefault(file => file.NativeFileGuid == guid);
 

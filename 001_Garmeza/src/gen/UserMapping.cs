@@ -12,12 +12,12 @@ internal static class UserMapping
 		node.SetItemContext((LongId)profile.Id);
 		node.Name = profile.Name;
 		node.SetDescription(profile.PhotoURL);
-		node.SetStarred(profile.IsStared);
+		node.SetEnabled(profile.IsStared);
 		node.SetVisible(profile.IsBlocked);
 		node.SetSelected(profile.IsMFARequired);
 		node.SetParentId(new long?(profile.SiteRightID));
 		node.SetModifiedAt(profile.LastUsedByUser);
-		List<UserModule> modules = profile.Modules;
+		List<tf> modules = profile.Modules;
 		node.SetPluginFeatures(modules?.ConvertAll<PluginFeature>(ProcessKindExtensions.ToProcessKind));
 		node.SetSelected2(profile.BoxFolderRequired);
 		node.SetLinkedId(new long?(profile.SiteID));

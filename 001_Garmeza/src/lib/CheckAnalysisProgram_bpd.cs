@@ -43,7 +43,7 @@ return chooseFolder;
 // Determines if the mapping table is ready and notifies the UI when it isn't
 public bool LoadPendingMappings()
 {
-this.pendingMappings = mappingService.BuildMappingFiles(this.controller.GetUploadState().prd(), this.controller.GetUploadState().prh(), context.hzf(), context.hzh());
+this.pendingMappings = mappingService.BuildMappingFiles(this.controller.GetUploadState().GetGroups(), this.controller.GetUploadState().GetDocuments(), context.hzf(), context.hzh());
 if (this.pendingMappings.Count == 0)
 {
 context.iah(mappingService.GetSourceMappings(), mappingService.GetTargetMappings());

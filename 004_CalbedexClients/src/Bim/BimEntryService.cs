@@ -11,6 +11,7 @@ using GeneratedModels = Calbedex.Plugins.Core.Client.Bim.GeneratedClients.CADCli
 
 namespace Calbedex.Plugins.Core.Client.Bim
 {
+    using Calbedex.Plugins.Core.Client.Bim.Mappers;
     public class BimEntryService : IBimService
     {
         private readonly ExtendedCadClient _cadClient;

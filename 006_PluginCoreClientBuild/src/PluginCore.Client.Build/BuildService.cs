@@ -17,6 +17,7 @@ using ValidateFileNameData = Calbedex.Plugins.Core.Client.Build.Models.ValidateF
 
 namespace Calbedex.Plugins.Core.Client.Build
 {
+    using Calbedex.Plugins.Core.Client.Build.Mappers;
     public class BuildService : IBuildService
     {
         private readonly IPluginsBoxApi _pluginsBoxApi;

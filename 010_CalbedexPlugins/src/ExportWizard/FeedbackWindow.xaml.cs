@@ -54,13 +54,13 @@ namespace ExportWizard
 
         private void OnCopyClick(object sender, RoutedEventArgs e)
         {
-            string text = "<a href=\"mailto:feedback@vendor.example?subject=" + this.Text + "&cc=sales@vendor.example&body=" + NotificationHub.dpw().dqk();
+            string text = "<a href=\"mailto:feedback@vendor.example?subject=" + this.Text + "&cc=sales@vendor.example&body=" + Logger.ReadLogText();
             Clipboard.SetText(text);
         }
 
         private void OnSendMailClick(object sender, RoutedEventArgs e)
         {
-            string message = "feedback@vendor.example?subject=" + this.Text + "&cc=sales@vendor.example&body=" + NotificationHub.dpw().dqk();
+            string message = "feedback@vendor.example?subject=" + this.Text + "&cc=sales@vendor.example&body=" + Logger.ReadLogText();
             string encoded = HttpUtility.UrlPathEncode(message);
             string url = "mailto:" + encoded;
             Process.Start(url);
@@ -106,7 +106,7 @@ namespace ExportWizard
                 }
             }
 
-            internal override void Initialize(object parameter)
+            internal void Initialize(object parameter)
             {
             }
         }

@@ -140,11 +140,11 @@ internal sealed class ProjectNode : IPluginItem {
 		_description = value;
 	}
 
-	public bool IsCovered() {
+	public bool IsEnabled() {
 		return _covered;
 	}
 
-	public void SetCovered(bool value) {
+	public void SetEnabled(bool value) {
 		_covered = value;
 	}
 

@@ -120,7 +120,7 @@ public abstract class CommentsPluginBase : ComponentHostBase
 
 	public void NavigateToComments(LongId reportId)
 	{
-		LongId? projectId = GetOptions().ProjectId;
+		LongId? projectId = GetOptions().Revision;
 		LongId value = projectId.Value;
 		ImportOptions obj = new ImportOptions();
 		obj.SetName(ResourceStrings.LookupString(-337362985));
@@ -147,7 +147,7 @@ public abstract class CommentsPluginBase : ComponentHostBase
 	public void OpenCommentsPage()
 	{
 		Logger.LogDebug(ResourceStrings.LookupString(-337363434) + ResolveSessionKey(), null);
-		LongId? projectId = GetOptions().ProjectId;
+		LongId? projectId = GetOptions().Revision;
 		LongId value = projectId.Value;
 		ImportOptions obj2 = new ImportOptions();
 		obj2.SetName(ResourceStrings.LookupString(-337363349));

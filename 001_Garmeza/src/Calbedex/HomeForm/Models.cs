@@ -182,7 +182,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
             return false;
         }
 
-        var results = ValidationExtensions.ValidateEach(new PluginWebFileValidator3(this), fileList);
+        var results = ValidationExtensions.ValidateEach(new PluginWebFileValidator3(), fileList);
         if (ValidationExtensions.HasFailures(results))
         {
             var errorList = new List<MessageCatalog.IMessage>() { MessageCatalog.UploadFailed };
@@ -254,9 +254,9 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
 
     public virtual List<ValidationResult> RunFileValidators(List<PluginWeb_File> fileList)
     {
-        var validator = new ItemValidationRules(ComparisonReports.BuildModelUpload(GetSessionView().GetSessionModel().ProgramLink(), GetUploadState2()).GetRules());
+        var validator = new ItemValidationRules(ComparisonReports.BuildModelUpload(GetSessionView().GetSessionModel().ProgramLink(), GetUploadState2()).GetItems());
 
-        var models = LevelMappingSync.CollectObjects(GetUploadState2())
+        var models = LevelMappingSync.GetLevelCopies(GetUploadState2())
             .Where(it => HierarchyBuilder.IsInScope(it, GetUploadState2(), GetUploadState(), fileList))
             .ToList();
         return ValidationExtensions.ValidateEach(validator, models);
@@ -346,10 +346,10 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
         }
 
         IFlagsHolder flags = null;
-        if (GetOptions().IsConsole())
+        if (GetOptions().GetKeepHistory())
         {
-            flags = GetSessionView().GetSessionModel().SessionEvent().GetFlags(GetOptions().ProjectKey);
-            var folderId = GetOptions().FolderId;
+            flags = GetSessionView().GetSessionModel().SessionEvent().GetFlags(GetOptions().Revision);
+            var folderId = GetOptions().Kind;
             if (!new IdFilterProvider(folderId ?? (LongId)0L).Validate(flags).IsValid)
             {
                 Logger.LogFatal(ResourceStrings.LookupString(-337326605), null);
@@ -421,7 +421,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
 
         try
         {
-            ThreadingHelper.InvokeOnContext(() => { button.Execute(this, fileGuids); }, null);
+            ThreadingHelper.InvokeOnContext(() => { button.OnCustomButtonClicked(this, fileGuids); }, null);
             return true;
         }
         catch (Exception ex)
@@ -652,7 +652,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
             return false;
         }
 
-        if (GetOptions().ProjectId == 0L)
+        if (GetOptions().Revision == 0L)
         {
             Logger.LogError(string.Format(ResourceStrings.LookupString(-337327786), GetOptions()), null);
             MessageBoxHelper.ShowDefaultMessage();
@@ -662,7 +662,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
         var context = CreateUploadContext();
         using (MessageBoxHelper.GetSession().GetWindowState(MessageCatalog.FromCadProgram(ValidationState.GetProgramType())))
         {
-            SetUploadState(ImportResult.Load(GetUploadSession()));
+            SetUploadState(ImportResult.Create(GetUploadSession()));
             if (GetUploadState().GetGroups().Count == 0)
             {
                 var okButton = new MessageBoxCommands.MessageBoxButtonSpec();
@@ -708,7 +708,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
     {
         try
         {
-            var folderId = GetOptions().FolderId;
+            var folderId = GetOptions().Kind;
             context.SetFolderId(folderId.HasValue ? folderId.Value : (LongId)0L);
 
             if (!ExecuteUpload(context))
@@ -727,7 +727,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
             {
                 var repository = PluginProvider.GetSession().SessionEvent();
                 var projectId = PluginProvider.GetProjectId();
-                if (!projectId.HasValue)
+                if (projectId == 0L)
                 {
                     return false;
                 }
@@ -847,7 +847,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
             return;
         }
 
-        ReloadComponent();
+        TryClose();
     }
 
     internal string GetRootPath()
@@ -859,7 +859,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
     public List<PluginWeb_Folder> GetFolderTree()
     {
         ArgumentGuards.ThrowIfNull(GetSessionView(), ResourceStrings.LookupString(-337363054), ResourceStrings.LookupString(-337327315));
-        var folders = GetSessionView().GetSessionModel().SessionEvent().GetFolders();
+        var folders = GetSessionView().GetSessionModel().SessionEvent().GetItemModels();
         return BuildFolders(folders.ToLookup(folder => folder.GetSecondary()), null);
     }
 
@@ -945,7 +945,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
         try
         {
             var repository = GetSessionView().GetSessionModel().SessionEvent();
-            var folderId = GetOptions()?.FolderId;
+            var folderId = GetOptions()?.Kind;
             return repository.BuildQuery(folderId ?? (LongId)0L, values);
         }
         catch (Exception ex)
@@ -1252,7 +1252,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
         var xLastUploadProp = new KeyValueStringString(MessageCatalog.LastUpload.ToPlainText(), !string.IsNullOrWhiteSpace(file.LastUpload) ? file.LastUpload : string.Empty);
         computedPropVals.Add(xLastUploadProp);
 
-        var xTandemVersionProp = new KeyValueStringString(MessageCatalog.TandemVersion.ToPlainText(), GetOptions().IsConsole() ? file.BoxData.Version : null);
+        var xTandemVersionProp = new KeyValueStringString(MessageCatalog.TandemVersion.ToPlainText(), GetOptions().GetKeepHistory() ? file.BoxData.Version : null);
         computedPropVals.Add(xTandemVersionProp);
 
         return computedPropVals;
@@ -1304,7 +1304,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
 
         var vm = default(MessageBoxOptions);
         vm.SetMessage(MessageCatalog.ValidationTitle.ToPlainText());
-        vm.SetIcon(MessageBoxCommands.MessageBoxIcon.Warning);
+        vm.SetIcon(MessageBoxIcon.Warning);
         var msg = new StringBuilder();
         var messageDetails = MessageCatalog.MessageDetails.ToPlainText();
         msg.Append(ResourceStrings.LookupString(-337367624) + messageDetails + ResourceStrings.LookupString(-337367624));

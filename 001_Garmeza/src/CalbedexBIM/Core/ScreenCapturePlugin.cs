@@ -37,7 +37,7 @@ internal sealed class SessionStarter : IProjectContext
         _auxItem = new AuxItem(ResourceStrings.LookupString(-337378063) + appDataName, null, view.GetSessionOptions().GetAppDataTimeout());
 
         Logger.LogDebug(ResourceStrings.LookupString(-337378074), null);
-        ResponseSessionClaims claims = GetAuxItem().GetClaims(accessToken);
+        ResponseUserSessionClaims claims = GetAuxItem().mwy(accessToken);
 
         Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337378094), claims.Result), null);
         SetUserClaims(claims.Value);
@@ -67,7 +67,7 @@ internal sealed class SessionStarter : IProjectContext
 
         if (!customCredential)
         {
-            LongId currentProject = (LongId)(view.GetSessionStatus().GetProject()?.Id ?? 0L);
+            LongId currentProject = (LongId)(view.GetSessionStatus().GetModel()?.Revision ?? 0L);
             spec = view.GetSessionOptions().CurrentTarget;
             string label = spec.GetLabel();
             StartSession(accessToken, currentProject, label, cad);
@@ -166,7 +166,7 @@ internal sealed class SessionStarter : IProjectContext
         Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337377345), MethodBase.GetCurrentMethod()?.Name, currentProject), null);
 
         string accessToken = _view.GetAuthToken();
-        string label = _view.GetSessionOptions().GetSessionLabel();
+        string label = _view.GetSessionOptions().CurrentTarget.GetLabel();
         CadProgram cad = ValidationState.GetProgramType();
         Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337377408), label, cad), null);
 

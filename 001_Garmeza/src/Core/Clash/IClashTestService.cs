@@ -11,4 +11,6 @@ internal interface IClashTestService {
     List<ClashResultModel> GetClashResults(string name, int start, int count);
 
     void UpdateClashResult(string name, string value);
+
+    void OpenImportClashWindow(string clashId, string clashName);
 }

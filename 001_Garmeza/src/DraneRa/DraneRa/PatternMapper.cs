@@ -73,6 +73,12 @@ internal sealed class PatternMapper
 		return new PatternMapper(FromClipper(openPaths));
 	}
 
+	/// <summary>The outlines merged into their union (overlaps and shared edges, e.g. of triangles, dissolved).</summary>
+	public PatternMapper Simplify(int precision)
+	{
+		return new PatternMapper(FromClipper(Clipper2Lib.Clipper.Union(ToClipper(paths), null, Clipper2Lib.FillRule.NonZero, precision)));
+	}
+
 	private static Clipper2Lib.JoinType ToJoinType(MatchMode join)
 	{
 		switch (join)

@@ -7,8 +7,8 @@ internal sealed class CustomButtonRegistration : IWebCustomButtonProvider
     {
         var modelTask = new BasepointPluginCommands(upload, progressHandler);
         var task = modelTask.GetStructure();
-        var perspective = upload.GetContext().ImportPerspective<ImportOptions>(task);
-        upload.GetContext().UpdatePerspective(perspective);
+        var perspective = upload.GetContext().RegisterPlugin<ImportOptions>(task);
+        upload.GetContext().LaunchPlugin(perspective);
     }
 
     public void OnCustomButtonClicked(UploadPluginBase upload, List<string> attachmentPaths)

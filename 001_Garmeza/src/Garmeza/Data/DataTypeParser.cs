@@ -22,4 +22,25 @@ public static class DataTypeParser
 
         return DataType.None;
     }
+
+    /// <summary>
+    /// The Tekla unit type of a property from its unit name; the names of the unit types that 002's copy
+    /// (TeklaTypeParser.ParseUnitType) checks first are lost with its string table, so the type is read as there
+    /// when none of them matches: from the property name (ParseUnitTypeFallback).
+    /// </summary>
+    public static Tekla.Structures.Dialog.dotdiaUnitTypes_e ParseUnitType(string type, string name)
+    {
+        return ParseUnitTypeFallback(name);
+    }
+
+    /// <summary>The unit type of a property that names no unit: yes/no for a boolean, else none.</summary>
+    public static Tekla.Structures.Dialog.dotdiaUnitTypes_e ParseUnitTypeFallback(string name)
+    {
+        if ((name ?? string.Empty).ToLower() == "boolean")
+        {
+            return (Tekla.Structures.Dialog.dotdiaUnitTypes_e)10;
+        }
+
+        return (Tekla.Structures.Dialog.dotdiaUnitTypes_e)0;
+    }
 }

@@ -15,7 +15,7 @@ internal sealed class FileUploadMapper : FileMapperBase<ReportSection, CadModelF
         return file;
     }
     public override void ApplyContext(Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_File file, IPluginContext context, System.Nullable<LongId> revision = default) {
-        IProjectSelection selection = context != null ? context.GetServices().Find(candidate => (long?)candidate.GetVersion() == (long?)revision || candidate.GetNativeFileGuid() == file.NativeFileGuid) : null;
+        IProjectSelection selection = context != null ? context.GetServices().Find(candidate => (long?)candidate.GetVersion() == (long?)revision || candidate.GetGuid() == file.NativeFileGuid) : null;
         List<IProjectEntry> entries = context != null ? context.GetEntries() : null;
         file.Properties = (entries != null ? PropertyConversions.ToPluginWebProperties(entries, selection?.GetTagsOrEmpty()) : null) ?? new List<Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Property>();
         file.FileName = !string.IsNullOrWhiteSpace(selection?.GetDisplayName()) ? selection?.GetDisplayName() : file.FileName;
@@ -51,9 +51,9 @@ internal sealed class FileUploadMapper : FileMapperBase<ReportSection, CadModelF
         System.Collections.Generic.List<Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_PreviewSelection> list = new System.Collections.Generic.List<Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_PreviewSelection>();
         if (PluginProvider.IsPropertyExportEnabled() || section.GetNotes().Any()) {
             list.Add(new Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_PreviewSelection {
-                Id = ExportKind.Rooms,
+                Id = ExportType.RoomExport,
                 IsEnabled = true,
-                DisplayText = MessageCatalog.RoomsSelection.GetDisplayText(),
+                DisplayText = MessageCatalog.RoomsSelection.GetText(),
                 Selected = true
             });
         }

@@ -46,7 +46,7 @@ internal sealed class FolderUploader : IPayloadBuilder
             bool uploadSuccess;
             try
             {
-                uploadSuccess = this._serviceFinder.UploadModelFile(modelFile);
+                uploadSuccess = this._serviceFinder.Matches(modelFile);
             }
             catch (Exception e)
             {
@@ -92,7 +92,7 @@ internal sealed class FolderUploader : IPayloadBuilder
 
         try
         {
-            processState = this._serviceFinder.SubscribeToLiveUpdates(modelIDs);
+            processState = this._serviceFinder.Submit(modelIDs);
         }
         catch (Exception e)
         {
@@ -133,10 +133,10 @@ internal sealed class FolderUploader : IPayloadBuilder
 
         var result = new SelectionCriteria
         {
-            Ids = items?.Select(x => x.Snapshot.ItemId).ToList(),
+            Ids = items?.Select(x => x.Snapshot.BuildingModelId).ToList(),
             FirstId = calbedex3DFolder,
-            SecondId = source.GetSource()?.Snapshot.ParentId ?? 0L,
-            Items = source.GetSource()?.Repository.Tags ?? new List<FolderTag>()
+            SecondId = source.GetSource()?.Snapshot.BuildingModelBaseId ?? 0L,
+            Items = source.GetSource()?.Repository.Items ?? new List<FolderTag>()
         };
 
         ItemState state;
@@ -144,7 +144,7 @@ internal sealed class FolderUploader : IPayloadBuilder
         {
             state = new ItemState
             {
-                ItemCode = source.GetSource().Snapshot.ItemId,
+                ItemCode = source.GetSource().Snapshot.BuildingModelId,
                 LinkCode = calbedex2DFolder
             };
             state.SetEnabled(false);

@@ -1,9 +1,23 @@
+using FluentValidation;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 internal sealed class ItemValidationRules : EntityValidator2<ObjectCopy>
 {
+    // A level of the model that the building does not have (hidden, and no building level of its name and elevation)
+    // is created on upload: its level must take a name and an elevation that no level of the building has.
+    public ItemValidationRules(List<DrawingStyle> items)
+    {
+        ItemFilter filter = new ItemFilter { items = items ?? new List<DrawingStyle>() };
+        RuleFor(copy => copy.Path).Must(filter.NameNotInList)
+            .When(copy => copy.Path != null && filter.IsExcluded(copy))
+            .WithMessage(NameSelectors.Instance.SelectName);
+        RuleFor(copy => copy.Path).Must(filter.ValueNotInList)
+            .When(copy => copy.Path != null && filter.IsExcludedByAll(copy))
+            .WithMessage(NameSelectors.Instance.SelectPath);
+    }
+
     private static bool AnyWithinBound(ObjectCopy item, List<DrawingStyle> styles)
     {
         return styles.Any(style =>

@@ -8,9 +8,9 @@ internal sealed class ColumnUploader : IPluginEventSink
         customColumns.ForEach(customColumn =>
         {
             PluginWeb_CustomColumn column = PluginWeb_CustomColumn.PluginColumnFromBoxProperty(customColumn);
-            column.IsVisible = customColumn.IsVisible(plugin);
+            column.IsVisible = customColumn.IsVisible();
             sink.AddCustomColumn(column);
         });
-        sink.AddColumn(new UploadOptions());
+        sink.AddColumn(new PropertyMappingButton());
     }
 }

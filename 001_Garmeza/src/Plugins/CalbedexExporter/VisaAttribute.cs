@@ -42,6 +42,8 @@ internal sealed partial class ModelPropertyHandler : FilePropertyHandler
         return PropertyKind.Text;
     }
 
+    private System.Collections.Generic.List<EntryCopy> entryCopies;
+
     public System.Collections.Generic.List<EntryCopy> GetItems()
     {
         return entryCopies;

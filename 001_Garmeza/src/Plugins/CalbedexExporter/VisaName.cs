@@ -89,7 +89,7 @@ internal sealed class CadTitlePropertyHandler : FilePropertyHandler
 
     public override void ProcessFiles(UploadPluginBase plugin, System.Collections.Generic.List<Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_File> files)
     {
-        System.Collections.Generic.List<Calbedex.Plugins.Core.Client.Shared.Models.KeyValueStringString> list = DisciplineHelper.GetTitlesByGuid(plugin, GetPropertyDefinitionId(), files);
+        System.Collections.Generic.List<Calbedex.Plugins.Core.Client.Shared.Models.KeyValueStringString> list = DisciplineHelper.GetUidFileNameList(plugin, GetPropertyDefinitionId(), files);
         using (System.Collections.Generic.List<Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_File>.Enumerator enumerator = files.GetEnumerator())
         {
             while (enumerator.MoveNext())

@@ -7,7 +7,7 @@ internal static class KeyValueConverter
 	{
 		Func<string, string, NamedPair> func = delegate(string first, string second)
 		{
-			ConfigPayload configPayload = reportRemarksWpfWindow.httpResponseMessage();
+			ConfigPayload configPayload = reportRemarksWpfWindow.GetConfig();
 			return ToKeyValueModel(new KeyValueStringString(configPayload.GetCode(), configPayload.GetLabel()));
 		};
 		LocalizationManager.SetErrorHandler(delegate(string logMessage, Exception e)

@@ -149,7 +149,7 @@ throw new System.Exception(ResourceStrings.LookupString(-337286519));
 }
 NordeBex.ClientLib.UserService.UserAuthenticationInput[] inputs = new NordeBex.ClientLib.UserService.UserAuthenticationInput[2];
 NordeBex.ClientLib.UserService.UserAuthenticationInput passwordInput = new NordeBex.ClientLib.UserService.UserAuthenticationInput();
-passwordInput.CodeType = NordeBex.ClientLib.UserService.UserAuthenticationInputTypeEnum.Password;
+passwordInput.CodeType = NordeBex.ClientLib.UserService.UserAuthenticationInputTypeEnum.HashedPassword;
 passwordInput.Code = password;
 inputs[0] = passwordInput;
 NordeBex.ClientLib.UserService.UserAuthenticationInput codeInput = new NordeBex.ClientLib.UserService.UserAuthenticationInput();

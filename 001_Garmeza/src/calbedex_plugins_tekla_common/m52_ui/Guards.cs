@@ -34,4 +34,13 @@ internal static partial class Guards
 		}
 		return true;
 	}
+
+	/// <summary> Thrown by ThrowUnlessTrue when an expected condition does not hold. </summary>
+	internal sealed class GuardException : System.Exception
+	{
+		public GuardException(string message)
+			: base(message)
+		{
+		}
+	}
 }

@@ -11,6 +11,7 @@ using CaptureElementType = Calbedex.Plugins.Core.Client.Bim.Models.CaptureElemen
 
 namespace Calbedex.Plugins.Core.Client.Bim
 {
+    using Calbedex.Plugins.Core.Client.Bim.Mappers;
     public class BimCommitFlowService : IBimService
     {
         #region Constructors

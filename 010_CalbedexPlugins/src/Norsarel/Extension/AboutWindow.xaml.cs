@@ -20,7 +20,7 @@ namespace Norsarel.Extension
                 {
                     if (_text == value) return;
                     _text = value;
-                    Notify(ResourceText.Get(2006446793));
+                    OnPropertyChanged(ResourceText.Get(2006446793));
                 }
             }
 
@@ -31,11 +31,11 @@ namespace Norsarel.Extension
                 {
                     if (_mailToVisibility == value) return;
                     _mailToVisibility = value;
-                    Notify(ResourceText.Get(2006446770));
+                    OnPropertyChanged(ResourceText.Get(2006446770));
                 }
             }
 
-            internal override void Update(object value)
+            internal void Update(object value)
             {
             }
         }
@@ -73,7 +73,7 @@ namespace Norsarel.Extension
             var message = ResourceText.Get(2006446763) +
                 Text +
                 ResourceText.Get(2006446746) +
-                EnvironmentInfo.Describe();
+                Logger.ReadLogText();
 
             Clipboard.SetText(message);
         }
@@ -84,7 +84,7 @@ namespace Norsarel.Extension
             var replaced = ResourceText.Get(2006446731) +
                 Text + 
                 ResourceText.Get(2006446684) +
-                EnvironmentInfo.Describe();
+                Logger.ReadLogText();
 
             // encode for use in a URL
             var encoded = HttpUtility.UrlPathEncode(replaced);

@@ -9,11 +9,11 @@ internal static class UploadSettingsMapping
             return null;
         }
 
-        return new UploadSettingsModel()
+        return new EntityBase()
         {
-            ProjectID = (LongId)settings.ProjectID,
-            AllowedDrawingExtension = settings.AllowedDrawingExtension.ToList(),
-            AllowedModelExtension = settings.AllowedModelExtension.ToList(),
+            Target = (LongId)settings.ProjectID,
+            Errors = settings.AllowedDrawingExtension.ToList(),
+            Warnings = settings.AllowedModelExtension.ToList(),
             IsReadOnly = settings.BoxUploadRequired,
             IsEnabled = settings.HasBoxPage,
             IsVisible = settings.UploadAllHiddden

@@ -30,11 +30,11 @@ internal sealed class CadProgramImporter
             foreach (var model in document.Records)
             {
                 var items = new List<ComponentInfo>();
-                List<IfcUploadFile> ifcFiles = document.FileSet.Files
-                    .Where(w => w.GetGuid() == model.Guid && w.GetFileId() == 0)
+                List<IfcUploadFile> ifcFiles = document.FileSet.Items
+                    .Where(w => w.GetGuid() == model.Guid && w.GetModelId() == 0)
                     .ToList();
-                List<WebFileRecord> drawingFiles = document.DisciplineSet.Documents
-                    .Where(x => x.SourceModelGuid == model.Guid && x.GetFileId() == 0)
+                List<WebFileRecord> drawingFiles = document.DisciplineSet.Entries
+                    .Where(x => x.SourceModelGuid == model.Guid && x.GetModelId() == 0)
                     .ToList();
                 items.AddRange(ifcFiles);
                 items.AddRange(drawingFiles);

@@ -165,7 +165,7 @@ namespace Calbedex.Plugins.Core.Upload.RPC.Models
 			LongId? selectedStatusId = (LongId.TryParse(codeFix?.OwnerValue()?.Key, out statusId) ? new LongId?(statusId) : ((LongId?)null));
 			pluginWeb_BoxData.SelectedStatusId = selectedStatusId;
 			pluginWeb_BoxData.StatusCodeRequired = boxData?.HasItems() ?? false;
-			pluginWeb_BoxData.StatusDropdown = BoxPropertyMapper.ToBoxPropertyDropdown(selectedEntry, codeFix);
+			pluginWeb_BoxData.StatusDropdown = PluginWeb_Property.From(selectedEntry, codeFix).DropdownValue;
 			return pluginWeb_BoxData;
 		}
 	}

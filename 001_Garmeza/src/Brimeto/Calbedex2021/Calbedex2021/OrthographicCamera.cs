@@ -14,6 +14,16 @@ internal sealed class OrthographicCamera : ShapeBase
 		return ResourceStrings.LookupString(-337364375);
 	}
 
+	public OrthographicCamera(Vector3D origin, Vector3D xAxis, Vector3D yAxis, double? tolerance, double viewToWorldScale)
+		: base(origin, xAxis, yAxis, tolerance)
+	{
+		if (viewToWorldScale <= 0.0)
+		{
+			throw new System.ArgumentException(ResourceStrings.LookupString(-337364455));
+		}
+		ViewToWorldScale = viewToWorldScale;
+	}
+
 	public OrthographicCamera(CoordinateBasis basis, double? tolerance, double viewToWorldScale)
 		: base(basis, tolerance)
 	{

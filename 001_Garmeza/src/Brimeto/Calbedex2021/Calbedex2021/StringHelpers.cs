@@ -2,6 +2,6 @@ internal static partial class StringHelpers
 {
 	public static string JoinNonEmpty(string separator, string[] values)
 	{
-		return JoinNonEmpty(separator, values, true);
+		return StringExtensions.JoinNonEmpty(separator, values);
 	}
 }

@@ -199,7 +199,7 @@ internal sealed class Logger
 
     public static LogEntry LogInfo(string message, Exception exception) => Log(message, LogLevel.Info, exception);
 
-    public static LogEntry LogWarning(string message, Exception exception) => Log(message, LogLevel.Warning, exception);
+    public static LogEntry LogWarning(string message, Exception exception) => Log(message, LogLevel.Warn, exception);
 
     public static LogEntry LogError(string message, Exception exception) => Log(message, LogLevel.Error, exception);
 

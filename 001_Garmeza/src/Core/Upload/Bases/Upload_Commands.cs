@@ -57,7 +57,7 @@ internal sealed class BasepointPluginCommands : IStructureProvider
     public System.Collections.Generic.List<Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Basepoint> GetBasepoints()
     {
         System.Collections.Generic.List<Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Basepoint> basepoints = new System.Collections.Generic.List<Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Basepoint>();
-        foreach (PluginPlacement? placement in this.uploadController.GetUploadState().GetPlacements())
+        foreach (PluginPlacement? placement in this.uploadController.GetUploadState().GetAttachments())
         {
             if (placement == null)
             {
@@ -77,7 +77,7 @@ internal sealed class BasepointPluginCommands : IStructureProvider
     {
         BasepointMatcher matcher = new BasepointMatcher();
         matcher.target = basepoint;
-        return this.uploadController.GetUploadState().GetPlacements().Find(matcher.MatchesTarget);
+        return this.uploadController.GetUploadState().GetAttachments().Find(matcher.MatchesTarget);
     }
 
     public void RemoveBasepoint(Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Basepoint basepoint)

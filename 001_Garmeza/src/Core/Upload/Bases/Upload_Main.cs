@@ -39,7 +39,7 @@ public sealed class TeklaPlugin : CommentsPluginBase
 
     protected override void OnCloseConfirmed()
     {
-        System.Nullable<LongId> uploadType = this.GetOptions().UploadType;
+        System.Nullable<LongId> uploadType = this.GetOptions().Revision;
         if (uploadType.HasValue)
         {
             LongId type = uploadType.Value;

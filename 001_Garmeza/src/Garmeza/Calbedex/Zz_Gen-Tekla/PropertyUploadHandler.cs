@@ -43,7 +43,7 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
         List<KeyValueRpc_IdString> keyValueRpc_IdStrings = this.converter.ToKeyValueFromItems(propIds);
         if (this.plugin.ValidateItem(ApplicationComponentBehaviourFlags.Editable))
             return keyValueRpc_IdStrings;
-        if (this.plugin.GetOptions().jtj())
+        if (this.plugin.GetOptions().GetOverwriteExisting())
             keyValueRpc_IdStrings.Add(new KeyValueRpc_IdString((LongId)(-991L), MessageCatalog.iqu.__n584a98fa8cdfc759e84606a8()));
         keyValueRpc_IdStrings.Add(new KeyValueRpc_IdString((LongId)(-987L), MessageCatalog.iqt.__n584a98fa8cdfc759e84606a8()));
         return keyValueRpc_IdStrings;
@@ -52,10 +52,10 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
         var values = new List<KeyValueRpc_IdString>();
         if (!this.plugin.ValidateItem(ApplicationComponentBehaviourFlags.Editable))
             values = PropertyConverter.DefaultKeyValues();
-        if (this.plugin.GetOptions().jtk())
+        if (this.plugin.GetOptions().GetIsLocked())
             return values;
-        var currentId = DisciplineHelper.lqo();
-        foreach (string propName in this.plugin.GetUploadSession().qxf()) {
+        var currentId = DisciplineHelper.GetStartIndex();
+        foreach (string propName in this.plugin.GetUploadSession().GetGateway().GetKeys()) {
             values.Add(new KeyValueRpc_IdString((LongId)(long)currentId, propName));
             currentId--;
         }
@@ -116,6 +116,19 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
         Dictionary<string, string> mapping = this.plugin.GetUploadState2().tcv.CloneSettings();
         return this.converter.ToKeyValueList(mapping);
     }
+    // The value of a property on each file: a plug-in property through its handler, a property of the model
+    // (one of the names that the model's data offers) from that data.
+    public List<KeyValueStringString> GetPropertyValuesOnFiles(List<string> fileGuids, string propertyName, LongId propertyId) {
+        var values = new List<KeyValueStringString>();
+        bool isPluginProperty = this.plugin.GetUploadState2().FindHandler(h => (long)h.GetPropertyDefinitionId() == (long)propertyId) != null;
+        foreach (string fileGuid in fileGuids ?? new List<string>()) {
+            string value = isPluginProperty
+                ? this.plugin.GetPropertyValue(fileGuid, propertyId)
+                : this.plugin.GetUploadSession().GetGateway().GetValue(propertyName, fileGuid);
+            values.Add(new KeyValueStringString(fileGuid, value ?? string.Empty));
+        }
+        return values;
+    }
     public List<KeyValueRpc_IdString> GetEmptyOptions() {
         return new List<KeyValueRpc_IdString>();
     }
@@ -126,8 +139,8 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
             Logger.LogError("One of the provided property changes failed validity checkings.", null);
             return false;
         }
-        if (!PluginProvider.osq()) {
-            var unresolvedIds = this.GetUnresolvedKeys(ref changes, this.plugin.GetUploadState2().hzd().__n21192cb48625facf718a15bb()).ToList();
+        if (!PluginProvider.IsBlocked()) {
+            var unresolvedIds = this.GetUnresolvedKeys(ref changes, this.plugin.GetUploadState2().GetPropertyEntries()).ToList();
             if (unresolvedIds.Count != 0) {
                 var disallowedPropNames = string.Join(", ", this.plugin.GetUploadState2().iab().Where(x => unresolvedIds.Contains(x.GetPropertyDefinitionId())).Select(x => x.GetDisplayName()));
                 var btn = new MessageBoxButtonSpec() {
@@ -149,6 +162,13 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
         this.plugin.RefreshFiles();
         return true;
     }
+    // A date from the web page (text, or a date already) as the date the property takes; null when it can't be read.
+    private static object ParseDate(object value) {
+        if (value is DateTime)
+            return value;
+        DateTime date;
+        return DateTime.TryParse(value as string, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind, out date) ? (object)date : null;
+    }
     private HashSet<LongId> GetUnresolvedKeys(ref List<PluginWeb_PropertyChanges> changes, List<IProjectEntry> entries) {
         var unresolved = new HashSet<LongId>();
         var entryCache = new Dictionary<string, IProjectEntry>();
@@ -162,7 +182,7 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
                 }
                 if (prop != null) {
                     if (prop.GetEntryOptions() == PropertyKind.Date)
-                        item.Value = sm.gfi(item.Value);
+                        item.Value = ParseDate(item.Value);
                     else if (prop.GetEntryOptions() == PropertyKind.List) {
                         var val = item.Value as string;
                         item.Value = prop.GetEntryProperties().FirstOrDefault(v => v.Value == val)?.Key;

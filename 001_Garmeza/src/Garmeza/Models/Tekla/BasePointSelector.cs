@@ -17,7 +17,7 @@ public sealed class BasePointSelector : PluginDocument
 
     protected override void OnPopulated(ComponentContext context, IUploadSessionView view, ImportResult importResult, ViewSettings settings, IFlagsHolder flags)
     {
-        IElementInfo parametricObject = context.tcw.gro();
+        IElementInfo parametricObject = context.tcw.Selected();
         string name = parametricObject.Name;
         foreach (BasePoint item in BasePointHelper.GetBasePoints())
         {
@@ -27,7 +27,7 @@ public sealed class BasePointSelector : PluginDocument
                 break;
             }
         }
-        IfcUploadFile modelFile = ModelCollections2.tcr.Find((IfcUploadFile file) => file.tcz == ViewKind.Model);
+        IfcUploadFile modelFile = FileSet.Items.Find((IfcUploadFile file) => file.tcz == ViewKind.Model);
         if (modelFile != null)
         {
             ModelName = modelFile.GetFileName();

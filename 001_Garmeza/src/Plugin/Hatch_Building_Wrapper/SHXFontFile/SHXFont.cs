@@ -144,7 +144,7 @@ internal sealed class FontFace : IBinaryReader
 
     public ComparisonOp ReadRecord()
     {
-        return ComparisonOp.YUp;
+        return ComparisonOp.NonZero;
     }
 
     protected void LoadChar(char glyphCharIndex)
@@ -308,9 +308,9 @@ internal sealed class FontFace : IBinaryReader
             if (shouldCalcUnion)
             {
                 var mapper = new PatternMapper(controlPath);
-                controlPath = mapper.FlattenPolyTree(mapper, 0, false, 8)
+                controlPath = mapper.Intersect(mapper, 0, false, 8)
                     .Offset(0.01, 8, MatchMode.Miter, FillRule.EvenOdd)
-                    .ConvertCurvedPolyTreeToList();
+                    .ToPaths();
             }
         }
        

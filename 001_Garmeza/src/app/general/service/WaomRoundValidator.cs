@@ -174,6 +174,23 @@ internal static partial class ValidationReporter
     }
 
     /// <summary>
+    /// バリデーションのエラーをログに出力し、そのメッセージを表示する
+    /// </summary>
+    /// <param name="failures">バリデーションのエラー一覧</param>
+    /// <param name="options">メッセージ表示設定</param>
+    public static void ReportResult(List<ValidationFailure> failures, MessageBoxOptions options)
+    {
+        if (failures == null || failures.Count == 0)
+        {
+            return;
+        }
+
+        ReportFailures(failures, null, null);
+        options.SetCaption(WriteErrorLog(failures));
+        MessageBoxHelper.ShowMessage(options);
+    }
+
+    /// <summary>
     /// 想定外のエラーをユーザーに通知する
     /// </summary>
     /// <param name="options">メッセージ表示設定</param>

@@ -1,5 +1,9 @@
 public sealed class ItemFactory : App.WebViewWindow
 {
+    public ItemFactory(int rank, int level) : base(CreateRange(rank, level))
+    {
+    }
+
     private static ValueRange CreateRange(int rank, int level)
     {
         ValueRange range = new ValueRange();

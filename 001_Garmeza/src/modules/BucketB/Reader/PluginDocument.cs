@@ -281,7 +281,7 @@ public class PluginDocument
         this.Summary = session.GetAuthToken();
         this.Context = session.GetSessionOptions();
         this.SetRevision((long)session.GetSessionStatus().GetModel().Revision);
-        this.SetVisible(session.GetSessionStatus().GetModel().jtj());
+        this.SetVisible(session.GetSessionStatus().GetModel().GetOverwriteExisting());
         this.Title = session.GetSessionStatus().GetModel().GetTitle();
         this.Layout = layout;
         this.SetSettings(settings);

@@ -586,7 +586,7 @@ internal sealed class PathText : FormElement
 			}
 			PatternMapper glyphMapper = new PatternMapper(list4);
 			PatternMapper boundaryMapper = new PatternMapper(boundary);
-			List<List<Vector2D>> list5 = boundaryMapper.map(glyphMapper, mode, false, flags).mal();
+			List<List<Vector2D>> list5 = boundaryMapper.Intersect(glyphMapper, mode, false, flags).ToPaths();
 			AngleMath inverse = AngleMath.cob(transform);
 			for (int n = 0; n < list5.Count; n++)
 			{

@@ -65,7 +65,7 @@ SchemaBuilder
             }
             
             Type           type = yo.IsGeneric ? ContractWriter.ResolveDictionaryValue(yo.GetFieldType()) : yo.GetFieldType();
-            List<string>   colorMembers = SchemaTypeFactory.CreateContract(type, FilterFlags.Fields | FilterFlags.Properties).__n4669a8120360e16b6828d745().Where(x => x != ResourceStrings.LookupString(-337295663)).ToList();
+            List<string>   colorMembers = SchemaTypeFactory.CreateContract(type, FilterFlags.Fields | FilterFlags.Properties).Aliases().Where(x => x != ResourceStrings.LookupString(-337295663)).ToList();
 
             foreach (string colorMember in colorMembers)
             {
@@ -133,7 +133,7 @@ SchemaBuilder
 
         foreach (ReportRow facet in Entries)
         {
-            foreach (MemberArgument primitive in facet.jkl)
+            foreach (MemberArgument primitive in facet.Arguments)
             {
                 if (!collected.ContainsKey(primitive.ValueType.GetFieldType().FullName))
                 {
@@ -141,9 +141,9 @@ SchemaBuilder
                 }
             }
 
-            if ((facet.jko.GetFieldType() != null) && !collected.ContainsKey(facet.jko.GetFieldType().FullName))
+            if ((facet.Field.GetFieldType() != null) && !collected.ContainsKey(facet.Field.GetFieldType().FullName))
             {
-                collected.Add(facet.jko.GetFieldType().FullName, facet.jko);
+                collected.Add(facet.Field.GetFieldType().FullName, facet.Field);
             }
         }
 

@@ -647,7 +647,7 @@ internal sealed partial class ExternalTool : ProcessRunner
                 }
 
                 PatternMapper mapper = new PatternMapper(triangles);
-                triangles = mapper.mau(8).mal();
+                triangles = mapper.Simplify(8).ToPaths();
 
                 writer.Write(ResourceStrings.LookupString(-337265631) + boundsText + ResourceStrings.LookupString(-337367599) + contour.Depth.ToString(), CultureInfo.InvariantCulture);
                 for (int i = 0; i < triangles.Count; i++)

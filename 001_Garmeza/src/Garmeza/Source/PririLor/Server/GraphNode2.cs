@@ -17,7 +17,7 @@ internal sealed class GraphNode2
     public TreeNode2 secondary;
 
     [Payload(1)]
-    public ItemList options = new ItemList(0);
+    public ItemList options = new ItemList();
 
     public BoundingBox3 extra;
 

@@ -129,7 +129,7 @@ internal sealed class CadFilePropertyProvider : FilePropertyHandler
 
             if (file.FileAssetType == ViewKind.Model)
             {
-                ReportSection section = plugin.GetUploadState().GetReportSection(file.NativeFileGuid);
+                ReportSection section = plugin.GetUploadState().FindGroupByGuid(file.NativeFileGuid);
                 ArgumentGuards.ThrowIfNull<ReportSection>(section, ResourceStrings.LookupString(-337321065), string.Empty);
                 ApplyLayerDropdown(property, section, GetModelRevision(model));
             }
@@ -138,7 +138,7 @@ internal sealed class CadFilePropertyProvider : FilePropertyHandler
                 PluginWeb_File modelFile = plugin.GetUploadState2().Files.Find(f => f.FileAssetType == ViewKind.Model);
                 if (modelFile != null)
                 {
-                    ReportSection section = plugin.GetUploadState().GetReportSection(modelFile.NativeFileGuid);
+                    ReportSection section = plugin.GetUploadState().FindGroupByGuid(modelFile.NativeFileGuid);
                     ArgumentGuards.ThrowIfNull<ReportSection>(section, ResourceStrings.LookupString(-337321065), string.Empty);
                     ApplyLayerDropdown(property, section, GetModelRevision(model));
                 }
@@ -149,7 +149,7 @@ internal sealed class CadFilePropertyProvider : FilePropertyHandler
             }
             else if (file.FileAssetType == ViewKind.Drawing)
             {
-                ProjectSection projectSection = plugin.GetUploadState().GetProjectSection(file.NativeFileGuid);
+                ProjectSection projectSection = plugin.GetUploadState().FindDocumentByGuid(file.NativeFileGuid);
                 ArgumentGuards.ThrowIfNull<ProjectSection>(projectSection, ResourceStrings.LookupString(-337321365), string.Empty);
                 ExportRecord2 export = plugin.GetUploadState2().GetExportRecords()
                     .FirstOrDefault(e => e.GetOwner() == file.NativeFileGuid);
@@ -177,7 +177,7 @@ internal sealed class CadFilePropertyProvider : FilePropertyHandler
     {
         BoxPropertyDropdown dropdown = BoxPropertyDropdownBuilder.CreateFromStrings<Layer>(section.GetLayers());
         dropdown.SelectedEntry = null;
-        Layer sourceDefinition = section.GetLayers().Find(layer => layer.HasValidGuid());
+        Layer sourceDefinition = section.GetLayers().Find(layer => !string.IsNullOrWhiteSpace(layer.Guid));
         BoxPropertyDropdownEntry sourceEntry = dropdown.Entries.Find(entry => entry.Id == sourceDefinition?.Guid);
         if (sourceEntry != null)
         {

@@ -11,6 +11,8 @@ internal sealed class BoxFolderPropertyProvider : FilePropertyHandler
 {
 #region Plugin definition
 
+    private const string NoneSelectedKey = "-1";
+
     private static BoxPropertyDropdown EmptyDropdown = CreateSingleEntryDropdown(NoneSelectedKey, MessageCatalog.NoneSelected.GetText());
 
     private static BoxPropertyDropdown NoFoldersDropdown = CreateSingleEntryDropdown(NoneSelectedKey, MessageCatalog.NoFoldersAvailable.GetText());
@@ -113,7 +115,7 @@ internal sealed class BoxFolderPropertyProvider : FilePropertyHandler
 
     private static bool CanReadBoxFolder(UploadPluginBase activeDatabase, PluginWeb_File fileInfo)
     {
-        if (!PluginProvider.CheckIfYouHaveAccessToBoxHierarchy())
+        if (!PluginProvider.IsAvailable())
         {
             return false;
         }
@@ -124,7 +126,7 @@ internal sealed class BoxFolderPropertyProvider : FilePropertyHandler
         }
         PluginWeb_Folder linkedFolder = activeDatabase
             .GetUploadState2()
-            .GetLinkedFolders()
+            .GetFolders()
             ?.Select((perf) => FolderPaths.FindFolderById(perf, folderId.Value))
             ?.FirstOrDefault((perf) => perf != null);
         if (linkedFolder == null)

@@ -4,10 +4,11 @@ using System.Reflection;
 using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Plugins.Core.Upload.RPC.Models;
 using Calbedex.Plugins.Core.Shared.Services;
+using Calbedex.Plugins.Core.Comments;
 
 namespace Calbedex.Plugins.Core.Upload.RPC.Commands
 {
-    [Commands]
+    [CommandsAttribute]
     internal class UploadServiceCommands : AbstractServiceCommand, IExportHandler
     {
         private readonly UploadPluginBase _host;

@@ -443,7 +443,7 @@ internal sealed class TypeScriptGenerator
                     yamlText.AppendLine(ResourceStrings.LookupString(-337289497));
                 }
 
-                yamlText.AppendLine(ResourceStrings.LookupString(-337325468) + SchemaTypeFactory.ResolvePropertyName(property.Name, true) + ResourceStrings.LookupString(-337372626) + SchemaTypeFactory.CreateContract(property.Type, FilterFlags.COLLECTION).hkx() + (property.IsRequired() ? ResourceStrings.LookupString(-337291362) : String.Empty) + ResourceStrings.LookupString(-337320316));
+                yamlText.AppendLine(ResourceStrings.LookupString(-337325468) + SchemaTypeFactory.ResolvePropertyName(property.Name, true) + ResourceStrings.LookupString(-337372626) + SchemaTypeFactory.CreateContract(property.Type, FilterFlags.COLLECTION).Name() + (property.IsRequired() ? ResourceStrings.LookupString(-337291362) : String.Empty) + ResourceStrings.LookupString(-337320316));
             }
 
             yamlText.AppendLine(string.Format(ResourceStrings.LookupString(-337315853), '}'));

@@ -103,7 +103,7 @@ internal sealed class ActiveViewProperty : FilePropertyHandler
             }
             else
             {
-                wProp.TextValue = BoxPropertyDropdownBuilder.FormatWithUnit(propertyValueObj.Path.Name, propertyValueObj.Path.GetRevisionNumber().Value);
+                wProp.TextValue = BoxPropertyDropdownBuilder.FormatWithUnit(propertyValueObj.Path.Name, propertyValueObj.Path.GetScale().Value);
             }
         }
     }
@@ -131,7 +131,7 @@ internal sealed class ActiveViewProperty : FilePropertyHandler
             property.IsFontSubtle = true;
             return true;
         }
-        property.TextValue = BoxPropertyDropdownBuilder.FormatWithUnit(selectedViewItem.Path.Name, selectedViewItem.Path.GetRevisionNumber().GetValueOrDefault());
+        property.TextValue = BoxPropertyDropdownBuilder.FormatWithUnit(selectedViewItem.Path.Name, selectedViewItem.Path.GetScale().GetValueOrDefault());
         if (selectedViewItem.GetIsHidden())
         {
             property.AdditionalText = _titleTagString;

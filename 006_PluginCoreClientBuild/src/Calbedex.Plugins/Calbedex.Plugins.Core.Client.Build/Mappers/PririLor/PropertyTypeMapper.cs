@@ -5,6 +5,7 @@ using Calbedex.Plugins.Core.Client.Shared.Exceptions;
 
 namespace Calbedex.Plugins.Core.Client.Build.Mappers.PririLor
 {
+    using Calbedex.Plugins.Core.Client.Build.Models;
     internal static class PropertyTypeMapper
     {
         internal static PropertyType MapToInternal(this PropertyTypeEnum propertyType)

@@ -4,6 +4,15 @@ using System.Collections.Generic;
 [Payload(0)]
 internal sealed class ItemList : List<LongPoint>
 {
+    public ItemList()
+    {
+    }
+
+    public ItemList(int capacity)
+        : base(capacity)
+    {
+    }
+
     public override string ToString()
     {
         string text = string.Empty;

@@ -25,7 +25,7 @@ internal static class BoxCommentLocationBuilder
         {
             Data = array,
             FileName = "screenshot.jpg",
-            Type = MediaType.ImagePng
+            Type = Calbedex.Plugins.Core.RPC.LocationImageTypeEnum.Location3D
         };
         boxCommentLocationModel.Snapshot = locationImage;
         boxCommentLocationModel.SnapshotCachePath = fullFilePath;

@@ -9,7 +9,7 @@ internal sealed class EnumTypeInfo : TypeBinding
     public EnumTypeInfo(System.Type type, LabelEntry[] values)
         : base(type)
     {
-        _name = SchemaTypeFactory.CreateContract(type, FilterFlags.All).GetNames().First();
+        _name = SchemaTypeFactory.CreateContract(type, FilterFlags.All).Name();
         Values = values;
     }
 

@@ -121,7 +121,7 @@ public abstract class ExportPipeline<T0> where T0 : PluginDocument
         if (document.Context.ebw())
         {
             error = MessageCatalog.irk;
-            Logger.LogDebug(error.__nbcfc1e4cecb35c033d6ff38d(), null);
+            Logger.LogDebug(error.ToPlainText(), null);
             return false;
         }
         if (!TryValidateOptions(out error))
@@ -174,16 +174,16 @@ public abstract class ExportPipeline<T0> where T0 : PluginDocument
 
     private void SetIfcGuid(ExportPackage package, PluginDocument document)
     {
-        if (package.Metadata.tig == null)
+        if (package.Metadata.Description == null)
         {
             return;
         }
         
-        string parentFile = package.Metadata.tig;
+        string parentFile = package.Metadata.Description;
         string guid;
         document.MetadataByKey.TryGetValue(parentFile, out guid);
-        package.Metadata.tig = guid;
-        Logger.LogDebug(ResourceStrings.LookupString(-337332901) + parentFile + ResourceStrings.LookupString(-337332811) + guid + ResourceStrings.LookupString(-337332822) + package.Metadata.tif, null);
+        package.Metadata.Description = guid;
+        Logger.LogDebug(ResourceStrings.LookupString(-337332901) + parentFile + ResourceStrings.LookupString(-337332811) + guid + ResourceStrings.LookupString(-337332822) + package.Metadata.Name, null);
     }
 
     /// <summary>
@@ -262,10 +262,10 @@ public abstract class ExportPipeline<T0> where T0 : PluginDocument
 
     private ExportResult ValidateComponents(PluginDocument document)
     {
-        IProjectRepository repository = PluginProvider.osw().__n403f062ee7313b0b33e3b979();
+        IProjectRepository repository = PluginProvider.osw().SessionEvent();
         List<ComponentInfo> components = document.GetCombinedItems();
         List<BoundedItem> items = ToBoundedItems(components);
-        var response = repository.__nc483afef78f47ac3c5ceb548(document.FileSize, items);
+        var response = repository.GetBounds(document.FileSize, items);
         if (response != null)
         {
             bool hasErrors = !EnumHelpers.IsEmptyOrNullSequence<char>(response.dah());
@@ -365,11 +365,11 @@ public abstract class ExportPipeline<T0> where T0 : PluginDocument
     private static bool ExceedsFileLimit(PluginDocument document, out FormattedMessage error)
     {
         ViewSettings settings = document.GetSettings();
-        int newFileCount = document.DisciplineSet.sxk
+        int newFileCount = document.DisciplineSet.Entries
             .Select(file => file.imh())
             .ToList()
-            .Count(key => !document.DisciplineSet.dds().ContainsKey(key));
-        int existingFileCount = document.DisciplineSet.dds().Count;
+            .Count(key => !document.DisciplineSet.GetProperties().ContainsKey(key));
+        int existingFileCount = document.DisciplineSet.GetProperties().Count;
         error = new FormattedMessage(string.Empty, Array.Empty<object>());
         if (settings.GetOffset() > 0 && settings.GetOffset() < newFileCount + settings.GetScale())
         {
@@ -390,8 +390,8 @@ public abstract class ExportPipeline<T0> where T0 : PluginDocument
             ResourceStrings.LookupString(-337364232),
             MessageCatalog.irx.ToPlainText(),
             MessageCatalog.FromText(string.Join(ResourceStrings.LookupString(-337332276), requestBatch.Properties.Values)).ToPlainText(),
-            MessageCatalog.iuz.__nbcfc1e4cecb35c033d6ff38d(),
-            MessageCatalog.iva.__nbcfc1e4cecb35c033d6ff38d());
+            MessageCatalog.iuz.ToPlainText(),
+            MessageCatalog.iva.ToPlainText());
         if (answer.HasValue && answer.Value == ButtonResult.Yes)
         {
             foreach (KeyValuePair<string, string> property in requestBatch.Properties)
@@ -420,13 +420,13 @@ public abstract class ExportPipeline<T0> where T0 : PluginDocument
             {
                 key = string.Empty;
             }
-            IProjectRepository repository = PluginProvider.osw().__n403f062ee7313b0b33e3b979();
-            return new Tuple<LongId?, string>(repository.__n91b3e9ad7d42a224ecfeb34f(document.Layout.tdc, key), null);
+            IProjectRepository repository = PluginProvider.osw().SessionEvent();
+            return new Tuple<LongId?, string>(repository.CreateItem(document.Layout.Target, key), null);
         }
         catch (Exception e)
         {
             string errorMessage;
-            if (e is ExportException2 || e is bli)
+            if (e is ExportException2 || e is RepositoryException)
             {
                 errorMessage = ResourceStrings.LookupString(-337332686) + e.Message;
             }
@@ -445,7 +445,7 @@ public abstract class ExportPipeline<T0> where T0 : PluginDocument
     public virtual ExportResult Execute(PluginDocument document, ScoreCalculator scores)
     {
         ExportResult result;
-        IRequestHandler uploader = new ExportUploader(PluginProvider.osw().__n5738bf581702a6d0a3bc0f41(), document);
+        IRequestHandler uploader = new ExportUploader(PluginProvider.osw().ProgramLink(), document);
         try
         {
             Logger.LogDebug(ResourceStrings.LookupString(-337359472), null);
@@ -479,8 +479,8 @@ public abstract class ExportPipeline<T0> where T0 : PluginDocument
     protected void ReportProgress(IMessage message, int? progress)
     {
         ItemLocation location = new ItemLocation();
-        location.fsh = message;
-        location.fsi = progress;
+        location.Message = message;
+        location.LineNumber = progress;
         ExportResult result = ExportResult.CreateWithOptions(ExportStatus.PROCESSING, location);
         progressUpdated(this, new ValidationEventArgs(result, string.Empty, string.Empty));
     }
@@ -493,10 +493,10 @@ public abstract class ExportPipeline<T0> where T0 : PluginDocument
                 ? args.GetMessage() + ResourceStrings.LookupString(-337367599) + args.GetContext().ErrorMessage
                 : args.GetMessage();
             IMessage file = args.GetContext().File;
-            string fileText = file?.__nbcfc1e4cecb35c033d6ff38d();
+            string fileText = file?.ToPlainText();
             Logger.LogInfo(string.Format(ResourceStrings.LookupString(-337332322), message, args.GetContext().Status,
                 !string.IsNullOrEmpty(fileText)
-                    ? ResourceStrings.LookupString(-337332249) + args.GetContext().File.__nbcfc1e4cecb35c033d6ff38d()
+                    ? ResourceStrings.LookupString(-337332249) + args.GetContext().File.ToPlainText()
                     : string.Empty), null);
         }
         progressUpdated(this, args);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration.Provider;
 using Calbedex.Plugins.Core.Upload.RPC.Models;
 
 internal sealed partial class PropertiesConfig_Custom_CalbedexFileGuid : FilePropertyHandler

@@ -3,5 +3,5 @@
 /// </summary>
 internal sealed partial class PropertiesConfig_Discipline
 {
-    private static readonly int fixedDefinitionId;
+    internal static readonly int fixedDefinitionId;
 }

@@ -83,7 +83,7 @@ internal sealed partial class PropertiesConfig_Discipline : FilePropertyHandler
 
     public override void ProcessFiles(UploadPluginBase settings, List<PluginWeb_File> listFiles)
     {
-        PluginWeb_DisciplineSelection disc = settings.GetUploadState2().currentDialogSettings.Discipline();
+        PluginWeb_DisciplineSelection disc = settings.GetUploadState2().UploadSettings.GetExportDiscipline();
         if (disc == null)
         {
             return;

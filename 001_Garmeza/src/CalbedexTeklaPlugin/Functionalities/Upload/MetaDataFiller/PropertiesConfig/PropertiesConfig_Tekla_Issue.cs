@@ -41,7 +41,7 @@ internal sealed class PropertiesConfig_Tekla_Issue : FilePropertyHandler
     }
 
     public override bool IsRequired(UploadPluginBase settings){
-        return settings.GetUploadState().GetSections().Count > 0;
+        return settings.GetUploadState().GetDocuments().Count > 0;
     }
 
     public override void ProcessFiles(UploadPluginBase settings, List<PluginWeb_File> listFiles)
@@ -54,7 +54,7 @@ internal sealed class PropertiesConfig_Tekla_Issue : FilePropertyHandler
                 continue;
             }
 
-            var section = settings.GetUploadState().FindSection(f.NativeFileGuid);
+            var section = settings.GetUploadState().FindDocumentByGuid(f.NativeFileGuid);
             Logger.IsNullArgument(section, ResourceStrings.LookupString(-337315838) + f.NativeCadName);
             p.TextValue = section?.Label;
         }

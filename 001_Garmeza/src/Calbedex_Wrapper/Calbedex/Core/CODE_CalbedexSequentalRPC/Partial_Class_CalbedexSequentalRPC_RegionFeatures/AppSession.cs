@@ -519,7 +519,7 @@ internal sealed class AppSession : IUploadSessionView, IWebViewEnvironment
             IProjectRepository repository = GetSessionModel().SessionEvent();
             if (repository != null)
             {
-                repository.Load(GetSessionStatus().GetStatus().GetValueOrDefault());
+                repository.GetItem(GetSessionStatus().GetStatus().GetValueOrDefault());
             }
         }
         catch (RepositoryException ex)

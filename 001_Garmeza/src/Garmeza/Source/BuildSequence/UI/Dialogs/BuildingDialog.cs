@@ -38,7 +38,7 @@ sealed class BuildingSelectionStep : SelectorStepBase<PluginWeb_Building>
     protected override void Apply(PluginWeb_Building building, ComponentContext context)
     {
         QueryOptions query = context.Query ?? new QueryOptions();
-        query.Take = controller.GetOptions()?.ProjectId ?? 0L;
+        query.Take = controller.GetOptions()?.Revision ?? 0L;
         query.Skip = (long)building.BuildingId;
         context.Query = query;
         context.SetActiveBuildingName(building.Name);
@@ -47,10 +47,10 @@ sealed class BuildingSelectionStep : SelectorStepBase<PluginWeb_Building>
     public List<PluginWeb_Building> LoadBuildings()
     {
         IPluginWebApi webApi = controller
-            .GetProjectContext()
-            .GetConnection()
-            .GetWebApi();
-        long projectId = controller.GetOptions()?.ProjectId ?? 0L;
+            .GetView()
+            .GetSessionModel()
+            .ProgramLink();
+        long projectId = controller.GetOptions()?.Revision ?? 0L;
         try
         {
             return webApi

@@ -70,7 +70,7 @@ internal sealed partial class LevelMappingSync : IStructureProvider
     public List<PluginWeb_LevelMapping> LoadLevelMappings()
     {
         List<ObjectCopy> levels = GetLevelCopies(plugin.GetUploadState2());
-        modelCollections = ComparisonReports.BuildModelUpload(plugin.GetProjectContext().GetConnection().GetWebApi(), plugin.GetUploadState2());
+        modelCollections = ComparisonReports.BuildModelUpload(plugin.GetSessionView().GetSessionModel().ProgramLink(), plugin.GetUploadState2());
         List<PluginWeb_LevelMapping> mappings = levelMapper.CreateMappings(levels, modelCollections.GetItems());
         EnableSelectedMappings(mappings);
         return mappings;
@@ -79,7 +79,7 @@ internal sealed partial class LevelMappingSync : IStructureProvider
     public bool ValidateLevelMappings(List<PluginWeb_LevelMapping> mappings)
     {
         List<KeyValuePair<string, double>> elevations = new List<KeyValuePair<string, double>>();
-        modelCollections = ComparisonReports.BuildModelUpload(plugin.GetProjectContext().GetConnection().GetWebApi(), plugin.GetUploadState2());
+        modelCollections = ComparisonReports.BuildModelUpload(plugin.GetSessionView().GetSessionModel().ProgramLink(), plugin.GetUploadState2());
         List<DrawingStyle> existingLevels = modelCollections.GetItems();
         StringBuilder report = levelMapper.BuildLevelReport(mappings, existingLevels, elevations);
         if (report.Length <= 0)
@@ -173,7 +173,7 @@ internal sealed partial class LevelMappingSync : IStructureProvider
                 }
                 else
                 {
-                    ProjectSection section = plugin.GetUploadState().FindSection(file.NativeFileGuid);
+                    ProjectSection section = plugin.GetUploadState().FindDocumentByGuid(file.NativeFileGuid);
                     if (section?.GetItems() == null || section.GetItems().Count == 0)
                     {
                         continue;
@@ -217,7 +217,7 @@ internal sealed partial class LevelMappingSync : IStructureProvider
 
         foreach (PluginWeb_File file in plugin.GetUploadState2().Files.Where(IsSelectedFile).ToList())
         {
-            ProjectSection section = plugin.GetUploadState().FindSection(file.NativeFileGuid);
+            ProjectSection section = plugin.GetUploadState().FindDocumentByGuid(file.NativeFileGuid);
             PluginWeb_LevelMapping mapping = null;
             if (section == null)
             {
@@ -274,6 +274,13 @@ internal sealed partial class LevelMappingSync : IStructureProvider
 
         Logger.LogDebug(ResourceStrings.LookupString(-337345332), null);
         return true;
+    }
+
+    // The levels of the model: those that the active view property handler of the upload has read from the import.
+    internal static List<ObjectCopy> GetLevelCopies(ComponentContext context)
+    {
+        ActiveViewProperty handler = context.FindHandler(h => h is ActiveViewProperty) as ActiveViewProperty;
+        return handler?.GetViewItems() ?? new List<ObjectCopy>();
     }
 
     private bool IsSelectedFile(PluginWeb_File file)

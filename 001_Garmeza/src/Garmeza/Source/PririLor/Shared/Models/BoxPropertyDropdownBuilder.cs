@@ -75,7 +75,7 @@ internal static class BoxPropertyDropdownBuilder
         foreach (var item in entities)
         {
             string label = FormatWithUnit(item.Name, item.GetScale().Value);
-            list.Add(CustomColumnHelper.CreateDropdownEntry(BoxPropertyMapper.ToId(item.GetDescription()).ToString(), label,
+            list.Add(CustomColumnHelper.CreateDropdownEntry(item.GetDescription().GetHashCode().ToString(), label,
                 null, item.GetDescription()));
         }
 

@@ -78,7 +78,7 @@ internal sealed partial class LevelMapper : ILevelMapper
             }
             else if (!levelsInfo.Exists(l => l.GetDescription() == levelMapping.CalbedexLevels.SelectedEntry.Id))
             {
-                listOfLevelsNotPickedAndUnmapped.AppendLine(MessageCatalog.FromLabel(levelMapping.CalbedexLevels.SelectedEntry.DisplayValue).HoldUserPropertyAs());
+                listOfLevelsNotPickedAndUnmapped.AppendLine(MessageCatalog.FromLabel(levelMapping.CalbedexLevels.SelectedEntry.DisplayValue).ToPlainText());
             }
         }
 
@@ -199,6 +199,19 @@ internal sealed partial class LevelMapper : ILevelMapper
         }
 
         return closestLevel;
+    }
+
+    /// <summary>
+    /// Keeps the level object of an exported view or drawing in the upload settings, under its guid.
+    /// </summary>
+    private static void UpdateSettingEntries(Dictionary<string, ObjectCopy> settingEntries, ObjectCopy objectCopy)
+    {
+        if (objectCopy == null || string.IsNullOrEmpty(objectCopy.Guid))
+        {
+            return;
+        }
+
+        settingEntries[objectCopy.Guid] = objectCopy;
     }
 
     protected internal static void RegisterLevels(List<DrawingStyle> levels)

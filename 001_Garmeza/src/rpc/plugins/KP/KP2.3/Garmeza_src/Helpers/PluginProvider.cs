@@ -128,6 +128,31 @@ static class PluginProvider
         return GetSession();
     }
 
+    /// <summary> The id of the session's selected project, null without a session. </summary>
+    public static long? oso()
+    {
+        return Query(view => view.GetSessionStatus()?.GetModel()?.Revision, (long?)null, nameof(oso));
+    }
+
+    /// <summary> Whether the user may edit (upload) in the session's project. </summary>
+    public static bool IsUserEditor()
+    {
+        return GetIsModulePermittedForProject(PluginFeature.Upload, false);
+    }
+
+    /// <summary> Whether web content can be rendered here: the WebView2 runtime is installed. </summary>
+    public static bool CanUseHtmlRenderer()
+    {
+        try
+        {
+            return !string.IsNullOrEmpty(Microsoft.Web.WebView2.Core.CoreWebView2Environment.GetAvailableBrowserVersionString());
+        }
+        catch (Exception)
+        {
+            return false;
+        }
+    }
+
     /// <summary> The host of the session's project (tokens and identifiers). </summary>
     public static IPluginHost GetHost()
     {

@@ -1,0 +1,12 @@
+using FluentValidation;
+
+// The record rule that ItemNameValidator (apl.cs) adds for a file record: a required record must have its title
+// (the name it is uploaded under).
+internal sealed class bnn : EntityValidator2<WebFileRecord>
+{
+    public bnn(bool isRequired)
+    {
+        RuleFor(record => record.Title).NotEmpty().When(record => isRequired)
+            .WithMessage(record => record.imh() + ResourceStrings.LookupString(-337367599) + MessageCatalog.iti.__n584a98fa8cdfc759e84606a8());
+    }
+}
