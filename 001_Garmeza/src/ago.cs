@@ -11,4 +11,22 @@ internal sealed class ReportRow
 	public string DefaultValue;
 	public bool IsStatic;
 	public bool IsHidden;
+
+	// The names under which the service description (_regenerate/Foundation.cs) fills a method row: its parameters,
+	// its return type, one-way (no return value), its alias (Description), renamed (skipped by the generators), and
+	// whether it is custom and comes with events.
+	public System.Collections.Generic.List<MemberArgument> Parameters { get => Arguments; set => Arguments = value; }
+	public FieldDescriptor ReturnType { get => Field; set => Field = value; }
+	public bool IsOneWay { get => IsArray; set => IsArray = value; }
+	public string Description { get => DefaultValue; set => DefaultValue = value; }
+	public bool IsRenamed { get => IsHidden; set => IsHidden = value; }
+	public bool IsCustom { get; set; }
+	public bool IncludeEvents { get; set; }
+
+	// the same under the names that MelriVex's SourceGenerator reads
+	public string jkp => Description;
+	public System.Collections.Generic.List<MemberArgument> jkl => Parameters;
+	public string jkk => Name;
+	public FieldDescriptor jko => ReturnType;
+	public bool jkq => IsOneWay;
 }

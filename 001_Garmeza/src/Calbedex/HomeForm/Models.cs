@@ -1170,7 +1170,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
     private PluginWeb_FilePreview GetDrawingPreview(PluginWeb_File file)
     {
         var result = new PluginWeb_FilePreview();
-        result.Data = GetUploadSession().GetPreview(file.NativeFileGuid);
+        result.Data = GetUploadSession().GetGateway().GetBytes(file.NativeFileGuid);
         return result;
     }
 
@@ -1196,7 +1196,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
 
         Logger.LogTrace(ResourceStrings.LookupString(-337328159) + file.NativeFileGuid, null);
 
-        string xdrawingDataString = GetUploadSession().GetDrawingInfo(file.NativeFileGuid);
+        string xdrawingDataString = GetUploadSession().GetGateway().GetText(file.NativeFileGuid);
         if (!string.IsNullOrWhiteSpace(xdrawingDataString))
         {
             Logger.LogTrace(ResourceStrings.LookupString(-337328587) + xdrawingDataString, null);

@@ -33,8 +33,8 @@ internal sealed class SessionStarter : IProjectContext
         SetProgramLink(CreateProgramLink(cad, spec.Key));
         Logger.GetInstance().SetLiveSink(ProgramLink());
 
-        string appDataName = view.GetSessionOptions().GetAppDataName();
-        _auxItem = new AuxItem(ResourceStrings.LookupString(-337378063) + appDataName, null, view.GetSessionOptions().GetAppDataTimeout());
+        string appDataName = view.GetSessionOptions().GetClientId();
+        _auxItem = new AuxItem(ResourceStrings.LookupString(-337378063) + appDataName, null, view.GetSessionOptions().GetIdentityHost());
 
         Logger.LogDebug(ResourceStrings.LookupString(-337378074), null);
         ResponseUserSessionClaims claims = GetAuxItem().mwy(accessToken);
@@ -45,7 +45,7 @@ internal sealed class SessionStarter : IProjectContext
         bool customCredential = false;
         try
         {
-            if (!view.GetSessionOptions().IsIdClientCredentialsDisabled())
+            if (!view.GetSessionOptions().IsLocalEnvironment())
             {
                 SetCredentials(ProjectSession.Open(GetUserClaims().User.Guid, accessToken, view.GetSessionOptions()));
                 if (Credentials() != null)

@@ -50,7 +50,7 @@ internal sealed partial class PropertiesConfig_Custom_CalbedexFileGuid : FilePro
         {
             var filesMap = settings.GetUploadSession();
             var tag = GetDisplayName();
-            var dict = filesMap.GetAllProperties(tag);
+            var dict = filesMap.GetGateway().GetValues(tag);
 
             foreach (var f in listFiles)
             {

@@ -105,7 +105,7 @@ internal sealed partial class PropertiesConfig_Discipline : FilePropertyHandler
 
             if (!string.IsNullOrWhiteSpace(disc.Discipline))
             {
-                p.TextValue = settings.GetUploadSession().QueryOneWithCache(f.NativeFileGuid, disc.Discipline);
+                p.TextValue = settings.GetUploadSession().GetGateway().GetValue(disc.Discipline, f.NativeFileGuid);
             }
         }
     }
