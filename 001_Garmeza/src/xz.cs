@@ -6,6 +6,11 @@ internal partial class ScaledNode : TreeNode2
     private double _scaleFactor;
     private RecordList _anchor;
 
+    public ScaledNode(TreeNode2 parent = null)
+        : base(parent)
+    {
+    }
+
     internal double GetScaleFactor()
     {
         return _scaleFactor;

@@ -54,8 +54,8 @@ return true;
 public void SubmitUploadRequest()
 {
 var settings = this.GetStructure();
-var request = this.controller.GetContext().__ne79e402eeb0839c001dc896d(settings);
-this.controller.GetContext().__n8a6781ec34b663e1049fe19c(request);
+var request = this.controller.GetContext().RegisterPlugin(settings);
+this.controller.GetContext().LaunchPlugin(request);
 }
 // Returns the upload folder from the shared state
 public string GetUploadFolder() => this.context.hyt();

@@ -428,7 +428,7 @@ internal sealed class TimedRequest : FmApiClient
 
 	protected override System.Xml.Linq.XElement ExecuteRequest(RemoteXmlClient.RequestDescriptor request)
 	{
-		return ExceptionFilters.qzx(() => base.ExecuteRequest(request), 2);
+		return ExceptionFilters.Retry(() => base.ExecuteRequest(request), 2);
 	}
 }
 internal sealed class PlaceholderService : ILoginDialog

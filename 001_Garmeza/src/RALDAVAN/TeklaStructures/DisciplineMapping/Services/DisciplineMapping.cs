@@ -37,7 +37,7 @@ internal sealed class UploadDataProvider : IStructureProvider
 
 	public PluginWeb_DisciplineSelection GetDisciplineSelection() {
 		var adapterConfig = adapter.GetUploadState2();
-		var disciplineSelection = adapterConfig.Settings.GetDisciplineSelection();
+		var disciplineSelection = adapterConfig.Settings.GetExportDiscipline();
 		return disciplineSelection;
 	}
 
@@ -50,7 +50,7 @@ internal sealed class UploadDataProvider : IStructureProvider
 
 	public static List<KeyValueRpc_IdString> CreateDefaultDisciplineValues() {
 		return new List<KeyValueRpc_IdString> {
-			new KeyValueRpc_IdString((LongId)DisciplineIds.fixedDefinitionId, DisciplineIds.GetDisplayName2()),
+			new KeyValueRpc_IdString((LongId)PropertiesConfig_Discipline.fixedDefinitionId, PropertiesConfig_Discipline.GetDisplayName2()),
 			new KeyValueRpc_IdString((LongId)DisciplinePropertyProvider.PropertyId, DisciplinePropertyProvider.GetPropertyName()),
 		};
 	}
@@ -60,7 +60,7 @@ internal sealed class UploadDataProvider : IStructureProvider
 		   new KeyValueRpc_IdString((LongId)(-1L), ResourceStrings.LookupString(-337339087))
 		};
 
-		var sortOrderConstents = adapter.GetUploadSession().GetSortOrderStringFormat();
+		var sortOrderConstents = adapter.GetUploadSession().GetGateway().GetKeys();
 
 		var runningIndex = DisciplineHelper.GetStartIndex();
 		foreach (var enumItem in sortOrderConstents) {
@@ -80,10 +80,10 @@ internal sealed class UploadDataProvider : IStructureProvider
 		}
 
 		if (!string.IsNullOrEmpty(disciplineSelection.Discipline)) {
-			listDiscipline.Add(new KeyValueRpc_IdString((LongId)DisciplineIds.fixedDefinitionId, disciplineSelection.Discipline));
+			listDiscipline.Add(new KeyValueRpc_IdString((LongId)PropertiesConfig_Discipline.fixedDefinitionId, disciplineSelection.Discipline));
 		}
 		else if (disciplineSelection.ConstantDiscipline) {
-			listDiscipline.Add(new KeyValueRpc_IdString((LongId)DisciplineIds.fixedDefinitionId, ResourceStrings.LookupString(-337339087)));
+			listDiscipline.Add(new KeyValueRpc_IdString((LongId)PropertiesConfig_Discipline.fixedDefinitionId, ResourceStrings.LookupString(-337339087)));
 		}
 
 		if (!string.IsNullOrEmpty(disciplineSelection.SubDiscipline)) {
@@ -107,7 +107,7 @@ internal sealed class UploadDataProvider : IStructureProvider
 
 		//Constant Discipline
 		if (disciplineSelection.ConstantDiscipline) {
-			listDiscipline.Add(new KeyValueRpc_IdString((LongId)DisciplineIds.fixedDefinitionId, disciplineSelection.ConstantValueDiscipline ?? string.Empty));
+			listDiscipline.Add(new KeyValueRpc_IdString((LongId)PropertiesConfig_Discipline.fixedDefinitionId, disciplineSelection.ConstantValueDiscipline ?? string.Empty));
 		}
 
 		//Constant Sub-Discipline
@@ -144,7 +144,7 @@ internal sealed class UploadDataProvider : IStructureProvider
 	private void ApplyDiscipline(string drawingMapping, int keyDisciplineMapping, string constValue, bool isSetDisciplineByPreset) {
 		var listNativeDrawingFileGuid = adapter.GetUploadState2().Files.Where(m => m.IsDrawing()).Select(m => m.NativeFileGuid);
 
-		var dictConstMapDrawing = adapter.GetUploadSession().ConvertConstantSelectionToDictionaryValue(drawingMapping);
+		var dictConstMapDrawing = adapter.GetUploadSession().GetGateway().GetValues(drawingMapping);
 
 		foreach (var drawingFileGuid in listNativeDrawingFileGuid) {
 			var recordData = string.Empty;
@@ -165,18 +165,47 @@ internal sealed class UploadDataProvider : IStructureProvider
 
 	}
 
+	public bool CommitDisciplineMapping(List<PluginWeb_PropertyChanges> propertyChanges, List<KeyValueRpc_IdString> mappings) {
+		if (adapter == null || !GetPropertyChangesForApply(propertyChanges, mappings, out _)) {
+			return false;
+		}
+
+		var config = adapter.GetUploadState2().Settings;
+		var drawingMapping = disciplineSelectionBuilder.MapDiscipline(config.GetExportDiscipline(), propertyChanges, mappings);
+		config.SetExportDiscipline(drawingMapping);
+
+		ApplyDiscipline(drawingMapping.Discipline, PropertiesConfig_Discipline.fixedDefinitionId, drawingMapping.ConstantValueDiscipline, false);
+		ApplyDiscipline(drawingMapping.SubDiscipline, DisciplinePropertyProvider.PropertyId, drawingMapping.ConstantValueSubDiscipline, false);
+
+		adapter.RefreshFiles();
+
+		return true;
+	}
+
+	public List<KeyValueStringString> GetPropertyValuesOnFiles(List<string> fileGuids, string propertyName, LongId propertyId) {
+		var values = new List<KeyValueStringString>();
+		bool isPluginProperty = adapter.GetUploadState2().FindHandler(h => (long)h.GetPropertyDefinitionId() == (long)propertyId) != null;
+		foreach (string fileGuid in fileGuids ?? new List<string>()) {
+			string value = isPluginProperty
+				? adapter.GetPropertyValue(fileGuid, propertyId)
+				: adapter.GetUploadSession().GetGateway().GetValue(propertyName, fileGuid);
+			values.Add(new KeyValueStringString(fileGuid, value ?? string.Empty));
+		}
+		return values;
+	}
+
 	public bool ApplyDisciplineMapping() {
 		if (adapter == null) {
 			return false;
 		}
 
 		var config = adapter.GetUploadState2().Settings;
-		config.Reload();
+		config.CommitParsedValues();
 
-		var drawingMapping = config.GetDisciplineSelection();
+		var drawingMapping = config.GetExportDiscipline();
 		var isSetDisciplineByPreset = true;
 
-		ApplyDiscipline(drawingMapping.Discipline, DisciplineIds.fixedDefinitionId, drawingMapping.ConstantValueDiscipline, isSetDisciplineByPreset);
+		ApplyDiscipline(drawingMapping.Discipline, PropertiesConfig_Discipline.fixedDefinitionId, drawingMapping.ConstantValueDiscipline, isSetDisciplineByPreset);
 		ApplyDiscipline(drawingMapping.SubDiscipline, DisciplinePropertyProvider.PropertyId, drawingMapping.ConstantValueSubDiscipline, isSetDisciplineByPreset);
 
 		adapter.RefreshFiles();

@@ -7,11 +7,11 @@ using System.Linq;
 internal sealed class DisciplineSelectionBuilder : IDisciplineMapper
 {
 	public PluginWeb_DisciplineSelection MapDiscipline(PluginWeb_DisciplineSelection disciplineSelection, List<PluginWeb_PropertyChanges> propertyChanges, List<KeyValueRpc_IdString> originalData) {
-		var disciplineValue = originalData.Find(m => (long)m.Key == DisciplineIds.fixedDefinitionId);
+		var disciplineValue = originalData.Find(m => (long)m.Key == PropertiesConfig_Discipline.fixedDefinitionId);
 		var subDisciplineValue = originalData.Find(m => (long)m.Key == DisciplinePropertyProvider.PropertyId);
 
 		var firstChanges = propertyChanges.FirstOrDefault();
-		var disciplineChange = firstChanges?.Changes.Find(m => (long)m.Key == DisciplineIds.fixedDefinitionId);
+		var disciplineChange = firstChanges?.Changes.Find(m => (long)m.Key == PropertiesConfig_Discipline.fixedDefinitionId);
 
 		SetDisciplineValues(disciplineChange, disciplineValue, ref disciplineSelection.Discipline, ref disciplineSelection.ConstantDiscipline, ref disciplineSelection.ConstantValueDiscipline);
 

@@ -165,7 +165,7 @@ public sealed class ExportPackage : IDisposable
 		foreach (var document in Documents.Where(document => !document.IsLinked))
 		{
 			var fileName = document.FilePath;
-			var isGraphic = PluginProvider.IsEnabled()
+			var isGraphic = PluginProvider.IsAvailable()
 				&& document.GetType() != typeof(GeoLayer)
 				&& document.GetType() == typeof(GraphicElement);
 			var skipExtension = RemoteConfigProvider.GetInt(PluginConfigKey.PurePdfState) == 2 && !isGraphic;

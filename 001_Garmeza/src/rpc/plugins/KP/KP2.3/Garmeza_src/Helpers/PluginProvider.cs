@@ -153,6 +153,24 @@ static class PluginProvider
         }
     }
 
+    /// <summary> Whether the session's project keeps its files in Box folders that the upload can select. </summary>
+    public static bool IsFolderSelectionEnabled()
+    {
+        return Query(view => view.GetSessionStatus()?.GetModel()?.GetKeepHistory() ?? false, false, nameof(IsFolderSelectionEnabled));
+    }
+
+    /// <summary> Whether the session's project has the build module, whose upload maps the model's levels. </summary>
+    public static bool IsLevelMappingEnabled()
+    {
+        return Query(view => view.GetSessionStatus()?.GetModel()?.Items?.Contains(Flag.Build) ?? false, false, nameof(IsLevelMappingEnabled));
+    }
+
+    /// <summary> Whether the session's project has the facility management module. </summary>
+    public static bool IsFacilityManagementEnabled()
+    {
+        return Query(view => view.GetSessionStatus()?.GetModel()?.Items?.Contains(Flag.CalbedexFM) ?? false, false, nameof(IsFacilityManagementEnabled));
+    }
+
     /// <summary> The host of the session's project (tokens and identifiers). </summary>
     public static IPluginHost GetHost()
     {
