@@ -8,28 +8,29 @@ public sealed class SettingsProvider : CommentSession
     private readonly DisplayOptions2 m_exportConfig;
 
     /// <summary>
-    /// Builds the export settings from the saved export options
+    /// Builds the upload settings of the model from the package's loaded schema file
     /// </summary>
     /// <param name="file">Upload file that supplies the model</param>
     /// <param name="package">Export package passed to the base session</param>
-    /// <param name="exportFolder">Folder the export is written to</param>
+    /// <param name="exportFolder">Name that the model's export goes under (the dataset's file name)</param>
     public SettingsProvider(IfcUploadFile file, ExportPackage package, string exportFolder) : base(file, package)
     {
+        AssetItem loaded = GetOptions().GetLoadedPackage();
         DisplayOptions2 configurationModel = new DisplayOptions2();
         DisplayOptions2 configModel = configurationModel;
         Dataset exportConfig = new Dataset
         {
-            Model        = null,
-            ExportFolder = exportFolder,
-            SourceModel  = file.GetModel()
+            tib = loaded.tey,
+            tic = exportFolder,
+            tid = loaded.ter
         };
-        exportConfig.SetAdditionalAttributesSelectedIndex(GetOptions().GetExportSettingsSaved().AdditionalAttributesSelectedIndex);
-        exportConfig.SetPredefinedTypesSelectedIndex(GetOptions().GetExportSettingsSaved().PredefinedTypesSelectedIndex);
-        exportConfig.SetSpaceBoundariesSelectedIndex(GetOptions().GetExportSettingsSaved().SpaceBoundariesSelectedIndex);
+        exportConfig.qod(loaded.tet);
+        exportConfig.qof(loaded.teu);
+        exportConfig.qoh(loaded.tes);
         configModel.Target = exportConfig;
-        configurationModel.SetLeft(GetOptions().GetExportSettingsSaved().DropProxiesSelectedDropp);
-        configurationModel.SetTop(GetOptions().GetExportSettingsSaved().SteelAssembliesSelected);
-        configurationModel.SetDepth(GetOptions().GetExportSettingsSaved().SteelAssembliesSelected);
+        configurationModel.SetLeft(loaded.tev);
+        configurationModel.SetTop(loaded.tew);
+        configurationModel.SetDepth(loaded.tex);
         m_exportConfig                                 = configurationModel;
     }
 
@@ -39,11 +40,11 @@ public sealed class SettingsProvider : CommentSession
     public DisplayOptions2 Settings => m_exportConfig;
 
     /// <summary>
-    /// Checks that the export dataset is set and assigns the saved model to it
+    /// Checks that the export dataset is set and assigns the package's upload slot to it
     /// </summary>
     public void ApplyConfiguration()
     {
         ArgumentGuards.ThrowIfNull<Dataset>(Settings.Target, "Configuration", "ExportIFC.FormConfiguration");
-        Settings.Target.Model = GetOptions().GetExportSettingsSaved().Model;
+        Settings.Target.tib = GetOptions().GetLoadedPackage().tey;
     }
 }

@@ -301,6 +301,12 @@ using ModelGeneration = Calbedex.Plugins.Core.Upload.Models.ModelGeneration;
             findDisciplineWithSubDiscipline();
         }
 
+        // The discipline read together with its sub-discipline is the selection that the upload shows and writes back.
+        private void findDisciplineWithSubDiscipline()
+        {
+            SetExportDiscipline(selectedDiscipline);
+        }
+
         protected void WriteHeaderElement(XElement filterElem, string folderPath)
         {
             filterElem.SetAttributeValue("filterCount", GetItemCount().ToString());

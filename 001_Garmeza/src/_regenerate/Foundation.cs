@@ -23,6 +23,27 @@ internal abstract partial class ContractWriter
 		public string Description = string.Empty;
 	}
 
+	// marks of the command classes and their methods that the generated contract follows
+	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Interface, Inherited = false)]
+	public sealed class DataMarkerAttribute : Attribute
+	{
+	}
+
+	[AttributeUsage(AttributeTargets.Method)]
+	public sealed class OneWayAttribute : Attribute
+	{
+	}
+
+	[AttributeUsage(AttributeTargets.Method)]
+	public sealed class RenameAttribute : Attribute
+	{
+	}
+
+	[AttributeUsage(AttributeTargets.Method)]
+	public sealed class CustomMarkerAttribute : Attribute
+	{
+	}
+
 	public ContractWriter(Stream fs, bool iponly)
 	{
 		OutputStream = fs;

@@ -13,4 +13,18 @@ internal static class UploadResultExtensions
             HostModelExternal = uploadResult.BuildingModelExternalId
         };
     }
+
+    public static TimeInterval ToUploadModel(this BuildingApiClient.PluginUploadResult uploadResult)
+    {
+        if (uploadResult == null)
+        {
+            return null;
+        }
+        return new TimeInterval
+        {
+            BuildingModelId = uploadResult.BuildingModelId,
+            BuildingModelBaseId = uploadResult.BaseBuildingModelId,
+            Label = uploadResult.BuildingModelExternalId
+        };
+    }
 }

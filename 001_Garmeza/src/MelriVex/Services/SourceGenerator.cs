@@ -201,7 +201,7 @@ internal sealed class SourceGenerator : SchemaBuilder
         writer.Output.AppendLine();
         List<string> parameters = (from relation in this.Relations
                                    let propertyName = SchemaTypeFactory.ResolvePropertyName(relation.Name, false)
-                                   let typeName = SchemaTypeFactory.CreateContract(relation.ValueType.GetFieldType(), FilterFlags.All).__n792d78bd8d939d4719a676e0()
+                                   let typeName = SchemaTypeFactory.CreateContract(relation.ValueType.GetFieldType(), FilterFlags.All).Name()
                                    select string.Format(ResourceStrings.LookupString(-337346260), propertyName, typeName)).ToList();
         string prefix = ResourceStrings.LookupString(-337289802);
         string suffix;
@@ -315,7 +315,7 @@ internal sealed class SourceGenerator : SchemaBuilder
                 {
                     method.Writer.AppendLine(string.Format(ResourceStrings.LookupString(-337290949), new object[]
                     {
-                        methodName, parameterList, SchemaTypeFactory.CreateContract(entry.jko, FilterFlags.Qualified).__n792d78bd8d939d4719a676e0(), '{'
+                        methodName, parameterList, SchemaTypeFactory.CreateContract(entry.jko, FilterFlags.Qualified).Name(), '{'
                     }));
                 }
 
@@ -383,7 +383,7 @@ internal sealed class SourceGenerator : SchemaBuilder
         List<string> parameters = new List<string>();
         foreach (MemberArgument member in members)
         {
-            string typeName = SchemaTypeFactory.CreateContract(member.ValueType, FilterFlags.None).__n792d78bd8d939d4719a676e0();
+            string typeName = SchemaTypeFactory.CreateContract(member.ValueType, FilterFlags.None).Name();
             string propertyName = SchemaTypeFactory.ResolvePropertyName(member.Name, false);
             if (member.IsOptional)
             {
@@ -427,7 +427,7 @@ internal sealed class SourceGenerator : SchemaBuilder
             return ContractWriter.GetDefaultValueLiteral(member);
         }
 
-        string typeName = SchemaTypeFactory.CreateContract(valueType, FilterFlags.All).__n792d78bd8d939d4719a676e0();
+        string typeName = SchemaTypeFactory.CreateContract(valueType, FilterFlags.All).Name();
         string valueName = SchemaTypeFactory.ResolvePropertyName(member.Value.ToString(), false);
         string literal = typeName + ResourceStrings.LookupString(-337364304) + valueName;
 
@@ -442,7 +442,7 @@ internal sealed class SourceGenerator : SchemaBuilder
         {
             this.Output.AppendLine(
                 ResourceStrings.LookupString(-337295246) + member.Name + ResourceStrings.LookupString(-337372626)
-                                   + SchemaTypeFactory.CreateContract(member.ValueType.GetFieldType(), FilterFlags.All).__n792d78bd8d939d4719a676e0()
+                                   + SchemaTypeFactory.CreateContract(member.ValueType.GetFieldType(), FilterFlags.All).Name()
                                    + ResourceStrings.LookupString(-337327200));
         }
 

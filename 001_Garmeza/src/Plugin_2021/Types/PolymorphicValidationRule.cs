@@ -3,6 +3,13 @@ using FluentValidation;
 
 internal sealed class PolymorphicValidationRule : EntityValidator2<SettingsProvider>
 {
+    public PolymorphicValidationRule (bool isRequired)
+    {
+        ValidatorInitializer initializer = new ValidatorInitializer { isRequired = isRequired };
+        RuleFor(settings => settings).SetInheritanceValidator(initializer.RegisterValidator)
+            .WithName(MessageProvider.cachedMessageSelector ?? (MessageProvider.cachedMessageSelector = MessageProvider.Instance.BuildMessage));
+    }
+
     private sealed class ValidatorInitializer
     {
         public bool isRequired;

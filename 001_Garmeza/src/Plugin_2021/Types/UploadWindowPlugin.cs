@@ -43,11 +43,11 @@ public sealed class UploadWindowPlugin : UploadPluginBase
     protected override bool CanContinue (ComponentContext context , out string message)
     {
         message = string.Empty;
-        bool needsButtons = !context.CustomButtons.IsRegistered();
+        bool needsButtons = !context.CustomButtons.IsFilterSet();
         if ( needsButtons )
         {
             CustomButtonRegistration.Register(this, context.CustomButtons);
-            if ( !context.CustomButtons.HasRequiredButtons() )
+            if ( context.CustomButtons.Selected() == null )
             {
                 message = ResourceStrings.LookupString(-337300096);
                 MessageBoxButtonSpec button = new MessageBoxButtonSpec()
@@ -99,7 +99,7 @@ public sealed class UploadWindowPlugin : UploadPluginBase
 
     protected override DefaultPipeline CreateLayoutBuilder ()
     {
-        return new UploadPipeline(GetOptions().IsAdvancedMode(), UploadPluginBase.IsSameVersion(this));
+        return new UploadPipeline(GetOptions().GetKeepHistory(), UploadPluginBase.IsSameVersion(this));
     }
 
     protected override ComponentContext CreateUploadContext ()

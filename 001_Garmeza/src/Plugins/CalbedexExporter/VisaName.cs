@@ -27,7 +27,7 @@ internal sealed class CadTitlePropertyHandler : FilePropertyHandler
     [System.Runtime.CompilerServices.SpecialName]
     public override int GetPriority()
     {
-        if (PluginProvider.UsesExtendedOrder())
+        if (PluginProvider.IsLevelMappingEnabled())
         {
             return 425;
         }

@@ -111,7 +111,7 @@ internal sealed class ProjectSession : IPluginHost
             shard = item;
             try
             {
-                var sequence = PluginExtensions.ToEvent(shard, profileName, 0L).__n939d837f6d47443f3b2cdf63();
+                var sequence = PluginExtensions.ToEvent(shard, profileName, 0L).GetItems();
                 foreach (var current2 in sequence)
                 {
                     var kp = new KeyValuePair<string, IPluginItem>(shard.ShardId, current2);
@@ -131,11 +131,11 @@ internal sealed class ProjectSession : IPluginHost
     {
         try
         {
-            var keyRing = clientFactory.__n8e3f1bf2843e61bf3bcbad27(AuthType.NordeBexAuth);
+            var keyRing = clientFactory.CreateCadClient(AuthType.NordeBexAuth);
             var project = string.Format(id.ToString());
             if (!string.IsNullOrWhiteSpace(project))
             {
-                var keyRingInfo = keyRing.__n4a0b5a9208de2f026168c621(project);
+                var keyRingInfo = keyRing.GetShardInfo(project);
                 if (keyRingInfo != null)
                 {
                     SelectByName(keyRingInfo.ShardId);
@@ -168,7 +168,7 @@ internal sealed class ProjectSession : IPluginHost
             shard = item;
             try
             {
-                var latestLog = PluginExtensions.ToEvent(shard, profileName, 0L).__n9084d36af3e43fec91b5802b();
+                var latestLog = PluginExtensions.ToEvent(shard, profileName, 0L).GetSnapshot();
                 if (latestLog == null)
                 {
                     latestLog = new Snapshot();

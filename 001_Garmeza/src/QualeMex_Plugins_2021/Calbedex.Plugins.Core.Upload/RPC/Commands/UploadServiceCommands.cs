@@ -81,7 +81,7 @@ namespace Calbedex.Plugins.Core.Upload.RPC.Commands
         public List<string> GetDisciplinesList()
         {
             Logger.LogDebug($"{MethodBase.GetCurrentMethod()?.Name}", null);
-            return _host.GetUploadSession().GetDisciplinesList();
+            return _host.GetUploadSession().GetGateway().GetKeys();
         }
 
         public void LogToPluginLog(string message, bool reportToServerAsError)

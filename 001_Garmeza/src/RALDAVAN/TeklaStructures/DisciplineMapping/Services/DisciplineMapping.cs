@@ -174,8 +174,8 @@ internal sealed class UploadDataProvider : IStructureProvider
 		var drawingMapping = disciplineSelectionBuilder.MapDiscipline(config.GetExportDiscipline(), propertyChanges, mappings);
 		config.SetExportDiscipline(drawingMapping);
 
-		ApplyDiscipline(drawingMapping.Discipline, PropertiesConfig_Discipline.fixedDefinitionId, drawingMapping.ConstantValueDiscipline, false);
-		ApplyDiscipline(drawingMapping.SubDiscipline, DisciplinePropertyProvider.PropertyId, drawingMapping.ConstantValueSubDiscipline, false);
+		ApplyDiscipline(drawingMapping.Discipline, PropertiesConfig_Discipline.fixedDefinitionId, drawingMapping.ConstantValueDiscipline, true);
+		ApplyDiscipline(drawingMapping.SubDiscipline, DisciplinePropertyProvider.PropertyId, drawingMapping.ConstantValueSubDiscipline, true);
 
 		adapter.RefreshFiles();
 

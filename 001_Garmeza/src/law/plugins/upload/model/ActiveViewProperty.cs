@@ -67,7 +67,7 @@ internal sealed class ActiveViewProperty : FilePropertyHandler
 
     public override void ProcessFiles(UploadPluginBase editorPermissions, List<PluginWeb_File> fileList)
     {
-        var collections = ComparisonReports.BuildModelUpload(editorPermissions.GetHost().GetConnector().GetModel(), editorPermissions.GetUploadState2());
+        var collections = ComparisonReports.BuildModelUpload(editorPermissions.GetSessionView().GetSessionModel().ProgramLink(), editorPermissions.GetUploadState2());
         LevelMapper.RegisterLevels(collections.GetItems());
         if (EnumHelpers.IsEmptyOrNullSequence<ObjectCopy>(GetViewItems()))
         {
@@ -153,7 +153,7 @@ internal sealed class ActiveViewProperty : FilePropertyHandler
         else
         {
             var entryId = CadFilePropertyProvider.GetDropdownEntryId(file);
-            var nestedDrawing = editorPermissions.GetUploadState().GetNestedDrawing(file.NativeFileGuid)?.GetRawAssetsList()?.Find(drawing => drawing.Guid == entryId);
+            var nestedDrawing = editorPermissions.GetUploadState().FindDocumentByGuid(file.NativeFileGuid)?.GetItems()?.Find(drawing => drawing.Guid == entryId);
             if (nestedDrawing != null)
             {
                 newVal = nestedDrawing.Title ?? string.Empty;

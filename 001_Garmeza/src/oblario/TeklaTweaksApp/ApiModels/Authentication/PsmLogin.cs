@@ -19,6 +19,23 @@ internal static class UploadDataMapper
     }
 }
 
+internal static class BimConverter
+{
+    public static FmApiClient.Commit3dFM Convert(ItemState state)
+    {
+        if (state == null)
+            return null;
+        return new FmApiClient.Commit3dFM()
+        {
+            ModelId = state.ItemCode,
+            BuildingId = state.LinkCode,
+            Surroundings = state.IsEnabled(),
+            Gridlines = state.IsVisible(),
+            Rooms = state.IsLocked()
+        };
+    }
+}
+
 internal sealed class ProjectUploadOptions : ListingBase
 {
     private long projectId;

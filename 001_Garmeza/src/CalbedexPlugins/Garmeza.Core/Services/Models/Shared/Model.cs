@@ -118,7 +118,7 @@ public abstract class ExportPipeline<T0> where T0 : PluginDocument
     private bool IsModelReady(PluginDocument document, out FormattedMessage error)
     {
         error = new FormattedMessage(string.Empty, Array.Empty<object>());
-        if (document.Context.ebw())
+        if (document.Context.IsRegression())
         {
             error = MessageCatalog.irk;
             Logger.LogDebug(error.ToPlainText(), null);
