@@ -1,4 +1,4 @@
-// The part of the SharpFont API (a .NET binding of the FreeType library) that the font readers of this
+// Stand-in for the SharpFont package (not served here): the part of the SharpFont API (a .NET binding of the FreeType library) that the font readers of this
 // program call (FontFace, FontLoader, RenderWriter, MapPrintExporter). The SharpFont package is not served
 // here, so this file binds FreeType itself the way SharpFont does: P/Invoke into the native "freetype6"
 // library (freetype6.dll beside the program on Windows; on Mono a dllmap to libfreetype.so.6).
