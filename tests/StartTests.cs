@@ -68,6 +68,13 @@ namespace Garmeza.Tests
             ConnectionWatcher.OpenModal(registry);
 
             Assert.Null(registry.GetLastPlugin());
+        }
+
+        [Fact]
+        public void BoxListCreatesNoPluginWithoutASignedInSession()
+        {
+            PluginRegistry registry = new PluginRegistry(IntPtr.Zero);
+
             Assert.Null(ComponentHostBase.Create<TeklaPlugin>(registry, null, new object[] { new Tekla.Structures.Model.Model() }));
         }
 
