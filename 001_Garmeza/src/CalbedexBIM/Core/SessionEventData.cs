@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Xml.Linq;
 using Calbedex.Plugins.Core.Client.Shared.Models;
-using Calbedex.Shared.Xml;
 using CalbedexShared.RPC;
 
 /// <summary>
@@ -30,39 +28,33 @@ internal sealed class SessionEventData : BaseClient, IProjectRepository
             .AddArgumentSimple("projectId", this.project.GetValue());
     }
 
-    private T Send<T>(CommandBuilder command)
-    {
-        XElement response = SendCommandXml(command);
-        return (T)this.serializer.GetValue(typeof(T), "Result", Serializer.GetDBNull(), response, null);
-    }
+    public List<IPluginItem> GetItems() => (SendCommand<List<UserProfile>>(Command("GetItems")) ?? new List<UserProfile>()).Select(profile => profile.ToUserModel()).ToList();
 
-    public List<IPluginItem> GetItems() => (Send<List<UserProfile>>(Command("GetItems")) ?? new List<UserProfile>()).Select(profile => profile.ToUserModel()).ToList();
+    public IPluginItem GetItem(LongId id) => SendCommand<UserProfile>(Command("GetItem").AddArgumentSimple("id", id.GetValue()))?.ToUserModel();
 
-    public IPluginItem GetItem(LongId id) => Send<UserProfile>(Command("GetItem").AddArgumentSimple("id", id.GetValue()))?.ToUserModel();
+    public List<ItemModel> GetItemModels() => (SendCommand<List<Folder>>(Command("GetItemModels")) ?? new List<Folder>()).Select(ItemMapper.MapItem).ToList();
 
-    public List<ItemModel> GetItemModels() => (Send<List<Folder>>(Command("GetItemModels")) ?? new List<Folder>()).Select(ItemMapper.MapItem).ToList();
+    public IFlagsHolder GetFlags(long id) => SendCommand<EntityBase>(Command("GetFlags").AddArgumentSimple("id", id));
 
-    public IFlagsHolder GetFlags(long id) => Send<EntityBase>(Command("GetFlags").AddArgumentSimple("id", id));
+    public ConfigPayload GetConfig() => SendCommand<ConfigPayload>(Command("GetConfig"));
 
-    public ConfigPayload GetConfig() => Send<ConfigPayload>(Command("GetConfig"));
+    public IPluginItem GetRootItem() => SendCommand<UserProfile>(Command("GetRootItem"))?.ToUserModel();
 
-    public IPluginItem GetRootItem() => Send<UserProfile>(Command("GetRootItem"))?.ToUserModel();
+    public Snapshot GetSnapshot() => SendCommand<RecentProjectsState>(Command("GetSnapshot"))?.ToProjectInfo();
 
-    public Snapshot GetSnapshot() => Send<RecentProjectsState>(Command("GetSnapshot"))?.ToProjectInfo();
-
-    public LongId CreateItem(LongId parentId, string name) => Send<long>(Command("CreateItem").AddArgumentSimple("parentId", parentId.GetValue()).AddArgumentSimple("name", name));
+    public LongId CreateItem(LongId parentId, string name) => SendCommand<long>(Command("CreateItem").AddArgumentSimple("parentId", parentId.GetValue()).AddArgumentSimple("name", name));
 
     public void DeleteItem(LongId id) => SendCommandXml(Command("DeleteItem").AddArgumentSimple("id", id.GetValue()));
 
-    public DrawingSet GetDrawingSet(long projectId, List<bqi> items) => Send<DrawingSet>(Command("GetDrawingSet").AddArgumentSimple("id", projectId).AddArgument("items", items));
+    public DrawingSet GetDrawingSet(long projectId, List<bqi> items) => SendCommand<DrawingSet>(Command("GetDrawingSet").AddArgumentSimple("id", projectId).AddArgument("items", items));
 
-    public fi GetBounds(long projectId, List<BoundedItem> items) => Send<fi>(Command("GetBounds").AddArgumentSimple("id", projectId).AddArgument("items", items));
+    public fi GetBounds(long projectId, List<BoundedItem> items) => SendCommand<fi>(Command("GetBounds").AddArgumentSimple("id", projectId).AddArgument("items", items));
 
     public void ExportFolders(LongId id, SnapshotRoot root, List<BuildingModelSource> sources, long projectId) => SendCommandXml(Command("ExportFolders").AddArgumentSimple("id", id.GetValue()).AddArgument("root", root).AddArgument("sources", sources).AddArgumentSimple("targetProjectId", projectId));
 
-    public QueryParameters BuildQuery(LongId id, List<ValueHolder> values) => Send<QueryParameters>(Command("BuildQuery").AddArgumentSimple("id", id.GetValue()).AddArgument("values", values));
+    public QueryParameters BuildQuery(LongId id, List<ValueHolder> values) => SendCommand<QueryParameters>(Command("BuildQuery").AddArgumentSimple("id", id.GetValue()).AddArgument("values", values));
 
-    public Category GetCategory(LongId id, List<long> ids) => Send<Category>(Command("GetCategory").AddArgumentSimple("id", id.GetValue()).AddArgument("ids", ids));
+    public Category GetCategory(LongId id, List<long> ids) => SendCommand<Category>(Command("GetCategory").AddArgumentSimple("id", id.GetValue()).AddArgument("ids", ids));
 }
 
 /// <summary>
@@ -87,21 +79,15 @@ internal sealed class LogMessage : BaseClient, IProjectStore
             .AddArgumentSimple("operation", this.operation);
     }
 
-    private T Send<T>(CommandBuilder command)
-    {
-        XElement response = SendCommandXml(command);
-        return (T)this.serializer.GetValue(typeof(T), "Result", Serializer.GetDBNull(), response, null);
-    }
-
-    public List<Document> GetDocuments() => Send<List<Document>>(Command("GetDocuments").AddArgumentSimple("pageSize", this.pageSize)) ?? new List<Document>();
+    public List<Document> GetDocuments() => SendCommand<List<Document>>(Command("GetDocuments").AddArgumentSimple("pageSize", this.pageSize)) ?? new List<Document>();
 
     public void SetPageSize(int pageSize) => this.pageSize = pageSize;
 
-    public bool Matches(SelectionCriteria criteria) => Send<bool>(Command("Matches").AddArgument("criteria", criteria));
+    public bool Matches(SelectionCriteria criteria) => SendCommand<bool>(Command("Matches").AddArgument("criteria", criteria));
 
-    public SubmitState Submit(List<long> ids) => Send<SubmitState>(Command("Submit").AddArgument("ids", ids));
+    public SubmitState Submit(List<long> ids) => SendCommand<SubmitState>(Command("Submit").AddArgument("ids", ids));
 
-    public List<ExportRecord> GetExportRecords(string path) => Send<List<ExportRecord>>(Command("GetExportRecords").AddArgumentSimple("path", path)) ?? new List<ExportRecord>();
+    public List<ExportRecord> GetExportRecords(string path) => SendCommand<List<ExportRecord>>(Command("GetExportRecords").AddArgumentSimple("path", path)) ?? new List<ExportRecord>();
 
-    public ExportRecord GetExportRecord(string id) => Send<ExportRecord>(Command("GetExportRecord").AddArgumentSimple("id", id));
+    public ExportRecord GetExportRecord(string id) => SendCommand<ExportRecord>(Command("GetExportRecord").AddArgumentSimple("id", id));
 }

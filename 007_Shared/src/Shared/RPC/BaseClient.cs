@@ -91,6 +91,13 @@ namespace CalbedexShared.RPC
 
         protected XElement SendCommandXml(XElement command) => SendCommandXml(new CommandBuilder(command));
 
+        /// <summary>Sends the command and reads its "Result" element as a <typeparamref name="T"/>.</summary>
+        protected T SendCommand<T>(CommandBuilder command)
+        {
+            XElement response = SendCommandXml(command);
+            return (T)serializer.GetValue(typeof(T), "Result", Serializer.GetDBNull(), response, null);
+        }
+
         protected Task<XElement> SendCommandXmlAsync(XElement command) => Task.Run(() => SendCommandXml(command));
 
         protected Task<XElement> SendCommandXmlAsync(CommandBuilder command) => Task.Run(() => SendCommandXml(command));

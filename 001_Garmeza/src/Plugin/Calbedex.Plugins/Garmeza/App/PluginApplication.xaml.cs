@@ -161,16 +161,10 @@ namespace App
         /// <returns></returns>
         private int RecieveBoxListCommand()
         {
-            this.Plugin?.Dispose();
-            PluginRegistry registry = new PluginRegistry(BasePointHelper.GetMainWindowHandle());
-            this.Plugin = ComponentHostBase.Create<TeklaPlugin>(registry, ModelLoader.Validating.Load(registry), new object[] { this.Model });
-            if (this.Plugin == null)
+            int? stopCode = OpenTeklaPlugin(new PluginRegistry(BasePointHelper.GetMainWindowHandle()));
+            if (stopCode.HasValue)
             {
-                return 0;
-            }
-            if (!CheckPluginVersion(DefaultLabels.GetDefaultTitle(), this.Plugin.GetSessionView().GetSessionOptions()))
-            {
-                return 1;
+                return stopCode.Value;
             }
             this.Plugin.TryClose();
             return 0;
@@ -182,25 +176,39 @@ namespace App
         /// <returns></returns>
         private int RecieveBoxAddCommand()
         {
-            this.Plugin?.Dispose();
             PluginRegistry registry = new PluginRegistry(BasePointHelper.GetMainWindowHandle());
-            IUploadSessionView session = ModelLoader.Validating.Load(registry);
-            this.Plugin = ComponentHostBase.Create<TeklaPlugin>(registry, session, new object[] { this.Model });
-            if (this.Plugin == null)
+            int? stopCode = OpenTeklaPlugin(registry);
+            if (stopCode.HasValue)
             {
-                return 0;
+                return stopCode.Value;
             }
-            if (!CheckPluginVersion(DefaultLabels.GetDefaultTitle(), session.GetSessionOptions()))
-            {
-                return 1;
-            }
-            UploadWindowPlugin upload = ComponentHostBase.Create<UploadWindowPlugin>(registry, session, new object[] { new TeklaModelDataProvider(this.Model) });
+            UploadWindowPlugin upload = ComponentHostBase.Create<UploadWindowPlugin>(registry, this.Plugin.GetSessionView(), new object[] { new TeklaModelDataProvider(this.Model) });
             if (upload == null || !upload.CanContinue())
             {
                 return 1;
             }
             upload.TryClose();
             return 0;
+        }
+
+        /// <summary>
+        /// Creates the Tekla plugin of the signed-in session and checks the plugin version
+        /// </summary>
+        /// <param name="registry"></param>
+        /// <returns>The exit code when the command ends here: 0 without a session, 1 when the version is not accepted.</returns>
+        private int? OpenTeklaPlugin(PluginRegistry registry)
+        {
+            this.Plugin?.Dispose();
+            this.Plugin = ComponentHostBase.Create<TeklaPlugin>(registry, ModelLoader.Validating.Load(registry), new object[] { this.Model });
+            if (this.Plugin == null)
+            {
+                return 0;
+            }
+            if (!CheckPluginVersion(DefaultLabels.GetDefaultTitle(), this.Plugin.GetSessionView().GetSessionOptions()))
+            {
+                return 1;
+            }
+            return null;
         }
 
         /// <summary>

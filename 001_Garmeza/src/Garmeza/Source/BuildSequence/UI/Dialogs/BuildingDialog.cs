@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-sealed class BuildingSelectionStep : SelectorStepBase<PluginWeb_Building>
+class BuildingSelectionStep : SelectorStepBase<PluginWeb_Building>
 {
     readonly IUploadController controller;
 
@@ -26,13 +26,16 @@ sealed class BuildingSelectionStep : SelectorStepBase<PluginWeb_Building>
         string reactViewEndpoint = controller.GetDisplayName() + ResourceStrings.LookupString(-337363007);
         List<ServiceCommands> commands = new List<ServiceCommands>
         {
-            new BuildingSelectorCommands(this)
+            CreatePageCommands()
         };
         options.SetCode(new Uri(string.Join(ResourceStrings.LookupString(-337367521), new string[] { reactViewEndpoint, ResourceStrings.LookupString(-337340146) })).ToString());
         options.SetItems(commands);
         controller.CollectServices(ref commands);
         return options;
     }
+
+    /// <summary>The commands that the building page calls.</summary>
+    protected virtual ServiceCommands CreatePageCommands() => new BuildingSelectorCommands(this);
 
     // The chosen building becomes the scope of the upload: the project (Take) and the building (Skip) of the context's query.
     protected override void Apply(PluginWeb_Building building, ComponentContext context)
