@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Plugins.Core.Upload.RPC.Commands;
+using Calbedex.Plugins.Core.Upload.RPC.Models;
 using TalbeZa.Core.SharedCommands;
 using Xunit;
 
@@ -19,6 +20,7 @@ namespace Garmeza.Tests
         private readonly Thread worker;
         public readonly List<string> Paths = new List<string>();
         public readonly List<string> Bodies = new List<string>();
+        public readonly List<string> Authorizations = new List<string>();
         public string Address { get; }
 
         public LocalXmlService(Func<string, string> reply)
@@ -37,7 +39,7 @@ namespace Garmeza.Tests
                     HttpListenerContext context;
                     try { context = listener.GetContext(); } catch { return; }
                     string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
-                    lock (Paths) { Paths.Add(context.Request.Url.AbsolutePath); Bodies.Add(body); }
+                    lock (Paths) { Paths.Add(context.Request.Url.PathAndQuery); Bodies.Add(body); Authorizations.Add(context.Request.Headers["Authorization"]); }
                     byte[] answer = Encoding.UTF8.GetBytes(reply(context.Request.Url.AbsolutePath));
                     context.Response.ContentType = "text/xml";
                     context.Response.OutputStream.Write(answer, 0, answer.Length);
@@ -137,6 +139,23 @@ namespace Garmeza.Tests
             Assert.Equal("UploadService", commands.CommandsNamespace);
             Assert.Equal(provider.GetKeys(), commands.GetDisciplinesList());
             Assert.Contains("ModelName", commands.GetDisciplinesList());
+            Assert.Equal(new List<long> { -2, -3, -4, -5 }, commands.GetNameFormatKeys().ConvertAll(key => (long)key));
+        }
+
+        [Fact]
+        public void TitleOfAFileIsTheEnteredTitleOrElseItsCadName()
+        {
+            FilePropertyHandler title = new UploadPipeline(false, false).Files().Find(handler => handler is CadTitlePropertyHandler);
+            PluginWeb_File drawing = new PluginWeb_File { NativeCadName = "A-101.dwg", FileAssetType = ViewKind.Drawing };
+            title.ApplyToAll(null, new List<PluginWeb_File> { drawing });
+            string message = null;
+
+            Assert.True(title.ProcessFileProperty(null, drawing, "Ground floor", ref message));
+            Assert.Equal("Ground floor", drawing.Title);
+            Assert.Equal("Ground floor", title.GetFileValue(drawing));
+            Assert.True(title.ProcessFileProperty(null, drawing, "", ref message));
+            Assert.Equal("A-101", drawing.Title);
+            Assert.False(title.ProcessFileProperty(null, new PluginWeb_File { NativeCadName = "B.dwg" }, "x", ref message));
         }
     }
 
@@ -158,6 +177,36 @@ namespace Garmeza.Tests
                 Assert.Equal(3L, record.GetVersion());
                 Assert.Equal("ext-1", record.GetTitle());
                 Assert.Equal("tower.ifc", record.GetAuthor());
+            }
+        }
+
+        [Fact]
+        public void BuildingServiceErrorIsRaisedWithItsStatus()
+        {
+            using (LocalXmlService service = new LocalXmlService(path => "<Response status=\"Denied\" statusMessage=\"no access\" />"))
+            {
+                ViewDataService api = new ViewDataService("token", CadProgram.Tekla, service.Address);
+
+                RemoteXmlClient.ValidationException2 error = Assert.Throws<RemoteXmlClient.ValidationException2>(() => api.GetFolder(42, "ext-1"));
+
+                Assert.Equal("Denied", error.ErrorType);
+                Assert.Equal("no access", error.Message);
+            }
+        }
+
+        [Fact]
+        public void ShardServiceListsTheShardsWithTheSessionToken()
+        {
+            using (LocalXmlService service = new LocalXmlService(path => "[{\"shardId\":\"eu\",\"name\":\"Europe\",\"serviceBaseUrl\":\"https://localhost/eu\"}]"))
+            {
+                HttpServiceFactory factory = new HttpServiceFactory(ClientOptions.Create(service.Address, "id-token", null, null, new Dictionary<string, string>(), default(TimeSpan), 1000, 3));
+
+                ShardInfo shard = Assert.Single(factory.CreateResourceClient(AuthType.NordeBexAuth).GetResources(true));
+
+                Assert.Equal("/api/resources?includeUnavailable=true", Assert.Single(service.Paths));
+                Assert.Equal("Bearer id-token", service.Authorizations[0]);
+                Assert.Equal("Europe", shard.Name);
+                Assert.Equal("https://localhost/eu", shard.ServiceBaseUrl);
             }
         }
     }
