@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Calbedex.Plugins.Core.Client.Shared.Models;
+using Calbedex.Plugins.Core.Client.Build.Models.PririLor;
 using Calbedex.Plugins.Core.Upload.RPC.Commands;
 using Calbedex.Plugins.Core.Upload.RPC.Models;
 using TalbeZa.Core.SharedCommands;
@@ -140,6 +141,43 @@ namespace Garmeza.Tests
             Assert.Equal(provider.GetKeys(), commands.GetDisciplinesList());
             Assert.Contains("ModelName", commands.GetDisciplinesList());
             Assert.Equal(new List<long> { -2, -3, -4, -5 }, commands.GetNameFormatKeys().ConvertAll(key => (long)key));
+        }
+
+        [Fact]
+        public void MappingPageCommitsOnlyWhenEveryLocalFileHasAnUploadedFile()
+        {
+            ComponentContext context = new ComponentContext();
+            MappingUploadTask task = new MappingUploadTask(new WindowlessUploadPlugin(new App.TeklaModelDataProvider(new Tekla.Structures.Model.Model())), context, new MappingUploadOptions());
+            LocalFileMappingServiceCommands commands = new LocalFileMappingServiceCommands(task);
+            PluginWeb_LocalFileMappingData picked = new PluginWeb_LocalFileMappingData { CalbedexFiles = new BoxPropertyDropdown { SelectedEntry = new BoxPropertyDropdownEntry { Id = "1" } } };
+            PluginWeb_LocalFileMappingData open = new PluginWeb_LocalFileMappingData { CalbedexFiles = new BoxPropertyDropdown() };
+
+            Assert.False(commands.CanCommit(new List<PluginWeb_LocalFileMappingData> { picked, open }));
+            Assert.True(commands.CanCommit(new List<PluginWeb_LocalFileMappingData> { picked }));
+            commands.Commit(new List<PluginWeb_LocalFileMappingData> { picked });
+            Assert.True(context.IsMappingComplete);
+        }
+
+        [Fact]
+        public void DisciplinePageOffersAConstantThenTheModelValuesAndReadsTheSavedChoice()
+        {
+            App.TeklaModelDataProvider provider = new App.TeklaModelDataProvider(new Tekla.Structures.Model.Model());
+            WindowlessUploadPlugin plugin = new WindowlessUploadPlugin(provider);
+            ComponentContext context = new ComponentContext();
+            plugin.SetUploadContext(context);
+            context.Settings.SetExportDiscipline(new PluginWeb_DisciplineSelection { Discipline = "ModelName", ConstantSubDiscipline = true });
+            DisciplineMappingServiceCommands commands = new DisciplineMappingServiceCommands(new UploadDataProvider(plugin));
+
+            List<KeyValueRpc_IdString> targets = commands.GetTargetProperties();
+            List<KeyValueRpc_IdString> saved = commands.GetSavedMappings();
+
+            Assert.Equal(-1L, (long)targets[0].Key);
+            Assert.Equal(provider.GetKeys(), targets.GetRange(1, targets.Count - 1).ConvertAll(target => target.Value));
+            Assert.Equal((long)DisciplineHelper.GetStartIndex(), (long)targets[1].Key);
+            Assert.Equal((long)DisciplineHelper.GetStartIndex() - 1, (long)targets[2].Key);
+            Assert.Equal(new[] { "ModelName", targets[0].Value }, saved.ConvertAll(value => value.Value));
+            Assert.Equal((long)PropertiesConfig_Discipline.fixedDefinitionId, (long)saved[0].Key);
+            Assert.Equal((long)DisciplinePropertyProvider.PropertyId, (long)saved[1].Key);
         }
 
         [Fact]
