@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Plugins.Core.Client.Build.Models.PririLor;
+using Calbedex.Plugins.Core.Config;
 using Calbedex.Plugins.Core.Upload.RPC.Commands;
 using Calbedex.Plugins.Core.Upload.RPC.Models;
 using TalbeZa.Core.SharedCommands;
@@ -75,6 +76,25 @@ namespace Garmeza.Tests
             Assert.Equal(new EnvironmentConfig(Calbedex.Plugins.Core.RPC.Environment.Dev).GetApiHost(), ActiveSourceRelay.ResolveKey("dev"));
             Assert.Equal(production, ActiveSourceRelay.ResolveKey(""));
             Assert.Equal(production, ActiveSourceRelay.ResolveKey("no such place"));
+        }
+    }
+
+    public class UserConfigTests
+    {
+        [Fact]
+        public void UploadWindowSizeIsKeptAcrossRuns()
+        {
+            int before = UserConfig.GetAndSetProperty(config => config.UploadWindowWidth, 1234);
+            try
+            {
+                UserConfig.InitConfig();
+
+                Assert.Equal(1234, UserConfig.GetProperty(config => config.UploadWindowWidth));
+            }
+            finally
+            {
+                UserConfig.SetProperty(config => config.UploadWindowWidth, before);
+            }
         }
     }
 
