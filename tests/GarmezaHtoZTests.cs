@@ -79,6 +79,23 @@ namespace Garmeza.Tests
         }
     }
 
+    public class PluginConfigTests
+    {
+        [Fact]
+        public void ServiceConfigurationGivesTheValuesAndTheVersionsThatTheStartChecks()
+        {
+            IPluginConfig config = JsonConfigReader.ParseConfig("{ \"EnableSDS\": true, \"Tekla\": [ { \"version\": \"2.3.1\", \"updateAvailable\": false }, { \"version\": \"2.2.0\", \"updateAvailable\": \"true\" } ] }");
+
+            Assert.True(config.GetConfigBool(PluginConfigKey.EnableSDS));
+            IReadOnlyList<PluginVersionKey> versions = config.GetProgramItems(CadProgram.Tekla);
+            Assert.Equal(2, versions.Count);
+            Assert.Equal(ValidationOutcome.Valid, VersionGate.ResolveStatus(new Calbedex.Plugins.Core.Validation.VersionValidation.PluginVersion("2.3.1"), versions).GetOutcome());
+            Assert.Equal(ValidationOutcome.Outdated, VersionGate.ResolveStatus(new Calbedex.Plugins.Core.Validation.VersionValidation.PluginVersion("2.2.0"), versions).GetOutcome());
+            Assert.Empty(config.GetProgramItems(CadProgram.Revit));
+            Assert.Null(JsonConfigReader.ParseConfig(" "));
+        }
+    }
+
     public class UserConfigTests
     {
         [Fact]

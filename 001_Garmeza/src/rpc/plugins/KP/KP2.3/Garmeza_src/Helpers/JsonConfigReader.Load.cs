@@ -8,7 +8,7 @@ static partial class JsonConfigReader
     /// <summary>
     /// Reads the plugin configuration document into the settings: every plain member (text, number, true/false)
     /// becomes a configuration value under its name; a member named after a CAD program (e.g. "Tekla") holds the
-    /// rows of that program's plugin versions ({ version, appliesToAll }), read with ReadVersionKeys.
+    /// rows of that program's plugin versions ({ version, updateAvailable }), read with ReadVersionKeys.
     /// </summary>
     static void orx(PluginSettingsProvider settings, string s)
     {
