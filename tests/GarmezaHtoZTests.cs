@@ -13,8 +13,24 @@ using Calbedex.Plugins.Core.Upload.RPC.Models;
 using TalbeZa.Core.SharedCommands;
 using Xunit;
 
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
+    internal sealed class ModuleInitializerAttribute : Attribute { }
+}
+
 namespace Garmeza.Tests
 {
+    internal static class MonoConfigurationWarmUp
+    {
+        /// <summary> Mono reads its configuration (the default web proxy) unsafely when tests first touch it from several threads at once: read it once before any test runs. </summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Run()
+        {
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+        }
+    }
+
     /// <summary> A one-shot XML service on localhost: answers each request with the given reply and keeps what it was asked. </summary>
     internal sealed class LocalXmlService : IDisposable
     {
