@@ -31,9 +31,9 @@ namespace TalbeZa.Core.SharedCommands
 
         public class FolderSelectionFolder
         {
-            public Calbedex.Plugins.Core.RPC.EntityId? FolderID;
+            public LongId? FolderID;
             public string Name;
-            public Calbedex.Plugins.Core.RPC.EntityId FileCollectionID;
+            public LongId FileCollectionID;
             public FolderSelectionFileCollectionType FolderFileCollectionType;
             public bool? Selected;
             public List<FolderSelectionFolder> Children = new List<FolderSelectionFolder>();

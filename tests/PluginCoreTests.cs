@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+using TalbeZa.Core.SharedCommands;
+using TalbeZa.SharedClientServices;
+using Xunit;
+
+namespace Garmeza.Tests
+{
+    public class PluginCoreTests
+    {
+        // The page's calls reach a command class through the dispatcher that ScriptWebView.RegisterCommands puts over it.
+        private sealed class EmptyOnNull : IStringConverter<object>
+        {
+            public string ConvertToText(object value) => string.Empty;
+            public object ConvertNullToEmpty(object value) => value ?? string.Empty;
+        }
+
+        private static JObject Call(ServiceCommands commands, string method, string parameters)
+        {
+            CallDispatcher<ServiceCommands, object> dispatcher = new CallDispatcher<ServiceCommands, object>(commands, new EmptyOnNull());
+            return JObject.Parse(dispatcher.InvokeEnvelope("call@" + method + "@{\"value\":" + parameters + "}", false).Item2);
+        }
+
+        [Fact]
+        public void FolderSelectionHandsTheFoldersToThePageAndTheChosenOnesBack()
+        {
+            List<FolderSelectionCommands.FolderSelectionFolder> chosen = null;
+            FolderSelectionCommands commands = new FolderSelectionCommands
+            {
+                GetFolderSelectionComponentInfoFunc = () => new FolderSelectionCommands.FolderSelectionComponentInfo
+                {
+                    HeaderText = "Upload to",
+                    Folders = new List<FolderSelectionCommands.FolderSelectionFolder>
+                    {
+                        new FolderSelectionCommands.FolderSelectionFolder { FolderID = 12, Name = "Plans", FileCollectionID = 3 },
+                    },
+                },
+                OnConfirmButtonClickedAction = folders => chosen = folders,
+            };
+
+            JObject info = Call(commands, "GetFolderSelectionComponentInfo", "{}");
+            JToken folder = info["Value"]["Folders"][0];
+            JObject confirmed = Call(commands, "OnConfirmButtonClicked", "{\"selectedFolders\":[" + folder.ToString() + "]}");
+
+            Assert.Equal(0, (int)confirmed["Result"]);
+            FolderSelectionCommands.FolderSelectionFolder back = Assert.Single(chosen);
+            Assert.Equal("Plans", back.Name);
+            Assert.Equal(12L, (long)back.FolderID.Value);
+            Assert.Equal(3L, (long)back.FileCollectionID);
+        }
+
+        [Fact]
+        public void LanguageClientTellsThePageTheNewLanguage()
+        {
+            BlockingCollection<InvocationRecord> toPage = new BlockingCollection<InvocationRecord>(1);
+            WebViewSharedLanguageClientService client = new WebViewSharedLanguageClientService();
+            client.Initialize(toPage, new BlockingCollection<PropertyMappingEntry>(1));
+
+            client.UpdateLanguage(new Language { LanguageKey = "de", LanguageValue = "Deutsch" });
+
+            string posted = null;
+            using (CancellationTokenSource stop = new CancellationTokenSource())
+            {
+                new QueueConsumer(stop.Token, toPage, message => { posted = message; stop.Cancel(); }, (message, error) => stop.Cancel()).Consume();
+            }
+            Assert.Contains("WebViewSharedLanguageClientService", posted);
+            Assert.Contains("updateLanguage", posted);
+            Assert.Contains("{\"languageKey\":\"de\",\"languageValue\":\"Deutsch\"}", posted);
+        }
+    }
+}
