@@ -53,6 +53,20 @@ namespace Garmeza.Tests
         }
 
         [Fact]
+        public void FolderSelectionConfirmWithoutFoldersIsRefusedBeforeTheHandler()
+        {
+            bool confirmed = false;
+            FolderSelectionCommands commands = new FolderSelectionCommands { OnConfirmButtonClickedAction = folders => confirmed = true };
+
+            JObject missing = Call(commands, "OnConfirmButtonClicked", "{}");
+            JObject unknown = Call(commands, "OnBackButtonClicked", "{}");
+
+            Assert.Equal(3, (int)missing["Result"]);
+            Assert.Equal(2, (int)unknown["Result"]);
+            Assert.False(confirmed);
+        }
+
+        [Fact]
         public void LanguageClientTellsThePageTheNewLanguage()
         {
             BlockingCollection<InvocationRecord> toPage = new BlockingCollection<InvocationRecord>(1);
