@@ -235,6 +235,47 @@ namespace Garmeza.Tests
         }
 
         [Fact]
+        public void BuildServiceSortsTheUploadMetadataByTheFilesItIsRequiredFor()
+        {
+            string text = "\"MetadataType\":1";
+            using (FakeService service = new FakeService((path, body) => FakeService.Ok(
+                "{\"StatusRequired\":true,\"DrawingMetadata\":[{\"ID\":1,\"Name\":\"Title\"," + text + "},{\"ID\":2,\"Name\":\"Revision\"," + text + "}],"
+                + "\"ModelMetadata\":[{\"ID\":2,\"Name\":\"Revision\"," + text + "},{\"ID\":3,\"Name\":\"Phase\"," + text + "}],\"Files\":[]}")))
+            {
+                BuildService build = new BuildService(service.Url, "token", CadProgram.Tekla, new RPC_ID(9));
+                var files = new List<Calbedex.Plugins.Core.Client.Build.Models.BoxFileIdMapping>
+                {
+                    new Calbedex.Plugins.Core.Client.Build.Models.BoxFileIdMapping { Name = "A-101", ExternalId = "d1", IsDrawing = true }
+                };
+
+                var data = build.GetUploadData(6, files);
+
+                Assert.True(data.StatusRequired);
+                var byName = data.MetadataDefinitions.ToDictionary(d => d.GetPropertyName(), d => d.GetRequiredForAssetTypes());
+                Assert.Equal(new[] { "Title", "Phase", "Revision" }, data.MetadataDefinitions.Select(d => d.GetPropertyName()));
+                Assert.Equal(new List<FileAssetType> { FileAssetType.DynamicBox, FileAssetType.CalbedexModelDrawing }, byName["Title"]);
+                Assert.Equal(new List<FileAssetType> { FileAssetType.Model3D, FileAssetType.PointCloudModel }, byName["Phase"]);
+                Assert.Equal(4, byName["Revision"].Count);
+                Newtonsoft.Json.Linq.JObject request = Newtonsoft.Json.Linq.JObject.Parse(service.Requests.Single().Item2);
+                Assert.Equal(9L, (long)request["ProjectID"]);
+                Assert.Equal(6, (int)request["BuildingBaseID"]);
+                Assert.Equal("d1", (string)request["UploadDataRequestFiles"][0]["ExternalID"]);
+            }
+        }
+
+        [Fact]
+        public void BuildServiceRefusesAnIdThatDoesNotFitTheOldIntIds()
+        {
+            using (FakeService service = new FakeService((path, body) => FakeService.Ok(
+                "{\"AccessibleProjects\":[{\"Id\":1,\"Name\":\"Big\",\"SiteRightID\":3000000000}]}")))
+            {
+                BuildService build = new BuildService(service.Url, "token", CadProgram.Tekla, new RPC_ID(1));
+
+                Assert.Throws<OverflowException>(() => build.GetAllProjects());
+            }
+        }
+
+        [Fact]
         public void BuildServiceRetriesGatewayErrorsButNotClientErrors()
         {
             int calls = 0;
