@@ -117,7 +117,7 @@ namespace Garmeza.Tests
                 BimEntryService bim = new BimEntryService("token", CadProgram.Tekla, service.Url);
 
                 Assert.Throws<InvalidInputException>(() => bim.GetBuildingStatus(5));
-                reply = "<Response result=\"Error\" message=\"Model updated during export\" />";
+                reply = "<Response result=\"Error\" message=\"BuildingModel 12 is not linked to 345\" />";
                 Assert.Throws<ChangeDuringUploadException>(() => bim.GetBuildingStatus(5));
                 reply = "<Response result=\"Error\" message=\"Another upload already in progress\" />";
                 Assert.Throws<UploadInProgressException>(() => bim.GetBuildingStatus(5));
@@ -165,6 +165,29 @@ namespace Garmeza.Tests
                 Assert.Equal(new[] { 40, 50 }, buildings.Select(b => b.BaseId));
                 XElement command = XElement.Parse(service.Requests.Single().Item2);
                 Assert.Equal("12", (string)command.Element("siteId"));
+            }
+        }
+        [Fact]
+        public void CommitFlowServiceAllocatesTheModelsAndSortsTheConflicts()
+        {
+            using (FakeService service = new FakeService((path, body) => FakeService.Xml(
+                "<Value><SuccessfulAllocations><Item><ModelId>31</ModelId><ExternalId>m-1</ExternalId></Item></SuccessfulAllocations>"
+                + "<ResolvableConflicts><Item><ConflictingModelId>32</ConflictingModelId><ExternalId>m-2</ExternalId></Item></ResolvableConflicts>"
+                + "<UnresolvableConflicts /></Value>")))
+            {
+                BimCommitFlowService bim = new BimCommitFlowService("token", CadProgram.Tekla, service.Url);
+
+                ModelAllocationResult result = bim.AllocateModelsForBuildingModel(CadProgram.Tekla, new List<string> { "m-1", "m-2" }, "file-7", 40, false);
+
+                Assert.Equal(31, Assert.Single(result.SuccessfulAllocations).ModelId);
+                AllocationConflict conflict = Assert.Single(result.ResolvableConflicts);
+                Assert.Equal(32, conflict.ConflictingModelId);
+                Assert.Equal("m-2", conflict.ExternalId);
+                Assert.Empty(result.UnresolvableConflicts);
+                XElement command = XElement.Parse(service.Requests.Single().Item2);
+                Assert.Equal("/BuildingModelAllocateModels2", service.Paths.Single());
+                Assert.Equal(new[] { "m-1", "m-2" }, command.Element("externalIds").Elements().Select(e => e.Value));
+                Assert.Equal("40", (string)command.Element("baseBuildingId"));
             }
         }
     }
