@@ -188,5 +188,34 @@ namespace Garmeza.Tests
             Assert.StartsWith(string.Format(StringTable.nyb(-260652174), validator), result.Errors.Single().ErrorMessage);
             Assert.True(validator.Validate(new CreateViewConfiguration()).IsValid);
         }
+
+        [Fact]
+        public void ComponentFileExtensionsListTheAttributeFilesOfTheModelAndSetOnlyGivenValues()
+        {
+            Tekla.Structures.Model.Model model = new Tekla.Structures.Model.Model();
+            string folder = Path.Combine(model.GetInfo().ModelPath, "attributes");
+            Directory.CreateDirectory(folder);
+            string name = Guid.NewGuid().ToString("N") + ".j1";
+            File.WriteAllText(Path.Combine(folder, name), "");
+            try
+            {
+                Assert.Contains(name, ComponentFileExtensions.ListModelFileNames(model));
+            }
+            finally
+            {
+                File.Delete(Path.Combine(folder, name));
+            }
+
+            Tekla.Structures.Model.Component component = new Tekla.Structures.Model.Component();
+            ComponentFileExtensions.SetIntAttribute(component, "count", 0);
+            ComponentFileExtensions.SetStringAttribute(component, "name", "");
+            ComponentFileExtensions.SetIntAttribute(component, "width", 200);
+            int count = -1, width = 0;
+            string text = null;
+            Assert.False(component.GetAttribute("count", ref count));
+            Assert.False(component.GetAttribute("name", ref text));
+            Assert.True(component.GetAttribute("width", ref width));
+            Assert.Equal(200, width);
+        }
     }
 }
