@@ -217,5 +217,19 @@ namespace Garmeza.Tests
             Assert.True(component.GetAttribute("width", ref width));
             Assert.Equal(200, width);
         }
+
+        [Fact]
+        public void Vector2GivesTheSignedAngleInDegreesAndNormalizes()
+        {
+            Assert.Equal(90.0, Vector2.Angle(new Vector2(1, 0), new Vector2(0, 1)), 9);
+            Assert.Equal(-90.0, Vector2.Angle(new Vector2(0, 1), new Vector2(1, 0)), 9);
+            Assert.Equal(180.0, Vector2.Angle(new Vector2(1, 0), new Vector2(-2, 0)), 9);
+
+            Vector2 v = new Vector2(3, 4);
+            v.Normalize();
+            Assert.Equal(0.6, v.X, 9);
+            Assert.Equal(0.8, v.Y, 9);
+            Assert.Equal(11.0, new Vector2(1, 2).Dot(new Vector2(3, 4)), 9);
+        }
     }
 }
