@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Calbedex.Plugins.Core.Shared.Services;
+using Calbedex.Plugins.Core.Upload.RPC.ClientServices;
+using Calbedex.Plugins.Core.Upload.RPC.Commands;
+using Calbedex.Plugins.Core.Upload.RPC.Models;
+using Xunit;
+
+namespace Garmeza.Tests
+{
+    /// <summary>
+    /// An upload plug-in as ComponentHostBase.Create makes it, over a signed-in session and a web window that records what
+    /// the plug-in sends to its page (the client services' calls).
+    /// </summary>
+    internal sealed class UploadHarness : UploadPluginBase
+    {
+        internal static readonly RecordingWindow Window = new RecordingWindow();
+
+        public UploadHarness(IPluginDataProvider provider) : base(provider) { }
+
+        protected override IWebViewHost2 CreateClientTarget() => Window;
+        protected override void OnCloseConfirmed() { }
+        protected override void OnSessionClosing() { }
+
+        internal static UploadHarness Create()
+        {
+            if (SynchronizationContext.Current == null)
+                SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+            ThreadingHelper.CaptureContext();
+            Window.Calls.Clear();
+            RecordingHost host = new RecordingHost();
+            App.TeklaModelDataProvider provider = new App.TeklaModelDataProvider(new Tekla.Structures.Model.Model());
+            return ComponentHostBase.Create<UploadHarness>(host, new SignedInSession(), new object[] { provider });
+        }
+    }
+
+    /// <summary>The program's web host (PluginRegistry) without its WPF windows: it registers and finds the pages.</summary>
+    internal sealed class RecordingHost : IWebViewHost
+    {
+        private readonly Dictionary<string, IWebViewHost2> plugins = new Dictionary<string, IWebViewHost2>();
+        public readonly List<IWebViewHost2> Launched = new List<IWebViewHost2>();
+
+        public void RegisterPlugin<T>(IWebViewHost2 plugin, List<T> commands, Uri source) where T : ServiceCommands
+        {
+            plugins[plugin.GetHostName()] = plugin;
+            commands?.ForEach(command => plugin.RegisterCommands<ServiceCommands>(command));
+        }
+
+        public void ApplyToPlugin<T>(IWebViewHost2 plugin, Action<T> action) where T : BaseClientService, new() => FindPlugin(plugin?.GetHostName())?.UseService(action);
+        public IWebViewHost2 FindPlugin(string name) => name != null && plugins.TryGetValue(name, out IWebViewHost2 found) ? found : null;
+        public bool ContainsPlugin(IWebViewHost2 plugin) => plugins.ContainsValue(plugin);
+        public void LaunchPlugin(IWebViewHost2 plugin) => Launched.Add(plugin);
+        public void SafeLaunchPlugin(IWebViewHost2 plugin) => Launched.Add(plugin);
+        public IWebViewHost2 GetCurrentPlugin() => Launched.LastOrDefault();
+        public IWebViewHost2 GetLastPlugin() => Launched.LastOrDefault();
+        public void ScheduleClose() { }
+        public void ShutdownCurrent() { }
+        public void ClosePlugin(string name) => plugins.Remove(name);
+        public IntPtr GetHandle() => IntPtr.Zero;
+        public void Dispose() { }
+    }
+
+    /// <summary>A web window that records the client-service calls sent to its page.</summary>
+    internal sealed class RecordingWindow : IWebViewHost2
+    {
+        public readonly List<InvocationRecord> Calls = new List<InvocationRecord>();
+        public readonly List<ServiceCommands> Commands = new List<ServiceCommands>();
+
+        public void UseService<T>(Action<T> action) where T : BaseClientService, new()
+        {
+            T service = new T();
+            BlockingCollection<InvocationRecord> requests = new BlockingCollection<InvocationRecord>();
+            service.Initialize(requests, new BlockingCollection<PropertyMappingEntry>());
+            action(service);
+            Calls.AddRange(requests);
+        }
+
+        public void RegisterCommands<T>(T commands) where T : ServiceCommands => Commands.Add(commands);
+        public void AddClosedHandler(EventHandler handler) { }
+        public void RemoveClosedHandler(EventHandler handler) { }
+        public string GetHostName() => "upload";
+        public void Navigate(ProgramKind kind, string address, ConnectionOptions options) { }
+        public void Show() { }
+        public void SetUri(Uri uri) { }
+        public void Close2() { }
+        public bool IsReady() => true;
+        public IntPtr GetWindowHandle() => IntPtr.Zero;
+        public void SetParentHandle(IntPtr handle) { }
+        public void Dispose() { }
+    }
+
+    internal sealed class SignedInSession : IUploadSessionView
+    {
+        public ComponentRegistry GetSessionHost() => null;
+        public IProjectContext GetSessionModel() => null;
+        public EnvironmentConfig GetSessionOptions() => new EnvironmentConfig(Calbedex.Plugins.Core.RPC.Environment.Local);
+        public ModelWrapper GetSessionStatus() => null;
+        public void AddModelChangedHandler(EventHandler<ModelChangedEventArgs> handler) { }
+        public void RemoveModelChangedHandler(EventHandler<ModelChangedEventArgs> handler) { }
+        public void AddViewChangedHandler(EventHandler<EventArgs> handler) { }
+        public void RemoveViewChangedHandler(EventHandler<EventArgs> handler) { }
+        public void AddStatusHandler(EventHandler<ContextEventArgs> handler) { }
+        public void RemoveStatusHandler(EventHandler<ContextEventArgs> handler) { }
+        public void ResetSession() { }
+        public void AddModel(ExportJob model) { }
+        public void RemoveModel(ExportJob model) { }
+        public void RefreshSession() { }
+        public string GetAuthToken() => "token";
+        public Calbedex.Plugins.Core.RPC.Environment GetEnvironment() => default;
+        public bool IsAuthenticated() => true;
+        public bool HasSession() => true;
+        public bool HasMfaAuthentication() => false;
+        public bool TryRequireAccess(PluginFeature feature, bool showMessage) => true;
+        public string GetUserFullName() => "Test User";
+        public string GetUserEmail() => "user@localhost";
+    }
+
+    public class UploadCommandTests
+    {
+        [Fact]
+        public void IfcConfigurationPageOffersTheFilesConfigurationsAndCommitsTheChoiceToEveryIfcFile()
+        {
+            UploadHarness plugin = UploadHarness.Create();
+            List<PluginWeb_File> files = plugin.GetUploadState2().Files;
+            files.Add(new PluginWeb_File { FileAssetType = ViewKind.IFC, IFCConfiguration = "Steel" });
+            files.Add(new PluginWeb_File { FileAssetType = ViewKind.IFC, IFCConfiguration = "concrete" });
+            files.Add(new PluginWeb_File { FileAssetType = ViewKind.IFC, IFCConfiguration = "Steel" });
+            files.Add(new PluginWeb_File { FileAssetType = ViewKind.Drawing, IFCConfiguration = "Drawings" });
+            ImportOptions page = new IFCConfigurationService(plugin).GetStructure();
+            IFCConfigurationServiceCommands commands = Assert.Single(page.GetItems().OfType<IFCConfigurationServiceCommands>());
+
+            Assert.Equal(new[] { "concrete", "Steel" }, commands.Initialize());
+            Assert.False(commands.CanCommit(" "));
+            commands.Commit("Steel");
+
+            Assert.Equal("Steel", commands.GetCurrentlySelectedIFCConfig());
+            Assert.All(files.Take(3), file => Assert.Equal("Steel", file.IFCConfiguration));
+            Assert.Equal("Drawings", files[3].IFCConfiguration);
+            InvocationRecord sent = Assert.Single(UploadHarness.Window.Calls);
+            Assert.Equal("UpdateAngularWebFiles", sent.Method.Name);
+            Assert.Equal(3, ((List<PluginWeb_File>)sent.Arguments[0]).Count);
+        }
+    }
+}
