@@ -24,6 +24,7 @@ namespace Garmeza.Tests
         protected override IWebViewHost2 CreateClientTarget() => Window;
         protected override void OnCloseConfirmed() { }
         protected override void OnSessionClosing() { }
+        internal bool CheckFiles(List<PluginWeb_File> files) => CheckFilesAreValid(files);
 
         internal static UploadHarness Create()
         {
@@ -97,7 +98,9 @@ namespace Garmeza.Tests
         public ComponentRegistry GetSessionHost() => null;
         public IProjectContext GetSessionModel() => null;
         public EnvironmentConfig GetSessionOptions() => new EnvironmentConfig(Calbedex.Plugins.Core.RPC.Environment.Local);
-        public ModelWrapper GetSessionStatus() => null;
+        public readonly ExportJob Project = new ExportJob(new ProjectGroup { Id = 7, Name = "Tower", Revision = 42 });
+        public List<PluginFeature> Permitted = new List<PluginFeature> { PluginFeature.Upload };
+        public ModelWrapper GetSessionStatus() => new ModelWrapper(Project);
         public void AddModelChangedHandler(EventHandler<ModelChangedEventArgs> handler) { }
         public void RemoveModelChangedHandler(EventHandler<ModelChangedEventArgs> handler) { }
         public void AddViewChangedHandler(EventHandler<EventArgs> handler) { }
@@ -113,11 +116,12 @@ namespace Garmeza.Tests
         public bool IsAuthenticated() => true;
         public bool HasSession() => true;
         public bool HasMfaAuthentication() => false;
-        public bool TryRequireAccess(PluginFeature feature, bool showMessage) => true;
+        public bool TryRequireAccess(PluginFeature feature, bool showMessage) => Permitted.Contains(feature);
         public string GetUserFullName() => "Test User";
         public string GetUserEmail() => "user@localhost";
     }
 
+    [Collection("Upload plug-in")]
     public class UploadCommandTests
     {
         [Fact]
@@ -142,6 +146,73 @@ namespace Garmeza.Tests
             InvocationRecord sent = Assert.Single(UploadHarness.Window.Calls);
             Assert.Equal("UpdateAngularWebFiles", sent.Method.Name);
             Assert.Equal(3, ((List<PluginWeb_File>)sent.Arguments[0]).Count);
+        }
+
+        [Fact]
+        public void BuildingPageCommitMakesTheChosenBuildingTheScopeOfTheUpload()
+        {
+            UploadHarness plugin = UploadHarness.Create();
+            ImportOptions page = new BuildingSelectionStep(plugin, plugin.GetUploadState2()).BuildPageDefinition();
+            BuildingSelectorCommands commands = Assert.Single(page.GetItems().OfType<BuildingSelectorCommands>());
+
+            Assert.True(commands.CanCommit(new PluginWeb_BuildingCommitData { Building = new PluginWeb_Building { BuildingId = 5, Name = "North wing" } }));
+
+            QueryOptions query = plugin.GetUploadState2().Query;
+            Assert.Equal(42L, query.Take);
+            Assert.Equal(5L, query.Skip);
+            Assert.Equal("North wing", plugin.GetUploadState2().GetActiveBuildingName());
+            Assert.False(commands.CanCommit(new PluginWeb_BuildingCommitData()));
+        }
+
+        [Fact]
+        public void FileCheckRejectsFilesWithoutNameOrIfcConfigurationAndTellsThePage()
+        {
+            UploadHarness plugin = UploadHarness.Create();
+            List<PluginWeb_File> files = new List<PluginWeb_File>
+            {
+                new PluginWeb_File { NativeFileGuid = "a", FileName = "plan.ifc", FileAssetType = ViewKind.IFC, IFCConfiguration = "Steel" },
+                new PluginWeb_File { NativeFileGuid = "b", FileName = "", FileAssetType = ViewKind.Drawing },
+                new PluginWeb_File { NativeFileGuid = "c", FileName = "model.ifc", FileAssetType = ViewKind.IFC }
+            };
+
+            Assert.False(plugin.CheckFiles(files));
+            Assert.False(plugin.CheckFiles(new List<PluginWeb_File>()));
+
+            List<PluginWeb_ExportResult> sent = UploadHarness.Window.Calls.Select(call => (PluginWeb_ExportResult)call.Arguments[0]).ToList();
+            Assert.All(sent, result => Assert.Equal(ExportStatus.FAILED, result.Status));
+            Assert.Equal(new[] { "b", "c", "", "" }, sent.Select(result => result.FileID ?? ""));
+            Assert.Equal(MessageCatalog.NoFilesSelected.GetText(), sent[3].Message);
+        }
+    }
+
+    [Collection("Upload plug-in")]
+    public class SessionCommandsTests
+    {
+        [Fact]
+        public void SessionCommandsAnswerFromTheOpenSessionAndFallBackWithoutOne()
+        {
+            SignedInSession session = new SignedInSession();
+            List<ServiceCommands> registered = new List<ServiceCommands>();
+            UploadHarness.Create().CollectServices(ref registered);
+            Calbedex.Plugins.Core.RPC.Commands.SessionCommands commands = registered.OfType<Calbedex.Plugins.Core.RPC.Commands.SessionCommands>().First();
+            Assert.Equal("session", commands.CommandsNamespace);
+
+            PluginProvider.SetProvider(() => session);
+            try
+            {
+                Assert.True(commands.IsLoggedIn());
+                Assert.Equal("Tower", commands.GetProjectName());
+                Assert.Equal("user@localhost", commands.GetUserEmail());
+                Assert.True(commands.IsModulePermittedForProject("Upload"));
+                Assert.False(commands.IsModulePermittedForProject("Comments"));
+            }
+            finally
+            {
+                PluginProvider.SetProvider(null);
+            }
+
+            Assert.False(commands.IsLoggedIn());
+            Assert.Equal(string.Empty, commands.GetProjectName());
         }
     }
 }
