@@ -215,4 +215,61 @@ namespace Garmeza.Tests
             Assert.Equal(string.Empty, commands.GetProjectName());
         }
     }
+
+    public class LicenceTests
+    {
+        [Fact]
+        public void ProjectLicenceNeedsANameAndTheRightToUploadAndALockedOneNeedsMfa()
+        {
+            HandleCache cache = new HandleCache(new SignedInSession());
+            ExportJob project = new ExportJob(new ProjectGroup { Name = "Tower", Revision = 42, Items = new List<Flag> { Flag.Upload } });
+            Assert.True(cache.ValidateProjectLicense(project));
+
+            project.Outputs = new List<PluginFeature> { PluginFeature.Comments };
+            OperationResult readOnly = HandleCache.SetValidateMessageForLicense(new SignedInSession(), project);
+            Assert.Equal(OperationStatus.Invalid, readOnly.GetStatus());
+            Assert.Contains("Tower", readOnly.GetValidation().Errors.Single().ErrorMessage);
+
+            ExportJob unnamed = new ExportJob(new ProjectGroup { Name = "", Revision = 42, Items = new List<Flag>() });
+            Assert.False(cache.ValidateProjectLicense(unnamed));
+
+            ExportJob locked = new ExportJob(new ProjectGroup { Name = "Tower", Revision = 42, Items = new List<Flag> { Flag.Upload } });
+            locked.SetIsLocked(true);
+            Assert.Equal(OperationStatus.Cancelled, HandleCache.SetValidateMessageForLicense(new SignedInSession(), locked).GetStatus());
+            Assert.False(cache.ValidateProjectLicense(null));
+        }
+    }
+
+    public class MapperTests
+    {
+        [Fact]
+        public void BuildingMapsToTheBuildingModelAndTheModelSettingsToThe3dUpload()
+        {
+            TimeRange building = ViewBuildingMapper.ToBuildingModel(new BuildingApiClient.ViewBuilding { BuildingID = 5, BaseID = 9, Name = "North wing", CachePath = "cache/5", Tag = "A" });
+            Assert.Equal(5L, building.GetStartTime());
+            Assert.Equal(9L, building.GetEndTime());
+            Assert.Equal("North wing", building.Name);
+            Assert.Equal("cache/5", building.GetUnit());
+            Assert.Equal("A", building.GetCategory());
+
+            Dataset dataset = new Dataset { tib = "slot", tic = "model.ifc", tid = "ext-1" };
+            dataset.qod("selection");
+            dataset.qof("volume");
+            dataset.qoh(new byte[] { 1, 2 });
+            DisplayOptions2 settings = new DisplayOptions2 { Target = dataset };
+            settings.SetLeft(120);
+            settings.SetTop(4);
+            settings.SetDepth(150);
+
+            BuildingApiClient.BuildingModel3dUpload upload = BuildingModelUploadMapper.ToBuildingModelUpload(settings);
+
+            Assert.Equal(120, upload.PolygonCount);
+            Assert.Equal(4, upload.RoomCount);
+            Assert.Equal(150, upload.GrossPolygonCount);
+            Assert.Equal(new[] { "slot", "model.ifc", "ext-1", "selection", "volume" },
+                new[] { upload.UploadInfo.UploadSlotGuid, upload.UploadInfo.FileName, upload.UploadInfo.FileExternalId, upload.UploadInfo.GeometrySelection, upload.UploadInfo.BoundingVolume });
+            Assert.Equal(new byte[] { 1, 2 }, upload.UploadInfo.DbeData);
+            Assert.Null(BuildingModelUploadMapper.ToBuildingModelUpload(new DisplayOptions2()).UploadInfo);
+        }
+    }
 }
