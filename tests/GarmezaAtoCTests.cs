@@ -183,6 +183,34 @@ namespace Garmeza.Tests
             Assert.Equal(new[] { "b", "c", "", "" }, sent.Select(result => result.FileID ?? ""));
             Assert.Equal(MessageCatalog.NoFilesSelected.GetText(), sent[3].Message);
         }
+        [Fact]
+        public void LevelCreationPageFlagsTheChosenNewLevelsOfTheSelectedFilesAndRevertsThem()
+        {
+            UploadHarness plugin = UploadHarness.Create();
+            EntryCopy ground = Level("l1", "Ground floor", "f1");
+            EntryCopy roof = Level("l2", "Roof", "f2");
+            ModelPropertyHandler handler = new ModelPropertyHandler();
+            handler.SetItems(new List<EntryCopy> { ground, roof });
+            plugin.GetUploadState2().SaveHandlers(plugin, new List<FilePropertyHandler> { handler });
+            ImportOptions page = new ILevelCreationService(plugin, new List<string> { "f1" }).GetStructure();
+            LevelCreationServiceCommands commands = Assert.Single(page.GetItems().OfType<LevelCreationServiceCommands>());
+
+            Assert.False(commands.CanCommit(new List<PluginWeb_LevelCreation> { new PluginWeb_LevelCreation { Guid = "l2" } }));
+            Assert.True(commands.CanCommit(new List<PluginWeb_LevelCreation> { new PluginWeb_LevelCreation { Guid = "l1" } }));
+            commands.Commit(new List<PluginWeb_LevelCreation> { new PluginWeb_LevelCreation { Guid = "l1", IsChosenForExport = true }, new PluginWeb_LevelCreation { Guid = "l2", IsChosenForExport = true } });
+
+            Assert.True(ground.IsFlagged());
+            Assert.False(roof.IsFlagged());
+            Assert.Equal("UpdateAngularWebFiles", Assert.Single(UploadHarness.Window.Calls).Method.Name);
+            Assert.True(commands.RevertLevelCreationToLastUploadedState());
+            Assert.False(ground.IsFlagged());
+        }
+
+        private static EntryCopy Level(string guid, string name, string sourceFile)
+        {
+            PluginData2 level = new PluginData2 { Guid = guid, Name = name, Tags = new List<string> { sourceFile } };
+            return new EntryCopy(level);
+        }
     }
 
     [Collection("Upload plug-in")]
