@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Plugins.Core.Shared.Services;
 using Calbedex.Plugins.Core.Upload.RPC.ClientServices;
 using Calbedex.Plugins.Core.Upload.RPC.Commands;
@@ -204,6 +205,35 @@ namespace Garmeza.Tests
             Assert.Equal("UpdateAngularWebFiles", Assert.Single(UploadHarness.Window.Calls).Method.Name);
             Assert.True(commands.RevertLevelCreationToLastUploadedState());
             Assert.False(ground.IsFlagged());
+        }
+
+        [Fact]
+        public void DisciplinePageOffersTheDrawingsAndTheModelsKeysAndReadsTheSavedSelection()
+        {
+            UploadHarness plugin = UploadHarness.Create();
+            plugin.GetUploadState2().Files.AddRange(new[]
+            {
+                new PluginWeb_File { NativeFileGuid = "d", FileAssetType = ViewKind.Drawing },
+                new PluginWeb_File { NativeFileGuid = "v", FileAssetType = ViewKind.View },
+                new PluginWeb_File { NativeFileGuid = "m", FileAssetType = ViewKind.Model }
+            });
+            ImportOptions page = new UploadDataProvider(plugin).GetStructure();
+            DisciplineMappingServiceCommands commands = Assert.Single(page.GetItems().OfType<DisciplineMappingServiceCommands>());
+
+            Assert.Equal(new[] { "d", "v" }, commands.GetMappingFiles().Select(file => file.NativeFileGuid));
+            List<KeyValueRpc_IdString> targets = commands.GetTargetProperties();
+            Assert.Equal(-1L, (long)targets[0].Key);
+            Assert.Equal(-1000L, (long)targets[1].Key);
+            Assert.Equal(-1001L, (long)targets[2].Key);
+            Assert.Contains("ModelName", targets.Select(target => target.Value));
+
+            plugin.GetUploadState2().UploadSettings.SetExportDiscipline(new PluginWeb_DisciplineSelection { Discipline = "Structure", ConstantSubDiscipline = true, ConstantValueSubDiscipline = "Steel" });
+            List<KeyValueRpc_IdString> saved = commands.GetSavedMappings();
+            Assert.Equal(new[] { (long)PropertiesConfig_Discipline.fixedDefinitionId, (long)DisciplinePropertyProvider.PropertyId }, saved.Select(entry => (long)entry.Key));
+            Assert.Equal("Structure", saved[0].Value);
+            Assert.Equal(targets[0].Value, saved[1].Value);
+            KeyValueRpc_IdString constant = Assert.Single(commands.GetSavedUserInputMappings());
+            Assert.Equal("Steel", constant.Value);
         }
 
         private static EntryCopy Level(string guid, string name, string sourceFile)
