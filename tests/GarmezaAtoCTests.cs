@@ -236,6 +236,26 @@ namespace Garmeza.Tests
             Assert.Equal("Steel", constant.Value);
         }
 
+        [Fact]
+        public void PropertyMappingPageOffersTheBoxNamePropertiesAndTheModelsKeysUnlessTheProjectIsLocked()
+        {
+            UploadHarness plugin = UploadHarness.Create();
+            ExportJob project = ((SignedInSession)plugin.GetSessionView()).Project;
+            ImportOptions page = new PropertyUploadHandler(plugin).GetStructure();
+            PropertyMappingServiceCommands commands = Assert.Single(page.GetItems().OfType<PropertyMappingServiceCommands>());
+
+            Assert.Equal(new[] { -987L }, commands.GetSourceProperties().Select(entry => (long)entry.Key));
+            project.SetOverwriteExisting(true);
+            Assert.Equal(new[] { -991L, -987L }, commands.GetSourceProperties().Select(entry => (long)entry.Key));
+
+            List<long> targets = commands.GetTargetProperties().Select(entry => (long)entry.Key).ToList();
+            List<long> defaults = PropertyConverter.DefaultKeyValues().Select(entry => (long)entry.Key).ToList();
+            Assert.Equal(defaults, targets.Take(defaults.Count));
+            Assert.Equal(-1000L, targets[defaults.Count]);
+            project.SetIsLocked(true);
+            Assert.Equal(defaults, commands.GetTargetProperties().Select(entry => (long)entry.Key));
+        }
+
         private static EntryCopy Level(string guid, string name, string sourceFile)
         {
             PluginData2 level = new PluginData2 { Guid = guid, Name = name, Tags = new List<string> { sourceFile } };
