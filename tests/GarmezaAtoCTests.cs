@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using System.Xml.Linq;
 using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Plugins.Core.Shared.Services;
 using Calbedex.Plugins.Core.Upload.RPC.ClientServices;
@@ -16,31 +17,31 @@ namespace Garmeza.Tests
     /// An upload plug-in as ComponentHostBase.Create makes it, over a signed-in session and a web window that records what
     /// the plug-in sends to its page (the client services' calls).
     /// </summary>
-    internal sealed class UploadHarness : UploadPluginBase
+    internal sealed class AtoCUploadPlugin : UploadPluginBase
     {
-        internal static readonly RecordingWindow Window = new RecordingWindow();
+        internal static readonly AtoCRecordingWindow Window = new AtoCRecordingWindow();
 
-        public UploadHarness(IPluginDataProvider provider) : base(provider) { }
+        public AtoCUploadPlugin(IPluginDataProvider provider) : base(provider) { }
 
         protected override IWebViewHost2 CreateClientTarget() => Window;
         protected override void OnCloseConfirmed() { }
         protected override void OnSessionClosing() { }
         internal bool CheckFiles(List<PluginWeb_File> files) => CheckFilesAreValid(files);
 
-        internal static UploadHarness Create()
+        internal static AtoCUploadPlugin Create()
         {
             if (SynchronizationContext.Current == null)
                 SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
             ThreadingHelper.CaptureContext();
             Window.Calls.Clear();
-            RecordingHost host = new RecordingHost();
+            AtoCRecordingHost host = new AtoCRecordingHost();
             App.TeklaModelDataProvider provider = new App.TeklaModelDataProvider(new Tekla.Structures.Model.Model());
-            return ComponentHostBase.Create<UploadHarness>(host, new SignedInSession(), new object[] { provider });
+            return ComponentHostBase.Create<AtoCUploadPlugin>(host, new AtoCSignedInSession(), new object[] { provider });
         }
     }
 
     /// <summary>The program's web host (PluginRegistry) without its WPF windows: it registers and finds the pages.</summary>
-    internal sealed class RecordingHost : IWebViewHost
+    internal sealed class AtoCRecordingHost : IWebViewHost
     {
         private readonly Dictionary<string, IWebViewHost2> plugins = new Dictionary<string, IWebViewHost2>();
         public readonly List<IWebViewHost2> Launched = new List<IWebViewHost2>();
@@ -66,7 +67,7 @@ namespace Garmeza.Tests
     }
 
     /// <summary>A web window that records the client-service calls sent to its page.</summary>
-    internal sealed class RecordingWindow : IWebViewHost2
+    internal sealed class AtoCRecordingWindow : IWebViewHost2
     {
         public readonly List<InvocationRecord> Calls = new List<InvocationRecord>();
         public readonly List<ServiceCommands> Commands = new List<ServiceCommands>();
@@ -94,7 +95,7 @@ namespace Garmeza.Tests
         public void Dispose() { }
     }
 
-    internal sealed class SignedInSession : IUploadSessionView
+    internal sealed class AtoCSignedInSession : IUploadSessionView
     {
         public ComponentRegistry GetSessionHost() => null;
         public IProjectContext GetSessionModel() => null;
@@ -122,13 +123,13 @@ namespace Garmeza.Tests
         public string GetUserEmail() => "user@localhost";
     }
 
-    [Collection("Upload plug-in")]
-    public class UploadCommandTests
+    [Collection("AtoC upload plug-in")]
+    public class AtoCUploadPageTests
     {
         [Fact]
         public void IfcConfigurationPageOffersTheFilesConfigurationsAndCommitsTheChoiceToEveryIfcFile()
         {
-            UploadHarness plugin = UploadHarness.Create();
+            AtoCUploadPlugin plugin = AtoCUploadPlugin.Create();
             List<PluginWeb_File> files = plugin.GetUploadState2().Files;
             files.Add(new PluginWeb_File { FileAssetType = ViewKind.IFC, IFCConfiguration = "Steel" });
             files.Add(new PluginWeb_File { FileAssetType = ViewKind.IFC, IFCConfiguration = "concrete" });
@@ -144,7 +145,7 @@ namespace Garmeza.Tests
             Assert.Equal("Steel", commands.GetCurrentlySelectedIFCConfig());
             Assert.All(files.Take(3), file => Assert.Equal("Steel", file.IFCConfiguration));
             Assert.Equal("Drawings", files[3].IFCConfiguration);
-            InvocationRecord sent = Assert.Single(UploadHarness.Window.Calls);
+            InvocationRecord sent = Assert.Single(AtoCUploadPlugin.Window.Calls);
             Assert.Equal("UpdateAngularWebFiles", sent.Method.Name);
             Assert.Equal(3, ((List<PluginWeb_File>)sent.Arguments[0]).Count);
         }
@@ -152,7 +153,7 @@ namespace Garmeza.Tests
         [Fact]
         public void BuildingPageCommitMakesTheChosenBuildingTheScopeOfTheUpload()
         {
-            UploadHarness plugin = UploadHarness.Create();
+            AtoCUploadPlugin plugin = AtoCUploadPlugin.Create();
             ImportOptions page = new BuildingSelectionStep(plugin, plugin.GetUploadState2()).BuildPageDefinition();
             BuildingSelectorCommands commands = Assert.Single(page.GetItems().OfType<BuildingSelectorCommands>());
 
@@ -168,7 +169,7 @@ namespace Garmeza.Tests
         [Fact]
         public void FileCheckRejectsFilesWithoutNameOrIfcConfigurationAndTellsThePage()
         {
-            UploadHarness plugin = UploadHarness.Create();
+            AtoCUploadPlugin plugin = AtoCUploadPlugin.Create();
             List<PluginWeb_File> files = new List<PluginWeb_File>
             {
                 new PluginWeb_File { NativeFileGuid = "a", FileName = "plan.ifc", FileAssetType = ViewKind.IFC, IFCConfiguration = "Steel" },
@@ -179,7 +180,7 @@ namespace Garmeza.Tests
             Assert.False(plugin.CheckFiles(files));
             Assert.False(plugin.CheckFiles(new List<PluginWeb_File>()));
 
-            List<PluginWeb_ExportResult> sent = UploadHarness.Window.Calls.Select(call => (PluginWeb_ExportResult)call.Arguments[0]).ToList();
+            List<PluginWeb_ExportResult> sent = AtoCUploadPlugin.Window.Calls.Select(call => (PluginWeb_ExportResult)call.Arguments[0]).ToList();
             Assert.All(sent, result => Assert.Equal(ExportStatus.FAILED, result.Status));
             Assert.Equal(new[] { "b", "c", "", "" }, sent.Select(result => result.FileID ?? ""));
             Assert.Equal(MessageCatalog.NoFilesSelected.GetText(), sent[3].Message);
@@ -187,7 +188,7 @@ namespace Garmeza.Tests
         [Fact]
         public void LevelCreationPageFlagsTheChosenNewLevelsOfTheSelectedFilesAndRevertsThem()
         {
-            UploadHarness plugin = UploadHarness.Create();
+            AtoCUploadPlugin plugin = AtoCUploadPlugin.Create();
             EntryCopy ground = Level("l1", "Ground floor", "f1");
             EntryCopy roof = Level("l2", "Roof", "f2");
             ModelPropertyHandler handler = new ModelPropertyHandler();
@@ -202,7 +203,7 @@ namespace Garmeza.Tests
 
             Assert.True(ground.IsFlagged());
             Assert.False(roof.IsFlagged());
-            Assert.Equal("UpdateAngularWebFiles", Assert.Single(UploadHarness.Window.Calls).Method.Name);
+            Assert.Equal("UpdateAngularWebFiles", Assert.Single(AtoCUploadPlugin.Window.Calls).Method.Name);
             Assert.True(commands.RevertLevelCreationToLastUploadedState());
             Assert.False(ground.IsFlagged());
         }
@@ -210,7 +211,7 @@ namespace Garmeza.Tests
         [Fact]
         public void DisciplinePageOffersTheDrawingsAndTheModelsKeysAndReadsTheSavedSelection()
         {
-            UploadHarness plugin = UploadHarness.Create();
+            AtoCUploadPlugin plugin = AtoCUploadPlugin.Create();
             plugin.GetUploadState2().Files.AddRange(new[]
             {
                 new PluginWeb_File { NativeFileGuid = "d", FileAssetType = ViewKind.Drawing },
@@ -239,8 +240,8 @@ namespace Garmeza.Tests
         [Fact]
         public void PropertyMappingPageOffersTheBoxNamePropertiesAndTheModelsKeysUnlessTheProjectIsLocked()
         {
-            UploadHarness plugin = UploadHarness.Create();
-            ExportJob project = ((SignedInSession)plugin.GetSessionView()).Project;
+            AtoCUploadPlugin plugin = AtoCUploadPlugin.Create();
+            ExportJob project = ((AtoCSignedInSession)plugin.GetSessionView()).Project;
             ImportOptions page = new PropertyUploadHandler(plugin).GetStructure();
             PropertyMappingServiceCommands commands = Assert.Single(page.GetItems().OfType<PropertyMappingServiceCommands>());
 
@@ -263,15 +264,15 @@ namespace Garmeza.Tests
         }
     }
 
-    [Collection("Upload plug-in")]
-    public class SessionCommandsTests
+    [Collection("AtoC upload plug-in")]
+    public class AtoCSessionCommandsTests
     {
         [Fact]
         public void SessionCommandsAnswerFromTheOpenSessionAndFallBackWithoutOne()
         {
-            SignedInSession session = new SignedInSession();
+            AtoCSignedInSession session = new AtoCSignedInSession();
             List<ServiceCommands> registered = new List<ServiceCommands>();
-            UploadHarness.Create().CollectServices(ref registered);
+            AtoCUploadPlugin.Create().CollectServices(ref registered);
             Calbedex.Plugins.Core.RPC.Commands.SessionCommands commands = registered.OfType<Calbedex.Plugins.Core.RPC.Commands.SessionCommands>().First();
             Assert.Equal("session", commands.CommandsNamespace);
 
@@ -294,17 +295,17 @@ namespace Garmeza.Tests
         }
     }
 
-    public class LicenceTests
+    public class AtoCLicenceTests
     {
         [Fact]
         public void ProjectLicenceNeedsANameAndTheRightToUploadAndALockedOneNeedsMfa()
         {
-            HandleCache cache = new HandleCache(new SignedInSession());
+            HandleCache cache = new HandleCache(new AtoCSignedInSession());
             ExportJob project = new ExportJob(new ProjectGroup { Name = "Tower", Revision = 42, Items = new List<Flag> { Flag.Upload } });
             Assert.True(cache.ValidateProjectLicense(project));
 
             project.Outputs = new List<PluginFeature> { PluginFeature.Comments };
-            OperationResult readOnly = HandleCache.SetValidateMessageForLicense(new SignedInSession(), project);
+            OperationResult readOnly = HandleCache.SetValidateMessageForLicense(new AtoCSignedInSession(), project);
             Assert.Equal(OperationStatus.Invalid, readOnly.GetStatus());
             Assert.Contains("Tower", readOnly.GetValidation().Errors.Single().ErrorMessage);
 
@@ -313,12 +314,12 @@ namespace Garmeza.Tests
 
             ExportJob locked = new ExportJob(new ProjectGroup { Name = "Tower", Revision = 42, Items = new List<Flag> { Flag.Upload } });
             locked.SetIsLocked(true);
-            Assert.Equal(OperationStatus.Cancelled, HandleCache.SetValidateMessageForLicense(new SignedInSession(), locked).GetStatus());
+            Assert.Equal(OperationStatus.Cancelled, HandleCache.SetValidateMessageForLicense(new AtoCSignedInSession(), locked).GetStatus());
             Assert.False(cache.ValidateProjectLicense(null));
         }
     }
 
-    public class MapperTests
+    public class AtoCMapperTests
     {
         [Fact]
         public void BuildingMapsToTheBuildingModelAndTheModelSettingsToThe3dUpload()
@@ -348,6 +349,40 @@ namespace Garmeza.Tests
                 new[] { upload.UploadInfo.UploadSlotGuid, upload.UploadInfo.FileName, upload.UploadInfo.FileExternalId, upload.UploadInfo.GeometrySelection, upload.UploadInfo.BoundingVolume });
             Assert.Equal(new byte[] { 1, 2 }, upload.UploadInfo.DbeData);
             Assert.Null(BuildingModelUploadMapper.ToBuildingModelUpload(new DisplayOptions2()).UploadInfo);
+        }
+    }
+
+    public class AtoCDrawingReaderTests
+    {
+        [Fact]
+        public void DvgDrawingIsReadWithItsLayersAndTheLabelsOnThem()
+        {
+            XElement label = new XElement(ResourceStrings.LookupString(-337310865),
+                new XAttribute(ResourceStrings.LookupString(-337312019), "Door 12"),
+                new XAttribute(ResourceStrings.LookupString(-337302555), "1 2 0"),
+                new XAttribute(ResourceStrings.LookupString(-337302567), "3 4 0"),
+                new XAttribute(ResourceStrings.LookupString(-337332568), "1.5 2.5"),
+                new XAttribute(ResourceStrings.LookupString(-337312032), "0.5"),
+                new XAttribute(ResourceStrings.LookupString(-337311904), "Center"));
+            XElement layer = new XElement(ResourceStrings.LookupString(-337310253),
+                new XAttribute(ResourceStrings.LookupString(-337370042), "Notes"),
+                new XAttribute(ResourceStrings.LookupString(-337310265), "true"),
+                label);
+            XElement drawing = new XElement("drawing", new XAttribute(ResourceStrings.LookupString(-337310244), "dvg"), layer, new XElement(label), new XElement("unknown"));
+            DrawingLoader.DrawingDocument document = new DrawingLoader.DrawingDocument();
+
+            DrawingLoader.LoadFromXml(drawing, ref document, null);
+
+            DrawingLoader.Layer notes = Assert.Single(document.Layers);
+            Assert.Equal("Notes", notes.Name);
+            Assert.True(notes.IsOn);
+            Assert.Equal(2, document.Entities.Count);
+            LabelAnnotation read = Assert.IsType<LabelAnnotation>(document.Entities[0]);
+            Assert.Equal("Door 12", read.label);
+            Assert.Equal(LabelAnnotation.Alignment.Center, read.textAlignment);
+            Assert.Equal(0.5, read.scale);
+            Assert.Equal(3.0, read.endPoint.X);
+            Assert.Equal(2.5, read.anchor.Y);
         }
     }
 }
