@@ -34,21 +34,29 @@ namespace Calbedex.Plugins.Tekla.Comments
             {
                 return;
             }
-            Model teklaModel = plugin.GetModel();
-            ArrayList objects = new ArrayList();
-            foreach (BoxCommentLocationModelComponent component in model.SelectedElements ?? new List<BoxCommentLocationModelComponent>())
+            // the model view shows the comment's location: its camera and clip planes, its peeled objects see-through, its objects selected
+            plugin.GetContext2().Show(new ModelChangeArgs<Identifier>
+            {
+                label = model.Guid,
+                owner = model.BuildCameraModel(),
+                removedItems = ToIdentifiers(model.SelectedElements),
+                addedItems = ToIdentifiers(model.PeelingElements),
+                clippingPlanes = model.ClippingPlanes
+            });
+        }
+
+        private static List<Identifier> ToIdentifiers(List<BoxCommentLocationModelComponent> components)
+        {
+            List<Identifier> identifiers = new List<Identifier>();
+            foreach (BoxCommentLocationModelComponent component in components ?? new List<BoxCommentLocationModelComponent>())
             {
                 if (string.IsNullOrEmpty(component?.IfcGuid))
                 {
                     continue;
                 }
-                ModelObject modelObject = teklaModel.SelectModelObject(new Identifier(ShortGuid.FromShortString(component.IfcGuid)));
-                if (modelObject != null)
-                {
-                    objects.Add(modelObject);
-                }
+                identifiers.Add(new Identifier(ShortGuid.FromShortString(component.IfcGuid)));
             }
-            new global::Tekla.Structures.Model.UI.ModelObjectSelector().Select(objects);
+            return identifiers;
         }
 
         public BoxCommentLocationModel GetModel()
