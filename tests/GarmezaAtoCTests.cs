@@ -98,7 +98,8 @@ namespace Garmeza.Tests
     internal sealed class AtoCSignedInSession : IUploadSessionView
     {
         public ComponentRegistry GetSessionHost() => null;
-        public IProjectContext GetSessionModel() => null;
+        public readonly AtoCWebApi WebApi = new AtoCWebApi();
+        public IProjectContext GetSessionModel() => WebApi;
         public EnvironmentConfig GetSessionOptions() => new EnvironmentConfig(Calbedex.Plugins.Core.RPC.Environment.Local);
         public readonly ExportJob Project = new ExportJob(new ProjectGroup { Id = 7, Name = "Tower", Revision = 42 });
         public List<PluginFeature> Permitted = new List<PluginFeature> { PluginFeature.Upload };
@@ -121,6 +122,49 @@ namespace Garmeza.Tests
         public bool TryRequireAccess(PluginFeature feature, bool showMessage) => Permitted.Contains(feature);
         public string GetUserFullName() => "Test User";
         public string GetUserEmail() => "user@localhost";
+    }
+
+    /// <summary>The Calbedex web service of the session, answering from lists the test fills.</summary>
+    internal sealed class AtoCWebApi : IPluginWebApi, IProjectContext
+    {
+        public readonly List<TimeRange> Buildings = new List<TimeRange>();
+        public readonly List<DrawingStyle> Levels = new List<DrawingStyle>();
+        public readonly List<long> AskedProjects = new List<long>();
+
+        public List<TimeRange> GetProjectUsers(long projectId)
+        {
+            AskedProjects.Add(projectId);
+            return Buildings;
+        }
+
+        public ModelCollections GetProjectDetails(long projectId, string value)
+        {
+            AskedProjects.Add(projectId);
+            ModelCollections details = new ModelCollections();
+            details.SetItems(Levels);
+            return details;
+        }
+
+        public IPluginWebApi ProgramLink() => this;
+        public IPluginWebApi CreateProgramLink(CadProgram program, string version) => this;
+        public IProjectRepository SessionEvent() => throw new NotSupportedException();
+        public IProjectStore ProjectStore() => throw new NotSupportedException();
+        public IPluginHost Credentials() => throw new NotSupportedException();
+        public List<string> GetRowValues(long projectId, RowIndex row) => throw new NotSupportedException();
+        public ViewSettings GetProjectSummary(long projectId, long? id) => throw new NotSupportedException();
+        public List<ProjectGroup> GetAllProjects() => throw new NotSupportedException();
+        public void DeleteProject(string id) => throw new NotSupportedException();
+        public void RegisterUpload(string name, long projectId, string value, CaptureType captureType, DateTime date, Bounds3D bounds) => throw new NotSupportedException();
+        public FileRecord GetFileRecord(long projectId, string id) => throw new NotSupportedException();
+        public List<FileRecord> GetFileRecords(long projectId) => throw new NotSupportedException();
+        public List<TimeRange> GetProjectFiles(long projectId, string value) => throw new NotSupportedException();
+        public List<DrawingStyle> GetFilteredFiles(long projectId, List<ItemData> items) => throw new NotSupportedException();
+        public CommentBundle CreateFolder(string name, List<string> values, string value, long projectId, bool flag) => throw new NotSupportedException();
+        public DocumentRecord GetFolder(long projectId, string id) => throw new NotSupportedException();
+        public List<DocumentRecord> GetFolders(long projectId, string value) => throw new NotSupportedException();
+        public TimeInterval UpdateFolder(long projectId, ItemMetadata metadata, string value) => throw new NotSupportedException();
+        public TimeInterval UpdateFolderSettings(long projectId, DisplayOptions2 options) => throw new NotSupportedException();
+        public List<ModelReference> GetModelReferences(long projectId) => throw new NotSupportedException();
     }
 
     [Collection("AtoC upload plug-in")]
@@ -156,8 +200,17 @@ namespace Garmeza.Tests
             AtoCUploadPlugin plugin = AtoCUploadPlugin.Create();
             ImportOptions page = new BuildingSelectionStep(plugin, plugin.GetUploadState2()).BuildPageDefinition();
             BuildingSelectorCommands commands = Assert.Single(page.GetItems().OfType<BuildingSelectorCommands>());
+            TimeRange wing = new TimeRange { Name = "North wing" };
+            wing.SetStartTime(5);
+            wing.SetEndTime(9);
+            ((AtoCSignedInSession)plugin.GetSessionView()).WebApi.Buildings.Add(wing);
 
-            Assert.True(commands.CanCommit(new PluginWeb_BuildingCommitData { Building = new PluginWeb_Building { BuildingId = 5, Name = "North wing" } }));
+            PluginWeb_Building offered = Assert.Single(commands.Initialize());
+            Assert.Equal(42L, Assert.Single(((AtoCSignedInSession)plugin.GetSessionView()).WebApi.AskedProjects));
+            Assert.Equal(5L, (long)offered.BuildingId);
+            Assert.Equal(9L, (long)offered.BuildingBaseId);
+
+            Assert.True(commands.CanCommit(new PluginWeb_BuildingCommitData { Building = offered }));
 
             QueryOptions query = plugin.GetUploadState2().Query;
             Assert.Equal(42L, query.Take);
@@ -196,6 +249,14 @@ namespace Garmeza.Tests
             plugin.GetUploadState2().SaveHandlers(plugin, new List<FilePropertyHandler> { handler });
             ImportOptions page = new ILevelCreationService(plugin, new List<string> { "f1" }).GetStructure();
             LevelCreationServiceCommands commands = Assert.Single(page.GetItems().OfType<LevelCreationServiceCommands>());
+            plugin.GetUploadState2().Query = new QueryOptions { Take = 42 };
+            DrawingStyle existing = new DrawingStyle { Name = "Ground floor" };
+            existing.SetScale(12.0);
+            ((AtoCSignedInSession)plugin.GetSessionView()).WebApi.Levels.Add(existing);
+
+            PluginWeb_LevelCreation offered = Assert.Single(commands.Initialize());
+            Assert.Equal("Ground floor", offered.Name);
+            Assert.True(offered.IsExisting);
 
             Assert.False(commands.CanCommit(new List<PluginWeb_LevelCreation> { new PluginWeb_LevelCreation { Guid = "l2" } }));
             Assert.True(commands.CanCommit(new List<PluginWeb_LevelCreation> { new PluginWeb_LevelCreation { Guid = "l1" } }));
