@@ -318,6 +318,38 @@ namespace Garmeza.Tests
             Assert.Equal(defaults, commands.GetTargetProperties().Select(entry => (long)entry.Key));
         }
 
+        [Fact]
+        public void LevelMappingPageMapsTheModelLevelsToTheBuildingsLevelsAndRejectsUnknownOnes()
+        {
+            AtoCUploadPlugin plugin = AtoCUploadPlugin.Create();
+            plugin.GetUploadState2().Query = new QueryOptions { Take = 42 };
+            DrawingStyle first = new DrawingStyle { Name = "Level 1" };
+            first.SetScale(0.0);
+            first.SetDescription("x1");
+            ((AtoCSignedInSession)plugin.GetSessionView()).WebApi.Levels.Add(first);
+            ObjectCopy ground = new ObjectCopy(new PluginData2 { Guid = "a", Name = "Ground" });
+            ObjectCopy roof = new ObjectCopy(new PluginData2 { Guid = "b", Name = "Roof" });
+            ActiveViewProperty handler = new ActiveViewProperty();
+            handler.SetViewItems(new List<ObjectCopy> { ground, roof });
+            plugin.GetUploadState2().SaveHandlers(plugin, new List<FilePropertyHandler> { handler });
+            ImportOptions page = new LevelMappingSync(plugin, new List<string>()).GetStructure();
+            LevelMappingServiceCommands commands = Assert.Single(page.GetItems().OfType<LevelMappingServiceCommands>());
+
+            List<PluginWeb_LevelMapping> mappings = commands.Initialize();
+            Assert.Equal(new[] { "a", "b" }, mappings.Select(mapping => mapping.Guid));
+            Assert.All(mappings, mapping => Assert.True(mapping.IsEnabled));
+            mappings[0].CalbedexLevels.SelectedEntry = mappings[0].CalbedexLevels.Entries.Single(entry => entry.Id == "x1");
+            mappings[1].CalbedexLevels.SelectedEntry = LevelMappingSync.CreateNewLevelEntry();
+            Assert.True(commands.CanCommit(mappings));
+            commands.Commit(mappings);
+
+            Assert.Equal("x1", ground.GetTitle());
+            Assert.True(roof.GetIsReadOnly());
+            mappings[0].CalbedexLevels.SelectedEntry = new Calbedex.Plugins.Core.Client.Build.Models.PririLor.BoxPropertyDropdownEntry { Key = "k", Id = "gone", DisplayValue = "Removed level" };
+            Assert.False(commands.CanCommit(mappings));
+            Assert.Equal("SendMessage", AtoCUploadPlugin.Window.Calls.Last().Method.Name);
+        }
+
         private static EntryCopy Level(string guid, string name, string sourceFile)
         {
             PluginData2 level = new PluginData2 { Guid = guid, Name = name, Tags = new List<string> { sourceFile } };
