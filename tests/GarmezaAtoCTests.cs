@@ -125,8 +125,9 @@ namespace Garmeza.Tests
     }
 
     /// <summary>The Calbedex web service of the session, answering from lists the test fills.</summary>
-    internal sealed class AtoCWebApi : IPluginWebApi, IProjectContext
+    internal sealed class AtoCWebApi : IPluginWebApi, IProjectContext, IProjectStore
     {
+        public readonly List<Document> FmBuildings = new List<Document>();
         public readonly List<TimeRange> Buildings = new List<TimeRange>();
         public readonly List<DrawingStyle> Levels = new List<DrawingStyle>();
         public readonly List<long> AskedProjects = new List<long>();
@@ -148,7 +149,13 @@ namespace Garmeza.Tests
         public IPluginWebApi ProgramLink() => this;
         public IPluginWebApi CreateProgramLink(CadProgram program, string version) => this;
         public IProjectRepository SessionEvent() => throw new NotSupportedException();
-        public IProjectStore ProjectStore() => throw new NotSupportedException();
+        public IProjectStore ProjectStore() => this;
+        public List<Document> GetDocuments() => FmBuildings;
+        public void SetPageSize(int pageSize) => throw new NotSupportedException();
+        public bool Matches(SelectionCriteria criteria) => throw new NotSupportedException();
+        public SubmitState Submit(List<long> ids) => throw new NotSupportedException();
+        public List<ExportRecord> GetExportRecords(string path) => throw new NotSupportedException();
+        public ExportRecord GetExportRecord(string id) => throw new NotSupportedException();
         public IPluginHost Credentials() => throw new NotSupportedException();
         public List<string> GetRowValues(long projectId, RowIndex row) => throw new NotSupportedException();
         public ViewSettings GetProjectSummary(long projectId, long? id) => throw new NotSupportedException();
@@ -217,6 +224,35 @@ namespace Garmeza.Tests
             Assert.Equal(5L, query.Skip);
             Assert.Equal("North wing", plugin.GetUploadState2().GetActiveBuildingName());
             Assert.False(commands.CanCommit(new PluginWeb_BuildingCommitData()));
+        }
+
+        [Fact]
+        public void FacilityBuildingPageLinksEachFmBuildingToItsBimBuildingAndTakesOnlyALinkedOne()
+        {
+            AtoCUploadPlugin plugin = AtoCUploadPlugin.Create();
+            AtoCWebApi service = ((AtoCSignedInSession)plugin.GetSessionView()).WebApi;
+            Document hall = new Document { Name = "Hall" };
+            hall.SetPageCount(3);
+            hall.SetModifiedTicks(9);
+            service.FmBuildings.Add(hall);
+            TimeRange wing = new TimeRange { Name = "North wing" };
+            wing.SetStartTime(5);
+            wing.SetEndTime(9);
+            service.Buildings.Add(wing);
+            ImportOptions page = new FMBuildingSelector(plugin, plugin.GetUploadState2()).GetStructure();
+            BuildingSelectorFMCommands commands = Assert.Single(page.GetItems().OfType<BuildingSelectorFMCommands>());
+
+            PluginWeb_FMBuilding offered = Assert.Single(commands.Initialize());
+            Assert.Equal(3, offered.MasterId);
+            offered.BimBuildingBaseId = null;
+            PluginWeb_FMBuilding linked = commands.GetBuildingInBim(offered);
+            Assert.Equal(9L, (long)linked.BimBuildingBaseId.Value);
+            Assert.Equal(5L, (long)linked.BimBuilding.BuildingId);
+
+            Assert.False(commands.CanCommit(new PluginWeb_BuildingCommitData { Building = new PluginWeb_Building { BuildingId = 0 } }));
+            Assert.Null(plugin.GetUploadState2().Query);
+            Assert.True(commands.CanCommit(new PluginWeb_BuildingCommitData { Building = linked.BimBuilding }));
+            Assert.Equal(5L, plugin.GetUploadState2().Query.Skip);
         }
 
         [Fact]
