@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.IO;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Calbedex.Plugins.Core.Comments;
+using Calbedex.Plugins.Core.Comments.Models;
+using Calbedex.Plugins.Tekla.Upload;
+using Xunit;
+
+namespace Garmeza.Tests
+{
+    public class CommentCommandTests
+    {
+        // TeklaPlugin (the program's comments host) holds a WPF page and does not load under Mono: a bare host stands in.
+        private sealed class BareCommentsHost : CommentsPluginBase
+        {
+            protected override IWebViewHost2 CreateRouteTable(ref List<ServiceCommands> commands) => null;
+            protected override ICommentTarget CreateCommentService() => null;
+            protected override void OnCloseConfirmed() { }
+            protected override void OnSessionClosing() { }
+        }
+
+        private sealed class RecordingTarget : ICommentTarget
+        {
+            public bool Creatable;
+            public int CreateChecks;
+            public string File;
+            public BoxCommentLocationModel Selected;
+            public readonly BoxCommentLocationModel Location = new BoxCommentLocationModel { Guid = "location" };
+
+            public void SelectFile(string fileId) => File = fileId;
+            public void SelectModel(BoxCommentLocationModel model) => Selected = model;
+            public BoxCommentLocationModel GetModel() => Location;
+            public string GetScreenShot() => null;
+            public bool CanCreate()
+            {
+                CreateChecks++;
+                return Creatable;
+            }
+        }
+
+        [Fact]
+        public void PageCommandsReachTheCommentTargetAndAddNothingWhenItCannotCreate()
+        {
+            RecordingTarget target = new RecordingTarget();
+            CommentServiceCommands commands = new CommentServiceCommands(target, new BareCommentsHost());
+            BoxCommentLocationModel location = new BoxCommentLocationModel();
+
+            commands.BoxCommentAdd();
+            commands.SelectFile("drawing-7");
+            commands.SelectModel(location);
+
+            Assert.Equal(1, target.CreateChecks);
+            Assert.Equal("drawing-7", target.File);
+            Assert.Same(location, target.Selected);
+            Assert.Same(target.Location, commands.GetModel());
+            Assert.Equal("commentsCad", commands.CommandsNamespace);
+        }
+    }
+
+    public class PropertyDefinitionTests
+    {
+        [Fact]
+        public void PropertyRowsReadTheirTeklaDataType()
+        {
+            Assert.Equal(DataType.String, new UploadRecord2("NAME", "TEXT").Type);
+            Assert.Equal(DataType.Double, new UploadRecord2("WEIGHT", "float").Type);
+            Assert.Equal(DataType.Integer, new UploadRecord2("COUNT", "integer").Type);
+            Assert.Equal(DataType.None, new UploadRecord2("DATE", "date").Type);
+        }
+    }
+
+    public class ErrorReportClientTests
+    {
+        // The client takes an HttpClient; the test project does not reference System.Net.Http, so the client is made
+        // by reflection and talks to a local HttpListener.
+        private static ApiClient CreateClient(string baseUrl)
+        {
+            object http = Activator.CreateInstance(Type.GetType("System.Net.Http.HttpClient, System.Net.Http, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a", true));
+            return (ApiClient)Activator.CreateInstance(typeof(ApiClient), baseUrl, http);
+        }
+
+        private static string Serve(HttpStatusCode status, string answer, Func<ApiClient, ErrorReport> call, string path, out ErrorReport result, out string method, out string url)
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string prefix = "http://localhost:" + port + "/api/";
+            using (HttpListener listener = new HttpListener())
+            {
+                listener.Prefixes.Add(prefix);
+                listener.Start();
+                string body = null, seenMethod = null, seenUrl = null;
+                Task server = Task.Run(() =>
+                {
+                    HttpListenerContext context = listener.GetContext();
+                    seenMethod = context.Request.HttpMethod;
+                    seenUrl = context.Request.Url.AbsolutePath;
+                    using (StreamReader reader = new StreamReader(context.Request.InputStream))
+                    {
+                        body = reader.ReadToEnd();
+                    }
+                    byte[] bytes = Encoding.UTF8.GetBytes(answer);
+                    context.Response.StatusCode = (int)status;
+                    context.Response.ContentType = "application/json";
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    context.Response.Close();
+                });
+                try
+                {
+                    result = call(CreateClient(prefix.TrimEnd('/') + path));
+                }
+                finally
+                {
+                    server.Wait(5000);
+                    method = seenMethod;
+                    url = seenUrl;
+                }
+                return body;
+            }
+        }
+
+        [Fact]
+        public void ProcessRequestPostsTheReportAndReadsTheStoredOne()
+        {
+            string body = Serve(HttpStatusCode.OK, "{\"clientType\":\"Tekla\",\"reason\":\"stored\"}",
+                client => client.ProcessRequest(new ErrorReport { ClientType = "Tekla", Reason = "crash" }), "", out ErrorReport stored, out string method, out string url);
+
+            Assert.Equal("POST", method);
+            Assert.Equal("/api/ErrorReport", url);
+            Assert.Contains("\"reason\":\"crash\"", body);
+            Assert.Equal("stored", stored.Reason);
+        }
+
+        [Fact]
+        public void ProcessRequestFailsOnAnUnexpectedStatus()
+        {
+            ApiException error = Assert.Throws<ApiException>(() => Serve(HttpStatusCode.InternalServerError, "boom",
+                client => client.ProcessRequest(new ErrorReport { ClientType = "Tekla" }), "/", out ErrorReport stored, out string method, out string url));
+
+            Assert.Equal(500, error.GetStatusCode());
+            Assert.Equal("boom", error.GetResponseBody());
+        }
+    }
+
+    public class DtoGValidatorTests
+    {
+        [Fact]
+        public void PluginDataNeedsGuidAndNameWithoutControlCharacters()
+        {
+            PluginDataValidator validator = new PluginDataValidator();
+
+            Assert.True(validator.Validate(new Layer { Guid = "g1", Name = "Level 1" }).IsValid);
+            Assert.False(validator.Validate(new Layer { Guid = "", Name = "Level 1" }).IsValid);
+            Assert.False(validator.Validate(new Layer { Guid = "g1", Name = "" }).IsValid);
+            Assert.False(validator.Validate(new Layer { Guid = "g1", Name = "Level\u00071" }).IsValid);
+        }
+
+        [Fact]
+        public void BuildingNeedsNonNegativeIdsAndAName()
+        {
+            BuildingValidator validator = new BuildingValidator();
+
+            Assert.True(validator.Validate(new Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Building { BuildingId = 3, BuildingBaseId = 1, Name = "Tower" }).IsValid);
+            Assert.False(validator.Validate(new Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Building { BuildingId = -1, BuildingBaseId = 1, Name = "Tower" }).IsValid);
+            Assert.False(validator.Validate(new Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Building { BuildingId = 3, BuildingBaseId = 1, Name = "" }).IsValid);
+        }
+    }
+}
