@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Net;
 using System.IO;
@@ -16,7 +17,7 @@ namespace Garmeza.Tests
     public class CommentCommandTests
     {
         // TeklaPlugin (the program's comments host) holds a WPF page and does not load under Mono: a bare host stands in.
-        private sealed class BareCommentsHost : CommentsPluginBase
+        internal sealed class BareCommentsHost : CommentsPluginBase
         {
             protected override IWebViewHost2 CreateRouteTable(ref List<ServiceCommands> commands) => null;
             protected override ICommentTarget CreateCommentService() => null;
@@ -24,7 +25,7 @@ namespace Garmeza.Tests
             protected override void OnSessionClosing() { }
         }
 
-        private sealed class RecordingTarget : ICommentTarget
+        internal sealed class RecordingTarget : ICommentTarget
         {
             public bool Creatable;
             public int CreateChecks;
@@ -59,6 +60,65 @@ namespace Garmeza.Tests
             Assert.Same(location, target.Selected);
             Assert.Same(target.Location, commands.GetModel());
             Assert.Equal("commentsCad", commands.CommandsNamespace);
+        }
+    }
+
+    public class PageMessageTests
+    {
+        private sealed class EmptyForNull : IStringConverter<object>
+        {
+            public string ConvertToText(object value) => string.Empty;
+            public object ConvertNullToEmpty(object value) => value ?? string.Empty;
+        }
+
+        // What the web page posts ("id@Method@{key, value}") goes to the command class registered under its key,
+        // and what the command returns is sent back with the request's id.
+        private static List<string> Post(ServiceCommands commands, params string[] messages)
+        {
+            ConcurrentDictionary<string, CallDispatcher<ServiceCommands, object>> registered = new ConcurrentDictionary<string, CallDispatcher<ServiceCommands, object>>();
+            registered[commands.CommandsNamespace] = new CallDispatcher<ServiceCommands, object>(commands, new EmptyForNull());
+            BlockingCollection<string> queue = new BlockingCollection<string>();
+            List<string> sent = new List<string>();
+            CountdownEvent answered = new CountdownEvent(messages.Length);
+            using (CancellationTokenSource stop = new CancellationTokenSource())
+            {
+                MessageProcessor processor = new MessageProcessor(stop.Token, registered, queue, script =>
+                {
+                    lock (sent)
+                    {
+                        sent.Add(script);
+                    }
+                    answered.Signal();
+                }, (text, error) => { });
+                Thread thread = new Thread(processor.ProcessQueue) { IsBackground = true };
+                thread.Start();
+                foreach (string message in messages)
+                {
+                    queue.Add(message);
+                }
+                Assert.True(answered.Wait(5000));
+                stop.Cancel();
+            }
+            return sent;
+        }
+
+        [Fact]
+        public void PageCallsReachTheRegisteredCommandsAndTheirResultsComeBack()
+        {
+            CommentCommandTests.RecordingTarget target = new CommentCommandTests.RecordingTarget();
+            CommentServiceCommands commands = new CommentServiceCommands(target, new CommentCommandTests.BareCommentsHost());
+
+            List<string> sent = Post(commands,
+                "r1@SelectFile@{\"key\":\"commentsCad\",\"value\":{\"drawingId\":\"d-7\"}}",
+                "r2@GetModel@{\"key\":\"commentsCad\",\"value\":{}}",
+                "r3@GetModel@{\"key\":\"clash\",\"value\":{}}");
+
+            Assert.Equal("d-7", target.File);
+            string model = Assert.Single(sent, text => text.Contains("r2"));
+            Assert.Contains("\"Guid\":\"location\"", model);
+            Assert.Contains(sent, text => text.Contains("r1"));
+            string unknown = Assert.Single(sent, text => text.Contains("r3"));
+            Assert.Contains("clash", unknown);
         }
     }
 
