@@ -8,6 +8,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Calbedex.Plugins.Core.Comments;
+using Calbedex.Plugins.Core.Config;
 using Calbedex.Plugins.Core.Comments.Models;
 using Calbedex.Plugins.Tekla.Upload;
 using Xunit;
@@ -122,6 +123,31 @@ namespace Garmeza.Tests
         }
     }
 
+    public class UserConfigTests
+    {
+        [Fact]
+        public void UploadWindowSizeIsKeptAcrossStarts()
+        {
+            int width = UserConfig.GetProperty(config => config.UploadWindowWidth);
+            bool first = UserConfig.GetProperty(config => config.FirstTimeOpeningUpload);
+            try
+            {
+                UserConfig.SetProperty(config => config.UploadWindowWidth, 1234);
+                UserConfig.SetProperty(config => config.FirstTimeOpeningUpload, !first);
+
+                UserConfig.InitConfig();
+
+                Assert.Equal(1234, UserConfig.GetProperty(config => config.UploadWindowWidth));
+                Assert.Equal(!first, UserConfig.GetProperty(config => config.FirstTimeOpeningUpload));
+            }
+            finally
+            {
+                UserConfig.SetProperty(config => config.UploadWindowWidth, width);
+                UserConfig.SetProperty(config => config.FirstTimeOpeningUpload, first);
+            }
+        }
+    }
+
     public class PropertyDefinitionTests
     {
         [Fact]
@@ -219,6 +245,37 @@ namespace Garmeza.Tests
             Assert.False(validator.Validate(new Layer { Guid = "", Name = "Level 1" }).IsValid);
             Assert.False(validator.Validate(new Layer { Guid = "g1", Name = "" }).IsValid);
             Assert.False(validator.Validate(new Layer { Guid = "g1", Name = "Level\u00071" }).IsValid);
+        }
+
+        private static ObjectCopy HiddenLevel(string key, string name, double elevation)
+        {
+            PluginData2 data = new PluginData2 { Guid = key, Name = name };
+            data.SetScale(elevation);
+            ObjectCopy level = new ObjectCopy(data);
+            level.SetTitle(key);
+            level.SetIsHidden(true);
+            return level;
+        }
+
+        private static DrawingStyle Level(string key, string name, double elevation)
+        {
+            DrawingStyle style = new DrawingStyle { Name = name };
+            style.SetDescription(key);
+            style.SetScale(elevation);
+            return style;
+        }
+
+        [Fact]
+        public void ALevelCreatedOnUploadTakesNoNameOrElevationOfTheBuilding()
+        {
+            List<DrawingStyle> building = new List<DrawingStyle> { Level("b1", "Level 1", 0), Level("b2", "Level 2", 3000) };
+            LevelMapper.RegisterLevels(new List<DrawingStyle> { Level("same", "Level 2", 3000), Level("name", "Level 2", 4500), Level("height", "Roof", 3000.1), Level("new", "Roof", 9000) });
+            ItemValidationRules rules = new ItemValidationRules(building);
+
+            Assert.True(rules.Validate(HiddenLevel("same", "Level 2", 3000)).IsValid);
+            Assert.False(rules.Validate(HiddenLevel("name", "Level 2", 4500)).IsValid);
+            Assert.False(rules.Validate(HiddenLevel("height", "Roof", 3000.1)).IsValid);
+            Assert.True(rules.Validate(HiddenLevel("new", "Roof", 9000)).IsValid);
         }
 
         [Fact]
