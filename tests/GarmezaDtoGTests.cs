@@ -148,6 +148,51 @@ namespace Garmeza.Tests
         }
     }
 
+    public class FolderUploadTests
+    {
+        private sealed class FakeStore : IProjectStore
+        {
+            public SubmitState State;
+            public Exception Failure;
+            public List<long> Submitted;
+
+            public List<Document> GetDocuments() => new List<Document>();
+            public void SetPageSize(int pageSize) { }
+            public bool Matches(SelectionCriteria criteria) => true;
+            public SubmitState Submit(List<long> ids)
+            {
+                Submitted = ids;
+                if (Failure != null)
+                {
+                    throw Failure;
+                }
+                return State;
+            }
+            public List<ExportRecord> GetExportRecords(string path) => new List<ExportRecord>();
+            public ExportRecord GetExportRecord(string id) => null;
+        }
+
+        [Fact]
+        public void ProcessingOfUploadedFilesReportsTheServiceOutcome()
+        {
+            FakeStore store = new FakeStore();
+            FolderUploader uploader = new FolderUploader(store, 2, 3);
+            List<long> ids = new List<long> { 11, 12 };
+
+            store.State = SubmitState.SUCCESS_ALL_VERSIONS;
+            Assert.Equal(JobOutcome.Success, uploader.ProcessIds(ids));
+            Assert.Same(ids, store.Submitted);
+            store.State = SubmitState.FAILED_SOME_VERSIONS;
+            Assert.Equal(JobOutcome.Incomplete, uploader.ProcessIds(ids));
+            store.State = SubmitState.SUCCESS_HAS_NOT_STARTED;
+            Assert.Equal(JobOutcome.Incomplete, uploader.ProcessIds(ids));
+            store.State = SubmitState.pf_22146_unknown_error;
+            Assert.Equal(JobOutcome.Failed, uploader.ProcessIds(ids));
+            store.Failure = new WebException("lost");
+            Assert.IsType<WebException>(Assert.Throws<IdListFormatter>(() => uploader.ProcessIds(ids)).InnerException);
+        }
+    }
+
     public class PropertyDefinitionTests
     {
         [Fact]
