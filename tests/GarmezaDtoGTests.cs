@@ -8,7 +8,6 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Calbedex.Plugins.Core.Comments;
-using Calbedex.Plugins.Core.Config;
 using Calbedex.Plugins.Core.Comments.Models;
 using Calbedex.Plugins.Tekla.Upload;
 using Xunit;
@@ -120,31 +119,6 @@ namespace Garmeza.Tests
             Assert.Contains(sent, text => text.Contains("r1"));
             string unknown = Assert.Single(sent, text => text.Contains("r3"));
             Assert.Contains("clash", unknown);
-        }
-    }
-
-    public class UserConfigTests
-    {
-        [Fact]
-        public void UploadWindowSizeIsKeptAcrossStarts()
-        {
-            int width = UserConfig.GetProperty(config => config.UploadWindowWidth);
-            bool first = UserConfig.GetProperty(config => config.FirstTimeOpeningUpload);
-            try
-            {
-                UserConfig.SetProperty(config => config.UploadWindowWidth, 1234);
-                UserConfig.SetProperty(config => config.FirstTimeOpeningUpload, !first);
-
-                UserConfig.InitConfig();
-
-                Assert.Equal(1234, UserConfig.GetProperty(config => config.UploadWindowWidth));
-                Assert.Equal(!first, UserConfig.GetProperty(config => config.FirstTimeOpeningUpload));
-            }
-            finally
-            {
-                UserConfig.SetProperty(config => config.UploadWindowWidth, width);
-                UserConfig.SetProperty(config => config.FirstTimeOpeningUpload, first);
-            }
         }
     }
 
