@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Plugins.Core.Comments;
 using Calbedex.Plugins.Core.Comments.Models;
 using Calbedex.Plugins.Tekla.Upload;
@@ -179,77 +180,118 @@ namespace Garmeza.Tests
         }
     }
 
+    // One request to a local HttpListener under http://localhost:<port>/api/: what came in, and the given answer.
+    internal sealed class OneShotService
+    {
+        public string Address;
+        public string Method;
+        public string Path;
+        public string Body;
+
+        public T Call<T>(HttpStatusCode status, string contentType, string answer, Func<string, T> call)
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Address = "http://localhost:" + port + "/api";
+            using (HttpListener listener = new HttpListener())
+            {
+                listener.Prefixes.Add(Address + "/");
+                listener.Start();
+                Task server = Task.Run(() =>
+                {
+                    HttpListenerContext context = listener.GetContext();
+                    Method = context.Request.HttpMethod;
+                    Path = context.Request.Url.AbsolutePath;
+                    using (StreamReader reader = new StreamReader(context.Request.InputStream))
+                    {
+                        Body = reader.ReadToEnd();
+                    }
+                    byte[] bytes = Encoding.UTF8.GetBytes(answer);
+                    context.Response.StatusCode = (int)status;
+                    context.Response.ContentType = contentType;
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    context.Response.Close();
+                });
+                try
+                {
+                    return call(Address);
+                }
+                finally
+                {
+                    server.Wait(5000);
+                }
+            }
+        }
+    }
+
     public class ErrorReportClientTests
     {
-        // The client takes an HttpClient; the test project does not reference System.Net.Http, so the client is made
-        // by reflection and talks to a local HttpListener.
+        // The client takes an HttpClient; the test project does not reference System.Net.Http, so the client is made by reflection.
         private static ApiClient CreateClient(string baseUrl)
         {
             object http = Activator.CreateInstance(Type.GetType("System.Net.Http.HttpClient, System.Net.Http, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a", true));
             return (ApiClient)Activator.CreateInstance(typeof(ApiClient), baseUrl, http);
         }
 
-        private static string Serve(HttpStatusCode status, string answer, Func<ApiClient, ErrorReport> call, string path, out ErrorReport result, out string method, out string url)
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            string prefix = "http://localhost:" + port + "/api/";
-            using (HttpListener listener = new HttpListener())
-            {
-                listener.Prefixes.Add(prefix);
-                listener.Start();
-                string body = null, seenMethod = null, seenUrl = null;
-                Task server = Task.Run(() =>
-                {
-                    HttpListenerContext context = listener.GetContext();
-                    seenMethod = context.Request.HttpMethod;
-                    seenUrl = context.Request.Url.AbsolutePath;
-                    using (StreamReader reader = new StreamReader(context.Request.InputStream))
-                    {
-                        body = reader.ReadToEnd();
-                    }
-                    byte[] bytes = Encoding.UTF8.GetBytes(answer);
-                    context.Response.StatusCode = (int)status;
-                    context.Response.ContentType = "application/json";
-                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                    context.Response.Close();
-                });
-                try
-                {
-                    result = call(CreateClient(prefix.TrimEnd('/') + path));
-                }
-                finally
-                {
-                    server.Wait(5000);
-                    method = seenMethod;
-                    url = seenUrl;
-                }
-                return body;
-            }
-        }
-
         [Fact]
         public void ProcessRequestPostsTheReportAndReadsTheStoredOne()
         {
-            string body = Serve(HttpStatusCode.OK, "{\"clientType\":\"Tekla\",\"reason\":\"stored\"}",
-                client => client.ProcessRequest(new ErrorReport { ClientType = "Tekla", Reason = "crash" }), "", out ErrorReport stored, out string method, out string url);
+            OneShotService service = new OneShotService();
 
-            Assert.Equal("POST", method);
-            Assert.Equal("/api/ErrorReport", url);
-            Assert.Contains("\"reason\":\"crash\"", body);
+            ErrorReport stored = service.Call(HttpStatusCode.OK, "application/json", "{\"clientType\":\"Tekla\",\"reason\":\"stored\"}",
+                address => CreateClient(address).ProcessRequest(new ErrorReport { ClientType = "Tekla", Reason = "crash" }));
+
+            Assert.Equal("POST", service.Method);
+            Assert.Equal("/api/ErrorReport", service.Path);
+            Assert.Contains("\"reason\":\"crash\"", service.Body);
             Assert.Equal("stored", stored.Reason);
         }
 
         [Fact]
         public void ProcessRequestFailsOnAnUnexpectedStatus()
         {
-            ApiException error = Assert.Throws<ApiException>(() => Serve(HttpStatusCode.InternalServerError, "boom",
-                client => client.ProcessRequest(new ErrorReport { ClientType = "Tekla" }), "/", out ErrorReport stored, out string method, out string url));
+            OneShotService service = new OneShotService();
+
+            ApiException error = Assert.Throws<ApiException>(() => service.Call(HttpStatusCode.InternalServerError, "application/json", "boom",
+                address => CreateClient(address + "/").ProcessRequest(new ErrorReport { ClientType = "Tekla" })));
 
             Assert.Equal(500, error.GetStatusCode());
             Assert.Equal("boom", error.GetResponseBody());
+        }
+    }
+
+    public class SiteLimitTests
+    {
+        [Fact]
+        public void UploadReadsTheSiteLimitsFromTheBuildingService()
+        {
+            OneShotService service = new OneShotService();
+
+            ViewSettings limits = service.Call(HttpStatusCode.OK, "text/xml",
+                "<Response status=\"OK\" statusMessage=\"\"><Value MaxBuildingPolygons=\"10\" UsedBuildingPolygons=\"3\" MaxDrawings=\"50\" UsedDrawings=\"7\" HasElements=\"true\" Surroundings=\"false\" Rooms=\"true\" Gridlines=\"false\" LevelsAllowed=\"true\" /></Response>",
+                address => new ViewDataService("token", CadProgram.Tekla, address).GetProjectSummary(5, 9));
+
+            Assert.Equal("/api/SiteRestrictionsGet", service.Path);
+            Assert.Contains("buildingId=\"5\"", service.Body);
+            Assert.Equal(10, limits.GetColumns());
+            Assert.Equal(3, limits.GetRows());
+            Assert.Equal(50, limits.GetOffset());
+            Assert.Equal(7, limits.GetScale());
+            Assert.True(limits.GetShowGrid());
+            Assert.True(limits.GetAnimate());
+        }
+
+        [Fact]
+        public void KnownServiceErrorsBecomeTheirExceptions()
+        {
+            TimedCadProgram client = new TimedCadProgram("token", BuildingApiClient.CadProgramEnum.Tekla, "https://localhost/api", TimeSpan.FromMinutes(1));
+
+            Assert.Throws<AuthenticationException>(() => client.HandleStatus("ModelNotShared", "m", null, "d", null, null));
+            Assert.Throws<PreconditionException>(() => client.HandleStatus("InvalidInput", "m", null, "d", null, null));
+            Assert.Throws<ExportException2>(() => client.HandleStatus("ServiceFailure", "m", null, "d", null, null));
+            Assert.False(client.HandleStatus("Busy", "m", null, "d", null, null));
         }
     }
 
