@@ -11,6 +11,8 @@ using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Plugins.Core.Comments;
 using Calbedex.Plugins.Core.Comments.Models;
 using Calbedex.Plugins.Tekla.Upload;
+using System.Linq;
+using Calbedex.Plugins.Core.Upload.RPC.Models;
 using Xunit;
 
 namespace Garmeza.Tests
@@ -165,6 +167,38 @@ namespace Garmeza.Tests
             Assert.Equal(JobOutcome.Failed, uploader.ProcessIds(ids));
             store.Failure = new WebException("lost");
             Assert.IsType<WebException>(Assert.Throws<IdListFormatter>(() => uploader.ProcessIds(ids)).InnerException);
+        }
+    }
+
+    public class UploadPropertyTests
+    {
+        // UploadWindowPlugin (-boxadd) holds a WPF window and does not load under Mono: its base stands in.
+        private sealed class BareUploadPlugin : UploadPluginBase
+        {
+            public BareUploadPlugin() : base(new App.TeklaModelDataProvider(new Tekla.Structures.Model.Model())) { }
+            protected override IWebViewHost2 CreateClientTarget() => null;
+            protected override void OnCloseConfirmed() { }
+            protected override void OnSessionClosing() { }
+        }
+
+        [Fact]
+        public void SubDisciplineOfTheUploadGoesToEveryFileThatCarriesIt()
+        {
+            BareUploadPlugin plugin = new BareUploadPlugin();
+            plugin.SetUploadContext(new DefaultFactory());
+            FilePropertyHandler handler = new DefaultPipeline(false).Files().OfType<DisciplinePropertyProvider>().Single();
+            PluginWeb_File drawing = new PluginWeb_File { NativeFileGuid = "d1" };
+            drawing.Properties.Add(handler.GetEmptyPropertyObject());
+            PluginWeb_File other = new PluginWeb_File { NativeFileGuid = "d2" };
+            PluginWeb_DisciplineSelection selection = plugin.GetUploadState2().UploadSettings.GetExportDiscipline();
+            selection.ConstantSubDiscipline = true;
+            selection.ConstantValueSubDiscipline = "Structural";
+
+            handler.ProcessFiles(plugin, new List<PluginWeb_File> { drawing, other });
+
+            Assert.Equal("Structural", handler.GetFileValue(drawing));
+            Assert.Null(handler.GetFileValue(other));
+            Assert.Empty(other.Properties);
         }
     }
 
