@@ -337,7 +337,7 @@ namespace Garmeza.Tests
             PluginDataValidator validator = new PluginDataValidator();
 
             Assert.True(validator.Validate(new Layer { Guid = "g1", Name = "Level 1" }).IsValid);
-            Assert.False(validator.Validate(new Layer { Guid = "", Name = "Level 1" }).IsValid);
+            Assert.Equal("GUID ERROR! Level 1", Assert.Single(validator.Validate(new Layer { Guid = "", Name = "Level 1" }).Errors).ErrorMessage);
             Assert.False(validator.Validate(new Layer { Guid = "g1", Name = "" }).IsValid);
             Assert.False(validator.Validate(new Layer { Guid = "g1", Name = "Level\u00071" }).IsValid);
         }
