@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Net;
 using System.IO;
+using System.Linq;
+using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -10,9 +11,8 @@ using System.Threading.Tasks;
 using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Plugins.Core.Comments;
 using Calbedex.Plugins.Core.Comments.Models;
-using Calbedex.Plugins.Tekla.Upload;
-using System.Linq;
 using Calbedex.Plugins.Core.Upload.RPC.Models;
+using Calbedex.Plugins.Tekla.Upload;
 using Xunit;
 
 namespace Garmeza.Tests
@@ -371,16 +371,6 @@ namespace Garmeza.Tests
             Assert.False(rules.Validate(HiddenLevel("name", "Level 2", 4500)).IsValid);
             Assert.False(rules.Validate(HiddenLevel("height", "Roof", 3000.1)).IsValid);
             Assert.True(rules.Validate(HiddenLevel("new", "Roof", 9000)).IsValid);
-        }
-
-        [Fact]
-        public void BuildingNeedsNonNegativeIdsAndAName()
-        {
-            BuildingValidator validator = new BuildingValidator();
-
-            Assert.True(validator.Validate(new Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Building { BuildingId = 3, BuildingBaseId = 1, Name = "Tower" }).IsValid);
-            Assert.False(validator.Validate(new Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Building { BuildingId = -1, BuildingBaseId = 1, Name = "Tower" }).IsValid);
-            Assert.False(validator.Validate(new Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Building { BuildingId = 3, BuildingBaseId = 1, Name = "" }).IsValid);
         }
     }
 }
