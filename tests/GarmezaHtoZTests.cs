@@ -21,7 +21,7 @@ namespace System.Runtime.CompilerServices
 
 namespace Garmeza.Tests
 {
-    internal static class MonoConfigurationWarmUp
+    internal static class HtoZMonoConfigurationWarmUp
     {
         /// <summary> Mono reads its configuration (the default web proxy) unsafely when tests first touch it from several threads at once: read it once before any test runs. </summary>
         [System.Runtime.CompilerServices.ModuleInitializer]
@@ -32,7 +32,7 @@ namespace Garmeza.Tests
     }
 
     /// <summary> A one-shot XML service on localhost: answers each request with the given reply and keeps what it was asked. </summary>
-    internal sealed class LocalXmlService : IDisposable
+    internal sealed class HtoZLocalXmlService : IDisposable
     {
         private readonly HttpListener listener = new HttpListener();
         private readonly Thread worker;
@@ -41,7 +41,7 @@ namespace Garmeza.Tests
         public readonly List<string> Authorizations = new List<string>();
         public string Address { get; }
 
-        public LocalXmlService(Func<string, string> reply)
+        public HtoZLocalXmlService(Func<string, string> reply)
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -74,15 +74,15 @@ namespace Garmeza.Tests
     }
 
     /// <summary> The upload plug-in without its window (WPF does not load here): the base that -boxadd's UploadWindowPlugin derives from. </summary>
-    internal sealed class WindowlessUploadPlugin : UploadPluginBase
+    internal sealed class HtoZWindowlessUploadPlugin : UploadPluginBase
     {
-        public WindowlessUploadPlugin(IPluginDataProvider provider) : base(provider) { }
+        public HtoZWindowlessUploadPlugin(IPluginDataProvider provider) : base(provider) { }
         protected override IWebViewHost2 CreateClientTarget() => null;
         protected override void OnCloseConfirmed() { }
         protected override void OnSessionClosing() { }
     }
 
-    public class EnvironmentTests
+    public class HtoZEnvironmentTests
     {
         [Fact]
         public void LoginResolvesTheServiceOfTheNamedEnvironmentAndFallsBackToProduction()
@@ -95,7 +95,7 @@ namespace Garmeza.Tests
         }
     }
 
-    public class PluginConfigTests
+    public class HtoZPluginConfigTests
     {
         [Fact]
         public void ServiceConfigurationGivesTheValuesAndTheVersionsThatTheStartChecks()
@@ -112,7 +112,7 @@ namespace Garmeza.Tests
         }
     }
 
-    public class UserConfigTests
+    public class HtoZUserConfigTests
     {
         [Fact]
         public void UploadWindowSizeIsKeptAcrossRuns()
@@ -131,13 +131,13 @@ namespace Garmeza.Tests
         }
     }
 
-    public class SharedCommandTests
+    public class HtoZSharedCommandTests
     {
         [Fact]
         public void SharedCommandsPassThePageHeightAndTheLoginStateToThePlugin()
         {
             List<ServiceCommands> commands = new List<ServiceCommands>();
-            new WindowlessUploadPlugin(new App.TeklaModelDataProvider(new Tekla.Structures.Model.Model())).CollectServices(ref commands);
+            new HtoZWindowlessUploadPlugin(new App.TeklaModelDataProvider(new Tekla.Structures.Model.Model())).CollectServices(ref commands);
             WebViewSharedCommands shared = Assert.IsType<WebViewSharedCommands>(commands[0]);
             Assert.Equal("webviewshared", shared.CommandsNamespace);
             double height = 0;
@@ -181,14 +181,14 @@ namespace Garmeza.Tests
         }
     }
 
-    public class UploadCommandTests
+    public class HtoZUploadCommandTests
     {
         [Fact]
         public void UploadCommandsListTheValuesOfTheOpenModel()
         {
             Tekla.Structures.Model.Model model = new Tekla.Structures.Model.Model();
             App.TeklaModelDataProvider provider = new App.TeklaModelDataProvider(model);
-            UploadServiceCommands commands = new UploadServiceCommands(new WindowlessUploadPlugin(provider));
+            UploadServiceCommands commands = new UploadServiceCommands(new HtoZWindowlessUploadPlugin(provider));
 
             Assert.Equal("UploadService", commands.CommandsNamespace);
             Assert.Equal(provider.GetKeys(), commands.GetDisciplinesList());
@@ -200,7 +200,7 @@ namespace Garmeza.Tests
         public void MappingPageCommitsOnlyWhenEveryLocalFileHasAnUploadedFile()
         {
             ComponentContext context = new ComponentContext();
-            MappingUploadTask task = new MappingUploadTask(new WindowlessUploadPlugin(new App.TeklaModelDataProvider(new Tekla.Structures.Model.Model())), context, new MappingUploadOptions());
+            MappingUploadTask task = new MappingUploadTask(new HtoZWindowlessUploadPlugin(new App.TeklaModelDataProvider(new Tekla.Structures.Model.Model())), context, new MappingUploadOptions());
             LocalFileMappingServiceCommands commands = new LocalFileMappingServiceCommands(task);
             PluginWeb_LocalFileMappingData picked = new PluginWeb_LocalFileMappingData { CalbedexFiles = new BoxPropertyDropdown { SelectedEntry = new BoxPropertyDropdownEntry { Id = "1" } } };
             PluginWeb_LocalFileMappingData open = new PluginWeb_LocalFileMappingData { CalbedexFiles = new BoxPropertyDropdown() };
@@ -215,7 +215,7 @@ namespace Garmeza.Tests
         public void DisciplinePageOffersAConstantThenTheModelValuesAndReadsTheSavedChoice()
         {
             App.TeklaModelDataProvider provider = new App.TeklaModelDataProvider(new Tekla.Structures.Model.Model());
-            WindowlessUploadPlugin plugin = new WindowlessUploadPlugin(provider);
+            HtoZWindowlessUploadPlugin plugin = new HtoZWindowlessUploadPlugin(provider);
             ComponentContext context = new ComponentContext();
             plugin.SetUploadContext(context);
             context.Settings.SetExportDiscipline(new PluginWeb_DisciplineSelection { Discipline = "ModelName", ConstantSubDiscipline = true });
@@ -250,12 +250,12 @@ namespace Garmeza.Tests
         }
     }
 
-    public class BuildingServiceTests
+    public class HtoZBuildingServiceTests
     {
         [Fact]
         public void BuildingServiceAsksForTheModelAndMapsItToADocument()
         {
-            using (LocalXmlService service = new LocalXmlService(path =>
+            using (HtoZLocalXmlService service = new HtoZLocalXmlService(path =>
                 "<Response status=\"OK\" statusMessage=\"\"><Value Id=\"7\" ModelExternalId=\"ext-1\" FileName=\"tower.ifc\" BuildingId=\"3\" UploadDate=\"86400000\" PackagePath=\"\" GeometrySelection=\"\" FileExternalId=\"\" BoundingVolume=\"\"><UncommittedModelInfo Id=\"5\" UploadedDate=\"0\" /><DrawingInfo DrawingExternalId=\"\" DrawingName=\"A1\" DrawingNumber=\"\" /></Value></Response>"))
             {
                 ViewDataService api = new ViewDataService("token", CadProgram.Tekla, service.Address);
@@ -274,7 +274,7 @@ namespace Garmeza.Tests
         [Fact]
         public void BuildingServiceErrorIsRaisedWithItsStatus()
         {
-            using (LocalXmlService service = new LocalXmlService(path => "<Response status=\"Denied\" statusMessage=\"no access\" />"))
+            using (HtoZLocalXmlService service = new HtoZLocalXmlService(path => "<Response status=\"Denied\" statusMessage=\"no access\" />"))
             {
                 ViewDataService api = new ViewDataService("token", CadProgram.Tekla, service.Address);
 
@@ -288,7 +288,7 @@ namespace Garmeza.Tests
         [Fact]
         public void ShardServiceListsTheShardsWithTheSessionToken()
         {
-            using (LocalXmlService service = new LocalXmlService(path => "[{\"shardId\":\"eu\",\"name\":\"Europe\",\"serviceBaseUrl\":\"https://localhost/eu\"}]"))
+            using (HtoZLocalXmlService service = new HtoZLocalXmlService(path => "[{\"shardId\":\"eu\",\"name\":\"Europe\",\"serviceBaseUrl\":\"https://localhost/eu\"}]"))
             {
                 HttpServiceFactory factory = new HttpServiceFactory(ClientOptions.Create(service.Address, "id-token", null, null, new Dictionary<string, string>(), default(TimeSpan), 1000, 3));
 
