@@ -171,6 +171,12 @@ static class PluginProvider
         return Query(view => view.GetSessionStatus()?.GetModel()?.Items?.Contains(Flag.CalbedexFM) ?? false, false, nameof(IsFacilityManagementEnabled));
     }
 
+    /// <summary> Whether the model files are uploaded with their rooms (FileUploadMapper: RoomsExport, the rooms preview selection): the rooms are the data of the facility management module. </summary>
+    public static bool IsPropertyExportEnabled()
+    {
+        return IsFacilityManagementEnabled();
+    }
+
     /// <summary> The host of the session's project (tokens and identifiers). </summary>
     public static IPluginHost GetHost()
     {
