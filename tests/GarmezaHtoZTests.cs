@@ -286,6 +286,20 @@ namespace Garmeza.Tests
         }
 
         [Fact]
+        public void ShardServiceNeedsAnAddressAndNonEmptyTokens()
+        {
+            string reported = null;
+            Action<string, Exception> onError = (message, error) => reported = message;
+
+            Assert.Throws<RemoteXmlClient.ClientException>(() => new HttpServiceFactory(ClientOptions.Create("", "id-token", null, onError, null, default(TimeSpan), 1000, 3)));
+            Assert.Contains("The uri is empty", reported);
+            ClientOptions noToken = ClientOptions.Create("https://localhost/api", "id-token", null, onError, null, default(TimeSpan), 1000, 3);
+            noToken.GetCredentials()[AuthType.ServiceToken] = "";
+            Assert.Throws<RemoteXmlClient.ClientException>(() => new HttpServiceFactory(noToken));
+            Assert.Contains("ServiceToken", reported);
+        }
+
+        [Fact]
         public void ShardServiceListsTheShardsWithTheSessionToken()
         {
             using (HtoZLocalXmlService service = new HtoZLocalXmlService(path => "[{\"shardId\":\"eu\",\"name\":\"Europe\",\"serviceBaseUrl\":\"https://localhost/eu\"}]"))
