@@ -234,6 +234,22 @@ namespace Garmeza.Tests
         }
 
         [Fact]
+        public void PropertyMappingIsSavedUnderKeyedNamesAndReadBack()
+        {
+            PropertyConverter converter = new PropertyConverter();
+
+            Dictionary<string, string> saved = converter.ToDictionary(new List<KeyValueRpc_IdString> { new KeyValueRpc_IdString(12, "Level"), new KeyValueRpc_IdString(-1, "Name") });
+            List<KeyValueRpc_IdString> read = converter.ToKeyValueList(saved);
+
+            Assert.Equal("Level", saved["#!ID:12"]);
+            Assert.Equal("title", saved["#!ID:-1"]);
+            KeyValueRpc_IdString level = Assert.Single(read);
+            Assert.Equal(12L, (long)level.Key);
+            Assert.Equal(new List<long> { 12 }, converter.GetRemovedKeys(saved, new Dictionary<string, string>()).ConvertAll(key => (long)key));
+            Assert.True(converter.HasChanged(saved, new Dictionary<string, string> { { "#!ID:12", "Level" }, { "#!ID:-1", "Other" } }));
+        }
+
+        [Fact]
         public void TitleOfAFileIsTheEnteredTitleOrElseItsCadName()
         {
             FilePropertyHandler title = new UploadPipeline(false, false).Files().Find(handler => handler is CadTitlePropertyHandler);
