@@ -250,6 +250,29 @@ namespace Garmeza.Tests
         }
 
         [Fact]
+        public void DisciplineCommitKeepsAModelPropertyOrTheEnteredConstant()
+        {
+            string constant = new UploadDataProvider(new HtoZWindowlessUploadPlugin(new App.TeklaModelDataProvider(new Tekla.Structures.Model.Model()))).CreateDisciplineOptions()[0].Value;
+            List<KeyValueRpc_IdString> mappings = new List<KeyValueRpc_IdString>
+            {
+                new KeyValueRpc_IdString(PropertiesConfig_Discipline.fixedDefinitionId, "ModelName"),
+                new KeyValueRpc_IdString(DisciplinePropertyProvider.PropertyId, constant)
+            };
+            PluginWeb_PropertyChanges entered = new PluginWeb_PropertyChanges
+            {
+                Changes = new List<KeyValueRpc_IdObject> { new KeyValueRpc_IdObject { Key = (Calbedex.Shared.RPC.RPC_ID)(long)DisciplinePropertyProvider.PropertyId, Value = "Architecture" } }
+            };
+
+            PluginWeb_DisciplineSelection selection = new DisciplineSelectionBuilder().MapDiscipline(new PluginWeb_DisciplineSelection(), new List<PluginWeb_PropertyChanges> { entered }, mappings);
+
+            Assert.Equal("ModelName", selection.Discipline);
+            Assert.False(selection.ConstantDiscipline);
+            Assert.Null(selection.SubDiscipline);
+            Assert.True(selection.ConstantSubDiscipline);
+            Assert.Equal("Architecture", selection.ConstantValueSubDiscipline);
+        }
+
+        [Fact]
         public void TitleOfAFileIsTheEnteredTitleOrElseItsCadName()
         {
             FilePropertyHandler title = new UploadPipeline(false, false).Files().Find(handler => handler is CadTitlePropertyHandler);
