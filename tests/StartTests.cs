@@ -88,7 +88,8 @@ namespace Garmeza.Tests
 
             Assert.Equal(model.GetInfo().ModelName, section.GetTitle());
             Assert.Equal(model.GetInfo().ModelPath, section.Code);
-            Assert.Equal(model.GetInfo().ModelPath, provider.GetValue(provider.GetName(), "ModelPath"));
+            Assert.Equal(model.GetProjectInfo().Name, provider.GetValue("ProjectName", section.Guid));
+            Assert.Null(provider.GetValue("ProjectName", "another file"));
             Assert.Empty(provider.GetSections(new List<string> { "another model" }));
         }
     }

@@ -8,7 +8,7 @@ namespace App
 {
     /// <summary>
     /// The data that the upload window reads from the open Tekla Structures model: one section for the model
-    /// (its name, file and project), and the model's and project's values by key.
+    /// file (its guid is the model path), and the model's and project's properties, each by file guid.
     /// </summary>
     internal sealed class TeklaModelDataProvider : IPluginDataProvider
     {
@@ -26,6 +26,7 @@ namespace App
             ProjectSection section = new ProjectSection();
             section.SetTitle(GetName());
             section.Code = this.Model.GetInfo().ModelPath;
+            section.Guid = section.Code;
             section.Label = this.Model.GetProjectInfo().Name;
             section.SetItems(new List<ProjectDataRecord>());
             return new List<ProjectSection> { section };
@@ -43,9 +44,20 @@ namespace App
 
         public List<PluginFlags> GetPluginFlags() => new List<PluginFlags>();
 
-        public List<string> GetKeys() => GetValues(GetName()).Keys.ToList();
+        public List<string> GetKeys() => GetProperties().Keys.ToList();
 
         public Dictionary<string, string> GetValues(string section)
+        {
+            Dictionary<string, string> values = new Dictionary<string, string>();
+            if (GetProperties().TryGetValue(section, out string value))
+            {
+                values.Add(this.Model.GetInfo().ModelPath, value);
+            }
+
+            return values;
+        }
+
+        private Dictionary<string, string> GetProperties()
         {
             Tekla.Structures.Model.ModelInfo info = this.Model.GetInfo();
             Tekla.Structures.Model.ProjectInfo project = this.Model.GetProjectInfo();
