@@ -158,7 +158,7 @@ namespace Garmeza.Tests
         public ExportRecord GetExportRecord(string id) => throw new NotSupportedException();
         public IPluginHost Credentials() => throw new NotSupportedException();
         public List<string> GetRowValues(long projectId, RowIndex row) => throw new NotSupportedException();
-        public ViewSettings GetProjectSummary(long projectId, long? id) => throw new NotSupportedException();
+        public ViewSettings GetProjectSummary(long projectId, long? id) => new ViewSettings();
         public List<ProjectGroup> GetAllProjects() => throw new NotSupportedException();
         public void DeleteProject(string id) => throw new NotSupportedException();
         public void RegisterUpload(string name, long projectId, string value, CaptureType captureType, DateTime date, Bounds3D bounds) => throw new NotSupportedException();

@@ -79,18 +79,19 @@ namespace Garmeza.Tests
         }
 
         [Fact]
-        public void BoxAddUploadsTheOpenModelAsOneSection()
+        public void BoxAddOffersTheOpenModelAsTheFileToUpload()
         {
             Tekla.Structures.Model.Model model = new Tekla.Structures.Model.Model();
             App.TeklaModelDataProvider provider = new App.TeklaModelDataProvider(model);
+            ComponentContext context = new ComponentContext();
 
-            ProjectSection section = Assert.Single(provider.GetSections());
+            context.Load(new AtoCWebApi(), 0, 10, ImportResult.Create(new DataGateway(provider)));
 
-            Assert.Equal(model.GetInfo().ModelName, section.GetTitle());
-            Assert.Equal(model.GetInfo().ModelPath, section.Code);
-            Assert.Equal(model.GetProjectInfo().Name, provider.GetValue("ProjectName", section.Guid));
+            Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_File file = Assert.Single(context.Files);
+            Assert.Equal(ViewKind.Model, file.FileAssetType);
+            Assert.Equal("Model.db1", file.FileName);
+            Assert.Equal(model.GetProjectInfo().Name, provider.GetValue("ProjectName", file.NativeFileGuid));
             Assert.Null(provider.GetValue("ProjectName", "another file"));
-            Assert.Empty(provider.GetSections(new List<string> { "another model" }));
         }
     }
 

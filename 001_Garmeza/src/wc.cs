@@ -8,4 +8,5 @@ public interface IProjectSelection
 	void SetVersion(LongId? version);
 	System.Collections.Generic.List<IRecordStamp> GetTagsOrEmpty();
 	string GetDisplayName();
+	string GetGuid();
 }

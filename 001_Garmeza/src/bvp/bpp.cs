@@ -212,4 +212,10 @@ public sealed class PropertyDraft : IProjectSelection
     {
         return this.GetLabel();
     }
+
+    // The native file guid that the upload mappers match a selection by; a box draft holds none, so they match it by its version.
+    public string GetGuid()
+    {
+        return null;
+    }
 }

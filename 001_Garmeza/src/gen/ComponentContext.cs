@@ -110,7 +110,7 @@ public class ComponentContext
         settings = viewSettings;
     }
 
-    /// <summary>Reads the project summary of the chosen project page from the service.</summary>
+    /// <summary>Reads the project summary of the chosen project page from the service, and offers the model's groups as files.</summary>
     public void Load(IPluginWebApi api, long skip, long take, ImportResult result)
     {
         if (Query == null)
@@ -120,6 +120,8 @@ public class ComponentContext
         Query.Skip = skip;
         Query.Take = take;
         importResult = result;
+        files.Clear();
+        files.AddRange((result?.GetGroups() ?? new List<ReportSection>()).Select(new FileUploadMapper().MapToFile));
         settings = api.GetProjectSummary(take, Query.GetTotalCount());
     }
 

@@ -145,4 +145,10 @@ public sealed class ProjectRecord : IProjectSelection
     {
         return Name;
     }
+
+    // The native file guid that the upload mappers match a selection by; a project record holds none, so they match it by its version.
+    public string GetGuid()
+    {
+        return null;
+    }
 }

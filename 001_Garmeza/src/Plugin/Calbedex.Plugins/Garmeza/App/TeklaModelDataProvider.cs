@@ -7,7 +7,7 @@ using Calbedex.Plugins.Core.Shared.Models;
 namespace App
 {
     /// <summary>
-    /// The data that the upload window reads from the open Tekla Structures model: one section for the model
+    /// The data that the upload window reads from the open Tekla Structures model: one group for the model
     /// file (its guid is the model path), and the model's and project's properties, each by file guid.
     /// </summary>
     internal sealed class TeklaModelDataProvider : IPluginDataProvider
@@ -21,22 +21,24 @@ namespace App
 
         public string GetName() => this.Model.GetInfo().ModelName;
 
-        public List<ProjectSection> GetSections()
-        {
-            ProjectSection section = new ProjectSection();
-            section.SetTitle(GetName());
-            section.Code = this.Model.GetInfo().ModelPath;
-            section.Guid = section.Code;
-            section.Label = this.Model.GetProjectInfo().Name;
-            section.SetItems(new List<ProjectDataRecord>());
-            return new List<ProjectSection> { section };
-        }
+        /// <summary>The model's drawings: none are read from the model, the model itself is the upload's group.</summary>
+        public List<ProjectSection> GetSections() => new List<ProjectSection>();
 
         public List<ProjectSection> GetSections(List<string> names) => GetSections().Where(section => names.Contains(section.GetTitle())).ToList();
 
         public List<Layer> GetLayers() => new List<Layer>();
 
-        public List<ReportSection> GetReportSections() => new List<ReportSection>();
+        public List<ReportSection> GetReportSections()
+        {
+            ReportSection group = new ReportSection();
+            group.Name = GetName();
+            group.Title = GetName() + ".db1";
+            group.Guid = this.Model.GetInfo().ModelPath;
+            group.SetLayers(new List<Layer>());
+            group.SetPanels(new List<PluginFlags>());
+            group.SetNotes(new List<PluginSettings>());
+            return new List<ReportSection> { group };
+        }
 
         public List<PluginPlacement> GetPlacements() => new List<PluginPlacement>();
 
@@ -80,6 +82,6 @@ namespace App
             return text == null ? null : Encoding.UTF8.GetBytes(text);
         }
 
-        public Dictionary<Plugin_AbstractData, string> GetDataMap() => GetSections().ToDictionary(section => (Plugin_AbstractData)section, section => section.Code);
+        public Dictionary<Plugin_AbstractData, string> GetDataMap() => GetReportSections().ToDictionary(group => (Plugin_AbstractData)group, group => group.Guid);
     }
 }
