@@ -1,13 +1,11 @@
 using System;
-using System.Configuration;
-using System.Net;
-using System.Text;
-using Newtonsoft.Json;
+using System.Net.Http;
 
 namespace App
 {
     /// <summary>
-    /// Sends the report of a failed run to the Calbedex service (setting CrashReportUrl), for the application and deploy target that it names.
+    /// Sends the report of a failed run to the error-report service of the deploy target (its address is the target's key),
+    /// through the service's generated client ApiClient.
     /// </summary>
     internal sealed class CrashReportUploader
     {
@@ -29,26 +27,18 @@ namespace App
         /// <returns>True when the service took the report.</returns>
         public bool Upload(string report)
         {
-            string address = ConfigurationManager.AppSettings["CrashReportUrl"];
-            if (string.IsNullOrEmpty(address))
-            {
-                return false;
-            }
-
-            string body = JsonConvert.SerializeObject(new { application = this.ApplicationName, target = this.TargetKey, report = report });
+            ErrorReport errorReport = new ErrorReport { ClientType = this.ApplicationName, Reason = report, CreationTimeUtc = DateTimeOffset.UtcNow };
             for (int attempt = 0; attempt <= this.Retries; attempt++)
             {
                 try
                 {
-                    using (WebClient client = new WebClient())
+                    using (HttpClient httpClient = new HttpClient())
                     {
-                        client.Encoding = Encoding.UTF8;
-                        client.Headers[HttpRequestHeader.ContentType] = "application/json";
-                        client.UploadString(address, body);
+                        new ApiClient(this.TargetKey, httpClient).ProcessRequest(errorReport);
                     }
                     return true;
                 }
-                catch (WebException ex)
+                catch (Exception ex)
                 {
                     Logger.LogError("Crash report upload failed: " + ex.Message, ex);
                 }
