@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Calbedex.Plugins.Core.Upload.RPC.Models;
+using Xunit;
+
+namespace Garmeza.Tests
+{
+    // Jobs of 002_Tekla2022/src, folders S-Z and _.
+    public class Tekla2022StoZTests
+    {
+        private const string BindingFile =
+            "<root><configuration><runtime>" +
+            "<assemblyBinding xmlns=\"urn:schemas-microsoft-com:asm.v1\">" +
+            "<dependentAssembly><assemblyIdentity name=\"Newtonsoft.Json\" publicKeyToken=\"30ad4fe6b2a6aeed\" />" +
+            "<bindingRedirect oldVersion=\"0.0.0.0-13.0.0.0\" newVersion=\"12.0.0.0\" /></dependentAssembly>" +
+            "<dependentAssembly><assemblyIdentity name=\"Newtonsoft.Json\" publicKeyToken=\"30ad4fe6b2a6aeed\" />" +
+            "<bindingRedirect oldVersion=\"0.0.0.0-13.0.0.0\" newVersion=\"13.0.0.0\" /></dependentAssembly>" +
+            "<dependentAssembly><assemblyIdentity name=\"NoToken\" />" +
+            "<bindingRedirect oldVersion=\"0.0.0.0-2.0.0.0\" newVersion=\"2.0.0.0\" /></dependentAssembly>" +
+            "</assemblyBinding></runtime></configuration></root>";
+
+        [Fact]
+        public void AssemblyBindingsKeepTheLatestRedirectAndSkipEntriesWithoutToken()
+        {
+            Dictionary<string, PluginInfo> bindings = AssemblyBindingReader.ReadAssemblyBindings(BindingFile);
+
+            PluginInfo json = Assert.Single(bindings).Value;
+            Assert.Equal("30ad4fe6b2a6aeed", json.Name);
+            Assert.Equal(new Version(13, 0, 0, 0), json.Version);
+        }
+
+        [Fact]
+        public void AssemblyBindingsOfABrokenFileAreEmpty()
+        {
+            Assert.Empty(AssemblyBindingReader.ReadAssemblyBindings("<root><configuration>"));
+        }
+
+        [Fact]
+        public void TokenHashesAreUrlSafeSha256()
+        {
+            Assert.Equal("ba7816bf8f01cfea414140de5dae2223b00361a396177a9cb410ff61f20015ad", TokenHasher.ComputeSha256Hex("abc"));
+            // SHA-256 of "abc" in base64 is "ungWv48Bz+pBQUDeXa4iI7ADYaOWF3qctBD/YfIAFa0=".
+            Assert.Equal("ungWv48Bz-pBQUDeXa4iI7ADYaOWF3qctBD_YfIAFa0", TokenHasher.ToUrlSafeHash(System.Text.Encoding.UTF8.GetBytes("abc")));
+            Assert.Null(TokenHasher.ToUrlSafeHash((byte[])null));
+        }
+
+        [Theory]
+        [InlineData("PROGRA~1.EXE", true)]
+        [InlineData("DOCUME~12.TXT", false)]
+        [InlineData("PROGRA~X.EXE", false)]
+        [InlineData("Program.exe", false)]
+        [InlineData("AB~1.TOOLONG", false)]
+        public void ShortFileNamesAreTheEightDotThreeAliases(string name, bool expected)
+        {
+            Assert.Equal(expected, ShortFileNameValidator.IsShortFileName(name));
+        }
+
+        [Fact]
+        public void FolderPathRunsFromTheRootToTheFolder()
+        {
+            PluginWeb_Folder leaf = new PluginWeb_Folder { ID = 3, Name = "Leaf", ParentID = 2 };
+            PluginWeb_Folder sub = new PluginWeb_Folder { ID = 2, Name = "Sub", ParentID = 1, Children = new List<PluginWeb_Folder> { leaf } };
+            PluginWeb_Folder root = new PluginWeb_Folder { ID = 1, Name = "Root", Children = new List<PluginWeb_Folder> { sub } };
+            List<PluginWeb_Folder> folders = new List<PluginWeb_Folder> { root };
+
+            Assert.Equal("Root/Sub/Leaf", FolderPathBuilder.BuildPath((LongId?)3, folders));
+            Assert.Equal(string.Empty, FolderPathBuilder.BuildPath((LongId?)null, folders));
+            Assert.Equal(string.Empty, FolderPathBuilder.BuildPath((LongId?)9, folders));
+        }
+
+        [Fact]
+        public void LevelMappingOfTheServiceBecomesTheLevelLists()
+        {
+            BuildingApiClient.LevelMapping mapping = new BuildingApiClient.LevelMapping
+            {
+                Levels = new List<BuildingApiClient.ViewLevel>
+                {
+                    new BuildingApiClient.ViewLevel { Name = "Level 1", ExternalID = "L1", Elevation = 3.5, DefaultDrawingName = "Plan 1", DefaultDrawingExternalID = "D1", UserType = BuildingApiClient.LevelUserTypeEnum.Mezzanin }
+                },
+                ElevationMappings = new List<BuildingApiClient.ResponseLevelsElevationMapping>
+                {
+                    new BuildingApiClient.ResponseLevelsElevationMapping { Elevation = 7.0, ExternalID = "L2" }
+                }
+            };
+
+            ItemLists lists = mapping.ToViewModel();
+
+            ServerEntry level = Assert.Single(lists.GetPrimaryItems());
+            Assert.Equal("Level 1", level.Name);
+            Assert.Equal("L1", level.GetDescription());
+            Assert.Equal(3.5, level.GetTimeout());
+            Assert.Equal("Plan 1", level.GetHost());
+            Assert.Equal("D1", level.GetPath());
+            Assert.Equal(AuthOptions.Mezzanin, level.GetOwner());
+            Assert.Single(lists.GetSecondaryItems());
+            Assert.Equal(BuildingApiClient.LevelUserTypeEnum.Parterre, AuthOptions.Parterre.ToLevelUserTypeEnum());
+        }
+
+        [Fact]
+        public void DrawingKindsMapToTheServiceTypesAndUnknownKindsFail()
+        {
+            Assert.Equal(BuildingApiClient.DrawingTypeEnum.Section, DrawingKind.Section.ToDrawingType());
+            Assert.Throws<UnsupportedEnumException>(() => ((DrawingKind)999).ToDrawingType());
+        }
+
+        [Fact]
+        public void ServiceConfigurationRefusesAnEmptyCredential()
+        {
+            string logged = null;
+            ServiceConfig config = ServiceConfig.Create("https://localhost/", "", "token", (message, error) => logged = message, null, TimeSpan.Zero, 1024, 3);
+            Assert.Equal(TimeSpan.FromSeconds(30), config.GetTimeout());
+            config.Validate();
+
+            config.GetCredentials()[AuthenticationKind.NordeBexAuth] = "";
+            ClientException error = Assert.Throws<ClientException>(() => config.Validate());
+            Assert.Contains("NordeBexAuth", error.Message);
+            Assert.Equal(error.Message, logged);
+        }
+
+        [Fact]
+        public async Task RetryHandlerRetriesOnlyBusyAnswers()
+        {
+            RetryHandler retry = new RetryHandler(1, 2);
+            int calls = 0;
+            int result = await retry.ExecuteWithRetry(() =>
+            {
+                calls++;
+                if (calls < 3)
+                {
+                    throw new ApiException("busy", 503, null, null, null);
+                }
+                return Task.FromResult(calls);
+            });
+            Assert.Equal(3, result);
+
+            calls = 0;
+            await Assert.ThrowsAsync<ApiException>(() => retry.ExecuteWithRetry<int>(() =>
+            {
+                calls++;
+                throw new ApiException("bad", 400, null, null, null);
+            }));
+            Assert.Equal(1, calls);
+        }
+    }
+}
