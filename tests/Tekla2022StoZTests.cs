@@ -142,5 +142,36 @@ namespace Garmeza.Tests
             }));
             Assert.Equal(1, calls);
         }
+            [Fact]
+        public void CsvRecordsKeepQuotedCommasQuotesAndLineBreaks()
+        {
+            string csv = "a,\"b,c\",\"say \"\"hi\"\"\"\n\n\"two\nlines\",x\n";
+            List<string> record = new List<string>();
+            using (CsvRecordReader reader = new CsvRecordReader(new System.IO.StringReader(csv)))
+            {
+                Assert.True(reader.ReadRecord(record));
+                Assert.Equal(new[] { "a", "b,c", "say \"hi\"" }, record);
+                Assert.True(reader.ReadRecord(record));
+                Assert.Empty(record);
+                Assert.True(reader.ReadRecord(record));
+                Assert.Equal(new[] { "two" + Environment.NewLine + "lines", "x" }, record);
+                Assert.False(reader.ReadRecord(record));
+            }
+        }
+
+        [Fact]
+        public void CsvBlankLinesAreSkippedOrEndTheReadingAsAsked()
+        {
+            List<string> record = new List<string>();
+            CsvRecordReader skipping = new CsvRecordReader(new System.IO.StringReader("a\n\nb\n"), BlankLineMode.SkipEmpty);
+            Assert.True(skipping.ReadRecord(record));
+            Assert.True(skipping.ReadRecord(record));
+            Assert.Equal("b", Assert.Single(record));
+
+            CsvRecordReader stopping = new CsvRecordReader(new System.IO.StringReader("a\n\nb\n"), BlankLineMode.SkipOrStop);
+            Assert.True(stopping.ReadRecord(record));
+            Assert.False(stopping.ReadRecord(record));
+            Assert.Throws<ArgumentNullException>(() => stopping.ReadRecord(null));
+        }
     }
 }

@@ -1,6 +1,6 @@
 internal abstract class CharBuffer
 {
-	protected char[] Chars;
+	protected char[] Chars = new char[] { ',', '"', '\r', '\n' };
 
 	public char First()
 	{
