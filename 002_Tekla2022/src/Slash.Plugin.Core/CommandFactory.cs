@@ -414,8 +414,8 @@ public sealed class CommandFactory
 	{
 		if (args == null)
 		{
-			return Localizer.Translate(message);
+			return LocalizationManager.Translate(message);
 		}
-		return Localizer.Translate(message, args);
+		return LocalizationManager.Translate(message, args);
 	}
 }
