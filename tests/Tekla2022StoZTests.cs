@@ -173,5 +173,17 @@ namespace Garmeza.Tests
             Assert.False(stopping.ReadRecord(record));
             Assert.Throws<ArgumentNullException>(() => stopping.ReadRecord(null));
         }
+            [Fact]
+        public void CommandFactoryMessagesBreakLinesFormatAndJoin()
+        {
+            CommandFactory.Message message = new CommandFactory.Message("Line {0}\\nLine {1}", 1, 2);
+            Assert.Equal("Line 1" + Environment.NewLine + "Line 2", message.FormatText());
+            Assert.Equal("Line 1\\nLine 2", message.Localize());
+
+            CommandFactory.CompositeMessage joined = CommandFactory.Join(new List<CommandFactory.IMessage> { new CommandFactory.Message("a"), new CommandFactory.Message("b {0}", 3) });
+            Assert.Equal("a,b 3", joined.FormatText());
+            Assert.False(joined.IsEmpty());
+            Assert.True(CommandFactory.Combine(new CommandFactory.IMessage[] { new CommandFactory.Message(string.Empty) }).IsEmpty());
+        }
     }
 }
