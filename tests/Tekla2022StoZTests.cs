@@ -185,5 +185,36 @@ namespace Garmeza.Tests
             Assert.False(joined.IsEmpty());
             Assert.True(CommandFactory.Combine(new CommandFactory.IMessage[] { new CommandFactory.Message(string.Empty) }).IsEmpty());
         }
+            [Fact]
+        public void SiteOfTheServiceBecomesTheSiteSummary()
+        {
+            BuildingApiClient.ViewSite site = new BuildingApiClient.ViewSite
+            {
+                ID = 5,
+                Name = "Campus",
+                Applications = new List<BuildingApiClient.ApplicationTypeEnum> { BuildingApiClient.ApplicationTypeEnum.CalbedexFM, BuildingApiClient.ApplicationTypeEnum.PureBIM },
+                AdminSiteRightsID = 9,
+                ProxyUrl = "https://localhost/proxy"
+            };
+
+            ProjectSummary summary = site.ToSiteInfo();
+
+            Assert.Equal(5, summary.Id);
+            Assert.Equal("Campus", summary.Name);
+            Assert.Equal(new List<SiteApplication> { SiteApplication.CalbedexFM, SiteApplication.PureBIM }, summary.Applications);
+            Assert.Equal(9, summary.AdminSiteRightsId);
+            Assert.Equal("https://localhost/proxy", summary.ProxyUrl);
+            Assert.Null(((BuildingApiClient.ViewSite)null).ToSiteInfo());
+        }
+
+        [Fact]
+        public void KeyParserReadsOptionalIdsFromJson()
+        {
+            KeyParser parser = new KeyParser();
+            Assert.Equal(42L, (long)Newtonsoft.Json.JsonConvert.DeserializeObject<LongId?>("\"42\"", parser).Value);
+            Assert.Equal(7L, (long)Newtonsoft.Json.JsonConvert.DeserializeObject<LongId?>("7", parser).Value);
+            Assert.Null(Newtonsoft.Json.JsonConvert.DeserializeObject<LongId?>("\"\"", parser));
+            Assert.Throws<Newtonsoft.Json.JsonSerializationException>(() => Newtonsoft.Json.JsonConvert.DeserializeObject<LongId?>("\"x1\"", parser));
+        }
     }
 }
