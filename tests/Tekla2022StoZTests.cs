@@ -181,7 +181,7 @@ namespace Garmeza.Tests
             Assert.Equal("Line 1\\nLine 2", message.Localize());
 
             CommandFactory.CompositeMessage joined = CommandFactory.Join(new List<CommandFactory.IMessage> { new CommandFactory.Message("a"), new CommandFactory.Message("b {0}", 3) });
-            Assert.Equal("a,b 3", joined.FormatText());
+            Assert.Equal("a\nb 3", joined.FormatText());
             Assert.False(joined.IsEmpty());
             Assert.True(CommandFactory.Combine(new CommandFactory.IMessage[] { new CommandFactory.Message(string.Empty) }).IsEmpty());
         }
