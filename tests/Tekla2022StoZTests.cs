@@ -216,5 +216,29 @@ namespace Garmeza.Tests
             Assert.Null(Newtonsoft.Json.JsonConvert.DeserializeObject<LongId?>("\"\"", parser));
             Assert.Throws<Newtonsoft.Json.JsonSerializationException>(() => Newtonsoft.Json.JsonConvert.DeserializeObject<LongId?>("\"x1\"", parser));
         }
+            [Fact]
+        public void BindingFileIsReadAsOneDocumentOfItsConfigurations()
+        {
+            string path = System.IO.Path.GetTempFileName();
+            try
+            {
+                System.IO.File.WriteAllText(path, "<?xml version=\"1.0\" encoding=\"utf-8\" ?>\r\n<configuration><runtime>" +
+                    "<assemblyBinding xmlns=\"urn:schemas-microsoft-com:asm.v1\"><dependentAssembly>" +
+                    "<assemblyIdentity name=\"Clipper2Lib\" publicKeyToken=\"ddeb3f68c442d6e4\" />" +
+                    "<bindingRedirect oldVersion=\"0.0.0.0-1.5.4.0\" newVersion=\"1.5.4.0\" />" +
+                    "</dependentAssembly></assemblyBinding></runtime></configuration>");
+
+                string content = FileContentLoader.LoadCleanedText(path);
+
+                Assert.StartsWith("<root><configuration>", content.Replace("\r\n", string.Empty));
+                PluginInfo clipper = AssemblyBindingReader.ReadAssemblyBindings(content)["Clipper2Lib"];
+                Assert.Equal(new Version(1, 5, 4, 0), clipper.Version);
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
+            Assert.Equal(string.Empty, FileContentLoader.LoadCleanedText(path));
+        }
     }
 }
