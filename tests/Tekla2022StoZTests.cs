@@ -240,5 +240,17 @@ namespace Garmeza.Tests
             }
             Assert.Equal(string.Empty, FileContentLoader.LoadCleanedText(path));
         }
+            [Fact]
+        public void DatesOfAListAndTheirUtcText()
+        {
+            DateTime early = new DateTime(2026, 3, 1, 8, 0, 0, DateTimeKind.Utc);
+            DateTime late = new DateTime(2026, 12, 10, 21, 5, 7, 450, DateTimeKind.Utc);
+            DateTime?[] dates = { null, late, early };
+
+            Assert.Equal(early, DateTimeUtils.MinDate(dates));
+            Assert.Equal(late, DateTimeUtils.MaxDate(dates));
+            Assert.Null(DateTimeUtils.MinDate(null));
+            Assert.Equal("2026-12-10T21:05:07.450Z", DateTimeUtils.FormatUtc(late));
+        }
     }
 }
