@@ -252,5 +252,52 @@ namespace Garmeza.Tests
             Assert.Null(DateTimeUtils.MinDate(null));
             Assert.Equal("2026-12-10T21:05:07.450Z", DateTimeUtils.FormatUtc(late));
         }
+            [Fact]
+        public void LayoutSettingsReadWhatTheirVersionHoldsAndNeedAGuid()
+        {
+            bool error;
+            LayoutSettings v2 = new LayoutSettings("<layout><TeklaElement version=\"2\" boundingBoxWidth=\"1.5\" boundingBoxHeight=\"#\" name=\"#\" guid=\"g-1\" translationOffset=\"7\" /></layout>", out error);
+            Assert.False(error);
+            Assert.Equal(1.5, v2.GetOriginX());
+            Assert.Equal(0d, v2.GetSizeX());
+            Assert.Null(v2.GetLabel());
+            Assert.Equal("g-1", v2.GetName());
+            Assert.Equal(1d, v2.GetOpacity());
+            Assert.Equal(0d, v2.GetRotation());
+
+            LayoutSettings v4 = new LayoutSettings("<layout><TeklaElement version=\"4\" name=\"Plan\" guid=\"g-2\" translationScaleFactorXInMeters=\"0.5\" translationScaleFactorYInMeters=\"true\" translationOffset=\"7\" translationRelativeToFloor=\"2\" translationFloor=\"99\" /></layout>", out error);
+            Assert.False(error);
+            Assert.Equal("Plan", v4.GetLabel());
+            Assert.Equal(0.5, v4.GetOpacity());
+            Assert.True(v4.GetIsEnabled());
+            Assert.Equal(7d, v4.GetRotation());
+            Assert.Equal((ElementKind)2, v4.GetKind());
+            Assert.Equal(99L, v4.GetTimestamp());
+
+            new LayoutSettings("<layout><TeklaElement version=\"2\" name=\"x\" /></layout>", out error);
+            Assert.True(error);
+            new LayoutSettings("<layout />", out error);
+            Assert.True(error);
+        }
+
+        [Fact]
+        public void CompositeErrorCountsRepeatedMessagesOnce()
+        {
+            CompositeException error = new CompositeException(new List<Exception> { new Exception("disk full"), new Exception(" "), new Exception("disk full"), new Exception("timeout") });
+
+            Assert.Equal("disk full (2 times)" + Environment.NewLine + "timeout", error.GetDistinctMessages());
+        }
+
+        [Fact]
+        public void RequiredValueIsReadOnlyWhenItWasSet()
+        {
+            RequiredValue<int> set = 5;
+            Assert.Equal(5, set.GetValue());
+
+            RequiredValue<int> missing = RequiredValue<int>.Create("Level count");
+            InvalidOperationException error = Assert.Throws<InvalidOperationException>(() => missing.GetValue());
+            Assert.Contains("Level count", error.Message);
+            Assert.Throws<InvalidOperationException>(() => missing.GetRequired("levels"));
+        }
     }
 }
