@@ -1,21 +1,23 @@
+using Calbedex.Plugins.Core.Client.Build.Models.PririLor;
+
 internal static class ReviewStageExtensions
 {
-    internal static PluginModule ToReviewStage(this CommentType type)
+    internal static PluginFeature ToReviewStage(this CadModule type)
     {
         switch (type)
         {
-        case CommentType.DClash:
-            return PluginModule.Comments;
-        case CommentType.ModelManager:
-            return PluginModule.Upload;
-        case CommentType.PhotoBrowser:
-            return PluginModule.ClashDetection;
-        case CommentType.Solibri:
-            return PluginModule.ModelSelection;
-        case CommentType.RealityCheck:
-            return PluginModule.ModelValidation;
+        case CadModule.Comments:
+            return PluginFeature.Comments;
+        case CadModule.Upload:
+            return PluginFeature.Upload;
+        case CadModule.ClashDetection:
+            return PluginFeature.ClashDetection;
+        case CadModule.ModelSelection:
+            return PluginFeature.ModelSelection;
+        case CadModule.ModelValidation:
+            return PluginFeature.ModelValidation;
         default:
-            return PluginModule.Unknown;
+            return PluginFeature.Unknown;
         }
     }
 }
