@@ -132,5 +132,15 @@ namespace Garmeza.Tests
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void GroupRecordValidatorChecksGuidAndNameOfTheTag()
+        {
+            PolymorphicItemValidator validator = new PolymorphicItemValidator();
+
+            Assert.True(validator.Validate(new GroupRecord { Guid = "view-id", Name = "View id" }).IsValid);
+            Assert.Single(validator.Validate(new GroupRecord { Guid = "", Name = "View id" }).Errors);
+            Assert.Single(validator.Validate(new GroupRecord { Guid = "view-id", Name = "View\u0001id" }).Errors);
+        }
     }
 }
