@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Plugins.Core.Validation.VersionValidation;
@@ -12,6 +16,12 @@ namespace Garmeza.Tests
     // The jobs of 002_Tekla2022/src folders 0-9 and A-R.
     public class Tekla2022AtoRTests
     {
+        public sealed class Marker : SerializableModel
+        {
+            public string Name;
+            public int Count;
+        }
+
         private sealed class Note
         {
             public string Title { get; set; }
@@ -141,6 +151,70 @@ namespace Garmeza.Tests
             Assert.True(validator.Validate(new GroupRecord { Guid = "view-id", Name = "View id" }).IsValid);
             Assert.Single(validator.Validate(new GroupRecord { Guid = "", Name = "View id" }).Errors);
             Assert.Single(validator.Validate(new GroupRecord { Guid = "view-id", Name = "View\u0001id" }).Errors);
+        }
+
+        [Fact]
+        public void ModelHelpersHashTaggedValuesWithTheSaltAndCombineByMode()
+        {
+            byte[] salt = { 1, 2, 3 };
+            byte[] salted = { 1, 2, 3, (byte)'a', (byte)'b' };
+            string expected = Convert.ToBase64String(MD5.Create().ComputeHash(salted)).TrimEnd('=');
+
+            Assert.Equal(expected, ModelHelpers2.HashWithSalt("ab", salt));
+            Assert.Equal("ab", ModelHelpers2.HashWithSalt("ab", null));
+            Assert.Equal("plain", ModelHelpers2.AppendHashWhenTagged("plain", salt));
+            Assert.Equal(ModelHelpers2.HashWithSalt("x***Calbedex***", salt), ModelHelpers2.AppendHashWhenTagged("x***Calbedex***", salt));
+            Assert.Equal("P_E", ModelHelpers2.CombineByMode("E", "P", 2));
+            Assert.Equal("E_P", ModelHelpers2.CombineByMode("E", "P", 3));
+            Assert.Equal("P", ModelHelpers2.CombineByMode("E", "P", 1));
+            Assert.Equal("E", ModelHelpers2.CombineByMode("E", null, 1));
+            Assert.Equal("guid", ModelHelpers2.ReadXmlAttribute("guid_2"));
+        }
+
+        [Fact]
+        public void XmlSerializationHelperWritesWithoutDeclarationAndReadsBack()
+        {
+            string xml = XmlSerializationHelper<Marker>.Serialize(new Marker { Name = "Level 1", Count = 3 });
+
+            Assert.StartsWith("<Marker>", xml);
+            Marker read = XmlSerializationHelper<Marker>.Deserialize(xml);
+            Assert.Equal("Level 1", read.Name);
+            Assert.Equal(3, read.Count);
+            Assert.Null(XmlSerializationHelper<Marker>.Serialize(null));
+        }
+
+        [Fact]
+        public async Task HttpServiceReadsPostsAndFailsOnAnErrorStatus()
+        {
+            var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string root = "http://localhost:" + port + "/";
+            using (HttpListener listener = new HttpListener())
+            {
+                listener.Prefixes.Add(root);
+                listener.Start();
+                Task server = Task.Run(() =>
+                {
+                    for (int i = 0; i < 3; i++)
+                    {
+                        HttpListenerContext context = listener.GetContext();
+                        string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+                        byte[] reply = Encoding.UTF8.GetBytes(context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + body);
+                        context.Response.StatusCode = context.Request.Url.AbsolutePath == "/missing" ? 404 : 200;
+                        context.Response.OutputStream.Write(reply, 0, reply.Length);
+                        context.Response.Close();
+                    }
+                });
+
+                HttpService service = new HttpService();
+
+                Assert.Equal("GET /models ", service.GetString(root + "models"));
+                Assert.Equal("POST /upload {\"a\":1}", service.PostString(root + "upload", "{\"a\":1}"));
+                Assert.Throws<WebException>(() => service.GetString(root + "missing"));
+                await server;
+            }
         }
     }
 }
