@@ -181,7 +181,7 @@ namespace Garmeza.Tests
             Assert.Equal("Line 1\\nLine 2", message.Localize());
 
             CommandFactory.CompositeMessage joined = CommandFactory.Join(new List<CommandFactory.IMessage> { new CommandFactory.Message("a"), new CommandFactory.Message("b {0}", 3) });
-            Assert.Equal("a,b 3", joined.FormatText());
+            Assert.Equal("a\nb 3", joined.FormatText());
             Assert.False(joined.IsEmpty());
             Assert.True(CommandFactory.Combine(new CommandFactory.IMessage[] { new CommandFactory.Message(string.Empty) }).IsEmpty());
         }
@@ -215,6 +215,30 @@ namespace Garmeza.Tests
             Assert.Equal(7L, (long)Newtonsoft.Json.JsonConvert.DeserializeObject<LongId?>("7", parser).Value);
             Assert.Null(Newtonsoft.Json.JsonConvert.DeserializeObject<LongId?>("\"\"", parser));
             Assert.Throws<Newtonsoft.Json.JsonSerializationException>(() => Newtonsoft.Json.JsonConvert.DeserializeObject<LongId?>("\"x1\"", parser));
+        }
+            [Fact]
+        public void BindingFileIsReadAsOneDocumentOfItsConfigurations()
+        {
+            string path = System.IO.Path.GetTempFileName();
+            try
+            {
+                System.IO.File.WriteAllText(path, "<?xml version=\"1.0\" encoding=\"utf-8\" ?>\r\n<configuration><runtime>" +
+                    "<assemblyBinding xmlns=\"urn:schemas-microsoft-com:asm.v1\"><dependentAssembly>" +
+                    "<assemblyIdentity name=\"Clipper2Lib\" publicKeyToken=\"ddeb3f68c442d6e4\" />" +
+                    "<bindingRedirect oldVersion=\"0.0.0.0-1.5.4.0\" newVersion=\"1.5.4.0\" />" +
+                    "</dependentAssembly></assemblyBinding></runtime></configuration>");
+
+                string content = FileContentLoader.LoadCleanedText(path);
+
+                Assert.StartsWith("<root><configuration>", content.Replace("\r\n", string.Empty));
+                PluginInfo clipper = AssemblyBindingReader.ReadAssemblyBindings(content)["Clipper2Lib"];
+                Assert.Equal(new Version(1, 5, 4, 0), clipper.Version);
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
+            Assert.Equal(string.Empty, FileContentLoader.LoadCleanedText(path));
         }
     }
 }
