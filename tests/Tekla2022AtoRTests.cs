@@ -16,6 +16,12 @@ namespace Garmeza.Tests
     // The jobs of 002_Tekla2022/src folders 0-9 and A-R.
     public class Tekla2022AtoRTests
     {
+        public sealed class IdHolder
+        {
+            public LongId Id;
+            public LongId? Parent;
+        }
+
         public sealed class Marker : SerializableModel
         {
             public string Name;
@@ -215,6 +221,18 @@ namespace Garmeza.Tests
                 Assert.Throws<WebException>(() => service.GetString(root + "missing"));
                 await server;
             }
+        }
+
+        [Fact]
+        public void PluginJsonConvertersWriteIdsAsTextAndReadNumbersOrText()
+        {
+            JsonSerializerSettings settings = new JsonSerializerSettings { Converters = JsonConverterProvider.GetJsonConverters() };
+
+            Assert.Equal("{\"Id\":\"42\",\"Parent\":\"7\"}", JsonConvert.SerializeObject(new IdHolder { Id = (LongId)42L, Parent = (LongId)7L }, settings));
+            IdHolder read = JsonConvert.DeserializeObject<IdHolder>("{\"Id\":42,\"Parent\":\"7\"}", settings);
+            Assert.Equal(42L, (long)read.Id);
+            Assert.Equal(7L, (long)read.Parent.Value);
+            Assert.Throws<JsonSerializationException>(() => JsonConvert.DeserializeObject<IdHolder>("{\"Id\":\"x\"}", settings));
         }
     }
 }
