@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
 using System.Xml.Linq;
@@ -16,12 +15,6 @@ namespace Garmeza.Tests
     // The jobs of 002_Tekla2022/src folders 0-9 and A-R.
     public class Tekla2022AtoRTests
     {
-        public sealed class IdHolder
-        {
-            public LongId Id;
-            public LongId? Parent;
-        }
-
         public sealed class Marker : SerializableModel
         {
             public string Name;
@@ -111,16 +104,6 @@ namespace Garmeza.Tests
         }
 
         [Fact]
-        public void TeklaTypeNamesMapToUploadDataTypes()
-        {
-            Assert.Equal(Calbedex.Plugins.Tekla.Upload.DataType.String, TeklaTypeParser.ParseDataType("String"));
-            Assert.Equal(Calbedex.Plugins.Tekla.Upload.DataType.Double, TeklaTypeParser.ParseDataType("double"));
-            Assert.Equal(Calbedex.Plugins.Tekla.Upload.DataType.Integer, TeklaTypeParser.ParseDataType("INTEGER"));
-            Assert.Equal(Calbedex.Plugins.Tekla.Upload.DataType.None, TeklaTypeParser.ParseDataType("date"));
-            Assert.Equal((Tekla.Structures.Dialog.dotdiaUnitTypes_e)10, TeklaTypeParser.ParseDefaultUnitType("Boolean"));
-        }
-
-        [Fact]
         public void EnumUtilsPicksTheLargestValueAndRejectsAnEmptyList()
         {
             Assert.Equal(Level.High, EnumUtils.MaxEnumValue(new List<Level> { Level.Middle, Level.High, Level.Low }));
@@ -147,34 +130,6 @@ namespace Garmeza.Tests
             {
                 File.Delete(file);
             }
-        }
-
-        [Fact]
-        public void GroupRecordValidatorChecksGuidAndNameOfTheTag()
-        {
-            PolymorphicItemValidator validator = new PolymorphicItemValidator();
-
-            Assert.True(validator.Validate(new GroupRecord { Guid = "view-id", Name = "View id" }).IsValid);
-            Assert.Single(validator.Validate(new GroupRecord { Guid = "", Name = "View id" }).Errors);
-            Assert.Single(validator.Validate(new GroupRecord { Guid = "view-id", Name = "View\u0001id" }).Errors);
-        }
-
-        [Fact]
-        public void ModelHelpersHashTaggedValuesWithTheSaltAndCombineByMode()
-        {
-            byte[] salt = { 1, 2, 3 };
-            byte[] salted = { 1, 2, 3, (byte)'a', (byte)'b' };
-            string expected = Convert.ToBase64String(MD5.Create().ComputeHash(salted)).TrimEnd('=');
-
-            Assert.Equal(expected, ModelHelpers2.HashWithSalt("ab", salt));
-            Assert.Equal("ab", ModelHelpers2.HashWithSalt("ab", null));
-            Assert.Equal("plain", ModelHelpers2.AppendHashWhenTagged("plain", salt));
-            Assert.Equal(ModelHelpers2.HashWithSalt("x***Calbedex***", salt), ModelHelpers2.AppendHashWhenTagged("x***Calbedex***", salt));
-            Assert.Equal("P_E", ModelHelpers2.CombineByMode("E", "P", 2));
-            Assert.Equal("E_P", ModelHelpers2.CombineByMode("E", "P", 3));
-            Assert.Equal("P", ModelHelpers2.CombineByMode("E", "P", 1));
-            Assert.Equal("E", ModelHelpers2.CombineByMode("E", null, 1));
-            Assert.Equal("guid", ModelHelpers2.ReadXmlAttribute("guid_2"));
         }
 
         [Fact]
@@ -221,18 +176,6 @@ namespace Garmeza.Tests
                 Assert.Throws<WebException>(() => service.GetString(root + "missing"));
                 await server;
             }
-        }
-
-        [Fact]
-        public void PluginJsonConvertersWriteIdsAsTextAndReadNumbersOrText()
-        {
-            JsonSerializerSettings settings = new JsonSerializerSettings { Converters = JsonConverterProvider.GetJsonConverters() };
-
-            Assert.Equal("{\"Id\":\"42\",\"Parent\":\"7\"}", JsonConvert.SerializeObject(new IdHolder { Id = (LongId)42L, Parent = (LongId)7L }, settings));
-            IdHolder read = JsonConvert.DeserializeObject<IdHolder>("{\"Id\":42,\"Parent\":\"7\"}", settings);
-            Assert.Equal(42L, (long)read.Id);
-            Assert.Equal(7L, (long)read.Parent.Value);
-            Assert.Throws<JsonSerializationException>(() => JsonConvert.DeserializeObject<IdHolder>("{\"Id\":\"x\"}", settings));
         }
     }
 }

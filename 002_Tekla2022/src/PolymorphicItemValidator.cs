@@ -21,7 +21,7 @@ internal sealed class PolymorphicItemValidator : EntityValidator2<GroupRecord>
 	{
 		internal void AddDefaultValidator(PolymorphicValidator<GroupRecord, GroupRecord> validator)
 		{
-			validator.Add<GroupRecord>(new PluginDataValidator(), Array.Empty<string>());
+			validator.Add<GroupRecord>(new AbstractDataValidator(), Array.Empty<string>());
 		}
 
 		public static Action<PolymorphicValidator<GroupRecord, GroupRecord>> ValidatorAction;

@@ -1,23 +1,21 @@
-using Calbedex.Plugins.Core.Client.Build.Models.PririLor;
-
 internal static class ReviewStageExtensions
 {
-    internal static PluginFeature ToReviewStage(this CadModule type)
+    internal static PluginModule ToReviewStage(this CommentType type)
     {
         switch (type)
         {
-        case CadModule.Comments:
-            return PluginFeature.Comments;
-        case CadModule.Upload:
-            return PluginFeature.Upload;
-        case CadModule.ClashDetection:
-            return PluginFeature.ClashDetection;
-        case CadModule.ModelSelection:
-            return PluginFeature.ModelSelection;
-        case CadModule.ModelValidation:
-            return PluginFeature.ModelValidation;
+        case CommentType.DClash:
+            return PluginModule.Comments;
+        case CommentType.ModelManager:
+            return PluginModule.Upload;
+        case CommentType.PhotoBrowser:
+            return PluginModule.ClashDetection;
+        case CommentType.Solibri:
+            return PluginModule.ModelSelection;
+        case CommentType.RealityCheck:
+            return PluginModule.ModelValidation;
         default:
-            return PluginFeature.Unknown;
+            return PluginModule.Unknown;
         }
     }
 }

@@ -208,7 +208,7 @@ internal static partial class ValidationFormatter
     /// <param name="stringBuilder">The string builder.</param>
     /// <param name="header">The header.</param>
     /// <param name="valueCandidate">The value candidate.</param>
-    internal static void AppendField(StringBuilder stringBuilder, string header, string valueCandidate)
+    internal static void AppendField(this StringBuilder stringBuilder, string header, string valueCandidate)
     {
         if(!String.IsNullOrEmpty(valueCandidate))
         {

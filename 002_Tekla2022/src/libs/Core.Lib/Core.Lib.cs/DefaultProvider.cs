@@ -1,8 +1,4 @@
 internal sealed class DefaultProvider : ContextException
 {
 	private static readonly string defaultText = StringPool.GetString(744451225);
-
-	public DefaultProvider(string message) : base(message, ErrorCode.AesDescription)
-	{
-	}
 }
