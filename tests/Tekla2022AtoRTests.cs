@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
 using Newtonsoft.Json;
 using Xunit;
 
@@ -36,6 +39,29 @@ namespace Garmeza.Tests
             Assert.Equal("Level 1", read.Name);
             Assert.Equal(3, read.Count);
             Assert.Null(XmlSerializationHelper<Marker>.Serialize(null));
+        }
+
+        [Fact]
+        public void MessageQueueAnswersAnUnknownCommandSetWithAValueResultPair()
+        {
+            using (CancellationTokenSource stop = new CancellationTokenSource())
+            using (BlockingCollection<string> queue = new BlockingCollection<string>())
+            {
+                string sent = null;
+                ManualResetEventSlim answered = new ManualResetEventSlim();
+                MessageProcessor processor = new MessageProcessor(stop.Token, new ConcurrentDictionary<string, CallDispatcher<ServiceCommands, object>>(), queue,
+                    message => { sent = message; answered.Set(); }, (text, error) => { });
+                Thread worker = new Thread(processor.ProcessQueue);
+                worker.Start();
+
+                queue.Add("7@x@{\"key\":\"NoSuchCommands\"}");
+                bool done = answered.Wait(5000);
+                stop.Cancel();
+                worker.Join(5000);
+
+                Assert.True(done);
+                Assert.Contains("{\"Value\":\"" + ResourceStrings.LookupString(-337270470) + "NoSuchCommands" + ResourceStrings.LookupString(-337373106) + "\",\"Result\":1}", sent);
+            }
         }
     }
 }
