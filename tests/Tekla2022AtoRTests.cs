@@ -1,5 +1,9 @@
 using System;
 using System.Collections.Concurrent;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
 using System.Threading;
 using Newtonsoft.Json;
 using Xunit;
@@ -61,6 +65,42 @@ namespace Garmeza.Tests
 
                 Assert.True(done);
                 Assert.Contains("{\"Value\":\"" + ResourceStrings.LookupString(-337270470) + "NoSuchCommands" + ResourceStrings.LookupString(-337373106) + "\",\"Result\":1}", sent);
+            }
+        }
+
+        [Fact]
+        public async Task ErrorReportClientRaisesTheServiceFailureWithStatusAndShortenedBody()
+        {
+            var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string root = "http://localhost:" + port + "/";
+            string body = new string('a', 512) + "TAIL";
+            using (HttpListener listener = new HttpListener())
+            {
+                listener.Prefixes.Add(root);
+                listener.Start();
+                Task server = Task.Run(() =>
+                {
+                    HttpListenerContext context = listener.GetContext();
+                    byte[] reply = Encoding.UTF8.GetBytes(body);
+                    context.Response.StatusCode = 500;
+                    context.Response.OutputStream.Write(reply, 0, reply.Length);
+                    context.Response.Close();
+                });
+
+                // The test project does not reference System.Net.Http; the client gets its HttpClient through reflection.
+                object http = Activator.CreateInstance(Type.GetType("System.Net.Http.HttpClient, System.Net.Http, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a", true));
+                ApiClient client = (ApiClient)Activator.CreateInstance(typeof(ApiClient), root, http);
+                ApiException failure = await Assert.ThrowsAsync<ApiException>(() => client.ProcessRequestAsync(new ErrorReport { Reason = "crash" }, CancellationToken.None));
+                await server;
+
+                Assert.Equal(500, failure.GetStatusCode());
+                Assert.Equal(body, failure.GetResponseBody());
+                Assert.Contains("\n\nStatus: 500\nResponse: \n" + new string('a', 512), failure.Message);
+                Assert.DoesNotContain("TAIL", failure.Message);
+                Assert.StartsWith("HTTP Response: \n\n" + body, failure.ToString());
             }
         }
     }
