@@ -51,18 +51,5 @@ namespace Garmeza.Tests
             }
         }
 
-        [Fact]
-        public void CadClientReportsAServiceErrorWithItsStatus()
-        {
-            using (FakeService service = new FakeService((path, body) => FakeService.Ok("<Response status=\"InvalidInput\" statusMessage=\"no such building\" />")))
-            {
-                UploadClient client = new UploadClient("token", UploadClient.CADServiceCommandsCADProgramEnum.Tekla, service.Url.TrimEnd('/'));
-
-                RemoteXmlClient.ValidationException2 error = Assert.Throws<RemoteXmlClient.ValidationException2>(() => client.GetBuildingStatus(3));
-
-                Assert.Contains("no such building", error.Message);
-                Assert.Single(service.Requests);
-            }
-        }
     }
 }

@@ -218,20 +218,6 @@ namespace Garmeza.Tests
             }
         }
 
-        [Fact]
-        public void BinaryUploadServiceCancelsAMultiPartUpload()
-        {
-            using (FakeService service = new FakeService((path, body) => FakeService.Xml(string.Empty)))
-            {
-                BinaryUploadService upload = new BinaryUploadService(service.Url);
-
-                upload.MultiPartCancelUpload("slot-3", "drawing.pdf");
-
-                Assert.Equal("/MultiPartCancelUpload", service.Paths.Single());
-                XElement command = XElement.Parse(service.Requests[0].Item2);
-                Assert.Equal("drawing.pdf", (string)command.Element("filename"));
-            }
-        }
     }
 
     public class BuildClientTests

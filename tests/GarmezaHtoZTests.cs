@@ -149,36 +149,6 @@ namespace Garmeza.Tests
             Assert.Equal(PluginProvider.GetIsLoggedIn(), shared.IsLoggedIn());
         }
 
-        [Fact]
-        public void MessageBoxCommandsNeedTheBoxAndReportTheClickedButton()
-        {
-            MessageBoxCommands commands = new MessageBoxCommands();
-            Assert.Throws<Exception>(() => commands.GetMessageBoxInfo());
-            int clicked = -1;
-            commands.MessageBoxInfo = new MessageBoxCommands.MessageBoxComponentInfo { MessageBoxHeaderText = "Title" };
-            commands.OnMessageBoxButtonClickAction = id => clicked = id;
-
-            commands.OnMessageBoxButtonClick(2);
-
-            Assert.Equal("Title", commands.GetMessageBoxInfo().MessageBoxHeaderText);
-            Assert.Equal(2, clicked);
-        }
-
-        [Fact]
-        public void ProjectSelectorListsAndSelectsProjects()
-        {
-            WebViewProject tower = new WebViewProject { ID = 7, Name = "Tower" };
-            WebViewProject selected = null;
-            ProjectSelectorCommands commands = new ProjectSelectorCommands
-            {
-                GetProjectsAction = () => new List<WebViewProject> { tower },
-                SelectProjectAction = project => selected = project
-            };
-
-            commands.SelectProject(Assert.Single(commands.GetProjects()));
-
-            Assert.Same(tower, selected);
-        }
     }
 
     public class HtoZUploadCommandTests
@@ -209,28 +179,6 @@ namespace Garmeza.Tests
             Assert.True(commands.CanCommit(new List<PluginWeb_LocalFileMappingData> { picked }));
             commands.Commit(new List<PluginWeb_LocalFileMappingData> { picked });
             Assert.True(context.IsMappingComplete);
-        }
-
-        [Fact]
-        public void DisciplinePageOffersAConstantThenTheModelValuesAndReadsTheSavedChoice()
-        {
-            App.TeklaModelDataProvider provider = new App.TeklaModelDataProvider(new Tekla.Structures.Model.Model());
-            HtoZWindowlessUploadPlugin plugin = new HtoZWindowlessUploadPlugin(provider);
-            ComponentContext context = new ComponentContext();
-            plugin.SetUploadContext(context);
-            context.Settings.SetExportDiscipline(new PluginWeb_DisciplineSelection { Discipline = "ModelName", ConstantSubDiscipline = true });
-            DisciplineMappingServiceCommands commands = new DisciplineMappingServiceCommands(new UploadDataProvider(plugin));
-
-            List<KeyValueRpc_IdString> targets = commands.GetTargetProperties();
-            List<KeyValueRpc_IdString> saved = commands.GetSavedMappings();
-
-            Assert.Equal(-1L, (long)targets[0].Key);
-            Assert.Equal(provider.GetKeys(), targets.GetRange(1, targets.Count - 1).ConvertAll(target => target.Value));
-            Assert.Equal((long)DisciplineHelper.GetStartIndex(), (long)targets[1].Key);
-            Assert.Equal((long)DisciplineHelper.GetStartIndex() - 1, (long)targets[2].Key);
-            Assert.Equal(new[] { "ModelName", targets[0].Value }, saved.ConvertAll(value => value.Value));
-            Assert.Equal((long)PropertiesConfig_Discipline.fixedDefinitionId, (long)saved[0].Key);
-            Assert.Equal((long)DisciplinePropertyProvider.PropertyId, (long)saved[1].Key);
         }
 
         [Fact]

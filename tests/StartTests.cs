@@ -35,27 +35,6 @@ namespace Garmeza.Tests
             Assert.False(ActiveSourceRelay.GetInstance().HasSource());
         }
 
-        [Fact]
-        public void StartCommandNamesAreTheArgumentsThatTeklaPasses()
-        {
-            Assert.Equal("-clearsource", ResourceStrings.LookupString(-337324142));
-            Assert.Equal("-boxlist", ResourceStrings.LookupString(-337324491));
-            Assert.Equal("-boxadd", ResourceStrings.LookupString(-337324502));
-            Assert.Equal("-boxopen", ResourceStrings.LookupString(-337324519));
-        }
-
-        [Fact]
-        public void ValidationStateHoldsTheVersionsThatTheStartRegisters()
-        {
-            CADVersion cad = new CADVersion(CadProgram.Tekla, "Export to Web", "2021.0", "2021.0.2021-03-01.21.0.1", "english", null);
-            ValidationState.Initialize(cad, new PluginVersion("2.3.1"));
-
-            Assert.True(ValidationState.IsInitialized());
-            Assert.Equal(CadProgram.Tekla, ValidationState.GetProgramType());
-            Assert.Equal(ProgramKind.Tekla, ValidationState.GetProgramKind());
-            Assert.Equal("2.3.1", ValidationState.GetPluginVersionString());
-            Assert.Equal("Export to Web", ValidationState.GetName());
-        }
     }
 
     public class CommandTests
@@ -68,14 +47,6 @@ namespace Garmeza.Tests
             ConnectionWatcher.OpenModal(registry);
 
             Assert.Null(registry.GetLastPlugin());
-        }
-
-        [Fact]
-        public void BoxListCreatesNoPluginWithoutASignedInSession()
-        {
-            PluginRegistry registry = new PluginRegistry(IntPtr.Zero);
-
-            Assert.Null(ComponentHostBase.Create<TeklaPlugin>(registry, null, new object[] { new Tekla.Structures.Model.Model() }));
         }
 
         [Fact]

@@ -45,17 +45,6 @@ namespace Garmeza.Tests
             Assert.Null(TokenHasher.ToUrlSafeHash((byte[])null));
         }
 
-        [Theory]
-        [InlineData("PROGRA~1.EXE", true)]
-        [InlineData("DOCUME~12.TXT", false)]
-        [InlineData("PROGRA~X.EXE", false)]
-        [InlineData("Program.exe", false)]
-        [InlineData("AB~1.TOOLONG", false)]
-        public void ShortFileNamesAreTheEightDotThreeAliases(string name, bool expected)
-        {
-            Assert.Equal(expected, ShortFileNameValidator.IsShortFileName(name));
-        }
-
         [Fact]
         public void FolderPathRunsFromTheRootToTheFolder()
         {

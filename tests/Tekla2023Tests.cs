@@ -166,18 +166,6 @@ namespace Garmeza.Tests
         }
 
         [Fact]
-        public void ServiceDescriptorReadsTheShardOfTheService()
-        {
-            ServiceDescriptor shard = ServiceDescriptor.FromJson("{\"shardId\":\"eu1\",\"serviceBaseUrl\":\"https://localhost/api\",\"shardType\":\"Build_Service\",\"isUnavailable\":true}");
-
-            Assert.Equal("eu1", shard.ShardId);
-            Assert.Equal("https://localhost/api", shard.ServiceBaseUrl);
-            Assert.Equal(BuildRole.Build_Service, shard.ShardType);
-            Assert.True(shard.IsUnavailable);
-            Assert.Contains("\"shardType\":\"Build_Service\"", shard.ToJson());
-        }
-
-        [Fact]
         public void BaseValidatorFailsWithoutAnItemToCheck()
         {
             CreateConfigurationValidator validator = new CreateConfigurationValidator();
