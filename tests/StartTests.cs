@@ -5,6 +5,9 @@ using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Plugins.Core.Validation.VersionValidation;
 using Xunit;
 
+// The program keeps its session, level registry and page calls in static state: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Garmeza.Tests
 {
     public class StartTests
