@@ -51,6 +51,12 @@ namespace Tekla.Structures.Drawing
     {
         private readonly ContainerView sheet = new ContainerView();
 
+        /// <summary>Adds the drawing to the model's drawing list.</summary>
+        public bool Insert()
+        {
+            return DrawingHandler.Instance.Add(this);
+        }
+
         protected Drawing()
         {
             Name = string.Empty;
@@ -123,6 +129,137 @@ namespace Tekla.Structures.Drawing
             ActiveDrawing = null;
             return true;
         }
+
+        public Drawing GetActiveDrawing()
+        {
+            return ActiveDrawing;
+        }
+
+        private readonly System.Collections.Generic.List<Drawing> drawings = new System.Collections.Generic.List<Drawing>();
+
+        internal bool Add(Drawing drawing)
+        {
+            lock (drawings)
+            {
+                if (drawings.Contains(drawing))
+                {
+                    return false;
+                }
+                drawings.Add(drawing);
+                return true;
+            }
+        }
+
+        /// <summary>The drawings of the model.</summary>
+        public DrawingEnumerator GetDrawings()
+        {
+            lock (drawings)
+            {
+                return new DrawingEnumerator(new System.Collections.Generic.List<Drawing>(drawings));
+            }
+        }
+
+        /// <summary>Prints a drawing with Tekla's print engine, which the stand-in does not have: nothing is printed.</summary>
+        public bool PrintDrawing(Drawing drawing, DPMPrinterAttributes printAttributes)
+        {
+            return false;
+        }
+    }
+
+    public enum DotPrintOutputType
+    {
+        Device = 0,
+        PDF = 1,
+        File = 2
+    }
+
+    /// <summary>The settings of a print (PrintDrawing).</summary>
+    public class DPMPrinterAttributes
+    {
+        public string PrinterName { get; set; }
+
+        public DotPrintOutputType OutputType { get; set; }
+
+        public string OutputFileName { get; set; }
+
+        public bool OpenFileWhenFinished { get; set; }
+    }
+
+    /// <summary>Walks over drawings.</summary>
+    public class DrawingEnumerator : DrawingEnumeratorBase, System.Collections.IEnumerator
+    {
+        private readonly System.Collections.Generic.List<Drawing> items;
+        private int index = -1;
+
+        internal DrawingEnumerator(System.Collections.Generic.List<Drawing> items)
+        {
+            this.items = items;
+        }
+
+        public Drawing Current
+        {
+            get { return index >= 0 && index < items.Count ? items[index] : null; }
+        }
+
+        object System.Collections.IEnumerator.Current
+        {
+            get { return Current; }
+        }
+
+        public bool MoveNext()
+        {
+            if (index < items.Count)
+            {
+                index++;
+            }
+            return index < items.Count;
+        }
+
+        public void Reset()
+        {
+            index = -1;
+        }
+
+        public int GetSize()
+        {
+            return items.Count;
+        }
+    }
+
+    /// <summary>Walks over the objects of a drawing view.</summary>
+    public class DrawingObjectEnumerator : DrawingEnumeratorBase, System.Collections.IEnumerator
+    {
+        private readonly System.Collections.Generic.List<DrawingObject> items;
+        private int index = -1;
+
+        internal DrawingObjectEnumerator(System.Collections.Generic.List<DrawingObject> items)
+        {
+            this.items = items;
+        }
+
+        public DrawingObject Current
+        {
+            get { return index >= 0 && index < items.Count ? items[index] : null; }
+        }
+
+        object System.Collections.IEnumerator.Current
+        {
+            get { return Current; }
+        }
+
+        public bool MoveNext()
+        {
+            if (index < items.Count)
+            {
+                index++;
+            }
+            return index < items.Count;
+        }
+
+        public void Reset()
+        {
+            index = -1;
+        }
     }
 
     /// <summary>Base of the enumerators over drawing objects.</summary>
@@ -193,11 +330,21 @@ namespace Tekla.Structures.Drawing
 
         /// <summary>Position of the view on the sheet.</summary>
         public Point Origin { get; set; }
+
+        public double Width { get; set; }
+
+        public double Height { get; set; }
     }
 
     /// <summary>The sheet of a drawing, holding its views.</summary>
     public class ContainerView : ViewBase
     {
+        internal readonly System.Collections.Generic.List<DrawingObject> Views = new System.Collections.Generic.List<DrawingObject>();
+
+        public DrawingObjectEnumerator GetViews()
+        {
+            return new DrawingObjectEnumerator(new System.Collections.Generic.List<DrawingObject>(Views));
+        }
     }
 
     public class ViewAttributes : GenericAttributesBase
@@ -216,12 +363,33 @@ namespace Tekla.Structures.Drawing
     /// <summary>A view of a drawing.</summary>
     public class View : ViewBase
     {
+        private readonly ContainerView sheet;
+
         public View()
         {
             Name = string.Empty;
             Attributes = new ViewAttributes();
             DisplayCoordinateSystem = new CoordinateSystem();
             ViewCoordinateSystem = new CoordinateSystem();
+        }
+
+        public View(ContainerView sheet, CoordinateSystem viewCoordinateSystem, CoordinateSystem displayCoordinateSystem, AABB restrictionBox)
+            : this()
+        {
+            this.sheet = sheet;
+            ViewCoordinateSystem = viewCoordinateSystem;
+            DisplayCoordinateSystem = displayCoordinateSystem;
+        }
+
+        /// <summary>Places the view on its sheet.</summary>
+        public bool Insert()
+        {
+            if (sheet == null || sheet.Views.Contains(this))
+            {
+                return false;
+            }
+            sheet.Views.Add(this);
+            return true;
         }
 
         public enum ViewTypes

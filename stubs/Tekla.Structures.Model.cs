@@ -864,6 +864,14 @@ namespace Tekla.Structures.Model
 
         public string CoordinateZ { get; set; } = string.Empty;
 
+        public string LabelX { get; set; } = string.Empty;
+
+        public string LabelY { get; set; } = string.Empty;
+
+        public string LabelZ { get; set; } = string.Empty;
+
+        public string Name { get; set; } = string.Empty;
+
         public double ExtensionLeftX { get; set; }
 
         public double ExtensionLeftY { get; set; }

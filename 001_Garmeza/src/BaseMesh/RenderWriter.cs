@@ -128,6 +128,38 @@ internal sealed class RenderWriter
         return GetFontKey(text.Label, text.Reversed, text.Mirrored);
     }
 
+    /// <summary>
+    /// Registers the fonts of the page's texts before the page is written: one entry per font (name, reversed, mirrored)
+    /// with the characters drawn in it, loaded by name where the loader has the font, then the fallback font.
+    /// </summary>
+    public void ham(List<FormElement> parts)
+    {
+        List<PathText> texts = parts.OfType<PathText>().Where(text => text.Text != null).ToList();
+        if (texts.Count == 0)
+        {
+            return;
+        }
+        int index = fontIndices.Count;
+        foreach (IGrouping<string, PathText> font in texts.GroupBy(text => GetFontKey(text)))
+        {
+            if (fontIndices.ContainsKey(font.Key))
+            {
+                continue;
+            }
+            PathText first = font.First();
+            FontFace face = fontLoader.LoadFaceByName(first.Label, first.Reversed, first.Mirrored) as FontFace;
+            RegisterFontFile(first.Label ?? string.Empty, index, Array.Empty<byte>(), string.Concat(font.Select(text => text.Text)), index == 0, true, face);
+            fontIndices[font.Key] = index;
+            if (face != null)
+            {
+                fontReaders[font.Key] = face;
+            }
+            lineIndex++;
+            index++;
+        }
+        LoadFallbackFont(texts);
+    }
+
     private void LoadFallbackFont(List<PathText> forms)
     {
         try

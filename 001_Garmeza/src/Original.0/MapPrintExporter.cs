@@ -13,11 +13,11 @@ internal static class MapPrintExporter
     {
         if (scene.Parts == null || scene.Parts.Count < 1)
         {
-            throw new ExportException(ResourceStrings.LookupString(-337271342));
+            throw new ExportProcessException(ResourceStrings.LookupString(-337271342));
         }
         if (!Directory.Exists(Path.GetDirectoryName(outputPath)))
         {
-            throw new ExportException(ResourceStrings.LookupString(-337271791));
+            throw new ExportProcessException(ResourceStrings.LookupString(-337271791));
         }
         scene.Layout = MapPrintExporter.ComputeLayout(options, scene);
         scene.Scale = (options.GetMarginLeft() >= double.Epsilon) ? options.GetMarginLeft() : MapPrintExporter.ComputeScale(scene.Layout, options);
@@ -198,7 +198,7 @@ internal static class MapPrintExporter
         {
             if (Math.Abs(options.GetMarginLeft()) < double.Epsilon)
             {
-                throw new ExportException(ResourceStrings.LookupString(-337271622));
+                throw new ExportProcessException(ResourceStrings.LookupString(-337271622));
             }
             return options.GetMarginLeft();
         }
@@ -206,7 +206,7 @@ internal static class MapPrintExporter
         {
             if (display.GetStyle() == null)
             {
-                throw new ExportException(ResourceStrings.LookupString(-337271560));
+                throw new ExportProcessException(ResourceStrings.LookupString(-337271560));
             }
             double num;
             double num2;
@@ -290,7 +290,7 @@ internal static class MapPrintExporter
                 display.SetUnits(options.GetTimestamp());
                 if (options.GetPaperSize() != Alignment2.Fixed)
                 {
-                    throw new ExportException(ResourceStrings.LookupString(-337271002));
+                    throw new ExportProcessException(ResourceStrings.LookupString(-337271002));
                 }
             }
         }

@@ -4,6 +4,60 @@ using System.Globalization;
 
 public static class GridLineFactory
 {
+    /// <summary>
+    /// The grids of the model as grid sets for the export (ProjectXmlWriter): the lines of each grid in metres on the plan,
+    /// relative to the base point and shifted by the export's offset, and the lowest and highest grid level.
+    /// </summary>
+    public static List<GridSet> CreateGrids(global::Tekla.Structures.Model.Model model, Vector3D offset, global::Tekla.Structures.Model.BasePoint basePoint)
+    {
+        List<GridSet> gridSets = new List<GridSet>();
+        global::Tekla.Structures.Model.ModelObjectEnumerator grids = model.GetModelObjectSelector().GetAllObjectsWithType(new[] { typeof(global::Tekla.Structures.Model.Grid) });
+        while (grids.MoveNext())
+        {
+            var grid = grids.Current as global::Tekla.Structures.Model.Grid;
+            if (grid == null || string.IsNullOrWhiteSpace(grid.CoordinateX) || string.IsNullOrWhiteSpace(grid.CoordinateY))
+            {
+                continue;
+            }
+
+            double[] xPositions = parsePositions(grid.CoordinateX.Trim());
+            double[] yPositions = parsePositions(grid.CoordinateY.Trim());
+            double[] zPositions = string.IsNullOrWhiteSpace(grid.CoordinateZ) ? new[] { 0.0 } : parsePositions(grid.CoordinateZ.Trim());
+            string[] xLabels = (grid.LabelX ?? string.Empty).Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+            string[] yLabels = (grid.LabelY ?? string.Empty).Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+
+            Vector2D gridOrigin = new Vector2D(grid.Origin.X, grid.Origin.Y);
+            Vector2D toBasePoint = basePoint == null ? new Vector2D(0.0, 0.0) : new Vector2D(-basePoint.LocationInModelX, -basePoint.LocationInModelY);
+            Vector2D translation = new Vector2D(offset.X, -offset.Z);
+
+            GridSet gridSet = new GridSet();
+            gridSet.SetIdentifier(System.Guid.NewGuid());
+            gridSet.SetLabel(grid.Name ?? string.Empty);
+            foreach (LinkInfo line in getUniformGridRanges(grid, xPositions, yPositions, xLabels).Concat(getHorizontalGridRanges(grid, xPositions, yPositions, yLabels)))
+            {
+                gridSet.GetLines().Add(new LinkInfo(
+                    rotatePointAroundOrigin(line.GetSource(), 0.0, gridOrigin, toBasePoint, translation, 0.0),
+                    rotatePointAroundOrigin(line.GetTarget(), 0.0, gridOrigin, toBasePoint, translation, 0.0),
+                    line.Name));
+            }
+
+            double level = grid.Origin.Z - (basePoint?.LocationInModelZ ?? 0.0);
+            double lowest = double.MaxValue;
+            double highest = double.MinValue;
+            foreach (double spacing in zPositions)
+            {
+                level += spacing;
+                lowest = System.Math.Min(lowest, level);
+                highest = System.Math.Max(highest, level);
+            }
+            gridSet.SetStartOffset(UnitConverter.ToInternalDistance(lowest) + offset.Y);
+            gridSet.SetEndOffset(UnitConverter.ToInternalDistance(highest) + offset.Y);
+            gridSets.Add(gridSet);
+        }
+
+        return gridSets;
+    }
+
     private static List<LinkInfo> getUniformGridRanges(global::Tekla.Structures.Model.Grid grid, double[] xPositions, double[] yPositions, string[] ids)
     {
         var minY = yPositions.Min() - grid.ExtensionLeftY;

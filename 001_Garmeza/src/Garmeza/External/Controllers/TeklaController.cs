@@ -113,7 +113,7 @@ public sealed partial class DrawingExporter : ExportPipeline<BasePointSelector>
                 return result;
             }
 
-            if (requestBatch.SkippedDrawings.ContainsKey(drawingInfo.GetFileId()))
+            if (requestBatch.Properties.ContainsKey(drawingInfo.GetFileId()))
             {
                 return null;
             }
@@ -176,7 +176,7 @@ public sealed partial class DrawingExporter : ExportPipeline<BasePointSelector>
 
             int overlapping = 0;
             int outside = 0;
-            foreach (ModelReference reference in PluginProvider.GetInstance().GetModelService().GetReferences(batchData.FileCount))
+            foreach (ModelReference reference in PluginProvider.GetInstance().ProgramLink().GetModelReferences(batchData.FileCount))
             {
                 if (modelFile.GetModelId() != reference.GetId())
                 {
@@ -372,8 +372,8 @@ public sealed partial class DrawingExporter : ExportPipeline<BasePointSelector>
         string drawingName;
         if (println_drawing != null)
         {
-            drawingName = BasePointHelper.ComposeText(drawingInfo.Title, drawingInfo.GetSheetNumber(), batchData.GetInfo2().GetNumber());
-            drawingPart = PrintSheet(template, DrawingHandler.Instance, println_drawing, drawingInfo.GetSheetIndex(), drawingName, package.WorkingDirectory, out scale, batchData.GetSettings().IncludeNotes(), drawingInfo.GetFileId(), batchData);
+            drawingName = BasePointHelper.ComposeText(drawingInfo.Title, drawingInfo.GetSheetNumber(), batchData.GetInfo2().GetItemCount());
+            drawingPart = PrintSheet(template, DrawingHandler.Instance, println_drawing, drawingInfo.imp(), drawingName, package.WorkingDirectory, out scale, batchData.GetSettings().GetShowGrid(), drawingInfo.GetFileId(), batchData);
         }
 
         if (drawingPart == null)
@@ -409,7 +409,7 @@ public sealed partial class DrawingExporter : ExportPipeline<BasePointSelector>
             package.Documents.Add(sheetFile);
             package.ArchiveFileName = sheetFile.FilePath;
             parts.Add(drawingPart);
-            ApplyStyles(drawingPart, drawing, batchData.DisciplineSet.GetStrokeKey(), batchData.DisciplineSet.GetFontKey());
+            ApplyStyles(drawingPart, drawing, batchData.DisciplineSet.GetPrimary(), batchData.DisciplineSet.GetSecondary());
             ModelUploadSettings uploadSettings = CreateUploadSettings(drawingPart, drawing, drawingInfo, batchData, transform, origin, rotation);
             package.Metadata = uploadSettings;
             batchData.Bodies.Add(uploadSettings);
@@ -499,7 +499,7 @@ public sealed partial class DrawingExporter : ExportPipeline<BasePointSelector>
         if (extent.Size().X < 1e-9f)
         {
             Logger.LogDebug(ResourceStrings.LookupString(-337298699) + (sheet != null ? ResourceStrings.LookupString(-337298735) : ResourceStrings.LookupString(-337298722)) + ResourceStrings.LookupString(-337372626) + drawing.Name, null);
-            requestBatch.SkippedDrawings[drawingInfo.GetFileId()] = drawing.Name;
+            requestBatch.Properties[drawingInfo.GetFileId()] = drawing.Name;
             try
             {
                 File.Delete(drawingPart.FilePath);
@@ -551,7 +551,7 @@ public sealed partial class DrawingExporter : ExportPipeline<BasePointSelector>
     {
         PlanType planType = PlanType.Sheet;
         AngleMath rotationTransform = AngleMath.FromAngle(rotation);
-        Vector3D position = transform.Apply(drawingPart.Position);
+        Vector3D position = transform.Apply(drawingPart.Origin);
         Vector3D axisX = rotationTransform.Apply(drawingPart.AxisX);
         Vector3D axisY = rotationTransform.Apply(drawingPart.AxisY);
         ModelUploadSettings uploadSettings = new ModelUploadSettings
@@ -570,7 +570,7 @@ public sealed partial class DrawingExporter : ExportPipeline<BasePointSelector>
         uploadSettings.SetContext(planType);
         uploadSettings.SetEnabled(drawingPart.drawingView != null);
         uploadSettings.SetTitle(drawingPart.Title);
-        if (batchData.GetSettings().IncludeNotes())
+        if (batchData.GetSettings().GetShowGrid())
         {
             uploadSettings.Note = GetDrawingNote(drawing, drawingInfo);
         }

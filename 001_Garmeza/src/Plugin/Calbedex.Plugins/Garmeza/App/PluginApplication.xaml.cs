@@ -187,6 +187,7 @@ namespace App
             {
                 return 1;
             }
+            new ModelFileNameResolver(this.Model, upload, new DrawingExporter(this.Model)).Start();
             upload.TryClose();
             return 0;
         }

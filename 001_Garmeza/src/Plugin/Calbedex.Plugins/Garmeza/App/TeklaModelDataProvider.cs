@@ -40,7 +40,20 @@ namespace App
             return new List<ReportSection> { group };
         }
 
-        public List<PluginPlacement> GetPlacements() => new List<PluginPlacement>();
+        /// <summary>
+        /// The model's base points (and the default one) as the placements the upload offers, in the terms of
+        /// TeklaHelpers.BuildBasePointElements: the point's world position, its location in the model (both in metres, Y up)
+        /// and its angle; the project base point is the locked one.
+        /// </summary>
+        public List<PluginPlacement> GetPlacements() => BasePointHelper.GetBasePoints().OfType<Tekla.Structures.Model.BasePoint>().Select(basePoint => new PluginPlacement
+        {
+            Name = basePoint.Name,
+            Guid = basePoint.Guid.ToString(),
+            StartAnchor = GeometryExtensions.ToPoint3d(UnitConverter.ToInternalPoint(new Tekla.Structures.Geometry3d.Point(basePoint.NorthSouth, basePoint.Elevation, basePoint.EastWest))),
+            EndAnchor = GeometryExtensions.ToPoint3d(UnitConverter.ToInternalPoint(new Tekla.Structures.Geometry3d.Point(basePoint.LocationInModelY, basePoint.LocationInModelZ, basePoint.LocationInModelX))),
+            Weight = -basePoint.AngleToNorth,
+            IsLocked = basePoint.IsProjectBasePoint
+        }).ToList();
 
         public List<PluginData2> GetPluginData() => new List<PluginData2>();
 

@@ -12,7 +12,7 @@ using IMessage = MessageCatalog.IMessage;
 /// An abstract class representing a model export. All other version should be inherited from this class.
 /// Each version needs to have their own implementations of methods in this class. 
 /// </summary>
-public abstract class ExportPipeline<T0> where T0 : PluginDocument
+public abstract partial class ExportPipeline<T0> where T0 : PluginDocument
 {
     #region Variables
 
@@ -444,7 +444,12 @@ public abstract class ExportPipeline<T0> where T0 : PluginDocument
 
     public virtual ExportResult Execute(PluginDocument document, ScoreCalculator scores)
     {
-        ExportResult result;
+        ExportResult result = ExportDocument((T0)document, scores);
+        if (result != null)
+        {
+            Reset();
+            return result;
+        }
         IRequestHandler uploader = new ExportUploader(PluginProvider.osw().ProgramLink(), document);
         try
         {

@@ -1,0 +1,172 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Calbedex.Plugins.Core.Client.Shared.Models;
+using Calbedex.Plugins.Core.Upload.RPC.Models;
+using Calbedex.Plugins.Core.Validation.VersionValidation;
+using Tekla.Structures.Geometry3d;
+using Tekla.Structures.Model;
+using Xunit;
+
+namespace Garmeza.Tests
+{
+    /// <summary>The Calbedex web service of an export: it hands out upload ids and knows the project's other models.</summary>
+    internal sealed class ExportWebApi : IPluginWebApi, IProjectContext
+    {
+        public readonly List<int> AskedUploadIds = new List<int>();
+        public readonly List<ModelReference> References = new List<ModelReference>();
+
+        public List<string> GetRowValues(long projectId, RowIndex row)
+        {
+            int count = row.GetIndex();
+            AskedUploadIds.Add(count);
+            return Enumerable.Range(1, count).Select(i => "upload-" + i).ToList();
+        }
+
+        public ViewSettings GetProjectSummary(long projectId, long? id) => new ViewSettings();
+        public List<ModelReference> GetModelReferences(long projectId) => References;
+        public IPluginWebApi ProgramLink() => this;
+        public IPluginWebApi CreateProgramLink(CadProgram program, string version) => this;
+        public IProjectRepository SessionEvent() => throw new NotSupportedException();
+        public IProjectStore ProjectStore() => throw new NotSupportedException();
+        public IPluginHost Credentials() => throw new NotSupportedException();
+        public ModelCollections GetProjectDetails(long projectId, string value) => throw new NotSupportedException();
+        public List<TimeRange> GetProjectUsers(long projectId) => throw new NotSupportedException();
+        public List<ProjectGroup> GetAllProjects() => throw new NotSupportedException();
+        public void DeleteProject(string id) => throw new NotSupportedException();
+        public void RegisterUpload(string name, long projectId, string value, CaptureType captureType, DateTime date, Bounds3D bounds) => throw new NotSupportedException();
+        public FileRecord GetFileRecord(long projectId, string id) => throw new NotSupportedException();
+        public List<FileRecord> GetFileRecords(long projectId) => throw new NotSupportedException();
+        public List<TimeRange> GetProjectFiles(long projectId, string value) => throw new NotSupportedException();
+        public List<DrawingStyle> GetFilteredFiles(long projectId, List<ItemData> items) => throw new NotSupportedException();
+        public CommentBundle CreateFolder(string name, List<string> values, string value, long projectId, bool flag) => throw new NotSupportedException();
+        public DocumentRecord GetFolder(long projectId, string id) => throw new NotSupportedException();
+        public List<DocumentRecord> GetFolders(long projectId, string value) => throw new NotSupportedException();
+        public TimeInterval UpdateFolder(long projectId, ItemMetadata metadata, string value) => throw new NotSupportedException();
+        public TimeInterval UpdateFolderSettings(long projectId, DisplayOptions2 options) => throw new NotSupportedException();
+    }
+
+    /// <summary>A signed-in session (unless the test signs it out) on the export's web service.</summary>
+    internal sealed class ExportSession : IUploadSessionView
+    {
+        public readonly ExportWebApi WebApi = new ExportWebApi();
+        public readonly ExportJob Project = new ExportJob(new ProjectGroup { Id = 7, Name = "Tower", Revision = 42 });
+        public ComponentRegistry GetSessionHost() => null;
+        public IProjectContext GetSessionModel() => WebApi;
+        public EnvironmentConfig GetSessionOptions() => new EnvironmentConfig(Calbedex.Plugins.Core.RPC.Environment.Local);
+        public ModelWrapper GetSessionStatus() => new ModelWrapper(Project);
+        public void AddModelChangedHandler(EventHandler<ModelChangedEventArgs> handler) { }
+        public void RemoveModelChangedHandler(EventHandler<ModelChangedEventArgs> handler) { }
+        public void AddViewChangedHandler(EventHandler<EventArgs> handler) { }
+        public void RemoveViewChangedHandler(EventHandler<EventArgs> handler) { }
+        public void AddStatusHandler(EventHandler<ContextEventArgs> handler) { }
+        public void RemoveStatusHandler(EventHandler<ContextEventArgs> handler) { }
+        public void ResetSession() { }
+        public void AddModel(ExportJob model) { }
+        public void RemoveModel(ExportJob model) { }
+        public void RefreshSession() { }
+        public string GetAuthToken() => "token";
+        public Calbedex.Plugins.Core.RPC.Environment GetEnvironment() => default;
+        public bool SignedIn = true;
+        public bool IsAuthenticated() => SignedIn;
+        public bool HasSession() => true;
+        public bool HasMfaAuthentication() => false;
+        public bool TryRequireAccess(PluginFeature feature, bool showMessage) => true;
+        public string GetUserFullName() => "Test User";
+        public string GetUserEmail() => "user@localhost";
+    }
+
+    /// <summary>
+    /// The upload plug-in of the start's box-add command over the stand-in model, as its window leaves it when the user
+    /// confirms the upload: the model's data read, its file offered, a base point chosen. The window's preparation
+    /// (UploadPluginBase.CanClose) runs WPF pages, so the test sets the model's data where CanClose keeps it.
+    /// </summary>
+    internal static class BoxAddUpload
+    {
+        internal static AtoCUploadPlugin Create(ExportSession session, Model model)
+        {
+            if (System.Threading.SynchronizationContext.Current == null)
+                System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Threading.SynchronizationContext());
+            ThreadingHelper.CaptureContext();
+            ValidationState.Initialize(new CADVersion(CadProgram.Tekla, "Tekla Structures", "2021.0", "2021.0", "1.0", null), new PluginVersion("2.3.1"));
+            PluginProvider.SetProvider(() => session);
+            AtoCUploadPlugin plugin = ComponentHostBase.Create<AtoCUploadPlugin>(new AtoCRecordingHost(), session, new object[] { new App.TeklaModelDataProvider(model) });
+            ImportResult modelData = ImportResult.Create(plugin.GetUploadSession());
+            typeof(UploadPluginBase).GetField("uploadState", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(plugin, modelData);
+            plugin.GetUploadState2().Load(session.WebApi, 0, 42, modelData);
+            plugin.GetUploadState2().Tracker.Select(modelData.GetAttachments().Last());
+            return plugin;
+        }
+
+        /// <summary>The user confirms the upload of the offered files; returns what the page was sent about the export.</summary>
+        internal static List<PluginWeb_ExportResult> Confirm(AtoCUploadPlugin plugin)
+        {
+            AtoCUploadPlugin.Window.Calls.Clear();
+            plugin.UploadSelectedFiles(plugin.GetUploadState2().FilesUpload.Select(file => file.NativeFileGuid).ToList(), new PluginWeb_UploadExportSettings());
+            return AtoCUploadPlugin.Window.Calls.Where(call => call.Method.Name == "ExportProcessingInfoUI").Select(call => (PluginWeb_ExportResult)call.Arguments[0]).ToList();
+        }
+    }
+
+    [Collection("AtoC upload plug-in")]
+    public class BoxAddExportTests
+    {
+        [Fact]
+        public void ConfirmedUploadRunsTheModelExportAndItsResultReachesThePage()
+        {
+            ExportSession session = new ExportSession();
+            Model model = new Model();
+            Beam beam = new Beam { Name = "B1", Solid = new Solid { MinimumPoint = new Point(0, 0, 0), MaximumPoint = new Point(6000, 300, 500) } };
+            beam.Insert();
+            try
+            {
+                AtoCUploadPlugin plugin = BoxAddUpload.Create(session, model);
+                new ModelFileNameResolver(model, plugin, new DrawingExporter(model)).Start();
+
+                List<PluginWeb_ExportResult> sent = BoxAddUpload.Confirm(plugin);
+
+                // one model of one base point exported: the stage after the model's steps (10 + 75) and the packaging (90)
+                Assert.Contains(sent, result => result.Status == ExportStatus.PROCESSING && result.ProcessingProgressInfo?.Percent == 85);
+                Assert.Contains(sent, result => result.Status == ExportStatus.PROCESSING && result.ProcessingProgressInfo?.Percent == 90
+                    && result.ProcessingProgressInfo.Text == MessageCatalog.PreparingUpload.GetText());
+                Assert.NotEqual(ExportStatus.PROCESSING, sent.Last().Status);
+            }
+            finally
+            {
+                beam.Delete();
+                PluginProvider.SetProvider(null);
+            }
+        }
+
+        [Fact]
+        public void ExportStopsWhereItsRulesSay()
+        {
+            // a model without objects: the pipeline's model step reports that nothing was found
+            ExportSession session = new ExportSession();
+            Model model = new Model();
+            try
+            {
+                AtoCUploadPlugin plugin = BoxAddUpload.Create(session, model);
+                new ModelFileNameResolver(model, plugin, new DrawingExporter(model)).Start();
+                PluginWeb_ExportResult last = BoxAddUpload.Confirm(plugin).Last();
+                Assert.Equal(ExportStatus.FAILED, last.Status);
+                Assert.Equal(MessageCatalog.NoObjectsFound.GetText(), last.Message);
+
+                // without a signed-in session the workflow does not start: confirming the upload exports nothing
+                session = new ExportSession();
+                plugin = BoxAddUpload.Create(session, model);
+                session.SignedIn = false;
+                new ModelFileNameResolver(model, plugin, new DrawingExporter(model)).Start();
+                Assert.Empty(BoxAddUpload.Confirm(plugin));
+            }
+            finally
+            {
+                PluginProvider.SetProvider(null);
+            }
+
+            // the oriented box that the model step writes is read back (Vector3D.Parse takes what ToString2 wrote)
+            Vector3D center = new Vector3D(3, 0.25, -0.15);
+            Assert.Equal(center, Vector3D.Parse(center.ToString2("0.####")));
+        }
+    }
+}
