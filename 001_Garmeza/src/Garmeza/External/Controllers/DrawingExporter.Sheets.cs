@@ -10,7 +10,8 @@ public sealed partial class DrawingExporter
 {
     /// <summary>
     /// Prints the active drawing's sheet to <paramref name="fileName"/> in <paramref name="folder"/> as PDF with the printer
-    /// settings of the copied template, and returns the file as a drawing part the size of the sheet; null when nothing was printed.
+    /// settings of the copied template, and returns the file as a drawing part the size of the sheet, under the sheet's name;
+    /// null when nothing was printed. (The notes go with the upload settings, CreateUploadSettings; the print is the same.)
     /// </summary>
     private static DrawingPartItem CreateDrawingPart(TemplateFile template, DrawingHandler driHandler, string folder, string fileName, ContainerView sheet, int? sheetIndex, string drawingName, out double? scale, bool includeNotes)
     {
@@ -30,7 +31,7 @@ public sealed partial class DrawingExporter
 
         BoundingBox2 bounds = new BoundingBox2(Vector2D.Zero(), new Vector2D(sheet.Width, sheet.Height));
         DrawingPartItem drawingPart = new DrawingPartItem(fileName, drawingName, bounds, Vector3D.Zero(), new Vector3D(1d, 0d, 0d), new Vector3D(0d, 1d, 0d), null, null, drawingName, sheetIndex?.ToString());
-        drawingPart.Code = includeNotes ? drawing.Mark : null;
+        drawingPart.Code = drawingName;
         return drawingPart;
     }
 
