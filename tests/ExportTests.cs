@@ -1,7 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
+using System.Runtime.Serialization;
+using System.Text;
+using System.Xml.Linq;
 using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Plugins.Core.Upload.RPC.Models;
 using Calbedex.Plugins.Core.Validation.VersionValidation;
@@ -44,7 +49,66 @@ namespace Garmeza.Tests
         public DocumentRecord GetFolder(long projectId, string id) => throw new NotSupportedException();
         public List<DocumentRecord> GetFolders(long projectId, string value) => throw new NotSupportedException();
         public TimeInterval UpdateFolder(long projectId, ItemMetadata metadata, string value) => throw new NotSupportedException();
-        public TimeInterval UpdateFolderSettings(long projectId, DisplayOptions2 options) => throw new NotSupportedException();
+        public readonly List<DisplayOptions2> UpdatedModels = new List<DisplayOptions2>();
+        public TimeInterval UpdateFolderSettings(long projectId, DisplayOptions2 options)
+        {
+            UpdatedModels.Add(options);
+            return new TimeInterval { BuildingModelId = 100 + UpdatedModels.Count, BuildingModelBaseId = 100 };
+        }
+    }
+
+    /// <summary>
+    /// The binary store of the web service (https://localhost/BinaryStore/, the upload target of the Local environment): the
+    /// client posts its commands through WebRequest, so the test registers this store for the address and keeps the commands.
+    /// </summary>
+    internal sealed class FakeBinaryStore
+    {
+        internal const string Address = "https://localhost/BinaryStore/";
+        public readonly List<XElement> Commands = new List<XElement>();
+        private static FakeBinaryStore current;
+
+        internal static FakeBinaryStore Open()
+        {
+            if (current == null)
+                WebRequest.RegisterPrefix(Address, new Creator());
+            return current = new FakeBinaryStore();
+        }
+
+        private sealed class Creator : IWebRequestCreate
+        {
+            public WebRequest Create(Uri uri)
+            {
+                Request request = (Request)FormatterServices.GetUninitializedObject(typeof(Request));
+                request.Store = current;
+                request.Body = new MemoryStream();
+                return request;
+            }
+        }
+
+        private sealed class Request : HttpWebRequest
+        {
+            internal FakeBinaryStore Store;
+            internal MemoryStream Body;
+            private Request() : base(null, default(StreamingContext)) { }
+            public override string Method { get; set; }
+            public override string ContentType { get; set; }
+            public override long ContentLength { get; set; }
+            public override int Timeout { get; set; }
+            public override Stream GetRequestStream() => Body;
+            public override WebResponse GetResponse()
+            {
+                Store.Commands.Add(XElement.Parse(Encoding.UTF8.GetString(Body.ToArray())));
+                return (Response)FormatterServices.GetUninitializedObject(typeof(Response));
+            }
+        }
+
+        private sealed class Response : HttpWebResponse
+        {
+            private Response() : base(null, default(StreamingContext)) { }
+            public override Stream GetResponseStream() => new MemoryStream(Encoding.UTF8.GetBytes("<Response result=\"OK\" />"));
+            public override void Close() { }
+            protected override void Dispose(bool disposing) { }
+        }
     }
 
     /// <summary>A signed-in session (unless the test signs it out) on the export's web service.</summary>
@@ -115,6 +179,7 @@ namespace Garmeza.Tests
         public void ConfirmedUploadRunsTheModelExportAndItsResultReachesThePage()
         {
             ExportSession session = new ExportSession();
+            FakeBinaryStore store = FakeBinaryStore.Open();
             Model model = new Model();
             Beam beam = new Beam { Name = "B1", Solid = new Solid { MinimumPoint = new Point(0, 0, 0), MaximumPoint = new Point(6000, 300, 500) } };
             beam.Insert();

@@ -242,6 +242,7 @@ public sealed partial class DrawingExporter : ExportPipeline<BasePointSelector>
             package.ArchiveFileName = element.FilePath;
             package.ProjectIdentifier = modelFile.GetFileId();
             package.PendingCount = exporter.GetDepth();
+            package.PendingName = globalBox;
         }
         return null;
     }
