@@ -194,6 +194,17 @@ namespace Garmeza.Tests
                 Assert.Contains(sent, result => result.Status == ExportStatus.PROCESSING && result.ProcessingProgressInfo?.Percent == 85);
                 Assert.Contains(sent, result => result.Status == ExportStatus.PROCESSING && result.ProcessingProgressInfo?.Percent == 90
                     && result.ProcessingProgressInfo.Text == MessageCatalog.PreparingUpload.GetText());
+                // the package reached the web service: one upload id reserved, the model's archive stored under it, the model's
+                // settings (its bounding volume, the oriented box of the model step) handed over
+                Assert.Equal(new List<int> { 1 }, session.WebApi.AskedUploadIds);
+                XElement upload = Assert.Single(store.Commands);
+                Assert.Equal("Upload3", (string)upload.Attribute("name"));
+                Assert.Contains(upload.Descendants(), e => e.Value == "upload-1");
+                Assert.Contains(upload.Descendants(), e => e.Value.EndsWith(".zip"));
+                DisplayOptions2 modelSettings = Assert.Single(session.WebApi.UpdatedModels);
+                Assert.Equal("box", XElement.Parse(((Dataset)modelSettings.Target).qoe()).Name.LocalName);
+                // the last hand-off, the project's payload builder (PluginDocument.Document, ComponentContext.hyq), is created
+                // nowhere in the code base: the export ends there with an error instead of the success (see the report)
                 Assert.NotEqual(ExportStatus.PROCESSING, sent.Last().Status);
             }
             finally
@@ -201,6 +212,44 @@ namespace Garmeza.Tests
                 beam.Delete();
                 PluginProvider.SetProvider(null);
             }
+        }
+
+        [Fact]
+        public void LinkedModelPackageWritesMetadataAndManifestThatReadBack()
+        {
+            string folder;
+            using (ExportPackage package = new ExportPackage())
+            {
+                folder = package.WorkingDirectory;
+                File.WriteAllText(Path.Combine(folder, "Model.xml"), "<Model />");
+                File.WriteAllText(Path.Combine(folder, "Data.xml"), "<Data />");
+                package.ProjectName = "Tower";
+                package.ProjectCode = "T-1";
+                package.ProjectIdentifier = "/tmp/TeklaModel";
+                package.Documents.Add(new SizedElement("Model.xml", 3, 2, 0d, "<box center=\"0 0 0\" size=\"1 1 1\" rotation=\"0\" />") { IsLinked = true });
+                package.Documents.Add(new DocumentReference("Data.xml"));
+                package.Export(new CADVersion(CadProgram.Tekla, "Tekla Structures", "2021.0", "2021.0", "1.0", null), "2.3.1");
+
+                // the link metadata: the project's key on the root, the plug-in's node with its label, the model linked by reference
+                XElement link = XDocument.Load(Path.Combine(folder, "link_metadata.xml")).Root;
+                Assert.Equal("T-1", (string)link.Attribute("id"));
+                Assert.Equal("2.3.1", (string)link.Element("tekla").Attribute("label"));
+                Assert.Equal("\\\\", (string)link.Element("model").Attribute("textContent"));
+
+                // the manifest lists each uploaded file with its hash; the model keeps its counts and its box
+                XElement manifest = XDocument.Load(Path.Combine(folder, "manifest_metadata.xml")).Root;
+                XElement model = manifest.Element("model");
+                Assert.Equal("Model.xml", (string)model.Attribute("name"));
+                Assert.Equal("3", (string)model.Attribute("firstCount"));
+                Assert.NotNull(model.Element("BoundingBox"));
+                Assert.Equal("Data.xml", (string)manifest.Element("data").Attribute("name"));
+                Assert.False(string.IsNullOrEmpty((string)model.Attribute("value")));
+                Assert.True(File.Exists(Path.Combine(folder, package.ArchiveFileName)));
+
+                // a package never takes over a folder that exists
+                Assert.Throws<Exception>(() => new ExportPackage(folder));
+            }
+            Assert.False(Directory.Exists(folder));
         }
 
         [Fact]
