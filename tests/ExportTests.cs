@@ -17,7 +17,7 @@ using Xunit;
 namespace Garmeza.Tests
 {
     /// <summary>The Calbedex web service of an export: it hands out upload ids and knows the project's other models.</summary>
-    internal sealed class ExportWebApi : IPluginWebApi, IProjectContext
+    internal sealed class ExportWebApi : IPluginWebApi, IProjectContext, IProjectRepository
     {
         public readonly List<int> AskedUploadIds = new List<int>();
         public readonly List<ModelReference> References = new List<ModelReference>();
@@ -33,7 +33,22 @@ namespace Garmeza.Tests
         public List<ModelReference> GetModelReferences(long projectId) => References;
         public IPluginWebApi ProgramLink() => this;
         public IPluginWebApi CreateProgramLink(CadProgram program, string version) => this;
-        public IProjectRepository SessionEvent() => throw new NotSupportedException();
+        public IProjectRepository SessionEvent() => this;
+        public readonly List<(LongId Folder, SnapshotRoot Model, long Project)> ExportedModels = new List<(LongId, SnapshotRoot, long)>();
+        public void ExportFolders(LongId id, SnapshotRoot root, List<BuildingModelSource> sources, long projectId) => ExportedModels.Add((id, root, projectId));
+        public Category GetCategory(LongId id, List<long> ids) => throw new NotSupportedException();
+        public List<IPluginItem> GetItems() => throw new NotSupportedException();
+        public IPluginItem GetItem(LongId id) => throw new NotSupportedException();
+        public List<ItemModel> GetItemModels() => throw new NotSupportedException();
+        public IFlagsHolder GetFlags(long id) => throw new NotSupportedException();
+        public ConfigPayload GetConfig() => throw new NotSupportedException();
+        public IPluginItem GetRootItem() => throw new NotSupportedException();
+        public Snapshot GetSnapshot() => throw new NotSupportedException();
+        public LongId CreateItem(LongId parentId, string name) => throw new NotSupportedException();
+        public void DeleteItem(LongId id) => throw new NotSupportedException();
+        public DrawingSet GetDrawingSet(long projectId, List<bqi> items) => throw new NotSupportedException();
+        public fi GetBounds(long projectId, List<BoundedItem> items) => throw new NotSupportedException();
+        public QueryParameters BuildQuery(LongId id, List<ValueHolder> values) => throw new NotSupportedException();
         public IProjectStore ProjectStore() => throw new NotSupportedException();
         public IPluginHost Credentials() => throw new NotSupportedException();
         public ModelCollections GetProjectDetails(long projectId, string value) => throw new NotSupportedException();
@@ -203,9 +218,14 @@ namespace Garmeza.Tests
                 Assert.Contains(upload.Descendants(), e => e.Value.EndsWith(".zip"));
                 DisplayOptions2 modelSettings = Assert.Single(session.WebApi.UpdatedModels);
                 Assert.Equal("box", XElement.Parse(((Dataset)modelSettings.Target).qoe()).Name.LocalName);
-                // the last hand-off, the project's payload builder (PluginDocument.Document, ComponentContext.hyq), is created
-                // nowhere in the code base: the export ends there with an error instead of the success (see the report)
-                Assert.NotEqual(ExportStatus.PROCESSING, sent.Last().Status);
+                // then the model goes into the project's folder (the document's payload builder), with the upload's model ids,
+                // and the page gets the export's end: the upload at 100%, the service processing it
+                var exported = Assert.Single(session.WebApi.ExportedModels);
+                Assert.Equal(42L, exported.Project);
+                Assert.Equal(101L, exported.Model.Details.BuildingModelId);
+                PluginWeb_ExportResult last = sent.Last();
+                Assert.Equal(ExportStatus.PROCESSING, last.Status);
+                Assert.Equal(100, last.ProcessingProgressInfo?.Percent);
             }
             finally
             {

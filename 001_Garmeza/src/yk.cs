@@ -27,7 +27,7 @@ internal sealed class ExportJob2 : IPayloadBuilder
 
         foreach (ModelSnapshot snapshot in snapshots)
         {
-            string rootKind = snapshot.Root?.Parent == null ? ResourceStrings.LookupString(-337334869) : ResourceStrings.LookupString(-337334861);
+            string rootKind = snapshot.Root?.Details == null ? ResourceStrings.LookupString(-337334869) : ResourceStrings.LookupString(-337334861);
             Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337334877), rootKind, snapshot.Items.Count), null);
             try
             {
@@ -66,7 +66,7 @@ internal sealed class ExportJob2 : IPayloadBuilder
         Logger.LogDebug("Sending BIM bid for " + bimPackageMasterIds.Count + " packages...", null);
         try
         {
-            bidResult = this._uploader.SendBidForBimZip(this._project, bimPackageMasterIds);
+            bidResult = this._uploader.GetCategory(this._project, bimPackageMasterIds);
         }
         catch (Exception ex)
         {

@@ -116,6 +116,11 @@ public abstract class ComponentInfo
         return snapshot;
     }
 
+    public void imu(SnapshotInfo value)
+    {
+        snapshot = value;
+    }
+
     public void imv(string value)
     {
         folderId = value;

@@ -7,6 +7,10 @@ internal static class ComponentGrouping
     public static List<ElementGroup> BuildGroups(PluginDocument document, List<ExportPackage> packages)
     {
         List<ElementGroup> groups = new List<ElementGroup>();
+        foreach (ComponentInfo file in document.GetCombinedItems())
+        {
+            file.imu(new SnapshotInfo(document, file));
+        }
         foreach (DefaultRule record in document.Records)
         {
             string guid = record.Guid;
