@@ -273,6 +273,18 @@ namespace Garmeza.Tests
         }
 
         [Fact]
+        public void ModelObjectsOfTheReportCarryTheCompressedIfcGuid()
+        {
+            // the 22-character IFC form (2 digits, then 4 per group, base 64 over 0-9A-Za-z_$)
+            Assert.Equal("0000000000000000000001", ShortGuid.ToShortString(new Guid("00000000-0000-0000-0000-000000000001")));
+            Assert.Equal("3$$$$$$$$$$$$$$$$$$$$$", ShortGuid.ToShortString(new Guid("ffffffff-ffff-ffff-ffff-ffffffffffff")));
+            Guid guid = Guid.NewGuid();
+            Assert.Equal(guid, ShortGuid.FromShortString(ShortGuid.ToShortString(guid)));
+            Assert.Throws<ArgumentException>(() => ShortGuid.FromShortString("3$$$$$$$$$$$$$$$$$$$$!"));
+            Assert.Throws<ArgumentException>(() => ShortGuid.FromShortString("0001"));
+        }
+
+        [Fact]
         public void ExportStopsWhereItsRulesSay()
         {
             // a model without objects: the pipeline's model step reports that nothing was found
