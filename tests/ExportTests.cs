@@ -273,6 +273,34 @@ namespace Garmeza.Tests
         }
 
         [Fact]
+        public void SheetPackageWritesItsMetadataWithEachPartPlaced()
+        {
+            using (ExportPackage package = new ExportPackage())
+            {
+                string folder = package.WorkingDirectory;
+                File.WriteAllText(Path.Combine(folder, "1.svg"), "<svg />");
+                package.ProjectName = "Tower";
+                package.ProjectCode = "T-1";
+                GraphicElement part = new GraphicElement("1.svg", "A-101", new BoundingBox2(new Vector2D(0, 0), new Vector2D(0.42, 0.297)),
+                    new Vector3D(1, 2, 3), new Vector3D(1, 0, 0), new Vector3D(0, 1, 0), null) { Code = "A", Label = "Plan" };
+                package.Documents.Add(part);
+                package.Export(new CADVersion(CadProgram.Tekla, "Tekla Structures", "2021.0", "2021.0", "1.0", null), "2.3.1");
+
+                XElement root = XDocument.Load(Path.Combine(folder, "metadata.xml")).Root;
+                Assert.Equal("package", root.Name.LocalName);
+                XElement sheet = root.Element("drawing");
+                Assert.Equal("1.svg", (string)sheet.Attribute("textContent"));
+                Assert.Equal("0 0", (string)sheet.Attribute("min"));
+                Assert.Equal("0.42 0.297", (string)sheet.Attribute("max"));
+                Assert.Equal("1 0 0", (string)sheet.Attribute("axisX"));
+                Assert.Equal("0 1 0", (string)sheet.Attribute("axisY"));
+                Assert.Equal("A", (string)sheet.Attribute("code"));
+                Assert.Equal("Plan", (string)sheet.Attribute("label"));
+                Assert.True(File.Exists(package.TempArchivePath));
+            }
+        }
+
+        [Fact]
         public void ModelObjectsOfTheReportCarryTheCompressedIfcGuid()
         {
             // the 22-character IFC form (2 digits, then 4 per group, base 64 over 0-9A-Za-z_$)
