@@ -22,11 +22,13 @@ namespace Garmeza.Tests
         public readonly List<int> AskedUploadIds = new List<int>();
         public readonly List<ModelReference> References = new List<ModelReference>();
 
+        public int MissingUploadIds;
+
         public List<string> GetRowValues(long projectId, RowIndex row)
         {
             int count = row.GetIndex();
             AskedUploadIds.Add(count);
-            return Enumerable.Range(1, count).Select(i => "upload-" + i).ToList();
+            return Enumerable.Range(1, count - MissingUploadIds).Select(i => "upload-" + i).ToList();
         }
 
         public ViewSettings GetProjectSummary(long projectId, long? id) => new ViewSettings();
@@ -80,6 +82,7 @@ namespace Garmeza.Tests
     {
         internal const string Address = "https://localhost/BinaryStore/";
         public readonly List<XElement> Commands = new List<XElement>();
+        public string Reply = "<Response result=\"OK\" />";
         private static FakeBinaryStore current;
 
         internal static FakeBinaryStore Open()
@@ -113,14 +116,17 @@ namespace Garmeza.Tests
             public override WebResponse GetResponse()
             {
                 Store.Commands.Add(XElement.Parse(Encoding.UTF8.GetString(Body.ToArray())));
-                return (Response)FormatterServices.GetUninitializedObject(typeof(Response));
+                Response response = (Response)FormatterServices.GetUninitializedObject(typeof(Response));
+                response.Reply = Store.Reply;
+                return response;
             }
         }
 
         private sealed class Response : HttpWebResponse
         {
             private Response() : base(null, default(StreamingContext)) { }
-            public override Stream GetResponseStream() => new MemoryStream(Encoding.UTF8.GetBytes("<Response result=\"OK\" />"));
+            internal string Reply;
+            public override Stream GetResponseStream() => new MemoryStream(Encoding.UTF8.GetBytes(Reply));
             public override void Close() { }
             protected override void Dispose(bool disposing) { }
         }
@@ -335,6 +341,39 @@ namespace Garmeza.Tests
             }
             finally
             {
+                PluginProvider.SetProvider(null);
+            }
+
+            Beam beam = new Beam { Name = "B1", Solid = new Solid { MinimumPoint = new Point(0, 0, 0), MaximumPoint = new Point(6000, 300, 500) } };
+            beam.Insert();
+            try
+            {
+                // the web service hands out fewer upload ids than packages: nothing is uploaded, the user is sent to support
+                session = new ExportSession();
+                session.WebApi.MissingUploadIds = 1;
+                FakeBinaryStore store = FakeBinaryStore.Open();
+                AtoCUploadPlugin plugin = BoxAddUpload.Create(session, model);
+                new ModelFileNameResolver(model, plugin, new DrawingExporter(model)).Start();
+                PluginWeb_ExportResult last = BoxAddUpload.Confirm(plugin).Last();
+                Assert.Equal(ExportStatus.FAILED, last.Status);
+                Assert.Equal(MessageCatalog.ContactSupport.GetText(), last.Message);
+                Assert.Empty(store.Commands);
+
+                // the binary store refuses the archive (an error of no known kind): the model's settings never reach the web service
+                session = new ExportSession();
+                store = FakeBinaryStore.Open();
+                store.Reply = "<Response result=\"InvalidInput\" message=\"checksum\" />";
+                plugin = BoxAddUpload.Create(session, model);
+                new ModelFileNameResolver(model, plugin, new DrawingExporter(model)).Start();
+                last = BoxAddUpload.Confirm(plugin).Last();
+                Assert.Equal(ExportStatus.CONNECTION_ERROR, last.Status);
+                Assert.Equal(MessageCatalog.UnknownError.GetText(), last.Message);
+                Assert.Single(store.Commands);
+                Assert.Empty(session.WebApi.UpdatedModels);
+            }
+            finally
+            {
+                beam.Delete();
                 PluginProvider.SetProvider(null);
             }
 
