@@ -1,6 +1,4 @@
 using System;
-using PluginCore.ServiceCaller.Sessions;
-using PluginCore.ServiceCaller.Shared;
 
 namespace PluginCore.RPC.Commands
 {
@@ -16,34 +14,34 @@ namespace PluginCore.RPC.Commands
 
 		public string GetProjectName()
 		{
-			return SessionManager.GetProjectName();
+			return PluginProvider.GetProjectName();
 		}
 
 		public bool IsProjectBlocked()
 		{
-			return SessionManager.IsProjectBlocked();
+			return PluginProvider.GetIsProjectBlocked();
 		}
 
 		public string GetUserEmail()
 		{
-			return SessionManager.GetUserEmail();
+			return PluginProvider.GetUserEmail();
 		}
 
 		public string GetUserFullName()
 		{
-			return SessionManager.GetUserFullName();
+			return PluginProvider.GetUserFullName();
 		}
 
 		public bool IsLoggedIn()
 		{
-			return SessionManager.IsLoggedIn();
+			return PluginProvider.GetIsLoggedIn();
 		}
 
 		public bool IsModulePermittedForProject(string module)
 		{
 			CADModulesEnum result;
 			bool parsed = Enum.TryParse(module, out result);
-			return SessionManager.IsModulePermitted(result, defaultToView: false);
+			return PluginProvider.GetIsModulePermittedForProject((PluginFeature)result, false);
 		}
 	}
 }

@@ -1,11 +1,12 @@
 using PluginCore.Shared.Interfaces;
-using PluginCore.Shared.Models;
 using PluginCore.Upload.Internal.Backend;
 using System.Collections.Generic;
 
 namespace PluginCore.Upload.RPC.Commands
 {
-    internal class BuildingSelectorCommands : ITslCommand, IAngularCommands<BuildingModel, List<BuildingModel>>
+    using PluginCore.Shared.Models;
+
+    internal class BuildingSelectorCommands : ServiceCommands, ICommitHandler<BuildingModel, List<BuildingModel>>
     {
         private readonly BuildingSelector _instance;
 

@@ -2,10 +2,11 @@ using PluginCore.Shared.Interfaces;
 using PluginCore.Upload.Internal.Backend;
 using PluginCore.Upload.RPC.Models;
 using System.Collections.Generic;
+using PluginWeb_CustomColumn = Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_CustomColumn;
 
 namespace PluginCore.Upload.RPC.Commands
 {
-    internal class DisciplineMappingServiceCommands : ITslCommand, IAngularCommands<PluginWeb_DisciplineSelection, PluginWeb_DisciplineSelection>
+    internal class DisciplineMappingServiceCommands : ServiceCommands, ICommitHandler<PluginWeb_DisciplineSelection, PluginWeb_DisciplineSelection>
     {
         private readonly DisciplineMappingService _instance;
 

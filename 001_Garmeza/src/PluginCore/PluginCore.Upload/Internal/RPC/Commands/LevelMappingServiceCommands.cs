@@ -2,10 +2,11 @@ using PluginCore.Shared.Interfaces;
 using PluginCore.Upload.Internal.Backend;
 using PluginCore.Upload.RPC.Models;
 using System.Collections.Generic;
+using PluginWeb_CustomColumn = Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_CustomColumn;
 
 namespace PluginCore.Upload.RPC.Commands
 {
-    internal class LevelMappingServiceCommands : ITslCommand, IAngularCommands<List<PluginWeb_File>, List<PluginWeb_File>>
+    internal class LevelMappingServiceCommands : ServiceCommands, ICommitHandler<List<PluginWeb_File>, List<PluginWeb_File>>
     {
         private readonly LevelMappingService _instance;
 
