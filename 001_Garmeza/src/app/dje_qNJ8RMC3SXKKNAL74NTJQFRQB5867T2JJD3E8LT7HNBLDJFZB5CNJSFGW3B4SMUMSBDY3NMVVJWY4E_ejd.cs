@@ -17,13 +17,13 @@ namespace a
 
     public sealed partial class dje_qNJ8RMC3SXKKNAL74NTJQFRQB5867T2JJD3E8LT7HNBLDJFZB5CNJSFGW3B4SMUMSBDY3NMVVJWY4E_ejd : System.Windows.Controls.UserControl, System.IDisposable
     {
-        private aix browser; 
+        private ScriptWebView browser; 
         public dje_qNJ8RMC3SXKKNAL74NTJQFRQB5867T2JJD3E8LT7HNBLDJFZB5CNJSFGW3B4SMUMSBDY3NMVVJWY4E_ejd() 
         {
-            ajn.iqm(this, to.exg(1609492510));
+            InitializeComponent();
         }
 
-        public void kzs(aix x)
+        public void kzs(ScriptWebView x)
         {
             browser = x;
             if (!kzq.Children.Contains(browser))
