@@ -10,7 +10,7 @@ namespace PririLorExport
 
 		public ContentHost()
 		{
-			ComponentInitializer.gji(this, "InetControl.xaml");
+			InitializeComponent();
 		}
 
 		public void AddElement(UIElement element)
