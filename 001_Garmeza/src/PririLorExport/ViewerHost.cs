@@ -2,12 +2,13 @@ using System;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
+using Calbedex.Plugins.Core.RPC;
 
 namespace PririLorExport
 {
 	public sealed partial class ViewerHost : UserControl, IPluginHost, IDisposable
 	{
-		private DocumentView documentView;
+		private ScriptWebView documentView;
 
 		protected readonly string sourceName;
 
@@ -18,7 +19,7 @@ namespace PririLorExport
 		public ViewerHost(string sourceName)
 		{
 			this.sourceName = sourceName;
-			ComponentInitializer.gji(this, "Inetframe.xaml");
+			InitializeComponent();
 		}
 
 		public void AddDisposedHandler(EventHandler handler)
@@ -52,14 +53,14 @@ namespace PririLorExport
 			return sourceName;
 		}
 
-		public void ShowElement(PluginContext context, string name, LaunchOptions options)
+		public void ShowElement(ProgramKind context, string name, ConnectionOptions options)
 		{
 			ClearContent();
-			DocumentView view = new DocumentView(context, name, options.hcc, options.hcd);
+			ScriptWebView view = new ScriptWebView(context, name, options.ErrorCallback, options.IsSecure);
 			documentView = view;
-			if (options.hce != null)
+			if (options.ServerUri != null)
 			{
-				LoadSource(options.hce);
+				LoadSource(options.ServerUri);
 			}
 			contentGrid.Children.Add(documentView);
 		}
@@ -71,7 +72,7 @@ namespace PririLorExport
 			request.Owner = this;
 			if (documentView != null)
 			{
-				Dispatch.fhd(new Action(request.Run));
+				ThreadingHelper.RunOnNewThread(new Action(request.Run));
 			}
 		}
 
@@ -88,16 +89,16 @@ namespace PririLorExport
 			return IsVisible;
 		}
 
-		public DocumentView GetCurrentElement()
+		public ScriptWebView GetCurrentElement()
 		{
 			return documentView;
 		}
 
-		public void ExecuteCommand<ServiceCommandsType>(ServiceCommandsType commands) where ServiceCommandsType : IServiceCommands
+		public void ExecuteCommand<ServiceCommandsType>(ServiceCommandsType commands) where ServiceCommandsType : ServiceCommands
 		{
 			if (documentView != null && !disposed)
 			{
-				documentView.kwa<ServiceCommandsType>(commands);
+				documentView.RegisterCommands<ServiceCommandsType>(commands);
 			}
 		}
 
@@ -111,7 +112,7 @@ namespace PririLorExport
 				Dispatcher.Invoke(new Action(applier.ApplySource));
 				return;
 			}
-			Logger.ogx(string.Format("The url navigation is ignored becouse it's control is not initialized. Url: {0}", applier.sourceUri), null);
+			Logger.LogError(string.Format("The url navigation is ignored becouse it's control is not initialized. Url: {0}", applier.sourceUri), null);
 		}
 
 		public void FocusViewer()
