@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading.Tasks;
 using System.Threading;
+using Calbedex.Plugins.Core.Client.Build.Models.PririLor;
+using Calbedex.Plugins.Core.Client.Shared.Models;
+using Calbedex.Plugins.Core.Upload.RPC.Models;
 using Newtonsoft.Json;
 using Xunit;
 
@@ -23,6 +27,45 @@ namespace Garmeza.Tests
         {
             public string Title { get; set; }
             public int Count { get; set; }
+        }
+
+        private static BoxDropdownPropertyHandler StatusHandler()
+        {
+            Row statuses = new Row();
+            statuses.SetKeyValues(new List<KeyValueStringString> { new KeyValueStringString("1", "Draft"), new KeyValueStringString("2", "Issued") });
+            return new BoxDropdownPropertyHandler(statuses);
+        }
+
+        [Fact]
+        public void BoxStatusHandlerSelectsTheStatusByKeyAndRefusesAnUnknownOne()
+        {
+            BoxDropdownPropertyHandler handler = StatusHandler();
+            PluginWeb_File file = new PluginWeb_File { NativeCadName = "A.dwg" };
+            handler.ApplyToAll(null, new List<PluginWeb_File> { file });
+            string message = null;
+
+            Assert.True(handler.ProcessFileProperty(null, file, "2", ref message));
+            Assert.Equal("Issued", BoxDropdownPropertyHandler.GetStatusDisplayValue(file));
+            Assert.Equal("Issued", file.GetPropertyIfExists((LongId)(-988L)).TextValue);
+            Assert.False(handler.ProcessFileProperty(null, file, "9", ref message));
+            Assert.Equal(string.Format(StringPool.GetString(744370699), "9"), message);
+            Assert.Equal("2", BoxDropdownPropertyHandler.GetStatusKey(file));
+        }
+
+        [Fact]
+        public void BoxStatusHandlerCopiesEachFilesBoxStatusAndSkipsFilesWithoutOne()
+        {
+            BoxDropdownPropertyHandler handler = StatusHandler();
+            List<BoxPropertyDropdownEntry> entries = new List<BoxPropertyDropdownEntry> { new BoxPropertyDropdownEntry { Key = "1", DisplayValue = "Draft" } };
+            PluginWeb_File boxed = new PluginWeb_File { BoxData = new PluginWeb_BoxData { SelectedStatusId = (LongId)1L, StatusDropdown = new BoxPropertyDropdown { Entries = entries } } };
+            PluginWeb_File plain = new PluginWeb_File();
+            List<PluginWeb_File> files = new List<PluginWeb_File> { boxed, plain };
+            handler.ApplyToAll(null, files);
+
+            handler.ProcessFiles(null, files);
+
+            Assert.Equal("Draft", BoxDropdownPropertyHandler.GetStatusDisplayValue(boxed));
+            Assert.Null(BoxDropdownPropertyHandler.GetStatusKey(plain));
         }
 
         [Fact]

@@ -7,7 +7,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 
-internal sealed class BoxDropdownPropertyHandler : FilePluginBase
+internal sealed class BoxDropdownPropertyHandler : FilePropertyHandler
 {
     private static readonly LongId propertyDefinitionId = (LongId)(-988L);
 
@@ -15,10 +15,10 @@ internal sealed class BoxDropdownPropertyHandler : FilePluginBase
 
     private readonly List<BoxPropertyDropdownEntry> entries;
 
-    public BoxDropdownPropertyHandler(IProjectInfo projectInfo)
+    public BoxDropdownPropertyHandler(IProjectEntry projectInfo)
     {
-        propertyName = CommandFactory.mye.__n491ece08d252976eeff24f75();
-        List<KeyValueStringString> properties = projectInfo.GetProperties();
+        propertyName = CommandFactory.Msg149.Localize();
+        List<KeyValueStringString> properties = projectInfo.GetEntryProperties();
         entries = properties.Select((KeyValueStringString x) => new BoxPropertyDropdownEntry
         {
             Key = x.Key,
@@ -27,37 +27,37 @@ internal sealed class BoxDropdownPropertyHandler : FilePluginBase
         }).ToList();
     }
 
-    public override string GetPluginName()
+    public override string GetDisplayName()
     {
         return propertyName;
     }
 
-    public override LongId __ne8f98bbec285f41a08d59f36()
+    public override LongId GetPropertyDefinitionId()
     {
         return propertyDefinitionId;
     }
 
-    public override PropertyType GetFileTypeInfo()
+    public override PropertyKind GetAssetKind()
     {
-        return PropertyType.List;
+        return PropertyKind.List;
     }
 
-    public override List<ResourceKind> GetAllowedAssetTypes()
+    public override List<ViewKind> GetAssetTypes()
     {
-        return new List<ResourceKind>() { ResourceKind.Model, ResourceKind.IFC, ResourceKind.Drawing, ResourceKind.View };
+        return new List<ViewKind>() { ViewKind.Model, ViewKind.IFC, ViewKind.Drawing, ViewKind.View };
     }
 
-    public override int GetSortOrder()
+    public override int GetPriority()
     {
         return 200;
     }
 
-    public override int GetVersion()
+    public override int ExpectedSmallestAmbit()
     {
         return 5;
     }
 
-    public override bool IsSupported()
+    public override bool SupportsEditing()
     {
         return true;
     }
@@ -72,12 +72,12 @@ internal sealed class BoxDropdownPropertyHandler : FilePluginBase
         return pluginWeb_File?.GetPropertyIfExists(propertyDefinitionId)?.DropdownValue?.SelectedEntry?.DisplayValue;
     }
 
-    public override void __nd7365f7c1c19854ffde08fc7(UploadPluginBase attributeContext, List<PluginWeb_File> pluginWeb_Files)
+    public override void ProcessFiles(UploadPluginBase attributeContext, List<PluginWeb_File> pluginWeb_Files)
     {
         //copy status to part tags
         foreach (PluginWeb_File item in pluginWeb_Files)
         {
-            var @do = FindProperty(item);
+            var @do = FindPropertyFor(item);
             if (@do == null) { continue; }
 
             if (item.BoxData?.SelectedStatusId == null)
@@ -95,17 +95,17 @@ internal sealed class BoxDropdownPropertyHandler : FilePluginBase
         }
     }
 
-    public override PluginWeb_Property CreateProperty()
+    public override PluginWeb_Property GetEmptyPropertyObject()
     {
         BoxPropertyDropdown boxPropertyDropdown = new BoxPropertyDropdown();
         boxPropertyDropdown.Entries = entries;
 
         return new PluginWeb_Property
         {
-            PropertyName = GetPluginName(),
-            RequiredForAssetTypes = GetAllowedAssetTypes(),
-            PropertyDefinitionMasterID = __ne8f98bbec285f41a08d59f36(),
-            PropertyType = GetFileTypeInfo(),
+            PropertyName = GetDisplayName(),
+            RequiredForAssetTypes = GetAssetTypes(),
+            PropertyDefinitionMasterID = GetPropertyDefinitionId(),
+            PropertyType = GetAssetKind(),
             DropdownValue = boxPropertyDropdown,
             TextValue = null,
         };
@@ -121,17 +121,17 @@ internal sealed class BoxDropdownPropertyHandler : FilePluginBase
         return true;
     }
 
-    public override string GetRequiredValue(PluginWeb_File pluginWeb_File)
+    public override string GetFileValue(PluginWeb_File pluginWeb_File)
     {
         return GetStatusDisplayValue(pluginWeb_File);
     }
 
-    public override bool IsApplicable(UploadPluginBase attributeContext)
+    public override bool IsRequired(UploadPluginBase attributeContext)
     {
-        return ServiceLocator2.mdd();
+        return PluginProvider.IsFolderSelectionEnabled();
     }
 
-    protected override bool TrySetValue(UploadPluginBase attributeContext, PluginWeb_File pluginWeb_File, PluginWeb_Property property, object value, ref string exceptionMessage)
+    protected override bool ValidateFileProperty(UploadPluginBase attributeContext, PluginWeb_File pluginWeb_File, PluginWeb_Property property, object value, ref string exceptionMessage)
     {
         if (property == null)
         {
@@ -153,7 +153,7 @@ internal sealed class BoxDropdownPropertyHandler : FilePluginBase
         return true;
     }
 
-    public override bool CanApplyToFiles(UploadPluginBase attributeContext, List<PluginWeb_File> pluginWeb_Files)
+    public override bool CanProcess(UploadPluginBase attributeContext, List<PluginWeb_File> pluginWeb_Files)
     {
         return true;
     }
