@@ -3,6 +3,7 @@ using PluginCore.RPC;
 using PluginCore.Shared.Models;
 using PluginCore.Shared.Services;
 using PluginCore.Upload.RPC.Models;
+using PluginWeb_UploadComponentInfo = Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_UploadComponentInfo;
 
 namespace PluginCore.Upload.RPC.Commands
 {
