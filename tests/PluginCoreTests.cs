@@ -6,6 +6,8 @@ using Newtonsoft.Json.Linq;
 using TalbeZa.Core.SharedCommands;
 using TalbeZa.SharedClientServices;
 using Xunit;
+using OlderMessageBoxCommands = TalbeZa.SharedCommands.MessageBoxCommands;
+using OlderWebViewSharedCommands = TalbeZa.SharedCommands.WebViewSharedCommands;
 
 namespace Garmeza.Tests
 {
@@ -83,6 +85,55 @@ namespace Garmeza.Tests
             Assert.Contains("WebViewSharedLanguageClientService", posted);
             Assert.Contains("updateLanguage", posted);
             Assert.Contains("{\"languageKey\":\"de\",\"languageValue\":\"Deutsch\"}", posted);
+        }
+
+        [Fact]
+        public void OlderMessageBoxGivesThePageItsInfoOnlyOnceSetAndHandsTheClickedButtonBack()
+        {
+            int clicked = -1;
+            OlderMessageBoxCommands commands = new OlderMessageBoxCommands { OnMessageBoxButtonClickAction = id => clicked = id };
+
+            JObject unset = Call(commands, "GetMessageBoxInfo", "{}");
+            commands.MessageBoxInfo = new OlderMessageBoxCommands.MessageBoxComponentInfo
+            {
+                MessageBoxHeaderText = "Upload",
+                MessageBoxIconType = MessageBoxIconType.Warning,
+                MessageBoxButtonInfos = new List<OlderMessageBoxCommands.MessageBoxComponentButtonInfo>
+                {
+                    new OlderMessageBoxCommands.MessageBoxComponentButtonInfo { ButtonID = 7, ButtonText = "Cancel", ButtonType = MessageBoxButtonType.Cancel },
+                },
+            };
+            JObject info = Call(commands, "GetMessageBoxInfo", "{}");
+            Call(commands, "OnMessageBoxButtonClick", "{\"buttonID\":7}");
+
+            Assert.Equal(1, (int)unset["Result"]);
+            Assert.Equal(0, (int)info["Result"]);
+            Assert.Equal("Upload", (string)info["Value"]["MessageBoxHeaderText"]);
+            Assert.Equal(2, (int)info["Value"]["MessageBoxIconType"]);
+            Assert.Equal(3, (int)info["Value"]["MessageBoxButtonInfos"][0]["ButtonType"]);
+            Assert.Equal(7, clicked);
+        }
+
+        private sealed class SignedInHost : IWebViewBehaviour
+        {
+            public double Height;
+            public string GetAuthToken() => "token";
+            public LongId? GetProjectId() => 42;
+            public void CloseProgram() { }
+            public void UpdateDialogHeight(double heightInPixels) => Height = heightInPixels;
+            public bool IsLoggedIn() => true;
+        }
+
+        [Fact]
+        public void OlderWebViewSharedCommandsAskTheHostForSignInAndProjectAndTellItTheHeight()
+        {
+            SignedInHost host = new SignedInHost();
+            OlderWebViewSharedCommands commands = new OlderWebViewSharedCommands { WebViewSharedCommandsBehaviour = host };
+
+            Assert.Equal("token", (string)Call(commands, "GetAuth", "{}")["Value"]);
+            Assert.Equal(42, (int)Call(commands, "GetProjectID", "{}")["Value"]);
+            Call(commands, "WebViewWindowDialogHeightUpdated", "{\"heightInPixels\":300.5}");
+            Assert.Equal(300.5, host.Height);
         }
     }
 }

@@ -3,7 +3,7 @@ namespace TalbeZa.SharedCommands
     using System;
     using System.Collections.Generic;
 
-    public class FolderSelectionCommands : t
+    public class FolderSelectionCommands : ServiceCommands
     {
 
         public Func<FolderSelectionComponentInfo> GetFolderSelectionComponentInfoFunc;

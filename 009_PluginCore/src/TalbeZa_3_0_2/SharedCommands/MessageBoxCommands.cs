@@ -3,7 +3,7 @@ namespace TalbeZa.SharedCommands
     using System;
     using System.Collections.Generic;
 
-    public partial class MessageBoxCommands : t
+    public partial class MessageBoxCommands : ServiceCommands
     {
         public Action<int> OnMessageBoxButtonClickAction;
 
@@ -38,7 +38,7 @@ namespace TalbeZa.SharedCommands
 
             public string ButtonText;
 
-            public asq ButtonType;
+            public MessageBoxButtonType ButtonType;
         }
 
         public class MessageBoxComponentInfo
@@ -50,7 +50,7 @@ namespace TalbeZa.SharedCommands
 
             public string MessageBoxHeaderText;
 
-            public asp MessageBoxIconType;
+            public MessageBoxIconType MessageBoxIconType;
         }
     }
 }

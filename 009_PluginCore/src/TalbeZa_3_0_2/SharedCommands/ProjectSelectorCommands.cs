@@ -3,7 +3,7 @@ namespace TalbeZa.SharedCommands
     using System;
     using System.Collections.Generic;
 
-    public class ProjectSelectorCommands : t
+    public class ProjectSelectorCommands : ServiceCommands
     {
 
         public Func<List<WebViewProject>> GetProjectsAction;

@@ -1,8 +1,8 @@
 namespace TalbeZa.SharedCommands
 {
-    public class WebViewSharedCommands : t
+    internal class WebViewSharedCommands : ServiceCommands
     {
-        private fy llp;
+        private IWebViewBehaviour llp;
 
         public override string CommandsNamespace
         {
@@ -12,7 +12,7 @@ namespace TalbeZa.SharedCommands
             }
         }
 
-        public fy WebViewSharedCommandsBehaviour
+        public IWebViewBehaviour WebViewSharedCommandsBehaviour
         {
             get
             {
@@ -26,22 +26,22 @@ namespace TalbeZa.SharedCommands
 
         public string GetAuth()
         {
-            return this.WebViewSharedCommandsBehaviour.__n51853e95fc527826a301606b();
+            return this.WebViewSharedCommandsBehaviour.GetAuthToken();
         }
 
         public int? GetProjectID()
         {
-            return this.WebViewSharedCommandsBehaviour.__n07d0bc7393dc5da912d55237();
+            return (int?)this.WebViewSharedCommandsBehaviour.GetProjectId();
         }
 
         public void CloseProgram()
         {
-            this.WebViewSharedCommandsBehaviour.__n286f52093461fc2b1c372660();
+            this.WebViewSharedCommandsBehaviour.CloseProgram();
         }
 
         public void WebViewWindowDialogHeightUpdated(double heightInPixels)
         {
-            this.WebViewSharedCommandsBehaviour.__na7a66bfbf24ffbb5969e39c8(heightInPixels);
+            this.WebViewSharedCommandsBehaviour.UpdateDialogHeight(heightInPixels);
         }
     }
 }
