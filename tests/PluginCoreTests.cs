@@ -6,6 +6,7 @@ using Newtonsoft.Json.Linq;
 using TalbeZa.Core.SharedCommands;
 using TalbeZa.SharedClientServices;
 using Xunit;
+using OlderCommentServiceCommands = PluginCore.Comments.CommentServiceCommands;
 using OlderMessageBoxCommands = TalbeZa.SharedCommands.MessageBoxCommands;
 using OlderWebViewSharedCommands = TalbeZa.SharedCommands.WebViewSharedCommands;
 
@@ -134,6 +135,39 @@ namespace Garmeza.Tests
             Assert.Equal(42, (int)Call(commands, "GetProjectID", "{}")["Value"]);
             Call(commands, "WebViewWindowDialogHeightUpdated", "{\"heightInPixels\":300.5}");
             Assert.Equal(300.5, host.Height);
+        }
+
+        private sealed class CommentPageHost : gc, PluginCore.Interfaces.ICommentsCommand
+        {
+            public bool Creatable;
+            public List<string> Calls = new List<string>();
+            public PluginCore.Shared.Interfaces.IUiService GetUiService() => null;
+            public void ccp(int commentId) => Calls.Add("show " + commentId);
+            public void ccr() => Calls.Add("add");
+            public void ccq() => Calls.Add("refresh");
+            public void SelectFile(string drawingId) => Calls.Add("file " + drawingId);
+            public void SelectModel(PluginCore.RPC.BoxCommentLocationModel model) { }
+            public PluginCore.RPC.BoxCommentLocationModel GetModel() => null;
+            public string GetScreenShot() => null;
+            public bool CanCreate() => Creatable;
+        }
+
+        [Fact]
+        public void OlderCommentPageShowsCommentsAndAddsOneOnlyWhereTheModelSideCanCreate()
+        {
+            CommentPageHost host = new CommentPageHost();
+            OlderCommentServiceCommands commands = new OlderCommentServiceCommands(host, host);
+
+            Call(commands, "BoxCommentShow", "{\"commentID\":15}");
+            Call(commands, "BoxCommentAdd", "{}");
+            host.Creatable = true;
+            Call(commands, "BoxCommentAdd", "{}");
+            Call(commands, "SelectFile", "{\"drawingId\":\"A-1\"}");
+            Call(commands, "NotifyParentRefreshOnClose", "{}");
+            JObject changeProject = Call(commands, "BoxCommentChangeProject", "{}");
+
+            Assert.Equal(new[] { "show 15", "add", "file A-1", "refresh" }, host.Calls);
+            Assert.Equal(1, (int)changeProject["Result"]);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace PluginCore.Comments
 
         private readonly gc _host;
 
-        internal CommentServiceCommands(PluginCore.Interfaces.ICommentsCommand commands, gc host) : base((of)host)
+        internal CommentServiceCommands(PluginCore.Interfaces.ICommentsCommand commands, gc host) : base((PluginCore.Shared.Interfaces.IHost)host)
         {
             this.CommentCommands = commands;
             this._host = host;
