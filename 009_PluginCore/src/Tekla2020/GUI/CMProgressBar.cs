@@ -6,7 +6,7 @@ namespace Solririx.Numeratura.GUI
 {
 	public sealed partial class CMProgressBar : UserControl, IDisposable
 	{
-		private ContentModel _cm;
+		private ScriptWebView _cm;
 
 
         public CMProgressBar()
@@ -14,7 +14,7 @@ namespace Solririx.Numeratura.GUI
 			InitializeComponent();
 		}
 
-        public void SetContent(ContentModel cm)
+        public void SetContent(ScriptWebView cm)
 		{
 			_cm = cm;
 			if (!LayoutRoot.Children.Contains(_cm))
