@@ -34,5 +34,10 @@ namespace a
             double pixelValue = double.Parse(text);
             return new GridLength(pixelValue);
         }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
     }
 }
