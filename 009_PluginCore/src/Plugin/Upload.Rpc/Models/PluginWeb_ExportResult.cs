@@ -14,7 +14,7 @@ namespace PluginCore.Upload.RPC.Models
 		{
 			return new PluginWeb_ExportResult
 			{
-				Status = ExportStatus.Success, //When the export has all being done for the selected files
+				Status = ExportStatus.SUCCESS, //When the export has all being done for the selected files
 				FileID = fileID,
 				Message = string.Empty,
 				WarningsRooms = warningsRooms,
