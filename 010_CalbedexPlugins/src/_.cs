@@ -2,8 +2,9 @@ using System;
 using System.Collections.Generic;
 using Calbedex.Plugins.Core.RPC;
 using Calbedex.Plugins.Core.Upload.RPC.Models;
+using CustomPropertyId = Calbedex.Plugins.Core.Upload.Dialog.Properties.CustomPropertyId;
 
-internal sealed class CadPropertyAdapter : CustomPropertyBase
+internal sealed class CadPropertyAdapter : FilePropertyHandler
 {
     private readonly CAD_BoxProperty boxProperty;
     private readonly int precision;
@@ -16,28 +17,30 @@ internal sealed class CadPropertyAdapter : CustomPropertyBase
         this.maxLength = maxLength;
     }
 
-    public override string PropertyName => boxProperty.PropertyName;
+    public override string GetDisplayName() => boxProperty.PropertyName;
 
-    public override EntityId PropertyDefinitionMasterId => boxProperty.PropertyDefinitionMasterID;
+    public override LongId GetPropertyDefinitionId() => (long)boxProperty.PropertyDefinitionMasterID;
 
-    public override List<AssetType> RequiredForAssetTypes => ListConverter.FromCadTypes(boxProperty.RequiredForAssetTypes);
+    public override List<ViewKind> GetAssetTypes() => ListConverter.FromCadTypes(boxProperty.RequiredForAssetTypes);
 
-    public override int MaxLength => maxLength;
+    public override int GetPriority() => maxLength;
 
-    public override int Precision => precision;
+    public override int ExpectedSmallestAmbit() => precision;
 
-    public override PropertyTypeEnum PropertyType => boxProperty.PropertyType;
+    public override bool SupportsEditing() => true;
 
-    public override PluginWeb_Property CreateProperty()
+    public override PropertyKind GetAssetKind() => ListConverter.ToPropertyKind(boxProperty.PropertyType);
+
+    public override PluginWeb_Property GetEmptyPropertyObject()
     {
-        return PluginWeb_Property.From(boxProperty);
+        return ListConverter.ToPluginProperty(boxProperty);
     }
 
-    public override bool CanEdit(UploadContext plugin, PluginWeb_File file, out string rejectionMessage)
+    public override bool CheckEditable(UploadContext plugin, PluginWeb_File file, out string rejectionMessage)
     {
-        string key = StringHelper.ToIdString(PropertyDefinitionMasterId);
+        string key = GetPropertyDefinitionId().ToString();
         string strVal;
-        if (plugin.GetPluginModel().CadFileProperties.TryGetValue(key, out strVal))
+        if (plugin.GetUploadState2().UploadSettings.TryGetSetting(key, out strVal))
         {
             if (!strVal.Contains(ResourceStrings.Get(-697910585)))
             {
@@ -50,35 +53,35 @@ internal sealed class CadPropertyAdapter : CustomPropertyBase
         return boxProperty.IsEditable;
     }
 
-    public override bool CanAddToFolder(List<PluginWeb_Folder> requiredbyFolders, PluginWeb_File file)
+    public override bool IsRequiredFor(List<PluginWeb_Folder> requiredbyFolders, PluginWeb_File file)
     {
-        if (file == null || !file.FolderID.HasValue || requiredbyFolders == null || requiredbyFolders.Count <= 0)
+        if (file == null || !file.BoxData.FolderId.HasValue || requiredbyFolders == null || requiredbyFolders.Count <= 0)
         {
             return false;
         }
 
-        PluginWeb_Folder folder = FolderLookup.FindFolder(requiredbyFolders[0], file.FolderID.Value);
+        PluginWeb_Folder folder = FolderPaths.FindFolderById(requiredbyFolders[0], file.BoxData.FolderId.Value);
         if (folder == null)
         {
             return false;
         }
 
-        bool requiredForDrawing = (file.FileAssetType == AssetType.Drawing || file.FileAssetType == AssetType.View)
-            && folder.RequiredDrawingMetaData.Contains(PropertyDefinitionMasterId);
-        bool requiredForModel = file.FileAssetType == AssetType.Model
-            && folder.RequiredModelMetaData.Contains(PropertyDefinitionMasterId);
+        bool requiredForDrawing = (file.FileAssetType == ViewKind.Drawing || file.FileAssetType == ViewKind.View)
+            && folder.RequiredDrawingMetaData.Contains(GetPropertyDefinitionId());
+        bool requiredForModel = file.FileAssetType == ViewKind.Model
+            && folder.RequiredModelMetaData.Contains(GetPropertyDefinitionId());
         return requiredForDrawing | requiredForModel;
     }
 
-    public override bool IsApplicable(UploadContext aPlugin)
+    public override bool IsRequired(UploadContext aPlugin)
     {
         return true;
     }
 
-    public override void LoadValues(UploadContext aPlugin, List<PluginWeb_File> results)
+    public override void ProcessFiles(UploadContext aPlugin, List<PluginWeb_File> results)
     {
-        string dbid = StringHelper.ToIdString(this.PropertyDefinitionMasterId);
-        if (!aPlugin.GetPluginModel().CadFileProperties.TryGetValue(dbid, out string strVal))
+        string dbid = this.GetPropertyDefinitionId().ToString();
+        if (!aPlugin.GetUploadState2().UploadSettings.TryGetSetting(dbid, out string strVal))
         {
             return;
         }
@@ -86,20 +89,20 @@ internal sealed class CadPropertyAdapter : CustomPropertyBase
         {
             return;
         }
-        AppInfo2.GetLogger().Log(string.Concat(ResourceStrings.Get(-697936075), dbid, ResourceStrings.Get(-697936056), strVal), null, false, true);
+        Logger.LogInfo(string.Concat(ResourceStrings.Get(-697936075), dbid, ResourceStrings.Get(-697936056), strVal), null);
 
-        Dictionary<string, string> cadValues = aPlugin.GetCadPropertyRepository().GetAllForProperty(strVal);
+        Dictionary<string, string> cadValues = aPlugin.GetUploadSession().GetGateway().GetValues(strVal);
         foreach (PluginWeb_File result in results)
         {
-            PluginWeb_Property prop = GetPropertyFor(result);
-            if (prop != null && cadValues.TryGetValue(result.Guid, out string value))
+            PluginWeb_Property prop = FindPropertyFor(result);
+            if (prop != null && cadValues.TryGetValue(result.NativeFileGuid, out string value))
             {
                 StampPropertyValue(prop, value);
             }
         }
     }
 
-    protected override bool TrySetValue(
+    protected override bool ValidateFileProperty(
         UploadContext aPlugin,
         PluginWeb_File file,
         PluginWeb_Property folderPropertyConfig,
@@ -123,14 +126,14 @@ internal sealed class CadPropertyAdapter : CustomPropertyBase
         };
     }
 
-    protected override void UpdateRequiredState(UploadContext plugin, CustomPropertyBase customHook, PluginWeb_File file, object storedCustompropertyValue)
+    protected override void NotifyDependent(UploadContext plugin, FilePropertyHandler customHook, PluginWeb_File file, object storedCustompropertyValue)
     {
-        if (customHook != null && (long)customHook.PropertyDefinitionMasterId == -996L)
+        if (customHook != null && (long)customHook.GetPropertyDefinitionId() == -996L)
         {
-            PluginWeb_Property pwp = GetPropertyFor(file);
+            PluginWeb_Property pwp = FindPropertyFor(file);
             if (pwp != null)
             {
-                pwp.IsRequired = CanAddToFolder(plugin?.GetPluginModel()?.GetFolders(), file);
+                pwp.IsRequired = IsRequiredFor(plugin?.GetUploadState2()?.GetFolders(), file);
             }
         }
     }
@@ -141,20 +144,20 @@ internal sealed class CadPropertyAdapter : CustomPropertyBase
     {
         try
         {
-            switch (this.PropertyType)
+            switch (this.GetAssetKind())
             {
-                case PropertyTypeEnum.Text:
+                case PropertyKind.Text:
                     {
                         folderPropertyConfig.TextValue = deliveryPropertyValue as string;
                         break;
                     }
-                case PropertyTypeEnum.Date:
+                case PropertyKind.Date:
                     {
                         folderPropertyConfig.DateTimeValue = deliveryPropertyValue as DateTime?;
                         folderPropertyConfig.TextValue = folderPropertyConfig.DateTimeValue.Value.ToLongDateString();
                         break;
                     }
-                case PropertyTypeEnum.Enum:
+                case PropertyKind.List:
                     {
                         string value = deliveryPropertyValue as string;
                         folderPropertyConfig.DropdownValue.SelectedEntry =
@@ -168,39 +171,39 @@ internal sealed class CadPropertyAdapter : CustomPropertyBase
                         break;
                     }
                 default:
-                    AppInfo2.GetLogger().Log(string.Format(ResourceStrings.Get(-697936060), this.PropertyType), null, false, true);
+                    Logger.LogError(string.Format(ResourceStrings.Get(-697936060), this.GetAssetKind()), null);
                     break;
             }
         }
         catch (Exception e)
         {
-            AppInfo2.GetLogger().Log(string.Format(ResourceStrings.Get(-697937788), deliveryPropertyValue, folderPropertyConfig.PropertyName, folderPropertyConfig.PropertyType), e, false, true);
+            Logger.LogError(string.Format(ResourceStrings.Get(-697937788), deliveryPropertyValue, folderPropertyConfig.PropertyName, folderPropertyConfig.PropertyType), e);
         }
     }
 
-    public override string GetValueAsString(PluginWeb_File pwFile)
+    public override string GetFileValue(PluginWeb_File pwFile)
     {
-        PluginWeb_Property pp = GetPropertyFor(pwFile);
+        PluginWeb_Property pp = FindPropertyFor(pwFile);
         if (pp == null)
         {
             return string.Empty;
         }
-        switch (this.PropertyType)
+        switch (this.GetAssetKind())
         {
-            case PropertyTypeEnum.Text:
+            case PropertyKind.Text:
                 return pp.TextValue;
-            case PropertyTypeEnum.Date:
+            case PropertyKind.Date:
                 return pp.DateTimeValue?.ToString();
-            case PropertyTypeEnum.Enum:
+            case PropertyKind.List:
                 return pp.DropdownValue.SelectedEntry?.ToString();
             default:
-                AppInfo2.GetLogger().Log(string.Format(ResourceStrings.Get(-697936060), this.PropertyType), null, false, true);
+                Logger.LogError(string.Format(ResourceStrings.Get(-697936060), this.GetAssetKind()), null);
                 break;
         }
         return string.Empty;
     }
 
-    public override bool ValidateFiles(UploadContext plugin, List<PluginWeb_File> presentCadFiles)
+    public override bool CanProcess(UploadContext plugin, List<PluginWeb_File> presentCadFiles)
     {
         return true;
     }
