@@ -579,7 +579,7 @@ namespace Wizard
                     if (Options.ModelId.HasValue)
                     {
                         var modelName =
-                            ModelSelection.Find(
+                            BasePointHelper.FindViewById(
                                 Options.Source,
                                 Options.ModelId
                             )
