@@ -9,6 +9,13 @@ using System.Windows.Navigation;
 
 public static class WindowHelper
 {
+    /// <summary>Gives the window the background brush that its resources hold under the key (windows of 003: IssueWindow).</summary>
+    public static void SetBackgroundResource(System.Windows.Controls.Control control, string resourceKey)
+    {
+        if (control.TryFindResource(resourceKey) is System.Windows.Media.Brush brush)
+            control.Background = brush;
+    }
+
     public static void LoadViewComponent(
         this FrameworkElement element,
         string resourceName)
