@@ -7,10 +7,10 @@ namespace App.Wizard
     /// </summary>
     public sealed partial class ButtonPanelWindow : Window
     {
-        private ModelPluginApplication application;
+        private PluginApplication application;
         private int currentStep;
 
-        public ButtonPanelWindow(ModelPluginApplication application)
+        public ButtonPanelWindow(PluginApplication application)
         {
             this.application = application;
             SetCurrentStep(1);
