@@ -2,46 +2,49 @@
 
 using System;
 using System.Collections.Generic;
+using Calbedex.Plugins.Core.Client.Build.Models.PririLor;
 using Calbedex.Plugins.Core.RPC;
 using Calbedex.Plugins.Core.Upload.RPC.Models;
 
-internal sealed partial class DropdownProperty : CustomPropertyBase
+internal sealed partial class DropdownProperty : FilePropertyHandler
 {
 	#region Static fields
-	public static EntityId Constant_omniClass1Status_ID = (EntityId)(-988L);
+	public static LongId Constant_omniClass1Status_ID = (LongId)(-988L);
 	#endregion
 
 	#region Overrides of CustomPropertyBase
 
-	public override String PropertyName()
+	public override String GetDisplayName()
 	{
 		return statusPropertyName;
 	}
 
-	public override EntityId PropertyDefinitionMasterId()
+	public override LongId GetPropertyDefinitionId()
 	{
 		return Constant_omniClass1Status_ID;
 	}
 
-	public override PropertyTypeEnum PropertyType()
+	public override PropertyKind GetAssetKind()
 	{
-		return PropertyTypeEnum.Enum;
+		return PropertyKind.List;
 	}
 
-	public override System.Collections.Generic.List<AssetType> RequiredForAssetTypes()
+	public override System.Collections.Generic.List<ViewKind> GetAssetTypes()
 	{
-		return new List<AssetType>() { AssetType.Model, AssetType.IFC, AssetType.Drawing, AssetType.View };
+		return new List<ViewKind>() { ViewKind.Model, ViewKind.IFC, ViewKind.Drawing, ViewKind.View };
 	}
 
-	public override int MaxLength()
+	public override int GetPriority()
 	{
 		return 200;
 	}
 
-	public override int DisplayOrder()
+	public override int ExpectedSmallestAmbit()
 	{
 		return 5;
 	}
+
+	public override bool SupportsEditing() => true;
 
 	public static String GetSelectedKey(PluginWeb_File file)
 	{
@@ -56,27 +59,27 @@ internal sealed partial class DropdownProperty : CustomPropertyBase
 		return omniClass1Prop?.DropdownValue?.SelectedEntry?.DisplayValue;
 	}
 
-	public override void UpdateFileProperties(UploadContext uploaderDetails, List<PluginWeb_File> files)
+	public override void ProcessFiles(UploadContext uploaderDetails, List<PluginWeb_File> files)
 	{
 		foreach(var file in files)
 		{
-			var omniClass1Status = BoxFile_GetProperty(file);
+			var omniClass1Status = FindPropertyFor(file);
 
 			if(omniClass1Status == null)
 			{
 				continue;
 			}
 
-			if(uploaderDetails.GetProject().GetMergeBoxFolder() != null)
+			if(file.BoxData != null)
 			{
-				var cadBoxFile = uploaderDetails.GetProject().GetMergeBoxFolder().ExistingFiles.Find(_2 => _2.ExternalID == file.ExternalID || (_2.ModelFile && file.IsModel()));
+				var cadBoxFile = file.BoxData;
 				if(cadBoxFile != null)
 				{
-					if (cadBoxFile.SelectedStatusID != null)
+					if (cadBoxFile.SelectedStatusId != null)
 					{
-						if (cadBoxFile.SelectedStatusID != null)
+						if (cadBoxFile.SelectedStatusId != null)
 						{
-							CAD_DropdownEntry match = cadBoxFile.StatusDropdown?.Entries.Find(_ => _.Key == cadBoxFile.SelectedStatusID.Value.ToString());
+							BoxPropertyDropdownEntry match = cadBoxFile.StatusDropdown?.Entries.Find(_ => _.Key == cadBoxFile.SelectedStatusId.Value.ToString());
 							if (match != null)
 							{
 								omniClass1Status.DropdownValue.SelectedEntry = match;
@@ -90,58 +93,58 @@ internal sealed partial class DropdownProperty : CustomPropertyBase
 		}
 	}
 
-	public override PluginWeb_Property CreateDefaultProperty()
+	public override PluginWeb_Property GetEmptyPropertyObject()
 	{
-		var dropdown = new CAD_Dropdown();
+		var dropdown = new BoxPropertyDropdown();
 		dropdown.Entries = statusEntries;
 		return new PluginWeb_Property
 		{
-			PropertyName = PropertyName(),
-			RequiredForAssetTypes = ListConverter.ToLongList(RequiredForAssetTypes()),
-			PropertyDefinitionMasterID = PropertyDefinitionMasterId(),
-			PropertyType = PropertyType(),
+			PropertyName = GetDisplayName(),
+			RequiredForAssetTypes = GetAssetTypes(),
+			PropertyDefinitionMasterID = GetPropertyDefinitionId(),
+			PropertyType = GetAssetKind(),
 			DropdownValue = dropdown,
 			TextValue = null,
 		};
 	}
 
-	public override Boolean CanUserEdit(UploadContext uploaderDetails, PluginWeb_File file, out String message)
+	public override Boolean CheckEditable(UploadContext uploaderDetails, PluginWeb_File file, out String message)
 	{
 		message = string.Empty;
 		return true;
 	}
 
-	public override Boolean CanAssignFolders(List<PluginWeb_Folder> folders, PluginWeb_File file)
+	public override Boolean IsRequiredFor(List<PluginWeb_Folder> folders, PluginWeb_File file)
 	{
 		return true;
 	}
 
-	public override String GetValueAsString(PluginWeb_File file)
+	public override String GetFileValue(PluginWeb_File file)
 	{
 		return GetSelectedDisplayValue(file);
 	}
 
-	public override Boolean HasExistingFiles(UploadContext uploaderDetails)
+	public override Boolean IsRequired(UploadContext uploaderDetails)
 	{
-		if (uploaderDetails != null && uploaderDetails.GetProject().GetMergeBoxFolder() != null)
+		if (uploaderDetails != null && uploaderDetails.GetUploadState2() != null)
 		{
-			return uploaderDetails.GetProject().GetMergeBoxFolder().ExistingFiles.Exists(_ => _.StatusCodeRequired);
+			return uploaderDetails.GetUploadState2().Files.Exists(_ => _.BoxData != null && _.BoxData.StatusCodeRequired);
 		}
 
 		return false;
 	}
 
-	public override Boolean GetFileProperty_PreExtraction(PluginWeb_File file, PluginWeb_Property property, out String errorMessage)
+	public override Boolean IsPropertyValueValid(PluginWeb_File file, PluginWeb_Property property, out String errorMessage)
 	{
 		if(property == null || property.DropdownValue == null || property.DropdownValue.SelectedEntry == null)
 		{
-			errorMessage = ResourceStrings.Get(-697937389) + file.Name + ResourceStrings.Get(-697901071);
+			errorMessage = ResourceStrings.Get(-697937389) + file.NativeCadName + ResourceStrings.Get(-697901071);
 			return false;
 		}
 
-		return base.GetFileProperty_PreExtraction(file, property, out errorMessage);
+		return base.IsPropertyValueValid(file, property, out errorMessage);
 	}
-	protected override Boolean ApplyDropdownValue(UploadContext uploaderDetails, PluginWeb_File file, PluginWeb_Property asset_property, object objNewValue, ref String stormLogMessage)
+	protected override Boolean ValidateFileProperty(UploadContext uploaderDetails, PluginWeb_File file, PluginWeb_Property asset_property, object objNewValue, ref String stormLogMessage)
 	{
 		if (asset_property == null)
 		{
@@ -166,7 +169,7 @@ internal sealed partial class DropdownProperty : CustomPropertyBase
 		return true;
 	}
 
-	public override Boolean ValidateFiles(UploadContext uploader_details, List<PluginWeb_File> modelsAndIfcs)
+	public override Boolean CanProcess(UploadContext uploader_details, List<PluginWeb_File> modelsAndIfcs)
 	{
 		return true;
 	}
