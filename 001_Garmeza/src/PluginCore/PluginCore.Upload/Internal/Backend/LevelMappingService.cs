@@ -1,7 +1,6 @@
 using PluginCore.Upload.RPC.Models;
 using System.Collections.Generic;
 using System.Linq;
-using PluginWeb_CustomColumn = Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_CustomColumn;
 
 namespace PluginCore.Upload.Internal.Backend
 {

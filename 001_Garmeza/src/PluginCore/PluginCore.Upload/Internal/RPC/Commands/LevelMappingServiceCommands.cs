@@ -2,7 +2,6 @@ using PluginCore.Shared.Interfaces;
 using PluginCore.Upload.Internal.Backend;
 using PluginCore.Upload.RPC.Models;
 using System.Collections.Generic;
-using PluginWeb_CustomColumn = Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_CustomColumn;
 
 namespace PluginCore.Upload.RPC.Commands
 {
