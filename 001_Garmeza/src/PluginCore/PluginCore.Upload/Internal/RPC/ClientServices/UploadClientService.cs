@@ -12,27 +12,27 @@ namespace PluginCore.Upload.RPC.ClientServices
 
 		public void UpdateCustomColumnsUI(List<PluginWeb_CustomColumn> customColumns)
 		{
-			ProcessCall(MethodBase.GetCurrentMethod(), new object[] {customColumns});
+			NotifyRemote(MethodBase.GetCurrentMethod(), new object[] {customColumns});
 		}
 
 		public void ExportProcessingInfoUI(PluginWeb_ExportResult exportResult)
 		{
-			ProcessCall(MethodBase.GetCurrentMethod(), new object[] {exportResult});
+			NotifyRemote(MethodBase.GetCurrentMethod(), new object[] {exportResult});
 		}
 
 		public void SetCancelInProgress()
 		{
-			ProcessCall(MethodBase.GetCurrentMethod(), Array.Empty<object>());
+			NotifyRemote(MethodBase.GetCurrentMethod(), Array.Empty<object>());
 		}
 
 		public void BlockUploadCancellation()
 		{
-			ProcessCall(MethodBase.GetCurrentMethod(), Array.Empty<object>());
+			NotifyRemote(MethodBase.GetCurrentMethod(), Array.Empty<object>());
 		}
 
 		public void UpdateAngularWebFiles(List<PluginWeb_File> updatedFiles)
 		{
-			ProcessCall(MethodBase.GetCurrentMethod(), new object[] {updatedFiles});
+			NotifyRemote(MethodBase.GetCurrentMethod(), new object[] {updatedFiles});
 		}
 	}
 }
