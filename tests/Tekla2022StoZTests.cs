@@ -289,4 +289,52 @@ namespace Garmeza.Tests
             Assert.Throws<InvalidOperationException>(() => missing.GetRequired("levels"));
         }
     }
+
+    // The upload page's command class of the older PluginCore world (002_Tekla2022/src/Upload/RPC/Commands).
+    public class Tekla2022StoZUploadCommandTests
+    {
+        private sealed class RecordingHost : PluginCore.Upload.RPC.Commands.IUploadHost, PluginCore.Upload.RPC.Commands.IDrawingDisciplines
+        {
+            public readonly PluginCore.Shared.Models.BuildingModel Building = new PluginCore.Shared.Models.BuildingModel { BuildingID = 4 };
+            public List<string> MovedFiles;
+            public int MovedToFolder;
+
+            public PluginCore.Shared.Interfaces.IUiService GetUiService() => null;
+            public PluginCore.Upload.RPC.Models.PluginWeb_IFCConfigurationData GetIFCConfigurationData() => null;
+            public bool CreateCustomWindow(string windowName) => false;
+            public PluginCore.Upload.RPC.Commands.UploadConfigurationData GetConfigurationData() => new PluginCore.Upload.RPC.Commands.UploadConfigurationData { VisibleBuilding = Building };
+            public PluginWeb_UploadComponentInfo GetInitializationData() => null;
+            public List<PluginCore.Upload.RPC.Models.PluginWeb_File> CheckFileDataStatusAndGetUpdatedFilesIfExist() => null;
+            public PluginCore.Upload.RPC.Models.PluginWeb_FilePreview GetPreviewData(string guid) => null;
+            public void ExportReq(List<PluginCore.Upload.RPC.Models.PluginWeb_File> filesToExport, string logMessage) { }
+            public void CancelExport() { }
+            public void UpdateFilesToUpload(List<PluginCore.Upload.RPC.Models.PluginWeb_File> filesToUpload) { }
+            public PluginCore.Upload.RPC.Commands.IDrawingDisciplines GetTeklaDrawingDiscipline() => this;
+            public List<PluginCore.Upload.RPC.Models.PluginWeb_Folder> GetFolders() => null;
+            public bool ChangeFolderForFiles(List<string> affectedFilesIds, int folderId)
+            {
+                MovedFiles = affectedFilesIds;
+                MovedToFolder = folderId;
+                return true;
+            }
+            public bool ChangePropertyValueForFiles(List<string> affectedFilesIds, int propertyMasterId, object newValue) => false;
+            public List<string> GetDisciplinesList() => new List<string> { "Architecture" };
+            public string GetDisciplineKeyValue(string viewId, string disciplineKey) => disciplineKey + "-" + viewId;
+        }
+
+        [Fact]
+        public void UploadPageCommandsReachTheUploadHost()
+        {
+            RecordingHost host = new RecordingHost();
+            PluginCore.Upload.RPC.Commands.UploadServiceCommands commands = new PluginCore.Upload.RPC.Commands.UploadServiceCommands(host);
+
+            Assert.Equal("UploadService", commands.CommandsNamespace);
+            Assert.Same(host.Building, commands.GetSelectedBuildingModel());
+            Assert.Equal(new List<string> { "Architecture" }, commands.GetDisciplinesList());
+            Assert.Equal("A-view-1", commands.GetDisciplineValue("view-1", "A"));
+            Assert.True(commands.ChangeFolderForFiles(new List<string> { "f1" }, 7));
+            Assert.Equal(new List<string> { "f1" }, host.MovedFiles);
+            Assert.Equal(7, host.MovedToFolder);
+        }
+    }
 }

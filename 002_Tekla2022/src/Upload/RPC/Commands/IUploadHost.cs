@@ -50,7 +50,7 @@ namespace PluginCore.Upload.RPC.Commands
     /// <summary>The upload's current settings: the building that the page shows.</summary>
     internal sealed class UploadConfigurationData
     {
-        public BuildingModel VisibleBuilding { get; set; }
+        public PluginCore.Shared.Models.BuildingModel VisibleBuilding { get; set; }
     }
 
     /// <summary>The command class of the upload page (the commands that the page calls).</summary>

@@ -7,6 +7,8 @@ using PluginWeb_UploadComponentInfo = Calbedex.Plugins.Core.Upload.RPC.Models.Pl
 
 namespace PluginCore.Upload.RPC.Commands
 {
+    using BuildingModel = PluginCore.Shared.Models.BuildingModel;
+
     internal class UploadServiceCommands : AbstractServiceCommand, IUploadServiceCommands
     {
         private readonly IUploadHost _host;
