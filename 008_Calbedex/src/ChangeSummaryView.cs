@@ -20,7 +20,13 @@ public sealed partial class ChangeSummaryView : UserControl, IDrawingView, IView
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private EventHandler refreshed;
 
-    public string Title => Resources.bxz(2141020954);
+    void IDrawingView.OnExport() => NoOpLoaded();
+    bool IDrawingView.ShouldSkip() => IsCancelEnabled();
+    void IDrawingView.OnNavigatedBack() => BeginRefresh();
+    void IDrawingView.OnCancel() => RaiseFinished();
+    bool IDrawingView.IsInDesignMode() => System.ComponentModel.DesignerProperties.GetIsInDesignMode(this);
+
+    public string Title => global::Resources.bxz(2141020954);
 
     public bool NextEnabled => false;
 

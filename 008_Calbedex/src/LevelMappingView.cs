@@ -113,6 +113,12 @@ namespace ChangeSummary {
         public void OnViewUnloaded() {
         }
 
+        void IDrawingView.OnExport() => this.OnViewUnloaded();
+        bool IDrawingView.ShouldSkip() => this.IsValid();
+        void IDrawingView.OnNavigatedBack() => this.LoadLevelsInBackground();
+        void IDrawingView.OnCancel() => this.ValidateAndApply();
+        bool IDrawingView.IsInDesignMode() => System.ComponentModel.DesignerProperties.GetIsInDesignMode(this);
+
         public string Title {
             get {
                 return StringTable.bxz(2141022688);
@@ -136,7 +142,7 @@ namespace ChangeSummary {
             }
             foreach (DrawingPackage.DrawingEntry entry in Options.Entries) {
                 if (((entry.DrawingView != null) 
-                            && ModelUploader.iof(entry.DrawingView))) {
+                            && TeklaHelpers.IsPlanarView(entry.DrawingView))) {
                     return false;
                 }
             }
@@ -211,7 +217,7 @@ namespace ChangeSummary {
             }
         }
 
-        public sealed class LevelMappingViewModel : NotifyBase, IViewModel {
+        public sealed class LevelMappingViewModel : ViewModelBase, IViewModel {
 
             private bool nextEnabled;
 
@@ -257,7 +263,7 @@ namespace ChangeSummary {
                         return;
                     }
                     this.list = value;
-                    this.__na7d519ae16e7af069145f3bb(StringTable.bxz(2141027311));
+                    this.OnPropertyChanged(StringTable.bxz(2141027311));
                 }
             }
 
@@ -270,7 +276,7 @@ namespace ChangeSummary {
                         return;
                     }
                     this.nextEnabled = value;
-                    this.__na7d519ae16e7af069145f3bb(StringTable.bxz(2141028152));
+                    this.OnPropertyChanged(StringTable.bxz(2141028152));
                     this.asyncOperation.Post(new System.Threading.SendOrPostCallback(this.RaiseNextEnabledChanged), null);
                 }
             }
@@ -284,35 +290,35 @@ namespace ChangeSummary {
                 }
             }
 
-            internal override void LoadLevels(object dispatcher) {
+            internal void LoadLevels(object dispatcher) {
                 LevelMappingView.LevelMappingViewModel.LoadContext context = new LevelMappingView.LevelMappingViewModel.LoadContext();
                 context.Owner = this;
                 this.NextEnabled = false;
-                context.TeklaLevels = new System.Collections.Generic.List<TeklaLevel>();
+                context.TeklaLevels = new System.Collections.Generic.List<UploadClient.ViewLevel>();
                 context.ElevationNames = new System.Collections.Generic.Dictionary<double, string>();
-                ExportService exportService = Options.CreateReference();
-                LevelQuery query = exportService.__ne2a578c79daa7b151ad8eb79(Options.NextSheetNumber, Options.NextPageNumber);
-                if (((query.fzv()?.Count ?? 0) > 0)) {
-                    context.TeklaLevels = System.Linq.Enumerable.ToList(query.fzv());
+                UploadClient exportService = Options.CreateReference();
+                UploadClient.LevelMapping query = exportService.GetLevelMapping(Options.NextSheetNumber, Options.NextPageNumber);
+                if (((query.Levels?.Count ?? 0) > 0)) {
+                    context.TeklaLevels = System.Linq.Enumerable.ToList(query.Levels);
                 }
-                foreach (LevelEntry entry in query.fzx()) {
-                    context.ElevationNames[entry.jpu()] = entry.jpw();
+                foreach (UploadClient.ResponseLevelsElevationMapping entry in query.ElevationMappings) {
+                    context.ElevationNames[entry.Elevation] = entry.ExternalID;
                 }
                 context.TeklaLevels = System.Linq.Enumerable.ToList(
-                            System.Linq.Enumerable.Where(context.TeklaLevels, Filters.HasElevationFilter ?? (Filters.HasElevationFilter = new System.Func<TeklaLevel, bool>(Filters.Instance.HasElevationValue))));
+                            System.Linq.Enumerable.Where(context.TeklaLevels, Filters.HasElevationFilter ?? (Filters.HasElevationFilter = new System.Func<UploadClient.ViewLevel, bool>(Filters.Instance.HasElevationValue))));
                 context.CalbedexLevels = new System.Collections.Generic.List<CalbedexLevel>();
-                foreach (TeklaLevel teklaLevel in context.TeklaLevels) {
-                    if (teklaLevel.rsl.HasValue) {
+                foreach (UploadClient.ViewLevel teklaLevel in context.TeklaLevels) {
+                    if (teklaLevel.Elevation.HasValue) {
                         CalbedexLevel calbedexLevel = new CalbedexLevel();
-                        calbedexLevel.ExternalID = teklaLevel.eiw();
+                        calbedexLevel.ExternalID = teklaLevel.ExternalID;
                         calbedexLevel.Name = teklaLevel.Name;
-                        calbedexLevel.Elevation = teklaLevel.rsl;
+                        calbedexLevel.Elevation = teklaLevel.Elevation;
                         context.CalbedexLevels.Add(calbedexLevel);
                     }
                 }
                 context.SettingsBytes = Options.GetContentBytes();
                 context.LevelsByKey = new System.Collections.Generic.Dictionary<string, LevelItem>();
-                base.__nac5c0dbac22963aaa051163b(dispatcher as System.Windows.Threading.Dispatcher, new System.Action(context.BuildLevels));
+                base.RunOnDispatcher(dispatcher as System.Windows.Threading.Dispatcher, new System.Action(context.BuildLevels));
                 this.NextEnabled = true;
             }
 
@@ -335,7 +341,7 @@ namespace ChangeSummary {
 
                 public System.Collections.Generic.Dictionary<double, string> ElevationNames;
 
-                public System.Collections.Generic.List<TeklaLevel> TeklaLevels;
+                public System.Collections.Generic.List<UploadClient.ViewLevel> TeklaLevels;
 
                 internal void BuildLevels() {
                     System.Collections.Generic.IEnumerable<DrawingPackage.DrawingEntry> entries = System.Linq.Enumerable.Where(Owner.Options.Entries, Filters.ViewFilter ?? (Filters.ViewFilter = new System.Func<DrawingPackage.DrawingEntry, bool>(Filters.Instance.HasViewReference)));
@@ -346,8 +352,8 @@ namespace ChangeSummary {
                     }
                     System.Collections.Generic.List<Tekla.Structures.Drawing.View> views = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(entries, selector));
                     foreach (Tekla.Structures.Drawing.View view in views) {
-                        double elevation = ElevationRounder.fto(System.Math.Round(view.ViewCoordinateSystem.Origin.Z, 2));
-                        string key = HashCalculator.jrp(elevation, SettingsBytes);
+                        double elevation = UnitConverter.ToInternalDistance(System.Math.Round(view.ViewCoordinateSystem.Origin.Z, 2));
+                        string key = BasePointHelper.ComputeKeyedHash(elevation, SettingsBytes);
                         LevelItem level;
                         if ((LevelsByKey.TryGetValue(key, out level) == false)) {
                             double levelElevation = elevation + Owner.Options.ItemSettings.Y;
@@ -376,14 +382,14 @@ namespace ChangeSummary {
                         double closestDistance = 0.2;
                         int closestIndex = -1;
                         for (int index = 0; (index < TeklaLevels.Count); index++) {
-                            TeklaLevel teklaLevel = TeklaLevels[index];
-                            double? teklaElevation = teklaLevel.rsl;
+                            UploadClient.ViewLevel teklaLevel = TeklaLevels[index];
+                            double? teklaElevation = teklaLevel.Elevation;
                             double distance = System.Math.Abs(teklaElevation.Value - level.Elevation);
                             if ((distance < closestDistance)) {
                                 closestIndex = index;
                                 closestDistance = distance;
                             }
-                            if ((TeklaLevels[index].eiw() == matchedId)) {
+                            if ((TeklaLevels[index].ExternalID == matchedId)) {
                                 level.CalbedexLevelIndex = index;
                             }
                         }
@@ -412,7 +418,7 @@ namespace ChangeSummary {
             [System.Serializable()]
             internal sealed class Filters {
 
-                public static System.Func<TeklaLevel, bool> HasElevationFilter;
+                public static System.Func<UploadClient.ViewLevel, bool> HasElevationFilter;
 
                 public static System.Func<DrawingPackage.DrawingEntry, bool> ViewFilter;
 
@@ -424,13 +430,13 @@ namespace ChangeSummary {
 
                 public static readonly LevelMappingView.LevelMappingViewModel.Filters Instance = new LevelMappingView.LevelMappingViewModel.Filters();
 
-                internal bool HasElevationValue(TeklaLevel level) {
-                    return (level.rsl.HasValue && !double.IsNaN(level.rsl.Value));
+                internal bool HasElevationValue(UploadClient.ViewLevel level) {
+                    return (level.Elevation.HasValue && !double.IsNaN(level.Elevation.Value));
                 }
 
                 internal bool HasViewReference(DrawingPackage.DrawingEntry entry) {
                     return ((entry.DrawingView != null) 
-                                && ModelUploader.iof(entry.DrawingView));
+                                && TeklaHelpers.IsPlanarView(entry.DrawingView));
                 }
 
                 internal Tekla.Structures.Drawing.View GetView(DrawingPackage.DrawingEntry entry) {

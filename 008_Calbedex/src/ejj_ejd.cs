@@ -31,7 +31,7 @@ namespace ChangeSummary {
 		public string ProjectName;
 		public string ProjectDescription;
 		public string ProjectAuthor;
-		public PririLorSettings UploadSettings;
+		public Calbedex.Plugins.Core.Client.Build.Models.PririLor.PririLorSettings UploadSettings;
 		public List<PririLorFile> UploadedFiles = new List<PririLorFile>();
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -63,7 +63,7 @@ namespace ChangeSummary {
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private MainWindow2 documentHandle;
-		public ItemSettings ItemSettings;
+		public System.Windows.Media.Media3D.Vector3D ItemSettings;
 		public string MessageTitle = string.Empty;
 		public string MessageBody = string.Empty;
 		public bool IsGuidLocked = false;
@@ -155,9 +155,9 @@ namespace ChangeSummary {
 			return GetDrawings() != null && GetDrawings().Any();
 		}
 
-		public ExportService CreateReference()
+		internal UploadClient CreateReference()
 		{
-			return new ExportService(ProjectNumber, ProjectCode, 0);
+			return new UploadClient(ProjectNumber, UploadClient.CADServiceCommandsCADProgramEnum.Tekla, ProjectCode);
 		}
 
 		public bool GetIsReadOnly()
@@ -249,7 +249,7 @@ namespace ChangeSummary {
 		public System.Xml.Linq.XElement CreateIdElement()
 		{
 			System.Xml.Linq.XElement xElement = new System.Xml.Linq.XElement(StringTable.bxz(2140994708));
-			string value = HashCalculator.jrp(ExportId.Value, GetContentBytes());
+			string value = BasePointHelper.ComputeKeyedHash(ExportId.Value, GetContentBytes());
 			xElement.SetAttributeValue(StringTable.bxz(2140931524), value);
 			xElement.SetAttributeValue(StringTable.bxz(2140961561), ExportName);
 			return xElement;

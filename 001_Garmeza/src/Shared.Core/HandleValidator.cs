@@ -40,6 +40,14 @@ public sealed class HandleValidator
 
     public static IntPtr GetPreviousWindow(IntPtr handle) => GetWindow(handle, PreviousWindow);
 
+    [DllImport("user32.dll")]
+    public static extern IntPtr GetForegroundWindow();
+
+    [DllImport("user32.dll")]
+    private static extern bool SetForegroundWindow(IntPtr handle);
+
+    public bool BringToFront(IntPtr handle) => SetForegroundWindow(handle);
+
     public static bool IsValidHandle(IntPtr handle) => handle != IntPtr.Zero && IsWindow(handle);
 
     public string FormatHandle(IntPtr handle) => handle.ToInt64().ToString("X");

@@ -19,7 +19,7 @@ namespace ChangeSummary {
         
         internal DocumentPropertiesStep DocumentPropertiesPage;
         
-        internal ConfirmStartPage ExportPage;
+        internal ChangeSummaryView ExportPage;
         
         private bool contentLoaded;
 
@@ -139,7 +139,7 @@ namespace ChangeSummary {
 
         public bool ExportEnabled {
             get {
-				return Steps[SelectedIndex] is ConfirmStartPage;
+				return Steps[SelectedIndex] is ChangeSummaryView;
             }
         }
 
@@ -221,13 +221,13 @@ namespace ChangeSummary {
 				DocumentPropertiesPage = ((DocumentPropertiesStep)(target));
 				return;
 			case 7:
-				ExportPage = ((ConfirmStartPage)(target));
+				ExportPage = ((ChangeSummaryView)(target));
 				return;
 			}
 			this.contentLoaded = true;
 		}
 
-		public sealed class WizardState : NotifyBase {
+		public sealed class WizardState : ViewModelBase {
 			private bool nextReady;
 			public bool NextReady {
                 get {
@@ -422,7 +422,7 @@ namespace ChangeSummary {
                 }
                 propertyChanged?.Invoke(this, null);
             }
-		    internal override void OnActivated(object parameter) {}
+		    internal void OnActivated(object parameter) {}
         }
     }
 }

@@ -5,7 +5,7 @@ namespace ChangeSummary {
     
     public sealed class WizardWindow : System.Windows.Window, System.Windows.Markup.IComponentConnector {
         
-        private TeklaPluginApp pluginApp;
+        private App.PluginApplication pluginApp;
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private int stepIndex;
@@ -24,7 +24,7 @@ namespace ChangeSummary {
         
         private bool contentLoaded;
 
-        public WizardWindow(TeklaPluginApp app) {
+        public WizardWindow(App.PluginApplication app) {
             pluginApp = app;
             SetStepIndex(1);
 

@@ -43,6 +43,12 @@ namespace ChangeSummary
       }
     }
 
+    void IDrawingView.OnExport() => Unload();
+    bool IDrawingView.ShouldSkip() => IsOptionsInvalid();
+    void IDrawingView.OnNavigatedBack() => BeginLoad();
+    void IDrawingView.OnCancel() => SaveAndComplete();
+    bool IDrawingView.IsInDesignMode() => DesignerProperties.GetIsInDesignMode(this);
+
     public string Title => StringTable.bxz(2141022438);
 
     public bool NextEnabled => GetViewModel().NextEnabled;
@@ -145,7 +151,7 @@ namespace ChangeSummary
       ViewComboBox.SelectionChanged += ViewComboBox_SelectionChanged;
     }
 
-    public sealed partial class ViewSelectionModel : NotifyBase, IViewModel
+    public sealed partial class ViewSelectionModel : ViewModelBase, IViewModel
     {
       private static Events events = new Events();
 
@@ -199,7 +205,7 @@ namespace ChangeSummary
           if (!flag)
           {
             list = value;
-            __na7d519ae16e7af069145f3bb(StringTable.bxz(2141027311));
+            OnPropertyChanged(StringTable.bxz(2141027311));
           }
         }
       }
@@ -253,7 +259,7 @@ namespace ChangeSummary
           if (flag)
           {
             linkWarningVisible = value;
-            __na7d519ae16e7af069145f3bb(StringTable.bxz(2141022250));
+            OnPropertyChanged(StringTable.bxz(2141022250));
           }
         }
       }
@@ -271,7 +277,7 @@ namespace ChangeSummary
           if (!flag)
           {
             noSelectedObjectsVisible = value;
-            __na7d519ae16e7af069145f3bb(StringTable.bxz(2141022417));
+            OnPropertyChanged(StringTable.bxz(2141022417));
           }
         }
       }
@@ -289,7 +295,7 @@ namespace ChangeSummary
           if (!flag)
           {
             selectedIndex = value;
-            __na7d519ae16e7af069145f3bb(StringTable.bxz(2141022450));
+            OnPropertyChanged(StringTable.bxz(2141022450));
             bool flag2 = selectedIndex < 2;
             if (flag2)
               NextEnabled = true;
@@ -310,7 +316,7 @@ namespace ChangeSummary
           if (!flag)
           {
             nextEnabled = value;
-            __na7d519ae16e7af069145f3bb(StringTable.bxz(2141028152));
+            OnPropertyChanged(StringTable.bxz(2141028152));
             asyncOperation.Post(delegate
             {
               ViewSelectionModel model = this;
@@ -329,7 +335,7 @@ namespace ChangeSummary
       {
       }
 
-      internal override void ExecuteLoad(object state)
+      internal void ExecuteLoad(object state)
       {
         ViewLoader loader = new ViewLoader();
         loader.Owner = this;
@@ -340,9 +346,9 @@ namespace ChangeSummary
         }
         SelectedIndex = 1;
         NextEnabled = false;
-        IEnumerable<View> enumerable = HashCalculator.jrn(Options.Model);
-        IntPtr intPtr = HashCalculator.jru();
-        string s = UiHost.msz().mtf(intPtr);
+        IEnumerable<View> enumerable = BasePointHelper.GetViews(Options.Model);
+        IntPtr intPtr = BasePointHelper.GetTopLevelHandle();
+        string s = HandleValidator.GetInstance().GetWindowTitle(intPtr);
         loader.ViewName = s;
         SelectedView = enumerable != null ? enumerable.FirstOrDefault(new Func<View, bool>(loader.MatchesView)) : null;
         ModelObjectEnumerator.AutoFetch = false;
@@ -354,7 +360,7 @@ namespace ChangeSummary
         NextEnabled = true;
         ModelObjectEnumerator.AutoFetch = true;
         uiDispatcher = (uiDispatcher ?? dispatcher);
-        base.__nac5c0dbac22963aaa051163b(dispatcher, new Action(loader.PopulateLists));
+        base.RunOnDispatcher(dispatcher, new Action(loader.PopulateLists));
       }
 
       public void StartTracking()
@@ -373,10 +379,10 @@ namespace ChangeSummary
       public void OnSelectionChange()
       {
         ThreadPool.QueueUserWorkItem(new WaitCallback(UpdateSelection), uiDispatcher);
-        bool flag = (IntPtr)UiHost.mso() != MainWindow2.GetWindowHandle();
+        bool flag = HandleValidator.GetForegroundWindow() != MainWindow2.GetWindowHandle();
         if (flag)
         {
-          UiHost.msz().mtb(MainWindow2.GetWindowHandle());
+          HandleValidator.GetInstance().BringToFront(MainWindow2.GetWindowHandle());
         }
       }
 
@@ -430,8 +436,8 @@ namespace ChangeSummary
             if (!flag)
             {
               elementCount = value;
-              __na7d519ae16e7af069145f3bb(StringTable.bxz(2141022231));
-              __na7d519ae16e7af069145f3bb(StringTable.bxz(2140987546));
+              OnPropertyChanged(StringTable.bxz(2141022231));
+              OnPropertyChanged(StringTable.bxz(2140987546));
             }
           }
         }

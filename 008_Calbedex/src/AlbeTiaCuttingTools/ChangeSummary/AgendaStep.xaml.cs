@@ -33,6 +33,12 @@ namespace ChangeSummary
 			set { GetViewModel().Options = value; }
 		}
 
+		void IDrawingView.OnExport() => ApplyBasePoint();
+		bool IDrawingView.ShouldSkip() => BackEnabled;
+		void IDrawingView.OnNavigatedBack() => Load();
+		void IDrawingView.OnCancel() => Next();
+		bool IDrawingView.IsInDesignMode() => System.ComponentModel.DesignerProperties.GetIsInDesignMode(this);
+
 		public string Title => StringTable.Get(2141027907);
 
 		public bool NextEnabled => GetViewModel().NextEnabled;
@@ -74,7 +80,7 @@ namespace ChangeSummary
 
 			if (selected != null && !string.IsNullOrEmpty(Options.ActiveDrawingName) && selected.Guid != Options.ActiveDrawingName)
 			{
-				BasePoint previous = HashCalculator.GetObjects().OfType<BasePoint>().FirstOrDefault(IsPreviousBasePoint);
+				BasePoint previous = BasePointHelper.GetBasePoints().OfType<BasePoint>().FirstOrDefault(IsPreviousBasePoint);
 				MessageBoxResult result = MessageBox.Show(
 					StringTable.Get(2141027966) + (previous != null
 						? StringTable.Get(2141027842) + previous.Name + StringTable.Get(2140935820)
@@ -105,7 +111,7 @@ namespace ChangeSummary
 			public string Name { get; set; }
 		}
 
-		public sealed class AgendaViewModel : NotifyBase, IViewModel
+		public sealed class AgendaViewModel : ViewModelBase, IViewModel
 		{
 			private bool basicsChecked;
 			private bool basicsEnabled;
@@ -114,7 +120,7 @@ namespace ChangeSummary
 			private bool drawingsEnabled;
 			private DateTime? lastBasicsExport;
 			private ObservableList<BasePointItem> basePointObjects;
-			private List<Grid> gridElements;
+			private List<Tekla.Structures.Model.Grid> gridElements;
 			private int selectedBasePointIndex;
 			private int selectedGridIndex;
 
@@ -243,7 +249,7 @@ namespace ChangeSummary
 
 			public bool NextEnabled => DrawingsChecked || BasicsChecked;
 
-			public List<Grid> GridElements
+			public List<Tekla.Structures.Model.Grid> GridElements
 			{
 				get { return gridElements; }
 				set
@@ -267,32 +273,32 @@ namespace ChangeSummary
 				}
 			}
 
-			internal override void Load(object state)
+			internal void Load(object state)
 			{
 				DrawingsEnabled = Options.HasDrawings();
 				bool noChanges = false;
-				ExportService service = Options.CreateReference();
+				UploadClient service = Options.CreateReference();
 				try
 				{
-					ChangeSet changes = service.GetChanges(Options.NextSheetNumber, Options.NextPageNumber);
-					ModelInfo info = changes.GetModelInfo();
-					lastBasicsExport = info?.GetLastRevision()?.GetDate();
+					UploadClient.DrawingExportSettings changes = service.GetDrawingExportSettings(Options.NextSheetNumber, Options.NextPageNumber);
+					UploadClient.ViewBuildingModel info = changes.BuildingModel;
+					lastBasicsExport = info?.MainUpload?.UploadedDate;
 					if (lastBasicsExport.HasValue)
 					{
-						noChanges = changes.GetRevisions().Count == 0 && changes.GetRemovals().Count == 0;
+						noChanges = changes.Sheets.Count == 0 && changes.Views.Count == 0;
 						DateTime latest = lastBasicsExport.Value;
-						DateTime? lastRevision = changes.GetRevisions().Count > 0
-							? changes.GetRevisions().Max(revision => revision.GetDate())
+						DateTime? lastRevision = changes.Sheets.Count > 0
+							? changes.Sheets.Max(revision => revision.UploadedDate)
 							: (DateTime?)null;
 						if (lastRevision.HasValue && lastRevision.Value > latest)
 							latest = lastRevision.Value;
 						if (lastRevision.HasValue)
-							DrawingsChecked = changes.GetRevisions().Count > 0 && lastRevision.Value >= latest;
+							DrawingsChecked = changes.Sheets.Count > 0 && lastRevision.Value >= latest;
 					}
 				}
 				catch (Exception ex)
 				{
-					Logger.Error(StringTable.Get(2140967728), ex);
+					Logger.LogError(StringTable.Get(2140967728), ex);
 				}
 
 				string modelPath = Options.ModelPath;
@@ -300,7 +306,7 @@ namespace ChangeSummary
 				BasicsChecked = BasicsChecked | (!BasicsEnabled || !noChanges);
 
 				List<BasePointItem> items = new List<BasePointItem>();
-				foreach (BasePoint basePoint in HashCalculator.GetObjects().OfType<BasePoint>())
+				foreach (BasePoint basePoint in BasePointHelper.GetBasePoints().OfType<BasePoint>())
 				{
 					BasePointItem item = new BasePointItem(basePoint);
 					item.Name = basePoint.Name;
@@ -376,7 +382,7 @@ namespace ChangeSummary
 				}
 				catch (Exception ex)
 				{
-					HashCalculator.ShowErrors(new string[] { ex.Message });
+					BasePointHelper.ConsumeArgs(new string[] { ex.Message });
 					return null;
 				}
 			}

@@ -59,6 +59,11 @@ namespace ChangeSummary
 			}
 		}
 
+		void IDrawingView.OnExport() => this.ResetState();
+		bool IDrawingView.ShouldSkip() => this.IsInDesignMode();
+		void IDrawingView.OnNavigatedBack() => this.LoadSites();
+		void IDrawingView.OnCancel() => this.SaveSelection();
+
 		public string Title
 		{
 			get
@@ -102,55 +107,55 @@ namespace ChangeSummary
 		{
 			if (this.Saved != null)
 			{
-				int siteId = ((SiteInfo)this.GetViewModel().SelectedSite).Id;
-				string siteCode = ((SiteInfo)this.GetViewModel().SelectedSite).Code;
-				int accountId = ((SiteInfo)this.GetViewModel().SelectedSite).AccountId;
-				int buildingId = ((BuildingInfo)this.GetViewModel().SelectedBuilding).GetId();
-				int parentId = ((BuildingInfo)this.GetViewModel().SelectedBuilding).GetParentId();
+				int siteId = ((UploadClient.ViewSite)this.GetViewModel().SelectedSite).ID;
+				string siteCode = ((UploadClient.ViewSite)this.GetViewModel().SelectedSite).ProxyUrl;
+				int accountId = ((UploadClient.ViewSite)this.GetViewModel().SelectedSite).AdminSiteRightsID;
+				int buildingId = ((UploadClient.ViewBuilding)this.GetViewModel().SelectedBuilding).BuildingID;
+				int parentId = ((UploadClient.ViewBuilding)this.GetViewModel().SelectedBuilding).BaseID;
 				ModelItem modelItem = (ModelItem)this.GetViewModel().SelectedModelItem;
-				ModelInfo modelInfo = modelItem.GetModel();
-				int modelId = ((modelInfo != null) ? modelInfo.GetId() : 0);
-				ModelInfo linkedModel = modelItem.GetModel();
-				string modelPath = ((linkedModel != null) ? linkedModel.GetFileInfo() : null)?.GetModelPath();
+				UploadClient.ViewBuildingModel modelInfo = modelItem.GetModel();
+				int modelId = ((modelInfo != null) ? modelInfo.ID : 0);
+				UploadClient.ViewBuildingModel linkedModel = modelItem.GetModel();
+				string modelPath = ((linkedModel != null) ? linkedModel.MainUpload : null)?.ExternalID;
 				if (modelPath != null && modelPath != this.GetViewModel().projectId)
 				{
 					MessageBox.Show(StringTable.Get(2141027711));
 				}
 				else
 				{
-					ExportService service = this.GetViewModel().Options.CreateReference();
-					Settings settings;
+					UploadClient service = this.GetViewModel().Options.CreateReference();
+					UploadClient.BuildingModelSelection settings;
 					if (this.GetViewModel().Options.IsUploaded)
 					{
-						settings = new Settings();
-						settings.SetGuid(string.Empty);
-						settings.SetRequiresConfirmation(false);
-						settings.SetConfirmationText(string.Empty);
+						settings = new UploadClient.BuildingModelSelection();
+						settings.BuildingModelExternalId = string.Empty;
+						settings.ShowMsgBox = false;
+						settings.DisplayMessage = string.Empty;
 						settings.Title = string.Empty;
 					}
 					else
 					{
-						settings = service.GetSettings(siteId, buildingId, new int?(modelId), this.GetViewModel().projectId, this.GetViewModel().projectName);
+						settings = service.GetBuildingModelSelection(siteId, buildingId, new int?(modelId), this.GetViewModel().projectId, this.GetViewModel().projectName);
 					}
 					if (settings == null)
 					{
-						Logger.Entry entry = Logger.Create(StringTable.Get(2141027809), null);
-						Logger.Write(entry, null);
+						Logger.LogEntry entry = Logger.LogError(StringTable.Get(2141027809), null);
+						Logger.ShowError(entry, null);
 					}
 					else
 					{
-						string guid = settings.GetGuid();
+						string guid = settings.BuildingModelExternalId;
 						if (guid != null && guid.Trim() == string.Empty)
 						{
 							guid = null;
 						}
 						string content = guid ?? Guid.NewGuid().ToString();
-						ChangeSet changeSet = service.GetChangeSet(buildingId, new int?(modelId));
-						if (changeSet.GetModelInfo()?.GetFileInfo()?.GetXml() != null)
+						UploadClient.DrawingExportSettings changeSet = service.GetDrawingExportSettings(buildingId, new int?(modelId));
+						if (changeSet.BuildingModel?.MainUpload?.GeometrySelection != null)
 						{
-							Options.LoadFromXml(changeSet.GetModelInfo().GetFileInfo().GetXml());
+							Options.LoadFromXml(changeSet.BuildingModel.MainUpload.GeometrySelection);
 						}
-						if (settings.RequiresConfirmation() && MessageBox.Show(settings.GetConfirmationText(), settings.Title, MessageBoxButton.YesNo) == MessageBoxResult.No)
+						if (settings.ShowMsgBox && MessageBox.Show(settings.DisplayMessage, settings.Title, MessageBoxButton.YesNo) == MessageBoxResult.No)
 						{
 							return;
 						}
@@ -180,16 +185,16 @@ namespace ChangeSummary
 						{
 							try
 							{
-								ExportClient client = new ExportClient(Options.ProjectNumber, 0L, Options.ProjectName);
-								Options.UploadSettings = client.GetUploadSettings(accountId, new int?(modelId));
+								Calbedex.Plugins.Core.Client.Build.PririLorService client = new Calbedex.Plugins.Core.Client.Build.PririLorService(Options.ProjectNumber, (Calbedex.Shared.RPC.RPC_ID)0L, Options.ProjectName, Calbedex.Plugins.Core.Client.Shared.Models.CadProgram.Tekla);
+								Options.UploadSettings = (Calbedex.Plugins.Core.Client.Build.Models.PririLor.PririLorSettings)client.GetBoxSettings(accountId, new int?(modelId));
 							}
 							catch (Exception ex)
 							{
-								if (ex is ExportClient.MessageException)
+								if (ex is Calbedex.Plugins.Core.Client.Shared.Exceptions.InvalidUserInputException)
 								{
 									MessageBox.Show(ex.Message);
 								}
-								else if (ex is ExportClient.AccessDeniedException)
+								else if (ex is Calbedex.Plugins.Core.Client.Shared.Exceptions.MultifactorAuthenticationRequiredException)
 								{
 									MessageBox.Show(StringTable.Get(2140939536));
 								}
@@ -234,7 +239,7 @@ namespace ChangeSummary
 
 		private void OnSiteSelectionChanged(object sender, SelectionChangedEventArgs e)
 		{
-			this.GetViewModel().Buildings = new List<BuildingInfo>();
+			this.GetViewModel().Buildings = new List<UploadClient.ViewBuilding>();
 			this.GetViewModel().BuildingsEnabled = false;
 			this.GetViewModel().BuildingModels = new List<ModelItem>();
 			this.GetViewModel().BuildingModelsEnabled = false;
@@ -278,7 +283,7 @@ namespace ChangeSummary
 			public string Message { get; set; }
 		}
 
-		public sealed class ExportViewModel : NotifyBase, IViewModel
+		public sealed class ExportViewModel : ViewModelBase, IViewModel
 		{
 			private object selectedSite;
 
@@ -298,7 +303,7 @@ namespace ChangeSummary
 
 			private string message;
 
-			private SavedSettings exportSettings;
+			private UploadClient.ExportSettings exportSettings;
 
 			private EventHandler changed;
 
@@ -308,7 +313,7 @@ namespace ChangeSummary
 
 			private List<object> sites = new List<object>();
 
-			private List<BuildingInfo> buildings = new List<BuildingInfo>();
+			private List<UploadClient.ViewBuilding> buildings = new List<UploadClient.ViewBuilding>();
 
 			private List<ModelItem> buildingModels = new List<ModelItem>();
 
@@ -376,7 +381,7 @@ namespace ChangeSummary
 				}
 			}
 
-			public List<BuildingInfo> Buildings
+			internal List<UploadClient.ViewBuilding> Buildings
 			{
 				get
 				{
@@ -461,7 +466,7 @@ namespace ChangeSummary
 				}
 			}
 
-			public SavedSettings ExportSettings
+			internal UploadClient.ExportSettings ExportSettings
 			{
 				get
 				{
@@ -574,17 +579,17 @@ namespace ChangeSummary
 				}
 			}
 
-			internal override void LoadExportData(object state)
+			internal void LoadExportData(object state)
 			{
-				SavedSettings settings = null;
+				UploadClient.ExportSettings settings = null;
 				this.projectId = Options.ModelPath;
-				this.projectName = HashCalculator.Compute(Options.Model);
-				ExportService service = Options.CreateReference();
+				this.projectName = BasePointHelper.GetModelFileName(Options.Model);
+				UploadClient service = Options.CreateReference();
 				try
 				{
 					try
 					{
-						settings = service.GetSavedSettings(0, projectId, projectName, 0);
+						settings = service.GetExportSettings(0, projectId, projectName, 0);
 					}
 					catch (Exception)
 					{
@@ -593,7 +598,7 @@ namespace ChangeSummary
 					List<object> list = new List<object>();
 					try
 					{
-						List<SiteInfo> siteList = service.GetSites();
+						List<UploadClient.ViewSite> siteList = service.GetSites();
 						if (siteList.Count > 1)
 						{
 							list.Add(new Placeholder<string>(StringTable.Get(2141028236)));
@@ -609,12 +614,12 @@ namespace ChangeSummary
 						list.Add(new Placeholder<string>(StringTable.Get(2141027402)));
 					}
 					object selected = list[0];
-					if (settings != null && settings.GetSiteId() != 0)
+					if (settings != null && settings.SelectedSiteID != 0)
 					{
 						foreach (object item in list)
 						{
-							SiteInfo site = item as SiteInfo;
-							if (site != null && site.Id == settings.GetSiteId())
+							UploadClient.ViewSite site = item as UploadClient.ViewSite;
+							if (site != null && site.ID == settings.SelectedSiteID)
 							{
 								selected = site;
 								break;
@@ -623,11 +628,11 @@ namespace ChangeSummary
 					}
 					foreach (object item in list)
 					{
-						SiteInfo site = item as SiteInfo;
+						UploadClient.ViewSite site = item as UploadClient.ViewSite;
 						if (site != null)
 						{
 							StringBuilder msg = new StringBuilder();
-							foreach (string text in site.Roles.Select(role => EnumLocalizer.GetDisplayName(role)).Distinct<string>())
+							foreach (string text in site.Applications.Select(role => role.ToString()).Distinct<string>())
 							{
 								if (msg.Length > 0)
 								{
@@ -647,7 +652,7 @@ namespace ChangeSummary
 					this.Sites = list;
 					if (settings != null)
 					{
-						this.AccountRestrictions = settings.GetAccountRestrictions();
+						this.AccountRestrictions = settings.ModelConflictMessage;
 					}
 				}
 				catch (Exception ex)
@@ -659,7 +664,7 @@ namespace ChangeSummary
 
 			internal void RefreshBuildingsSelection(object state)
 			{
-				SiteInfo site = this.SelectedSite as SiteInfo;
+				UploadClient.ViewSite site = this.SelectedSite as UploadClient.ViewSite;
 				if (site != null)
 				{
 					Options.IsUploaded = false;
@@ -674,16 +679,16 @@ namespace ChangeSummary
 
 			internal void LoadSiteBuildings()
 			{
-				if (!(this.SelectedSite is SiteInfo))
+				if (!(this.SelectedSite is UploadClient.ViewSite))
 				{
 					return;
 				}
-				SiteInfo site = (SiteInfo)this.SelectedSite;
-				ExportService service = Options.CreateReference();
-				SavedSettings exportSettings = null;
+				UploadClient.ViewSite site = (UploadClient.ViewSite)this.SelectedSite;
+				UploadClient service = Options.CreateReference();
+				UploadClient.ExportSettings exportSettings = null;
 				try
 				{
-					exportSettings = service.GetSavedSettings(site.Id, this.projectId, this.projectName, 0);
+					exportSettings = service.GetExportSettings(site.ID, this.projectId, this.projectName, 0);
 				}
 				catch
 				{
@@ -691,21 +696,21 @@ namespace ChangeSummary
 				this.ExportSettings = exportSettings;
 				if (this.ExportSettings != null)
 				{
-					this.AccountRestrictions = this.ExportSettings.GetAccountRestrictions();
+					this.AccountRestrictions = this.ExportSettings.ModelConflictMessage;
 				}
-				BuildingInfo[] array;
+				UploadClient.ViewBuilding[] array;
 				try
 				{
-					array = service.GetBuildings(site.Id).ToArray<BuildingInfo>();
+					array = service.GetBuildings(site.ID).ToArray<UploadClient.ViewBuilding>();
 				}
 				catch
 				{
 					array = null;
 				}
-				List<BuildingInfo> list = new List<BuildingInfo>();
+				List<UploadClient.ViewBuilding> list = new List<UploadClient.ViewBuilding>();
 				if (array == null)
 				{
-					list.Add(new BuildingInfo
+					list.Add(new UploadClient.ViewBuilding
 					{
 						Name = StringTable.Get(2141027402)
 					});
@@ -714,14 +719,14 @@ namespace ChangeSummary
 				{
 					if (array.Length > 1)
 					{
-						list.Add(new BuildingInfo
+						list.Add(new UploadClient.ViewBuilding
 						{
 							Name = StringTable.Get(2141027520)
 						});
 					}
 					else if (array.Length == 0)
 					{
-						list.Add(new BuildingInfo
+						list.Add(new UploadClient.ViewBuilding
 						{
 							Name = StringTable.Get(2141027560)
 						});
@@ -729,11 +734,11 @@ namespace ChangeSummary
 					list.AddRange(array);
 				}
 				object selected = list[0];
-				if (exportSettings != null && exportSettings.GetBuildingId() != 0)
+				if (exportSettings != null && exportSettings.SelectedBuildingID != 0)
 				{
-					foreach (BuildingInfo building in list)
+					foreach (UploadClient.ViewBuilding building in list)
 					{
-						if (building != null && building.GetId() == exportSettings.GetBuildingId())
+						if (building != null && building.BuildingID == exportSettings.SelectedBuildingID)
 						{
 							selected = building;
 							break;
@@ -747,24 +752,24 @@ namespace ChangeSummary
 
 			private void LoadUploadedSiteBuildings()
 			{
-				SiteInfo site = this.SelectedSite as SiteInfo;
+				UploadClient.ViewSite site = this.SelectedSite as UploadClient.ViewSite;
 				if (site == null)
 				{
 					return;
 				}
-				ExportService service = Options.CreateReference();
-				List<BuildingInfo> list = null;
+				UploadClient service = Options.CreateReference();
+				List<UploadClient.ViewBuilding> list = null;
 				try
 				{
-					list = service.GetBuildings(site.Id).ToList<BuildingInfo>();
+					list = service.GetBuildings(site.ID).ToList<UploadClient.ViewBuilding>();
 				}
 				catch
 				{
 				}
-				List<BuildingInfo> list2 = new List<BuildingInfo>();
+				List<UploadClient.ViewBuilding> list2 = new List<UploadClient.ViewBuilding>();
 				if (list == null)
 				{
-					list2.Add(new BuildingInfo
+					list2.Add(new UploadClient.ViewBuilding
 					{
 						Name = StringTable.Get(2141027402)
 					});
@@ -776,7 +781,7 @@ namespace ChangeSummary
 				switch (list.Count)
 				{
 				case 0:
-					list2.Add(new BuildingInfo
+					list2.Add(new UploadClient.ViewBuilding
 					{
 						Name = StringTable.Get(2141027560)
 					});
@@ -788,7 +793,7 @@ namespace ChangeSummary
 					this.BuildingsEnabled = true;
 					return;
 				default:
-					list2.Add(new BuildingInfo
+					list2.Add(new UploadClient.ViewBuilding
 					{
 						Name = StringTable.Get(2141027520)
 					});
@@ -796,10 +801,10 @@ namespace ChangeSummary
 					break;
 				}
 				this.SelectedBuilding = null;
-				List<BuildingInfo> list3 = service.FindBuildings(site.Id, this.projectId);
+				List<UploadClient.ViewBuilding> list3 = service.FindBuildings(site.ID, this.projectId);
 				if (((list3 != null) ? list3.Count : 0) == 1)
 				{
-					this.SelectedBuilding = list3.FirstOrDefault<BuildingInfo>();
+					this.SelectedBuilding = list3.FirstOrDefault<UploadClient.ViewBuilding>();
 				}
 				this.SelectedBuilding = (this.SelectedBuilding ?? list2[0]);
 				this.Buildings = list2;
@@ -808,18 +813,18 @@ namespace ChangeSummary
 
 			internal void LoadModelSettings(object state)
 			{
-				ExportService service = Options.CreateReference();
+				UploadClient service = Options.CreateReference();
 				this.NextEnabled = (this.SelectedModelItem is ModelItem);
-				ModelInfo modelInfo = null;
+				UploadClient.ViewBuildingModel modelInfo = null;
 				if (this.NextEnabled)
 				{
 					modelInfo = ((ModelItem)this.SelectedModelItem).GetModel();
 				}
-				SiteInfo site = this.SelectedSite as SiteInfo;
-				SavedSettings exportSettings = null;
+				UploadClient.ViewSite site = this.SelectedSite as UploadClient.ViewSite;
+				UploadClient.ExportSettings exportSettings = null;
 				try
 				{
-					exportSettings = service.GetSavedSettings((site != null) ? site.Id : 0, this.projectId, this.projectName, (modelInfo != null) ? modelInfo.GetId() : 0);
+					exportSettings = service.GetExportSettings((site != null) ? site.ID : 0, this.projectId, this.projectName, (modelInfo != null) ? modelInfo.ID : 0);
 				}
 				catch
 				{
@@ -828,18 +833,18 @@ namespace ChangeSummary
 				this.ExportSettings = exportSettings;
 				if (exportSettings != null)
 				{
-					this.AccountRestrictions = exportSettings.GetAccountRestrictions();
+					this.AccountRestrictions = exportSettings.ModelConflictMessage;
 				}
 			}
 
 			internal void LoadBuildingModels(object state)
 			{
-				BuildingInfo building = this.SelectedBuilding as BuildingInfo;
+				UploadClient.ViewBuilding building = this.SelectedBuilding as UploadClient.ViewBuilding;
 				if (building == null)
 				{
 					return;
 				}
-				if (building.GetParentId() == 0)
+				if (building.BaseID == 0)
 				{
 					return;
 				}
@@ -856,18 +861,18 @@ namespace ChangeSummary
 				this.LoadModelSettings(null);
 			}
 
-			private ValueTuple<List<ModelItem>, ModelItem> CreateModelItems(BuildingInfo building)
+			private ValueTuple<List<ModelItem>, ModelItem> CreateModelItems(UploadClient.ViewBuilding building)
 			{
-				ExportService service = Options.CreateReference();
-				List<ModelInfo> list = null;
+				UploadClient service = Options.CreateReference();
+				List<UploadClient.ViewBuildingModel> list = null;
 				try
 				{
-					list = service.GetModels(building.GetId()).Cast<ModelInfo>().ToList<ModelInfo>();
+					list = service.GetBuildingModels(building.BuildingID).Cast<UploadClient.ViewBuildingModel>().ToList<UploadClient.ViewBuildingModel>();
 				}
 				catch
 				{
 				}
-				Options.SetIsDirty(service.GetBuildingDetails(building.GetId(), null).HasChanges());
+				Options.SetIsDirty(service.GetSiteRestrictions(building.BuildingID, null).HasElements);
 				List<ModelItem> items = new List<ModelItem>();
 				if (list == null)
 				{
@@ -879,13 +884,13 @@ namespace ChangeSummary
 				else
 				{
 					List<ExportViewModel.ModelItemRecord> records = new List<ExportViewModel.ModelItemRecord>();
-					foreach (ModelInfo modelInfo in list)
+					foreach (UploadClient.ViewBuildingModel modelInfo in list)
 					{
 						ExportViewModel.ModelItemRecord record = new ExportViewModel.ModelItemRecord();
 						record.model = modelInfo;
-						record.FileName = ((modelInfo.GetFileInfo() != null) ? modelInfo.GetFileInfo().FileName : null);
+						record.FileName = ((modelInfo.MainUpload != null) ? modelInfo.MainUpload.FileName : null);
 						record.modelName = modelInfo.Name;
-						record.isLinked = modelInfo.IsLinked();
+						record.isLinked = modelInfo.Surroundings;
 						if (string.IsNullOrEmpty(record.FileName))
 						{
 							record.FileName = StringTable.Get(2140990157);
@@ -917,14 +922,14 @@ namespace ChangeSummary
 
 			private bool IsSavedModel(ModelItem modelItem)
 			{
-				return modelItem.HasFile() && modelItem.GetKey() == ((this.ExportSettings != null) ? this.ExportSettings.GetModelId().ToString() : null);
+				return modelItem.HasFile() && modelItem.GetKey() == ((this.ExportSettings != null) ? this.ExportSettings.SelectedModelID.ToString() : null);
 			}
 
-			public sealed class NamedModelItem : ModelItem, IEquatable<ModelItem>
+			internal sealed class NamedModelItem : ModelItem, IEquatable<ModelItem>
 			{
 				private string displayKey;
 
-				private ModelInfo modelInfo;
+				private UploadClient.ViewBuildingModel modelInfo;
 
 				public string FileName { get; set; }
 
@@ -938,12 +943,12 @@ namespace ChangeSummary
 					this.displayKey = value;
 				}
 
-				public ModelInfo GetModelInfo()
+				public UploadClient.ViewBuildingModel GetModelInfo()
 				{
 					return this.modelInfo;
 				}
 
-				public void SetModelInfo(ModelInfo value)
+				public void SetModelInfo(UploadClient.ViewBuildingModel value)
 				{
 					this.modelInfo = value;
 				}
@@ -958,7 +963,7 @@ namespace ChangeSummary
 					return this.GetDisplayKey();
 				}
 
-				public ModelInfo GetModel()
+				public UploadClient.ViewBuildingModel GetModel()
 				{
 					return this.GetModelInfo();
 				}
@@ -974,13 +979,13 @@ namespace ChangeSummary
 				}
 			}
 
-			public sealed class ModelItemRecord : ModelItem, IEquatable<ModelItem>
+			internal sealed class ModelItemRecord : ModelItem, IEquatable<ModelItem>
 			{
 				public bool isLinked;
 
 				public string modelName;
 
-				public ModelInfo model;
+				public UploadClient.ViewBuildingModel model;
 
 				public string FileName { get; set; }
 
@@ -991,11 +996,11 @@ namespace ChangeSummary
 
 				public string GetKey()
 				{
-					ModelInfo modelInfo = this.model;
-					return (modelInfo != null) ? modelInfo.GetId().ToString() : null;
+					UploadClient.ViewBuildingModel modelInfo = this.model;
+					return (modelInfo != null) ? modelInfo.ID.ToString() : null;
 				}
 
-				public ModelInfo GetModel()
+				public UploadClient.ViewBuildingModel GetModel()
 				{
 					return this.model;
 				}
@@ -1008,8 +1013,8 @@ namespace ChangeSummary
 				public bool Equals(ModelItem other)
 				{
 					string text = ((other != null) ? other.GetKey() : null);
-					ModelInfo modelInfo = this.model;
-					return text == ((modelInfo != null) ? new int?(modelInfo.GetId()) : null).ToString();
+					UploadClient.ViewBuildingModel modelInfo = this.model;
+					return text == ((modelInfo != null) ? new int?(modelInfo.ID) : null).ToString();
 				}
 			}
 		}

@@ -15,11 +15,11 @@ namespace ChangeSummary
         {
             InitializeComponent();
             SetViewModel(new FolderTreeViewModel(folders));
-            GetViewModel().FolderImage = ImageLoader.oco();
-            ThreadPool.QueueUserWorkItem(new WaitCallback(GetViewModel().__n2f9c7b343d6d284e4b6279c2), Dispatcher);
+            GetViewModel().FolderImage = ImageLoader.GetFolderIcon();
+            ThreadPool.QueueUserWorkItem(new WaitCallback(GetViewModel().LoadFolders), Dispatcher);
         }
 
-        public sealed class FolderTreeViewModel : NotifyBase
+        public sealed partial class FolderTreeViewModel : ViewModelBase
         {
             private ObservableList<FolderNode> list;
             private ImageSource folderImage;
@@ -37,7 +37,7 @@ namespace ChangeSummary
                     if (list != value)
                     {
                         list = value;
-                        __na7d519ae16e7af069145f3bb(StringTable.bxz(2141027311));
+                        OnPropertyChanged(StringTable.bxz(2141027311));
                     }
                 }
             }
@@ -58,7 +58,7 @@ namespace ChangeSummary
                     if (folderImage != value)
                     {
                         folderImage = value;
-                        __na7d519ae16e7af069145f3bb(StringTable.bxz(2141027300));
+                        OnPropertyChanged(StringTable.bxz(2141027300));
                     }
                 }
             }
@@ -88,7 +88,7 @@ namespace ChangeSummary
                         if (name != value)
                         {
                             name = value;
-                            __na7d519ae16e7af069145f3bb(StringTable.bxz(2140987546));
+                            OnPropertyChanged(StringTable.bxz(2140987546));
                         }
                     }
                 }
@@ -104,8 +104,8 @@ namespace ChangeSummary
                         if (selectable != value)
                         {
                             selectable = value;
-                            __na7d519ae16e7af069145f3bb("Selectable");
-                            __na7d519ae16e7af069145f3bb("StackPanelOpacity");
+                            OnPropertyChanged("Selectable");
+                            OnPropertyChanged("StackPanelOpacity");
                         }
                     }
                 }
@@ -127,7 +127,7 @@ namespace ChangeSummary
                         if (_IsSelected != value)
                         {
                             _IsSelected = value && Selectable;
-                            __na7d519ae16e7af069145f3bb("IsSelected");
+                            OnPropertyChanged("IsSelected");
                         }
                     }
                 }
@@ -155,7 +155,7 @@ namespace ChangeSummary
                     set
                     {
                         children = value;
-                        __na7d519ae16e7af069145f3bb(StringTable.bxz(2141027326));
+                        OnPropertyChanged(StringTable.bxz(2141027326));
                     }
                 }
             }
@@ -194,7 +194,7 @@ namespace ChangeSummary
 
             if (selectedFolder != null)
             {
-                z = apn.kor(selectedFolder, GetViewModel().Folders);
+                z = FolderPath.GetPath(selectedFolder, GetViewModel().Folders);
             }
 
             return z;

@@ -114,6 +114,12 @@ namespace ChangeSummary
         {
         }
 
+        void IDrawingView.OnExport() => OnUnloaded();
+        bool IDrawingView.ShouldSkip() => NextPageAvailable;
+        void IDrawingView.OnNavigatedBack() => ReloadItems();
+        void IDrawingView.OnCancel() => PrepareUpload();
+        bool IDrawingView.IsInDesignMode() => DesignerProperties.GetIsInDesignMode(this);
+
         public string Title
         {
             get
@@ -206,7 +212,7 @@ namespace ChangeSummary
                     {
                         Index = item.DrawingID,
                         Label = item.ExternalID,
-                        Guid = HashCalculator.ComputeGuid(item.ExternalID, Options.GetContentBytes()),
+                        Guid = BasePointHelper.ComputeKeyedHash(item.ExternalID, Options.GetContentBytes()),
                         DrawingView = item.ViewPorts[item.SelectedViewPortIndex].SourceView,
                         State = item.Action,
                         Name = item.Name,
@@ -228,8 +234,8 @@ namespace ChangeSummary
                 }
                 if (GetViewModel().Options.IsValid)
                 {
-                    ExportService exportService = GetViewModel().Options.CreateReference();
-                    UploadResult result = exportService.GetUploadTarget(GetViewModel().Options.NextSheetNumber, new int?(GetViewModel().Options.NextPageNumber));
+                    UploadClient exportService = GetViewModel().Options.CreateReference();
+                    UploadClient.SiteRestrictions result = exportService.GetSiteRestrictions(GetViewModel().Options.NextSheetNumber, new int?(GetViewModel().Options.NextPageNumber));
                     if (result == null)
                     {
                         MessageBox.Show("Please select the Folder for upload.");
@@ -261,7 +267,7 @@ namespace ChangeSummary
             this.ScheduleReload();
         }
 
-        public sealed class UploadViewModel : NotifyBase, IViewModel
+        public sealed class UploadViewModel : ViewModelBase, IViewModel
         {
             private ObservableList<DrawingItem> items;
 
@@ -586,7 +592,7 @@ namespace ChangeSummary
                 List<ViewItem> viewPorts = new List<ViewItem>();
                 foreach (View current in views)
                 {
-                    if (!ModelUploader.IsSupportedView(current))
+                    if (!TeklaHelpers.IsPlanarView(current))
                     {
                         continue;
                     }
@@ -605,39 +611,39 @@ namespace ChangeSummary
                 item.SelectedViewPortIndex = selectedViewPortIndex;
             }
 
-            internal override void ReloadItems(object state)
+            internal void ReloadItems(object state)
             {
                 this.NextEnabled = false;
                 Dictionary<string, string> dictionary = new Dictionary<string, string>();
-                Dictionary<string, RevisionItem> revisions = new Dictionary<string, RevisionItem>();
+                Dictionary<string, UploadClient.ViewFragment> revisions = new Dictionary<string, UploadClient.ViewFragment>();
                 string message = string.Empty;
                 List<Drawing> drawings = Options.GetDrawings();
-                ExportService exportService = Options.CreateReference();
+                UploadClient exportService = Options.CreateReference();
                 try
                 {
-                    ChangeSet changeSet = exportService.GetChangeSet(Options.NextSheetNumber, new int?(Options.NextPageNumber));
-                    foreach (RevisionItem current in changeSet.GetRevisions())
+                    UploadClient.DrawingExportSettings changeSet = exportService.GetDrawingExportSettings(Options.NextSheetNumber, new int?(Options.NextPageNumber));
+                    foreach (UploadClient.ViewFragment current in changeSet.Sheets)
                     {
-                        if (drawings.All(d => d.GetIdentifier().GUID.ToString() != current.GetExternalId()))
+                        if (drawings.All(d => d.GetIdentifier().GUID.ToString() != current.DrawingExternalID))
                         {
-                            Logger.Info(StringTable.Get(2141021460) + current.GetFileName() + StringTable.Get(2141021444) + current.GetExternalId() + StringTable.Get(2141021487), null);
+                            Logger.LogInfo(StringTable.Get(2141021460) + current.FileName + StringTable.Get(2141021444) + current.DrawingExternalID + StringTable.Get(2141021487), null);
                             continue;
                         }
-                        dictionary.Add(current.GetExternalId(), current.GetFileName());
-                        revisions[current.GetExternalId()] = current;
+                        dictionary.Add(current.DrawingExternalID, current.FileName);
+                        revisions[current.DrawingExternalID] = current;
                     }
-                    RevisionItem latestUpload = changeSet.GetSummary()?.GetLatest();
-                    if (changeSet.GetRevisions().Count > 0)
+                    UploadClient.ViewFragment latestUpload = changeSet.BuildingModel?.MainUpload;
+                    if (changeSet.Sheets.Count > 0)
                     {
-                        RevisionItem lastUpload = changeSet.GetRevisions().OrderBy(p => p.GetCreatedAt()).Last();
-                        if (latestUpload != null && lastUpload.GetCreatedAt() > latestUpload.GetCreatedAt())
+                        UploadClient.ViewFragment lastUpload = changeSet.Sheets.OrderBy(p => p.UploadedDate).Last();
+                        if (latestUpload != null && lastUpload.UploadedDate > latestUpload.UploadedDate)
                         {
                             latestUpload = lastUpload;
                         }
                     }
                     if (latestUpload != null)
                     {
-                        message = latestUpload.GetRevisionNumber();
+                        message = latestUpload.GeometrySelection;
                     }
                     if (StaticLastBuildingModelID != Options.NextPageNumber)
                     {
@@ -647,7 +653,7 @@ namespace ChangeSummary
                     this.LastBuildingModelID = Options.NextPageNumber;
                     DrawingPackage.ExportHeader options = Options.Header;
                     List<DrawingItem> list = new List<DrawingItem>();
-                    this.DrawingPropertyNames = HashCalculator.GetAttributeNames(typeof(Drawing));
+                    this.DrawingPropertyNames = BasePointHelper.GetPropertyNames(typeof(Drawing));
                     IEnumerable<string> enumerable = from a in this.DrawingPropertyNames
                                                      select ParameterNames.GetDisplayName(a);
                     List<string> list2 = new List<string>
@@ -695,24 +701,24 @@ namespace ChangeSummary
                         drawingItem.SelectedViewPortIndex = (isSelected ? viewportPairs[str].SelectedViewPortIndex : 0);
                         drawingItem.ViewPorts = (isSelected ? viewportPairs[str].ViewPorts : null);
                         drawingItem.LastUpload = string.Empty;
-                        drawingItem.SheetNumber = SheetNumbers.GetSheetNumber(current);
+                        drawingItem.SheetNumber = TeklaHelpers.GetSheetNumber(current);
                         drawingItem.SourceDrawing = current;
-                        string key = HashCalculator.ComputeKey(drawingItem.ExternalID, Options.GetContentBytes());
-                        RevisionItem upload;
+                        string key = BasePointHelper.ComputeKeyedHash(drawingItem.ExternalID, Options.GetContentBytes());
+                        UploadClient.ViewFragment upload;
                         if (revisions.TryGetValue(drawingItem.ExternalID, out upload))
                         {
-                            DateTime createdAt = upload.GetCreatedAt();
+                            DateTime createdAt = upload.UploadedDate;
                             createdAt = createdAt.ToLocalTime();
                             drawingItem.LastUpload = createdAt.ToString("g");
                         }
-                        drawingItem.ActionList = new List<ChangeSummary.DrawingPackage.DrawingEntry.UploadAction>();
+                        drawingItem.ActionList = new List<ChangeSummary.DrawingPackage.DrawingEntry.EntryState>();
                         if (dictionary.ContainsKey(drawingItem.ExternalID) || dictionary.ContainsKey(key))
                         {
-                            drawingItem.ActionList.Add(ChangeSummary.DrawingPackage.DrawingEntry.UploadAction.Update);
+                            drawingItem.ActionList.Add(ChangeSummary.DrawingPackage.DrawingEntry.EntryState.Update);
                         }
                         else
                         {
-                            drawingItem.ActionList.Add(ChangeSummary.DrawingPackage.DrawingEntry.UploadAction.New);
+                            drawingItem.ActionList.Add(ChangeSummary.DrawingPackage.DrawingEntry.EntryState.New);
                         }
                         drawingItem.Action = drawingItem.ActionList[0];
                         AssemblyDrawing assemblyDrawing = current as AssemblyDrawing;
@@ -728,11 +734,11 @@ namespace ChangeSummary
                         {
                             if (current2 == this.DrawingParametersMain[this.DisciplineIndex])
                             {
-                                drawingItem.Discipline = HashCalculator.GetAttributeValue(current, this.DrawingPropertyNames[this.DisciplineIndex - mainConstant]);
+                                drawingItem.Discipline = BasePointHelper.GetPropertyText(current, this.DrawingPropertyNames[this.DisciplineIndex - mainConstant]);
                             }
                             if (current2 == this.DrawingParameters[this.SubDisciplineIndex])
                             {
-                                drawingItem.SubDiscipline = HashCalculator.GetAttributeValue(current, this.DrawingPropertyNames[this.SubDisciplineIndex - constant]);
+                                drawingItem.SubDiscipline = BasePointHelper.GetPropertyText(current, this.DrawingPropertyNames[this.SubDisciplineIndex - constant]);
                             }
                         }
                     }
@@ -786,9 +792,9 @@ namespace ChangeSummary
 
                 private string externalId;
 
-                private List<ChangeSummary.DrawingPackage.DrawingEntry.UploadAction> actionList;
+                private List<ChangeSummary.DrawingPackage.DrawingEntry.EntryState> actionList;
 
-                private ChangeSummary.DrawingPackage.DrawingEntry.UploadAction action;
+                private ChangeSummary.DrawingPackage.DrawingEntry.EntryState action;
 
                 public bool IsSelected
                 {
@@ -941,7 +947,7 @@ namespace ChangeSummary
                     }
                 }
 
-                public List<ChangeSummary.DrawingPackage.DrawingEntry.UploadAction> ActionList
+                public List<ChangeSummary.DrawingPackage.DrawingEntry.EntryState> ActionList
                 {
                     get
                     {
@@ -953,7 +959,7 @@ namespace ChangeSummary
                     }
                 }
 
-                public ChangeSummary.DrawingPackage.DrawingEntry.UploadAction Action
+                public ChangeSummary.DrawingPackage.DrawingEntry.EntryState Action
                 {
                     get
                     {
@@ -971,6 +977,8 @@ namespace ChangeSummary
                 private string name;
 
                 public double? Elevation;
+
+                public string Id;
 
                 public View SourceView;
 
