@@ -10,6 +10,7 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Threading;
+using ModelProcessingStatus = Wizard.ModelProcessingStatus;
 
 namespace Tekla2020
 {
@@ -19,14 +20,14 @@ namespace Tekla2020
 
         private readonly string _modelName;
         private readonly int _exportId;
-        private readonly ConnectionHandler handler;
+        private readonly SessionInfo handler;
         private readonly DalixShardService _dalixShardService;
 
         private ExportProgress _exportProgress;
 
         private int _notificationId;
 
-        public ExportStatusWindow(string modelName, int exportId, ConnectionHandler handler, 
+        public ExportStatusWindow(string modelName, int exportId, SessionInfo handler, 
             DalixShardService dalixShardService)
         {
             this._modelName = modelName;
@@ -37,30 +38,30 @@ namespace Tekla2020
             this.InitializeComponent();
             this.SetViewModel(new ExportViewModel());
 
-            this.GetViewModel().CalbedexLogo = ResourceUtility.LoadImage("/Tekla2020;component/ButtonGFX/logo_simple.png");
+            this.GetViewModel().CalbedexLogo = ImageLoader.Load("/Tekla2020;component/ButtonGFX/logo_simple.png");
 
             if (DesignerProperties.GetIsInDesignMode(this))
             {
                 List = new List<ExportTaskItem> { 
                         new ExportTaskItem() {
-                            IconPath = ResourceUtility.LoadImage("/Tekla2020;component/ButtonGFX/check.png"),
+                            IconPath = ImageLoader.Load("/Tekla2020;component/ButtonGFX/check.png"),
                             Status = "Properties and Csv Exported.",
                         },
                         new ExportTaskItem() {
-                            IconPath = ResourceUtility.LoadImage("/Tekla2020;component/ButtonGFX/check.png"),
+                            IconPath = ImageLoader.Load("/Tekla2020;component/ButtonGFX/check.png"),
                             Status = "Properties and Csv Exported.",
                             ShowDetail = true
                         },
                         new ExportTaskItem() {
-                            IconPath = ResourceUtility.LoadImage("/Tekla2020;component/ButtonGFX/SBtn.png"),
+                            IconPath = ImageLoader.Load("/Tekla2020;component/ButtonGFX/SBtn.png"),
                             Status = "Validating Model."
                         },
                         new ExportTaskItem() {
-                            IconPath = ResourceUtility.LoadImage("/Tekla2020;component/ButtonGFX/SBtn.png"),
+                            IconPath = ImageLoader.Load("/Tekla2020;component/ButtonGFX/SBtn.png"),
                             Status = "Complete",
                         },
                         new ExportTaskItem() {
-                            IconPath = ResourceUtility.LoadImage("/Tekla2020;component/ButtonGFX/SBtn.png"),
+                            IconPath = ImageLoader.Load("/Tekla2020;component/ButtonGFX/SBtn.png"),
                             Status = "asdasdafgbsdfg",
                         }
                     };
@@ -253,12 +254,12 @@ namespace Tekla2020
             bool failed = FormatFailure(prev, currentStatus) != string.Empty;
             bool done = currentStatus.Status == LorvazaExportStatus.COMPLETED || currentStatus.Tasks.Contains(prev) && !(currentStatus.Tasks.LastOrDefault() == prev);
             if (!failed && done)
-                return ResourceUtility.LoadImage("/Tekla2020;component/ButtonGFX/check.png");
+                return ImageLoader.Load("/Tekla2020;component/ButtonGFX/check.png");
 
             if (currentStatus.Tasks != null && currentStatus.Tasks.LastOrDefault() == prev)
-                return ResourceUtility.LoadImage("/Tekla2020;component/ButtonGFX/SBtn.png");
+                return ImageLoader.Load("/Tekla2020;component/ButtonGFX/SBtn.png");
 
-            return failed ? ResourceUtility.LoadImage("/Tekla2020;component/ButtonGFX/err.png") : ResourceUtility.LoadImage("/Tekla2020;component/ButtonGFX/X.png");
+            return failed ? ImageLoader.Load("/Tekla2020;component/ButtonGFX/err.png") : ImageLoader.Load("/Tekla2020;component/ButtonGFX/X.png");
         }
 
         private static bool ShowDetail(ExportTaskType taskType, ExportProgress currentStatus)
@@ -276,10 +277,10 @@ namespace Tekla2020
 
             string link3 = (link.Tag as string);
 
-            LinkOpener openLink = new LinkOpener();
+            ExportWizard.FeedbackWindow openLink = new ExportWizard.FeedbackWindow();
             openLink.Text = link3;
-            openLink.Confirm(true);
-            WindowManager.GetInstance().ShowWindow(openLink, null, null);
+            openLink.ApplyMailVisibility(true);
+            HandleValidator.GetInstance().ShowWindow(openLink, null, null);
         }
 
         private void Button_Click(object sender, RoutedEventArgs e)
@@ -289,7 +290,7 @@ namespace Tekla2020
 
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
-            string baseUrl = ServerSettings.GetPreviewBaseUrl();
+            string baseUrl = PluginProvider.GetWebHost();
             string s = $"{baseUrl}?modelid={this._exportId}&syncedserverid={this._notificationId}";
             Process.Start(s);
         }

@@ -45,6 +45,11 @@ static class PluginProvider
         return Query(view => view.GetEnvironment(), Calbedex.Plugins.Core.RPC.Environment.None, nameof(GetEnvironment));
     }
 
+    public static string GetWebHost()
+    {
+        return Query(view => view.GetSessionOptions().GetWebHost(), string.Empty, nameof(GetWebHost));
+    }
+
     public static string GetUserEmail()
     {
         return Query(view => view.GetUserEmail(), string.Empty, nameof(GetUserEmail));
