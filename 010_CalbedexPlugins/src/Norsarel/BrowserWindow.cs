@@ -4,12 +4,13 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using Calbedex.Plugins.Core.RPC;
 using Calbedex.Plugins.Core.Shared.Services;
+using App.Wizard;
 
 namespace ExportWizard
 {
 	public partial class BrowserWindow : Window, IBrowserHost, IDisposable
 	{
-		private BrowserControl browser;
+		private ScriptWebView browser;
 
 		private bool disposed;
 
@@ -47,17 +48,18 @@ namespace ExportWizard
 
 		public BrowserWindow(string url, int height, int width, string id, int minHeight = 0, int minWidth = 0)
 		{
-			string text = ((!string.IsNullOrWhiteSpace(SessionInfo.jgo().ToString())) ? SessionInfo.jgo().ToString() : string.Empty);
-			string text2 = ((!string.IsNullOrWhiteSpace(SessionInfo.jgt())) ? (ResourceLookup.ltf(-697918471) + SessionInfo.jgt() + ResourceLookup.ltf(-697918479)) : string.Empty);
+			string text = ((!string.IsNullOrWhiteSpace(CadProgramProvider.GetCadProgram().ToString())) ? CadProgramProvider.GetCadProgram().ToString() : string.Empty);
+			string text2 = ((!string.IsNullOrWhiteSpace(CadProgramProvider.GetLocation())) ? (ResourceLookup.ltf(-697918471) + CadProgramProvider.GetLocation() + ResourceLookup.ltf(-697918479)) : string.Empty);
 			StartUrl = url;
+			InitializeComponent();
 			base.Title = ResourceLookup.ltf(-697918519) + text + ResourceLookup.ltf(-697918522) + text2 + ResourceLookup.ltf(-697903816) + id;
 			base.Height = height;
 			base.Width = width;
 			base.MinHeight = minHeight;
 			base.MinWidth = minWidth;
 			Closing += HandleClosing;
-			WindowHelper.dew(this, ResourceLookup.ltf(-697918507));
-			base.Icon = ImageLoader.ird(ResourceLookup.ltf(-697918682));
+			WindowHelper.SetBackgroundResource(this, ResourceLookup.ltf(-697918507));
+			base.Icon = ImageLoader.Load(ResourceLookup.ltf(-697918682));
 			Closing += delegate
 			{
 				try
@@ -75,21 +77,21 @@ namespace ExportWizard
 			return StartUrl;
 		}
 
-		public void CreateBrowser(PageSource window, string url, NavigationOptions initialSize)
+		public void CreateBrowser(ProgramKind window, string url, ConnectionOptions initialSize)
 		{
-			BrowserControl browserControl = new BrowserControl(window, url, initialSize.hsf, initialSize.hsg);
+			ScriptWebView browserControl = new ScriptWebView(window, url, initialSize.ErrorCallback, initialSize.IsSecure);
 			SetBrowser(browserControl);
-			if (initialSize.hsh != null)
+			if (initialSize.ServerUri != null)
 			{
-				NavigateToUri(initialSize.hsh);
+				NavigateToUri(initialSize.ServerUri);
 			}
 		}
 
-		public void SetBrowser(BrowserControl control)
+		public void SetBrowser(ScriptWebView control)
 		{
 			DisposeBrowser();
 			browser = control;
-			if (ControlFilter.ebz(control, ResourceLookup.ltf(-697918666)))
+			if (Guards.CheckNotNull(control, ResourceLookup.ltf(-697918666)))
 			{
 				ContentGrid.Children.Add(control);
 			}
@@ -99,7 +101,7 @@ namespace ExportWizard
 		{
 			if (browser != null)
 			{
-				BrowserControl browserControl = browser;
+				ScriptWebView browserControl = browser;
 				if (((UIElement)browserControl).IsVisible)
 				{
 					return IsVisible;
@@ -115,11 +117,11 @@ namespace ExportWizard
 			serviceCall.Owner = this;
 			if (browser != null)
 			{
-				UiThread.his(serviceCall.Run);
+				ThreadingHelper.RunOnNewThread(serviceCall.Run);
 			}
 		}
 
-		public BrowserControl GetBrowser()
+		public ScriptWebView GetBrowser()
 		{
 			return browser;
 		}
@@ -130,7 +132,7 @@ namespace ExportWizard
 			{
 				if (!disposed)
 				{
-					browser.hzw(concreteServiceCommands);
+					browser.TryRegisterCommands(concreteServiceCommands);
 				}
 			}
 		}
@@ -141,13 +143,13 @@ namespace ExportWizard
 			{
 				base.Dispatcher.Invoke(delegate
 				{
-					BrowserControl browserControl = browser;
+					ScriptWebView browserControl = browser;
 					browserControl.Source = url;
 				});
 			}
 			else
 			{
-				NotificationHub.dpw().dqb(string.Format(ResourceLookup.ltf(-697918876), url), null, false, true);
+				Dialogs.GetInstance().Log(string.Format(ResourceLookup.ltf(-697918876), url), null, false, true);
 			}
 		}
 
@@ -191,7 +193,7 @@ namespace ExportWizard
 			{
 				base.Dispatcher.Invoke(delegate
 				{
-					BrowserControl browserControl = browser;
+					ScriptWebView browserControl = browser;
 					browserControl.Source = new Uri(url);
 				});
 			}
