@@ -44,19 +44,19 @@ public sealed class StatusPopupWindow : Window, IPopupView, IDisposable, ICompon
 			AttachOwner(ownerHandle);
 		}
 		WindowStartupLocation = ((!hasOwner) ? WindowStartupLocation.CenterScreen : WindowStartupLocation.CenterOwner);
-		WindowResourceBinder.eox(this, ResourceStrings.lbr(2016804679));
-		iconImage.Source = ImageLoader.dab(ResourceStrings.lbr(2016801484));
+		WindowHelper.LoadViewComponent(this, ResourceStrings.lbr(2016804679));
+		iconImage.Source = ImageLoader.Load(ResourceStrings.lbr(2016801484));
 	}
 
 	protected override void OnSourceInitialized(EventArgs e)
 	{
 		base.OnSourceInitialized(e);
-		WindowInitializer.fcp(this);
+		WindowStyler.Apply(this);
 	}
 
-	public void SetMessage(MessageContent message)
+	public void SetMessage(MessageCatalog.FormattedMessage message)
 	{
-		UpdateMessage(message.__n241b172e437f7977b41e5498());
+		UpdateMessage(message.GetText());
 	}
 
 	public void SetMessage(string message)
