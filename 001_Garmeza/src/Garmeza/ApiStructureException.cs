@@ -1,6 +1,6 @@
 using System;
 
-internal sealed class TimeoutRequest : RequestBase2
+internal sealed class TimeoutRequest : RemoteXmlClient
 {
     public TimeoutRequest(string url, System.Nullable<System.TimeSpan> timeout)
         : base(url, null)
@@ -15,7 +15,7 @@ internal sealed class TimeoutRequest : RequestBase2
         }
     }
 
-    public override bool HandleError(string errorCode, string message, System.Xml.Linq.XElement element, string requestId)
+    public override bool HandleStatus(string errorCode, string message, System.Xml.Linq.XElement element, string requestId)
     {
         if (errorCode == ResourceStrings.LookupString(-337369147))
         {
