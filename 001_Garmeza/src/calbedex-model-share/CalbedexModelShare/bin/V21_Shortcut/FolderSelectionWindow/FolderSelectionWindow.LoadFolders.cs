@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Threading;
+using Calbedex.Plugins.Core.RPC;
+
+namespace PririLorExport
+{
+    public sealed partial class FolderSelectionWindow
+    {
+        public sealed partial class FolderViewModel
+        {
+            /// <summary> The lost part of the folder tree: builds the tree from the flat folder list (each folder under its
+            /// ParentID; a folder whose parent is not in the list is a root), once, and shows it on the window's dispatcher
+            /// (the state the window passes). Only folders with write permission are selectable. </summary>
+            public void LoadFolders(object state)
+            {
+                if (_isLoading || _isLoaded)
+                {
+                    return;
+                }
+                _isLoading = true;
+                var nodes = new Dictionary<long, FolderNode>();
+                var roots = new List<FolderNode>();
+                foreach (PririLorFolder folder in _folders ?? Enumerable.Empty<PririLorFolder>())
+                {
+                    nodes[(long)folder.ID] = new FolderNode
+                    {
+                        Folder = folder,
+                        Name = folder.Name,
+                        Selectable = folder.HasWritePermission,
+                        FolderImage = FolderImage,
+                        Children = new ObservableList<FolderNode>()
+                    };
+                }
+                foreach (FolderNode node in nodes.Values)
+                {
+                    FolderNode parent;
+                    if (node.Folder.ParentID.HasValue && nodes.TryGetValue((long)node.Folder.ParentID.Value, out parent))
+                    {
+                        parent.Children.Add(node);
+                    }
+                    else
+                    {
+                        roots.Add(node);
+                    }
+                }
+                RunOnDispatcher(state as Dispatcher, () =>
+                {
+                    List = new ObservableList<FolderNode>(roots);
+                    _isLoaded = true;
+                    _isLoading = false;
+                });
+            }
+        }
+    }
+}
