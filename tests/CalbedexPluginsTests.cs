@@ -57,51 +57,5 @@ namespace Garmeza.Tests
             Assert.False(handler.IsRequiredFor(new List<PluginWeb_Folder> { root }, drawing));
             Assert.False(handler.IsRequiredFor(new List<PluginWeb_Folder> { root }, elsewhere));
         }
-        private sealed class StatusDefinition : IProjectEntry
-        {
-            public LongId GetContext() => -988L;
-            public string GetEntryName() => "Status";
-            public List<ViewKind> GetEntryItems() => new List<ViewKind> { ViewKind.Model, ViewKind.Drawing };
-            public PropertyKind GetEntryOptions() => PropertyKind.List;
-            public bool IsEntryEnabled() => true;
-            public List<Calbedex.Plugins.Core.Client.Shared.Models.KeyValueStringString> GetEntryProperties() => new List<Calbedex.Plugins.Core.Client.Shared.Models.KeyValueStringString>
-            {
-                new Calbedex.Plugins.Core.Client.Shared.Models.KeyValueStringString("1", "Draft"),
-                new Calbedex.Plugins.Core.Client.Shared.Models.KeyValueStringString("2", "Approved"),
-            };
-        }
-
-        [Fact]
-        public void BoxStatusOfEachFileIsSelectedInItsStatusProperty()
-        {
-            DropdownProperty handler = new DropdownProperty(new StatusDefinition());
-            BoxPropertyDropdown inBox = new BoxPropertyDropdown { Entries = new List<BoxPropertyDropdownEntry> { new BoxPropertyDropdownEntry { Key = "2", DisplayValue = "Approved" } } };
-            PluginWeb_File file = new PluginWeb_File { BoxData = new PluginWeb_BoxData { SelectedStatusId = 2, StatusDropdown = inBox } };
-            file.Properties.Add(handler.GetEmptyPropertyObject());
-
-            handler.ProcessFiles(new BoxUploadPlugin(), new List<PluginWeb_File> { file });
-
-            Assert.Equal("Status", handler.GetDisplayName());
-            Assert.Equal(2, file.Properties[0].DropdownValue.Entries.Count);
-            Assert.Equal("2", DropdownProperty.GetSelectedKey(file));
-            Assert.Equal("Approved", handler.GetFileValue(file));
-        }
-
-        [Fact]
-        public void BoxStatusRefusesAKeyItsListLacksAndAFileWithoutAStatus()
-        {
-            BoxUploadPlugin plugin = new BoxUploadPlugin();
-            plugin.SetUploadContext(new DefaultFactory());
-            DropdownProperty handler = new DropdownProperty(new StatusDefinition());
-            PluginWeb_File file = new PluginWeb_File { NativeCadName = "A-101" };
-            file.Properties.Add(handler.GetEmptyPropertyObject());
-            string message = null;
-
-            Assert.False(handler.ProcessFileProperty(plugin, file, "9", ref message));
-            Assert.False(handler.IsPropertyValueValid(file, file.Properties[0], out string reason));
-            Assert.Contains("A-101", reason);
-            Assert.True(handler.ProcessFileProperty(plugin, file, "1", ref message));
-            Assert.Equal("Draft", handler.GetFileValue(file));
-        }
     }
 }

@@ -2,49 +2,46 @@
 
 using System;
 using System.Collections.Generic;
-using Calbedex.Plugins.Core.Client.Build.Models.PririLor;
 using Calbedex.Plugins.Core.RPC;
 using Calbedex.Plugins.Core.Upload.RPC.Models;
 
-internal sealed partial class DropdownProperty : FilePropertyHandler
+internal sealed partial class DropdownProperty : CustomPropertyBase
 {
 	#region Static fields
-	public static LongId Constant_omniClass1Status_ID = (LongId)(-988L);
+	public static EntityId Constant_omniClass1Status_ID = (EntityId)(-988L);
 	#endregion
 
 	#region Overrides of CustomPropertyBase
 
-	public override String GetDisplayName()
+	public override String PropertyName()
 	{
 		return statusPropertyName;
 	}
 
-	public override LongId GetPropertyDefinitionId()
+	public override EntityId PropertyDefinitionMasterId()
 	{
 		return Constant_omniClass1Status_ID;
 	}
 
-	public override PropertyKind GetAssetKind()
+	public override PropertyTypeEnum PropertyType()
 	{
-		return PropertyKind.List;
+		return PropertyTypeEnum.Enum;
 	}
 
-	public override System.Collections.Generic.List<ViewKind> GetAssetTypes()
+	public override System.Collections.Generic.List<AssetType> RequiredForAssetTypes()
 	{
-		return new List<ViewKind>() { ViewKind.Model, ViewKind.IFC, ViewKind.Drawing, ViewKind.View };
+		return new List<AssetType>() { AssetType.Model, AssetType.IFC, AssetType.Drawing, AssetType.View };
 	}
 
-	public override int GetPriority()
+	public override int MaxLength()
 	{
 		return 200;
 	}
 
-	public override int ExpectedSmallestAmbit()
+	public override int DisplayOrder()
 	{
 		return 5;
 	}
-
-	public override bool SupportsEditing() => true;
 
 	public static String GetSelectedKey(PluginWeb_File file)
 	{
@@ -59,27 +56,27 @@ internal sealed partial class DropdownProperty : FilePropertyHandler
 		return omniClass1Prop?.DropdownValue?.SelectedEntry?.DisplayValue;
 	}
 
-	public override void ProcessFiles(UploadContext uploaderDetails, List<PluginWeb_File> files)
+	public override void UpdateFileProperties(UploadContext uploaderDetails, List<PluginWeb_File> files)
 	{
 		foreach(var file in files)
 		{
-			var omniClass1Status = FindPropertyFor(file);
+			var omniClass1Status = BoxFile_GetProperty(file);
 
 			if(omniClass1Status == null)
 			{
 				continue;
 			}
 
-			if(file.BoxData != null)
+			if(uploaderDetails.GetProject().GetMergeBoxFolder() != null)
 			{
-				var cadBoxFile = file.BoxData;
+				var cadBoxFile = uploaderDetails.GetProject().GetMergeBoxFolder().ExistingFiles.Find(_2 => _2.ExternalID == file.ExternalID || (_2.ModelFile && file.IsModel()));
 				if(cadBoxFile != null)
 				{
-					if (cadBoxFile.SelectedStatusId != null)
+					if (cadBoxFile.SelectedStatusID != null)
 					{
-						if (cadBoxFile.SelectedStatusId != null)
+						if (cadBoxFile.SelectedStatusID != null)
 						{
-							BoxPropertyDropdownEntry match = cadBoxFile.StatusDropdown?.Entries.Find(_ => _.Key == cadBoxFile.SelectedStatusId.Value.ToString());
+							CAD_DropdownEntry match = cadBoxFile.StatusDropdown?.Entries.Find(_ => _.Key == cadBoxFile.SelectedStatusID.Value.ToString());
 							if (match != null)
 							{
 								omniClass1Status.DropdownValue.SelectedEntry = match;
@@ -93,58 +90,58 @@ internal sealed partial class DropdownProperty : FilePropertyHandler
 		}
 	}
 
-	public override PluginWeb_Property GetEmptyPropertyObject()
+	public override PluginWeb_Property CreateDefaultProperty()
 	{
-		var dropdown = new BoxPropertyDropdown();
+		var dropdown = new CAD_Dropdown();
 		dropdown.Entries = statusEntries;
 		return new PluginWeb_Property
 		{
-			PropertyName = GetDisplayName(),
-			RequiredForAssetTypes = GetAssetTypes(),
-			PropertyDefinitionMasterID = GetPropertyDefinitionId(),
-			PropertyType = GetAssetKind(),
+			PropertyName = PropertyName(),
+			RequiredForAssetTypes = ListConverter.ToLongList(RequiredForAssetTypes()),
+			PropertyDefinitionMasterID = PropertyDefinitionMasterId(),
+			PropertyType = PropertyType(),
 			DropdownValue = dropdown,
 			TextValue = null,
 		};
 	}
 
-	public override Boolean CheckEditable(UploadContext uploaderDetails, PluginWeb_File file, out String message)
+	public override Boolean CanUserEdit(UploadContext uploaderDetails, PluginWeb_File file, out String message)
 	{
 		message = string.Empty;
 		return true;
 	}
 
-	public override Boolean IsRequiredFor(List<PluginWeb_Folder> folders, PluginWeb_File file)
+	public override Boolean CanAssignFolders(List<PluginWeb_Folder> folders, PluginWeb_File file)
 	{
 		return true;
 	}
 
-	public override String GetFileValue(PluginWeb_File file)
+	public override String GetValueAsString(PluginWeb_File file)
 	{
 		return GetSelectedDisplayValue(file);
 	}
 
-	public override Boolean IsRequired(UploadContext uploaderDetails)
+	public override Boolean HasExistingFiles(UploadContext uploaderDetails)
 	{
-		if (uploaderDetails != null && uploaderDetails.GetUploadState2() != null)
+		if (uploaderDetails != null && uploaderDetails.GetProject().GetMergeBoxFolder() != null)
 		{
-			return uploaderDetails.GetUploadState2().Files.Exists(_ => _.BoxData != null && _.BoxData.StatusCodeRequired);
+			return uploaderDetails.GetProject().GetMergeBoxFolder().ExistingFiles.Exists(_ => _.StatusCodeRequired);
 		}
 
 		return false;
 	}
 
-	public override Boolean IsPropertyValueValid(PluginWeb_File file, PluginWeb_Property property, out String errorMessage)
+	public override Boolean GetFileProperty_PreExtraction(PluginWeb_File file, PluginWeb_Property property, out String errorMessage)
 	{
 		if(property == null || property.DropdownValue == null || property.DropdownValue.SelectedEntry == null)
 		{
-			errorMessage = ResourceStrings.Get(-697937389) + file.NativeCadName + ResourceStrings.Get(-697901071);
+			errorMessage = ResourceStrings.Get(-697937389) + file.Name + ResourceStrings.Get(-697901071);
 			return false;
 		}
 
-		return base.IsPropertyValueValid(file, property, out errorMessage);
+		return base.GetFileProperty_PreExtraction(file, property, out errorMessage);
 	}
-	protected override Boolean ValidateFileProperty(UploadContext uploaderDetails, PluginWeb_File file, PluginWeb_Property asset_property, object objNewValue, ref String stormLogMessage)
+	protected override Boolean ApplyDropdownValue(UploadContext uploaderDetails, PluginWeb_File file, PluginWeb_Property asset_property, object objNewValue, ref String stormLogMessage)
 	{
 		if (asset_property == null)
 		{
@@ -169,7 +166,7 @@ internal sealed partial class DropdownProperty : FilePropertyHandler
 		return true;
 	}
 
-	public override Boolean CanProcess(UploadContext uploader_details, List<PluginWeb_File> modelsAndIfcs)
+	public override Boolean ValidateFiles(UploadContext uploader_details, List<PluginWeb_File> modelsAndIfcs)
 	{
 		return true;
 	}
