@@ -12,7 +12,7 @@ namespace Wizard;
 
 public sealed class DrawingExportJob
 {
-	public sealed class ViewItem : NamedItem
+	public sealed class ViewItem : ViewModelBase
 	{
 		public enum ViewAction
 		{
@@ -143,9 +143,9 @@ public sealed class DrawingExportJob
 
 	private bool hidden;
 
-	public StatusId? StartDate;
+	public EntityId? StartDate;
 
-	public StatusId? EndDate;
+	public EntityId? EndDate;
 
 	public string Description;
 
@@ -191,7 +191,7 @@ public sealed class DrawingExportJob
 
 	private ModelState template;
 
-	public ProjectSelection Output;
+	public Vector3D Output;
 
 	public bool IsEnabled;
 
@@ -312,7 +312,7 @@ public sealed class DrawingExportJob
 	public XElement BuildSourceElement()
 	{
 		XElement xElement = new XElement(Messages.Get(136203272));
-		string value = PathHelper.Build(SourceId.Value, ToUtf8Bytes());
+		string value = BasePointHelper.ComputeKeyedHash(SourceId.Value, ToUtf8Bytes());
 		xElement.SetAttributeValue(Messages.Get(136230232), value);
 		xElement.SetAttributeValue(Messages.Get(136235909), SourceName);
 		return xElement;

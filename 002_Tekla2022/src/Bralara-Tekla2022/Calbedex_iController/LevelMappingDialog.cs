@@ -16,7 +16,7 @@ using Tekla.Structures.Drawing;
 
 namespace Wizard
 {
-    public sealed class LevelMappingDialog : UserControl, IExportStep, IBindableView, IComponentConnector, IStyleConnector
+    public sealed class LevelMappingDialog : UserControl, IUploadView, IBindableView, IComponentConnector, IStyleConnector
     {
 
         public LevelMappingDialog()
@@ -60,10 +60,10 @@ namespace Wizard
             var lagging = GetViewModel().List.Where(x => x.CalbedexLevelIndex == x.CalbedexLevelList.Count - 1 && string.IsNullOrWhiteSpace(x.NewLevelText)).ToList();
             if (lagging.Any())
             {
-                string text = Resources.GetString(136306654) + Environment.NewLine;
-                text = lagging.Aggregate(text, (current, x) => current + Resources.GetString(136306209) + x.Name + Environment.NewLine);
+                string text = global::Resources.GetString(136306654) + Environment.NewLine;
+                text = lagging.Aggregate(text, (current, x) => current + global::Resources.GetString(136306209) + x.Name + Environment.NewLine);
                 
-                MessageBox.Show(text, Resources.GetString(136217305), MessageBoxButton.OK);
+                MessageBox.Show(text, global::Resources.GetString(136217305), MessageBoxButton.OK);
                 return;
             }
             
@@ -99,7 +99,7 @@ namespace Wizard
         /// <summary>
         /// Overrides wizard title.
         /// </summary>
-        public string Title => Resources.GetString(136306569);
+        public string Title => global::Resources.GetString(136306569);
 
         /// <summary>
         /// State if the wizard can continue to the next step.
@@ -120,7 +120,7 @@ namespace Wizard
             {
                 if (item.DrawingView is null) continue;
 
-                if (DrawingUtils.IsPlanView(item.DrawingView))
+                if (TeklaHelpers.IsPlanarView(item.DrawingView))
                 {
                     return false;
                 }
@@ -145,7 +145,7 @@ namespace Wizard
 
             var index = ((ComboBox)_).SelectedIndex;
             
-            if (((ComboBox)_).Name == Resources.GetString(136306597))
+            if (((ComboBox)_).Name == global::Resources.GetString(136306597))
             {
                 if (_context.CalbedexLevelIndex != index)
                 {
@@ -170,7 +170,7 @@ namespace Wizard
                 return;
             }
             _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri(Resources.GetString(136306623), System.UriKind.Relative);
+            System.Uri resourceLocater = new System.Uri(global::Resources.GetString(136306623), System.UriKind.Relative);
             
             System.Windows.Application.LoadComponent(this, resourceLocater);
         }
@@ -247,7 +247,7 @@ namespace Wizard
             }
             public DrawingExportJob Options { get; set; }
 
-            internal override void LoadData(object dispatoader)
+            internal void LoadData(object dispatoader)
             {
                 // Start CALBEDEX.
                 NextEnabled = false;
@@ -267,11 +267,11 @@ namespace Wizard
 
                 sourceLevels = sourceLevels.Where(add => add.Elevation.HasValue && !double.IsNaN(add.Elevation.Value)).ToList();
 
-                List<LevelTemplate> levelTemplates = new();
+                List<CalbedexLevel> levelTemplates = new();
                 foreach (var view in sourceLevels)
                 {
                     if (!view.Elevation.HasValue) continue;
-                    levelTemplates.Add(new LevelTemplate() { ExternalID = view.GetExternalId(), Name = view.Name, Elevation = view.Elevation });
+                    levelTemplates.Add(new CalbedexLevel() { ExternalID = view.GetExternalId(), Name = view.Name, Elevation = view.Elevation });
                 }
 
                 var key = Options.ToUtf8Bytes();
@@ -281,13 +281,13 @@ namespace Wizard
 
                 RunOnDispatcher(dispatoader as System.Windows.Threading.Dispatcher, () =>
                 {
-                    var views = Options.ViewItems.Where(x => x.DrawingView is not null && DrawingUtils.IsPlanView(x.DrawingView)).Select((x) => x.DrawingView).ToList();
+                    var views = Options.ViewItems.Where(x => x.DrawingView is not null && TeklaHelpers.IsPlanarView(x.DrawingView)).Select((x) => x.DrawingView).ToList();
 
                     // First resolve drawings and their Z coordinates.
                     foreach (var view in views)
                     {
-                        double z = ElevationConverter.Convert(Math.Round(view.ViewCoordinateSystem.Origin.Z, 2));
-                        string levelName = LevelNameBuilder.Build(z, key);
+                        double z = UnitConverter.ToInternalDistance(Math.Round(view.ViewCoordinateSystem.Origin.Z, 2));
+                        string levelName = BasePointHelper.ComputeKeyedHash(z, key);
              
                         if (levelsById.TryGetValue(levelName, out var parent)) continue;
 
@@ -297,7 +297,7 @@ namespace Wizard
                         {
                             Elevation = drawingModelZ,
                             CalbedexLevelIndex = -1,
-                            CalbedexLevelList = new List<LevelTemplate>(),
+                            CalbedexLevelList = new List<CalbedexLevel>(),
                             Name = view.Name,
                             Id = levelName
                         };
@@ -352,7 +352,7 @@ namespace Wizard
                         }
                         else
                         {
-                            view.CalbedexLevelList.Add(new LevelTemplate() { Name = Resources.GetString(136306625), ExternalID = null, Elevation = null });
+                            view.CalbedexLevelList.Add(new CalbedexLevel() { Name = global::Resources.GetString(136306625), ExternalID = null, Elevation = null });
 
                             if (view.CalbedexLevelIndex < 0)
                             {

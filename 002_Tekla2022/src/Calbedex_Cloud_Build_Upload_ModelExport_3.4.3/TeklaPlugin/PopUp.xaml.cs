@@ -78,7 +78,7 @@ namespace Wizard
         {
             if (GetViewModel().Options.CadSettings != null && GetViewModel().Options.CadSettings.HasBoxPage)
             {
-                return !GetViewModel().Options.ViewItems.Any(item => item.Action != DrawingExportJob.ViewItem.ActionType.Delete)
+                return !GetViewModel().Options.ViewItems.Any(item => item.Action != DrawingExportJob.ViewItem.ViewAction.Delete)
                     && !GetViewModel().Options.IncludeDrawings;
             }
 
@@ -106,7 +106,7 @@ namespace Wizard
                 }
 
                 List<string> deletedGuids = GetViewModel().Options.ViewItems
-                    .Where(item => item.Action == DrawingExportJob.ViewItem.ActionType.Delete)
+                    .Where(item => item.Action == DrawingExportJob.ViewItem.ViewAction.Delete)
                     .Select(item => item.Guid)
                     .ToList();
 
@@ -138,7 +138,7 @@ namespace Wizard
             }
             catch (Exception ex)
             {
-                Logger.ioc(Messages.csb(136304241) + ex.Message, ex);
+                Logger.LogError(Messages.csb(136304241) + ex.Message, ex);
 
                 if (ex is BoxUploadService.UploadServiceException)
                 {
@@ -175,7 +175,7 @@ namespace Wizard
             GetViewModel().Options.Description = GetViewModel().LogMessage;
 
             long? packageId = GetViewModel().SelectedPackage?.PackageId;
-            GetViewModel().Options.EndDate = packageId.HasValue ? (StatusId)packageId.Value : (StatusId?)null;
+            GetViewModel().Options.EndDate = packageId.HasValue ? (EntityId)packageId.Value : (EntityId?)null;
 
             UploadCompleted?.Invoke();
         }
@@ -190,7 +190,7 @@ namespace Wizard
 
             foreach (PririLorFile file in files)
             {
-                if (FileNameHelper.eru(file.Name))
+                if (FileNameHelper.ContainsControlChar(file.Name))
                 {
                     MessageBox.Show(Messages.csb(136304553) + file.Name + Messages.csb(136304452), Messages.csb(136304389));
                     return false;
@@ -239,7 +239,7 @@ namespace Wizard
 
         public void LoadFiles()
         {
-            string modelFileName = PathHelper.joc(GetViewModel().Options.ActiveModel);
+            string modelFileName = BasePointHelper.GetModelFileName(GetViewModel().Options.ActiveModel);
 
             GetViewModel().TeklaFileName = Options.IsActive ? modelFileName : modelFileName + Messages.csb(136304064);
 
@@ -251,7 +251,7 @@ namespace Wizard
         private void SelectFolderButton_Click(object sender, RoutedEventArgs e)
         {
             var picker = new FolderPickerWindow(GetViewModel().Folders);
-            Navigator.mio().mix(picker, default(int?), default(int?));
+            HandleValidator.GetInstance().ShowWindow(picker, null, null);
 
             if (picker.GetSelectedFolder() == null)
             {
@@ -259,7 +259,7 @@ namespace Wizard
             }
 
             string folderPath = picker.GetSelectedFolderPath();
-            StatusId? folderId = picker.GetSelectedFolder()?.ID;
+            EntityId? folderId = picker.GetSelectedFolder()?.ID;
 
             foreach (UploadState.UploadFile file in selectedFiles.Where(file => file.NewToBox))
             {
@@ -319,7 +319,7 @@ namespace Wizard
             return !file.ModelFile && !GetViewModel().Options.CadSettings.AllowedDrawingExtension.Any(extension => file.Name.EndsWith(extension));
         }
 
-        public sealed class UploadState : NotifyingBase, IPropertyNotifier
+        public sealed class UploadState : ViewModelBase, IPropertyNotifier
         {
             private string logMessage;
             private bool nextEnabled;
@@ -357,7 +357,7 @@ namespace Wizard
                     }
 
                     list = value;
-                    __ncf27cc8e46ab406457087d6a(Messages.csb(136300928));
+                    OnPropertyChanged(Messages.csb(136300928));
                 }
             }
 
@@ -372,7 +372,7 @@ namespace Wizard
                     }
 
                     nextEnabled = value;
-                    __ncf27cc8e46ab406457087d6a(Messages.csb(136301617));
+                    OnPropertyChanged(Messages.csb(136301617));
                     asyncOperation.Post(RaiseCompleted, null);
                 }
             }
@@ -394,7 +394,7 @@ namespace Wizard
                     }
 
                     showPackages = value;
-                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304322));
+                    OnPropertyChanged(Messages.csb(136304322));
                 }
             }
 
@@ -409,7 +409,7 @@ namespace Wizard
                     }
 
                     showUploadLogTextBox = value;
-                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304351));
+                    OnPropertyChanged(Messages.csb(136304351));
                 }
             }
 
@@ -436,7 +436,7 @@ namespace Wizard
                     }
 
                     logMessage = value;
-                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304372));
+                    OnPropertyChanged(Messages.csb(136304372));
                 }
             }
 
@@ -451,7 +451,7 @@ namespace Wizard
                     }
 
                     selectedPackage = value;
-                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304259));
+                    OnPropertyChanged(Messages.csb(136304259));
                 }
             }
 
@@ -466,7 +466,7 @@ namespace Wizard
                     }
 
                     selectablePackages = value;
-                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304285));
+                    OnPropertyChanged(Messages.csb(136304285));
                 }
             }
 
@@ -476,7 +476,7 @@ namespace Wizard
                 set
                 {
                     comboBoxItems = value;
-                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304308));
+                    OnPropertyChanged(Messages.csb(136304308));
                 }
             }
 
@@ -486,7 +486,7 @@ namespace Wizard
                 set
                 {
                     comboBoxItems2 = value;
-                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304192));
+                    OnPropertyChanged(Messages.csb(136304192));
                 }
             }
 
@@ -510,10 +510,10 @@ namespace Wizard
                 Progress -= handler;
             }
 
-            internal override void ExecuteUpload(object state)
+            internal void ExecuteUpload(object state)
             {
                 Dispatcher dispatcher = (Dispatcher)state;
-                __ncf0a596f5a75b2d794c7d9b7(dispatcher, () => List = null);
+                RunOnDispatcher(dispatcher, () => List = null);
                 NextEnabled = false;
                 uploadService = new BoxUploadService(Options.DrawingName, Options.CadSettings.ProjectID, Options.Comment);
                 List<UploadFile> pendingFiles = new List<UploadFile>();
@@ -523,9 +523,9 @@ namespace Wizard
                 foreach (DrawingExportJob.ViewItem viewItem in Options.ViewItems)
                 {
                     titlesByExternalId.Add(viewItem.Guid, viewItem.Category);
-                    if (viewItem.Action == DrawingExportJob.ViewItem.ActionType.New || viewItem.Action == DrawingExportJob.ViewItem.ActionType.Update)
+                    if (viewItem.Action == DrawingExportJob.ViewItem.ViewAction.New || viewItem.Action == DrawingExportJob.ViewItem.ViewAction.Update)
                     {
-                        keyValues.Add(new KeyValueStringString { Key = viewItem.Guid, Value = PathHelper.joa(viewItem.Name, viewItem.Note, Options.Sequence) });
+                        keyValues.Add(new KeyValueStringString { Key = viewItem.Guid, Value = BasePointHelper.ComposeText(viewItem.Name, viewItem.Note, Options.Sequence) });
                     }
                 }
 
@@ -599,7 +599,7 @@ namespace Wizard
                     succeeded = false;
                 }
 
-                __ncf0a596f5a75b2d794c7d9b7(dispatcher, () =>
+                RunOnDispatcher(dispatcher, () =>
                 {
                     List?.Clear();
                     if (pendingFiles.Any())
@@ -615,12 +615,12 @@ namespace Wizard
                 Completed?.Invoke(null, null);
             }
 
-            public sealed class StatusOption : ObservableItem
+            public sealed class StatusOption : ViewModelBase
             {
-                private StatusId key;
+                private EntityId key;
                 private string value;
 
-                public StatusId Key
+                public EntityId Key
                 {
                     get => key;
                     set => key = value;
@@ -633,7 +633,7 @@ namespace Wizard
                 }
             }
 
-            public sealed class PackageItem : NamedItem
+            public sealed class PackageItem : ViewModelBase
             {
                 public long? PackageId;
                 private string packageName;
@@ -645,7 +645,7 @@ namespace Wizard
                 }
             }
 
-            public sealed class UploadFile : NamedItem
+            public sealed class UploadFile : ViewModelBase
             {
                 private bool showStatusColumnFlag;
                 private bool isReadOnly;
@@ -655,14 +655,15 @@ namespace Wizard
                 private string version;
                 private string path;
                 private string assetType;
-                private StatusId? selectedStatus;
+                private EntityId? selectedStatus;
                 private ObservableList<FileProperty> properties;
                 private ObservableList<StatusOption> selectableStatuses;
                 private string teklaName;
                 private string boxFileName;
-                public StatusId? MasterId;
-                public StatusId? AreaFileId;
-                public StatusId? FolderId;
+                public EntityId? MasterId;
+                public EntityId? AreaFileId;
+                public EntityId? FolderId;
+                public string ExternalId;
                 private bool isModelFileFlag;
                 public bool ModelFile;
                 public bool StatusCodeRequired;
@@ -678,7 +679,7 @@ namespace Wizard
                         }
 
                         name = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136204294));
+                        OnPropertyChanged(Messages.csb(136204294));
                     }
                 }
 
@@ -693,7 +694,7 @@ namespace Wizard
                         }
 
                         fileName = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136303082));
+                        OnPropertyChanged(Messages.csb(136303082));
                     }
                 }
 
@@ -720,7 +721,7 @@ namespace Wizard
                         }
 
                         title = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136303099));
+                        OnPropertyChanged(Messages.csb(136303099));
                     }
                 }
 
@@ -735,7 +736,7 @@ namespace Wizard
                         }
 
                         version = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136238203));
+                        OnPropertyChanged(Messages.csb(136238203));
                     }
                 }
 
@@ -750,7 +751,7 @@ namespace Wizard
                         }
 
                         path = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302991));
+                        OnPropertyChanged(Messages.csb(136302991));
                     }
                 }
 
@@ -765,11 +766,11 @@ namespace Wizard
                         }
 
                         assetType = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302996));
+                        OnPropertyChanged(Messages.csb(136302996));
                     }
                 }
 
-                public StatusId? SelectedStatus
+                public EntityId? SelectedStatus
                 {
                     get => selectedStatus;
                     set
@@ -780,7 +781,7 @@ namespace Wizard
                         }
 
                         selectedStatus = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136303012));
+                        OnPropertyChanged(Messages.csb(136303012));
                     }
                 }
 
@@ -803,7 +804,7 @@ namespace Wizard
                         }
 
                         showStatusColumnFlag = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136303039));
+                        OnPropertyChanged(Messages.csb(136303039));
                     }
                 }
 
@@ -818,7 +819,7 @@ namespace Wizard
                         }
 
                         isReadOnly = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302920));
+                        OnPropertyChanged(Messages.csb(136302920));
                     }
                 }
 
@@ -854,7 +855,7 @@ namespace Wizard
                         }
 
                         properties = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136231493));
+                        OnPropertyChanged(Messages.csb(136231493));
                     }
                 }
 
@@ -869,12 +870,12 @@ namespace Wizard
                         }
 
                         selectableStatuses = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302951));
+                        OnPropertyChanged(Messages.csb(136302951));
                     }
                 }
             }
 
-            public sealed class FileProperty : ObservableItem
+            public sealed class FileProperty : ViewModelBase
             {
                 private string displayValue;
                 private string boxDisplayValue;
@@ -896,7 +897,7 @@ namespace Wizard
                         }
 
                         displayValue = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302974));
+                        OnPropertyChanged(Messages.csb(136302974));
                     }
                 }
 
@@ -911,7 +912,7 @@ namespace Wizard
                         }
 
                         boxDisplayValue = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302859));
+                        OnPropertyChanged(Messages.csb(136302859));
                     }
                 }
 
@@ -926,7 +927,7 @@ namespace Wizard
                         }
 
                         date = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136300658));
+                        OnPropertyChanged(Messages.csb(136300658));
                     }
                 }
 
@@ -941,7 +942,7 @@ namespace Wizard
                         }
 
                         boxDate = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302885));
+                        OnPropertyChanged(Messages.csb(136302885));
                     }
                 }
 
@@ -956,7 +957,7 @@ namespace Wizard
                         }
 
                         drawing = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136227101));
+                        OnPropertyChanged(Messages.csb(136227101));
                     }
                 }
 
@@ -971,7 +972,7 @@ namespace Wizard
                         }
 
                         isReadOnlyFlag = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302920));
+                        OnPropertyChanged(Messages.csb(136302920));
                     }
                 }
 
@@ -986,7 +987,7 @@ namespace Wizard
                         }
 
                         dropdownValues = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302903));
+                        OnPropertyChanged(Messages.csb(136302903));
                     }
                 }
 

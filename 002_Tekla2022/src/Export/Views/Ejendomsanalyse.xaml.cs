@@ -24,7 +24,7 @@ namespace Wizard
         public ModelState()
         {
             InitializeComponent();
-            this.Title += Messages.Get(136233821) + BuildInfo.GetVersion();
+            this.Title += Messages.Get(136233821) + ValidationState.GetPluginVersionString();
             SetViewModel(new ViewModel());
             GetViewModel().CalbedexLogo = ImageLoader.Load(Messages.Get(136305143));
             SetWindowHandle(new WindowInteropHelper(this).EnsureHandle());
@@ -89,10 +89,10 @@ namespace Wizard
 
         public void CancelAgendaStep(object sender, EventArgs e)
         {
-            wizard.AgendaStep?.Cancel();
+            wizard.AgendaStep?.Unsubscribe();
         }
 
-        public void OnStepMessage(object sender, ImportPage.StatusEventArgs e)
+        public void OnStepMessage(object sender, ExportPage.ExportMessageEventArgs e)
         {
             var i = Title.LastIndexOf(Messages.Get(136233821), StringComparison.Ordinal);
             var previousStepTitle = Title.Substring(i).Trim();
@@ -133,7 +133,7 @@ namespace Wizard
             Dispatcher.Invoke(new MethodInvoker(SyncButtonStates));
         }
 
-        internal void SetOutput(ProjectSelection selection)
+        internal void SetOutput(Vector3D selection)
         {
             GetExportJob().Output = selection;
         }
@@ -148,7 +148,7 @@ namespace Wizard
         {
             GetExportJob().ActiveModel = model;
             GetExportJob().ProjectName = model.GetProjectInfo().GUID;
-            GetExportJob().SetDrawings(PathHelper.GetDrawingFiles());
+            GetExportJob().SetDrawings(BasePointHelper.GetDrawings());
         }
 
         internal void SetExportAll(bool exportAll)
@@ -163,7 +163,7 @@ namespace Wizard
                 ((System.Windows.Controls.Label)menuList.Items[i]).Foreground =
                     new SolidColorBrush(GetViewModel().MenuSelectedIndex == i
                         ? Colors.White
-                        : wizard.Steps[i].IsDisabled() ? Colors.DarkGray : Colors.Black);
+                        : wizard.Steps[i].ShouldSkip() ? Colors.DarkGray : Colors.Black);
                 ((System.Windows.Controls.Label)menuList.Items[i]).Background =
                     new SolidColorBrush(GetViewModel().MenuSelectedIndex == i
                         ? Color.FromRgb(0x08, 0x24, 0x6B)
@@ -195,7 +195,7 @@ namespace Wizard
             GetViewModel().Title = wizard.Title;
         }
 
-        public sealed class ViewModel : NotifyingBase
+        public sealed class ViewModel : ViewModelBase
         {
             private ImageSource logo;
             private bool prevEnabled;
@@ -302,7 +302,7 @@ namespace Wizard
                 }
             }
 
-            internal override void OnError(object value)
+            internal void OnError(object value)
             {
             }
         }

@@ -97,7 +97,7 @@ namespace Wizard
 
             if (selected != null && !string.IsNullOrEmpty(Options.Footer) && selected.Guid != Options.Footer)
             {
-                BasePoint stored = PathHelper.GetModelObjects().OfType<BasePoint>()
+                BasePoint stored = BasePointHelper.GetBasePoints().OfType<BasePoint>()
                     .FirstOrDefault(bp => bp.Guid.ToString() == Options.Footer);
                 MessageBoxResult result = MessageBox.Show(
                     Messages.GetString(136302463) + (stored != null
@@ -131,7 +131,7 @@ namespace Wizard
             }
         }
 
-        public sealed class BasePointItem : NamedItem
+        public sealed class BasePointItem : ViewModelBase
         {
             private BasePoint basePoint;
             private string name;
@@ -181,7 +181,7 @@ namespace Wizard
             }
         }
 
-        public sealed class DrawingSelectionViewModel : NotifyingBase, IPropertyNotifier
+        public sealed class DrawingSelectionViewModel : ViewModelBase, IPropertyNotifier
         {
             private bool basicsChecked;
             private bool basicsEnabled;
@@ -393,7 +393,7 @@ namespace Wizard
                 }
             }
 
-            internal override void LoadInBackground(object state)
+            internal void LoadInBackground(object state)
             {
                 BuildingExportInfo info = default(BuildingExportInfo);
                 DateTime latest = default(DateTime);
@@ -426,7 +426,7 @@ namespace Wizard
                 }
                 catch (Exception ex)
                 {
-                    Logger.Error(Messages.GetString(136192935), ex);
+                    Logger.LogError(Messages.GetString(136192935), ex);
                 }
 
                 string projectName = Options.ProjectName;
@@ -436,7 +436,7 @@ namespace Wizard
                 BasicsChecked = BasicsChecked || !BasicsEnabled || !nothingSent;
 
                 var items = new List<BasePointItem>();
-                foreach (BasePoint bp in PathHelper.GetModelObjects().OfType<BasePoint>())
+                foreach (BasePoint bp in BasePointHelper.GetBasePoints().OfType<BasePoint>())
                 {
                     var item = new BasePointItem(bp)
                     {
@@ -516,7 +516,7 @@ namespace Wizard
                 }
                 catch (Exception ex)
                 {
-                    PathHelper.ShowErrors(new[] { ex.Message });
+                    BasePointHelper.ConsumeArgs(new[] { ex.Message });
                     return null;
                 }
             }
