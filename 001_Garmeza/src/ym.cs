@@ -21,4 +21,10 @@ public static class ErrorReporter
         Action<string, Exception> action = (message, exception) => Logger.LogError(message, exception);
         return WebView2Setup.InstallWebView2(action);
     }
+
+    /// <summary>Logs a failed call of a service client (the export pages: ErrorReporter.Report(ex, client)) as an error.</summary>
+    public static void Report(Exception exception, object source)
+    {
+        Logger.LogError(source?.GetType().Name + ": " + exception.Message, exception);
+    }
 }

@@ -212,7 +212,7 @@ namespace App.Wizard
                 stateChanged?.Invoke(this, null);
             }
             private System.EventHandler stateChanged;
-            internal override void OnActivated(object parameter)
+            internal void OnActivated(object parameter)
             {
             }
         }

@@ -38,7 +38,16 @@ public sealed class HandleValidator
     [DllImport("user32.dll")]
     private static extern int GetWindowTextLength(IntPtr handle);
 
+    [DllImport("user32.dll")]
+    public static extern IntPtr GetForegroundWindow();
+
+    [DllImport("user32.dll")]
+    private static extern bool SetForegroundWindow(IntPtr handle);
+
     public static IntPtr GetPreviousWindow(IntPtr handle) => GetWindow(handle, PreviousWindow);
+
+    /// <summary>Brings the window to the front (the export wizard after a selection in the model).</summary>
+    public void ActivateWindow(IntPtr handle) => SetForegroundWindow(handle);
 
     public static bool IsValidHandle(IntPtr handle) => handle != IntPtr.Zero && IsWindow(handle);
 

@@ -68,7 +68,7 @@ namespace App.Wizard
             get { return this.GetViewModel().NextEnabled; }
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public bool IsValid()
+        public bool IsSkipped()
         {
             return this.ValidateEntries();
         }
@@ -104,7 +104,7 @@ namespace App.Wizard
         public void OnDeactivated()
         {
         }
-        public void Upload()
+        public void Proceed()
         {
             System.Collections.Generic.List<string> deletedGuids = null;
             PluginCore.RPC.ValidationResult validation = null;
@@ -160,12 +160,12 @@ namespace App.Wizard
             }
             catch (Exception ex)
             {
-                AppInfo.GetMessageService().ffk("Error in Validation ... " + ex.Message, ex, false, false);
+                Dialogs.GetInstance().Log("Error in Validation ... " + ex.Message, ex, false, false);
 
-                if (ex is BoxClient.ServiceException)
+                if (ex is BoxClient.ValidationException2)
                     System.Windows.MessageBox.Show(ex.Message);
 
-                if (ex is BoxClient.CancelledException)
+                if (ex is BoxClient.OperationCanceled)
                     System.Windows.MessageBox.Show("Unauthorized Login");
                 else
                     System.Windows.MessageBox.Show("Unable to add items to Box. Try again shortly.");
@@ -207,7 +207,7 @@ namespace App.Wizard
 
             foreach (PluginCore.RPC.PririLorFile infile in x)
             {
-                if (NameValidator.avr(infile.Name))
+                if (FileNameValidator.IsValidFileName(infile.Name))
                 {
                     System.Windows.MessageBox.Show("The selected Name (" + infile.Name + ") is reserved. Please select another Name.", "Invalid Name");
                     return false;
@@ -247,9 +247,9 @@ namespace App.Wizard
 
             return true;
         }
-        public void BeginLoadFiles()
+        public void BeginLoad()
         {
-            var Filepath = FolderLookup.iac(GetViewModel().Options.Model);
+            var Filepath = BasePointHelper.GetModelFileName(GetViewModel().Options.Model);
 
             GetViewModel().TeklaFileName = Options.IsAutoNaming ? Filepath : Filepath + ".SLDASM";
             GetViewModel().List = null;
@@ -259,7 +259,7 @@ namespace App.Wizard
         private void OnBrowseFolderClick(object x, RoutedEventArgs y)
         {
             var picker = new FolderPickerWindow(GetViewModel().Folders);
-            HostContext.czz().dai(picker, null, null);
+            HandleValidator.GetInstance().ShowWindow(picker, null, null);
 
             if (picker.GetSelectedFolder() == null)
                 return;
@@ -383,7 +383,7 @@ namespace App.Wizard
             private DrawingExport _options;
 
             private string _teklaFileName;
-            public BoxClient BoxClient;
+            internal BoxClient BoxClient;
 
             public List<PluginCore.RPC.PririLorColumn> Columns;
             public List<PluginCore.RPC.PririLorFolder> Folders;
@@ -569,11 +569,11 @@ namespace App.Wizard
                     current = System.Threading.Interlocked.CompareExchange(ref this._stateHandlers, combined, previous);
                 } while ((object)current != (object)previous);
             }
-            internal override void LoadFiles(object x)
+            internal void LoadFiles(object x)
             {
                 System.Windows.Threading.Dispatcher dispatcher = (System.Windows.Threading.Dispatcher)x;
                 List<UploadViewModel.UploadFileItem> items = new List<UploadViewModel.UploadFileItem>();
-                __n76223074ab8ca46a8a7f43d9(dispatcher, new System.Action(() => this.List = null));
+                RunOnDispatcher(dispatcher, new System.Action(() => this.List = null));
 
                 this.NextEnabled = false;
 
@@ -590,7 +590,7 @@ namespace App.Wizard
                     if (entry.Change != DrawingExport.DrawingEntry.ChangeKind.New && entry.Change != DrawingExport.DrawingEntry.ChangeKind.Update)
                         continue;
 
-                    entryNames.Add(new PluginCore.RPC.KeyValueStringString() { Key = entry.Guid, Value = FolderLookup.iaa(entry.Name, entry.Code, Options.Version) });
+                    entryNames.Add(new PluginCore.RPC.KeyValueStringString() { Key = entry.Guid, Value = BasePointHelper.ComposeText(entry.Name, entry.Code, Options.Version) });
                 }
 
                 Dictionary<string, string> titles = entryNames.ToDictionary(e => e.Key, e => e.Value);
@@ -670,12 +670,12 @@ namespace App.Wizard
                 }
                 catch (Exception exc)
                 {
-                    bool isServiceError = exc is BoxClient.ServiceException;
+                    bool isServiceError = exc is BoxClient.ValidationException2;
                     if (isServiceError)
                     {
                         MessageBox.Show(exc.Message);
                     }
-                    bool isCancelled = exc is BoxClient.CancelledException;
+                    bool isCancelled = exc is BoxClient.OperationCanceled;
                     if (isCancelled)
                     {
                         MessageBox.Show("Unauthorized Login");
@@ -687,7 +687,7 @@ namespace App.Wizard
                     success = false;
                 }
 
-                __n76223074ab8ca46a8a7f43d9(dispatcher, new System.Action(() =>
+                RunOnDispatcher(dispatcher, new System.Action(() =>
                 {
                     if (this.List != null)
                         this.List.Clear();
@@ -732,6 +732,7 @@ namespace App.Wizard
                 private string _teklaName;
 
                 private string _boxFileName;
+                public string coa;
                 public int? MasterId;
                 public int? AreaFileId;
                 public int? FolderId;
@@ -916,7 +917,7 @@ namespace App.Wizard
                     }
                 }
             }
-            public sealed class StatusOption : ValueBase
+            public sealed class StatusOption : ViewModelBase
             {
                 private int _key;
 
@@ -935,7 +936,7 @@ namespace App.Wizard
                 }
             }
 
-            public sealed class UploadPropertyItem : ValueBase
+            public sealed class UploadPropertyItem : ViewModelBase
             {
                 private string _displayValue;
 

@@ -22,6 +22,15 @@ internal sealed class NameFormatter
         return LowerFirstLetter(value);
     }
 
+    /// <summary>
+    /// The external id of the Calbedex model that the export updates (the building page keeps it in the options'
+    /// Author when the chosen model has one), or null when the export makes a new model.
+    /// </summary>
+    public static string GetBoxesText(App.Wizard.DrawingExport options)
+    {
+        return options.Author;
+    }
+
     public static string LowerFirstLetter(string? value)
     {
         if (string.IsNullOrEmpty(value))

@@ -271,7 +271,7 @@ namespace App.Wizard
 				}
 			}
 
-			internal override void LoadViews(object x)
+			internal void LoadViews(object x)
 			{
 				ExportLoader loader = new ExportLoader();
 				loader.Owner = this;
@@ -282,9 +282,9 @@ namespace App.Wizard
 				}
 				SelectedIndex = 1;
 				NextEnabled = false;
-				IEnumerable<Tekla.Structures.Model.UI.View> views = FolderLookup.GetViews(Options.Model);
-				IntPtr windowHandle = FolderLookup.GetActiveWindowHandle();
-				loader.ViewName = HostContext.GetInstance().GetWindowTitle(windowHandle);
+				IEnumerable<Tekla.Structures.Model.UI.View> views = BasePointHelper.GetViews(Options.Model);
+				IntPtr windowHandle = BasePointHelper.GetTopLevelHandle();
+				loader.ViewName = HandleValidator.GetInstance().GetWindowTitle(windowHandle);
 				SelectedView = views != null ? views.FirstOrDefault(loader.MatchesViewName) : null;
 				ModelObjectEnumerator.AutoFetch = false;
 				loader.HasReferenceModels = Options.Model.GetModelObjectSelector().GetAllObjectsWithType(new Type[] { typeof(ReferenceModelObject), typeof(ReferenceModel) }).GetSize() > 0;
@@ -300,9 +300,9 @@ namespace App.Wizard
 				selectionEvents.SelectionChange += delegate
 				{
 					ThreadPool.QueueUserWorkItem(UpdateSelection, dispatcher);
-					if (HostContext.GetForegroundWindow() != WizardWindow.GetWindowHandle())
+					if (HandleValidator.GetForegroundWindow() != WizardWindow.GetWindowHandle())
 					{
-						HostContext.GetInstance().ActivateWindow(WizardWindow.GetWindowHandle());
+						HandleValidator.GetInstance().ActivateWindow(WizardWindow.GetWindowHandle());
 					}
 				};
 				selectionEvents.Register();
@@ -312,6 +312,29 @@ namespace App.Wizard
 			{
 				SelectionTracking = false;
 				selectionEvents.UnRegister();
+			}
+
+			/// <summary>
+			/// Takes the objects selected in the model as the objects to export, shows their number on the last choice
+			/// (the selected objects; the first two choices do not depend on the selection) and lets the user go on
+			/// with that choice only when something is selected.
+			/// </summary>
+			internal void UpdateSelection(object state)
+			{
+				List<ModelObject> selected = new Tekla.Structures.Model.UI.ModelObjectSelector().GetSelectedObjects().OfType<ModelObject>().ToList();
+				ExportElements = selected;
+				RunOnDispatcher(state as Dispatcher, delegate
+				{
+					if (items != null && items.Count > 2)
+					{
+						items[2].ElementCount = selected.Count;
+					}
+					NoSelectedObjectsVisible = selected.Count == 0;
+					if (selectedIndex >= 2)
+					{
+						NextEnabled = selected.Count > 0;
+					}
+				});
 			}
 		}
 
@@ -436,7 +459,7 @@ namespace App.Wizard
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		public bool AreOptionsUnlocked()
+		public bool IsSkipped()
 		{
 			return !GetViewModel().Options.IsEnabled;
 		}
@@ -460,7 +483,7 @@ namespace App.Wizard
 		{
 		}
 
-		public void SaveOptions()
+		public void Proceed()
 		{
 			if (optionsChanged != null)
 			{
@@ -486,12 +509,12 @@ namespace App.Wizard
 			ThreadPool.QueueUserWorkItem(GetViewModel().LoadViews, Dispatcher);
 		}
 
-		public void RefreshSelection()
+		public void OnActivated()
 		{
 			GetViewModel().UpdateSelection(null);
 		}
 
-		public void StopSelectionTracking()
+		public void OnDeactivated()
 		{
 			GetViewModel().StopTracking();
 		}

@@ -16,6 +16,11 @@ using Tekla.Structures.Drawing;
 using AsyncOperation = System.ComponentModel.AsyncOperation;
 using AsyncOperationManager = System.ComponentModel.AsyncOperationManager;
 
+using MappingService = ChangeSummary.UploadClient;
+using LevelMapping = ChangeSummary.UploadClient.LevelMapping;
+using ViewLevel = ChangeSummary.UploadClient.ViewLevel;
+using ResponseLevelsElevationMapping = ChangeSummary.UploadClient.ResponseLevelsElevationMapping;
+
 namespace App.Wizard
 {
 	public sealed class LevelMappingPage : UserControl, IExportStep, IChangeNotifier, IComponentConnector, IStyleConnector
@@ -111,7 +116,7 @@ namespace App.Wizard
 				while ((object)eventHandler != eventHandler2);
 			}
 
-			internal override void Load(object state)
+			internal void Load(object state)
 			{
 				NextEnabled = false;
 				List<ViewLevel> levels = new List<ViewLevel>();
@@ -143,16 +148,16 @@ namespace App.Wizard
 				}
 				byte[] content = Options.GetContentBytes();
 				Dictionary<string, PlanLevel> planLevels = new Dictionary<string, PlanLevel>();
-				InvokeOnDispatcher(state as Dispatcher, delegate
+				RunOnDispatcher(state as Dispatcher, delegate
 				{
 					List<View> views = Options.Entries
-						.Where((DrawingExport.DrawingEntry x) => x.View != null && ViewValidator.IsPlanView(x.View))
+						.Where((DrawingExport.DrawingEntry x) => x.View != null && TeklaHelpers.IsPlanarView(x.View))
 						.Select((DrawingExport.DrawingEntry x) => x.View)
 						.ToList();
 					foreach (View view in views)
 					{
-						double elevation = UnitConverter.ConvertLength(Math.Round(view.ViewCoordinateSystem.Origin.Z, 2));
-						string levelKey = FolderLookup.GetLevelKey(elevation, content);
+						double elevation = UnitConverter.ToInternalDistance(Math.Round(view.ViewCoordinateSystem.Origin.Z, 2));
+						string levelKey = BasePointHelper.ComputeKeyedHash(elevation, content);
 						PlanLevel value;
 						if (!planLevels.TryGetValue(levelKey, out value))
 						{
@@ -282,11 +287,11 @@ namespace App.Wizard
 			base.DataContext = viewModel;
 		}
 
-		public void Back()
+		public void OnDeactivated()
 		{
 		}
 
-		public void Next()
+		public void Proceed()
 		{
 			if (Completed == null)
 			{
@@ -316,19 +321,19 @@ namespace App.Wizard
 			Completed();
 		}
 
-		public void Load()
+		public void BeginLoad()
 		{
 			GetViewModel().List = null;
 			WaitCallback callBack = GetViewModel().Load;
 			ThreadPool.QueueUserWorkItem(callBack, base.Dispatcher);
 		}
 
-		public void Cancel()
+		public void OnActivated()
 		{
 		}
 
 		[SpecialName]
-		public bool CanSkip()
+		public bool IsSkipped()
 		{
 			return CheckCanSkip();
 		}
@@ -345,7 +350,7 @@ namespace App.Wizard
 				{
 					continue;
 				}
-				if (ViewValidator.IsPlanView(item.View))
+				if (TeklaHelpers.IsPlanarView(item.View))
 				{
 					return false;
 				}

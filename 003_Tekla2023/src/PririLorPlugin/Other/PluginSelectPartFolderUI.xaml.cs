@@ -18,7 +18,7 @@ namespace App.Wizard
         {
             InitializeComponent();
             SetModel(new FolderPickerModel(folders));
-            GetModel().FolderImage = IconLibrary.Folder0();
+            GetModel().FolderImage = ImageLoader.GetFolderIcon();
             ThreadPool.QueueUserWorkItem(GetModel().UpdateFileCount, Dispatcher);
         }
 

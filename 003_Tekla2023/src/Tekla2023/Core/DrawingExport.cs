@@ -6,6 +6,7 @@ using System.Text;
 using PluginCore.RPC;
 using Tekla.Structures.Model;
 using Tekla.Structures.Drawing;
+using MappingService = ChangeSummary.UploadClient;
 
 namespace App.Wizard
 {
@@ -87,7 +88,7 @@ namespace App.Wizard
 
         private WizardWindow _activeItem;
 
-        public ExportOptions Options;
+        public Tekla.Structures.Geometry3d.Point Options;
 
         public bool IsPartial;
 
@@ -128,13 +129,15 @@ namespace App.Wizard
 
         public string CreatorVersion = string.Empty;
 
+        public string len;
+
         public DrawingExport()
         {
         }
 
-        public MappingService CreateIdentity()
+        internal MappingService CreateIdentity()
         {
-            return new MappingService(DrawingName, ProjectNumber);
+            return new MappingService(DrawingName, MappingService.CADServiceCommandsCADProgramEnum.Tekla, ProjectNumber);
         }
 
         /// <summary>
@@ -263,7 +266,7 @@ namespace App.Wizard
         public XElement CreateImageElement()
         {
             XElement image = new XElement(ResourceStrings.GetString(1300098815));
-            string reference = FolderLookup.BuildImageReference(ImageId.Value, GetContentBytes());
+            string reference = BasePointHelper.ComputeKeyedHash(ImageId.Value, GetContentBytes());
             image.SetAttributeValue(ResourceStrings.GetString(1300098787), reference);
             image.SetAttributeValue(ResourceStrings.GetString(1300096697), ImageName);
             return image;
@@ -374,7 +377,7 @@ namespace App.Wizard
 
             public View View;
 
-            public RecordState Change;
+            public ChangeKind Change;
 
             public string Mark;
 
@@ -400,7 +403,7 @@ namespace App.Wizard
                 }
             }
 
-            public enum RecordState : int
+            public enum ChangeKind : int
             {
                 New = 0,
                 Update = 1,

@@ -9,6 +9,14 @@ using System.Text;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
+using MappingService = ChangeSummary.UploadClient;
+using ExportSettings = ChangeSummary.UploadClient.ExportSettings;
+using ViewSite = ChangeSummary.UploadClient.ViewSite;
+using ViewBuilding = ChangeSummary.UploadClient.ViewBuilding;
+using ViewBuildingModel = ChangeSummary.UploadClient.ViewBuildingModel;
+using ViewSiteApplicationTypeEnum = ChangeSummary.UploadClient.ViewSiteApplicationTypeEnum;
+using BuildingModelSelection = ChangeSummary.UploadClient.BuildingModelSelection;
+using DrawingExportSettings = ChangeSummary.UploadClient.DrawingExportSettings;
 
 namespace App.Wizard
 {
@@ -58,7 +66,7 @@ namespace App.Wizard
 
 				public string ModelName;
 
-				public ViewBuildingModel BuildingModel;
+				internal ViewBuildingModel BuildingModel;
 
 				public string FileName { get => this.fileName; set => this.fileName = value; }
 			}
@@ -212,7 +220,7 @@ namespace App.Wizard
 				}
 			}
 
-			public ExportSettings ExportSettings
+			internal ExportSettings ExportSettings
 			{
 				get
 				{
@@ -315,17 +323,17 @@ namespace App.Wizard
 				}
 			}
 
-			internal override void LoadSites(object state)
+			internal void LoadSites(object state)
 			{
 				ExportSettings exportSettings = null;
 				this.ExportKey = Options.ProjectName;
-				this.ExportName = FolderLookup.iac(Options.Model);
+				this.ExportName = BasePointHelper.GetModelFileName(Options.Model);
 				MappingService mappingService = Options.CreateIdentity();
 				try
 				{
 					try
 					{
-						exportSettings = mappingService.eog(0, this.ExportKey, this.ExportName);
+						exportSettings = mappingService.GetExportSettings(0, this.ExportKey, this.ExportName, 0);
 					}
 					catch (Exception)
 					{
@@ -335,7 +343,7 @@ namespace App.Wizard
 					ViewSite[] array;
 					try
 					{
-						array = mappingService.eol().ToArray();
+						array = mappingService.GetSites().ToArray();
 						if (array.Length > 1)
 						{
 							list.Add(new HeaderItem<string>(""));
@@ -398,7 +406,7 @@ namespace App.Wizard
 				}
 				catch (Exception ex)
 				{
-					ErrorReporter.huf(ex, mappingService);
+					ErrorReporter.Report(ex, mappingService);
 				}
 				SitesEnabled = true;
 			}
@@ -414,7 +422,7 @@ namespace App.Wizard
 				ExportSettings exportSettings = null;
 				try
 				{
-					exportSettings = mappingService.eog(viewSite.ID, this.ExportKey, this.ExportName);
+					exportSettings = mappingService.GetExportSettings(viewSite.ID, this.ExportKey, this.ExportName, 0);
 				}
 				catch
 				{
@@ -427,7 +435,7 @@ namespace App.Wizard
 				ViewBuilding[] array;
 				try
 				{
-					array = mappingService.eoj(viewSite.ID).ToArray();
+					array = mappingService.GetBuildings(viewSite.ID).ToArray();
 				}
 				catch
 				{
@@ -480,7 +488,7 @@ namespace App.Wizard
 				ExportSettings exportSettings = null;
 				try
 				{
-					exportSettings = mappingService.eog(viewSite?.ID ?? 0, this.ExportKey, this.ExportName, viewBuildingModel?.ID ?? 0);
+					exportSettings = mappingService.GetExportSettings(viewSite?.ID ?? 0, this.ExportKey, this.ExportName, viewBuildingModel?.ID ?? 0);
 				}
 				catch
 				{
@@ -517,18 +525,18 @@ namespace App.Wizard
 				MappingService mappingService = Options.CreateIdentity();
 				try
 				{
-					list = mappingService.eod(viewBuilding.BuildingID);
+					list = mappingService.GetBuildingModels(viewBuilding.BuildingID);
 				}
 				catch
 				{
 					list = null;
 				}
-				Options.SetIncludeDimensions(mappingService.eok(viewBuilding.BuildingID).LevelsAllowed);
+				Options.SetIncludeDimensions(mappingService.GetSiteRestrictions(viewBuilding.BuildingID, null).LevelsAllowed);
 				List<object> list2 = new List<object>();
 				object obj = null;
 				if (list == null)
 				{
-					list2.Add(new PlaceholderItem<string>(""));
+					list2.Add(new HeaderItem<string>(""));
 				}
 				else
 				{
@@ -555,7 +563,7 @@ namespace App.Wizard
 					}
 					if (list3.Count > 0)
 					{
-						list2.Add(new PlaceholderItem<string>(""));
+						list2.Add(new HeaderItem<string>(""));
 					}
 					if (list3.All((BuildingModelItem existing) => existing.FileName != this.ExportName))
 					{
@@ -633,7 +641,7 @@ namespace App.Wizard
 			}
 		}
 
-		public void NoOpHook()
+		public void OnActivated()
 		{
 		}
 
@@ -651,16 +659,16 @@ namespace App.Wizard
 
 		public bool NextEnabled => GetViewModel().NextEnabled;
 
-		public bool GetIsInitialized()
+		public bool IsSkipped()
 		{
 			return this.isInitialized;
 		}
 
-		public void NoOpPlaceholder()
+		public void OnDeactivated()
 		{
 		}
 
-		public void RunExport()
+		public void Proceed()
 		{
 			if (this.Completed != null)
 			{
@@ -678,11 +686,11 @@ namespace App.Wizard
 					return;
 				}
 				MappingService mappingService = Options.CreateIdentity();
-				BuildingModelSelection buildingModelSelection = mappingService.eop(iD, buildingID, selectedModelID, GetViewModel().ExportKey, GetViewModel().ExportName);
+				BuildingModelSelection buildingModelSelection = mappingService.GetBuildingModelSelection(iD, buildingID, selectedModelID, GetViewModel().ExportKey, GetViewModel().ExportName);
 				if (buildingModelSelection == null)
 				{
-					AppInfo.DialogHandle dialogHandle = AppInfo.GetMessageService().ffk("Unable to validate input.", null, false, false);
-					AppInfo.GetMessageService().ffp(dialogHandle, null);
+					Dialogs.GetInstance().Log("Unable to validate input.", null, false, false);
+					MessageBox.Show("Unable to validate input.");
 					return;
 				}
 				string buildingModelExternalId = buildingModelSelection.BuildingModelExternalId;
@@ -691,7 +699,7 @@ namespace App.Wizard
 					buildingModelExternalId = null;
 				}
 				string text2 = buildingModelExternalId ?? Guid.NewGuid().ToString();
-				DrawingExportSettings drawingExportSettings = mappingService.eof(buildingID, selectedModelID);
+				DrawingExportSettings drawingExportSettings = mappingService.GetDrawingExportSettings(buildingID, selectedModelID);
 				if (drawingExportSettings.BuildingModel?.MainUpload?.GeometrySelection != null)
 				{
 					Options.LoadFromXml(drawingExportSettings.BuildingModel.MainUpload.GeometrySelection);
@@ -722,11 +730,11 @@ namespace App.Wizard
 					}
 					catch (Exception ex)
 					{
-						if (ex is BoxClient.ServiceException)
+						if (ex is BoxClient.ValidationException2)
 						{
 							MessageBox.Show(ex.Message);
 						}
-						if (ex is BoxClient.CancelledException)
+						if (ex is BoxClient.OperationCanceled)
 						{
 							MessageBox.Show("Unable to connect to this site.");
 						}
@@ -742,7 +750,7 @@ namespace App.Wizard
 			}
 		}
 
-		public void BeginLoadSites()
+		public void BeginLoad()
 		{
 			GetViewModel().Sites = new List<object>();
 			GetViewModel().SitesEnabled = false;

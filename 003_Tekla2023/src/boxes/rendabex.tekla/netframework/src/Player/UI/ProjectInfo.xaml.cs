@@ -58,7 +58,7 @@ namespace App.Wizard
         {
         }
 
-        public bool HasPendingChanges()
+        public bool IsSkipped()
         {
             return false;
         }
@@ -83,7 +83,7 @@ namespace App.Wizard
             _syncCompleted -= handler;
         }
 
-        public void LoadSummaryAsync()
+        public void BeginLoad()
         {
             GetViewModel().AddTb = AddTextBlock;
             GetViewModel().DeleteTb = DeleteTextBlock;
@@ -102,10 +102,10 @@ namespace App.Wizard
 
         private void Close_Click(object sender, RoutedEventArgs e)
         {
-            RaiseRefreshed();
+            Proceed();
         }
 
-        public void RaiseRefreshed()
+        public void Proceed()
         {
             Refreshed?.Invoke();
         }
@@ -185,10 +185,10 @@ namespace App.Wizard
                 }
             }
 
-            internal override void LoadAsync(object x)
+            internal void LoadAsync(object x)
             {
                 Dispatcher dispatcher = (Dispatcher)x;
-                InvokeOnDispatcher(dispatcher, BuildSummary);
+                RunOnDispatcher(dispatcher, BuildSummary);
                 NotifyPropertyChanged("AddTb");
                 NotifyPropertyChanged("DeleteTb");
                 NotifyPropertyChanged("UpdateTb");
@@ -245,7 +245,7 @@ namespace App.Wizard
 
                     if (Options.ImageId.HasValue)
                     {
-                        string boxVersion = FolderLookup.GetBoxTree(Options.Model, Options.ImageId)?.Name;
+                        string boxVersion = BasePointHelper.FindViewById(Options.Model, Options.ImageId)?.Name;
 
                         TextBlock target = boxesText != null ? UpdateTb : AddTb;
                         this.AppendText(target, "title_project_update", true, true);
@@ -310,13 +310,13 @@ namespace App.Wizard
 
                     switch (package.Change)
                     {
-                        case DrawingExport.DrawingEntry.ChangeType.New:
+                        case DrawingExport.DrawingEntry.ChangeKind.New:
                             entriesToAdd.Append(identcode);
                             break;
-                        case DrawingExport.DrawingEntry.ChangeType.Update:
+                        case DrawingExport.DrawingEntry.ChangeKind.Update:
                             entriesToUpdate.Append(identcode);
                             break;
-                        case DrawingExport.DrawingEntry.ChangeType.Delete:
+                        case DrawingExport.DrawingEntry.ChangeKind.Delete:
                             entriesToDelete.Append(identcode);
                             break;
                     }

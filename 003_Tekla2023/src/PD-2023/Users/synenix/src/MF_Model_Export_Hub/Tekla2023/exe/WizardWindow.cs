@@ -157,7 +157,7 @@ namespace App.Wizard
         {
             this.InitializeComponent();
             this.Title = this.Title + ResourceStrings.GetString(1300097633)
-                + TextDecoder.Decode();
+                + ValidationState.GetPluginVersionString();
             this.SetViewModel(new WizardWindow.WizardViewModel());
             this.GetViewModel().CalbedexLogo = ImageLoader.Load(ResourceStrings.GetString(1300081976));
             SetWindowHandle(new global::System.Windows.Interop.WindowInteropHelper(this).EnsureHandle());
@@ -268,7 +268,7 @@ namespace App.Wizard
             this.Dispatcher.Invoke(new global::System.Windows.Forms.MethodInvoker(this.UpdateButtons), global::System.Array.Empty<object>());
         }
 
-        internal void SetModelInfo(ExportOptions options)
+        internal void SetModelInfo(global::Tekla.Structures.Geometry3d.Point options)
         {
             this.GetWizard().Options = options;
         }
@@ -283,7 +283,7 @@ namespace App.Wizard
         {
             this.GetWizard().Model = model;
             this.GetWizard().ProjectName = model.GetProjectInfo().GUID;
-            this.GetWizard().SetDrawings(FolderLookup.GetDrawings());
+            this.GetWizard().SetDrawings(BasePointHelper.GetDrawings());
         }
 
         internal void SetUpdateFlag(bool includeParts)
@@ -298,7 +298,7 @@ namespace App.Wizard
                 ((global::System.Windows.Controls.Label)this.menuList.Items[x]).Foreground = new global::System.Windows.Media.SolidColorBrush(
                     this.GetViewModel().MenuSelectedIndex == x ? 
                     global::System.Windows.Media.Colors.White : 
-                    this.wizard.Pages[x].GetIsInitialized() ?
+                    this.wizard.Pages[x].IsSkipped() ?
                     global::System.Windows.Media.Colors.DarkGray : 
                     global::System.Windows.Media.Colors.Black);
 
