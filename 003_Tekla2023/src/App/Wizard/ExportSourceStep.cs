@@ -302,7 +302,7 @@ namespace App.Wizard
 					ThreadPool.QueueUserWorkItem(UpdateSelection, dispatcher);
 					if (HandleValidator.GetForegroundWindow() != WizardWindow.GetWindowHandle())
 					{
-						HandleValidator.GetInstance().ActivateWindow(WizardWindow.GetWindowHandle());
+						HandleValidator.GetInstance().BringToFront(WizardWindow.GetWindowHandle());
 					}
 				};
 				selectionEvents.Register();

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace PluginCore.Upload.RPC.Commands
 {
-    internal class DisciplineMappingServiceCommands : ITslCommand, IAngularCommands<PluginWeb_DisciplineSelection, PluginWeb_DisciplineSelection>
+    internal class DisciplineMappingServiceCommands : ServiceCommands, ICommitHandler<PluginWeb_DisciplineSelection, PluginWeb_DisciplineSelection>
     {
         private readonly DisciplineMappingService _instance;
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace PluginCore.Upload.RPC.Commands
 {
-    internal class LevelMappingServiceCommands : ITslCommand, IAngularCommands<List<PluginWeb_File>, List<PluginWeb_File>>
+    internal class LevelMappingServiceCommands : ServiceCommands, ICommitHandler<List<PluginWeb_File>, List<PluginWeb_File>>
     {
         private readonly LevelMappingService _instance;
 
