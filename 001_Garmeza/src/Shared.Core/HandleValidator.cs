@@ -40,13 +40,13 @@ public sealed class HandleValidator
 
     public static IntPtr GetPreviousWindow(IntPtr handle) => GetWindow(handle, PreviousWindow);
 
-    [DllImport("user32.dll")]
-    public static extern IntPtr GetForegroundWindow();
+    [DllImport("user32.dll", EntryPoint = "GetForegroundWindow")]
+    public static extern IntPtr GetCurrentWindowHandle();
 
     [DllImport("user32.dll")]
     private static extern bool SetForegroundWindow(IntPtr handle);
 
-    public bool BringToFront(IntPtr handle) => SetForegroundWindow(handle);
+    public bool ActivateWindow(IntPtr handle) => SetForegroundWindow(handle);
 
     public static bool IsValidHandle(IntPtr handle) => handle != IntPtr.Zero && IsWindow(handle);
 

@@ -116,21 +116,21 @@ namespace App.ExportWizard
 
         public void CancelCurrentStep() {
             if(this.SelectedIndex >= 0)
-                this.Steps[SelectedIndex].__n4f53ae9806866fabed97fe0c();
+                this.Steps[SelectedIndex].Leave();
         }
 
         public void GoBack() {
             int index = Math.Max(0, SelectedIndex-1);
-            while(index > 0 && Steps[index].__na6bd003a2b8d8cded54d2dd8()) {
+            while(index > 0 && Steps[index].ShouldSkip()) {
                 index--;
             }
             this.SelectedIndex = index;
-            Steps[SelectedIndex].__n36d46b6bcacd023fa14643bd();
+            Steps[SelectedIndex].Load();
         }
 
         public void ExportCurrentStep() {
             if(this.SelectedIndex >= 0)
-                Steps[SelectedIndex].__n66a4ae793150276cfe1f5ed4();
+                Steps[SelectedIndex].Complete();
         }
 
         private void OnVisibilityChanged(object sender, object e) {
@@ -199,7 +199,7 @@ namespace App.ExportWizard
                 set
                 {
                     if (nextReady == value) return; nextReady = value;
-                    __n672b189930caa966fefbc369("NextReady");
+                    OnPropertyChanged("NextReady");
                 }
             }
 
@@ -209,7 +209,7 @@ namespace App.ExportWizard
                 set
                 {
                     if (buildingSelectionVisible == value) return; buildingSelectionVisible = value;
-                    __n672b189930caa966fefbc369("BuildingSelectionVisible");
+                    OnPropertyChanged("BuildingSelectionVisible");
                 }
             }
 
@@ -219,7 +219,7 @@ namespace App.ExportWizard
                 set
                 {
                     if (agendaVisible == value) return; agendaVisible = value;
-                    __n672b189930caa966fefbc369("AgendaVisible");
+                    OnPropertyChanged("AgendaVisible");
                 }
             }
 
@@ -229,7 +229,7 @@ namespace App.ExportWizard
                 set
                 {
                     if (geometrySelectionVisible == value) return; geometrySelectionVisible = value;
-                    __n672b189930caa966fefbc369("GeometrySelectionVisible");
+                    OnPropertyChanged("GeometrySelectionVisible");
                 }
             }
 
@@ -239,7 +239,7 @@ namespace App.ExportWizard
                 set
                 {
                     if (drawingSelectionVisible == value) return; drawingSelectionVisible = value;
-                    __n672b189930caa966fefbc369("DrawingSelectionVisible");
+                    OnPropertyChanged("DrawingSelectionVisible");
                 }
             }
 
@@ -249,7 +249,7 @@ namespace App.ExportWizard
                 set
                 {
                     if (levelMappingVisible == value) return; levelMappingVisible = value;
-                    __n672b189930caa966fefbc369("LevelMappingVisible");
+                    OnPropertyChanged("LevelMappingVisible");
                 }
             }
 
@@ -259,7 +259,7 @@ namespace App.ExportWizard
                 set
                 {
                     if (documentPropertiesVisible == value) return; documentPropertiesVisible = value;
-                    __n672b189930caa966fefbc369("DocumentPropertiesVisible");
+                    OnPropertyChanged("DocumentPropertiesVisible");
                 }
             }
 
@@ -269,7 +269,7 @@ namespace App.ExportWizard
                 set
                 {
                     if (confirmStartVisible == value) return; confirmStartVisible = value;
-                    __n672b189930caa966fefbc369("ConfirmStartVisible");
+                    OnPropertyChanged("ConfirmStartVisible");
                 }
             }
 
@@ -279,7 +279,7 @@ namespace App.ExportWizard
                 set
                 {
                     if (selectedIndex == value) return; selectedIndex = value;
-                    __n672b189930caa966fefbc369("SelectedIndex");
+                    OnPropertyChanged("SelectedIndex");
                     this.UpdateVisibility();
                 }
             }
@@ -319,7 +319,7 @@ namespace App.ExportWizard
                 this.visibilityChanged?.Invoke(this, null);
             }
 
-            internal override void OnStateChanged(object e)
+            internal void OnStateChanged(object e)
             {
             }
         }

@@ -379,10 +379,10 @@ namespace ChangeSummary
       public void OnSelectionChange()
       {
         ThreadPool.QueueUserWorkItem(new WaitCallback(UpdateSelection), uiDispatcher);
-        bool flag = HandleValidator.GetForegroundWindow() != MainWindow2.GetWindowHandle();
+        bool flag = HandleValidator.GetCurrentWindowHandle() != MainWindow2.GetWindowHandle();
         if (flag)
         {
-          HandleValidator.GetInstance().BringToFront(MainWindow2.GetWindowHandle());
+          HandleValidator.GetInstance().ActivateWindow(MainWindow2.GetWindowHandle());
         }
       }
 
