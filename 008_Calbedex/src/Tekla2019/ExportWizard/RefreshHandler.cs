@@ -1,8 +1,5 @@
-namespace App.ExportWizard
-{
-    /// <summary>
-    /// Raised by a step of the export wizard when it is done or its state changed (ExportPage.ExportRequested,
-    /// ExportScopePage.Refreshed, ConfirmStartStep.Confirmed and NextButtonPressed).
-    /// </summary>
-    public delegate void RefreshHandler();
-}
+// RefreshHandler: the name that the step pages of the App.ExportWizard export wizard (ExportPage.ExportRequested,
+// ExportScopePage.Refreshed, ConfirmStartStep.Confirmed/NextButtonPressed) give to a page's request to its wizard
+// (invoked with no arguments). The build holds it as Wizard.ExportRequestHandler (002 WizardPages.cs), as it holds
+// ActionHandler (002 ActionHandlerAliases.cs).
+global using RefreshHandler = Wizard.ExportRequestHandler;
