@@ -300,9 +300,9 @@ namespace App.Wizard
 				selectionEvents.SelectionChange += delegate
 				{
 					ThreadPool.QueueUserWorkItem(UpdateSelection, dispatcher);
-					if (HandleValidator.GetForegroundWindow() != WizardWindow.GetWindowHandle())
+					if (HandleValidator.GetCurrentWindowHandle() != WizardWindow.GetWindowHandle())
 					{
-						HandleValidator.GetInstance().BringToFront(WizardWindow.GetWindowHandle());
+						HandleValidator.GetInstance().ActivateWindow(WizardWindow.GetWindowHandle());
 					}
 				};
 				selectionEvents.Register();
