@@ -58,5 +58,15 @@ namespace Garmeza.Tests
 
             Assert.Equal(new[] { "Level 1", "Roof" }, commands.Initialize().ConvertAll(f => f.Name));
         }
+
+        [Fact]
+        public void TimeoutRequestTurnsTheServicesInvalidInputAnswerIntoAPreconditionFailure()
+        {
+            TimeoutRequest request = new TimeoutRequest("http://localhost/api", System.TimeSpan.FromMinutes(1));
+
+            PreconditionException thrown = Assert.Throws<PreconditionException>(() => request.HandleStatus("InvalidInput", "model locked", new System.Xml.Linq.XElement("Response"), "http://localhost/api/Upload"));
+            Assert.Equal("model locked", thrown.Message);
+            Assert.False(request.HandleStatus("NotFound", "no such model", null, "http://localhost/api/Upload"));
+        }
     }
 }
