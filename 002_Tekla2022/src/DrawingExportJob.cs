@@ -201,9 +201,9 @@ public sealed class DrawingExportJob
 	{
 	}
 
-	public PreviewRequest BuildEntry()
+	internal BuildJob BuildEntry()
 	{
-		return new PreviewRequest(DrawingName, Tag, 0);
+		return new BuildJob(DrawingName, Tag);
 	}
 
 	public List<Drawing> GetDrawings()

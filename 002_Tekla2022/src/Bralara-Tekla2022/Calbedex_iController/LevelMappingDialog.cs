@@ -252,17 +252,17 @@ namespace Wizard
                 // Start CALBEDEX.
                 NextEnabled = false;
                 
-                var sourceLevels = new List<SourceLevel>();
+                var sourceLevels = new List<ChangeSummary.UploadClient.ViewLevel>();
                 var namesByElevation = new Dictionary<double, string>();
 
                 var es = Options.BuildEntry();
-                var tags = es.QueryLevels(Options.NextDrawingId, Options.NextPageId);
+                var tags = es.GetLevelMapping(Options.NextDrawingId, Options.NextPageId);
 
-                if (tags.GetLevels()?.Count > 0) sourceLevels = tags.GetLevels().ToList();
+                if (tags.Levels?.Count > 0) sourceLevels = tags.Levels.ToList();
 
-                foreach (var l in tags.GetLabels())
+                foreach (var l in tags.ElevationMappings)
                 {
-                    namesByElevation[l.GetElevation()] = l.GetExternalId();
+                    namesByElevation[l.Elevation] = l.ExternalID;
                 }
 
                 sourceLevels = sourceLevels.Where(add => add.Elevation.HasValue && !double.IsNaN(add.Elevation.Value)).ToList();
@@ -271,7 +271,7 @@ namespace Wizard
                 foreach (var view in sourceLevels)
                 {
                     if (!view.Elevation.HasValue) continue;
-                    levelTemplates.Add(new CalbedexLevel() { ExternalID = view.GetExternalId(), Name = view.Name, Elevation = view.Elevation });
+                    levelTemplates.Add(new CalbedexLevel() { ExternalID = view.ExternalID, Name = view.Name, Elevation = view.Elevation });
                 }
 
                 var key = Options.ToUtf8Bytes();
@@ -337,7 +337,7 @@ namespace Wizard
                                 distance = distanceToTag;
                             }
 
-                            if (sourceLevels[i].GetExternalId() == closestExternalID)
+                            if (sourceLevels[i].ExternalID == closestExternalID)
                             {
                                 view.CalbedexLevelIndex = i;
                             }

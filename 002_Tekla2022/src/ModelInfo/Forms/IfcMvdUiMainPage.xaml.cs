@@ -395,23 +395,23 @@ namespace Wizard
 
             internal void LoadInBackground(object state)
             {
-                BuildingExportInfo info = default(BuildingExportInfo);
+                PluginCore.RPC.DrawingExportSettings info = default(PluginCore.RPC.DrawingExportSettings);
                 DateTime latest = default(DateTime);
                 DrawingsEnabled = Options.HasDrawings();
                 bool nothingSent = false;
-                PreviewRequest request = Options.BuildEntry();
+                BuildJob request = Options.BuildEntry();
 
                 try
                 {
-                    info = request.FetchInfo(Options.NextDrawingId, Options.NextPageId);
-                    lastExportDate = info.GetModelElement()?.GetLatestRevision()?.GetDate();
+                    info = request.GetDrawingExportSettings(Options.NextDrawingId, Options.NextPageId);
+                    lastExportDate = info.BuildingModel?.MainUpload?.UploadedDate;
                     if (lastExportDate.HasValue)
                     {
-                        nothingSent = info.GetDrawings().Count == 0 && info.GetAttachments().Count == 0;
+                        nothingSent = info.Sheets.Count == 0 && info.Views.Count == 0;
 
                         latest = lastExportDate.Value;
-                        DateTime? newestDrawing = info.GetDrawings().Count > 0
-                            ? info.GetDrawings().Max(drawing => drawing.GetDate())
+                        DateTime? newestDrawing = info.Sheets.Count > 0
+                            ? info.Sheets.Max(drawing => drawing.UploadedDate)
                             : (DateTime?)null;
                         if (newestDrawing.HasValue && newestDrawing.Value > latest)
                         {
@@ -420,7 +420,7 @@ namespace Wizard
 
                         if (newestDrawing.HasValue)
                         {
-                            DrawingsChecked = info.GetDrawings().Count > 0 && newestDrawing.Value >= latest;
+                            DrawingsChecked = info.Sheets.Count > 0 && newestDrawing.Value >= latest;
                         }
                     }
                 }
