@@ -21,7 +21,7 @@ namespace App.Wizard
         void FillLists()
         {
             var basePoints = new List<AgendaPage.BasePointItem>();
-            foreach (BasePoint basePoint in FolderLookup.iab().OfType<BasePoint>())
+            foreach (BasePoint basePoint in BasePointHelper.GetBasePoints().OfType<BasePoint>())
             {
                 var item = new AgendaPage.BasePointItem(basePoint)
 
@@ -34,7 +34,7 @@ namespace App.Wizard
             basePoints.Reverse();
 
             this.locationByComboBox.ItemsSource = basePoints;
-            this.additionalPSetsComboBox.ItemsSource = ModelValueHelper.dvr(this.model);
+            this.additionalPSetsComboBox.ItemsSource = ModelValueHelper.GetPropertySetNames(this.model);
         }
 
         void ExportButton_Click(object sender, RoutedEventArgs e)
@@ -55,7 +55,7 @@ namespace App.Wizard
             data.ExcludeSnglPrtAsmb = Convert.ToInt32(excludeSinglePartAssemblyRadio.IsChecked);
             data.LocsFromOrganizer = Convert.ToInt32(locsFromOrganizerRadio.IsChecked);
             data.AdditionalPSets = additionalPSetsComboBox.SelectionBoxItem.ToString();
-            ExportRunner.bwu(this.model, data);
+            ComponentWriter.InsertExportComponent(this.model, data);
             Close();
         }
     }

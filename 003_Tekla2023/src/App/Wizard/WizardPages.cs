@@ -32,6 +32,17 @@ namespace App.Wizard
         public void BeginLoad()
         {
         }
+
+        /// <summary>A base point of the model as the base point lists show it (by its name).</summary>
+        public sealed class BasePointItem : NamedItemBase
+        {
+            public BasePointItem(Tekla.Structures.Model.BasePoint basePoint)
+            {
+                BasePoint = basePoint;
+            }
+
+            public Tekla.Structures.Model.BasePoint BasePoint { get; }
+        }
     }
 
     /// <summary>
