@@ -219,5 +219,19 @@ namespace Garmeza.Tests
             Assert.Equal(0.8, v.Y, 9);
             Assert.Equal(11.0, new Vector2(1, 2).Dot(new Vector2(3, 4)), 9);
         }
+
+        [Fact]
+        public void ProgressReporterGivesThePageHeightToItsCallbackAndNoProjectWithoutASession()
+        {
+            double height = 0;
+            ProgressReporter reporter = new ProgressReporter { ProgressCallback = h => height = h };
+            TalbeZa.SharedCommands.WebViewSharedCommands commands = new TalbeZa.SharedCommands.WebViewSharedCommands { WebViewSharedCommandsBehaviour = reporter };
+
+            commands.WebViewWindowDialogHeightUpdated(240.5);
+
+            Assert.Equal(240.5, height);
+            Assert.Null(commands.GetProjectID());
+            Assert.False(reporter.IsLoggedIn());
+        }
     }
 }

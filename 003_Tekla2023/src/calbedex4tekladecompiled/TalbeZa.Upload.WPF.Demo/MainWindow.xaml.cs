@@ -6,12 +6,23 @@ internal sealed class ProgressReporter : IWebViewBehaviour
 
     public string GetAuthToken()
     {
-        return Flags2.dms();
+        return PluginProvider.GetHost()?.GetHostVersion() ?? string.Empty;
     }
 
     public LongId? GetProjectId()
     {
-        return Flags2.dmy();
+        long projectId = PluginProvider.GetProjectId();
+        return projectId == 0L ? (LongId?)null : projectId;
+    }
+
+    public void CloseProgram()
+    {
+        PluginProvider.InvokeTarget();
+    }
+
+    public bool IsLoggedIn()
+    {
+        return PluginProvider.GetIsLoggedIn();
     }
 
     public void UpdateDialogHeight(double height)
