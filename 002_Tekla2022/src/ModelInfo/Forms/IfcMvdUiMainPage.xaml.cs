@@ -97,7 +97,7 @@ namespace Wizard
 
             if (selected != null && !string.IsNullOrEmpty(Options.Footer) && selected.Guid != Options.Footer)
             {
-                BasePoint stored = PathHelper.GetModelObjects().OfType<BasePoint>()
+                BasePoint stored = BasePointHelper.GetBasePoints().OfType<BasePoint>()
                     .FirstOrDefault(bp => bp.Guid.ToString() == Options.Footer);
                 MessageBoxResult result = MessageBox.Show(
                     Messages.GetString(136302463) + (stored != null
@@ -131,7 +131,7 @@ namespace Wizard
             }
         }
 
-        public sealed class BasePointItem : NamedItem
+        public sealed class BasePointItem : ViewModelBase
         {
             private BasePoint basePoint;
             private string name;
@@ -181,7 +181,7 @@ namespace Wizard
             }
         }
 
-        public sealed class DrawingSelectionViewModel : NotifyingBase, IPropertyNotifier
+        public sealed class DrawingSelectionViewModel : ViewModelBase, IPropertyNotifier
         {
             private bool basicsChecked;
             private bool basicsEnabled;
@@ -393,25 +393,25 @@ namespace Wizard
                 }
             }
 
-            internal override void LoadInBackground(object state)
+            internal void LoadInBackground(object state)
             {
-                BuildingExportInfo info = default(BuildingExportInfo);
+                PluginCore.RPC.DrawingExportSettings info = default(PluginCore.RPC.DrawingExportSettings);
                 DateTime latest = default(DateTime);
                 DrawingsEnabled = Options.HasDrawings();
                 bool nothingSent = false;
-                PreviewRequest request = Options.BuildEntry();
+                BuildJob request = Options.BuildEntry();
 
                 try
                 {
-                    info = request.FetchInfo(Options.NextDrawingId, Options.NextPageId);
-                    lastExportDate = info.GetModelElement()?.GetLatestRevision()?.GetDate();
+                    info = request.GetDrawingExportSettings(Options.NextDrawingId, Options.NextPageId);
+                    lastExportDate = info.BuildingModel?.MainUpload?.UploadedDate;
                     if (lastExportDate.HasValue)
                     {
-                        nothingSent = info.GetDrawings().Count == 0 && info.GetAttachments().Count == 0;
+                        nothingSent = info.Sheets.Count == 0 && info.Views.Count == 0;
 
                         latest = lastExportDate.Value;
-                        DateTime? newestDrawing = info.GetDrawings().Count > 0
-                            ? info.GetDrawings().Max(drawing => drawing.GetDate())
+                        DateTime? newestDrawing = info.Sheets.Count > 0
+                            ? info.Sheets.Max(drawing => drawing.UploadedDate)
                             : (DateTime?)null;
                         if (newestDrawing.HasValue && newestDrawing.Value > latest)
                         {
@@ -420,13 +420,13 @@ namespace Wizard
 
                         if (newestDrawing.HasValue)
                         {
-                            DrawingsChecked = info.GetDrawings().Count > 0 && newestDrawing.Value >= latest;
+                            DrawingsChecked = info.Sheets.Count > 0 && newestDrawing.Value >= latest;
                         }
                     }
                 }
                 catch (Exception ex)
                 {
-                    Logger.Error(Messages.GetString(136192935), ex);
+                    Logger.LogError(Messages.GetString(136192935), ex);
                 }
 
                 string projectName = Options.ProjectName;
@@ -436,7 +436,7 @@ namespace Wizard
                 BasicsChecked = BasicsChecked || !BasicsEnabled || !nothingSent;
 
                 var items = new List<BasePointItem>();
-                foreach (BasePoint bp in PathHelper.GetModelObjects().OfType<BasePoint>())
+                foreach (BasePoint bp in BasePointHelper.GetBasePoints().OfType<BasePoint>())
                 {
                     var item = new BasePointItem(bp)
                     {
@@ -516,7 +516,7 @@ namespace Wizard
                 }
                 catch (Exception ex)
                 {
-                    PathHelper.ShowErrors(new[] { ex.Message });
+                    BasePointHelper.ConsumeArgs(new[] { ex.Message });
                     return null;
                 }
             }
