@@ -110,7 +110,7 @@ namespace Wizard
                     .Select(item => item.Guid)
                     .ToList();
 
-                var validationResult = GetViewModel().uploadService.llo(files, deletedGuids, Options.NextViewId, false);
+                var validationResult = GetViewModel().uploadService.ValidateFiles(files, deletedGuids, Options.NextViewId, false);
                 if (validationResult != null)
                 {
                     List<string> validationErrors = validationResult.errors;
@@ -140,12 +140,12 @@ namespace Wizard
             {
                 Logger.LogError(Messages.csb(136304241) + ex.Message, ex);
 
-                if (ex is BoxUploadService.UploadServiceException)
+                if (ex is Calbedex.Plugins.Core.Client.Shared.Exceptions.InvalidUserInputException)
                 {
                     MessageBox.Show(ex.Message);
                 }
 
-                if (ex is BoxUploadService.UploadAuthException)
+                if (ex is Calbedex.Plugins.Core.Client.Shared.Exceptions.UnknownAuthenticationException)
                 {
                     MessageBox.Show(Messages.csb(136222092));
                 }
@@ -334,7 +334,7 @@ namespace Wizard
             public bool statusColumnVisible;
             private DrawingExportJob options;
             private string teklaFileName;
-            public BoxUploadService uploadService;
+            internal BoxUploadService uploadService;
             public List<PririLorColumn> Columns;
             public List<PririLorFolder> Folders;
             public List<PririLorProperty> FileProperties;
@@ -535,7 +535,7 @@ namespace Wizard
                 try
                 {
                     int? nextPageId = Options.NextPageId != 0 ? Options.NextPageId : (int?)null;
-                    PririLorUploadData uploadData = uploadService.llk(keyValues, Options.IncludeDrawings, TeklaFileName, nextPageId, Options.NextViewId);
+                    PririLorUploadData uploadData = uploadService.GetUploadData(keyValues, Options.IncludeDrawings, TeklaFileName, nextPageId, Options.NextViewId);
                     Folders = uploadData.Folders;
                     Columns = uploadData.Columns;
 
@@ -582,12 +582,12 @@ namespace Wizard
                 }
                 catch (Exception ex)
                 {
-                    if (ex is BoxUploadService.UploadServiceException)
+                    if (ex is Calbedex.Plugins.Core.Client.Shared.Exceptions.InvalidUserInputException)
                     {
                         MessageBox.Show(ex.Message);
                     }
 
-                    if (ex is BoxUploadService.UploadAuthException)
+                    if (ex is Calbedex.Plugins.Core.Client.Shared.Exceptions.UnknownAuthenticationException)
                     {
                         MessageBox.Show(Messages.csb(136222092));
                     }
