@@ -49,11 +49,11 @@ namespace Wizard
         /// </summary>
         public event EventHandler StatusChanged;
 
-        public void NoOpInit()
+        public void Activate()
         {
         }
 
-        public void RefreshLevelMapping()
+        public void Apply()
         {
             if (ListRefreshed is null) return;
 
@@ -86,13 +86,13 @@ namespace Wizard
         /// Load the content in background thread, then invoke connected
         /// event handler.
         /// </summary>
-        public void LoadInBackground()
+        public void Load()
         {
             GetViewModel().List = null;
             ThreadPool.QueueUserWorkItem(GetViewModel().LoadData, Dispatcher);
         }
 
-        public void NoOpClose()
+        public void Complete()
         {
         }
 
@@ -109,7 +109,7 @@ namespace Wizard
         /// <summary>
         /// Returns true when no selected drawing view needs a level mapping.
         /// </summary>
-        public bool CanSkip => ComputeCanSkip();
+        public bool ShouldSkip() => ComputeCanSkip();
 
         private bool ComputeCanSkip()
         {

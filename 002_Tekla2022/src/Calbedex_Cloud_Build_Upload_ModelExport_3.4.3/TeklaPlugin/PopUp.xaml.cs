@@ -51,7 +51,7 @@ namespace Wizard
             }
         }
 
-        public void NoOpInitialized()
+        public void Activate()
         {
         }
 
@@ -85,11 +85,11 @@ namespace Wizard
             return true;
         }
 
-        public void NoOpUnloaded()
+        public void Complete()
         {
         }
 
-        public void StartUpload()
+        public void Apply()
         {
             if (UploadCompleted == null || GetViewModel().List == null)
             {
@@ -237,7 +237,7 @@ namespace Wizard
             return false;
         }
 
-        public void LoadFiles()
+        public void Load()
         {
             string modelFileName = BasePointHelper.GetModelFileName(GetViewModel().Options.ActiveModel);
 

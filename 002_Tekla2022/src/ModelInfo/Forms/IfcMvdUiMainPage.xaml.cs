@@ -42,7 +42,7 @@ namespace Wizard
             }
         }
 
-        public void OnInitialized()
+        public void Activate()
         {
         }
 
@@ -56,7 +56,7 @@ namespace Wizard
 
         public bool NextEnabled => GetViewModel().NextEnabled;
 
-        public bool IsLastStep()
+        public bool ShouldSkip()
         {
             return false;
         }
@@ -71,7 +71,7 @@ namespace Wizard
             DataContext = viewModel;
         }
 
-        public void StoreBasePointGuid()
+        public void Complete()
         {
             Options.Footer = GetViewModel().BasePointObjects?[GetViewModel().SelectedBasePointIndex]?.Guid;
             Options.SkipFooter = true;
@@ -112,7 +112,7 @@ namespace Wizard
             ApplyRequested.Invoke();
         }
 
-        public void LoadInBackground()
+        public void Load()
         {
             ThreadPool.QueueUserWorkItem(GetViewModel().LoadInBackground, Dispatcher);
         }
