@@ -12,7 +12,7 @@ namespace Wizard;
 
 public sealed class DrawingExportJob
 {
-	public sealed class ViewItem : ViewModelBase
+	public sealed class ViewItem : NamedItem
 	{
 		public enum ViewAction
 		{
@@ -143,9 +143,9 @@ public sealed class DrawingExportJob
 
 	private bool hidden;
 
-	public EntityId? StartDate;
+	public StatusId? StartDate;
 
-	public EntityId? EndDate;
+	public StatusId? EndDate;
 
 	public string Description;
 
@@ -191,7 +191,7 @@ public sealed class DrawingExportJob
 
 	private ModelState template;
 
-	public Vector3D Output;
+	public ProjectSelection Output;
 
 	public bool IsEnabled;
 
@@ -201,9 +201,9 @@ public sealed class DrawingExportJob
 	{
 	}
 
-	internal BuildJob BuildEntry()
+	public PreviewRequest BuildEntry()
 	{
-		return new BuildJob(DrawingName, Tag);
+		return new PreviewRequest(DrawingName, Tag, 0);
 	}
 
 	public List<Drawing> GetDrawings()
@@ -312,7 +312,7 @@ public sealed class DrawingExportJob
 	public XElement BuildSourceElement()
 	{
 		XElement xElement = new XElement(Messages.Get(136203272));
-		string value = BasePointHelper.ComputeKeyedHash(SourceId.Value, ToUtf8Bytes());
+		string value = PathHelper.Build(SourceId.Value, ToUtf8Bytes());
 		xElement.SetAttributeValue(Messages.Get(136230232), value);
 		xElement.SetAttributeValue(Messages.Get(136235909), SourceName);
 		return xElement;

@@ -20,10 +20,10 @@ namespace App.Wizard
 
         void FillLists()
         {
-            var basePoints = new List<AgendaPage.BasePointItem>();
+            var basePoints = new List<global::Wizard.BasePointPage.BasePointItem>();
             foreach (BasePoint basePoint in BasePointHelper.GetBasePoints().OfType<BasePoint>())
             {
-                var item = new AgendaPage.BasePointItem(basePoint)
+                var item = new global::Wizard.BasePointPage.BasePointItem(basePoint)
 
                 {
                     Name = basePoint.Name

@@ -443,7 +443,7 @@ namespace App.Wizard
                 this.BuildingView = ((App.Wizard.ExportWizardView)(target));
                 return;
             case 2:
-                this.AgendaView = ((App.Wizard.AgendaPage)(target));
+                this.AgendaView = ((global::Wizard.BasePointPage)(target));
                 return;
             case 3:
                 this.GeometryView = ((App.Wizard.dje_qKN8QW7WCYZDT3YCBPNSCW37TN8Y43EEMDPY2Z8KDLZ3LU8QUEN6RR47G8EA3UC7XP3UG7DLL95G8LBW9VCGZSSSU2NTC2GMPY3CVKLA_ejd)(target));
@@ -466,7 +466,7 @@ namespace App.Wizard
             }
         }
         internal ExportWizardView BuildingView;
-        internal AgendaPage AgendaView;
+        internal global::Wizard.BasePointPage AgendaView;
         internal dje_qKN8QW7WCYZDT3YCBPNSCW37TN8Y43EEMDPY2Z8KDLZ3LU8QUEN6RR47G8EA3UC7XP3UG7DLL95G8LBW9VCGZSSSU2NTC2GMPY3CVKLA_ejd GeometryView;
         internal DrawingPage DrawingView;
         internal LevelMappingPage LevelMappingView;

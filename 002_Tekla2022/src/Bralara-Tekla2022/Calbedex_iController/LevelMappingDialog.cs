@@ -16,7 +16,7 @@ using Tekla.Structures.Drawing;
 
 namespace Wizard
 {
-    public sealed class LevelMappingDialog : UserControl, IUploadView, IBindableView, IComponentConnector, IStyleConnector
+    public sealed class LevelMappingDialog : UserControl, IExportStep, IBindableView, IComponentConnector, IStyleConnector
     {
 
         public LevelMappingDialog()
@@ -49,21 +49,21 @@ namespace Wizard
         /// </summary>
         public event EventHandler StatusChanged;
 
-        public void Activate()
+        public void NoOpInit()
         {
         }
 
-        public void Apply()
+        public void RefreshLevelMapping()
         {
             if (ListRefreshed is null) return;
 
             var lagging = GetViewModel().List.Where(x => x.CalbedexLevelIndex == x.CalbedexLevelList.Count - 1 && string.IsNullOrWhiteSpace(x.NewLevelText)).ToList();
             if (lagging.Any())
             {
-                string text = global::Resources.GetString(136306654) + Environment.NewLine;
-                text = lagging.Aggregate(text, (current, x) => current + global::Resources.GetString(136306209) + x.Name + Environment.NewLine);
+                string text = Resources.GetString(136306654) + Environment.NewLine;
+                text = lagging.Aggregate(text, (current, x) => current + Resources.GetString(136306209) + x.Name + Environment.NewLine);
                 
-                MessageBox.Show(text, global::Resources.GetString(136217305), MessageBoxButton.OK);
+                MessageBox.Show(text, Resources.GetString(136217305), MessageBoxButton.OK);
                 return;
             }
             
@@ -86,20 +86,20 @@ namespace Wizard
         /// Load the content in background thread, then invoke connected
         /// event handler.
         /// </summary>
-        public void Load()
+        public void LoadInBackground()
         {
             GetViewModel().List = null;
             ThreadPool.QueueUserWorkItem(GetViewModel().LoadData, Dispatcher);
         }
 
-        public void Complete()
+        public void NoOpClose()
         {
         }
 
         /// <summary>
         /// Overrides wizard title.
         /// </summary>
-        public string Title => global::Resources.GetString(136306569);
+        public string Title => Resources.GetString(136306569);
 
         /// <summary>
         /// State if the wizard can continue to the next step.
@@ -109,7 +109,7 @@ namespace Wizard
         /// <summary>
         /// Returns true when no selected drawing view needs a level mapping.
         /// </summary>
-        public bool ShouldSkip() => ComputeCanSkip();
+        public bool CanSkip => ComputeCanSkip();
 
         private bool ComputeCanSkip()
         {
@@ -120,7 +120,7 @@ namespace Wizard
             {
                 if (item.DrawingView is null) continue;
 
-                if (TeklaHelpers.IsPlanarView(item.DrawingView))
+                if (DrawingUtils.IsPlanView(item.DrawingView))
                 {
                     return false;
                 }
@@ -145,7 +145,7 @@ namespace Wizard
 
             var index = ((ComboBox)_).SelectedIndex;
             
-            if (((ComboBox)_).Name == global::Resources.GetString(136306597))
+            if (((ComboBox)_).Name == Resources.GetString(136306597))
             {
                 if (_context.CalbedexLevelIndex != index)
                 {
@@ -170,7 +170,7 @@ namespace Wizard
                 return;
             }
             _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri(global::Resources.GetString(136306623), System.UriKind.Relative);
+            System.Uri resourceLocater = new System.Uri(Resources.GetString(136306623), System.UriKind.Relative);
             
             System.Windows.Application.LoadComponent(this, resourceLocater);
         }
@@ -247,31 +247,31 @@ namespace Wizard
             }
             public DrawingExportJob Options { get; set; }
 
-            internal void LoadData(object dispatoader)
+            internal override void LoadData(object dispatoader)
             {
                 // Start CALBEDEX.
                 NextEnabled = false;
                 
-                var sourceLevels = new List<ChangeSummary.UploadClient.ViewLevel>();
+                var sourceLevels = new List<SourceLevel>();
                 var namesByElevation = new Dictionary<double, string>();
 
                 var es = Options.BuildEntry();
-                var tags = es.GetLevelMapping(Options.NextDrawingId, Options.NextPageId);
+                var tags = es.QueryLevels(Options.NextDrawingId, Options.NextPageId);
 
-                if (tags.Levels?.Count > 0) sourceLevels = tags.Levels.ToList();
+                if (tags.GetLevels()?.Count > 0) sourceLevels = tags.GetLevels().ToList();
 
-                foreach (var l in tags.ElevationMappings)
+                foreach (var l in tags.GetLabels())
                 {
-                    namesByElevation[l.Elevation] = l.ExternalID;
+                    namesByElevation[l.GetElevation()] = l.GetExternalId();
                 }
 
                 sourceLevels = sourceLevels.Where(add => add.Elevation.HasValue && !double.IsNaN(add.Elevation.Value)).ToList();
 
-                List<CalbedexLevel> levelTemplates = new();
+                List<LevelTemplate> levelTemplates = new();
                 foreach (var view in sourceLevels)
                 {
                     if (!view.Elevation.HasValue) continue;
-                    levelTemplates.Add(new CalbedexLevel() { ExternalID = view.ExternalID, Name = view.Name, Elevation = view.Elevation });
+                    levelTemplates.Add(new LevelTemplate() { ExternalID = view.GetExternalId(), Name = view.Name, Elevation = view.Elevation });
                 }
 
                 var key = Options.ToUtf8Bytes();
@@ -281,13 +281,13 @@ namespace Wizard
 
                 RunOnDispatcher(dispatoader as System.Windows.Threading.Dispatcher, () =>
                 {
-                    var views = Options.ViewItems.Where(x => x.DrawingView is not null && TeklaHelpers.IsPlanarView(x.DrawingView)).Select((x) => x.DrawingView).ToList();
+                    var views = Options.ViewItems.Where(x => x.DrawingView is not null && DrawingUtils.IsPlanView(x.DrawingView)).Select((x) => x.DrawingView).ToList();
 
                     // First resolve drawings and their Z coordinates.
                     foreach (var view in views)
                     {
-                        double z = UnitConverter.ToInternalDistance(Math.Round(view.ViewCoordinateSystem.Origin.Z, 2));
-                        string levelName = BasePointHelper.ComputeKeyedHash(z, key);
+                        double z = ElevationConverter.Convert(Math.Round(view.ViewCoordinateSystem.Origin.Z, 2));
+                        string levelName = LevelNameBuilder.Build(z, key);
              
                         if (levelsById.TryGetValue(levelName, out var parent)) continue;
 
@@ -297,7 +297,7 @@ namespace Wizard
                         {
                             Elevation = drawingModelZ,
                             CalbedexLevelIndex = -1,
-                            CalbedexLevelList = new List<CalbedexLevel>(),
+                            CalbedexLevelList = new List<LevelTemplate>(),
                             Name = view.Name,
                             Id = levelName
                         };
@@ -337,7 +337,7 @@ namespace Wizard
                                 distance = distanceToTag;
                             }
 
-                            if (sourceLevels[i].ExternalID == closestExternalID)
+                            if (sourceLevels[i].GetExternalId() == closestExternalID)
                             {
                                 view.CalbedexLevelIndex = i;
                             }
@@ -352,7 +352,7 @@ namespace Wizard
                         }
                         else
                         {
-                            view.CalbedexLevelList.Add(new CalbedexLevel() { Name = global::Resources.GetString(136306625), ExternalID = null, Elevation = null });
+                            view.CalbedexLevelList.Add(new LevelTemplate() { Name = Resources.GetString(136306625), ExternalID = null, Elevation = null });
 
                             if (view.CalbedexLevelIndex < 0)
                             {

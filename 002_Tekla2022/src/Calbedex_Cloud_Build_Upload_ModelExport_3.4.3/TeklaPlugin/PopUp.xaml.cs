@@ -51,7 +51,7 @@ namespace Wizard
             }
         }
 
-        public void Activate()
+        public void NoOpInitialized()
         {
         }
 
@@ -78,18 +78,18 @@ namespace Wizard
         {
             if (GetViewModel().Options.CadSettings != null && GetViewModel().Options.CadSettings.HasBoxPage)
             {
-                return !GetViewModel().Options.ViewItems.Any(item => item.Action != DrawingExportJob.ViewItem.ViewAction.Delete)
+                return !GetViewModel().Options.ViewItems.Any(item => item.Action != DrawingExportJob.ViewItem.ActionType.Delete)
                     && !GetViewModel().Options.IncludeDrawings;
             }
 
             return true;
         }
 
-        public void Complete()
+        public void NoOpUnloaded()
         {
         }
 
-        public void Apply()
+        public void StartUpload()
         {
             if (UploadCompleted == null || GetViewModel().List == null)
             {
@@ -106,11 +106,11 @@ namespace Wizard
                 }
 
                 List<string> deletedGuids = GetViewModel().Options.ViewItems
-                    .Where(item => item.Action == DrawingExportJob.ViewItem.ViewAction.Delete)
+                    .Where(item => item.Action == DrawingExportJob.ViewItem.ActionType.Delete)
                     .Select(item => item.Guid)
                     .ToList();
 
-                var validationResult = GetViewModel().uploadService.ValidateFiles(files, deletedGuids, Options.NextViewId, false);
+                var validationResult = GetViewModel().uploadService.llo(files, deletedGuids, Options.NextViewId, false);
                 if (validationResult != null)
                 {
                     List<string> validationErrors = validationResult.errors;
@@ -138,14 +138,14 @@ namespace Wizard
             }
             catch (Exception ex)
             {
-                Logger.LogError(Messages.csb(136304241) + ex.Message, ex);
+                Logger.ioc(Messages.csb(136304241) + ex.Message, ex);
 
-                if (ex is Calbedex.Plugins.Core.Client.Shared.Exceptions.InvalidUserInputException)
+                if (ex is BoxUploadService.UploadServiceException)
                 {
                     MessageBox.Show(ex.Message);
                 }
 
-                if (ex is Calbedex.Plugins.Core.Client.Shared.Exceptions.UnknownAuthenticationException)
+                if (ex is BoxUploadService.UploadAuthException)
                 {
                     MessageBox.Show(Messages.csb(136222092));
                 }
@@ -175,7 +175,7 @@ namespace Wizard
             GetViewModel().Options.Description = GetViewModel().LogMessage;
 
             long? packageId = GetViewModel().SelectedPackage?.PackageId;
-            GetViewModel().Options.EndDate = packageId.HasValue ? (EntityId)packageId.Value : (EntityId?)null;
+            GetViewModel().Options.EndDate = packageId.HasValue ? (StatusId)packageId.Value : (StatusId?)null;
 
             UploadCompleted?.Invoke();
         }
@@ -190,7 +190,7 @@ namespace Wizard
 
             foreach (PririLorFile file in files)
             {
-                if (FileNameHelper.ContainsControlChar(file.Name))
+                if (FileNameHelper.eru(file.Name))
                 {
                     MessageBox.Show(Messages.csb(136304553) + file.Name + Messages.csb(136304452), Messages.csb(136304389));
                     return false;
@@ -237,9 +237,9 @@ namespace Wizard
             return false;
         }
 
-        public void Load()
+        public void LoadFiles()
         {
-            string modelFileName = BasePointHelper.GetModelFileName(GetViewModel().Options.ActiveModel);
+            string modelFileName = PathHelper.joc(GetViewModel().Options.ActiveModel);
 
             GetViewModel().TeklaFileName = Options.IsActive ? modelFileName : modelFileName + Messages.csb(136304064);
 
@@ -251,7 +251,7 @@ namespace Wizard
         private void SelectFolderButton_Click(object sender, RoutedEventArgs e)
         {
             var picker = new FolderPickerWindow(GetViewModel().Folders);
-            HandleValidator.GetInstance().ShowWindow(picker, null, null);
+            Navigator.mio().mix(picker, default(int?), default(int?));
 
             if (picker.GetSelectedFolder() == null)
             {
@@ -259,7 +259,7 @@ namespace Wizard
             }
 
             string folderPath = picker.GetSelectedFolderPath();
-            EntityId? folderId = picker.GetSelectedFolder()?.ID;
+            StatusId? folderId = picker.GetSelectedFolder()?.ID;
 
             foreach (UploadState.UploadFile file in selectedFiles.Where(file => file.NewToBox))
             {
@@ -319,7 +319,7 @@ namespace Wizard
             return !file.ModelFile && !GetViewModel().Options.CadSettings.AllowedDrawingExtension.Any(extension => file.Name.EndsWith(extension));
         }
 
-        public sealed class UploadState : ViewModelBase, IPropertyNotifier
+        public sealed class UploadState : NotifyingBase, IPropertyNotifier
         {
             private string logMessage;
             private bool nextEnabled;
@@ -334,7 +334,7 @@ namespace Wizard
             public bool statusColumnVisible;
             private DrawingExportJob options;
             private string teklaFileName;
-            internal BoxUploadService uploadService;
+            public BoxUploadService uploadService;
             public List<PririLorColumn> Columns;
             public List<PririLorFolder> Folders;
             public List<PririLorProperty> FileProperties;
@@ -357,7 +357,7 @@ namespace Wizard
                     }
 
                     list = value;
-                    OnPropertyChanged(Messages.csb(136300928));
+                    __ncf27cc8e46ab406457087d6a(Messages.csb(136300928));
                 }
             }
 
@@ -372,7 +372,7 @@ namespace Wizard
                     }
 
                     nextEnabled = value;
-                    OnPropertyChanged(Messages.csb(136301617));
+                    __ncf27cc8e46ab406457087d6a(Messages.csb(136301617));
                     asyncOperation.Post(RaiseCompleted, null);
                 }
             }
@@ -394,7 +394,7 @@ namespace Wizard
                     }
 
                     showPackages = value;
-                    OnPropertyChanged(Messages.csb(136304322));
+                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304322));
                 }
             }
 
@@ -409,7 +409,7 @@ namespace Wizard
                     }
 
                     showUploadLogTextBox = value;
-                    OnPropertyChanged(Messages.csb(136304351));
+                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304351));
                 }
             }
 
@@ -436,7 +436,7 @@ namespace Wizard
                     }
 
                     logMessage = value;
-                    OnPropertyChanged(Messages.csb(136304372));
+                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304372));
                 }
             }
 
@@ -451,7 +451,7 @@ namespace Wizard
                     }
 
                     selectedPackage = value;
-                    OnPropertyChanged(Messages.csb(136304259));
+                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304259));
                 }
             }
 
@@ -466,7 +466,7 @@ namespace Wizard
                     }
 
                     selectablePackages = value;
-                    OnPropertyChanged(Messages.csb(136304285));
+                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304285));
                 }
             }
 
@@ -476,7 +476,7 @@ namespace Wizard
                 set
                 {
                     comboBoxItems = value;
-                    OnPropertyChanged(Messages.csb(136304308));
+                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304308));
                 }
             }
 
@@ -486,7 +486,7 @@ namespace Wizard
                 set
                 {
                     comboBoxItems2 = value;
-                    OnPropertyChanged(Messages.csb(136304192));
+                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304192));
                 }
             }
 
@@ -510,10 +510,10 @@ namespace Wizard
                 Progress -= handler;
             }
 
-            internal void ExecuteUpload(object state)
+            internal override void ExecuteUpload(object state)
             {
                 Dispatcher dispatcher = (Dispatcher)state;
-                RunOnDispatcher(dispatcher, () => List = null);
+                __ncf0a596f5a75b2d794c7d9b7(dispatcher, () => List = null);
                 NextEnabled = false;
                 uploadService = new BoxUploadService(Options.DrawingName, Options.CadSettings.ProjectID, Options.Comment);
                 List<UploadFile> pendingFiles = new List<UploadFile>();
@@ -523,9 +523,9 @@ namespace Wizard
                 foreach (DrawingExportJob.ViewItem viewItem in Options.ViewItems)
                 {
                     titlesByExternalId.Add(viewItem.Guid, viewItem.Category);
-                    if (viewItem.Action == DrawingExportJob.ViewItem.ViewAction.New || viewItem.Action == DrawingExportJob.ViewItem.ViewAction.Update)
+                    if (viewItem.Action == DrawingExportJob.ViewItem.ActionType.New || viewItem.Action == DrawingExportJob.ViewItem.ActionType.Update)
                     {
-                        keyValues.Add(new KeyValueStringString { Key = viewItem.Guid, Value = BasePointHelper.ComposeText(viewItem.Name, viewItem.Note, Options.Sequence) });
+                        keyValues.Add(new KeyValueStringString { Key = viewItem.Guid, Value = PathHelper.joa(viewItem.Name, viewItem.Note, Options.Sequence) });
                     }
                 }
 
@@ -535,7 +535,7 @@ namespace Wizard
                 try
                 {
                     int? nextPageId = Options.NextPageId != 0 ? Options.NextPageId : (int?)null;
-                    PririLorUploadData uploadData = uploadService.GetUploadData(keyValues, Options.IncludeDrawings, TeklaFileName, nextPageId, Options.NextViewId);
+                    PririLorUploadData uploadData = uploadService.llk(keyValues, Options.IncludeDrawings, TeklaFileName, nextPageId, Options.NextViewId);
                     Folders = uploadData.Folders;
                     Columns = uploadData.Columns;
 
@@ -582,12 +582,12 @@ namespace Wizard
                 }
                 catch (Exception ex)
                 {
-                    if (ex is Calbedex.Plugins.Core.Client.Shared.Exceptions.InvalidUserInputException)
+                    if (ex is BoxUploadService.UploadServiceException)
                     {
                         MessageBox.Show(ex.Message);
                     }
 
-                    if (ex is Calbedex.Plugins.Core.Client.Shared.Exceptions.UnknownAuthenticationException)
+                    if (ex is BoxUploadService.UploadAuthException)
                     {
                         MessageBox.Show(Messages.csb(136222092));
                     }
@@ -599,7 +599,7 @@ namespace Wizard
                     succeeded = false;
                 }
 
-                RunOnDispatcher(dispatcher, () =>
+                __ncf0a596f5a75b2d794c7d9b7(dispatcher, () =>
                 {
                     List?.Clear();
                     if (pendingFiles.Any())
@@ -615,12 +615,12 @@ namespace Wizard
                 Completed?.Invoke(null, null);
             }
 
-            public sealed class StatusOption : ViewModelBase
+            public sealed class StatusOption : ObservableItem
             {
-                private EntityId key;
+                private StatusId key;
                 private string value;
 
-                public EntityId Key
+                public StatusId Key
                 {
                     get => key;
                     set => key = value;
@@ -633,7 +633,7 @@ namespace Wizard
                 }
             }
 
-            public sealed class PackageItem : ViewModelBase
+            public sealed class PackageItem : NamedItem
             {
                 public long? PackageId;
                 private string packageName;
@@ -645,7 +645,7 @@ namespace Wizard
                 }
             }
 
-            public sealed class UploadFile : ViewModelBase
+            public sealed class UploadFile : NamedItem
             {
                 private bool showStatusColumnFlag;
                 private bool isReadOnly;
@@ -655,15 +655,14 @@ namespace Wizard
                 private string version;
                 private string path;
                 private string assetType;
-                private EntityId? selectedStatus;
+                private StatusId? selectedStatus;
                 private ObservableList<FileProperty> properties;
                 private ObservableList<StatusOption> selectableStatuses;
                 private string teklaName;
                 private string boxFileName;
-                public EntityId? MasterId;
-                public EntityId? AreaFileId;
-                public EntityId? FolderId;
-                public string ExternalId;
+                public StatusId? MasterId;
+                public StatusId? AreaFileId;
+                public StatusId? FolderId;
                 private bool isModelFileFlag;
                 public bool ModelFile;
                 public bool StatusCodeRequired;
@@ -679,7 +678,7 @@ namespace Wizard
                         }
 
                         name = value;
-                        OnPropertyChanged(Messages.csb(136204294));
+                        __ncf27cc8e46ab406457087d6a(Messages.csb(136204294));
                     }
                 }
 
@@ -694,7 +693,7 @@ namespace Wizard
                         }
 
                         fileName = value;
-                        OnPropertyChanged(Messages.csb(136303082));
+                        __ncf27cc8e46ab406457087d6a(Messages.csb(136303082));
                     }
                 }
 
@@ -721,7 +720,7 @@ namespace Wizard
                         }
 
                         title = value;
-                        OnPropertyChanged(Messages.csb(136303099));
+                        __ncf27cc8e46ab406457087d6a(Messages.csb(136303099));
                     }
                 }
 
@@ -736,7 +735,7 @@ namespace Wizard
                         }
 
                         version = value;
-                        OnPropertyChanged(Messages.csb(136238203));
+                        __ncf27cc8e46ab406457087d6a(Messages.csb(136238203));
                     }
                 }
 
@@ -751,7 +750,7 @@ namespace Wizard
                         }
 
                         path = value;
-                        OnPropertyChanged(Messages.csb(136302991));
+                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302991));
                     }
                 }
 
@@ -766,11 +765,11 @@ namespace Wizard
                         }
 
                         assetType = value;
-                        OnPropertyChanged(Messages.csb(136302996));
+                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302996));
                     }
                 }
 
-                public EntityId? SelectedStatus
+                public StatusId? SelectedStatus
                 {
                     get => selectedStatus;
                     set
@@ -781,7 +780,7 @@ namespace Wizard
                         }
 
                         selectedStatus = value;
-                        OnPropertyChanged(Messages.csb(136303012));
+                        __ncf27cc8e46ab406457087d6a(Messages.csb(136303012));
                     }
                 }
 
@@ -804,7 +803,7 @@ namespace Wizard
                         }
 
                         showStatusColumnFlag = value;
-                        OnPropertyChanged(Messages.csb(136303039));
+                        __ncf27cc8e46ab406457087d6a(Messages.csb(136303039));
                     }
                 }
 
@@ -819,7 +818,7 @@ namespace Wizard
                         }
 
                         isReadOnly = value;
-                        OnPropertyChanged(Messages.csb(136302920));
+                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302920));
                     }
                 }
 
@@ -855,7 +854,7 @@ namespace Wizard
                         }
 
                         properties = value;
-                        OnPropertyChanged(Messages.csb(136231493));
+                        __ncf27cc8e46ab406457087d6a(Messages.csb(136231493));
                     }
                 }
 
@@ -870,12 +869,12 @@ namespace Wizard
                         }
 
                         selectableStatuses = value;
-                        OnPropertyChanged(Messages.csb(136302951));
+                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302951));
                     }
                 }
             }
 
-            public sealed class FileProperty : ViewModelBase
+            public sealed class FileProperty : ObservableItem
             {
                 private string displayValue;
                 private string boxDisplayValue;
@@ -897,7 +896,7 @@ namespace Wizard
                         }
 
                         displayValue = value;
-                        OnPropertyChanged(Messages.csb(136302974));
+                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302974));
                     }
                 }
 
@@ -912,7 +911,7 @@ namespace Wizard
                         }
 
                         boxDisplayValue = value;
-                        OnPropertyChanged(Messages.csb(136302859));
+                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302859));
                     }
                 }
 
@@ -927,7 +926,7 @@ namespace Wizard
                         }
 
                         date = value;
-                        OnPropertyChanged(Messages.csb(136300658));
+                        __ncf27cc8e46ab406457087d6a(Messages.csb(136300658));
                     }
                 }
 
@@ -942,7 +941,7 @@ namespace Wizard
                         }
 
                         boxDate = value;
-                        OnPropertyChanged(Messages.csb(136302885));
+                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302885));
                     }
                 }
 
@@ -957,7 +956,7 @@ namespace Wizard
                         }
 
                         drawing = value;
-                        OnPropertyChanged(Messages.csb(136227101));
+                        __ncf27cc8e46ab406457087d6a(Messages.csb(136227101));
                     }
                 }
 
@@ -972,7 +971,7 @@ namespace Wizard
                         }
 
                         isReadOnlyFlag = value;
-                        OnPropertyChanged(Messages.csb(136302920));
+                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302920));
                     }
                 }
 
@@ -987,7 +986,7 @@ namespace Wizard
                         }
 
                         dropdownValues = value;
-                        OnPropertyChanged(Messages.csb(136302903));
+                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302903));
                     }
                 }
 

@@ -24,7 +24,7 @@ namespace Wizard
         public ModelState()
         {
             InitializeComponent();
-            this.Title += Messages.Get(136233821) + ValidationState.GetPluginVersionString();
+            this.Title += Messages.Get(136233821) + BuildInfo.GetVersion();
             SetViewModel(new ViewModel());
             GetViewModel().CalbedexLogo = ImageLoader.Load(Messages.Get(136305143));
             SetWindowHandle(new WindowInteropHelper(this).EnsureHandle());
@@ -89,10 +89,10 @@ namespace Wizard
 
         public void CancelAgendaStep(object sender, EventArgs e)
         {
-            wizard.AgendaStep?.Unsubscribe();
+            wizard.AgendaStep?.Cancel();
         }
 
-        public void OnStepMessage(object sender, ExportPage.ExportMessageEventArgs e)
+        public void OnStepMessage(object sender, ImportPage.StatusEventArgs e)
         {
             var i = Title.LastIndexOf(Messages.Get(136233821), StringComparison.Ordinal);
             var previousStepTitle = Title.Substring(i).Trim();
@@ -133,7 +133,7 @@ namespace Wizard
             Dispatcher.Invoke(new MethodInvoker(SyncButtonStates));
         }
 
-        internal void SetOutput(Vector3D selection)
+        internal void SetOutput(ProjectSelection selection)
         {
             GetExportJob().Output = selection;
         }
@@ -148,7 +148,7 @@ namespace Wizard
         {
             GetExportJob().ActiveModel = model;
             GetExportJob().ProjectName = model.GetProjectInfo().GUID;
-            GetExportJob().SetDrawings(BasePointHelper.GetDrawings());
+            GetExportJob().SetDrawings(PathHelper.GetDrawingFiles());
         }
 
         internal void SetExportAll(bool exportAll)
@@ -163,7 +163,7 @@ namespace Wizard
                 ((System.Windows.Controls.Label)menuList.Items[i]).Foreground =
                     new SolidColorBrush(GetViewModel().MenuSelectedIndex == i
                         ? Colors.White
-                        : wizard.Steps[i].ShouldSkip() ? Colors.DarkGray : Colors.Black);
+                        : wizard.Steps[i].IsDisabled() ? Colors.DarkGray : Colors.Black);
                 ((System.Windows.Controls.Label)menuList.Items[i]).Background =
                     new SolidColorBrush(GetViewModel().MenuSelectedIndex == i
                         ? Color.FromRgb(0x08, 0x24, 0x6B)
@@ -195,7 +195,7 @@ namespace Wizard
             GetViewModel().Title = wizard.Title;
         }
 
-        public sealed class ViewModel : ViewModelBase
+        public sealed class ViewModel : NotifyingBase
         {
             private ImageSource logo;
             private bool prevEnabled;
@@ -302,7 +302,7 @@ namespace Wizard
                 }
             }
 
-            internal void OnError(object value)
+            internal override void OnError(object value)
             {
             }
         }

@@ -11,7 +11,7 @@ using Grid = Tekla.Structures.Model.Grid;
 
 namespace Wizard
 {
-    public sealed partial class BasePointPage : UserControl, IUploadView, IPropertyNotifier
+    public sealed partial class BasePointPage : UserControl, App.Wizard.IExportStep, IPropertyNotifier
     {
         public BasePointPage()
         {
@@ -30,7 +30,7 @@ namespace Wizard
 
         public event EventHandler Refreshed;
 
-        public DrawingExportJob Options
+        public App.Wizard.DrawingExport Options
         {
             get
             {
@@ -42,7 +42,7 @@ namespace Wizard
             }
         }
 
-        public void Activate()
+        public void OnActivated()
         {
         }
 
@@ -56,7 +56,7 @@ namespace Wizard
 
         public bool NextEnabled => GetViewModel().NextEnabled;
 
-        public bool ShouldSkip()
+        public bool IsSkipped()
         {
             return false;
         }
@@ -71,34 +71,34 @@ namespace Wizard
             DataContext = viewModel;
         }
 
-        public void Complete()
+        public void OnDeactivated()
         {
-            Options.Footer = GetViewModel().BasePointObjects?[GetViewModel().SelectedBasePointIndex]?.Guid;
-            Options.SkipFooter = true;
+            Options.OriginName = GetViewModel().BasePointObjects?[GetViewModel().SelectedBasePointIndex]?.Guid;
+            Options.KeepOrigin = true;
         }
 
-        public void Apply()
+        public void Proceed()
         {
             if (ApplyRequested == null)
                 return;
 
-            Options.IncludeDrawings = GetViewModel().BasicsChecked;
-            Options.ExportParts = GetViewModel().DrawingsChecked;
-            Options.SkipFooter = true;
-            if (!Options.ExportParts)
+            Options.IsEnabled = GetViewModel().BasicsChecked;
+            Options.IncludeBolts = GetViewModel().DrawingsChecked;
+            Options.KeepOrigin = true;
+            if (!Options.IncludeBolts)
             {
-                Options.ViewItems.Clear();
+                Options.Entries.Clear();
             }
 
             BasePointItem selected = GetViewModel().SelectedBasePointIndex >= 0
                 ? GetViewModel().BasePointObjects?[GetViewModel().SelectedBasePointIndex]
                 : null;
-            GetViewModel().Options.OriginPoint = selected?.BasePoint;
+            GetViewModel().Options.BasePoint = selected?.BasePoint;
 
-            if (selected != null && !string.IsNullOrEmpty(Options.Footer) && selected.Guid != Options.Footer)
+            if (selected != null && !string.IsNullOrEmpty(Options.OriginName) && selected.Guid != Options.OriginName)
             {
                 BasePoint stored = BasePointHelper.GetBasePoints().OfType<BasePoint>()
-                    .FirstOrDefault(bp => bp.Guid.ToString() == Options.Footer);
+                    .FirstOrDefault(bp => bp.Guid.ToString() == Options.OriginName);
                 MessageBoxResult result = MessageBox.Show(
                     Messages.GetString(136302463) + (stored != null
                         ? Messages.GetString(136302379) + stored.Name + Messages.GetString(136226320)
@@ -112,7 +112,7 @@ namespace Wizard
             ApplyRequested.Invoke();
         }
 
-        public void Load()
+        public void BeginLoad()
         {
             ThreadPool.QueueUserWorkItem(GetViewModel().LoadInBackground, Dispatcher);
         }
@@ -193,7 +193,7 @@ namespace Wizard
             private List<Grid> gridElements;
             private int selectedBasePointIndex;
             private int selectedGridIndex;
-            private DrawingExportJob options;
+            private App.Wizard.DrawingExport options;
 
             private static string namePart = Messages.GetString(136300855);
             private static string valuePattern = Messages.GetString(136300856);
@@ -209,7 +209,7 @@ namespace Wizard
                 }
             }
 
-            public DrawingExportJob Options
+            public App.Wizard.DrawingExport Options
             {
                 get
                 {
@@ -395,15 +395,15 @@ namespace Wizard
 
             internal void LoadInBackground(object state)
             {
-                PluginCore.RPC.DrawingExportSettings info = default(PluginCore.RPC.DrawingExportSettings);
+                ChangeSummary.UploadClient.DrawingExportSettings info = default(ChangeSummary.UploadClient.DrawingExportSettings);
                 DateTime latest = default(DateTime);
                 DrawingsEnabled = Options.HasDrawings();
                 bool nothingSent = false;
-                BuildJob request = Options.BuildEntry();
+                ChangeSummary.UploadClient request = Options.CreateIdentity();
 
                 try
                 {
-                    info = request.GetDrawingExportSettings(Options.NextDrawingId, Options.NextPageId);
+                    info = request.GetDrawingExportSettings(Options.DrawingCounter, Options.PartCounter);
                     lastExportDate = info.BuildingModel?.MainUpload?.UploadedDate;
                     if (lastExportDate.HasValue)
                     {
@@ -448,7 +448,7 @@ namespace Wizard
                 BasePointObjects = new ObservableList<BasePointItem>(items);
                 for (int i = 0; i < items.Count; i++)
                 {
-                    if (Options.Footer == items[i]?.Guid)
+                    if (Options.OriginName == items[i]?.Guid)
                     {
                         SelectedBasePointIndex = i;
                         break;
@@ -466,10 +466,10 @@ namespace Wizard
                 OnPropertyChanged(Messages.GetString(136302402));
             }
 
-            private HashSet<GridRecord> ReadGridFiles(DrawingExportJob job)
+            private HashSet<GridRecord> ReadGridFiles(App.Wizard.DrawingExport job)
             {
                 string extensions = Messages.GetString(136302417);
-                string modelPath = job.ActiveModel.GetInfo().ModelPath;
+                string modelPath = job.Model.GetInfo().ModelPath;
                 string folder = Path.Combine(modelPath, Messages.GetString(136195716));
 
                 try

@@ -3,49 +3,6 @@ using System.Windows.Controls;
 namespace App.Wizard
 {
     /// <summary>
-    /// The base point page of the export wizard (WizardControl's second page, shown while AgendaVisible). Its view was
-    /// part of the wizard's XAML (controls/conversionview.xaml), which the code base does not hold: the page shares the
-    /// wizard's options, is never skipped and lets the user go on.
-    /// </summary>
-    public sealed class AgendaPage : UserControl, IExportStep
-    {
-        public DrawingExport Options { get; set; }
-
-        public string Title => "Base point";
-
-        public bool NextEnabled => true;
-
-        public bool IsSkipped() => false;
-
-        public void OnActivated()
-        {
-        }
-
-        public void OnDeactivated()
-        {
-        }
-
-        public void Proceed()
-        {
-        }
-
-        public void BeginLoad()
-        {
-        }
-
-        /// <summary>A base point of the model as the base point lists show it (by its name).</summary>
-        public sealed class BasePointItem : NamedItemBase
-        {
-            public BasePointItem(Tekla.Structures.Model.BasePoint basePoint)
-            {
-                BasePoint = basePoint;
-            }
-
-            public Tekla.Structures.Model.BasePoint BasePoint { get; }
-        }
-    }
-
-    /// <summary>
     /// The geometry page of the export wizard (WizardControl's third page, shown while GeometrySelectionVisible); its
     /// view was part of the wizard's lost XAML. The wizard window releases it when the export starts or the window
     /// closes; the page holds nothing to release.
