@@ -21,7 +21,7 @@ public sealed class BuildProgressWindow : Window, IComponentConnector, IStyleCon
 
 	private readonly int buildingId;
 
-	private readonly CommentSession modelContext;
+	private readonly ModelContext modelContext;
 
 	private readonly SessionContext session;
 
@@ -37,7 +37,7 @@ public sealed class BuildProgressWindow : Window, IComponentConnector, IStyleCon
 
 	private DispatcherTimer refreshTimer = new DispatcherTimer();
 
-	public BuildProgressWindow(string endpoint, int buildingId, CommentSession modelContext, SessionContext session)
+	public BuildProgressWindow(string endpoint, int buildingId, ModelContext modelContext, SessionContext session)
 	{
 		this.endpoint = endpoint;
 		this.buildingId = buildingId;
@@ -263,10 +263,10 @@ public sealed class BuildProgressWindow : Window, IComponentConnector, IStyleCon
 		{
 			return;
 		}
-		Norsarel.Extension.AboutWindow dialog = new Norsarel.Extension.AboutWindow();
+		DetailDialog dialog = new DetailDialog();
 		dialog.Text = hyperlink.Tag as string;
-		dialog.SetMailToVisible(true);
-		HandleValidator.GetInstance().ShowWindow(dialog, null, null);
+		dialog.Initialize(true);
+		DialogService2.GetInstance().ShowDialog(dialog, null, null);
 	}
 
 	private void OnCloseClick(object sender, RoutedEventArgs e)
@@ -276,8 +276,9 @@ public sealed class BuildProgressWindow : Window, IComponentConnector, IStyleCon
 
 	private void OnOpenClick(object sender, RoutedEventArgs e)
 	{
+		ModelLocation location = modelContext.GetLocation();
 		string[] parts = new string[5];
-		parts[0] = PluginProvider.GetWebHost();
+		parts[0] = location.GetAddress();
 		parts[1] = StringTable.Resolve(-1556105282);
 		parts[2] = buildingId.ToString();
 		parts[3] = StringTable.Resolve(-1556105297);
