@@ -15,5 +15,5 @@ public interface IWindowHost
     bool? GetIsChecked();
     void SetIsChecked(bool? isChecked);
     void Close();
-    WebViewControl GetContent();
+    ScriptWebView GetContent();
 }
