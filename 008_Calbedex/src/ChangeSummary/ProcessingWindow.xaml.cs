@@ -28,7 +28,7 @@ namespace ChangeSummary{
             _request = package;
             InitializeComponent();
             DataContext = new ProcessingViewModel();
-            GetViewModel().CalbedexLogo = ImageLoader.Load("USK5LU.ic.GA5CALIOEI.alo");
+            GetViewModel().CalbedexLogo = ImageLoader.LoadFromApplicationResource("USK5LU.ic.GA5CALIOEI.alo");
 
 
             if (DesignerProperties.GetIsInDesignMode(this))
@@ -37,28 +37,28 @@ namespace ChangeSummary{
                 {
                     new StageItem
                     {
-                        IconPath = ImageLoader.Load("USK5LU.ic.GA5ARAICLIBN.alo"),
+                        IconPath = ImageLoader.LoadFromApplicationResource("USK5LU.ic.GA5ARAICLIBN.alo"),
                         Status = "Gubbins",
                     },
                     new StageItem
                     {
-                        IconPath =ImageLoader.Load("USK5LU.ic.GA5ARAICLIBN.alo"),
+                        IconPath =ImageLoader.LoadFromApplicationResource("USK5LU.ic.GA5ARAICLIBN.alo"),
                         Status = "Gubbins",
                         ShowDetail = true,
                     },
                     new StageItem
                     {
-                        IconPath = ImageLoader.Load("USK5LU.ic.GA5AGVICLIBN.alo"),
+                        IconPath = ImageLoader.LoadFromApplicationResource("USK5LU.ic.GA5AGVICLIBN.alo"),
                         Status = "More stuff",
                     },
                     new StageItem
                     {
-                        IconPath = ImageLoader.Load("USK5LU.ic.GA5AGVICLIBN.alo"),
+                        IconPath = ImageLoader.LoadFromApplicationResource("USK5LU.ic.GA5AGVICLIBN.alo"),
                         Status = "Stuffondebiscus",
                     },
                     new StageItem
                     {
-                        IconPath = ImageLoader.Load("USK5LU.ic.GA5AGVICLIBN.alo"),
+                        IconPath = ImageLoader.LoadFromApplicationResource("USK5LU.ic.GA5AGVICLIBN.alo"),
                         Status = "Boxupload",
                     },
                 };
@@ -238,13 +238,13 @@ namespace ChangeSummary{
                                !(status.Steps.LastOrDefault() == step));
 
             if (!show && pastStep)
-                return ImageLoader.Load("USK5LU.ic.GA5ARAICLIBN.alo"); //Tick
+                return ImageLoader.LoadFromApplicationResource("USK5LU.ic.GA5ARAICLIBN.alo"); //Tick
             if (status.Steps != null && status.Steps.LastOrDefault() == step)
-                return ImageLoader.Load("USK5LU.ic.GA5AGVICLIBN.alo"); //Spinner
+                return ImageLoader.LoadFromApplicationResource("USK5LU.ic.GA5AGVICLIBN.alo"); //Spinner
             if (show)
-                return ImageLoader.Load("USK5LU.ic.GA5AAJNICLIBN.alo"); //Cross
+                return ImageLoader.LoadFromApplicationResource("USK5LU.ic.GA5AAJNICLIBN.alo"); //Cross
             else
-                return ImageLoader.Load("USK5LU.ic.GA5AGVICLIBN.alo"); //Greyed out tick
+                return ImageLoader.LoadFromApplicationResource("USK5LU.ic.GA5AGVICLIBN.alo"); //Greyed out tick
         }
 
         static private bool ShowStepDetail(ProcessingStage step, PreviewJob status) { return GetStepDetail(step, status) != string.Empty; }
@@ -269,7 +269,7 @@ namespace ChangeSummary{
             var feedback = new FeedbackWindow();
             feedback.Text = link.Tag as string;
             feedback.SetMailToVisible(true);
-            HandleValidator.GetInstance().ShowWindow(feedback, null, null);
+            UiHost.GetInstance().ShowWindow(feedback, null, null);
         }
     }
 }
