@@ -15,11 +15,11 @@ namespace ChangeSummary
         {
             InitializeComponent();
             SetViewModel(new FolderTreeViewModel(folders));
-            GetViewModel().FolderImage = ImageLoader.GetFolderIcon();
-            ThreadPool.QueueUserWorkItem(new WaitCallback(GetViewModel().LoadFolders), Dispatcher);
+            GetViewModel().FolderImage = ImageLoader.oco();
+            ThreadPool.QueueUserWorkItem(new WaitCallback(GetViewModel().__n2f9c7b343d6d284e4b6279c2), Dispatcher);
         }
 
-        public sealed partial class FolderTreeViewModel : ViewModelBase
+        public sealed class FolderTreeViewModel : NotifyBase
         {
             private ObservableList<FolderNode> list;
             private ImageSource folderImage;
@@ -37,7 +37,7 @@ namespace ChangeSummary
                     if (list != value)
                     {
                         list = value;
-                        OnPropertyChanged(StringTable.bxz(2141027311));
+                        __na7d519ae16e7af069145f3bb(StringTable.bxz(2141027311));
                     }
                 }
             }
@@ -58,7 +58,7 @@ namespace ChangeSummary
                     if (folderImage != value)
                     {
                         folderImage = value;
-                        OnPropertyChanged(StringTable.bxz(2141027300));
+                        __na7d519ae16e7af069145f3bb(StringTable.bxz(2141027300));
                     }
                 }
             }
@@ -88,7 +88,7 @@ namespace ChangeSummary
                         if (name != value)
                         {
                             name = value;
-                            OnPropertyChanged(StringTable.bxz(2140987546));
+                            __na7d519ae16e7af069145f3bb(StringTable.bxz(2140987546));
                         }
                     }
                 }
@@ -104,8 +104,8 @@ namespace ChangeSummary
                         if (selectable != value)
                         {
                             selectable = value;
-                            OnPropertyChanged("Selectable");
-                            OnPropertyChanged("StackPanelOpacity");
+                            __na7d519ae16e7af069145f3bb("Selectable");
+                            __na7d519ae16e7af069145f3bb("StackPanelOpacity");
                         }
                     }
                 }
@@ -127,7 +127,7 @@ namespace ChangeSummary
                         if (_IsSelected != value)
                         {
                             _IsSelected = value && Selectable;
-                            OnPropertyChanged("IsSelected");
+                            __na7d519ae16e7af069145f3bb("IsSelected");
                         }
                     }
                 }
@@ -155,7 +155,7 @@ namespace ChangeSummary
                     set
                     {
                         children = value;
-                        OnPropertyChanged(StringTable.bxz(2141027326));
+                        __na7d519ae16e7af069145f3bb(StringTable.bxz(2141027326));
                     }
                 }
             }
@@ -194,7 +194,7 @@ namespace ChangeSummary
 
             if (selectedFolder != null)
             {
-                z = FolderPath.GetPath(selectedFolder, GetViewModel().Folders);
+                z = apn.kor(selectedFolder, GetViewModel().Folders);
             }
 
             return z;
