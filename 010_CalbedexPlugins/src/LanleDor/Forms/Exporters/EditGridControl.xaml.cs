@@ -9,6 +9,7 @@ namespace ExportWizard
     using System.Windows.Controls;
     using Calbedex.Plugins.Core.RPC;
     using Tekla.Structures.Model;
+    using DrawingExportSettings = ChangeSummary.UploadClient.DrawingExportSettings;
 
     public sealed partial class ExportPanel : UserControl, IWizardPage, IWizardStep
     {
@@ -79,7 +80,7 @@ namespace ExportWizard
 
                 if (selectedBP != null && !string.IsNullOrEmpty(this.Options.BasePointGuid) && selectedBP.Guid != this.Options.BasePointGuid)
                 {
-                    var bp = KeyBuilder.GetBasePoints().OfType<BasePoint>().FirstOrDefault(p => p.Guid.ToString() == this.Options.BasePointGuid);
+                    var bp = BasePointHelper.GetBasePoints().OfType<BasePoint>().FirstOrDefault(p => p.Guid.ToString() == this.Options.BasePointGuid);
                     var result = MessageBox.Show(Strings.EditGridControl_BasePointDiffersMessage + (bp != null ? Strings.EditGridControl_BasePointConfirmInTeklaModel1 + bp.Name + Strings.EditGridControl_BasePointConfirmInTeklaModel2 : Strings.EditGridControl_BasePointConfirmNotInTeklaModel), Strings.DrawingExportControl_Name, MessageBoxButton.YesNo);
                     if (result == MessageBoxResult.No)
                     {
@@ -380,7 +381,7 @@ namespace ExportWizard
                 }
             }
 
-            internal override void InitializeAsync(object param)
+            internal void InitializeAsync(object param)
             {
                 DrawingExportSettings drawings;
                 DateTime comp;
@@ -389,7 +390,7 @@ namespace ExportWizard
                 var connector = this.Options.GetConnector();
                 try
                 {
-                    drawings = connector.GetDrawings(this.Options.ProjectGuid, this.Options.ModelId);
+                    drawings = connector.GetDrawingExportSettings(this.Options.BuildingId, this.Options.ModelId);
                     // fetch latest basic elements date
                     var buildingModel = drawings.BuildingModel;
                     DateTime? latestBasic = buildingModel?.MainUpload?.UploadedDate;
@@ -418,7 +419,7 @@ namespace ExportWizard
                 }
                 catch (Exception e)
                 {
-                    NotificationHub.Instance.Handle(Strings.EditGridControlModel_DrawingStructureFetchError, e, false, true);
+                    Dialogs.GetInstance().Log(Strings.EditGridControlModel_DrawingStructureFetchError, e, false, true);
                 }
 
                 string modelId = this.Options.ModelGuid;
@@ -427,7 +428,7 @@ namespace ExportWizard
 
                 var basePointsItems = new List<BasePointItem>();
 
-                foreach (BasePoint bp in KeyBuilder.GetBasePoints().OfType<BasePoint>())
+                foreach (BasePoint bp in BasePointHelper.GetBasePoints().OfType<BasePoint>())
                 {
                     var item = new BasePointItem(bp);
                     item.Name = bp.Name;
@@ -511,7 +512,7 @@ namespace ExportWizard
                 }
                 catch (Exception e)
                 {
-                    KeyBuilder.Log(new[] { e.Message });
+                    BasePointHelper.ConsumeArgs(new[] { e.Message });
                     return null;
                 }
             }
