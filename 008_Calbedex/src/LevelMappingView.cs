@@ -1,3 +1,5 @@
+using Wizard;
+
 namespace ChangeSummary {
 
     public sealed class LevelMappingView : System.Windows.Controls.UserControl, IDrawingView, IViewModel, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {
@@ -90,7 +92,7 @@ namespace ChangeSummary {
                 else {
                     this.GetViewModel().Options.Files.Clear();
                     foreach (LevelItem level in this.GetViewModel().List) {
-                        DrawingPackage.UploadFile file = new DrawingPackage.UploadFile() {FileName = level.dhw};
+                        DrawingPackage.UploadFile file = new DrawingPackage.UploadFile() {FileName = level.Id};
                         file.Size = ((level.CalbedexLevelIndex < 0) 
                                     ? default(double?) 
                                     : level.CalbedexLevelList[level.CalbedexLevelIndex].Elevation);
@@ -362,11 +364,11 @@ namespace ChangeSummary {
                                     CalbedexLevelIndex = -1,
                                     CalbedexLevelList = new System.Collections.Generic.List<CalbedexLevel>(),
                                     Name = view.Name,
-                                    dhw = key
+                                    Id = key
                                 };
                             level.CalbedexLevelList.AddRange(CalbedexLevels);
                             level.NewLevelText = level.TeklaLevelName = level.Name + StringTable.bxz(2141022522) + level.Elevation.ToString(StringTable.bxz(2140972733), System.Globalization.CultureInfo.InvariantCulture) + StringTable.bxz(2141022513);
-                            LevelsByKey.Add(level.dhw, level);
+                            LevelsByKey.Add(level.Id, level);
                         }
                     }
                     foreach (LevelItem level in System.Linq.Enumerable.OrderBy(LevelsByKey.Values, (LevelItem item) => item.Elevation)) {

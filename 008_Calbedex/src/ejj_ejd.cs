@@ -39,8 +39,8 @@ namespace ChangeSummary {
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private bool isDirty;
-		public UnitScale? MinScale;
-		public UnitScale? MaxScale;
+		public int? MinScale;
+		public int? MaxScale;
 		public string Culture;
 		public Dictionary<string, string> Labels = new Dictionary<string, string>();
 		public Dictionary<string, string> Parameters = new Dictionary<string, string>();
@@ -136,7 +136,7 @@ namespace ChangeSummary {
 			public string FilePath;
 			public string FileId;
 			public string FileType;
-			public SourceKind Source;
+			public LevelUserTypeEnum Source;
 			public double? Size;
 		}
 

@@ -12,10 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using Calbedex.Plugins.Core.Config;
-using Calbedex.Plugins.Core.Extensions;
-using Calbedex.Plugins.Core.Helpers;
-using Calbedex.Plugins.Core.Structure;
-using Calbedex.Plugins.Tekla2019.Extensions;
 using Tekla.Structures.Model;
 using Tekla.Structures.Model.UI;
 
