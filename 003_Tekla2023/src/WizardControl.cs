@@ -446,7 +446,7 @@ namespace App.Wizard
                 this.AgendaView = ((global::Wizard.BasePointPage)(target));
                 return;
             case 3:
-                this.GeometryView = ((App.Wizard.dje_qKN8QW7WCYZDT3YCBPNSCW37TN8Y43EEMDPY2Z8KDLZ3LU8QUEN6RR47G8EA3UC7XP3UG7DLL95G8LBW9VCGZSSSU2NTC2GMPY3CVKLA_ejd)(target));
+                this.GeometryView = ((App.Wizard.ExportSourceStep)(target));
                 return;
             case 4:
                 this.DrawingView = ((App.Wizard.DrawingPage)(target));
@@ -467,7 +467,7 @@ namespace App.Wizard
         }
         internal ExportWizardView BuildingView;
         internal global::Wizard.BasePointPage AgendaView;
-        internal dje_qKN8QW7WCYZDT3YCBPNSCW37TN8Y43EEMDPY2Z8KDLZ3LU8QUEN6RR47G8EA3UC7XP3UG7DLL95G8LBW9VCGZSSSU2NTC2GMPY3CVKLA_ejd GeometryView;
+        internal ExportSourceStep GeometryView;
         internal DrawingPage DrawingView;
         internal LevelMappingPage LevelMappingView;
         internal UploadView DocumentPropertiesView;

@@ -15,5 +15,5 @@ public interface IWindowHost
     bool? GetIsChecked();
     void SetIsChecked(bool? isChecked);
     void Close();
-    ScriptWebView GetContent();
+    WebViewControl GetContent();
 }

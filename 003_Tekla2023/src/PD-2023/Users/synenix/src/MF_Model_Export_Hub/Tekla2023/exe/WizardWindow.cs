@@ -208,7 +208,7 @@ namespace App.Wizard
 
         public void ReleaseResources(object sender, global::System.EventArgs e)
         {
-            this.wizard.GeometryView?.Release();
+            this.wizard.GeometryView?.OnDeactivated();
         }
 
         public void ShowErrorInTitle(object sender, ExportWizardView.MessageEventArgs e)
