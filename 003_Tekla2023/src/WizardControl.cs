@@ -449,7 +449,7 @@ namespace App.Wizard
                 this.GeometryView = ((App.Wizard.dje_qKN8QW7WCYZDT3YCBPNSCW37TN8Y43EEMDPY2Z8KDLZ3LU8QUEN6RR47G8EA3UC7XP3UG7DLL95G8LBW9VCGZSSSU2NTC2GMPY3CVKLA_ejd)(target));
                 return;
             case 4:
-                this.DrawingView = ((App.Wizard.DrawingPage)(target));
+                this.DrawingView = ((global::a.dje_qQKMU8C29MMC32QU9KLKBUQR29JVUEDG5NQWLS3SXSSG75DK2XH2ZGBJK3BR7UF59BEZB5WF8N82D3S2XSE6V7Q2LYYPMLPCHMMRV6AQ_ejd)(target));
                 return;
             case 5:
                 this.LevelMappingView = ((App.Wizard.LevelMappingPage)(target));
@@ -468,7 +468,7 @@ namespace App.Wizard
         internal ExportWizardView BuildingView;
         internal AgendaPage AgendaView;
         internal dje_qKN8QW7WCYZDT3YCBPNSCW37TN8Y43EEMDPY2Z8KDLZ3LU8QUEN6RR47G8EA3UC7XP3UG7DLL95G8LBW9VCGZSSSU2NTC2GMPY3CVKLA_ejd GeometryView;
-        internal DrawingPage DrawingView;
+        internal global::a.dje_qQKMU8C29MMC32QU9KLKBUQR29JVUEDG5NQWLS3SXSSG75DK2XH2ZGBJK3BR7UF59BEZB5WF8N82D3S2XSE6V7Q2LYYPMLPCHMMRV6AQ_ejd DrawingView;
         internal LevelMappingPage LevelMappingView;
         internal UploadView DocumentPropertiesView;
         internal SyncOptionsPanel ExportView;

@@ -14,10 +14,21 @@ using Tekla.Structures.DrawingInternal;
 
 namespace a
 {
-	using ExportOptions = dje_qANXPFJXGTRRMZAMG9ZLSBTLB8W4RQGHWJKCH46BM8KRRQ9X3LZPGJUVVGC45QEHJD759YKC78JGN9AHPKDGCUUFDTT6N526VPEPUAMQ_ejd;
-	using DrawingProperties = dje_qANXPFJXGTRRMZAMG9ZLSBTLB8W4RQGHWJKCH46BM8KRRQ9X3LZPGJUVVGC45QEHJD759YKC78JGN9AHPKDGCUUFDTT6N526VPEPUAMQ_ejd.aqr;
-	using SheetUpload = dje_qANXPFJXGTRRMZAMG9ZLSBTLB8W4RQGHWJKCH46BM8KRRQ9X3LZPGJUVVGC45QEHJD759YKC78JGN9AHPKDGCUUFDTT6N526VPEPUAMQ_ejd.dje_qAV4KFG8REBSFR3JUK9SX6PSP8PX8PSDPQUXVBUS5HZE73P9D5H3A_ejd;
-	using UploadAction = dje_qANXPFJXGTRRMZAMG9ZLSBTLB8W4RQGHWJKCH46BM8KRRQ9X3LZPGJUVVGC45QEHJD759YKC78JGN9AHPKDGCUUFDTT6N526VPEPUAMQ_ejd.dje_qAV4KFG8REBSFR3JUK9SX6PSP8PX8PSDPQUXVBUS5HZE73P9D5H3A_ejd.dje_qXRHEHPMWN243ZKUXN45UXGKB3R6JDC54EMH96EW57QM6EVZLGHWA_ejd;
+	using ExportOptions = App.Wizard.DrawingExport;
+	using DrawingProperties = App.Wizard.DrawingExport.ExportHeader;
+	using SheetUpload = App.Wizard.DrawingExport.DrawingEntry;
+	using UploadAction = App.Wizard.DrawingExport.DrawingEntry.ChangeKind;
+	// The page is the drawing step of the App.Wizard export wizard (its options are App.Wizard.DrawingExport): its page
+	// interface, marker, done handler, view model and row bases and its CAD-service client under the built names.
+	using lx = App.Wizard.IExportStep;
+	using bp = App.Wizard.IChangeNotifier;
+	using cz = App.Wizard.ChangedHandler;
+	using gx = ViewModelBase;
+	using yr = App.Wizard.NamedItemBase;
+	using ahg = ChangeSummary.UploadClient;
+	using DrawingExportSettings = ChangeSummary.UploadClient.DrawingExportSettings;
+	using ViewFragment = ChangeSummary.UploadClient.ViewFragment;
+	using SiteRestrictions = ChangeSummary.UploadClient.SiteRestrictions;
 
 	public sealed partial class dje_qQKMU8C29MMC32QU9KLKBUQR29JVUEDG5NQWLS3SXSSG75DK2XH2ZGBJK3BR7UF59BEZB5WF8N82D3S2XSE6V7Q2LYYPMLPCHMMRV6AQ_ejd : UserControl, lx, bp
 	{
@@ -30,6 +41,8 @@ namespace a
 				public double? ldk;
 
 				public View ldl;
+
+				public string gci;
 
 				public override string Name
 				{
@@ -89,7 +102,7 @@ namespace a
 							{
 								isSelected = false;
 							}
-							__n3f3f8fb8446bca92598e7400("IsSelected");
+							OnPropertyChanged("IsSelected");
 						}
 					}
 				}
@@ -177,7 +190,7 @@ namespace a
 						if (value != selectedViewPortIndex)
 						{
 							selectedViewPortIndex = value;
-							__n3f3f8fb8446bca92598e7400("SelectedViewPortIndex");
+							OnPropertyChanged("SelectedViewPortIndex");
 						}
 					}
 				}
@@ -193,7 +206,7 @@ namespace a
 						if (viewPorts != value)
 						{
 							viewPorts = value;
-							__n3f3f8fb8446bca92598e7400("ViewPorts");
+							OnPropertyChanged("ViewPorts");
 						}
 					}
 				}
@@ -249,7 +262,7 @@ namespace a
 
 			private AsyncOperation asyncOperation = AsyncOperationManager.CreateOperation(null);
 
-			private abw<ars> list;
+			private BindableList<ars> list;
 
 			private string constantDisciplineValue;
 
@@ -340,7 +353,7 @@ namespace a
 					if (nextEnabled != value)
 					{
 						nextEnabled = value;
-						__n3f3f8fb8446bca92598e7400("NextEnabled");
+						OnPropertyChanged("NextEnabled");
 						asyncOperation.Post(delegate
 						{
 							nextEnabledChanged?.Invoke(null, null);
@@ -349,7 +362,7 @@ namespace a
 				}
 			}
 
-			public abw<ars> List
+			public BindableList<ars> List
 			{
 				get
 				{
@@ -358,8 +371,8 @@ namespace a
 				set
 				{
 					list = value;
-					__n3f3f8fb8446bca92598e7400("List");
-					__n3f3f8fb8446bca92598e7400("DrawingNumberVisibility");
+					OnPropertyChanged("List");
+					OnPropertyChanged("DrawingNumberVisibility");
 				}
 			}
 
@@ -372,8 +385,8 @@ namespace a
 				set
 				{
 					constantDisciplineVisible = value;
-					__n3f3f8fb8446bca92598e7400("ConstantDisciplineVisible");
-					__n3f3f8fb8446bca92598e7400("DisciplineVisible");
+					OnPropertyChanged("ConstantDisciplineVisible");
+					OnPropertyChanged("DisciplineVisible");
 				}
 			}
 
@@ -386,7 +399,7 @@ namespace a
 				set
 				{
 					constantDisciplineValue = value;
-					__n3f3f8fb8446bca92598e7400("ConstantDisciplineValue");
+					OnPropertyChanged("ConstantDisciplineValue");
 				}
 			}
 
@@ -399,7 +412,7 @@ namespace a
 				set
 				{
 					disciplineName = value;
-					__n3f3f8fb8446bca92598e7400("DisciplineName");
+					OnPropertyChanged("DisciplineName");
 				}
 			}
 
@@ -414,9 +427,9 @@ namespace a
 				set
 				{
 					subDisciplineName = value;
-					__n3f3f8fb8446bca92598e7400("SubDisciplineName");
-					__n3f3f8fb8446bca92598e7400("SubDisciplineVisible");
-					__n3f3f8fb8446bca92598e7400("DrawingParameters");
+					OnPropertyChanged("SubDisciplineName");
+					OnPropertyChanged("SubDisciplineVisible");
+					OnPropertyChanged("DrawingParameters");
 				}
 			}
 
@@ -435,7 +448,7 @@ namespace a
 				set
 				{
 					disciplineIndex = value;
-					__n3f3f8fb8446bca92598e7400("DisciplineIndex");
+					OnPropertyChanged("DisciplineIndex");
 				}
 			}
 
@@ -448,7 +461,7 @@ namespace a
 				set
 				{
 					subDisciplineIndex = value;
-					__n3f3f8fb8446bca92598e7400("SubDisciplineIndex");
+					OnPropertyChanged("SubDisciplineIndex");
 				}
 			}
 
@@ -473,7 +486,7 @@ namespace a
 				set
 				{
 					drawingParameters = value;
-					__n3f3f8fb8446bca92598e7400("DrawingParameters");
+					OnPropertyChanged("DrawingParameters");
 				}
 			}
 
@@ -486,7 +499,7 @@ namespace a
 				set
 				{
 					drawingParametersMain = value;
-					__n3f3f8fb8446bca92598e7400("DrawingParametersMain");
+					OnPropertyChanged("DrawingParametersMain");
 				}
 			}
 
@@ -550,7 +563,7 @@ namespace a
 				List<arr> viewPorts = new List<arr>();
 				foreach (View view in views)
 				{
-					if (akk.iyt(view))
+					if (TeklaHelpers.IsPlanarView(view))
 					{
 						double? originZ = view.ViewCoordinateSystem.Origin.Z;
 						string viewName;
@@ -579,22 +592,22 @@ namespace a
 				row.SelectedViewPortIndex = selectedViewPortIndex;
 			}
 
-			internal override void __n84392261bf098cf77336d82a(object state)
+			internal void __n84392261bf098cf77336d82a(object state)
 			{
 				NextEnabled = false;
 				Dictionary<string, string> uploadedNames = new Dictionary<string, string>();
 				Dictionary<string, ViewFragment> uploadedSheets = new Dictionary<string, ViewFragment>();
 				string geometrySelection = string.Empty;
-				List<Drawing> drawings = Options.kmz();
-				ahg client = Options.kmy();
+				List<Drawing> drawings = Options.GetDrawings();
+				ahg client = Options.CreateIdentity();
 				try
 				{
-					DrawingExportSettings settings = client.iwb(Options.kmg, Options.kmi);
+					DrawingExportSettings settings = client.GetDrawingExportSettings(Options.DrawingCounter, Options.PartCounter);
 					foreach (ViewFragment sheetFragment in settings.Sheets)
 					{
 						if (drawings.All((Drawing drawing) => drawing.GetIdentifier().GUID.ToString() != sheetFragment.ExternalID))
 						{
-							ady.hgm().hgq("Skipping upload of sheet \"" + sheetFragment.SheetName + "\" because the model contains drawing with GUID " + sheetFragment.ExternalID + ". Please run placement check and sheet numbering update before upload.", null, false, false);
+							Dialogs.GetInstance().Log("Skipping upload of sheet \"" + sheetFragment.SheetName + "\" because the model contains drawing with GUID " + sheetFragment.ExternalID + ". Please run placement check and sheet numbering update before upload.", null, false, false);
 							continue;
 						}
 						uploadedNames.Add(sheetFragment.ExternalID, sheetFragment.SheetName);
@@ -613,15 +626,15 @@ namespace a
 					{
 						geometrySelection = latestUpload.GeometrySelection;
 					}
-					if (StaticLastBuildingModelID != Options.kmi)
+					if (StaticLastBuildingModelID != Options.PartCounter)
 					{
-						StaticLastBuildingModelID = Options.kmi;
-						Options.knl(geometrySelection);
+						StaticLastBuildingModelID = Options.PartCounter;
+						Options.LoadFromXml(geometrySelection);
 					}
-					LastBuildingModelID = Options.kmi;
-					DrawingProperties drawingProperties = Options.kmq;
+					LastBuildingModelID = Options.PartCounter;
+					DrawingProperties drawingProperties = Options.Header;
 					List<ars> rows = new List<ars>();
-					ldc = nw.dwb(typeof(Drawing));
+					ldc = BasePointHelper.GetPropertyNames(typeof(Drawing));
 					IEnumerable<string> parameterNames = ldc.Select(st.eth);
 					List<string> parameters = new List<string>
 					{
@@ -637,9 +650,9 @@ namespace a
 					parameters.AddRange(parameterNames);
 					DrawingParametersMain = parameters;
 					int mainParameterOffset = DrawingParametersMain.Count - ldc.Count;
-					ConstantDisciplineValue = drawingProperties.knn;
-					DisciplineName = drawingProperties.knm;
-					SubDisciplineName = drawingProperties.kno;
+					ConstantDisciplineValue = drawingProperties.Revision;
+					DisciplineName = drawingProperties.Title;
+					SubDisciplineName = drawingProperties.Owner;
 					ConstantDisciplineVisible = DisciplineIndex == 0;
 					Dictionary<string, ars> selectedRows = new Dictionary<string, ars>();
 					if (List != null)
@@ -671,7 +684,7 @@ namespace a
 							SheetNumber = GetSheetNumber(drawing),
 							ldn = drawing
 						};
-						string alternateId = nw.dvs(row.ExternalID, Options.kng());
+						string alternateId = BasePointHelper.ComputeKeyedHash(row.ExternalID, Options.GetContentBytes());
 						ViewFragment uploadedSheet;
 						if (uploadedSheets.TryGetValue(row.ExternalID, out uploadedSheet))
 						{
@@ -702,11 +715,11 @@ namespace a
 						{
 							if (parameterName == DrawingParametersMain[DisciplineIndex])
 							{
-								row.Discipline = nw.dwc(drawing, ldc[DisciplineIndex - mainParameterOffset]);
+								row.Discipline = BasePointHelper.GetPropertyText(drawing, ldc[DisciplineIndex - mainParameterOffset]);
 							}
 							if (parameterName == DrawingParameters[SubDisciplineIndex])
 							{
-								row.SubDiscipline = nw.dwc(drawing, ldc[SubDisciplineIndex - parameterOffset]);
+								row.SubDiscipline = BasePointHelper.GetPropertyText(drawing, ldc[SubDisciplineIndex - parameterOffset]);
 							}
 						}
 					}
@@ -731,13 +744,13 @@ namespace a
 						rows.Add(orphanRow);
 					}
 					rows.Sort((ars first, ars second) => second.IsSelected.CompareTo(first.IsSelected));
-					List = new abw<ars>(rows);
+					List = new BindableList<ars>(rows);
 					ldh(null);
 					ExistingUploads = uploadedNames;
 				}
 				catch (Exception ex)
 				{
-					aoj.jwg(ex, client);
+					ErrorReporter.Report(ex, client);
 				}
 			}
 
@@ -763,7 +776,7 @@ namespace a
 
 			internal void ldh(object state)
 			{
-				__n3f3f8fb8446bca92598e7400("WarningTextVisibility");
+				OnPropertyChanged("WarningTextVisibility");
 				if (WarningTextVisibility == Visibility.Visible)
 				{
 					NextEnabled = false;
@@ -782,7 +795,7 @@ namespace a
 		public bool NextEnabled => lcb().NextEnabled;
 
 		[SpecialName]
-		public bool __n31be6a7152f8772069eabce8() => !lcb().Options.klk;
+		public bool IsSkipped() => !lcb().Options.IncludeBolts;
 
 		public dje_qQKMU8C29MMC32QU9KLKBUQR29JVUEDG5NQWLS3SXSSG75DK2XH2ZGBJK3BR7UF59BEZB5WF8N82D3S2XSE6V7Q2LYYPMLPCHMMRV6AQ_ejd()
 		{
@@ -803,7 +816,7 @@ namespace a
 			}
 			bool changed = false;
 			string stageName = e.AddedItems.Count == 0 || comboBox.SelectedIndex == 0 ? null : e.AddedItems[0].ToString();
-			DrawingProperties drawingProperties = lcb().Options.kmq;
+			DrawingProperties drawingProperties = lcb().Options.Header;
 			if (comboBox == DisciplineComboBox)
 			{
 				if (comboBox.SelectedIndex == 0 || stageName == null)
@@ -815,20 +828,20 @@ namespace a
 				{
 					lcb().ConstantDisciplineValue = null;
 				}
-				if (drawingProperties.knm != stageName)
+				if (drawingProperties.Title != stageName)
 				{
 					changed = true;
 				}
-				drawingProperties.knm = stageName;
+				drawingProperties.Title = stageName;
 			}
 			else
 			{
-				if (drawingProperties.kno != stageName)
+				if (drawingProperties.Owner != stageName)
 				{
 					changed = true;
 				}
-				drawingProperties.kno = stageName;
-				drawingProperties.knn = lcb().ConstantDisciplineValue;
+				drawingProperties.Owner = stageName;
+				drawingProperties.Revision = lcb().ConstantDisciplineValue;
 			}
 			if (changed)
 			{
@@ -848,7 +861,7 @@ namespace a
 			}
 		}
 
-		public void __n4fd2905bda18bde615ff8d87()
+		public void OnActivated()
 		{
 		}
 
@@ -878,11 +891,37 @@ namespace a
 			}
 		}
 
-		public void __n338cbb87d86a1d311a84ba11()
+		// Lost in decompilation (LoadSelectedViewPorts and the view port drop-down call it): offers the views of the row's
+		// drawing as its view ports; the views of each drawing's sheet are read once and kept in the options.
+		private void lcd(arq.ars row)
+		{
+			if (row.ldn == null)
+			{
+				return;
+			}
+			List<View> views;
+			if (!Options.ViewsByDrawing.TryGetValue(row.ldn, out views))
+			{
+				views = new List<View>();
+				DrawingObjectEnumerator sheetViews = row.ldn.GetSheet().GetViews();
+				while (sheetViews.MoveNext())
+				{
+					View view = sheetViews.Current as View;
+					if (view != null)
+					{
+						views.Add(view);
+					}
+				}
+				Options.ViewsByDrawing[row.ldn] = views;
+			}
+			lcb().ldf(views, ref row);
+		}
+
+		public void OnDeactivated()
 		{
 		}
 
-		public void __n43e0c75f087e456a6d0b1555()
+		public void Proceed()
 		{
 			if (dje_qSBCKEPDVG2LPXLMGX4QFUNRAFA_ejd == null)
 			{
@@ -902,14 +941,14 @@ namespace a
 					return;
 				}
 				SheetUpload upload = new SheetUpload();
-				upload.knz = item.DrawingID;
-				upload.kod = item.ExternalID;
-				upload.koe = nw.dvt(item.ExternalID, Options.kng());
-				upload.koa = item.ViewPorts[item.SelectedViewPortIndex].ldl;
-				upload.kob = item.Action;
+				upload.Index = item.DrawingID;
+				upload.EntryType = item.ExternalID;
+				upload.Guid = BasePointHelper.ComputeKeyedHash(item.ExternalID, Options.GetContentBytes());
+				upload.View = item.ViewPorts[item.SelectedViewPortIndex].ldl;
+				upload.Change = item.Action;
 				upload.Name = item.Name;
-				upload.kof = item.SheetNumber;
-				upload.kog = item.ldn;
+				upload.Code = item.SheetNumber;
+				upload.Drawing = item.ldn;
 				uploads.Add(upload);
 			}
 			if (outdatedRows.Count > 0)
@@ -922,15 +961,15 @@ namespace a
 				MessageBox.Show(string.Format("MBOM data is out of date for {0} drawings.\n", message));
 				outdatedRows.Clear();
 			}
-			lcb().Options.kll = uploads;
+			lcb().Options.Entries = uploads;
 			if (lcb().ExistingUploads != null && lcb().ExistingUploads.Count > 0)
 			{
-				lcb().Options.kma = lcb().ExistingUploads;
+				lcb().Options.Tags = lcb().ExistingUploads;
 			}
-			if (lcb().Options.klk)
+			if (lcb().Options.IncludeBolts)
 			{
-				ahg client = lcb().Options.kmy();
-				SiteRestrictions siteRestrictions = client.iwg(lcb().Options.kmg, lcb().Options.kmi);
+				ahg client = lcb().Options.CreateIdentity();
+				SiteRestrictions siteRestrictions = client.GetSiteRestrictions(lcb().Options.DrawingCounter, lcb().Options.PartCounter);
 				if (siteRestrictions == null)
 				{
 					MessageBox.Show("Unable to check site restrictions.");
@@ -943,10 +982,10 @@ namespace a
 					return;
 				}
 			}
-			DrawingProperties drawingProperties = lcb().Options.kmq;
-			drawingProperties.knn = lcb().ConstantDisciplineValue;
-			drawingProperties.knm = lcb().DisciplineName;
-			drawingProperties.kno = lcb().SubDisciplineName;
+			DrawingProperties drawingProperties = lcb().Options.Header;
+			drawingProperties.Revision = lcb().ConstantDisciplineValue;
+			drawingProperties.Title = lcb().DisciplineName;
+			drawingProperties.Owner = lcb().SubDisciplineName;
 			dje_qSBCKEPDVG2LPXLMGX4QFUNRAFA_ejd();
 		}
 
@@ -955,7 +994,7 @@ namespace a
 			ThreadPool.QueueUserWorkItem(lcb().__n84392261bf098cf77336d82a, Dispatcher);
 		}
 
-		public void __n84392261bf098cf77336d82a()
+		public void BeginLoad()
 		{
 			lcb().List = null;
 			lcf();
