@@ -129,8 +129,6 @@ namespace App.Wizard
 
         public string CreatorVersion = string.Empty;
 
-        public string len;
-
         public DrawingExport()
         {
         }

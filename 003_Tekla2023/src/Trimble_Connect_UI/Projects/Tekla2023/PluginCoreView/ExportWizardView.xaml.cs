@@ -745,7 +745,7 @@ namespace App.Wizard
 						return;
 					}
 				}
-				Options.len = text2;
+				Options.Content = text2;
 				this.Completed();
 			}
 		}
