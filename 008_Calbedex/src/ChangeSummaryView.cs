@@ -20,13 +20,7 @@ public sealed partial class ChangeSummaryView : UserControl, IDrawingView, IView
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private EventHandler refreshed;
 
-    void IDrawingView.OnExport() => NoOpLoaded();
-    bool IDrawingView.ShouldSkip() => IsCancelEnabled();
-    void IDrawingView.OnNavigatedBack() => BeginRefresh();
-    void IDrawingView.OnCancel() => RaiseFinished();
-    bool IDrawingView.IsInDesignMode() => System.ComponentModel.DesignerProperties.GetIsInDesignMode(this);
-
-    public string Title => global::Resources.bxz(2141020954);
+    public string Title => Resources.bxz(2141020954);
 
     public bool NextEnabled => false;
 

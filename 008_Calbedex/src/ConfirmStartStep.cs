@@ -26,10 +26,6 @@ namespace App.ExportWizard
 		{
 		}
 
-		bool IExportView.ShouldSkip() => BackEnabled;
-		void IExportView.Complete() => RaiseConfirmed();
-		bool IExportView.IsDisabled() => BackEnabled;
-
 		public string Title
 		{
 			get
@@ -200,7 +196,7 @@ namespace App.ExportWizard
 
 			public DrawingExportModel Options { get; set; }
 
-			internal void Load(object state)
+			internal override void Load(object state)
 			{
 				base.RunOnDispatcher((Dispatcher)state, new Action(this.BuildSummary));
 				this.OnPropertyChanged(StringTable.Get(522404628));
@@ -241,7 +237,7 @@ namespace App.ExportWizard
 					string boxPath = (hasBoxFiles && boxPaths.ContainsKey(string.Empty)) ? (StringTable.Get(522404525) + boxPaths[string.Empty]) : string.Empty;
 					if (this.Options.KeyId != null)
 					{
-						string drawingName = BasePointHelper.FindViewById(this.Options.TeklaModel, this.Options.KeyId.Value)?.Name;
+						string drawingName = DrawingMetadataService.FindByKey(this.Options.TeklaModel, this.Options.KeyId.Value)?.Name;
 						this.AppendText((existingLink == null) ? this.AddTb : this.UpdateTb, StringTable.Get(522404528), true, true);
 						this.AppendText((existingLink == null) ? this.AddTb : this.UpdateTb, drawingName + boxPath, true, false);
 					}

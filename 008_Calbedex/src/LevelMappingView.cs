@@ -1,5 +1,3 @@
-using Wizard;
-
 namespace ChangeSummary {
 
     public sealed class LevelMappingView : System.Windows.Controls.UserControl, IDrawingView, IViewModel, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {
@@ -92,7 +90,7 @@ namespace ChangeSummary {
                 else {
                     this.GetViewModel().Options.Files.Clear();
                     foreach (LevelItem level in this.GetViewModel().List) {
-                        DrawingPackage.UploadFile file = new DrawingPackage.UploadFile() {FileName = level.Id};
+                        DrawingPackage.UploadFile file = new DrawingPackage.UploadFile() {FileName = level.dhw};
                         file.Size = ((level.CalbedexLevelIndex < 0) 
                                     ? default(double?) 
                                     : level.CalbedexLevelList[level.CalbedexLevelIndex].Elevation);
@@ -114,12 +112,6 @@ namespace ChangeSummary {
 
         public void OnViewUnloaded() {
         }
-
-        void IDrawingView.OnExport() => this.OnViewUnloaded();
-        bool IDrawingView.ShouldSkip() => this.IsValid();
-        void IDrawingView.OnNavigatedBack() => this.LoadLevelsInBackground();
-        void IDrawingView.OnCancel() => this.ValidateAndApply();
-        bool IDrawingView.IsInDesignMode() => System.ComponentModel.DesignerProperties.GetIsInDesignMode(this);
 
         public string Title {
             get {
@@ -144,7 +136,7 @@ namespace ChangeSummary {
             }
             foreach (DrawingPackage.DrawingEntry entry in Options.Entries) {
                 if (((entry.DrawingView != null) 
-                            && TeklaHelpers.IsPlanarView(entry.DrawingView))) {
+                            && ModelUploader.iof(entry.DrawingView))) {
                     return false;
                 }
             }
@@ -219,7 +211,7 @@ namespace ChangeSummary {
             }
         }
 
-        public sealed class LevelMappingViewModel : ViewModelBase, IViewModel {
+        public sealed class LevelMappingViewModel : NotifyBase, IViewModel {
 
             private bool nextEnabled;
 
@@ -265,7 +257,7 @@ namespace ChangeSummary {
                         return;
                     }
                     this.list = value;
-                    this.OnPropertyChanged(StringTable.bxz(2141027311));
+                    this.__na7d519ae16e7af069145f3bb(StringTable.bxz(2141027311));
                 }
             }
 
@@ -278,7 +270,7 @@ namespace ChangeSummary {
                         return;
                     }
                     this.nextEnabled = value;
-                    this.OnPropertyChanged(StringTable.bxz(2141028152));
+                    this.__na7d519ae16e7af069145f3bb(StringTable.bxz(2141028152));
                     this.asyncOperation.Post(new System.Threading.SendOrPostCallback(this.RaiseNextEnabledChanged), null);
                 }
             }
@@ -292,35 +284,35 @@ namespace ChangeSummary {
                 }
             }
 
-            internal void LoadLevels(object dispatcher) {
+            internal override void LoadLevels(object dispatcher) {
                 LevelMappingView.LevelMappingViewModel.LoadContext context = new LevelMappingView.LevelMappingViewModel.LoadContext();
                 context.Owner = this;
                 this.NextEnabled = false;
-                context.TeklaLevels = new System.Collections.Generic.List<UploadClient.ViewLevel>();
+                context.TeklaLevels = new System.Collections.Generic.List<TeklaLevel>();
                 context.ElevationNames = new System.Collections.Generic.Dictionary<double, string>();
-                UploadClient exportService = Options.CreateReference();
-                UploadClient.LevelMapping query = exportService.GetLevelMapping(Options.NextSheetNumber, Options.NextPageNumber);
-                if (((query.Levels?.Count ?? 0) > 0)) {
-                    context.TeklaLevels = System.Linq.Enumerable.ToList(query.Levels);
+                ExportService exportService = Options.CreateReference();
+                LevelQuery query = exportService.__ne2a578c79daa7b151ad8eb79(Options.NextSheetNumber, Options.NextPageNumber);
+                if (((query.fzv()?.Count ?? 0) > 0)) {
+                    context.TeklaLevels = System.Linq.Enumerable.ToList(query.fzv());
                 }
-                foreach (UploadClient.ResponseLevelsElevationMapping entry in query.ElevationMappings) {
-                    context.ElevationNames[entry.Elevation] = entry.ExternalID;
+                foreach (LevelEntry entry in query.fzx()) {
+                    context.ElevationNames[entry.jpu()] = entry.jpw();
                 }
                 context.TeklaLevels = System.Linq.Enumerable.ToList(
-                            System.Linq.Enumerable.Where(context.TeklaLevels, Filters.HasElevationFilter ?? (Filters.HasElevationFilter = new System.Func<UploadClient.ViewLevel, bool>(Filters.Instance.HasElevationValue))));
+                            System.Linq.Enumerable.Where(context.TeklaLevels, Filters.HasElevationFilter ?? (Filters.HasElevationFilter = new System.Func<TeklaLevel, bool>(Filters.Instance.HasElevationValue))));
                 context.CalbedexLevels = new System.Collections.Generic.List<CalbedexLevel>();
-                foreach (UploadClient.ViewLevel teklaLevel in context.TeklaLevels) {
-                    if (teklaLevel.Elevation.HasValue) {
+                foreach (TeklaLevel teklaLevel in context.TeklaLevels) {
+                    if (teklaLevel.rsl.HasValue) {
                         CalbedexLevel calbedexLevel = new CalbedexLevel();
-                        calbedexLevel.ExternalID = teklaLevel.ExternalID;
+                        calbedexLevel.ExternalID = teklaLevel.eiw();
                         calbedexLevel.Name = teklaLevel.Name;
-                        calbedexLevel.Elevation = teklaLevel.Elevation;
+                        calbedexLevel.Elevation = teklaLevel.rsl;
                         context.CalbedexLevels.Add(calbedexLevel);
                     }
                 }
                 context.SettingsBytes = Options.GetContentBytes();
                 context.LevelsByKey = new System.Collections.Generic.Dictionary<string, LevelItem>();
-                base.RunOnDispatcher(dispatcher as System.Windows.Threading.Dispatcher, new System.Action(context.BuildLevels));
+                base.__nac5c0dbac22963aaa051163b(dispatcher as System.Windows.Threading.Dispatcher, new System.Action(context.BuildLevels));
                 this.NextEnabled = true;
             }
 
@@ -343,7 +335,7 @@ namespace ChangeSummary {
 
                 public System.Collections.Generic.Dictionary<double, string> ElevationNames;
 
-                public System.Collections.Generic.List<UploadClient.ViewLevel> TeklaLevels;
+                public System.Collections.Generic.List<TeklaLevel> TeklaLevels;
 
                 internal void BuildLevels() {
                     System.Collections.Generic.IEnumerable<DrawingPackage.DrawingEntry> entries = System.Linq.Enumerable.Where(Owner.Options.Entries, Filters.ViewFilter ?? (Filters.ViewFilter = new System.Func<DrawingPackage.DrawingEntry, bool>(Filters.Instance.HasViewReference)));
@@ -354,8 +346,8 @@ namespace ChangeSummary {
                     }
                     System.Collections.Generic.List<Tekla.Structures.Drawing.View> views = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(entries, selector));
                     foreach (Tekla.Structures.Drawing.View view in views) {
-                        double elevation = UnitConverter.ToInternalDistance(System.Math.Round(view.ViewCoordinateSystem.Origin.Z, 2));
-                        string key = BasePointHelper.ComputeKeyedHash(elevation, SettingsBytes);
+                        double elevation = ElevationRounder.fto(System.Math.Round(view.ViewCoordinateSystem.Origin.Z, 2));
+                        string key = HashCalculator.jrp(elevation, SettingsBytes);
                         LevelItem level;
                         if ((LevelsByKey.TryGetValue(key, out level) == false)) {
                             double levelElevation = elevation + Owner.Options.ItemSettings.Y;
@@ -364,11 +356,11 @@ namespace ChangeSummary {
                                     CalbedexLevelIndex = -1,
                                     CalbedexLevelList = new System.Collections.Generic.List<CalbedexLevel>(),
                                     Name = view.Name,
-                                    Id = key
+                                    dhw = key
                                 };
                             level.CalbedexLevelList.AddRange(CalbedexLevels);
                             level.NewLevelText = level.TeklaLevelName = level.Name + StringTable.bxz(2141022522) + level.Elevation.ToString(StringTable.bxz(2140972733), System.Globalization.CultureInfo.InvariantCulture) + StringTable.bxz(2141022513);
-                            LevelsByKey.Add(level.Id, level);
+                            LevelsByKey.Add(level.dhw, level);
                         }
                     }
                     foreach (LevelItem level in System.Linq.Enumerable.OrderBy(LevelsByKey.Values, (LevelItem item) => item.Elevation)) {
@@ -384,14 +376,14 @@ namespace ChangeSummary {
                         double closestDistance = 0.2;
                         int closestIndex = -1;
                         for (int index = 0; (index < TeklaLevels.Count); index++) {
-                            UploadClient.ViewLevel teklaLevel = TeklaLevels[index];
-                            double? teklaElevation = teklaLevel.Elevation;
+                            TeklaLevel teklaLevel = TeklaLevels[index];
+                            double? teklaElevation = teklaLevel.rsl;
                             double distance = System.Math.Abs(teklaElevation.Value - level.Elevation);
                             if ((distance < closestDistance)) {
                                 closestIndex = index;
                                 closestDistance = distance;
                             }
-                            if ((TeklaLevels[index].ExternalID == matchedId)) {
+                            if ((TeklaLevels[index].eiw() == matchedId)) {
                                 level.CalbedexLevelIndex = index;
                             }
                         }
@@ -420,7 +412,7 @@ namespace ChangeSummary {
             [System.Serializable()]
             internal sealed class Filters {
 
-                public static System.Func<UploadClient.ViewLevel, bool> HasElevationFilter;
+                public static System.Func<TeklaLevel, bool> HasElevationFilter;
 
                 public static System.Func<DrawingPackage.DrawingEntry, bool> ViewFilter;
 
@@ -432,13 +424,13 @@ namespace ChangeSummary {
 
                 public static readonly LevelMappingView.LevelMappingViewModel.Filters Instance = new LevelMappingView.LevelMappingViewModel.Filters();
 
-                internal bool HasElevationValue(UploadClient.ViewLevel level) {
-                    return (level.Elevation.HasValue && !double.IsNaN(level.Elevation.Value));
+                internal bool HasElevationValue(TeklaLevel level) {
+                    return (level.rsl.HasValue && !double.IsNaN(level.rsl.Value));
                 }
 
                 internal bool HasViewReference(DrawingPackage.DrawingEntry entry) {
                     return ((entry.DrawingView != null) 
-                                && TeklaHelpers.IsPlanarView(entry.DrawingView));
+                                && ModelUploader.iof(entry.DrawingView));
                 }
 
                 internal Tekla.Structures.Drawing.View GetView(DrawingPackage.DrawingEntry entry) {

@@ -10,7 +10,7 @@ namespace ChangeSummary;
 
 public sealed partial class MainWindow2 : Window
 {
-    public sealed class WizardViewModel : ViewModelBase
+    public sealed class WizardViewModel : NotifyBase
     {
         private ImageSource _calbedexLogo;
         private bool _isPrevEnabled;
@@ -106,7 +106,7 @@ public sealed partial class MainWindow2 : Window
             }
         }
 
-        internal void OnPropertyRaised(object sender)
+        internal override void OnPropertyRaised(object sender)
         {
         }
     }
@@ -118,9 +118,9 @@ public sealed partial class MainWindow2 : Window
     public MainWindow2()
     {
         InitializeComponent();
-        Title = $"{Title} > {ValidationState.GetPluginVersionString()}";
+        Title = $"{Title} > {BuildInfo.GetAssemblyVersionString()}";
         SetViewModel(new WizardViewModel());
-        GetViewModel().CalbedexLogo = ImageLoader.Load("Calbedex_Logo");
+        GetViewModel().CalbedexLogo = ImageLoader.GetImageSource("Calbedex_Logo");
         var windowInteropHelper = new WindowInteropHelper(this);
         // This is to create handle for the host to fix bug where _windowHandle returns 0 if the window is a Tekla2019 modal window.
         SetWindowHandle(windowInteropHelper.EnsureHandle());
@@ -173,7 +173,7 @@ public sealed partial class MainWindow2 : Window
 
     public void NotifyWizardChanged(object sender, EventArgs args)
     {
-        wizard.GeometryPage?.RefreshSelection();
+        wizard.GeometryPage?.Refresh();
     }
 
     public void ShowError(object sender, ExportWizardPage.MessageEventArgs e)
@@ -231,7 +231,7 @@ public sealed partial class MainWindow2 : Window
         Dispatcher.Invoke(MethodInvoker);
     }
 
-    internal void SetTaskHandle(System.Windows.Media.Media3D.Vector3D taskHandle)
+    internal void SetTaskHandle(TaskHandle taskHandle)
     {
         GetSessionState().ItemSettings = taskHandle;
     }
@@ -246,7 +246,7 @@ public sealed partial class MainWindow2 : Window
     {
         GetSessionState().Model = model;
         GetSessionState().ModelPath = model.GetProjectInfo().GUID;
-        GetSessionState().SetDrawings(BasePointHelper.GetDrawings());
+        GetSessionState().SetDrawings(FileLookup.GetDrawings());
     }
 
     internal void SetBusy(bool isBusy)

@@ -31,7 +31,7 @@ namespace ChangeSummary {
 		public string ProjectName;
 		public string ProjectDescription;
 		public string ProjectAuthor;
-		public Calbedex.Plugins.Core.Client.Build.Models.PririLor.PririLorSettings UploadSettings;
+		public PririLorSettings UploadSettings;
 		public List<PririLorFile> UploadedFiles = new List<PririLorFile>();
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -39,8 +39,8 @@ namespace ChangeSummary {
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private bool isDirty;
-		public int? MinScale;
-		public int? MaxScale;
+		public UnitScale? MinScale;
+		public UnitScale? MaxScale;
 		public string Culture;
 		public Dictionary<string, string> Labels = new Dictionary<string, string>();
 		public Dictionary<string, string> Parameters = new Dictionary<string, string>();
@@ -63,7 +63,7 @@ namespace ChangeSummary {
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private MainWindow2 documentHandle;
-		public System.Windows.Media.Media3D.Vector3D ItemSettings;
+		public ItemSettings ItemSettings;
 		public string MessageTitle = string.Empty;
 		public string MessageBody = string.Empty;
 		public bool IsGuidLocked = false;
@@ -136,7 +136,7 @@ namespace ChangeSummary {
 			public string FilePath;
 			public string FileId;
 			public string FileType;
-			public LevelUserTypeEnum Source;
+			public SourceKind Source;
 			public double? Size;
 		}
 
@@ -155,9 +155,9 @@ namespace ChangeSummary {
 			return GetDrawings() != null && GetDrawings().Any();
 		}
 
-		internal UploadClient CreateReference()
+		public ExportService CreateReference()
 		{
-			return new UploadClient(ProjectNumber, UploadClient.CADServiceCommandsCADProgramEnum.Tekla, ProjectCode);
+			return new ExportService(ProjectNumber, ProjectCode, 0);
 		}
 
 		public bool GetIsReadOnly()
@@ -249,7 +249,7 @@ namespace ChangeSummary {
 		public System.Xml.Linq.XElement CreateIdElement()
 		{
 			System.Xml.Linq.XElement xElement = new System.Xml.Linq.XElement(StringTable.bxz(2140994708));
-			string value = BasePointHelper.ComputeKeyedHash(ExportId.Value, GetContentBytes());
+			string value = HashCalculator.jrp(ExportId.Value, GetContentBytes());
 			xElement.SetAttributeValue(StringTable.bxz(2140931524), value);
 			xElement.SetAttributeValue(StringTable.bxz(2140961561), ExportName);
 			return xElement;

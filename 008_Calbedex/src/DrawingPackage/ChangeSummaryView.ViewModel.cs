@@ -11,7 +11,7 @@ namespace ChangeSummary;
 
 public sealed partial class ChangeSummaryView
 {
-    public sealed class ViewModel : ViewModelBase, IViewModel
+    public sealed class ViewModel : NotifyBase, IViewModel
     {
         private TextBlock addTb;
 
@@ -33,8 +33,8 @@ public sealed partial class ChangeSummaryView
                 if (addTb != value)
                 {
                     addTb = value;
-                    OnPropertyChanged(global::Resources.bxz(2141020866));
-                    OnPropertyChanged(global::Resources.bxz(2141020926));
+                    __na7d519ae16e7af069145f3bb(Resources.bxz(2141020866));
+                    __na7d519ae16e7af069145f3bb(Resources.bxz(2141020926));
                 }
             }
         }
@@ -50,8 +50,8 @@ public sealed partial class ChangeSummaryView
                 if (updateTb != value)
                 {
                     updateTb = value;
-                    OnPropertyChanged(global::Resources.bxz(2141020909));
-                    OnPropertyChanged(global::Resources.bxz(2141020830));
+                    __na7d519ae16e7af069145f3bb(Resources.bxz(2141020909));
+                    __na7d519ae16e7af069145f3bb(Resources.bxz(2141020830));
                 }
             }
         }
@@ -67,8 +67,8 @@ public sealed partial class ChangeSummaryView
                 if (deleteTb != value)
                 {
                     deleteTb = value;
-                    OnPropertyChanged(global::Resources.bxz(2141020802));
-                    OnPropertyChanged(global::Resources.bxz(2141020851));
+                    __na7d519ae16e7af069145f3bb(Resources.bxz(2141020802));
+                    __na7d519ae16e7af069145f3bb(Resources.bxz(2141020851));
                 }
             }
         }
@@ -91,13 +91,13 @@ public sealed partial class ChangeSummaryView
             }
         }
 
-        internal void RefreshOnDispatcher(object state)
+        internal override void RefreshOnDispatcher(object state)
         {
             Dispatcher dispatcher = (Dispatcher)state;
-            RunOnDispatcher(dispatcher, this.BuildSummary);
-            OnPropertyChanged(global::Resources.bxz(2141020926));
-            OnPropertyChanged(global::Resources.bxz(2141020851));
-            OnPropertyChanged(global::Resources.bxz(2141020830));
+            __nac5c0dbac22963aaa051163b(dispatcher, this.BuildSummary);
+            __na7d519ae16e7af069145f3bb(Resources.bxz(2141020926));
+            __na7d519ae16e7af069145f3bb(Resources.bxz(2141020851));
+            __na7d519ae16e7af069145f3bb(Resources.bxz(2141020830));
         }
 
         private void AppendText(TextBlock textBlock, string text, bool lineBreak, bool bold)
@@ -125,15 +125,15 @@ public sealed partial class ChangeSummaryView
             Dictionary<string, string> dictionary = new Dictionary<string, string>();
             if (flag)
             {
-                dictionary = Options.UploadedFiles.ToDictionary((PririLorFile file) => file.ExternalID, (PririLorFile file) => file.Path + global::Resources.bxz(2140959638) + file.Name);
+                dictionary = Options.UploadedFiles.ToDictionary((PririLorFile file) => file.ExternalID, (PririLorFile file) => file.Path + Resources.bxz(2140959638) + file.Name);
             }
             if (Options.IsIncluded)
             {
-                string resolvedName = NameResolver.GetExistingModelId(Options);
+                string resolvedName = NameResolver.cpj(Options);
                 string location;
                 if (flag && dictionary.ContainsKey(string.Empty))
                 {
-                    location = global::Resources.bxz(2141020839) + dictionary[string.Empty];
+                    location = Resources.bxz(2141020839) + dictionary[string.Empty];
                 }
                 else
                 {
@@ -141,13 +141,13 @@ public sealed partial class ChangeSummaryView
                 }
                 if (Options.ExportId.HasValue)
                 {
-                    string fileName = BasePointHelper.FindViewById(Options.Model, Options.ExportId)?.Name;
-                    AppendText(resolvedName == null ? AddTb : UpdateTb, global::Resources.bxz(2141021010), lineBreak: true, bold: true);
+                    string fileName = FileLookup.jrm(Options.Model, Options.ExportId)?.Name;
+                    AppendText(resolvedName == null ? AddTb : UpdateTb, Resources.bxz(2141021010), lineBreak: true, bold: true);
                     AppendText(resolvedName == null ? AddTb : UpdateTb, fileName + location, lineBreak: true, bold: false);
                 }
                 else if (resolvedName != null)
                 {
-                    AppendText(DeleteTb, global::Resources.bxz(2141021000), lineBreak: true, bold: true);
+                    AppendText(DeleteTb, Resources.bxz(2141021000), lineBreak: true, bold: true);
                     if (location != null)
                     {
                         AppendText(DeleteTb, location, lineBreak: true, bold: false);
@@ -157,14 +157,14 @@ public sealed partial class ChangeSummaryView
             StringBuilder stringBuilder = new StringBuilder();
             foreach (DrawingPackage.UploadFile item in Options.Files.Where((DrawingPackage.UploadFile file) => file.FilePath == null))
             {
-                stringBuilder.Append(item.FileId + global::Resources.bxz(2140949585));
+                stringBuilder.Append(item.FileId + Resources.bxz(2140949585));
             }
             if (stringBuilder.Length > 0)
             {
-                AppendText(AddTb, global::Resources.bxz(2141020999), lineBreak: true, bold: true);
+                AppendText(AddTb, Resources.bxz(2141020999), lineBreak: true, bold: true);
                 AppendText(AddTb, stringBuilder.ToString(0, stringBuilder.Length - 2), lineBreak: true, bold: false);
             }
-            string header = global::Resources.bxz(2141021041);
+            string header = Resources.bxz(2141021041);
             StringBuilder stringBuilder2 = new StringBuilder();
             StringBuilder stringBuilder3 = new StringBuilder();
             StringBuilder stringBuilder4 = new StringBuilder();
@@ -173,21 +173,21 @@ public sealed partial class ChangeSummaryView
                 string line;
                 if (flag && dictionary.ContainsKey(entry.Guid))
                 {
-                    line = entry.Name + global::Resources.bxz(2141020839) + dictionary[entry.Guid] + global::Resources.bxz(2141021027);
+                    line = entry.Name + Resources.bxz(2141020839) + dictionary[entry.Guid] + Resources.bxz(2141021027);
                 }
                 else
                 {
-                    line = entry.Name + global::Resources.bxz(2140949585);
+                    line = entry.Name + Resources.bxz(2140949585);
                 }
                 switch (entry.State)
                 {
-                    case DrawingPackage.DrawingEntry.EntryState.New:
+                    case DrawingPackage.DrawingEntry.dje_qEBT7544TS2XYRABYG5NVXADKXCDK6RWRHQZBEAQMEZW7SDTBPWCA_ejd.New:
                         stringBuilder3.Append(line);
                         break;
-                    case DrawingPackage.DrawingEntry.EntryState.Update:
+                    case DrawingPackage.DrawingEntry.dje_qEBT7544TS2XYRABYG5NVXADKXCDK6RWRHQZBEAQMEZW7SDTBPWCA_ejd.Update:
                         stringBuilder2.Append(line);
                         break;
-                    case DrawingPackage.DrawingEntry.EntryState.Delete:
+                    case DrawingPackage.DrawingEntry.dje_qEBT7544TS2XYRABYG5NVXADKXCDK6RWRHQZBEAQMEZW7SDTBPWCA_ejd.Delete:
                         stringBuilder4.Append(line);
                         break;
                 }

@@ -19,7 +19,7 @@ namespace ChangeSummary {
         
         internal DocumentPropertiesStep DocumentPropertiesPage;
         
-        internal ChangeSummaryView ExportPage;
+        internal ConfirmStartPage ExportPage;
         
         private bool contentLoaded;
 
@@ -139,7 +139,7 @@ namespace ChangeSummary {
 
         public bool ExportEnabled {
             get {
-				return Steps[SelectedIndex] is ChangeSummaryView;
+				return Steps[SelectedIndex] is ConfirmStartPage;
             }
         }
 
@@ -221,13 +221,13 @@ namespace ChangeSummary {
 				DocumentPropertiesPage = ((DocumentPropertiesStep)(target));
 				return;
 			case 7:
-				ExportPage = ((ChangeSummaryView)(target));
+				ExportPage = ((ConfirmStartPage)(target));
 				return;
 			}
 			this.contentLoaded = true;
 		}
 
-		public sealed class WizardState : ViewModelBase {
+		public sealed class WizardState : NotifyBase {
 			private bool nextReady;
 			public bool NextReady {
                 get {
@@ -422,7 +422,7 @@ namespace ChangeSummary {
                 }
                 propertyChanged?.Invoke(this, null);
             }
-		    internal void OnActivated(object parameter) {}
+		    internal override void OnActivated(object parameter) {}
         }
     }
 }

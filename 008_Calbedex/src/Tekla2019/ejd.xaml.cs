@@ -38,12 +38,6 @@ namespace App.ExportWizard
             set => this.GetViewModel().Options = value;
         }
 
-        void IExportView.Leave() => StopSelectionWatch();
-        bool IExportView.ShouldSkip() => IsRequired;
-        void IExportView.Load() => RefreshSelectionAsync();
-        void IExportView.Complete() => SaveOptions();
-        bool IExportView.IsDisabled() => IsRequired;
-
         public string Title => StringTable.Get(522402954);
 
         public bool NextEnabled => this.GetViewModel().NextEnabled;
@@ -93,7 +87,7 @@ namespace App.ExportWizard
 
         public sealed partial class ExportViewModel : ViewModelBase, IViewModel
         {
-            private ObservableList<ExportScopePage.ExportViewModel.ViewItem> list;
+            private ObservableItems<ExportScopePage.ExportViewModel.ViewItem> list;
             private DrawingExportModel options;
             private List<ModelObject> objects;
             private bool bNextEnabled;
@@ -113,7 +107,7 @@ namespace App.ExportWizard
                 set => this.options = value;
             }
 
-            public ObservableList<ExportScopePage.ExportViewModel.ViewItem> List
+            public ObservableItems<ExportScopePage.ExportViewModel.ViewItem> List
             {
                 get => this.list;
                 set
@@ -209,15 +203,15 @@ namespace App.ExportWizard
                 }
             }
 
-            internal void RefreshSelectionAsync(object stateObject)
+            internal override void RefreshSelectionAsync(object stateObject)
             {
                 if (!(stateObject is Dispatcher returnUIExecutor))
                     return;
                 this.SelectedIndex = 1;
                 this.NextEnabled = false;
-                IEnumerable<View> all = BasePointHelper.GetViews(this.Options.TeklaModel);
-                IntPtr modelWindowDataHwnd = BasePointHelper.GetTopLevelHandle();
-                string name = HandleValidator.GetInstance().GetWindowTitle(modelWindowDataHwnd);
+                IEnumerable<View> all = DrawingMetadataService.GetViews(this.Options.TeklaModel);
+                IntPtr modelWindowDataHwnd = DrawingMetadataService.GetActiveWindowHandle();
+                string name = ModelAccessor.GetInstance().GetWindowTitle(modelWindowDataHwnd);
                 this.selectedView = all?.FirstOrDefault<View>((Func<View, bool>)(x => name.EndsWith(x.Name)));
                 ModelObjectEnumerator.AutoFetch = false;
                 bool flag = this.Options.TeklaModel.GetModelObjectSelector().GetAllObjectsWithType(new System.Type[2]
@@ -230,7 +224,7 @@ namespace App.ExportWizard
                 this.dispatcher = this.dispatcher ?? returnUIExecutor;
                 this.RunOnDispatcher(returnUIExecutor, (Action)(() =>
                 {
-                    this.List = new ObservableList<ExportScopePage.ExportViewModel.ViewItem>(new List<ExportScopePage.ExportViewModel.ViewItem>
+                    this.List = new ObservableItems<ExportScopePage.ExportViewModel.ViewItem>(new List<ExportScopePage.ExportViewModel.ViewItem>
                     {
                         new ExportScopePage.ExportViewModel.ViewItem {Name = StringTable.Get(522403161)},
                         new ExportScopePage.ExportViewModel.ViewItem {Name = StringTable.Get(522403124)},
@@ -248,8 +242,8 @@ namespace App.ExportWizard
                     {
                         ThreadPool.QueueUserWorkItem(new WaitCallback(this.UpdateSelection),
                             (object)this.dispatcher);
-                        if (HandleValidator.GetCurrentWindowHandle() != SessionHelper.GetWindowHandle())
-                            HandleValidator.GetInstance().ActivateWindow(SessionHelper.GetWindowHandle());
+                        if (ModelAccessor.GetCurrentWindowHandle() != SessionHelper.GetMainWindowHandle())
+                            ModelAccessor.GetInstance().ActivateWindow(SessionHelper.GetMainWindowHandle());
                     });
                 ExportScopePage.ExportViewModel.events.Register();
             }

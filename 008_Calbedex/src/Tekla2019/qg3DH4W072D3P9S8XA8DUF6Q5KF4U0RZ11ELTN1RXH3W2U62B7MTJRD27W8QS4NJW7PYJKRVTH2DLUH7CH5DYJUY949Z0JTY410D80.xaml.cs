@@ -116,21 +116,21 @@ namespace App.ExportWizard
 
         public void CancelCurrentStep() {
             if(this.SelectedIndex >= 0)
-                this.Steps[SelectedIndex].Leave();
+                this.Steps[SelectedIndex].__n4f53ae9806866fabed97fe0c();
         }
 
         public void GoBack() {
             int index = Math.Max(0, SelectedIndex-1);
-            while(index > 0 && Steps[index].ShouldSkip()) {
+            while(index > 0 && Steps[index].__na6bd003a2b8d8cded54d2dd8()) {
                 index--;
             }
             this.SelectedIndex = index;
-            Steps[SelectedIndex].Load();
+            Steps[SelectedIndex].__n36d46b6bcacd023fa14643bd();
         }
 
         public void ExportCurrentStep() {
             if(this.SelectedIndex >= 0)
-                Steps[SelectedIndex].Complete();
+                Steps[SelectedIndex].__n66a4ae793150276cfe1f5ed4();
         }
 
         private void OnVisibilityChanged(object sender, object e) {
@@ -199,7 +199,7 @@ namespace App.ExportWizard
                 set
                 {
                     if (nextReady == value) return; nextReady = value;
-                    OnPropertyChanged("NextReady");
+                    __n672b189930caa966fefbc369("NextReady");
                 }
             }
 
@@ -209,7 +209,7 @@ namespace App.ExportWizard
                 set
                 {
                     if (buildingSelectionVisible == value) return; buildingSelectionVisible = value;
-                    OnPropertyChanged("BuildingSelectionVisible");
+                    __n672b189930caa966fefbc369("BuildingSelectionVisible");
                 }
             }
 
@@ -219,7 +219,7 @@ namespace App.ExportWizard
                 set
                 {
                     if (agendaVisible == value) return; agendaVisible = value;
-                    OnPropertyChanged("AgendaVisible");
+                    __n672b189930caa966fefbc369("AgendaVisible");
                 }
             }
 
@@ -229,7 +229,7 @@ namespace App.ExportWizard
                 set
                 {
                     if (geometrySelectionVisible == value) return; geometrySelectionVisible = value;
-                    OnPropertyChanged("GeometrySelectionVisible");
+                    __n672b189930caa966fefbc369("GeometrySelectionVisible");
                 }
             }
 
@@ -239,7 +239,7 @@ namespace App.ExportWizard
                 set
                 {
                     if (drawingSelectionVisible == value) return; drawingSelectionVisible = value;
-                    OnPropertyChanged("DrawingSelectionVisible");
+                    __n672b189930caa966fefbc369("DrawingSelectionVisible");
                 }
             }
 
@@ -249,7 +249,7 @@ namespace App.ExportWizard
                 set
                 {
                     if (levelMappingVisible == value) return; levelMappingVisible = value;
-                    OnPropertyChanged("LevelMappingVisible");
+                    __n672b189930caa966fefbc369("LevelMappingVisible");
                 }
             }
 
@@ -259,7 +259,7 @@ namespace App.ExportWizard
                 set
                 {
                     if (documentPropertiesVisible == value) return; documentPropertiesVisible = value;
-                    OnPropertyChanged("DocumentPropertiesVisible");
+                    __n672b189930caa966fefbc369("DocumentPropertiesVisible");
                 }
             }
 
@@ -269,7 +269,7 @@ namespace App.ExportWizard
                 set
                 {
                     if (confirmStartVisible == value) return; confirmStartVisible = value;
-                    OnPropertyChanged("ConfirmStartVisible");
+                    __n672b189930caa966fefbc369("ConfirmStartVisible");
                 }
             }
 
@@ -279,7 +279,7 @@ namespace App.ExportWizard
                 set
                 {
                     if (selectedIndex == value) return; selectedIndex = value;
-                    OnPropertyChanged("SelectedIndex");
+                    __n672b189930caa966fefbc369("SelectedIndex");
                     this.UpdateVisibility();
                 }
             }
@@ -319,7 +319,7 @@ namespace App.ExportWizard
                 this.visibilityChanged?.Invoke(this, null);
             }
 
-            internal void OnStateChanged(object e)
+            internal override void OnStateChanged(object e)
             {
             }
         }

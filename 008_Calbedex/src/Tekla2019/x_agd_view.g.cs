@@ -5,7 +5,7 @@ namespace ChangeSummary {
     
     public sealed class WizardWindow : System.Windows.Window, System.Windows.Markup.IComponentConnector {
         
-        private App.PluginApplication pluginApp;
+        private TeklaPluginApp pluginApp;
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private int stepIndex;
@@ -24,7 +24,7 @@ namespace ChangeSummary {
         
         private bool contentLoaded;
 
-        public WizardWindow(App.PluginApplication app) {
+        public WizardWindow(TeklaPluginApp app) {
             pluginApp = app;
             SetStepIndex(1);
 

@@ -43,10 +43,6 @@ namespace Calbedex.Plugins.Core.Config
         /// Determines whether to show the views in the plugin UI.
         /// </summary>
         public bool ShowViewsInUI { get; set; } = true;
-        /// <summary>
-        /// Whether the user chose the new upload (the change-summary wizard's "use the new upload" link sets it).
-        /// </summary>
-        public bool UseNewUpload { get; set; }
 
         static UserConfig()
         {

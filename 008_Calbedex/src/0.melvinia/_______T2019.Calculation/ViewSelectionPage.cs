@@ -43,12 +43,6 @@ namespace ChangeSummary
       }
     }
 
-    void IDrawingView.OnExport() => Unload();
-    bool IDrawingView.ShouldSkip() => IsOptionsInvalid();
-    void IDrawingView.OnNavigatedBack() => BeginLoad();
-    void IDrawingView.OnCancel() => SaveAndComplete();
-    bool IDrawingView.IsInDesignMode() => DesignerProperties.GetIsInDesignMode(this);
-
     public string Title => StringTable.bxz(2141022438);
 
     public bool NextEnabled => GetViewModel().NextEnabled;
@@ -151,7 +145,7 @@ namespace ChangeSummary
       ViewComboBox.SelectionChanged += ViewComboBox_SelectionChanged;
     }
 
-    public sealed partial class ViewSelectionModel : ViewModelBase, IViewModel
+    public sealed partial class ViewSelectionModel : NotifyBase, IViewModel
     {
       private static Events events = new Events();
 
@@ -205,7 +199,7 @@ namespace ChangeSummary
           if (!flag)
           {
             list = value;
-            OnPropertyChanged(StringTable.bxz(2141027311));
+            __na7d519ae16e7af069145f3bb(StringTable.bxz(2141027311));
           }
         }
       }
@@ -259,7 +253,7 @@ namespace ChangeSummary
           if (flag)
           {
             linkWarningVisible = value;
-            OnPropertyChanged(StringTable.bxz(2141022250));
+            __na7d519ae16e7af069145f3bb(StringTable.bxz(2141022250));
           }
         }
       }
@@ -277,7 +271,7 @@ namespace ChangeSummary
           if (!flag)
           {
             noSelectedObjectsVisible = value;
-            OnPropertyChanged(StringTable.bxz(2141022417));
+            __na7d519ae16e7af069145f3bb(StringTable.bxz(2141022417));
           }
         }
       }
@@ -295,7 +289,7 @@ namespace ChangeSummary
           if (!flag)
           {
             selectedIndex = value;
-            OnPropertyChanged(StringTable.bxz(2141022450));
+            __na7d519ae16e7af069145f3bb(StringTable.bxz(2141022450));
             bool flag2 = selectedIndex < 2;
             if (flag2)
               NextEnabled = true;
@@ -316,7 +310,7 @@ namespace ChangeSummary
           if (!flag)
           {
             nextEnabled = value;
-            OnPropertyChanged(StringTable.bxz(2141028152));
+            __na7d519ae16e7af069145f3bb(StringTable.bxz(2141028152));
             asyncOperation.Post(delegate
             {
               ViewSelectionModel model = this;
@@ -335,7 +329,7 @@ namespace ChangeSummary
       {
       }
 
-      internal void ExecuteLoad(object state)
+      internal override void ExecuteLoad(object state)
       {
         ViewLoader loader = new ViewLoader();
         loader.Owner = this;
@@ -346,9 +340,9 @@ namespace ChangeSummary
         }
         SelectedIndex = 1;
         NextEnabled = false;
-        IEnumerable<View> enumerable = BasePointHelper.GetViews(Options.Model);
-        IntPtr intPtr = BasePointHelper.GetTopLevelHandle();
-        string s = HandleValidator.GetInstance().GetWindowTitle(intPtr);
+        IEnumerable<View> enumerable = HashCalculator.jrn(Options.Model);
+        IntPtr intPtr = HashCalculator.jru();
+        string s = UiHost.msz().mtf(intPtr);
         loader.ViewName = s;
         SelectedView = enumerable != null ? enumerable.FirstOrDefault(new Func<View, bool>(loader.MatchesView)) : null;
         ModelObjectEnumerator.AutoFetch = false;
@@ -360,7 +354,7 @@ namespace ChangeSummary
         NextEnabled = true;
         ModelObjectEnumerator.AutoFetch = true;
         uiDispatcher = (uiDispatcher ?? dispatcher);
-        base.RunOnDispatcher(dispatcher, new Action(loader.PopulateLists));
+        base.__nac5c0dbac22963aaa051163b(dispatcher, new Action(loader.PopulateLists));
       }
 
       public void StartTracking()
@@ -379,10 +373,10 @@ namespace ChangeSummary
       public void OnSelectionChange()
       {
         ThreadPool.QueueUserWorkItem(new WaitCallback(UpdateSelection), uiDispatcher);
-        bool flag = HandleValidator.GetCurrentWindowHandle() != MainWindow2.GetWindowHandle();
+        bool flag = (IntPtr)UiHost.mso() != MainWindow2.GetWindowHandle();
         if (flag)
         {
-          HandleValidator.GetInstance().ActivateWindow(MainWindow2.GetWindowHandle());
+          UiHost.msz().mtb(MainWindow2.GetWindowHandle());
         }
       }
 
@@ -436,8 +430,8 @@ namespace ChangeSummary
             if (!flag)
             {
               elementCount = value;
-              OnPropertyChanged(StringTable.bxz(2141022231));
-              OnPropertyChanged(StringTable.bxz(2140987546));
+              __na7d519ae16e7af069145f3bb(StringTable.bxz(2141022231));
+              __na7d519ae16e7af069145f3bb(StringTable.bxz(2140987546));
             }
           }
         }

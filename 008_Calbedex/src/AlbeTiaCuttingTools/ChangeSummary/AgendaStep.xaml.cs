@@ -33,12 +33,6 @@ namespace ChangeSummary
 			set { GetViewModel().Options = value; }
 		}
 
-		void IDrawingView.OnExport() => ApplyBasePoint();
-		bool IDrawingView.ShouldSkip() => BackEnabled;
-		void IDrawingView.OnNavigatedBack() => Load();
-		void IDrawingView.OnCancel() => Next();
-		bool IDrawingView.IsInDesignMode() => System.ComponentModel.DesignerProperties.GetIsInDesignMode(this);
-
 		public string Title => StringTable.Get(2141027907);
 
 		public bool NextEnabled => GetViewModel().NextEnabled;
@@ -80,7 +74,7 @@ namespace ChangeSummary
 
 			if (selected != null && !string.IsNullOrEmpty(Options.ActiveDrawingName) && selected.Guid != Options.ActiveDrawingName)
 			{
-				BasePoint previous = BasePointHelper.GetBasePoints().OfType<BasePoint>().FirstOrDefault(IsPreviousBasePoint);
+				BasePoint previous = HashCalculator.GetObjects().OfType<BasePoint>().FirstOrDefault(IsPreviousBasePoint);
 				MessageBoxResult result = MessageBox.Show(
 					StringTable.Get(2141027966) + (previous != null
 						? StringTable.Get(2141027842) + previous.Name + StringTable.Get(2140935820)
@@ -111,7 +105,7 @@ namespace ChangeSummary
 			public string Name { get; set; }
 		}
 
-		public sealed class AgendaViewModel : ViewModelBase, IViewModel
+		public sealed class AgendaViewModel : NotifyBase, IViewModel
 		{
 			private bool basicsChecked;
 			private bool basicsEnabled;
@@ -120,7 +114,7 @@ namespace ChangeSummary
 			private bool drawingsEnabled;
 			private DateTime? lastBasicsExport;
 			private ObservableList<BasePointItem> basePointObjects;
-			private List<Tekla.Structures.Model.Grid> gridElements;
+			private List<Grid> gridElements;
 			private int selectedBasePointIndex;
 			private int selectedGridIndex;
 
@@ -249,7 +243,7 @@ namespace ChangeSummary
 
 			public bool NextEnabled => DrawingsChecked || BasicsChecked;
 
-			public List<Tekla.Structures.Model.Grid> GridElements
+			public List<Grid> GridElements
 			{
 				get { return gridElements; }
 				set
@@ -273,32 +267,32 @@ namespace ChangeSummary
 				}
 			}
 
-			internal void Load(object state)
+			internal override void Load(object state)
 			{
 				DrawingsEnabled = Options.HasDrawings();
 				bool noChanges = false;
-				UploadClient service = Options.CreateReference();
+				ExportService service = Options.CreateReference();
 				try
 				{
-					UploadClient.DrawingExportSettings changes = service.GetDrawingExportSettings(Options.NextSheetNumber, Options.NextPageNumber);
-					UploadClient.ViewBuildingModel info = changes.BuildingModel;
-					lastBasicsExport = info?.MainUpload?.UploadedDate;
+					ChangeSet changes = service.GetChanges(Options.NextSheetNumber, Options.NextPageNumber);
+					ModelInfo info = changes.GetModelInfo();
+					lastBasicsExport = info?.GetLastRevision()?.GetDate();
 					if (lastBasicsExport.HasValue)
 					{
-						noChanges = changes.Sheets.Count == 0 && changes.Views.Count == 0;
+						noChanges = changes.GetRevisions().Count == 0 && changes.GetRemovals().Count == 0;
 						DateTime latest = lastBasicsExport.Value;
-						DateTime? lastRevision = changes.Sheets.Count > 0
-							? changes.Sheets.Max(revision => revision.UploadedDate)
+						DateTime? lastRevision = changes.GetRevisions().Count > 0
+							? changes.GetRevisions().Max(revision => revision.GetDate())
 							: (DateTime?)null;
 						if (lastRevision.HasValue && lastRevision.Value > latest)
 							latest = lastRevision.Value;
 						if (lastRevision.HasValue)
-							DrawingsChecked = changes.Sheets.Count > 0 && lastRevision.Value >= latest;
+							DrawingsChecked = changes.GetRevisions().Count > 0 && lastRevision.Value >= latest;
 					}
 				}
 				catch (Exception ex)
 				{
-					Logger.LogError(StringTable.Get(2140967728), ex);
+					Logger.Error(StringTable.Get(2140967728), ex);
 				}
 
 				string modelPath = Options.ModelPath;
@@ -306,7 +300,7 @@ namespace ChangeSummary
 				BasicsChecked = BasicsChecked | (!BasicsEnabled || !noChanges);
 
 				List<BasePointItem> items = new List<BasePointItem>();
-				foreach (BasePoint basePoint in BasePointHelper.GetBasePoints().OfType<BasePoint>())
+				foreach (BasePoint basePoint in HashCalculator.GetObjects().OfType<BasePoint>())
 				{
 					BasePointItem item = new BasePointItem(basePoint);
 					item.Name = basePoint.Name;
@@ -382,7 +376,7 @@ namespace ChangeSummary
 				}
 				catch (Exception ex)
 				{
-					BasePointHelper.ConsumeArgs(new string[] { ex.Message });
+					HashCalculator.ShowErrors(new string[] { ex.Message });
 					return null;
 				}
 			}

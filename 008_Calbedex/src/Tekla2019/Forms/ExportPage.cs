@@ -122,12 +122,6 @@ namespace App.ExportWizard {
         /// Gets the title.
         /// </summary>
         /// <value>The title.</value>
-        void IExportView.Leave() => OnLeave();
-        bool IExportView.ShouldSkip() => IsBusy();
-        void IExportView.Load() => LoadSites();
-        void IExportView.Complete() => RunExport();
-        bool IExportView.IsDisabled() => IsBusy();
-
         public string Title {
             get {
                 return StringTable.bsw(522404197);
@@ -178,11 +172,11 @@ namespace App.ExportWizard {
         /// </summary>
         public void RunExport() {
             if (exportRequested != null) {
-                var siteID = ((ChangeSummary.UploadClient.ViewSite)GetViewModel().SelectedSite).ID;
-                var url = ((ChangeSummary.UploadClient.ViewSite)GetViewModel().SelectedSite).ProxyUrl;
-                var siteAccID = ((ChangeSummary.UploadClient.ViewSite)GetViewModel().SelectedSite).AdminSiteRightsID;
-                var bID = ((ChangeSummary.UploadClient.ViewBuilding)GetViewModel().SelectedBuilding).BuildingID;
-                var baseID = ((ChangeSummary.UploadClient.ViewBuilding)GetViewModel().SelectedBuilding).BaseID;
+                var siteID = ((PluginCore.RPC.ViewSite)GetViewModel().SelectedSite).ID;
+                var url = ((PluginCore.RPC.ViewSite)GetViewModel().SelectedSite).ProxyUrl;
+                var siteAccID = ((PluginCore.RPC.ViewSite)GetViewModel().SelectedSite).AdminSiteRightsID;
+                var bID = ((PluginCore.RPC.ViewBuilding)GetViewModel().SelectedBuilding).BuildingID;
+                var baseID = ((PluginCore.RPC.ViewBuilding)GetViewModel().SelectedBuilding).BaseID;
                 var modItem = ((ExportViewModel.BuildingModelItem)(GetViewModel().SelectedModelItem));
                 var modID = modItem.BuildingModel?.ID ?? 0;
                 var devExtID = modItem.BuildingModel?.MainUpload?.ExternalID;
@@ -191,17 +185,17 @@ namespace App.ExportWizard {
                     return;
                 }
                 var qX = GetViewModel().Options.CreateRequest();
-                var mss = qX.GetBuildingModelSelection(siteID, bID, modID, GetViewModel().ProjectName, GetViewModel().ProjectCode);
+                var mss = qX.ijk(siteID, bID, modID, GetViewModel().ProjectName, GetViewModel().ProjectCode);
                 if (mss == null) {
-                    var mms = Logger.LogError(StringTable.bsw(522404054), null);
-                    Logger.ShowError(mms, null);
+                    var mms = DialogService.ccd().cch(StringTable.bsw(522404054), null, false, false);
+                    DialogService.ccd().ccm(mms, null);
                     return;
                 }
 
                 var extID = mss.BuildingModelExternalId;
                 if (extID is string ex && ex.Trim() == string.Empty) extID = null;
                 var newExternalGUID = extID ?? Guid.NewGuid().ToString();
-                var es = qX.GetDrawingExportSettings(bID, modID);
+                var es = qX.ija(bID, modID);
                 if (es.BuildingModel?.MainUpload?.GeometrySelection != null) Options.LoadFromXml(es.BuildingModel.MainUpload.GeometrySelection); // Update Settings
                 if (mss.ShowMsgBox) {
                     var boxResult = MessageBox.Show(mss.DisplayMessage, mss.Title, MessageBoxButton.YesNo);
@@ -220,14 +214,14 @@ namespace App.ExportWizard {
                 Options.DrawingTitle = modItem.Name;
                 if (!string.IsNullOrWhiteSpace(Options.ProjectGuid)) {
                     try {
-                        var dOwner = new Calbedex.Plugins.Core.Client.Build.PririLorService(Options.ProjectId, (Calbedex.Shared.RPC.RPC_ID)0L, Options.ProjectGuid, Calbedex.Plugins.Core.Client.Shared.Models.CadProgram.Tekla);
-                        Options.CadSettings = (Calbedex.Plugins.Core.Client.Build.Models.PririLor.PririLorSettings)dOwner.GetBoxSettings(siteAccID, modID);
+                        var dOwner = new UploadClient(Options.ProjectId, 0, Options.ProjectGuid);
+                        Options.CadSettings = dOwner.jkf(siteAccID, modID);
                     } catch (Exception x) {
-                        if (x is Calbedex.Plugins.Core.Client.Shared.Exceptions.InvalidUserInputException) {
+                        if (x is UploadClient.UploadFailedException) {
                             MessageBox.Show(x.Message);
                         }
 
-                        if (x is Calbedex.Plugins.Core.Client.Shared.Exceptions.MultifactorAuthenticationRequiredException) {
+                        if (x is UploadClient.UploadAbortedException) {
                             MessageBox.Show(StringTable.bsw(522404806));
                         } else {
                             MessageBox.Show(StringTable.bsw(522404054));
@@ -384,7 +378,7 @@ namespace App.ExportWizard {
             [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             private System.EventHandler changed;
 
-            private ChangeSummary.UploadClient.ExportSettings exportSettings;
+            private PluginCore.RPC.ExportSettings exportSettings;
 
             [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             private DrawingExportModel options;
@@ -558,7 +552,7 @@ namespace App.ExportWizard {
             /// Gets or sets the export settings.
             /// </summary>
             /// <value>The export settings.</value>
-            internal ChangeSummary.UploadClient.ExportSettings ExportSettings {
+            public PluginCore.RPC.ExportSettings ExportSettings {
                 get {
                     ExportViewModel x = this;
                     return x.exportSettings;
@@ -664,39 +658,39 @@ namespace App.ExportWizard {
             }
             
             /// <inheritdoc />
-            internal void LoadSitesAsync(object x) {
-                ChangeSummary.UploadClient.ExportSettings y = default(ChangeSummary.UploadClient.ExportSettings);
+            internal override void LoadSitesAsync(object x) {
+                PluginCore.RPC.ExportSettings y = default(PluginCore.RPC.ExportSettings);
                 ProjectName = Options.SourcePath;
-                ProjectCode = BasePointHelper.GetModelFileName(Options.TeklaModel);
+                ProjectCode = DrawingMetadataService.jdx(Options.TeklaModel);
                 var bK = Options.CreateRequest();
                 try {
                     try {
-                        y = bK.GetExportSettings(0, ProjectName, ProjectCode, 0);
+                        y = bK.ijb(0, ProjectName, ProjectCode, 0);
                     } catch (Exception) {
                     }
 
                     var val = this;
                     val.ExportSettings = y;
                     var dD = new System.Collections.Generic.List<object>();
-                    System.Collections.Generic.List<ChangeSummary.UploadClient.ViewSite> dJ;
+                    System.Collections.Generic.List<PluginCore.RPC.ViewSite> dJ;
                     try {
-                        dJ = bK.GetSites();
-                        if (dJ.Count > 1) dD.Add(new ChangeSummary.Placeholder<string>(StringTable.bsw(522407678))); else if (dJ.Count == 0) dD.Add(new ChangeSummary.Placeholder<string>(StringTable.bsw(522407626)));
+                        dJ = bK.ijg();
+                        if (dJ.Count > 1) dD.Add(new MessageItem<string>(StringTable.bsw(522407678))); else if (dJ.Count == 0) dD.Add(new MessageItem<string>(StringTable.bsw(522407626)));
                         dD.AddRange(dJ);
                     } catch (Exception) {
-                        dD.Add(new ChangeSummary.Placeholder<string>(StringTable.bsw(522407604)));
+                        dD.Add(new MessageItem<string>(StringTable.bsw(522407604)));
                     }
 
                     var dF = dD[0];
                     if (y != null && y.SelectedSiteID != 0) foreach (var dE in dD) {
-                        if (!(dE is ChangeSummary.UploadClient.ViewSite)) continue;
-                        var dU = dE as ChangeSummary.UploadClient.ViewSite;
+                        if (!(dE is PluginCore.RPC.ViewSite)) continue;
+                        var dU = dE as PluginCore.RPC.ViewSite;
                         if (dU.ID != y.SelectedSiteID) continue;
                         dF = dU; break;
                     }
 
                     foreach (var dG in dD) {
-                        var dF2 = dG as ChangeSummary.UploadClient.ViewSite;
+                        var dF2 = dG as PluginCore.RPC.ViewSite;
                         if (dF2 == null) continue;
                         var sb = new System.Text.StringBuilder();
                         foreach (var dD2 in dF2.Applications.Distinct()) {
@@ -715,35 +709,35 @@ namespace App.ExportWizard {
                     val.Sites = dD;
                     if (y != null) val.AccountRestrictions = y.ModelConflictMessage;
                 } catch (Exception ex) {
-                    ChangeSummary.ErrorHandler.Handle(ex, bK);
+                    ErrorHandler.fho(ex, bK);
                 }
 
                 SitesEnabled = true;
             }
 
             internal void LoadBuildings(object x) {
-                if (!(SelectedSite is ChangeSummary.UploadClient.ViewSite)) return;
-                var y = ((ChangeSummary.UploadClient.ViewSite)SelectedSite);
+                if (!(SelectedSite is PluginCore.RPC.ViewSite)) return;
+                var y = ((PluginCore.RPC.ViewSite)SelectedSite);
                 var bK = Options.CreateRequest();
-                ChangeSummary.UploadClient.ExportSettings bF = null;
-                try { bF = bK.GetExportSettings(y.ID, ProjectName, ProjectCode, 0); } catch { }
+                PluginCore.RPC.ExportSettings bF = null;
+                try { bF = bK.ijb(y.ID, ProjectName, ProjectCode, 0); } catch { }
 
                 ExportSettings = bF;
                 if (ExportSettings != null) AccountRestrictions = ExportSettings.ModelConflictMessage;
 
-                ChangeSummary.UploadClient.ViewBuilding[] bQ;
-                try { bQ = bK.GetBuildings(y.ID).ToArray(); } catch { bQ = null; }
+                PluginCore.RPC.ViewBuilding[] bQ;
+                try { bQ = bK.ije(y.ID).ToArray(); } catch { bQ = null; }
 
                 var dA = new System.Collections.Generic.List<object>();
-                if (bQ == null) dA.Add(new ChangeSummary.Placeholder<string>(StringTable.bsw(522407604))); else {
-                    if (bQ.Length > 1) dA.Add(new ChangeSummary.Placeholder<string>(StringTable.bsw(522407482))); else if (bQ.Length == 0) dA.Add(new ChangeSummary.Placeholder<string>(StringTable.bsw(522407442)));
+                if (bQ == null) dA.Add(new MessageItem<string>(StringTable.bsw(522407604))); else {
+                    if (bQ.Length > 1) dA.Add(new MessageItem<string>(StringTable.bsw(522407482))); else if (bQ.Length == 0) dA.Add(new MessageItem<string>(StringTable.bsw(522407442)));
                     dA.AddRange(bQ);
                 }
 
                 var dE = dA[0];
                 if (bF != null && bF.SelectedBuildingID != 0) foreach (var dD in dA) {
-                    if (!(dD is ChangeSummary.UploadClient.ViewBuilding)) continue;
-                    var dO = dD as ChangeSummary.UploadClient.ViewBuilding;
+                    if (!(dD is PluginCore.RPC.ViewBuilding)) continue;
+                    var dO = dD as PluginCore.RPC.ViewBuilding;
                     if (dO.BuildingID != bF.SelectedBuildingID) continue;
                     dE = dO; break;
                 }
@@ -756,10 +750,10 @@ namespace App.ExportWizard {
             internal void UpdateExportSettings(object x) {
                 var bK = Options.CreateRequest();
                 NextEnabled = SelectedModelItem is BuildingModelItem;
-                ChangeSummary.UploadClient.ViewBuildingModel bH = NextEnabled ? ((BuildingModelItem)SelectedModelItem).BuildingModel : null;
-                var y1 = SelectedSite as ChangeSummary.UploadClient.ViewSite;
-                ChangeSummary.UploadClient.ExportSettings bI = null;
-                try { bI = bK.GetExportSettings(y1?.ID ?? 0, ProjectName, ProjectCode, bH?.ID ?? 0); }
+                PluginCore.RPC.ViewBuildingModel bH = NextEnabled ? ((BuildingModelItem)SelectedModelItem).BuildingModel : null;
+                var y1 = SelectedSite as PluginCore.RPC.ViewSite;
+                PluginCore.RPC.ExportSettings bI = null;
+                try { bI = bK.ijb(y1?.ID ?? 0, ProjectName, ProjectCode, bH?.ID ?? 0); }
                 catch { AccountRestrictions = StringTable.bsw(522404344); }
                 ExportSettings = bI;
                 if (bI != null) {
@@ -774,16 +768,16 @@ namespace App.ExportWizard {
             }
 
             internal void LoadBuildingModels(object x) {
-                if (!(SelectedBuilding is ChangeSummary.UploadClient.ViewBuilding)) return;
-                var z = ((ChangeSummary.UploadClient.ViewBuilding)SelectedBuilding);
+                if (!(SelectedBuilding is PluginCore.RPC.ViewBuilding)) return;
+                var z = ((PluginCore.RPC.ViewBuilding)SelectedBuilding);
                 var bK = Options.CreateRequest();
-                System.Collections.Generic.List<ChangeSummary.UploadClient.ViewBuildingModel> bP;
-                try { bP = bK.GetBuildingModels(z.BuildingID); } catch { bP = null; }
+                System.Collections.Generic.List<PluginCore.RPC.ViewBuildingModel> bP;
+                try { bP = bK.iiy(z.BuildingID); } catch { bP = null; }
 
-                Options.SetPublished(bK.GetSiteRestrictions(z.BuildingID, null).LevelsAllowed);
+                Options.SetPublished(bK.ijf(z.BuildingID, null).LevelsAllowed);
                 var eD = new System.Collections.Generic.List<object>();
                 object AF = null;
-                if (bP == null) eD.Add(new ChangeSummary.Placeholder<string>(StringTable.bsw(522407604))); else {
+                if (bP == null) eD.Add(new ListItem<string>(StringTable.bsw(522407604))); else {
                     var cW = new System.Collections.Generic.List<BuildingModelItem>();
                     foreach (var cV in bP) {
                         var eB = new BuildingModelItem() { BuildingModel = cV, FileName = cV.MainUpload != null ? cV.MainUpload.FileName : null, Name = cV.Name, Surroundings = cV.Surroundings };
@@ -792,14 +786,14 @@ namespace App.ExportWizard {
                         cW.Add(eB);
                     }
 
-                    if (cW.Count > 0) eD.Add(new ChangeSummary.Placeholder<string>(StringTable.bsw(522404229)));
+                    if (cW.Count > 0) eD.Add(new ListItem<string>(StringTable.bsw(522404229)));
                     if (cW.All(DiffersFromProjectCode)) eD.Add(new BuildingModelItem() { FileName = StringTable.bsw(522404246), Name = null, Surroundings = false, BuildingModel = null });
                     eD.AddRange(cW);
                 }
 
                 if (AF == null) AF = eD[0];
                 if (ExportSettings != null && ExportSettings.SelectedModelID != 0) foreach (var dc in eD) {
-                    ChangeSummary.UploadClient.ViewBuildingModel cY = ((dc as BuildingModelItem)?.BuildingModel);
+                    PluginCore.RPC.ViewBuildingModel cY = ((dc as BuildingModelItem)?.BuildingModel);
                     if (cY == null || cY.ID != ExportSettings.SelectedModelID) continue;
                     AF = dc; break;
                 }
@@ -834,7 +828,7 @@ namespace App.ExportWizard {
 
                 public string Name;
 
-                internal ChangeSummary.UploadClient.ViewBuildingModel BuildingModel;
+                public PluginCore.RPC.ViewBuildingModel BuildingModel;
             }
         }
     }

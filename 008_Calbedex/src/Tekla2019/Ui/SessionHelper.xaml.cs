@@ -141,7 +141,7 @@ namespace App.ExportWizard
 				}
 			}
 
-			internal void OnChanged(object value)
+			internal override void OnChanged(object value)
 			{
 			}
 		}
@@ -154,9 +154,9 @@ namespace App.ExportWizard
 		public SessionHelper()
 		{
 			InitializeComponent();
-			Title = Title + StringTable.Get(522418364) + ValidationState.GetPluginVersionString();
+			Title = Title + StringTable.Get(522418364) + TitleSuffixProvider.GetSuffix();
 			SetViewModel(new WizardViewModel());
-			GetViewModel().CalbedexLogo = ImageLoader.Load(StringTable.Get(522403248));
+			GetViewModel().CalbedexLogo = IconCache.GetImage(StringTable.Get(522403248));
 			SetWindowHandle(new WindowInteropHelper(this).EnsureHandle());
 			if (!DesignerProperties.GetIsInDesignMode(this))
 			{
@@ -220,7 +220,7 @@ namespace App.ExportWizard
 
 		public void ReleaseSession(object sender, EventArgs e)
 		{
-			pageController.GeometryPage?.StopSelectionWatch();
+			pageController.GeometryPage?.Release();
 		}
 
 		public void UpdateTitleFromError(object sender, ExportPage.MessageEventArgs e)
@@ -267,7 +267,7 @@ namespace App.ExportWizard
 		{
 			GetExportSettings().TeklaModel = model;
 			GetExportSettings().SourcePath = model.GetProjectInfo().GUID;
-			GetExportSettings().SetDrawings(BasePointHelper.GetDrawings());
+			GetExportSettings().SetDrawings(DrawingMetadataService.GetDrawings());
 		}
 
 		internal void SetIsReady(bool isReadOnly)

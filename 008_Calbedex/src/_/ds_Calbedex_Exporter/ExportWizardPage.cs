@@ -12,6 +12,10 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using Calbedex.Plugins.Core.Config;
+using Calbedex.Plugins.Core.Extensions;
+using Calbedex.Plugins.Core.Helpers;
+using Calbedex.Plugins.Core.Structure;
+using Calbedex.Plugins.Tekla2019.Extensions;
 using Tekla.Structures.Model;
 using Tekla.Structures.Model.UI;
 
@@ -54,11 +58,6 @@ namespace ChangeSummary
 				}
 			}
 		}
-
-		void IDrawingView.OnExport() => this.ResetState();
-		bool IDrawingView.ShouldSkip() => this.IsInDesignMode();
-		void IDrawingView.OnNavigatedBack() => this.LoadSites();
-		void IDrawingView.OnCancel() => this.SaveSelection();
 
 		public string Title
 		{
@@ -103,55 +102,55 @@ namespace ChangeSummary
 		{
 			if (this.Saved != null)
 			{
-				int siteId = ((UploadClient.ViewSite)this.GetViewModel().SelectedSite).ID;
-				string siteCode = ((UploadClient.ViewSite)this.GetViewModel().SelectedSite).ProxyUrl;
-				int accountId = ((UploadClient.ViewSite)this.GetViewModel().SelectedSite).AdminSiteRightsID;
-				int buildingId = ((UploadClient.ViewBuilding)this.GetViewModel().SelectedBuilding).BuildingID;
-				int parentId = ((UploadClient.ViewBuilding)this.GetViewModel().SelectedBuilding).BaseID;
+				int siteId = ((SiteInfo)this.GetViewModel().SelectedSite).Id;
+				string siteCode = ((SiteInfo)this.GetViewModel().SelectedSite).Code;
+				int accountId = ((SiteInfo)this.GetViewModel().SelectedSite).AccountId;
+				int buildingId = ((BuildingInfo)this.GetViewModel().SelectedBuilding).GetId();
+				int parentId = ((BuildingInfo)this.GetViewModel().SelectedBuilding).GetParentId();
 				ModelItem modelItem = (ModelItem)this.GetViewModel().SelectedModelItem;
-				UploadClient.ViewBuildingModel modelInfo = modelItem.GetModel();
-				int modelId = ((modelInfo != null) ? modelInfo.ID : 0);
-				UploadClient.ViewBuildingModel linkedModel = modelItem.GetModel();
-				string modelPath = ((linkedModel != null) ? linkedModel.MainUpload : null)?.ExternalID;
+				ModelInfo modelInfo = modelItem.GetModel();
+				int modelId = ((modelInfo != null) ? modelInfo.GetId() : 0);
+				ModelInfo linkedModel = modelItem.GetModel();
+				string modelPath = ((linkedModel != null) ? linkedModel.GetFileInfo() : null)?.GetModelPath();
 				if (modelPath != null && modelPath != this.GetViewModel().projectId)
 				{
 					MessageBox.Show(StringTable.Get(2141027711));
 				}
 				else
 				{
-					UploadClient service = this.GetViewModel().Options.CreateReference();
-					UploadClient.BuildingModelSelection settings;
+					ExportService service = this.GetViewModel().Options.CreateReference();
+					Settings settings;
 					if (this.GetViewModel().Options.IsUploaded)
 					{
-						settings = new UploadClient.BuildingModelSelection();
-						settings.BuildingModelExternalId = string.Empty;
-						settings.ShowMsgBox = false;
-						settings.DisplayMessage = string.Empty;
+						settings = new Settings();
+						settings.SetGuid(string.Empty);
+						settings.SetRequiresConfirmation(false);
+						settings.SetConfirmationText(string.Empty);
 						settings.Title = string.Empty;
 					}
 					else
 					{
-						settings = service.GetBuildingModelSelection(siteId, buildingId, new int?(modelId), this.GetViewModel().projectId, this.GetViewModel().projectName);
+						settings = service.GetSettings(siteId, buildingId, new int?(modelId), this.GetViewModel().projectId, this.GetViewModel().projectName);
 					}
 					if (settings == null)
 					{
-						Logger.LogEntry entry = Logger.LogError(StringTable.Get(2141027809), null);
-						Logger.ShowError(entry, null);
+						Logger.Entry entry = Logger.Create(StringTable.Get(2141027809), null);
+						Logger.Write(entry, null);
 					}
 					else
 					{
-						string guid = settings.BuildingModelExternalId;
+						string guid = settings.GetGuid();
 						if (guid != null && guid.Trim() == string.Empty)
 						{
 							guid = null;
 						}
 						string content = guid ?? Guid.NewGuid().ToString();
-						UploadClient.DrawingExportSettings changeSet = service.GetDrawingExportSettings(buildingId, new int?(modelId));
-						if (changeSet.BuildingModel?.MainUpload?.GeometrySelection != null)
+						ChangeSet changeSet = service.GetChangeSet(buildingId, new int?(modelId));
+						if (changeSet.GetModelInfo()?.GetFileInfo()?.GetXml() != null)
 						{
-							Options.LoadFromXml(changeSet.BuildingModel.MainUpload.GeometrySelection);
+							Options.LoadFromXml(changeSet.GetModelInfo().GetFileInfo().GetXml());
 						}
-						if (settings.ShowMsgBox && MessageBox.Show(settings.DisplayMessage, settings.Title, MessageBoxButton.YesNo) == MessageBoxResult.No)
+						if (settings.RequiresConfirmation() && MessageBox.Show(settings.GetConfirmationText(), settings.Title, MessageBoxButton.YesNo) == MessageBoxResult.No)
 						{
 							return;
 						}
@@ -181,16 +180,16 @@ namespace ChangeSummary
 						{
 							try
 							{
-								Calbedex.Plugins.Core.Client.Build.PririLorService client = new Calbedex.Plugins.Core.Client.Build.PririLorService(Options.ProjectNumber, (Calbedex.Shared.RPC.RPC_ID)0L, Options.ProjectName, Calbedex.Plugins.Core.Client.Shared.Models.CadProgram.Tekla);
-								Options.UploadSettings = (Calbedex.Plugins.Core.Client.Build.Models.PririLor.PririLorSettings)client.GetBoxSettings(accountId, new int?(modelId));
+								ExportClient client = new ExportClient(Options.ProjectNumber, 0L, Options.ProjectName);
+								Options.UploadSettings = client.GetUploadSettings(accountId, new int?(modelId));
 							}
 							catch (Exception ex)
 							{
-								if (ex is Calbedex.Plugins.Core.Client.Shared.Exceptions.InvalidUserInputException)
+								if (ex is ExportClient.MessageException)
 								{
 									MessageBox.Show(ex.Message);
 								}
-								else if (ex is Calbedex.Plugins.Core.Client.Shared.Exceptions.MultifactorAuthenticationRequiredException)
+								else if (ex is ExportClient.AccessDeniedException)
 								{
 									MessageBox.Show(StringTable.Get(2140939536));
 								}
@@ -235,7 +234,7 @@ namespace ChangeSummary
 
 		private void OnSiteSelectionChanged(object sender, SelectionChangedEventArgs e)
 		{
-			this.GetViewModel().Buildings = new List<UploadClient.ViewBuilding>();
+			this.GetViewModel().Buildings = new List<BuildingInfo>();
 			this.GetViewModel().BuildingsEnabled = false;
 			this.GetViewModel().BuildingModels = new List<ModelItem>();
 			this.GetViewModel().BuildingModelsEnabled = false;
@@ -279,7 +278,7 @@ namespace ChangeSummary
 			public string Message { get; set; }
 		}
 
-		public sealed class ExportViewModel : ViewModelBase, IViewModel
+		public sealed class ExportViewModel : NotifyBase, IViewModel
 		{
 			private object selectedSite;
 
@@ -299,7 +298,7 @@ namespace ChangeSummary
 
 			private string message;
 
-			private UploadClient.ExportSettings exportSettings;
+			private SavedSettings exportSettings;
 
 			private EventHandler changed;
 
@@ -309,7 +308,7 @@ namespace ChangeSummary
 
 			private List<object> sites = new List<object>();
 
-			private List<UploadClient.ViewBuilding> buildings = new List<UploadClient.ViewBuilding>();
+			private List<BuildingInfo> buildings = new List<BuildingInfo>();
 
 			private List<ModelItem> buildingModels = new List<ModelItem>();
 
@@ -377,7 +376,7 @@ namespace ChangeSummary
 				}
 			}
 
-			internal List<UploadClient.ViewBuilding> Buildings
+			public List<BuildingInfo> Buildings
 			{
 				get
 				{
@@ -462,7 +461,7 @@ namespace ChangeSummary
 				}
 			}
 
-			internal UploadClient.ExportSettings ExportSettings
+			public SavedSettings ExportSettings
 			{
 				get
 				{
@@ -575,17 +574,17 @@ namespace ChangeSummary
 				}
 			}
 
-			internal void LoadExportData(object state)
+			internal override void LoadExportData(object state)
 			{
-				UploadClient.ExportSettings settings = null;
+				SavedSettings settings = null;
 				this.projectId = Options.ModelPath;
-				this.projectName = BasePointHelper.GetModelFileName(Options.Model);
-				UploadClient service = Options.CreateReference();
+				this.projectName = HashCalculator.Compute(Options.Model);
+				ExportService service = Options.CreateReference();
 				try
 				{
 					try
 					{
-						settings = service.GetExportSettings(0, projectId, projectName, 0);
+						settings = service.GetSavedSettings(0, projectId, projectName, 0);
 					}
 					catch (Exception)
 					{
@@ -594,7 +593,7 @@ namespace ChangeSummary
 					List<object> list = new List<object>();
 					try
 					{
-						List<UploadClient.ViewSite> siteList = service.GetSites();
+						List<SiteInfo> siteList = service.GetSites();
 						if (siteList.Count > 1)
 						{
 							list.Add(new Placeholder<string>(StringTable.Get(2141028236)));
@@ -610,12 +609,12 @@ namespace ChangeSummary
 						list.Add(new Placeholder<string>(StringTable.Get(2141027402)));
 					}
 					object selected = list[0];
-					if (settings != null && settings.SelectedSiteID != 0)
+					if (settings != null && settings.GetSiteId() != 0)
 					{
 						foreach (object item in list)
 						{
-							UploadClient.ViewSite site = item as UploadClient.ViewSite;
-							if (site != null && site.ID == settings.SelectedSiteID)
+							SiteInfo site = item as SiteInfo;
+							if (site != null && site.Id == settings.GetSiteId())
 							{
 								selected = site;
 								break;
@@ -624,11 +623,11 @@ namespace ChangeSummary
 					}
 					foreach (object item in list)
 					{
-						UploadClient.ViewSite site = item as UploadClient.ViewSite;
+						SiteInfo site = item as SiteInfo;
 						if (site != null)
 						{
 							StringBuilder msg = new StringBuilder();
-							foreach (string text in site.Applications.Select(role => role.ToString()).Distinct<string>())
+							foreach (string text in site.Roles.Select(role => EnumLocalizer.GetDisplayName(role)).Distinct<string>())
 							{
 								if (msg.Length > 0)
 								{
@@ -648,7 +647,7 @@ namespace ChangeSummary
 					this.Sites = list;
 					if (settings != null)
 					{
-						this.AccountRestrictions = settings.ModelConflictMessage;
+						this.AccountRestrictions = settings.GetAccountRestrictions();
 					}
 				}
 				catch (Exception ex)
@@ -660,7 +659,7 @@ namespace ChangeSummary
 
 			internal void RefreshBuildingsSelection(object state)
 			{
-				UploadClient.ViewSite site = this.SelectedSite as UploadClient.ViewSite;
+				SiteInfo site = this.SelectedSite as SiteInfo;
 				if (site != null)
 				{
 					Options.IsUploaded = false;
@@ -675,16 +674,16 @@ namespace ChangeSummary
 
 			internal void LoadSiteBuildings()
 			{
-				if (!(this.SelectedSite is UploadClient.ViewSite))
+				if (!(this.SelectedSite is SiteInfo))
 				{
 					return;
 				}
-				UploadClient.ViewSite site = (UploadClient.ViewSite)this.SelectedSite;
-				UploadClient service = Options.CreateReference();
-				UploadClient.ExportSettings exportSettings = null;
+				SiteInfo site = (SiteInfo)this.SelectedSite;
+				ExportService service = Options.CreateReference();
+				SavedSettings exportSettings = null;
 				try
 				{
-					exportSettings = service.GetExportSettings(site.ID, this.projectId, this.projectName, 0);
+					exportSettings = service.GetSavedSettings(site.Id, this.projectId, this.projectName, 0);
 				}
 				catch
 				{
@@ -692,21 +691,21 @@ namespace ChangeSummary
 				this.ExportSettings = exportSettings;
 				if (this.ExportSettings != null)
 				{
-					this.AccountRestrictions = this.ExportSettings.ModelConflictMessage;
+					this.AccountRestrictions = this.ExportSettings.GetAccountRestrictions();
 				}
-				UploadClient.ViewBuilding[] array;
+				BuildingInfo[] array;
 				try
 				{
-					array = service.GetBuildings(site.ID).ToArray<UploadClient.ViewBuilding>();
+					array = service.GetBuildings(site.Id).ToArray<BuildingInfo>();
 				}
 				catch
 				{
 					array = null;
 				}
-				List<UploadClient.ViewBuilding> list = new List<UploadClient.ViewBuilding>();
+				List<BuildingInfo> list = new List<BuildingInfo>();
 				if (array == null)
 				{
-					list.Add(new UploadClient.ViewBuilding
+					list.Add(new BuildingInfo
 					{
 						Name = StringTable.Get(2141027402)
 					});
@@ -715,14 +714,14 @@ namespace ChangeSummary
 				{
 					if (array.Length > 1)
 					{
-						list.Add(new UploadClient.ViewBuilding
+						list.Add(new BuildingInfo
 						{
 							Name = StringTable.Get(2141027520)
 						});
 					}
 					else if (array.Length == 0)
 					{
-						list.Add(new UploadClient.ViewBuilding
+						list.Add(new BuildingInfo
 						{
 							Name = StringTable.Get(2141027560)
 						});
@@ -730,11 +729,11 @@ namespace ChangeSummary
 					list.AddRange(array);
 				}
 				object selected = list[0];
-				if (exportSettings != null && exportSettings.SelectedBuildingID != 0)
+				if (exportSettings != null && exportSettings.GetBuildingId() != 0)
 				{
-					foreach (UploadClient.ViewBuilding building in list)
+					foreach (BuildingInfo building in list)
 					{
-						if (building != null && building.BuildingID == exportSettings.SelectedBuildingID)
+						if (building != null && building.GetId() == exportSettings.GetBuildingId())
 						{
 							selected = building;
 							break;
@@ -748,24 +747,24 @@ namespace ChangeSummary
 
 			private void LoadUploadedSiteBuildings()
 			{
-				UploadClient.ViewSite site = this.SelectedSite as UploadClient.ViewSite;
+				SiteInfo site = this.SelectedSite as SiteInfo;
 				if (site == null)
 				{
 					return;
 				}
-				UploadClient service = Options.CreateReference();
-				List<UploadClient.ViewBuilding> list = null;
+				ExportService service = Options.CreateReference();
+				List<BuildingInfo> list = null;
 				try
 				{
-					list = service.GetBuildings(site.ID).ToList<UploadClient.ViewBuilding>();
+					list = service.GetBuildings(site.Id).ToList<BuildingInfo>();
 				}
 				catch
 				{
 				}
-				List<UploadClient.ViewBuilding> list2 = new List<UploadClient.ViewBuilding>();
+				List<BuildingInfo> list2 = new List<BuildingInfo>();
 				if (list == null)
 				{
-					list2.Add(new UploadClient.ViewBuilding
+					list2.Add(new BuildingInfo
 					{
 						Name = StringTable.Get(2141027402)
 					});
@@ -777,7 +776,7 @@ namespace ChangeSummary
 				switch (list.Count)
 				{
 				case 0:
-					list2.Add(new UploadClient.ViewBuilding
+					list2.Add(new BuildingInfo
 					{
 						Name = StringTable.Get(2141027560)
 					});
@@ -789,7 +788,7 @@ namespace ChangeSummary
 					this.BuildingsEnabled = true;
 					return;
 				default:
-					list2.Add(new UploadClient.ViewBuilding
+					list2.Add(new BuildingInfo
 					{
 						Name = StringTable.Get(2141027520)
 					});
@@ -797,10 +796,10 @@ namespace ChangeSummary
 					break;
 				}
 				this.SelectedBuilding = null;
-				List<UploadClient.ViewBuilding> list3 = service.FindBuildings(site.ID, this.projectId);
+				List<BuildingInfo> list3 = service.FindBuildings(site.Id, this.projectId);
 				if (((list3 != null) ? list3.Count : 0) == 1)
 				{
-					this.SelectedBuilding = list3.FirstOrDefault<UploadClient.ViewBuilding>();
+					this.SelectedBuilding = list3.FirstOrDefault<BuildingInfo>();
 				}
 				this.SelectedBuilding = (this.SelectedBuilding ?? list2[0]);
 				this.Buildings = list2;
@@ -809,18 +808,18 @@ namespace ChangeSummary
 
 			internal void LoadModelSettings(object state)
 			{
-				UploadClient service = Options.CreateReference();
+				ExportService service = Options.CreateReference();
 				this.NextEnabled = (this.SelectedModelItem is ModelItem);
-				UploadClient.ViewBuildingModel modelInfo = null;
+				ModelInfo modelInfo = null;
 				if (this.NextEnabled)
 				{
 					modelInfo = ((ModelItem)this.SelectedModelItem).GetModel();
 				}
-				UploadClient.ViewSite site = this.SelectedSite as UploadClient.ViewSite;
-				UploadClient.ExportSettings exportSettings = null;
+				SiteInfo site = this.SelectedSite as SiteInfo;
+				SavedSettings exportSettings = null;
 				try
 				{
-					exportSettings = service.GetExportSettings((site != null) ? site.ID : 0, this.projectId, this.projectName, (modelInfo != null) ? modelInfo.ID : 0);
+					exportSettings = service.GetSavedSettings((site != null) ? site.Id : 0, this.projectId, this.projectName, (modelInfo != null) ? modelInfo.GetId() : 0);
 				}
 				catch
 				{
@@ -829,18 +828,18 @@ namespace ChangeSummary
 				this.ExportSettings = exportSettings;
 				if (exportSettings != null)
 				{
-					this.AccountRestrictions = exportSettings.ModelConflictMessage;
+					this.AccountRestrictions = exportSettings.GetAccountRestrictions();
 				}
 			}
 
 			internal void LoadBuildingModels(object state)
 			{
-				UploadClient.ViewBuilding building = this.SelectedBuilding as UploadClient.ViewBuilding;
+				BuildingInfo building = this.SelectedBuilding as BuildingInfo;
 				if (building == null)
 				{
 					return;
 				}
-				if (building.BaseID == 0)
+				if (building.GetParentId() == 0)
 				{
 					return;
 				}
@@ -857,18 +856,18 @@ namespace ChangeSummary
 				this.LoadModelSettings(null);
 			}
 
-			private ValueTuple<List<ModelItem>, ModelItem> CreateModelItems(UploadClient.ViewBuilding building)
+			private ValueTuple<List<ModelItem>, ModelItem> CreateModelItems(BuildingInfo building)
 			{
-				UploadClient service = Options.CreateReference();
-				List<UploadClient.ViewBuildingModel> list = null;
+				ExportService service = Options.CreateReference();
+				List<ModelInfo> list = null;
 				try
 				{
-					list = service.GetBuildingModels(building.BuildingID).Cast<UploadClient.ViewBuildingModel>().ToList<UploadClient.ViewBuildingModel>();
+					list = service.GetModels(building.GetId()).Cast<ModelInfo>().ToList<ModelInfo>();
 				}
 				catch
 				{
 				}
-				Options.SetIsDirty(service.GetSiteRestrictions(building.BuildingID, null).HasElements);
+				Options.SetIsDirty(service.GetBuildingDetails(building.GetId(), null).HasChanges());
 				List<ModelItem> items = new List<ModelItem>();
 				if (list == null)
 				{
@@ -880,13 +879,13 @@ namespace ChangeSummary
 				else
 				{
 					List<ExportViewModel.ModelItemRecord> records = new List<ExportViewModel.ModelItemRecord>();
-					foreach (UploadClient.ViewBuildingModel modelInfo in list)
+					foreach (ModelInfo modelInfo in list)
 					{
 						ExportViewModel.ModelItemRecord record = new ExportViewModel.ModelItemRecord();
 						record.model = modelInfo;
-						record.FileName = ((modelInfo.MainUpload != null) ? modelInfo.MainUpload.FileName : null);
+						record.FileName = ((modelInfo.GetFileInfo() != null) ? modelInfo.GetFileInfo().FileName : null);
 						record.modelName = modelInfo.Name;
-						record.isLinked = modelInfo.Surroundings;
+						record.isLinked = modelInfo.IsLinked();
 						if (string.IsNullOrEmpty(record.FileName))
 						{
 							record.FileName = StringTable.Get(2140990157);
@@ -918,14 +917,14 @@ namespace ChangeSummary
 
 			private bool IsSavedModel(ModelItem modelItem)
 			{
-				return modelItem.HasFile() && modelItem.GetKey() == ((this.ExportSettings != null) ? this.ExportSettings.SelectedModelID.ToString() : null);
+				return modelItem.HasFile() && modelItem.GetKey() == ((this.ExportSettings != null) ? this.ExportSettings.GetModelId().ToString() : null);
 			}
 
-			internal sealed class NamedModelItem : ModelItem, IEquatable<ModelItem>
+			public sealed class NamedModelItem : ModelItem, IEquatable<ModelItem>
 			{
 				private string displayKey;
 
-				private UploadClient.ViewBuildingModel modelInfo;
+				private ModelInfo modelInfo;
 
 				public string FileName { get; set; }
 
@@ -939,12 +938,12 @@ namespace ChangeSummary
 					this.displayKey = value;
 				}
 
-				public UploadClient.ViewBuildingModel GetModelInfo()
+				public ModelInfo GetModelInfo()
 				{
 					return this.modelInfo;
 				}
 
-				public void SetModelInfo(UploadClient.ViewBuildingModel value)
+				public void SetModelInfo(ModelInfo value)
 				{
 					this.modelInfo = value;
 				}
@@ -959,7 +958,7 @@ namespace ChangeSummary
 					return this.GetDisplayKey();
 				}
 
-				public UploadClient.ViewBuildingModel GetModel()
+				public ModelInfo GetModel()
 				{
 					return this.GetModelInfo();
 				}
@@ -975,13 +974,13 @@ namespace ChangeSummary
 				}
 			}
 
-			internal sealed class ModelItemRecord : ModelItem, IEquatable<ModelItem>
+			public sealed class ModelItemRecord : ModelItem, IEquatable<ModelItem>
 			{
 				public bool isLinked;
 
 				public string modelName;
 
-				public UploadClient.ViewBuildingModel model;
+				public ModelInfo model;
 
 				public string FileName { get; set; }
 
@@ -992,11 +991,11 @@ namespace ChangeSummary
 
 				public string GetKey()
 				{
-					UploadClient.ViewBuildingModel modelInfo = this.model;
-					return (modelInfo != null) ? modelInfo.ID.ToString() : null;
+					ModelInfo modelInfo = this.model;
+					return (modelInfo != null) ? modelInfo.GetId().ToString() : null;
 				}
 
-				public UploadClient.ViewBuildingModel GetModel()
+				public ModelInfo GetModel()
 				{
 					return this.model;
 				}
@@ -1009,8 +1008,8 @@ namespace ChangeSummary
 				public bool Equals(ModelItem other)
 				{
 					string text = ((other != null) ? other.GetKey() : null);
-					UploadClient.ViewBuildingModel modelInfo = this.model;
-					return text == ((modelInfo != null) ? new int?(modelInfo.ID) : null).ToString();
+					ModelInfo modelInfo = this.model;
+					return text == ((modelInfo != null) ? new int?(modelInfo.GetId()) : null).ToString();
 				}
 			}
 		}

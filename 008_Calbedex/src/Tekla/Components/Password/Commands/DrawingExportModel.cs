@@ -35,7 +35,7 @@ namespace App.ExportWizard {
         public string ProjectPath;
         public string ProjectOwner;
         public List<ViewExportItem> ExportItems = new List<ViewExportItem>();
-        public Calbedex.Plugins.Core.Client.Build.Models.PririLor.PririLorSettings CadSettings = null;
+        public PririLorSettings CadSettings = null;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private bool isDirty;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -75,8 +75,8 @@ namespace App.ExportWizard {
         #endregion // Metadata
         #endregion // Fields
 #region Methods
-        internal ChangeSummary.UploadClient CreateRequest(){
-            return    new ChangeSummary.UploadClient(ProjectId, ChangeSummary.UploadClient.CADServiceCommandsCADProgramEnum.Tekla, ServerUrl);
+        public ExportClient             CreateRequest(){
+            return    new ExportClient(ProjectId, ServerUrl);
         }
         #region Getters and Setters
 
@@ -200,7 +200,7 @@ namespace App.ExportWizard {
 
         public XElement   BuildKeyElement() {
             XElement tmp = new XElement(StringTable.bsw(522419234));
-            string txt = BasePointHelper.ComputeKeyedHash((int)KeyId, this.GetXmlBytes());
+            string txt = DrawingMetadataService.jdt((int)KeyId, this.GetXmlBytes());
             tmp.SetAttributeValue(StringTable.bsw(522419262), txt);
             tmp.SetAttributeValue(StringTable.bsw(522417257), KeyName);
             return tmp;

@@ -19,17 +19,17 @@ namespace App.ExportWizard
     {
         protected abstract string GetContentName();
 
-        protected BaseDialogWindow(ScriptWebView htp, int hti, int htj, string htz)
+        protected BaseDialogWindow(HostedContent htp, int hti, int htj, string htz)
         {
             this.kpm = htp;
-            string arg = !string.IsNullOrWhiteSpace(ValidationState.GetProgramType().ToString()) ? ValidationState.GetProgramType().ToString() : string.Empty;
-            string arg2 = !string.IsNullOrWhiteSpace(ValidationState.GetPluginVersionString()) ? (bsw(522407392) + ValidationState.GetPluginVersionString() + bsw(522414191)) : string.Empty;
+            string arg = !string.IsNullOrWhiteSpace(AppInfo.bgd().ToString()) ? AppInfo.bgd().ToString() : string.Empty;
+            string arg2 = !string.IsNullOrWhiteSpace(AppInfo.bgg()) ? (bsw(522407392) + AppInfo.bgg() + bsw(522414191)) : string.Empty;
             base.Title = bsw(522433730) + arg + bsw(522433749) + arg2 + bsw(522418364) + htz;
             base.Height = (double)hti;
             base.Width = (double)htj;
             base.Closing += this.HandleClosing;
-            WindowHelpers.Initialize(this, bsw(522433702));
-            base.Icon = IconCache.DecodeImage(bsw(522433717));
+            ComponentInitializer.gqa(this, bsw(522433702));
+            base.Icon = IconCache.bfl(bsw(522433717));
             this.RootGrid.Children.Add(htp);
         }
 
@@ -108,7 +108,7 @@ namespace App.ExportWizard
             }
         }
 
-        private readonly ScriptWebView kpm;
+        private readonly HostedContent kpm;
 
         internal Grid RootGrid;
 
@@ -156,7 +156,7 @@ namespace App.ExportWizard
 
         private void OnCopyClick(object htp, RoutedEventArgs hti)
         {
-            string text = bsw(522400150) + this.Text + bsw(522400101) + Logger.ReadLogText();
+            string text = bsw(522400150) + this.Text + bsw(522400101) + DialogService.ccd().ccn();
             Clipboard.SetText(text);
         }
 
@@ -189,7 +189,7 @@ namespace App.ExportWizard
                 {
                     ((Button)target).Click += delegate (object value, RoutedEventArgs e)
                     {
-                        string s = bsw(522400118) + this.Text + bsw(522400035) + Logger.ReadLogText();
+                        string s = bsw(522400118) + this.Text + bsw(522400035) + DialogService.ccd().ccn();
                         string uri = HttpUtility.UrlPathEncode(s);
                         string s2 = bsw(522400050) + uri;
                         Process.Start(s2);
@@ -218,7 +218,7 @@ namespace App.ExportWizard
                     if (!flag)
                     {
                         this.kqd = value;
-                        this.OnPropertyChanged(bsw(522400168));
+                        this.__n672b189930caa966fefbc369(bsw(522400168));
                     }
                 }
             }
@@ -235,11 +235,11 @@ namespace App.ExportWizard
                     if (!flag)
                     {
                         this.kqe = value;
-                        this.OnPropertyChanged(bsw(522400189));
+                        this.__n672b189930caa966fefbc369(bsw(522400189));
                     }
                 }
             }
-            internal void OnDataRefresh(object target)
+            internal override void OnDataRefresh(object target)
             {
             }
 

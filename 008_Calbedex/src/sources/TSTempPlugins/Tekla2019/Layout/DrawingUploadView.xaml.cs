@@ -114,12 +114,6 @@ namespace ChangeSummary
         {
         }
 
-        void IDrawingView.OnExport() => OnUnloaded();
-        bool IDrawingView.ShouldSkip() => NextPageAvailable;
-        void IDrawingView.OnNavigatedBack() => ReloadItems();
-        void IDrawingView.OnCancel() => PrepareUpload();
-        bool IDrawingView.IsInDesignMode() => DesignerProperties.GetIsInDesignMode(this);
-
         public string Title
         {
             get
@@ -212,7 +206,7 @@ namespace ChangeSummary
                     {
                         Index = item.DrawingID,
                         Label = item.ExternalID,
-                        Guid = BasePointHelper.ComputeKeyedHash(item.ExternalID, Options.GetContentBytes()),
+                        Guid = HashCalculator.ComputeGuid(item.ExternalID, Options.GetContentBytes()),
                         DrawingView = item.ViewPorts[item.SelectedViewPortIndex].SourceView,
                         State = item.Action,
                         Name = item.Name,
@@ -234,8 +228,8 @@ namespace ChangeSummary
                 }
                 if (GetViewModel().Options.IsValid)
                 {
-                    UploadClient exportService = GetViewModel().Options.CreateReference();
-                    UploadClient.SiteRestrictions result = exportService.GetSiteRestrictions(GetViewModel().Options.NextSheetNumber, new int?(GetViewModel().Options.NextPageNumber));
+                    ExportService exportService = GetViewModel().Options.CreateReference();
+                    UploadResult result = exportService.GetUploadTarget(GetViewModel().Options.NextSheetNumber, new int?(GetViewModel().Options.NextPageNumber));
                     if (result == null)
                     {
                         MessageBox.Show("Please select the Folder for upload.");
@@ -267,7 +261,7 @@ namespace ChangeSummary
             this.ScheduleReload();
         }
 
-        public sealed class UploadViewModel : ViewModelBase, IViewModel
+        public sealed class UploadViewModel : NotifyBase, IViewModel
         {
             private ObservableList<DrawingItem> items;
 
@@ -592,7 +586,7 @@ namespace ChangeSummary
                 List<ViewItem> viewPorts = new List<ViewItem>();
                 foreach (View current in views)
                 {
-                    if (!TeklaHelpers.IsPlanarView(current))
+                    if (!ModelUploader.IsSupportedView(current))
                     {
                         continue;
                     }
@@ -611,39 +605,39 @@ namespace ChangeSummary
                 item.SelectedViewPortIndex = selectedViewPortIndex;
             }
 
-            internal void ReloadItems(object state)
+            internal override void ReloadItems(object state)
             {
                 this.NextEnabled = false;
                 Dictionary<string, string> dictionary = new Dictionary<string, string>();
-                Dictionary<string, UploadClient.ViewFragment> revisions = new Dictionary<string, UploadClient.ViewFragment>();
+                Dictionary<string, RevisionItem> revisions = new Dictionary<string, RevisionItem>();
                 string message = string.Empty;
                 List<Drawing> drawings = Options.GetDrawings();
-                UploadClient exportService = Options.CreateReference();
+                ExportService exportService = Options.CreateReference();
                 try
                 {
-                    UploadClient.DrawingExportSettings changeSet = exportService.GetDrawingExportSettings(Options.NextSheetNumber, new int?(Options.NextPageNumber));
-                    foreach (UploadClient.ViewFragment current in changeSet.Sheets)
+                    ChangeSet changeSet = exportService.GetChangeSet(Options.NextSheetNumber, new int?(Options.NextPageNumber));
+                    foreach (RevisionItem current in changeSet.GetRevisions())
                     {
-                        if (drawings.All(d => d.GetIdentifier().GUID.ToString() != current.DrawingExternalID))
+                        if (drawings.All(d => d.GetIdentifier().GUID.ToString() != current.GetExternalId()))
                         {
-                            Logger.LogInfo(StringTable.Get(2141021460) + current.FileName + StringTable.Get(2141021444) + current.DrawingExternalID + StringTable.Get(2141021487), null);
+                            Logger.Info(StringTable.Get(2141021460) + current.GetFileName() + StringTable.Get(2141021444) + current.GetExternalId() + StringTable.Get(2141021487), null);
                             continue;
                         }
-                        dictionary.Add(current.DrawingExternalID, current.FileName);
-                        revisions[current.DrawingExternalID] = current;
+                        dictionary.Add(current.GetExternalId(), current.GetFileName());
+                        revisions[current.GetExternalId()] = current;
                     }
-                    UploadClient.ViewFragment latestUpload = changeSet.BuildingModel?.MainUpload;
-                    if (changeSet.Sheets.Count > 0)
+                    RevisionItem latestUpload = changeSet.GetSummary()?.GetLatest();
+                    if (changeSet.GetRevisions().Count > 0)
                     {
-                        UploadClient.ViewFragment lastUpload = changeSet.Sheets.OrderBy(p => p.UploadedDate).Last();
-                        if (latestUpload != null && lastUpload.UploadedDate > latestUpload.UploadedDate)
+                        RevisionItem lastUpload = changeSet.GetRevisions().OrderBy(p => p.GetCreatedAt()).Last();
+                        if (latestUpload != null && lastUpload.GetCreatedAt() > latestUpload.GetCreatedAt())
                         {
                             latestUpload = lastUpload;
                         }
                     }
                     if (latestUpload != null)
                     {
-                        message = latestUpload.GeometrySelection;
+                        message = latestUpload.GetRevisionNumber();
                     }
                     if (StaticLastBuildingModelID != Options.NextPageNumber)
                     {
@@ -653,7 +647,7 @@ namespace ChangeSummary
                     this.LastBuildingModelID = Options.NextPageNumber;
                     DrawingPackage.ExportHeader options = Options.Header;
                     List<DrawingItem> list = new List<DrawingItem>();
-                    this.DrawingPropertyNames = BasePointHelper.GetPropertyNames(typeof(Drawing));
+                    this.DrawingPropertyNames = HashCalculator.GetAttributeNames(typeof(Drawing));
                     IEnumerable<string> enumerable = from a in this.DrawingPropertyNames
                                                      select ParameterNames.GetDisplayName(a);
                     List<string> list2 = new List<string>
@@ -701,24 +695,24 @@ namespace ChangeSummary
                         drawingItem.SelectedViewPortIndex = (isSelected ? viewportPairs[str].SelectedViewPortIndex : 0);
                         drawingItem.ViewPorts = (isSelected ? viewportPairs[str].ViewPorts : null);
                         drawingItem.LastUpload = string.Empty;
-                        drawingItem.SheetNumber = TeklaHelpers.GetSheetNumber(current);
+                        drawingItem.SheetNumber = SheetNumbers.GetSheetNumber(current);
                         drawingItem.SourceDrawing = current;
-                        string key = BasePointHelper.ComputeKeyedHash(drawingItem.ExternalID, Options.GetContentBytes());
-                        UploadClient.ViewFragment upload;
+                        string key = HashCalculator.ComputeKey(drawingItem.ExternalID, Options.GetContentBytes());
+                        RevisionItem upload;
                         if (revisions.TryGetValue(drawingItem.ExternalID, out upload))
                         {
-                            DateTime createdAt = upload.UploadedDate;
+                            DateTime createdAt = upload.GetCreatedAt();
                             createdAt = createdAt.ToLocalTime();
                             drawingItem.LastUpload = createdAt.ToString("g");
                         }
-                        drawingItem.ActionList = new List<ChangeSummary.DrawingPackage.DrawingEntry.EntryState>();
+                        drawingItem.ActionList = new List<ChangeSummary.DrawingPackage.DrawingEntry.UploadAction>();
                         if (dictionary.ContainsKey(drawingItem.ExternalID) || dictionary.ContainsKey(key))
                         {
-                            drawingItem.ActionList.Add(ChangeSummary.DrawingPackage.DrawingEntry.EntryState.Update);
+                            drawingItem.ActionList.Add(ChangeSummary.DrawingPackage.DrawingEntry.UploadAction.Update);
                         }
                         else
                         {
-                            drawingItem.ActionList.Add(ChangeSummary.DrawingPackage.DrawingEntry.EntryState.New);
+                            drawingItem.ActionList.Add(ChangeSummary.DrawingPackage.DrawingEntry.UploadAction.New);
                         }
                         drawingItem.Action = drawingItem.ActionList[0];
                         AssemblyDrawing assemblyDrawing = current as AssemblyDrawing;
@@ -734,11 +728,11 @@ namespace ChangeSummary
                         {
                             if (current2 == this.DrawingParametersMain[this.DisciplineIndex])
                             {
-                                drawingItem.Discipline = BasePointHelper.GetPropertyText(current, this.DrawingPropertyNames[this.DisciplineIndex - mainConstant]);
+                                drawingItem.Discipline = HashCalculator.GetAttributeValue(current, this.DrawingPropertyNames[this.DisciplineIndex - mainConstant]);
                             }
                             if (current2 == this.DrawingParameters[this.SubDisciplineIndex])
                             {
-                                drawingItem.SubDiscipline = BasePointHelper.GetPropertyText(current, this.DrawingPropertyNames[this.SubDisciplineIndex - constant]);
+                                drawingItem.SubDiscipline = HashCalculator.GetAttributeValue(current, this.DrawingPropertyNames[this.SubDisciplineIndex - constant]);
                             }
                         }
                     }
@@ -792,9 +786,9 @@ namespace ChangeSummary
 
                 private string externalId;
 
-                private List<ChangeSummary.DrawingPackage.DrawingEntry.EntryState> actionList;
+                private List<ChangeSummary.DrawingPackage.DrawingEntry.UploadAction> actionList;
 
-                private ChangeSummary.DrawingPackage.DrawingEntry.EntryState action;
+                private ChangeSummary.DrawingPackage.DrawingEntry.UploadAction action;
 
                 public bool IsSelected
                 {
@@ -947,7 +941,7 @@ namespace ChangeSummary
                     }
                 }
 
-                public List<ChangeSummary.DrawingPackage.DrawingEntry.EntryState> ActionList
+                public List<ChangeSummary.DrawingPackage.DrawingEntry.UploadAction> ActionList
                 {
                     get
                     {
@@ -959,7 +953,7 @@ namespace ChangeSummary
                     }
                 }
 
-                public ChangeSummary.DrawingPackage.DrawingEntry.EntryState Action
+                public ChangeSummary.DrawingPackage.DrawingEntry.UploadAction Action
                 {
                     get
                     {
@@ -977,8 +971,6 @@ namespace ChangeSummary
                 private string name;
 
                 public double? Elevation;
-
-                public string Id;
 
                 public View SourceView;
 
