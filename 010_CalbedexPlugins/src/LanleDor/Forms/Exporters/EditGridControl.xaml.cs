@@ -9,7 +9,6 @@ namespace ExportWizard
     using System.Windows.Controls;
     using Calbedex.Plugins.Core.RPC;
     using Tekla.Structures.Model;
-    using DrawingExportSettings = ChangeSummary.UploadClient.DrawingExportSettings;
 
     public sealed partial class ExportPanel : UserControl, IWizardPage, IWizardStep
     {
@@ -80,7 +79,7 @@ namespace ExportWizard
 
                 if (selectedBP != null && !string.IsNullOrEmpty(this.Options.BasePointGuid) && selectedBP.Guid != this.Options.BasePointGuid)
                 {
-                    var bp = BasePointHelper.GetBasePoints().OfType<BasePoint>().FirstOrDefault(p => p.Guid.ToString() == this.Options.BasePointGuid);
+                    var bp = KeyBuilder.GetBasePoints().OfType<BasePoint>().FirstOrDefault(p => p.Guid.ToString() == this.Options.BasePointGuid);
                     var result = MessageBox.Show(Strings.EditGridControl_BasePointDiffersMessage + (bp != null ? Strings.EditGridControl_BasePointConfirmInTeklaModel1 + bp.Name + Strings.EditGridControl_BasePointConfirmInTeklaModel2 : Strings.EditGridControl_BasePointConfirmNotInTeklaModel), Strings.DrawingExportControl_Name, MessageBoxButton.YesNo);
                     if (result == MessageBoxResult.No)
                     {
@@ -381,7 +380,7 @@ namespace ExportWizard
                 }
             }
 
-            internal void InitializeAsync(object param)
+            internal override void InitializeAsync(object param)
             {
                 DrawingExportSettings drawings;
                 DateTime comp;
@@ -390,7 +389,7 @@ namespace ExportWizard
                 var connector = this.Options.GetConnector();
                 try
                 {
-                    drawings = connector.GetDrawingExportSettings(this.Options.BuildingId, this.Options.ModelId);
+                    drawings = connector.GetDrawings(this.Options.ProjectGuid, this.Options.ModelId);
                     // fetch latest basic elements date
                     var buildingModel = drawings.BuildingModel;
                     DateTime? latestBasic = buildingModel?.MainUpload?.UploadedDate;
@@ -419,7 +418,7 @@ namespace ExportWizard
                 }
                 catch (Exception e)
                 {
-                    Dialogs.GetInstance().Log(Strings.EditGridControlModel_DrawingStructureFetchError, e, false, true);
+                    NotificationHub.Instance.Handle(Strings.EditGridControlModel_DrawingStructureFetchError, e, false, true);
                 }
 
                 string modelId = this.Options.ModelGuid;
@@ -428,7 +427,7 @@ namespace ExportWizard
 
                 var basePointsItems = new List<BasePointItem>();
 
-                foreach (BasePoint bp in BasePointHelper.GetBasePoints().OfType<BasePoint>())
+                foreach (BasePoint bp in KeyBuilder.GetBasePoints().OfType<BasePoint>())
                 {
                     var item = new BasePointItem(bp);
                     item.Name = bp.Name;
@@ -512,7 +511,7 @@ namespace ExportWizard
                 }
                 catch (Exception e)
                 {
-                    BasePointHelper.ConsumeArgs(new[] { e.Message });
+                    KeyBuilder.Log(new[] { e.Message });
                     return null;
                 }
             }
