@@ -2,7 +2,6 @@
 // (007_Shared/src/Shared/Mvvm/ViewModelBase.cs: PropertyChanged under OnPropertyChanged/RaisePropertyChanged/
 // NotifyPropertyChanged, a virtual Name): the same base class under the names that each copy gives it.
 global using NamedEntry = ViewModelBase;
-global using ObservableItem = ViewModelBase;
 global using SelectionModelBase = ViewModelBase;
 global using TreeItemBase = ViewModelBase;
 global using NotifyChanged = ViewModelBase;

@@ -1,11 +1,6 @@
 // The names that the step pages of the older export wizard (002 Wizard.ImportPage, LevelMappingDialog, PopUp,
 // BasePointPage, LevelMappingPanel; 008 ChangeSummaryView) give to the wizard's step interfaces and to the call a page
 // makes to its wizard. The build holds each of them under the name that the built pages (ConfirmStartPage) use:
-// - IBindableView: a page or view model that tells its page when its values change = Wizard.IPropertyNotifier (a marker).
-// - ActionHandler, UploadCompletedHandler: the page's request to its wizard to go on (invoked with no arguments)
+// - UploadCompletedHandler: the page's request to its wizard to go on (invoked with no arguments)
 //   = Wizard.ExportRequestHandler.
-// - IPanelView: a step page of Wizard.WizardControl (held in its IExportPage[] steps) = Wizard.IExportPage.
-global using IBindableView = Wizard.IPropertyNotifier;
-global using ActionHandler = Wizard.ExportRequestHandler;
 global using UploadCompletedHandler = Wizard.ExportRequestHandler;
-global using IPanelView = Wizard.IExportPage;
