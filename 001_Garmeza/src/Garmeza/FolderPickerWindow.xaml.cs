@@ -20,7 +20,7 @@ namespace BuildPreview
             InitializeComponent();
             SetViewModel(new FolderTreeRoot(folders));
 
-            GetViewModel().FolderImage = ImageLoader.GetFolderIcon();
+            GetViewModel().FolderImage = ImageLoader.GetFolderImage();
             ThreadPool.QueueUserWorkItem(GetViewModel().LoadFolders, Dispatcher);
         }
 
@@ -74,7 +74,7 @@ namespace BuildPreview
             }
             else
             {
-                return FolderPathBuilder.GetPath(_selectedFolder, GetViewModel().Folders);
+                return FolderPathBuilder.GetParentFolderID(_selectedFolder, GetViewModel().Folders);
             }
         }
         #endregion
@@ -119,7 +119,7 @@ namespace BuildPreview
 
             #region Properties
 
-            public ObservableList<FolderTreeItem> List
+            public NodeCollection<FolderTreeItem> List
             {
                 get { return _list; }
                 set
@@ -157,7 +157,7 @@ namespace BuildPreview
             #region Fields
 
             private readonly IEnumerable<PririLorFolder> _folders;
-            private ObservableList<FolderTreeItem> _list;
+            private NodeCollection<FolderTreeItem> _list;
             private ImageSource _folderImage;
             private bool _isLoading;
             private bool _hasLoaded;
@@ -241,7 +241,7 @@ namespace BuildPreview
                     get { return Selectable ? 1d : 0.5; }
                 }
 
-                public ObservableList<FolderTreeItem> Children
+                public NodeCollection<FolderTreeItem> Children
                 {
                     get { return _children; }
                     set
@@ -256,7 +256,7 @@ namespace BuildPreview
                 #region Fields
 
                 private bool _selectable;
-                private ObservableList<FolderTreeItem> _children;
+                private NodeCollection<FolderTreeItem> _children;
                 private string _name;
                 private ImageSource _folderImage;
                 private bool _isSelected;

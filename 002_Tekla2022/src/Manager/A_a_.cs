@@ -52,7 +52,7 @@ namespace Wizard {
             return parentId;
         }
 
-        public sealed partial class FolderTreeViewModel : ViewModelBase
+        public sealed partial class FolderTreeViewModel : NotifyingBase
         {
             readonly IEnumerable<PririLorFolder> folders;
 
@@ -84,7 +84,7 @@ namespace Wizard {
             
             private ImageSource folderImage;
 
-            public sealed class FolderNode : ViewModelBase {
+            public sealed class FolderNode : NamedItem {
                 public PririLorFolder Folder;
                 
                 private bool selectable;

@@ -31,26 +31,6 @@ internal static class FolderPathBuilder
         names.Reverse();
         return string.Join(StringPool.GetString(744417086), names);
     }
-    public static string GetPath(Calbedex.Plugins.Core.RPC.PririLorFolder folder, IEnumerable<Calbedex.Plugins.Core.RPC.PririLorFolder> folders)
-    {
-        List<string> names = new List<string>();
-        for (var current = folder; current != null; current = current.ParentID.HasValue ? folders.FirstOrDefault(f => (long)f.ID == (long)current.ParentID.Value) : null)
-        {
-            names.Add(current.Name);
-        }
-        names.Reverse();
-        return string.Join(StringPool.GetString(744417086), names);
-    }
-    public static string GetPath(PluginCore.RPC.PririLorFolder folder, IEnumerable<PluginCore.RPC.PririLorFolder> folders)
-    {
-        List<string> names = new List<string>();
-        for (var current = folder; current != null; current = current.ParentID.HasValue ? folders.FirstOrDefault(f => f.ID == current.ParentID.Value) : null)
-        {
-            names.Add(current.Name);
-        }
-        names.Reverse();
-        return string.Join(StringPool.GetString(744417086), names);
-    }
     private static List<string> CollectPathNames(PluginWeb_Folder folder, IEnumerable<PluginWeb_Folder> folders)
     {
         List<string> list = new List<string>();

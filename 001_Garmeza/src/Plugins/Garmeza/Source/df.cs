@@ -19,7 +19,7 @@ namespace Garmeza
         {
             InitializeComponent();
             DataContext = new ViewModel(x);
-            GetViewModel().FolderImage = ImageLoader.GetFolderIcon();
+            GetViewModel().FolderImage = ImageHelper.GetFolderImage();
             ThreadPool.QueueUserWorkItem(GetViewModel().InitFolder, this.Dispatcher);
         }
 
@@ -53,7 +53,7 @@ namespace Garmeza
         {
             if (pririLorFolder != null)
             {
-                return FolderPathBuilder.GetPath(pririLorFolder, GetViewModel().Folders);
+                return FolderHelper.GetFolderPath(pririLorFolder, GetViewModel().Folders);
             }
             return null;
         }

@@ -16,7 +16,7 @@ namespace PririLorExport
         {
             this.InitializeComponent();
             this.SetViewModel(new FolderViewModel(folders));
-            this.GetViewModel().FolderImage = ImageLoader.GetFolderIcon();
+            this.GetViewModel().FolderImage = ImageLoader.LoadFolderImage();
             ThreadPool.QueueUserWorkItem(new WaitCallback(this.GetViewModel().LoadFolders), this.Dispatcher);
         }
         public PririLorFolder GetSelectedFolder()
