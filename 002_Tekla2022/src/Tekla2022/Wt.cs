@@ -579,7 +579,7 @@ namespace Wizard
                     if (Options.ModelId.HasValue)
                     {
                         var modelName =
-                            BasePointHelper.FindViewById(
+                            ModelSelection.Find(
                                 Options.Source,
                                 Options.ModelId
                             )
