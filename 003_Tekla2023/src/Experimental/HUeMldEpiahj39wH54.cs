@@ -55,7 +55,7 @@ namespace a
         private void CopyTextToClipboard(object sender, RoutedEventArgs e)
         {
             var message = "There is a problem with the values in the Calbedex National Impact Score/Calbedex ICE Plugin inside Revit:\r\n" + Text + "\r\n\r\n";
-            message += "Full error message:\r\n" + Logger.ReadLogText();
+            message += "Full error message:\r\n" + axc.med();
             Clipboard.SetText(message);
         }
 
@@ -63,7 +63,7 @@ namespace a
         {
             // Construct an email with standard subject-line
             var message = "There is a problem with the values in the Calbedex National Impact Score/Calbedex ICE Plugin inside Revit:\r\n" + Text + "\r\n\r\n";
-            message += "Full error message:\r\n" + Logger.ReadLogText();
+            message += "Full error message:\r\n" + axc.med();
             string encodedMessage = HttpUtility.UrlPathEncode(message);
 
             // Call email client
@@ -71,7 +71,7 @@ namespace a
             Process.Start(email);
         }
 
-        public sealed class bmr : ViewModelBase
+        public sealed class bmr : uf
         {
             private string text;
             public string Text { get => text; set

@@ -6,15 +6,15 @@ using System.Windows.Controls;
 using System.ComponentModel;
 using System.Threading;
 
-using Calbedex.Plugins.Core.RPC;
 using Calbedex.Plugins.Core.Shared;
+using Calbedex.Plugins.Core.Shared.Data;
 using Calbedex.Plugins.Core.Shared.Services;
 
 namespace ExportWizard
 {
   public sealed partial class ModelPreviewHost : UserControl, IBrowserHost, IDisposable, System.Windows.Markup.IComponentConnector {
     protected readonly string ItemKey;
-    private ScriptWebView viewer;
+    private BrowserControl viewer;
     private bool disposed;
     private EventHandler disposedHandlers;
     internal Grid PreviewGrid;
@@ -22,7 +22,7 @@ namespace ExportWizard
 
     public ModelPreviewHost(string itemKey) {
       ItemKey = itemKey;
-      WindowHelper.LoadViewComponent(this, ResourceLookup.GetString(-697918958));
+      WindowHelper.LoadComponent(this, ResourceLookup.GetString(-697918958));
     }
 
     public void AddDisposedHandler(EventHandler handler)
@@ -52,12 +52,12 @@ namespace ExportWizard
       return ItemKey;
     }
 
-    public void ShowPreview(ProgramKind source, string name, ConnectionOptions options)
+    public void ShowPreview(PageSource source, string name, NavigationOptions options)
     {
       ClearPreview();
-      var derived = new ScriptWebView(source, name, options.ErrorCallback, options.IsSecure);
+      var derived = new BrowserControl(source, name, options.Mode, options.Settings);
       viewer = derived;
-      if (options.ServerUri != null) Navigate(options.ServerUri);
+      if (options.StartUri != null) Navigate(options.StartUri);
       PreviewGrid.Children.Add(viewer);
     }
 
@@ -68,7 +68,7 @@ namespace ExportWizard
       holder.Host = this;
       if (viewer is null)
         return;
-      ThreadingHelper.RunOnNewThread(new Action(holder.Execute));
+      UiThread.Invoke(new Action(holder.Execute));
     }
 
     public bool IsPreviewVisible()
@@ -76,7 +76,7 @@ namespace ExportWizard
       return !(this.viewer == null) && this.viewer.IsVisible && this.IsVisible;
     }
 
-    public ScriptWebView GetPreview()
+    public BrowserControl GetPreview()
     {
       return this.viewer;
     }
@@ -85,7 +85,7 @@ namespace ExportWizard
     {
       if (this.viewer == null || this.disposed)
         return;
-      this.viewer.TryRegisterCommands(commands);
+      this.viewer.ExecuteCommands(commands);
     }
 
     public void Navigate(Uri uri)
@@ -93,7 +93,7 @@ namespace ExportWizard
       if (viewer is not null)
         this.Dispatcher.Invoke(new Action(() => viewer.Source = uri));
       else
-        Logger.LogInfo(string.Format(ResourceLookup.GetString(-697918876), uri), null);
+        NotificationHub.GetInstance().Notify(string.Format(ResourceLookup.GetString(-697918876), uri), null);
     }
 
     public void FocusPreview()
