@@ -17,13 +17,13 @@ namespace a
 
     public sealed partial class dje_qNJ8RMC3SXKKNAL74NTJQFRQB5867T2JJD3E8LT7HNBLDJFZB5CNJSFGW3B4SMUMSBDY3NMVVJWY4E_ejd : System.Windows.Controls.UserControl, System.IDisposable
     {
-        private ScriptWebView browser; 
+        private aix browser; 
         public dje_qNJ8RMC3SXKKNAL74NTJQFRQB5867T2JJD3E8LT7HNBLDJFZB5CNJSFGW3B4SMUMSBDY3NMVVJWY4E_ejd() 
         {
-            InitializeComponent();
+            ajn.iqm(this, to.exg(1609492510));
         }
 
-        public void kzs(ScriptWebView x)
+        public void kzs(aix x)
         {
             browser = x;
             if (!kzq.Children.Contains(browser))

@@ -11,7 +11,7 @@ namespace PririLorExport
     /// ProjectSetupWindowNewEdit
     /// </summary>
     public sealed class ProjectSetupWindowNewEdit : System.Windows.Window, System.Windows.Markup.IComponentConnector {
-        App.PluginApplication _application;
+        PluginApplication _application;
         private int number = 0;
         internal System.Windows.Controls.Button ProjectSetupBackToAuthentication;
         internal System.Windows.Controls.Button ProjectSetupNext;
@@ -21,7 +21,7 @@ namespace PririLorExport
         internal System.Windows.Controls.Button ProjectSetupBackToProjectLogOut;
         private bool _contentLoaded;
 
-        public ProjectSetupWindowNewEdit(App.PluginApplication application)
+        public ProjectSetupWindowNewEdit(PluginApplication application)
         {
             _application = application;
             setNumber(1);

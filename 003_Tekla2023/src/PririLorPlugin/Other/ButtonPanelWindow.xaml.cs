@@ -7,10 +7,10 @@ namespace App.Wizard
     /// </summary>
     public sealed partial class ButtonPanelWindow : Window
     {
-        private PluginApplication application;
+        private ModelPluginApplication application;
         private int currentStep;
 
-        public ButtonPanelWindow(PluginApplication application)
+        public ButtonPanelWindow(ModelPluginApplication application)
         {
             this.application = application;
             SetCurrentStep(1);
