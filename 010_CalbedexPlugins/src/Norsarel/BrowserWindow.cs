@@ -4,13 +4,12 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using Calbedex.Plugins.Core.RPC;
 using Calbedex.Plugins.Core.Shared.Services;
-using App.Wizard;
 
 namespace ExportWizard
 {
 	public partial class BrowserWindow : Window, IBrowserHost, IDisposable
 	{
-		private ScriptWebView browser;
+		private BrowserControl browser;
 
 		private bool disposed;
 
@@ -48,18 +47,17 @@ namespace ExportWizard
 
 		public BrowserWindow(string url, int height, int width, string id, int minHeight = 0, int minWidth = 0)
 		{
-			string text = ((!string.IsNullOrWhiteSpace(CadProgramProvider.GetCadProgram().ToString())) ? CadProgramProvider.GetCadProgram().ToString() : string.Empty);
-			string text2 = ((!string.IsNullOrWhiteSpace(CadProgramProvider.GetLocation())) ? (ResourceLookup.ltf(-697918471) + CadProgramProvider.GetLocation() + ResourceLookup.ltf(-697918479)) : string.Empty);
+			string text = ((!string.IsNullOrWhiteSpace(SessionInfo.jgo().ToString())) ? SessionInfo.jgo().ToString() : string.Empty);
+			string text2 = ((!string.IsNullOrWhiteSpace(SessionInfo.jgt())) ? (ResourceLookup.ltf(-697918471) + SessionInfo.jgt() + ResourceLookup.ltf(-697918479)) : string.Empty);
 			StartUrl = url;
-			InitializeComponent();
 			base.Title = ResourceLookup.ltf(-697918519) + text + ResourceLookup.ltf(-697918522) + text2 + ResourceLookup.ltf(-697903816) + id;
 			base.Height = height;
 			base.Width = width;
 			base.MinHeight = minHeight;
 			base.MinWidth = minWidth;
 			Closing += HandleClosing;
-			WindowHelper.SetBackgroundResource(this, ResourceLookup.ltf(-697918507));
-			base.Icon = ImageLoader.Load(ResourceLookup.ltf(-697918682));
+			WindowHelper.dew(this, ResourceLookup.ltf(-697918507));
+			base.Icon = ImageLoader.ird(ResourceLookup.ltf(-697918682));
 			Closing += delegate
 			{
 				try
@@ -77,21 +75,21 @@ namespace ExportWizard
 			return StartUrl;
 		}
 
-		public void CreateBrowser(ProgramKind window, string url, ConnectionOptions initialSize)
+		public void CreateBrowser(PageSource window, string url, NavigationOptions initialSize)
 		{
-			ScriptWebView browserControl = new ScriptWebView(window, url, initialSize.ErrorCallback, initialSize.IsSecure);
+			BrowserControl browserControl = new BrowserControl(window, url, initialSize.hsf, initialSize.hsg);
 			SetBrowser(browserControl);
-			if (initialSize.ServerUri != null)
+			if (initialSize.hsh != null)
 			{
-				NavigateToUri(initialSize.ServerUri);
+				NavigateToUri(initialSize.hsh);
 			}
 		}
 
-		public void SetBrowser(ScriptWebView control)
+		public void SetBrowser(BrowserControl control)
 		{
 			DisposeBrowser();
 			browser = control;
-			if (Guards.CheckNotNull(control, ResourceLookup.ltf(-697918666)))
+			if (ControlFilter.ebz(control, ResourceLookup.ltf(-697918666)))
 			{
 				ContentGrid.Children.Add(control);
 			}
@@ -101,7 +99,7 @@ namespace ExportWizard
 		{
 			if (browser != null)
 			{
-				ScriptWebView browserControl = browser;
+				BrowserControl browserControl = browser;
 				if (((UIElement)browserControl).IsVisible)
 				{
 					return IsVisible;
@@ -117,11 +115,11 @@ namespace ExportWizard
 			serviceCall.Owner = this;
 			if (browser != null)
 			{
-				ThreadingHelper.RunOnNewThread(serviceCall.Run);
+				UiThread.his(serviceCall.Run);
 			}
 		}
 
-		public ScriptWebView GetBrowser()
+		public BrowserControl GetBrowser()
 		{
 			return browser;
 		}
@@ -132,7 +130,7 @@ namespace ExportWizard
 			{
 				if (!disposed)
 				{
-					browser.TryRegisterCommands(concreteServiceCommands);
+					browser.hzw(concreteServiceCommands);
 				}
 			}
 		}
@@ -143,13 +141,13 @@ namespace ExportWizard
 			{
 				base.Dispatcher.Invoke(delegate
 				{
-					ScriptWebView browserControl = browser;
+					BrowserControl browserControl = browser;
 					browserControl.Source = url;
 				});
 			}
 			else
 			{
-				Dialogs.GetInstance().Log(string.Format(ResourceLookup.ltf(-697918876), url), null, false, true);
+				NotificationHub.dpw().dqb(string.Format(ResourceLookup.ltf(-697918876), url), null, false, true);
 			}
 		}
 
@@ -193,7 +191,7 @@ namespace ExportWizard
 			{
 				base.Dispatcher.Invoke(delegate
 				{
-					ScriptWebView browserControl = browser;
+					BrowserControl browserControl = browser;
 					browserControl.Source = new Uri(url);
 				});
 			}

@@ -9,8 +9,8 @@ namespace PririLorExport
 	{
 		public PluginWindow(string id, int height, int width, string pluginId, int minHeight = 0, int minWidth = 0, bool askConfirmationToClose = false)
 		{
-			string text = string.IsNullOrWhiteSpace(ValidationState.GetProgramType().ToString()) ? string.Empty : ValidationState.GetProgramType().ToString();
-			string str = string.IsNullOrWhiteSpace(ValidationState.GetPluginVersionString()) ? string.Empty : (" [" + ValidationState.GetPluginVersionString() + "]");
+			string text = string.IsNullOrWhiteSpace(CadProgramProvider.ioa().ToString()) ? string.Empty : CadProgramProvider.ioa().ToString();
+			string str = string.IsNullOrWhiteSpace(CadProgramProvider.iof()) ? string.Empty : (" [" + CadProgramProvider.iof() + "]");
 
 			this.contentId = id;
 			base.Title = "Calbedex Cloud - " + text + Localizer.jri(-587922449) + str + " - " + pluginId;
@@ -21,8 +21,8 @@ namespace PririLorExport
 			this.askConfirmationToClose = askConfirmationToClose;
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.HandleClosing);
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.DisposeOnClose);
-			InitializeComponent();
-			base.Icon = IconCache.DecodeImage("cyanIcon.ico");
+			ComponentInitializer.gji(this, "Views/Window.xaml");
+			base.Icon = ImageLoader.mzk("cyanIcon.ico");
 
 			this.Closing += delegate(object sender, System.ComponentModel.CancelEventArgs e)
 			{
@@ -95,21 +95,21 @@ namespace PririLorExport
 			this.closeConfirmed = true;
 		}
 
-		public void LoadHost(ProgramKind service, string content, ConnectionOptions windowSettings)
+		public void LoadHost(PluginContext service, string content, LaunchOptions windowSettings)
 		{
-			ScriptWebView view = new ScriptWebView(service, content, windowSettings.ErrorCallback, windowSettings.IsSecure);
+			DocumentView view = new DocumentView(service, content, windowSettings.hcc, windowSettings.hcd);
 			this.SetHost(view);
-			if (windowSettings.ServerUri != null)
+			if (windowSettings.hce != null)
 			{
-				this.NavigateTo(windowSettings.ServerUri);
+				this.NavigateTo(windowSettings.hce);
 			}
 		}
 
-		public void SetHost(ScriptWebView webView)
+		public void SetHost(DocumentView webView)
 		{
 			this.ClearHost();
 			this.host = webView;
-			if (Guards.CheckNotNull(webView, "GridMain"))
+			if (HostMatcher.knz(webView, "GridMain"))
 			{
 				this.contentGrid.Children.Add(webView);
 			}
@@ -127,22 +127,22 @@ namespace PririLorExport
 			state.owner = this;
 			if (this.host != null)
 			{
-				ThreadingHelper.RunOnNewThread(new Action(state.qki));
+				Dispatch.fhd(new Action(state.qki));
 			}
 		}
 
-		public ScriptWebView GetHost()
+		public DocumentView GetHost()
 		{
 			return this.host;
 		}
 
-		public void SendCommands<ServiceCommandsType>(ServiceCommandsType commands) where ServiceCommandsType : ServiceCommands
+		public void SendCommands<ServiceCommandsType>(ServiceCommandsType commands) where ServiceCommandsType : IServiceCommands
 		{
 			if (this.host == null || this.disposed)
 			{
 				return;
 			}
-			this.host.RegisterCommands<ServiceCommandsType>(commands);
+			this.host.kwa<ServiceCommandsType>(commands);
 		}
 
 		public void NavigateTo(Uri url)
@@ -155,7 +155,7 @@ namespace PririLorExport
 				base.Dispatcher.Invoke(new Action(updater.SetSourceUri));
 				return;
 			}
-			Logger.LogError(string.Format("The webview is null. So loading shouldn't occur. URL = {0}", updater.sourceUri), null);
+			Logger.ogx(string.Format("The webview is null. So loading shouldn't occur. URL = {0}", updater.sourceUri), null);
 		}
 
 		public void SetFocus()
@@ -173,7 +173,7 @@ namespace PririLorExport
 					disposable.Dispose();
 				}
 			}
-			ScriptWebView view = this.host;
+			DocumentView view = this.host;
 			if (view != null)
 			{
 				view.Dispose();
@@ -234,7 +234,7 @@ namespace PririLorExport
 			GC.SuppressFinalize(this);
 		}
 
-		private ScriptWebView host;
+		private DocumentView host;
 		private bool disposed;
 		private bool closeConfirmed;
 		private readonly bool askConfirmationToClose;
