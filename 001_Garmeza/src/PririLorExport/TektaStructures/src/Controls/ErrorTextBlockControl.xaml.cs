@@ -52,7 +52,7 @@ namespace PririLorExport
         /// <param name="e"></param>
         private void CopyToClipBoard(object sender, RoutedEventArgs e)
         {
-            var body = string.Format("{0}\nDetails: {1}", Text, Logger.ReadLogText());
+            var body = string.Format("{0}\nDetails: {1}", Text, Logger.GetMostRecentLog());
             Clipboard.SetText(body);
         }
 
@@ -62,7 +62,7 @@ namespace PririLorExport
         private void CreateTicket(object sender, RoutedEventArgs e)
         {
             var supportText =
-                string.Format("{0}\n\nPlease add a screenshot of the problem\nDetails: {1}", Text, Logger.ReadLogText());
+                string.Format("{0}\n\nPlease add a screenshot of the problem\nDetails: {1}", Text, Logger.GetMostRecentLog());
 
             var curatedSupportText = HttpUtility.UrlPathEncode(supportText);
 
@@ -100,7 +100,7 @@ namespace PririLorExport
                 }
             }
 
-            internal void OnLoaded(object parameter)
+            internal override void OnLoaded(object parameter)
             {
             }
         }
