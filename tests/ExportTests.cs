@@ -133,33 +133,12 @@ namespace Garmeza.Tests
     }
 
     /// <summary>A signed-in session (unless the test signs it out) on the export's web service.</summary>
-    internal sealed class ExportSession : IUploadSessionView
+    internal sealed class ExportSession : SignedInSessionBase
     {
         public readonly ExportWebApi WebApi = new ExportWebApi();
-        public readonly ExportJob Project = new ExportJob(new ProjectGroup { Id = 7, Name = "Tower", Revision = 42 });
-        public ComponentRegistry GetSessionHost() => null;
-        public IProjectContext GetSessionModel() => WebApi;
-        public EnvironmentConfig GetSessionOptions() => new EnvironmentConfig(Calbedex.Plugins.Core.RPC.Environment.Local);
-        public ModelWrapper GetSessionStatus() => new ModelWrapper(Project);
-        public void AddModelChangedHandler(EventHandler<ModelChangedEventArgs> handler) { }
-        public void RemoveModelChangedHandler(EventHandler<ModelChangedEventArgs> handler) { }
-        public void AddViewChangedHandler(EventHandler<EventArgs> handler) { }
-        public void RemoveViewChangedHandler(EventHandler<EventArgs> handler) { }
-        public void AddStatusHandler(EventHandler<ContextEventArgs> handler) { }
-        public void RemoveStatusHandler(EventHandler<ContextEventArgs> handler) { }
-        public void ResetSession() { }
-        public void AddModel(ExportJob model) { }
-        public void RemoveModel(ExportJob model) { }
-        public void RefreshSession() { }
-        public string GetAuthToken() => "token";
-        public Calbedex.Plugins.Core.RPC.Environment GetEnvironment() => default;
+        public override IProjectContext GetSessionModel() => WebApi;
         public bool SignedIn = true;
-        public bool IsAuthenticated() => SignedIn;
-        public bool HasSession() => true;
-        public bool HasMfaAuthentication() => false;
-        public bool TryRequireAccess(PluginFeature feature, bool showMessage) => true;
-        public string GetUserFullName() => "Test User";
-        public string GetUserEmail() => "user@localhost";
+        public override bool IsAuthenticated() => SignedIn;
     }
 
     /// <summary>

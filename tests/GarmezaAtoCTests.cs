@@ -95,14 +95,13 @@ namespace Garmeza.Tests
         public void Dispose() { }
     }
 
-    internal sealed class AtoCSignedInSession : IUploadSessionView
+    /// <summary>A signed-in session on a web service of the test: what the program reads of it besides the service.</summary>
+    internal abstract class SignedInSessionBase : IUploadSessionView
     {
-        public ComponentRegistry GetSessionHost() => null;
-        public readonly AtoCWebApi WebApi = new AtoCWebApi();
-        public IProjectContext GetSessionModel() => WebApi;
-        public EnvironmentConfig GetSessionOptions() => new EnvironmentConfig(Calbedex.Plugins.Core.RPC.Environment.Local);
         public readonly ExportJob Project = new ExportJob(new ProjectGroup { Id = 7, Name = "Tower", Revision = 42 });
-        public List<PluginFeature> Permitted = new List<PluginFeature> { PluginFeature.Upload };
+        public ComponentRegistry GetSessionHost() => null;
+        public abstract IProjectContext GetSessionModel();
+        public EnvironmentConfig GetSessionOptions() => new EnvironmentConfig(Calbedex.Plugins.Core.RPC.Environment.Local);
         public ModelWrapper GetSessionStatus() => new ModelWrapper(Project);
         public void AddModelChangedHandler(EventHandler<ModelChangedEventArgs> handler) { }
         public void RemoveModelChangedHandler(EventHandler<ModelChangedEventArgs> handler) { }
@@ -116,12 +115,20 @@ namespace Garmeza.Tests
         public void RefreshSession() { }
         public string GetAuthToken() => "token";
         public Calbedex.Plugins.Core.RPC.Environment GetEnvironment() => default;
-        public bool IsAuthenticated() => true;
+        public virtual bool IsAuthenticated() => true;
         public bool HasSession() => true;
         public bool HasMfaAuthentication() => false;
-        public bool TryRequireAccess(PluginFeature feature, bool showMessage) => Permitted.Contains(feature);
+        public virtual bool TryRequireAccess(PluginFeature feature, bool showMessage) => true;
         public string GetUserFullName() => "Test User";
         public string GetUserEmail() => "user@localhost";
+    }
+
+    internal sealed class AtoCSignedInSession : SignedInSessionBase
+    {
+        public readonly AtoCWebApi WebApi = new AtoCWebApi();
+        public override IProjectContext GetSessionModel() => WebApi;
+        public List<PluginFeature> Permitted = new List<PluginFeature> { PluginFeature.Upload };
+        public override bool TryRequireAccess(PluginFeature feature, bool showMessage) => Permitted.Contains(feature);
     }
 
     /// <summary>The Calbedex web service of the session, answering from lists the test fills.</summary>
