@@ -185,18 +185,18 @@ namespace Tekla.Structures.Drawing
         public bool OpenFileWhenFinished { get; set; }
     }
 
-    /// <summary>Walks over drawings.</summary>
-    public class DrawingEnumerator : DrawingEnumeratorBase, System.Collections.IEnumerator
+    /// <summary>Walks over a list of items, as the drawing enumerators do.</summary>
+    public abstract class ListEnumerator<T> : DrawingEnumeratorBase, System.Collections.IEnumerator where T : class
     {
-        private readonly System.Collections.Generic.List<Drawing> items;
+        private readonly System.Collections.Generic.List<T> items;
         private int index = -1;
 
-        internal DrawingEnumerator(System.Collections.Generic.List<Drawing> items)
+        internal ListEnumerator(System.Collections.Generic.List<T> items)
         {
             this.items = items;
         }
 
-        public Drawing Current
+        public T Current
         {
             get { return index >= 0 && index < items.Count ? items[index] : null; }
         }
@@ -226,39 +226,21 @@ namespace Tekla.Structures.Drawing
         }
     }
 
-    /// <summary>Walks over the objects of a drawing view.</summary>
-    public class DrawingObjectEnumerator : DrawingEnumeratorBase, System.Collections.IEnumerator
+    /// <summary>Walks over drawings.</summary>
+    public class DrawingEnumerator : ListEnumerator<Drawing>
     {
-        private readonly System.Collections.Generic.List<DrawingObject> items;
-        private int index = -1;
+        internal DrawingEnumerator(System.Collections.Generic.List<Drawing> items)
+            : base(items)
+        {
+        }
+    }
 
+    /// <summary>Walks over the objects of a drawing view.</summary>
+    public class DrawingObjectEnumerator : ListEnumerator<DrawingObject>
+    {
         internal DrawingObjectEnumerator(System.Collections.Generic.List<DrawingObject> items)
+            : base(items)
         {
-            this.items = items;
-        }
-
-        public DrawingObject Current
-        {
-            get { return index >= 0 && index < items.Count ? items[index] : null; }
-        }
-
-        object System.Collections.IEnumerator.Current
-        {
-            get { return Current; }
-        }
-
-        public bool MoveNext()
-        {
-            if (index < items.Count)
-            {
-                index++;
-            }
-            return index < items.Count;
-        }
-
-        public void Reset()
-        {
-            index = -1;
         }
     }
 
