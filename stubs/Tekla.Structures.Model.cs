@@ -475,8 +475,18 @@ namespace Tekla.Structures.Model
             {
                 return Identifier.ID;
             }
-            object found;
+            object found = GetFieldValue(name);
+            if (found != null)
+            {
+                return found;
+            }
             return userProperties.TryGetValue(name, out found) ? found : null;
+        }
+
+        /// <summary>The report property that the object holds in one of its own fields, as Tekla answers it; null for the others.</summary>
+        internal virtual object GetFieldValue(string name)
+        {
+            return null;
         }
     }
 
@@ -497,6 +507,17 @@ namespace Tekla.Structures.Model
         public string Prefix { get; set; }
 
         public int StartNumber { get; set; }
+    }
+
+    /// <summary>The profile name of a part.</summary>
+    public class Profile
+    {
+        public Profile()
+        {
+            ProfileString = string.Empty;
+        }
+
+        public string ProfileString { get; set; }
     }
 
     /// <summary>The material name of a part.</summary>
@@ -531,6 +552,7 @@ namespace Tekla.Structures.Model
         {
             AssemblyNumber = new NumberingSeries();
             PartNumber = new NumberingSeries();
+            Profile = new Profile();
             Material = new Material();
             Class = string.Empty;
             Finish = string.Empty;
@@ -548,6 +570,8 @@ namespace Tekla.Structures.Model
         public string Class { get; set; }
 
         public string Finish { get; set; }
+
+        public Profile Profile { get; set; }
 
         public Material Material { get; set; }
 
@@ -576,6 +600,32 @@ namespace Tekla.Structures.Model
         public Solid GetSolid()
         {
             return Solid ?? new Solid();
+        }
+
+        internal override object GetFieldValue(string name)
+        {
+            switch (name)
+            {
+                case "NAME":
+                    return Name;
+                case "PROFILE":
+                    return Profile.ProfileString;
+                case "MATERIAL":
+                    return Material.MaterialString;
+                case "CLASS":
+                    return Class;
+                case "FINISH":
+                    return Finish;
+                case "PART_PREFIX":
+                    return PartNumber.Prefix;
+                case "PART_POS":
+                    return PartNumber.Prefix + PartNumber.StartNumber;
+                case "ASSEMBLY_PREFIX":
+                    return AssemblyNumber.Prefix;
+                case "ASSEMBLY_POS":
+                    return AssemblyNumber.Prefix + AssemblyNumber.StartNumber;
+            }
+            return null;
         }
     }
 
@@ -848,6 +898,18 @@ namespace Tekla.Structures.Model
         public Solid GetSolid()
         {
             return Solid ?? new Solid();
+        }
+
+        internal override object GetFieldValue(string name)
+        {
+            switch (name)
+            {
+                case "DIAMETER":
+                    return BoltSize;
+                case "LENGTH":
+                    return Length;
+            }
+            return null;
         }
     }
 

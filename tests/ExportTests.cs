@@ -220,6 +220,46 @@ namespace Garmeza.Tests
         }
 
         [Fact]
+        public void BoxAddExportCarriesEachBeamsNameAndProfileInTheUploadsData()
+        {
+            ExportSession session = new ExportSession();
+            FakeBinaryStore store = FakeBinaryStore.Open();
+            Model model = new Model();
+            Beam column = new Beam(Beam.BeamTypeEnum.COLUMN) { Name = "COLUMN", Profile = { ProfileString = "HEA300" }, Solid = new Solid { MinimumPoint = new Point(0, 0, 0), MaximumPoint = new Point(300, 300, 4000) } };
+            Beam beam = new Beam { Name = "BEAM", Profile = { ProfileString = "IPE200" }, Solid = new Solid { MinimumPoint = new Point(0, 0, 4000), MaximumPoint = new Point(6000, 200, 4200) } };
+            column.Insert();
+            beam.Insert();
+            try
+            {
+                AtoCUploadPlugin plugin = BoxAddUpload.Create(session, model);
+                new ModelFileNameResolver(model, plugin, new DrawingExporter(model)).Start();
+                BoxAddUpload.Confirm(plugin);
+
+                // the uploaded archive's Data.xml: one element per beam, its report properties under Tekla's names as the upload shows them
+                string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+                string archive = folder + ".zip";
+                File.WriteAllBytes(archive, Convert.FromBase64String(Assert.Single(store.Commands).Element("fileData").Value));
+                System.IO.Compression.ZipFile.ExtractToDirectory(archive, folder);
+                XElement data = XDocument.Load(Path.Combine(folder, "Data.xml")).Root;
+                File.Delete(archive);
+                Directory.Delete(folder, true);
+                foreach (Beam part in new[] { column, beam })
+                {
+                    XElement element = Assert.Single(data.Element("Elements").Elements(), e => (string)e.Attribute("ObjectGuid") == part.Identifier.GUID.ToString());
+                    Assert.Equal(part.Name, (string)element.Attribute("Name"));
+                    Assert.Contains(element.Elements(), p => (string)p.Attribute("name") == "Name" && p.Attributes().Any(a => a.Value == part.Name));
+                    Assert.Contains(element.Elements(), p => (string)p.Attribute("name") == "Profile" && p.Attributes().Any(a => a.Value == part.Profile.ProfileString));
+                }
+            }
+            finally
+            {
+                beam.Delete();
+                column.Delete();
+                PluginProvider.SetProvider(null);
+            }
+        }
+
+        [Fact]
         public void LinkedModelPackageWritesMetadataAndManifestThatReadBack()
         {
             string folder;
