@@ -24,26 +24,6 @@ internal sealed class ByteValueAttribute : Attribute
     }
 }
 
-internal sealed class PluginStateData : Plugin_AbstractData
-{
-    private PrivacyCodeEnum state;
-
-    public PrivacyCodeEnum GetState()
-    {
-        return this.state;
-    }
-
-    public void SetState(PrivacyCodeEnum value)
-    {
-        this.state = value;
-    }
-
-    public bool IsStateSatisfied()
-    {
-        return (PrivacyCodeEnum.ClosedModel == this.GetState()) || (PrivacyCodeEnum.SecureModel == this.GetState());
-    }
-}
-
 internal sealed class ImportJob : IVisibilityFlags
 {
     private LongId source;

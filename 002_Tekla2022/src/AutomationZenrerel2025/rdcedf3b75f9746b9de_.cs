@@ -1,3 +1,3 @@
-internal sealed class ValidatorRules : EntityValidator2<IfcFileEntry>
+internal sealed class ValidatorRules : EntityValidator2<IfcUploadFile>
 {
 } // ValidatorRules

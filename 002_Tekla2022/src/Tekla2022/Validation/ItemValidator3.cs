@@ -1,3 +1,3 @@
-internal sealed class ItemValidator3 : EntityValidator2<SheetFileModel>
+internal sealed class ItemValidator3 : EntityValidator2<WebFileRecord>
 {
 }
