@@ -24,7 +24,7 @@ internal sealed class PointProjector
         {
             Vector2D shifted = list[i];
             shifted = GetGridShift(drawing.Kind, new Vector2D(points[i].Y, points[i].X)) + shifted;
-            Vector2D @base = (shifted + new Vector2D(drawing.Dimensions?.jlb ?? 0.0, drawing.Dimensions?.jlc ?? 0.0)) * (drawing.Dimensions?.jld ?? 1.0);
+            Vector2D @base = (shifted + new Vector2D(drawing.Dimensions?.Threshold ?? 0.0, drawing.Dimensions?.Tolerance ?? 0.0)) * (drawing.Dimensions?.Limit ?? 1.0);
             Vector2D c = RotateForward(drawing, @base);
             Vector2D scaled = ApplyAxisSwap(drawing, c) * drawing.Factor;
             double height = ((heightList != null && i < heightList.Count) ? (heightList[i] ?? 0.0) : 0.0);
@@ -43,7 +43,7 @@ internal sealed class PointProjector
         for (int i = 0; i < points.Count; i++)
         {
             Vector2D swapped = ApplyAxisSwap(drawing, new Vector2D(points[i].X, 0.0 - points[i].Z) * (1.0 / drawing.Factor));
-            Vector2D local = RotateBack(drawing, swapped) * (1.0 / (drawing.Dimensions?.jld ?? 1.0)) - new Vector2D(drawing.Dimensions?.jlb ?? 0.0, drawing.Dimensions?.jlc ?? 0.0);
+            Vector2D local = RotateBack(drawing, swapped) * (1.0 / (drawing.Dimensions?.Limit ?? 1.0)) - new Vector2D(drawing.Dimensions?.Threshold ?? 0.0, drawing.Dimensions?.Tolerance ?? 0.0);
             Vector2D shift = GetGridShift(drawing.Kind, local, false);
             Vector2D item = local - shift;
             list.Add(item);
@@ -71,7 +71,7 @@ internal sealed class PointProjector
     public static Vector2D UnprojectPoint(ImportedMeasure drawing, Vector2D point, Func<double[], string, string, double[]> geoCore)
     {
         Vector2D swapped = ApplyAxisSwap(drawing, point);
-        Vector2D local = RotateBack(drawing, swapped) * (1.0 / (drawing.Dimensions?.jld ?? 1.0)) - new Vector2D(drawing.Dimensions?.jlb ?? 0.0, drawing.Dimensions?.jlc ?? 0.0);
+        Vector2D local = RotateBack(drawing, swapped) * (1.0 / (drawing.Dimensions?.Limit ?? 1.0)) - new Vector2D(drawing.Dimensions?.Threshold ?? 0.0, drawing.Dimensions?.Tolerance ?? 0.0);
         Vector2D shift = GetGridShift(drawing.Kind, local, false);
         Vector2D corrected = local - shift;
         double[] array = geoCore(new double[2] { corrected.X, corrected.Y }, drawing.Units, ComputeMode);
@@ -80,7 +80,7 @@ internal sealed class PointProjector
 
     private static Vector2D RotateForward(ImportedMeasure drawing, Vector2D p)
     {
-        double angle = drawing.Dimensions?.jle ?? 0.0;
+        double angle = drawing.Dimensions?.Angle ?? 0.0;
         double x = p.X * Math.Cos(angle) + p.Y * Math.Sin(angle);
         double y = p.Y * Math.Cos(angle) - p.X * Math.Sin(angle);
         return new Vector2D(x, y);
@@ -88,7 +88,7 @@ internal sealed class PointProjector
 
     private static Vector2D RotateBack(ImportedMeasure drawing, Vector2D p)
     {
-        double angle = drawing.Dimensions?.jle ?? 0.0;
+        double angle = drawing.Dimensions?.Angle ?? 0.0;
         double x = p.X * Math.Cos(angle) - p.Y * Math.Sin(angle);
         double y = p.X * Math.Sin(angle) + p.Y * Math.Cos(angle);
         return new Vector2D(x, y);
@@ -96,7 +96,7 @@ internal sealed class PointProjector
 
     private static Vector2D ApplyAxisSwap(ImportedMeasure drawing, Vector2D point)
     {
-        if (drawing.Dimensions?.jlf != true)
+        if (drawing.Dimensions?.IsEnabled != true)
         {
             return point;
         }

@@ -9,7 +9,7 @@ internal sealed class Bounds3
 	public bool IsEmpty;
 
 	// the drawing's placement that ImportedMeasure.FillDimensions copies from its ConfigRecord: offset (Threshold, Tolerance),
-	// scale (Limit), angle, and whether it applies (PointProjector.cs, out of the build, reads them as jlb/jlc/jld/jle/jlf)
+	// scale (Limit), angle, and whether it swaps the axes (PointProjector reads them)
 	public double Limit;
 	public bool IsEnabled;
 	public double Tolerance;

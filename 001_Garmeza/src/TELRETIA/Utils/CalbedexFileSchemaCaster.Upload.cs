@@ -16,7 +16,7 @@ internal sealed class PluginFileMapper : FileMapperBase<ProjectSection, ExportRe
         };
         file.DrawingExternalId = Guid.NewGuid().ToString();
         file.ParentGuid = string.Empty;
-        file.FileAssetType = section.GetItems() != null ? ViewKind.Composite : ViewKind.Single;
+        file.FileAssetType = section.GetItems() != null ? ViewKind.Drawing : ViewKind.View;
         file.SheetNumber = section.Label;
         file.PreviewSelections = new List<PluginWeb_PreviewSelection>();
         return file;
@@ -38,7 +38,7 @@ internal sealed class PluginFileMapper : FileMapperBase<ProjectSection, ExportRe
         List<PluginWeb_Property> properties = null;
         if (context != null)
         {
-            List<IProjectEntry> entries = context.GetProjectEntries();
+            List<IProjectEntry> entries = context.GetEntries();
             properties = entries == null ? null : PropertyConversions.ToPluginWebProperties(entries, selection?.GetTagsOrEmpty());
         }
         file.Properties = properties ?? new List<PluginWeb_Property>();

@@ -3,17 +3,17 @@ using System.Collections.Generic;
 
 internal sealed class ArraySorter<T0> where T0 : class
 {
-    private PriorityHeap<T0>.LessThan lessThan;
-    private PriorityHeap<T0> heap;
+    private IndexedHeap<T0>.LessThan lessThan;
+    private IndexedHeap<T0> heap;
     private T0[] items;
     private int[] order;
     private int count;
     private int capacity;
     private bool sorted;
-    public ArraySorter(int initialCapacity, PriorityHeap<T0>.LessThan lessThan)
+    public ArraySorter(int initialCapacity, IndexedHeap<T0>.LessThan lessThan)
     {
         this.lessThan = lessThan;
-        this.heap = new PriorityHeap<T0>(initialCapacity, lessThan);
+        this.heap = new IndexedHeap<T0>(initialCapacity, lessThan);
         this.items = new T0[initialCapacity];
         this.count = 0;
         this.capacity = initialCapacity;
@@ -122,14 +122,14 @@ internal sealed class ArraySorter<T0> where T0 : class
 
         this.capacity = this.count;
         this.sorted = true;
-        this.heap.Build();
+        this.heap.Heapify();
     }
 
     public PackedFlags Add(T0 item)
     {
         if (this.sorted)
         {
-            return this.heap.Add(item);
+            return new PackedFlags { packedValue = this.heap.Enqueue(item).hyw };
         }
         int index = this.count;
         int newCount = this.count + 1;
@@ -149,7 +149,7 @@ internal sealed class ArraySorter<T0> where T0 : class
     {
         if (this.count == 0)
         {
-            return this.heap.Pop();
+            return this.heap.Dequeue();
         }
         T0? item = this.items[this.order[this.count - 1]];
         if (!this.heap.IsEmpty())
@@ -157,7 +157,7 @@ internal sealed class ArraySorter<T0> where T0 : class
             T0? top = this.heap.Peek();
             if (this.lessThan(top, item))
             {
-                return this.heap.Pop();
+                return this.heap.Dequeue();
             }
         }
         for (; --this.count > 0 && this.items[this.order[this.count - 1]] == null;)
@@ -189,7 +189,7 @@ internal sealed class ArraySorter<T0> where T0 : class
         int index = handle.packedValue;
         if (index >= 0)
         {
-            this.heap.Remove(handle);
+            this.heap.Remove(new aad { hyw = index });
             return;
         }
         index = -(index + 1);

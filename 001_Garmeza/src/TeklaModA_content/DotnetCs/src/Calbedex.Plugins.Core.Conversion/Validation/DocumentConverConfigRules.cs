@@ -13,7 +13,7 @@ internal static class PluginFileValidation
                 if (iValidator == null)
                     continue;
 
-                var isValid = iValidator.ValidateProperty(def, property, out var errMsg);
+                var isValid = iValidator.IsPropertyValueValid(def, property, out var errMsg);
                 if (!isValid)
                 {
                     context.AddFailure(string.Format(ResourceStrings.LookupString(-337319017),
