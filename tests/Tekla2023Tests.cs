@@ -130,7 +130,7 @@ namespace Garmeza.Tests
             foreach (int p in new[] { 5, 3, 8, 1 })
                 heap.Enqueue(new Job { Priority = p });
             heap.Heapify();
-            aad handle = heap.Enqueue(new Job { Priority = 2 });
+            PackedFlags handle = heap.Enqueue(new Job { Priority = 2 });
             heap.Enqueue(new Job { Priority = 7 });
             heap.Remove(handle);
 

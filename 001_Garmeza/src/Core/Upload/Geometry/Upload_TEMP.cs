@@ -129,7 +129,7 @@ internal sealed class ArraySorter<T0> where T0 : class
     {
         if (this.sorted)
         {
-            return new PackedFlags { packedValue = this.heap.Enqueue(item).hyw };
+            return this.heap.Enqueue(item);
         }
         int index = this.count;
         int newCount = this.count + 1;
@@ -189,7 +189,7 @@ internal sealed class ArraySorter<T0> where T0 : class
         int index = handle.packedValue;
         if (index >= 0)
         {
-            this.heap.Remove(new aad { hyw = index });
+            this.heap.Remove(handle);
             return;
         }
         index = -(index + 1);

@@ -80,7 +80,7 @@ internal sealed class IndexedHeap<T0> where T0 : class
         isHeapified = true;
     }
 
-    public aad Enqueue(T0 item)
+    public PackedFlags Enqueue(T0 item)
     {
         int position = (count = count + 1);
         if (position * 2 > capacity)
@@ -117,9 +117,9 @@ internal sealed class IndexedHeap<T0> where T0 : class
         {
             SiftUp(position);
         }
-        return new aad
+        return new PackedFlags
         {
-            hyw = slot
+            packedValue = slot
         };
     }
 
@@ -147,9 +147,9 @@ internal sealed class IndexedHeap<T0> where T0 : class
         return nodes[heap[1]].value;
     }
 
-    public void Remove(aad handle)
+    public void Remove(PackedFlags handle)
     {
-        int slot = handle.hyw;
+        int slot = handle.packedValue;
         int position = nodes[slot].position;
         heap[position] = heap[count];
         nodes[heap[position]].position = position;
