@@ -90,7 +90,7 @@ internal static class BoxCommentLocationBuilder
     {
         Vector3D position = UnitConverter.ToDisplayCoordinate(cameraLocationModel.GetXAxis());
         Point p = new Point(position.X, position.Y, position.Z);
-        Vector v2 = new Vector(cameraLocationModel.GetYAxis().X, cameraLocationModel.GetYAxis().Y, cameraLocationModel.GetYAxis().Z);
+        Vector v2 = ToVector(cameraLocationModel.GetYAxis());
         Vector v3 = ToVector(cameraLocationModel.GetZAxis());
         return new WorkPlane(p, v2, v3);
     }
