@@ -479,7 +479,7 @@ public struct Vector2D : IComparable<Vector2D>
         var ab = Normalized(b - a);
         var bc = Normalized(c - b);
 
-        var result = Math.Acos(ab.Dot(bc));
+        var result = Math.Acos(Math.Min(Math.Max(ab.Dot(bc), -1.0), 1.0));
         if (!(Cross(ab, bc) < 0)) return result;
         return -result;
     }

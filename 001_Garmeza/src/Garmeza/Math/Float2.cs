@@ -290,7 +290,7 @@ public struct Float2
 	{
 		Float2 a = Float2.Normalized(vertex2 - vertex1);
 		Float2 b = Float2.Normalized(vertex3 - vertex2);
-		float num = (float)Math.Acos((double)a.Dot(b));
+		float num = (float)Math.Acos(Math.Min(Math.Max((double)a.Dot(b), -1.0), 1.0));
 		if (Float2.Cross(a, b) < 0f)
 		{
 			return -num;
