@@ -242,7 +242,7 @@ internal sealed class RenderWriter
             }
             data = result;
         }
-        string fileName = GetProject().Description ?? Path.GetRandomFileName();
+        string fileName = embeddedCount + (GetProject().Description ?? Path.GetRandomFileName());
         string path = Path.Combine(GetProject().Title, fileName);
         File.WriteAllBytes(path, data);
         int index = embeddedCount;
@@ -816,8 +816,9 @@ internal sealed class RenderWriter
             processStartInfo.RedirectStandardOutput = true;
             process.StartInfo = processStartInfo;
             process.Start();
+            var outputTask = process.StandardOutput.ReadToEndAsync();
             string text2 = process.StandardError.ReadToEnd();
-            string text3 = process.StandardOutput.ReadToEnd();
+            string text3 = outputTask.Result;
             if (!process.WaitForExit(600000))
             {
                 throw new Defaults();
