@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -104,7 +105,7 @@ internal sealed class ProcessRunner2 : ProcessRunner
 	{
 		inputPath = QuoteArgument(inputPath);
 		string outputPath = CreateTempWorkspace();
-		ProcessStartInfo startInfo = CreateStartInfo(string.Concat(ResourceStrings.LookupString(-337311127), inputPath, ResourceStrings.LookupString(-337367599), QuoteArgument(outputPath), ResourceStrings.LookupString(-337367599), (option1 ? 1 : 0).ToString(), ResourceStrings.LookupString(-337367599), (option2 ? 1 : 0).ToString(), ResourceStrings.LookupString(-337367599), (option3 ? 1 : 0).ToString(), ResourceStrings.LookupString(-337367599), value.ToString()), ToolPath, ResourceStrings.LookupString(-337310741));
+		ProcessStartInfo startInfo = CreateStartInfo(string.Concat(ResourceStrings.LookupString(-337311127), inputPath, ResourceStrings.LookupString(-337367599), QuoteArgument(outputPath), ResourceStrings.LookupString(-337367599), (option1 ? 1 : 0).ToString(), ResourceStrings.LookupString(-337367599), (option2 ? 1 : 0).ToString(), ResourceStrings.LookupString(-337367599), (option3 ? 1 : 0).ToString(), ResourceStrings.LookupString(-337367599), value.ToString(CultureInfo.InvariantCulture)), ToolPath, ResourceStrings.LookupString(-337310741));
 		try
 		{
 			RunProcess(startInfo, timeout, limit, ToolPath);
@@ -127,7 +128,7 @@ internal sealed class ProcessRunner2 : ProcessRunner
 	{
 		inputPath = QuoteArgument(inputPath);
 		string outputPath = CreateTempWorkspace();
-		ProcessStartInfo startInfo = CreateStartInfo(string.Concat(ResourceStrings.LookupString(-337311137), inputPath, ResourceStrings.LookupString(-337367599), QuoteArgument(outputPath), ResourceStrings.LookupString(-337367599), (option1 ? 1 : 0).ToString(), ResourceStrings.LookupString(-337367599), (option2 ? 1 : 0).ToString(), ResourceStrings.LookupString(-337367599), (option3 ? 1 : 0).ToString(), ResourceStrings.LookupString(-337367599), value.ToString()), ToolPath, ResourceStrings.LookupString(-337310741));
+		ProcessStartInfo startInfo = CreateStartInfo(string.Concat(ResourceStrings.LookupString(-337311137), inputPath, ResourceStrings.LookupString(-337367599), QuoteArgument(outputPath), ResourceStrings.LookupString(-337367599), (option1 ? 1 : 0).ToString(), ResourceStrings.LookupString(-337367599), (option2 ? 1 : 0).ToString(), ResourceStrings.LookupString(-337367599), (option3 ? 1 : 0).ToString(), ResourceStrings.LookupString(-337367599), value.ToString(CultureInfo.InvariantCulture)), ToolPath, ResourceStrings.LookupString(-337310741));
 		try
 		{
 			RunProcess(startInfo, timeout, limit, ToolPath);
