@@ -999,7 +999,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
         }
 
         var handler = GetUploadState2().FindHandler(x => (long)x.GetPropertyDefinitionId() == (long)customColumnPropId);
-        if (handler.ShouldSkip() && isVisible)
+        if (handler != null && handler.ShouldSkip() && isVisible)
         {
             handler.ProcessFiles(this, GetUploadState2().FilesUpload);
             SetFiles(GetUploadState2().FilesUpload);
@@ -1040,7 +1040,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
         column.IsVisible = isVisible;
 
         var handler = GetUploadState2().FindHandler(x => (long)x.GetPropertyDefinitionId() == (long)column.PropertyDefinitionMasterId);
-        if (handler.ShouldSkip() && isVisible)
+        if (handler != null && handler.ShouldSkip() && isVisible)
         {
             handler.ProcessFiles(this, GetUploadState2().FilesUpload);
         }
