@@ -417,7 +417,7 @@ internal sealed class VersionNumber : IComparable
                 throw new ArgumentException();
             }
 
-            _comparableVersion = int.Parse(versions[0] + versions[1]);
+            _comparableVersion = checked((int.Parse(versions[0]) << 16) + int.Parse(versions[1]));
             _versionString = version;
         }
         catch
