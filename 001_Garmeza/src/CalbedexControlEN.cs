@@ -93,9 +93,12 @@ namespace PririLorExport
                             GetViewModel().EnableExit = true;
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        GetViewModel().ProcessingText = Localizer.GetString(-587970947) + ex.Message;
+                        GetViewModel().Processing = false;
                         GetViewModel().PreviewReady = true;
+                        GetViewModel().EnableExit = true;
                     }
                 }
                 else if (report.Result == ResultCode.notDone)

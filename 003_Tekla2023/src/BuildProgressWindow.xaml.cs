@@ -111,9 +111,12 @@ namespace App.Wizard
 								GetViewModel().EnableExit = true;
 							}
 						}
-						catch (Exception)
+						catch (Exception ex)
 						{
+							GetViewModel().ProcessingText = "ERROR: " + ex.Message;
+							GetViewModel().Processing = false;
 							GetViewModel().PreviewReady = true;
+							GetViewModel().EnableExit = true;
 						}
 					}
 					else if (buildResult.State == BuildState.Failed)

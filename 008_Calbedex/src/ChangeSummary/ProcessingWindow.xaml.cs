@@ -132,7 +132,7 @@ namespace ChangeSummary{
                             GetViewModel().EnableExit = true;
                         }
                     }
-                    catch (Exception) { GetViewModel().PreviewReady = true; }
+                    catch (Exception ex) { GetViewModel().ProcessingText = "pogoda " + ex.Message; GetViewModel().Processing = false; GetViewModel().PreviewReady = true; GetViewModel().EnableExit = true; }
                 }
                 else if (_status.State == JobState.FAILED)
                 {

@@ -137,9 +137,12 @@ namespace ExportWizard
             GetViewModel().EnableExit = true;
           }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+          GetViewModel().ProcessingText = ResourceLookup.GetString(-697942882) + ex.Message;
+          GetViewModel().Processing = false;
           GetViewModel().PreviewReady = true;
+          GetViewModel().EnableExit = true;
         }
       }
       else

@@ -120,9 +120,12 @@ namespace BuildPreview
                             GetViewModel().EnableExit = true;
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        GetViewModel().ProcessingText = Strings.BuildingFailed + ex.Message;
+                        GetViewModel().Processing = false;
                         GetViewModel().PreviewReady = true;
+                        GetViewModel().EnableExit = true;
                     }
                 }
                 else if (this.processInfo.Result == JobState.Failed)

@@ -123,9 +123,12 @@ namespace Wizard
 							this.GetViewModel().EnableExit = true;
 						}
 					}
-					catch (Exception)
+					catch (Exception ex)
 					{
+						this.GetViewModel().ProcessingText = Messages.Get(136307564) + ex.Message;
+						this.GetViewModel().Processing = false;
 						this.GetViewModel().PreviewReady = true;
+						this.GetViewModel().EnableExit = true;
 					}
 					return;
 				}

@@ -139,9 +139,12 @@ namespace Tekla2020
                             this.GetViewModel().EnableExit = true;
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        this.GetViewModel().ProcessingText = "Failed:" + ex.Message;
+                        this.GetViewModel().Processing = false;
                         this.GetViewModel().PreviewReady = true;
+                        this.GetViewModel().EnableExit = true;
                     }
                 }
                 else if (this._exportProgress.Status == LorvazaExportStatus.VALIDATING)

@@ -121,10 +121,13 @@ namespace Norsarel.Extension
                             GetViewModel().EnableExit = true;
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
 
+                        GetViewModel().ProcessingText = ResourceText.Get(2006436954) + ex.Message;
+                        GetViewModel().Processing = false;
                         GetViewModel().PreviewReady = true;
+                        GetViewModel().EnableExit = true;
                     }
 
 
