@@ -252,7 +252,7 @@ public abstract class UploadHandlerBase2<T> where T : UploadSession
         {
             bool failed = !EnumUtils.IsEmptyOrNull(thread.GetText());
             CommandFactory.IMessage message = failed ? (CommandFactory.Message)thread.GetText() : CommandFactory.ExportFailed;
-            if (thread.GetComments().Any())
+            if (thread.GetComments().Any() || failed)
             {
                 foreach (ItemMetadata meta in thread.GetComments())
                 {

@@ -270,7 +270,7 @@ public abstract partial class ExportPipeline<T0> where T0 : PluginDocument
         {
             bool hasErrors = !EnumHelpers.IsEmptyOrNullSequence<char>(response.dah());
             IMessage message = hasErrors ? (IMessage)(FormattedMessage)response.dah() : MessageCatalog.iry;
-            if (response.daj().Any())
+            if (response.daj().Any() || hasErrors)
             {
                 foreach (ValidationSummary summary in response.daj())
                 {
