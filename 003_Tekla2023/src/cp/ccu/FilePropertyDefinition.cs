@@ -99,7 +99,7 @@ internal sealed class FilePropertyDefinition : UploadFileHandler
   public override string GetDisplayValue(PluginWeb_File file)
   {
     if (this.GetEnabled())
-      return file.GetPropertyIfExists(this.PropertyDefinitionMasterId()).TextValue;
+      return file.GetPropertyIfExists(this.PropertyDefinitionMasterId())?.TextValue;
     throw new PluginException(StringTable.Get(-260641002));
   }
 

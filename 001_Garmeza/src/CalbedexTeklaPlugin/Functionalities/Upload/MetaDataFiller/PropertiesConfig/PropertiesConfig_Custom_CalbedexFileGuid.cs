@@ -100,7 +100,7 @@ internal sealed partial class PropertiesConfig_Custom_CalbedexFileGuid : FilePro
         }
         
         var p = file.GetPropertyIfExists(GetPropertyDefinitionId());
-        return p.TextValue;
+        return p?.TextValue;
     }
 
     public override bool IsRequired(UploadPluginBase settings)
