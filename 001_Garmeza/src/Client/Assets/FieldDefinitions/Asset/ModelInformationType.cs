@@ -75,7 +75,7 @@ sealed class ViewPortPropertyProvider : PropertyDefinitionBase
 
     public static string GetDropdownDisplayValue(PluginWeb_File file) => file?.GetPropertyIfExists((EntityId)(-997))?.DropdownValue?.SelectedEntry?.DisplayValue;
     public static string GetDropdownEntryId(PluginWeb_File file) => file?.GetPropertyIfExists((EntityId)(-997))?.DropdownValue?.SelectedEntry?.Id;
-    public static CAD_DropdownEntry GetSelectedDropdownEntry(PluginWeb_File file) => file?.GetPropertyIfExists((EntityId)(-997))?.DropdownValue.SelectedEntry;
+    public static CAD_DropdownEntry GetSelectedDropdownEntry(PluginWeb_File file) => file?.GetPropertyIfExists((EntityId)(-997))?.DropdownValue?.SelectedEntry;
 
 
     public override void ApplyFileProperties(UploadContext context, List<PluginWeb_File> files)
@@ -222,7 +222,7 @@ sealed class ViewPortPropertyProvider : PropertyDefinitionBase
         {
             string val = System.Convert.ToString(property);
             CAD_DropdownEntry entry = 
-                    fileAssetIdProperty.DropdownValue.Entries.Find(e => e.Key == val);
+                    fileAssetIdProperty.DropdownValue?.Entries.Find(e => e.Key == val);
             if (entry == null)
             {
                 return false;
