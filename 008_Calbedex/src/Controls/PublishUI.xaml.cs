@@ -488,7 +488,13 @@ namespace a
                     viewBuildingModelList = (List<ViewBuildingModel>)null;
                 }
 
-                Options.SetLevelsAllowed(communicator.GetBuilding(selectedBuilding.BuildingID, null).LevelsAllowed);
+                try
+                {
+                    Options.SetLevelsAllowed(communicator.GetBuilding(selectedBuilding.BuildingID, null).LevelsAllowed);
+                }
+                catch
+                {
+                }
 
                 List<object> objectList1 = new List<object>();
                 object newly_selected_item = null;

@@ -404,8 +404,8 @@ namespace PririLorExport
 
             internal void LoadBuildingsWorker(object state)
             {
-                if (this.SelectedSite is global::Site)
-                    this.Options.qcq = false;
+                if (!(this.SelectedSite is global::Site))
+                    return;
                 if (this.Options.qcq)
                     this.LoadBuildingsForProject();
                 else
@@ -579,7 +579,13 @@ namespace PririLorExport
                 {
                     changes = (global::System.Collections.Generic.List<global::ChangeInfo>) null;
                 }
-                this.Options.qeh(api.__nf2f14b243f86f3fa503044b3(building.iah(), new int?()).bss());
+                try
+                {
+                    this.Options.qeh(api.__nf2f14b243f86f3fa503044b3(building.iah(), new int?()).bss());
+                }
+                catch
+                {
+                }
                 global::System.Collections.Generic.List<global::ModelItem2> items = new global::System.Collections.Generic.List<global::ModelItem2>();
                 global::ModelItem2 selected = (global::ModelItem2) null;
                 if (changes == null)

@@ -774,7 +774,7 @@ namespace App.ExportWizard {
                 System.Collections.Generic.List<PluginCore.RPC.ViewBuildingModel> bP;
                 try { bP = bK.iiy(z.BuildingID); } catch { bP = null; }
 
-                Options.SetPublished(bK.ijf(z.BuildingID, null).LevelsAllowed);
+                try { Options.SetPublished(bK.ijf(z.BuildingID, null).LevelsAllowed); } catch { }
                 var eD = new System.Collections.Generic.List<object>();
                 object AF = null;
                 if (bP == null) eD.Add(new ListItem<string>(StringTable.bsw(522407604))); else {

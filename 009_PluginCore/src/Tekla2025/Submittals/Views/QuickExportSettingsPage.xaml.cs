@@ -741,7 +741,8 @@ namespace Calbedex.Plugins.Core.Submittals.Views
                 try { buildingModels = db.GetBuildingModels(building.GetBuildingId()).Cast<BuildingModelItem>().ToList(); }
                 catch { buildingModels = null; }
 
-                Options.SetModelServerUrl(db.GetModel(building.GetBuildingId(), null).GetModelServerUrl());
+                try { Options.SetModelServerUrl(db.GetModel(building.GetBuildingId(), null).GetModelServerUrl()); }
+                catch { }
 
                 var result = new List<IBuildingModelViewModel>();
                 IBuildingModelViewModel selectedModel = null;

@@ -658,7 +658,10 @@ public sealed partial class
             } catch {
                 list = null;
             }
-            Options.meu(service.azu(viewBuilding.BuildingID, null).LevelsAllowed);
+            try {
+                Options.meu(service.azu(viewBuilding.BuildingID, null).LevelsAllowed);
+            } catch {
+            }
             List<object> list3 = new List<object>();
             object obj = null;
             if (list == null) {
