@@ -89,7 +89,7 @@ internal static class MapPrintExporter
     private static Dictionary<int, bool> BuildVisibility(ExportOptions options, SceneState scene)
     {
         Dictionary<int, bool> dictionary = new Dictionary<int, bool>();
-        foreach (DrawingLoader.Layer layer in scene.Connections.Where((DrawingLoader.Layer item) => !dictionary.ContainsKey(item.Index)))
+        foreach (DrawingLoader.Layer layer in scene.Connections.Where((DrawingLoader.Layer item) => item != null && !dictionary.ContainsKey(item.Index)))
         {
             dictionary.Add(layer.Index, options.GetNameFilter()(layer.Name, layer.IsOn));
         }

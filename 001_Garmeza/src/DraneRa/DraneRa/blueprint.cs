@@ -12,7 +12,7 @@ internal class DrawingLoader {
 	public static IEnumerable<PathText> EnumerateEntities(List<FormElement> entities, List<Layer> layers) {
 		foreach (FormElement current in entities) {
 			PathText text = current as PathText;
-			if (text != null && text.Text != null && text.Text != string.Empty && text.Order >= 0 && !layers[text.Order].IsOn) {
+			if (text != null && text.Text != null && text.Text != string.Empty && text.Order >= 0 && layers[text.Order] != null && !layers[text.Order].IsOn) {
 				yield return text;
 			}
 		}

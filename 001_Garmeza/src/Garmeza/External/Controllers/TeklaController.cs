@@ -465,7 +465,7 @@ public sealed partial class DrawingExporter : ExportPipeline<BasePointSelector>
         DateTime earlier = created.AddSeconds(-1d);
         string earlierText = earlier.ToString();
         MD5 md5 = MD5.Create();
-        foreach (DrawingLoader.Layer layer in layers)
+        foreach (DrawingLoader.Layer layer in layers.Where(l => l != null))
         {
             MemoryStream layerStream = new MemoryStream();
             layer.ToXElement().Save(layerStream);
