@@ -38,8 +38,8 @@ public sealed class ExternalDrawingProcessor : IDrawingExporter
                 process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 process.Start();
                 process.WaitForExit();
+                return process.ExitCode == 0;
             }
-            return true;
 
         }
         catch (Exception exc)
