@@ -29,6 +29,8 @@ sealed class DocumentationBuilder : SchemaBuilder
                 {
                     sb.AppendLine(verticesArrayString);
                 }
+
+                sb.AppendLine(@"))");
             }
 
             sb.AppendLine();
