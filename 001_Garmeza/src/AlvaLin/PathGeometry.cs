@@ -192,6 +192,7 @@ internal sealed partial class PathGeometry
 						list2[num].Bounds.Include(list[j].Min);
 						list2[num].Bounds.Include(list[j].Max);
 						list2[num].Paths.Add(paths[j]);
+						break;
 					}
 					num++;
 				}

@@ -198,6 +198,7 @@ internal sealed partial class ShapeFactory
             groups[g].Area.Include(pathBounds[p].Min);
             groups[g].Area.Include(pathBounds[p].Max);
             groups[g].Paths.Add(sourcePaths[p]);
+            break;
           }
 
         if (!merged)

@@ -166,6 +166,7 @@ internal sealed partial class ShapeFactory
                         groups[j].Bounds.Include(boundsList[i].Min);
                         groups[j].Bounds.Include(boundsList[i].Max);
                         groups[j].Paths.Add(paths[i]);
+                        break;
                     }
                 }
 

@@ -125,7 +125,7 @@ internal sealed class PlanarMesh
         List<int> vertexIds = element.Element("Indices").Value.Split(new char[]
             {
                 ' '
-            })
+            }, StringSplitOptions.RemoveEmptyEntries)
             .Select(text => int.Parse(text))
             .ToList();
 
