@@ -97,7 +97,7 @@ namespace Calbedex.Plugins.Core.Config
         {
             try
             {
-                var directory = Path.GetDirectoryName(outputPath);
+                var directory = outputPath;
 
                 if (!Directory.Exists(directory))
                     Directory.CreateDirectory(directory);

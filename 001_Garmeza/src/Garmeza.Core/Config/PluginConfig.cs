@@ -61,7 +61,7 @@ namespace Calbedex.Plugins.Core.Config
         {
             try
             {
-                string directoryPath = Path.GetDirectoryName(outputPath);
+                string directoryPath = outputPath;
                 if (!Directory.Exists(directoryPath))
                 {
                     Directory.CreateDirectory(directoryPath);

@@ -58,7 +58,7 @@ namespace Calbedex.Plugins.Core.Config
         {
             try
             {
-                string configDirectory = Path.GetDirectoryName(outputPath);
+                string configDirectory = outputPath;
                 if (!Directory.Exists(configDirectory))
                 {
                     Directory.CreateDirectory(configDirectory);
