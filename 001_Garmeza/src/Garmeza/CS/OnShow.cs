@@ -74,7 +74,7 @@ internal sealed class TextSanitizer
 				return false;
 			}
 		}
-		return Regex.IsMatch(value, "\\s");
+		return !Regex.IsMatch(value, "\\s");
 	}
 
 	public static string Sanitize(string value, string suffix)
@@ -266,7 +266,7 @@ internal sealed class BezierCurve : FormElement
 		}
 		if (num < 1E-15)
 		{
-			throw new Exception("math 2 order eq all zeros");
+			return new List<double>();
 		}
 		a /= num;
 		if (Math.Abs(a) < 1E-10)
@@ -288,7 +288,7 @@ internal sealed class BezierCurve : FormElement
 		{
 			if (b == 0.0)
 			{
-				throw new Exception("math 2 order eq linear 0");
+				return list;
 			}
 			list.Add(0.0 - c / b);
 			return list;
