@@ -61,7 +61,7 @@ internal sealed class UrlHelper
         {
             result2 = false;
         }
-        else if (url.Scheme != "https://" && url.Scheme != "http://")
+        else if (url.Scheme != Uri.UriSchemeHttps && url.Scheme != Uri.UriSchemeHttp)
         {
             result2 = false;
         }
@@ -86,7 +86,7 @@ internal sealed class UrlHelper
                 if (text.IndexOf("me.calbedex.com") != -1)
                 {
                     text2 = text.Replace("me.calbedex.com", "calbedex.com");
-                    if (url.Scheme == "http://")
+                    if (url.Scheme == Uri.UriSchemeHttp)
                     {
                         UrlHelper.LogSink(MethodBase.GetCurrentMethod(), "URL \"" + text + "\" -> text2 \"" + text2 + "\" (http://calbedex extension - http-extension):");
                     }
@@ -94,7 +94,7 @@ internal sealed class UrlHelper
                 else if (text.IndexOf("eu.calbedex.com") != -1)
                 {
                     text2 = text.Replace("eu.calbedex.com", "calbedex.com");
-                    if (url.Scheme == "http://")
+                    if (url.Scheme == Uri.UriSchemeHttp)
                     {
                         UrlHelper.LogSink(MethodBase.GetCurrentMethod(), "URL \"" + text + "\" -> text2 \"" + text2 + "\" (http://calbedex extension - http-extension):");
                     }
@@ -110,7 +110,7 @@ internal sealed class UrlHelper
                         UrlHelper.LogSink(MethodBase.GetCurrentMethod(), "URL \"" + text + "\" -> Hostname with domain-prefix: Do not yet know what to do with this (domain-extension)");
                     }
                 }
-                if (url.Scheme == "https://")
+                if (url.Scheme == Uri.UriSchemeHttp)
                 {
                     UrlHelper.LogSink(MethodBase.GetCurrentMethod(), "URL \"" + text + "\" -> text2 \"" + text2 + "\" (http-->https-extension):");
                     text2 = "https://" + text2.Substring("http://".Length);
