@@ -573,7 +573,7 @@ internal partial class XElementSerializer
 		}
 		else if (type == typeof(DateTime?) || type == typeof(DateTime))
 		{
-			parent.SetAttributeValue(name, (value == null) ? string.Empty : ((long)((DateTime)value).Subtract(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds).ToString());
+			parent.SetAttributeValue(name, (value == null) ? string.Empty : ((long)(value is DateTime d && d.Kind == DateTimeKind.Local ? d.ToUniversalTime() : (DateTime)value).Subtract(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds).ToString());
 		}
 		else if (TypeExtensions.IsEnumType(type))
 		{

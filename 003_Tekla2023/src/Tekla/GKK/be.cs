@@ -69,7 +69,7 @@ internal class NullableValueConverter : ValueConverterBase
                 return;
             }
             DateTime date = type == typeof(DateTime?) ? ((DateTime?)value).Value : (DateTime)value;
-            TimeSpan elapsed = date - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            TimeSpan elapsed = (date.Kind == DateTimeKind.Local ? date.ToUniversalTime() : date) - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             value = (long)elapsed.TotalMilliseconds;
             return;
         }

@@ -50,7 +50,8 @@ internal class SerializationValueConverter : XElementSerializer
                 long timeInMs = 0;
                 if (val != null)
                 {
-                    TimeSpan span = val.Value.Subtract(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc));
+                    DateTime utcValue = val.Value.Kind == DateTimeKind.Local ? val.Value.ToUniversalTime() : val.Value;
+                    TimeSpan span = utcValue.Subtract(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc));
                     timeInMs = (long) span.TotalMilliseconds;
                 }
 
