@@ -94,7 +94,7 @@ internal sealed partial class ExternalTool : ProcessRunner
 
         string joinedPath = string.Join(ResourceStrings.LookupString(-337300863), inputPaths);
 
-        ProcessStartInfo info = CreateStartInfo(ResourceStrings.LookupString(-337272267) + joinedPath + ResourceStrings.LookupString(-337367599) + outputPath,
+        ProcessStartInfo info = CreateStartInfo(ResourceStrings.LookupString(-337272267) + joinedPath + ResourceStrings.LookupString(-337367599) + QuoteArgument(outputPath),
             FallbackString, ResourceStrings.LookupString(-337310741));
         RunProcess(info, retries, timeLimit, FallbackString);
 
@@ -119,7 +119,7 @@ internal sealed partial class ExternalTool : ProcessRunner
 
         ProcessStartInfo info = CreateStartInfo(ResourceStrings.LookupString(-337272284) + inputPath
             + ResourceStrings.LookupString(-337367599) + axisInputPath
-            + ResourceStrings.LookupString(-337367599) + outputPath
+            + ResourceStrings.LookupString(-337367599) + QuoteArgument(outputPath)
             + ResourceStrings.LookupString(-337367599) + type.ToString()
             + ResourceStrings.LookupString(-337367599) + (boolAType ? 1 : 0).ToString()
             + ResourceStrings.LookupString(-337367599) + axisGroupString,
@@ -247,7 +247,7 @@ internal sealed partial class ExternalTool : ProcessRunner
         inputPath = QuoteArgument(inputPath);
 
         ProcessStartInfo info = CreateStartInfo(ResourceStrings.LookupString(-337272309) + inputPath
-            + ResourceStrings.LookupString(-337367599) + outputPath
+            + ResourceStrings.LookupString(-337367599) + QuoteArgument(outputPath)
             + ResourceStrings.LookupString(-337367599) + mode.ToString(),
             exeDirectory ?? FallbackString, ResourceStrings.LookupString(-337310741));
         RunProcess(info, retries, timeLimit, exeDirectory ?? FallbackString);
@@ -309,8 +309,8 @@ internal sealed partial class ExternalTool : ProcessRunner
 
     public static bool CheckResultFile(string inputPath, int mode, int retries, double timeLimit)
     {
-        inputPath = QuoteArgument(inputPath);
         string checkPath = Path.GetDirectoryName(inputPath) + ResourceStrings.LookupString(-337272217);
+        inputPath = QuoteArgument(inputPath);
 
         ProcessStartInfo startInfo = CreateStartInfo(ResourceStrings.LookupString(-337272242) + inputPath
             + ResourceStrings.LookupString(-337367599) + QuoteArgument(checkPath)
@@ -665,6 +665,8 @@ internal sealed partial class ExternalTool : ProcessRunner
                     throw new Exception(ResourceStrings.LookupString(-337265657));
 
                 string fileName = ResourceStrings.LookupString(-337265595) + documentId + ResourceStrings.LookupString(-337352864) + index.ToString();
+                while (File.Exists(tempPath + ResourceStrings.LookupString(-337368036) + fileName))
+                    fileName = ResourceStrings.LookupString(-337265595) + documentId + ResourceStrings.LookupString(-337352864) + (++index).ToString();
                 File.WriteAllBytes(tempPath + ResourceStrings.LookupString(-337368036) + fileName, contour.EmbeddedData);
 
                 writer.Write(ResourceStrings.LookupString(-337265488) + boundsText + ResourceStrings.LookupString(-337367599) + FormatPoint(bounds.Size()));
