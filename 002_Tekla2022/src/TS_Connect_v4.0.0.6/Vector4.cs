@@ -8,7 +8,7 @@ public struct Vector4
 
 	public double W;
 
-	private static char[] separators;
+	private static char[] separators = new char[] { ',' };
 
 	public Vector4(double x, double y, double z, double w)
 	{

@@ -7,7 +7,7 @@ public struct Vector42
 	public float Z;
 	public float W;
 
-	private static char[] Separators;
+	private static char[] Separators = new char[] { ',' };
 
 	public Vector42(Vector3 xyz, float w)
 	{

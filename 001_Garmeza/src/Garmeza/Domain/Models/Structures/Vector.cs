@@ -8,7 +8,7 @@ public struct Vector42
     public double Z;
     public double W;
 
-    private static char[] sep;
+    private static char[] sep = new char[] { ',' };
 
     public Vector42(double x, double y, double z, double w)
     {
