@@ -188,7 +188,7 @@ internal static class ValidatorExtensions
     {
         return ruleBuilder.Custom((value, context) =>
         {
-            if (!suffixes.Any(suffix => value.EndsWith(suffix)))
+            if (!suffixes.Any(suffix => value != null && value.EndsWith(suffix)))
             {
                 context.AddFailure(StringPool.GetString(744363445) + value + StringPool.GetString(744363433) + string.Join(StringPool.GetString(744408340), suffixes));
             }
@@ -206,7 +206,7 @@ internal static class ValidatorExtensions
     {
         return ruleBuilder.Custom((value, context) =>
         {
-            if (suffixes.Any(suffix => value.EndsWith(suffix)))
+            if (suffixes.Any(suffix => value != null && value.EndsWith(suffix)))
             {
                 context.AddFailure(StringPool.GetString(744363445) + value + StringPool.GetString(744363504) + string.Join(StringPool.GetString(744408340), suffixes));
             }

@@ -104,7 +104,7 @@ internal static class ValidationExtensions
 
     public static IRuleBuilderOptionsConditions<T, string> RequireSuffixFrom<T>(this IRuleBuilder<T, string> ruleBuilder, List<string> suffixes) => ruleBuilder.Custom(delegate (string value, ValidationContext<T> context)
     {
-        if (!suffixes.Any((string suffix) => value.EndsWith(suffix)))
+        if (!suffixes.Any((string suffix) => value != null && value.EndsWith(suffix)))
         {
             context.AddFailure(ResourceStrings.LookupString(-337322345) + value + ResourceStrings.LookupString(-337322357) + string.Join(ResourceStrings.LookupString(-337375690), suffixes));
         }
@@ -112,7 +112,7 @@ internal static class ValidationExtensions
 
     public static IRuleBuilderOptionsConditions<T, string> ForbidSuffixes<T>(this IRuleBuilder<T, string> ruleBuilder, List<string> suffixes) => ruleBuilder.Custom(delegate (string value, ValidationContext<T> context)
     {
-        if (suffixes.Any((string suffix) => value.EndsWith(suffix)))
+        if (suffixes.Any((string suffix) => value != null && value.EndsWith(suffix)))
         {
             context.AddFailure(ResourceStrings.LookupString(-337322345) + value + ResourceStrings.LookupString(-337322286) + string.Join(ResourceStrings.LookupString(-337375690), suffixes));
         }
