@@ -82,6 +82,8 @@ internal sealed class LoopExtractor : LoopAlgorithmBase
                 {
                     AddNode(point, false);
                 }
+
+                return;
             }
 
             if (previousState == SegmentState.Inside)
