@@ -82,7 +82,8 @@ namespace PririLorExport
 
         public void __n7a3c736b221789c0ffd4c905()
         {
-            Options.qdo = GetViewModel().BasePointObjects?[GetViewModel().SelectedBasePointIndex]?.Guid;
+            var selectedIndex = GetViewModel().SelectedBasePointIndex;
+            Options.qdo = selectedIndex >= 0 && selectedIndex < (GetViewModel().BasePointObjects?.Count ?? 0) ? GetViewModel().BasePointObjects[selectedIndex]?.Guid : null;
             Options.qdz = true;
         }
 
@@ -99,7 +100,7 @@ namespace PririLorExport
                     Options.qcm.Clear();
                 }
 
-                var basePoint = GetViewModel().SelectedBasePointIndex >= 0 ? GetViewModel().BasePointObjects?[GetViewModel().SelectedBasePointIndex] : null;
+                var basePoint = GetViewModel().SelectedBasePointIndex >= 0 && GetViewModel().SelectedBasePointIndex < (GetViewModel().BasePointObjects?.Count ?? 0) ? GetViewModel().BasePointObjects[GetViewModel().SelectedBasePointIndex] : null;
                 GetViewModel().Options.qcc = basePoint?.BasePoint;
 
                 if (basePoint != null && !string.IsNullOrEmpty(Options.qdo) && basePoint.Guid != Options.qdo)
@@ -408,6 +409,11 @@ namespace PririLorExport
             static string SplitAtPeriod(string text, out string rest)
             {
                 var index = text.IndexOf("。", StringComparison.Ordinal);
+                if (index < 0)
+                {
+                    rest = string.Empty;
+                    return text;
+                }
                 var head = text.Substring(0, index);
                 rest = text.Substring(index + 1);
                 return head;

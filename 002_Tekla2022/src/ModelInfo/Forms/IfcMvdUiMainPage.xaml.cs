@@ -532,6 +532,11 @@ namespace Wizard
             private static string SplitLine(string line, out string value)
             {
                 int index = line.IndexOf(Messages.GetString(136233821), StringComparison.Ordinal);
+                if (index < 0)
+                {
+                    value = string.Empty;
+                    return line;
+                }
                 string key = line.Substring(0, index);
                 value = line.Substring(index + 1);
                 return key;
