@@ -68,8 +68,14 @@ public sealed class MessageBoxHost : IWebViewMessageService
 		}
 
 		this.isShowing = true;
-		this.ShowMessageBox(title, text, icon, action, buttons);
-		this.isShowing = false;
+		try
+		{
+			this.ShowMessageBox(title, text, icon, action, buttons);
+		}
+		finally
+		{
+			this.isShowing = false;
+		}
 	}
 
 	public MessageBoxChoice? PromptResult(string title, string text, string detail, string yes, string no)

@@ -72,8 +72,14 @@ public sealed class MessageBoxService : IDialogHost
          return;
       }
       inside = true;
-      ShowMessageBox(messageText, messageTitle, messageType, fallback, buttonOptions);
-      inside = false;
+      try
+      {
+         ShowMessageBox(messageText, messageTitle, messageType, fallback, buttonOptions);
+      }
+      finally
+      {
+         inside = false;
+      }
    }
 
    void IDialogHost.PostMessageBox(string messageText, string messageTitle, CommandIcon messageType, Action fallback, MessageBoxButtonSpec[] buttonOptions) => ShowMessageBoxOnce(messageText, messageTitle, messageType, fallback, buttonOptions);
@@ -185,6 +191,7 @@ public sealed class MessageBoxService : IDialogHost
             created = new ProgressWindow();
             created.OnEntry(message);
             created.Show();
+            progressWindow = new WeakReference<ProgressWindow>(created);
          }
          catch
          {
