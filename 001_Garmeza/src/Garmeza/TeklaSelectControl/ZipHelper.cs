@@ -23,7 +23,7 @@ internal static class StreamZipHelper {
 
     internal static void AddFileToZip(ZipArchive archive, string filePath, Uri entryUri, System.IO.Compression.CompressionLevel level) {
         using (System.IO.FileStream fileStream = new System.IO.FileStream(filePath, System.IO.FileMode.Open, System.IO.FileAccess.Read)) {
-            using (Stream destination = archive.CreateEntry(entryUri.AbsoluteUri, level).Open()) {
+            using (Stream destination = archive.CreateEntry(entryUri.IsAbsoluteUri ? entryUri.AbsoluteUri : entryUri.OriginalString, level).Open()) {
                 CopyStream(fileStream, destination);
             }
         }
