@@ -150,7 +150,8 @@ internal partial class XElementSerializer
 		int result = default(int);
 		try
 		{
-			int num = int.Parse(GetStringValue(element, name, null, required: true));
+			string text = GetStringValue(element, name, null, required: true);
+			int num = string.IsNullOrEmpty(text) ? 0 : int.Parse(text);
 			int? result2;
 			if (num > 0)
 			{
@@ -186,9 +187,14 @@ internal partial class XElementSerializer
 
 	public DateTime? GetUnixDateTime(XElement element, string name, DateTime? defaultValue)
 	{
-		if (GetAttribute(element, name, required: false) == null)
+		XAttribute xAttribute = GetAttribute(element, name, required: false);
+		if (xAttribute == null)
 		{
 			return defaultValue;
+		}
+		if (xAttribute.Value == string.Empty)
+		{
+			return null;
 		}
 		long num = ParseLongValue(element, name, null);
 		if (num == 0)
@@ -228,7 +234,12 @@ internal partial class XElementSerializer
 		double result = default(double);
 		try
 		{
-			double num = double.Parse(GetStringValue(element, name, null, required: true), CultureInfo.InvariantCulture);
+			string text = GetStringValue(element, name, null, required: true);
+			if (string.IsNullOrEmpty(text))
+			{
+				return null;
+			}
+			double num = double.Parse(text, CultureInfo.InvariantCulture);
 			double? result2;
 			if (!double.IsNaN(num))
 			{
@@ -312,6 +323,10 @@ internal partial class XElementSerializer
 
 	public virtual Stream ReadStream(XElement element, string name, Stream defaultValue)
 	{
+		if (defaultValue != null && GetAttribute(element, name, required: false) == null)
+		{
+			return defaultValue;
+		}
 		byte[] array = ReadBytes(element, name, null);
 		if (array == null)
 		{
