@@ -164,7 +164,7 @@ internal sealed class LinkedModelProperty : CustomPropertyBase
     {
         if (itemPayload is not null)
         {
-            var valueEntryFound = itemPayload.DropdownValue.Entries.Find(e => e.Key == (string)valueToInject);
+            var valueEntryFound = itemPayload.DropdownValue?.Entries.Find(e => e.Key == (string)valueToInject);
             if (valueEntryFound is null) return false;
             else
             {

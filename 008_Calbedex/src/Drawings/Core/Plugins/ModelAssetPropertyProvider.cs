@@ -193,7 +193,7 @@ internal sealed class ModelAssetPropertyProvider : PropertyProviderBase
       bool flag = false;
       if (property != null)
       {
-        CAD_DropdownEntry cadDropdownEntry = property.DropdownValue.Entries.Find((Predicate<CAD_DropdownEntry>) (entry => entry.Key == (string) value));
+        CAD_DropdownEntry cadDropdownEntry = property.DropdownValue?.Entries.Find((Predicate<CAD_DropdownEntry>) (entry => entry.Key == (string) value));
         if (cadDropdownEntry == null)
           return false;
         property.DropdownValue.SelectedEntry = cadDropdownEntry;

@@ -258,7 +258,7 @@ internal sealed class CadFilePropertyProvider : FilePropertyHandler
         if (property != null)
         {
             string expectedKey = Convert.ToString(value);
-            BoxPropertyDropdownEntry entry = property.DropdownValue.Entries.Find(e => e.Key == expectedKey);
+            BoxPropertyDropdownEntry entry = property.DropdownValue?.Entries.Find(e => e.Key == expectedKey);
             if (entry == null)
             {
                 return false;

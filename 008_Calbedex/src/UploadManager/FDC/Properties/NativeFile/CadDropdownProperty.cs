@@ -232,7 +232,7 @@ internal sealed class CadDropdownProperty : PluginPropertyBase
         if (plugProp != null)
         {
             string key = Convert.ToString(selectedKey);
-            var selected = plugProp.DropdownValue.Entries.Find(ent => ent.Key == key);
+            var selected = plugProp.DropdownValue?.Entries.Find(ent => ent.Key == key);
             if (selected == null)
                 return false;
 
