@@ -43,8 +43,8 @@ internal sealed class GeometryUtil
         pol.AddRange(GeometryUtil.CircleSegmentIntersections(arc.StartPoint, arc.Center, pv.Min.X, pv.Min.Y, pv.Max.X - pv.Min.X, 0));
         pol.AddRange(GeometryUtil.CircleSegmentIntersections(arc.StartPoint, arc.Center, pv.Min.X, pv.Min.Y, 0, pv.Max.Y - pv.Min.Y));
 
-        pol.AddRange(GeometryUtil.CircleSegmentIntersections(arc.StartPoint, arc.Center, pv.Max.X, pv.Max.Y, pv.Max.X - pv.Min.X, 0));
-        pol.AddRange(GeometryUtil.CircleSegmentIntersections(arc.StartPoint, arc.Center, pv.Max.X, pv.Max.Y, 0, pv.Max.Y - pv.Min.Y));
+        pol.AddRange(GeometryUtil.CircleSegmentIntersections(arc.StartPoint, arc.Center, pv.Min.X, pv.Max.Y, pv.Max.X - pv.Min.X, 0));
+        pol.AddRange(GeometryUtil.CircleSegmentIntersections(arc.StartPoint, arc.Center, pv.Max.X, pv.Min.Y, 0, pv.Max.Y - pv.Min.Y));
 
         return pol;
     }
