@@ -8,10 +8,10 @@ internal static class AabbExtensions
         }
         BuildingApiClient.AppAABB box = new BuildingApiClient.AppAABB();
         box.XMin = bounds.GetMinX();
-        box.XMax = bounds.GetMinY();
-        box.YMin = bounds.GetMinZ();
-        box.YMax = bounds.GetMaxX();
-        box.ZMin = bounds.GetMaxY();
+        box.XMax = bounds.GetMaxX();
+        box.YMin = bounds.GetMinY();
+        box.YMax = bounds.GetMaxY();
+        box.ZMin = bounds.GetMinZ();
         box.ZMax = bounds.GetMaxZ();
         return box;
     }
