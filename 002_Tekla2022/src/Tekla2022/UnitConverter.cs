@@ -31,7 +31,7 @@ public static class UnitConverter
             case Distance.UnitType.Millimeter:
                 return value / 1000.0;
             case Distance.UnitType.Centimeter:
-                return value / 10.0;
+                return value / 100.0;
             case Distance.UnitType.Meter:
                 return value;
             case Distance.UnitType.Inch:
@@ -63,7 +63,7 @@ public static class UnitConverter
             case Distance.UnitType.Millimeter:
                 return new Vector(GeometryExtensions.DividedBy(point, 1000.0));
             case Distance.UnitType.Centimeter:
-                return new Vector(GeometryExtensions.DividedBy(point, 10.0));
+                return new Vector(GeometryExtensions.DividedBy(point, 100.0));
             case Distance.UnitType.Meter:
                 return new Vector(point);
             case Distance.UnitType.Inch:
@@ -85,7 +85,7 @@ public static class UnitConverter
             case Distance.UnitType.Millimeter:
                 return value * 1000.0;
             case Distance.UnitType.Centimeter:
-                return value * 10.0;
+                return value * 100.0;
             case Distance.UnitType.Meter:
                 return value;
             case Distance.UnitType.Inch:

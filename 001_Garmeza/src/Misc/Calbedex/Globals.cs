@@ -37,7 +37,7 @@ public static class UnitConverter
             case Tekla.Structures.Datatype.Distance.UnitType.Millimeter:
                 return cur / 1000;
             case Tekla.Structures.Datatype.Distance.UnitType.Centimeter:
-                return cur / 10;
+                return cur / 100;
             case Tekla.Structures.Datatype.Distance.UnitType.Meter:
                 return (cur);
             case Tekla.Structures.Datatype.Distance.UnitType.Inch:
@@ -75,7 +75,7 @@ public static class UnitConverter
             case Tekla.Structures.Datatype.Distance.UnitType.Millimeter:
                 return new Tekla.Structures.Geometry3d.Vector(GeometryExtensions.DivideBy(cur, 1000));
             case Tekla.Structures.Datatype.Distance.UnitType.Centimeter:
-                return new Tekla.Structures.Geometry3d.Vector(GeometryExtensions.DivideBy(cur, 10));
+                return new Tekla.Structures.Geometry3d.Vector(GeometryExtensions.DivideBy(cur, 100));
             case Tekla.Structures.Datatype.Distance.UnitType.Meter:
                 return new Tekla.Structures.Geometry3d.Vector(cur);
             case Tekla.Structures.Datatype.Distance.UnitType.Inch:
@@ -96,7 +96,7 @@ public static class UnitConverter
             case Tekla.Structures.Datatype.Distance.UnitType.Millimeter:
                 return cur * 1000;
             case Tekla.Structures.Datatype.Distance.UnitType.Centimeter:
-                return cur * 10;
+                return cur * 100;
             case Tekla.Structures.Datatype.Distance.UnitType.Meter:
                 return cur;
             case Tekla.Structures.Datatype.Distance.UnitType.Inch:
