@@ -111,6 +111,8 @@ public class GeoLayer : GraphicElement
 			placement.Identifier = ((xattribute != null) ? xattribute.Value : null) ?? element.Attribute(ResourceStrings.LookupString(-337337414)).Value;
 			placement.Description = element.Attribute(ResourceStrings.LookupString(-337370042)).Value;
 			placement.Flagged = element.Attribute(ResourceStrings.LookupString(-337330280)) != null;
+			XAttribute noteAttribute = element.Attribute(ResourceStrings.LookupString(-337337768));
+			placement.Note = (noteAttribute != null) ? noteAttribute.Value : null;
 			placement.Start = start;
 			placement.End = end;
 			placement.Origin = origin;
