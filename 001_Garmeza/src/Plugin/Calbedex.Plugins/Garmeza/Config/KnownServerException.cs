@@ -88,7 +88,7 @@ namespace Calbedex.Plugins.Core.Client.Shared.Exceptions
             XElement command,
             string url)
         {
-            if (s_changesDuringUploadErrorMsgList.Contains(formattedMsg))
+            if (s_changesDuringUploadErrorMsgList.Any(m => formattedMsg == m || formattedMsg == m + "-(RequestId=" + RegexPattern + ")"))
             {
                 throw new ChangeDuringUploadException(exceptionMsg, command, url);
             }
@@ -107,7 +107,7 @@ namespace Calbedex.Plugins.Core.Client.Shared.Exceptions
             XElement command,
             string url)
         {
-            if (s_uploadInProgressErrorMsgList.Contains(formattedMsg))
+            if (s_uploadInProgressErrorMsgList.Any(m => formattedMsg == m || formattedMsg == m + "-(RequestId=" + RegexPattern + ")"))
             {
                 throw new UploadInProgressException(exceptionMsg, command, url);
             }
