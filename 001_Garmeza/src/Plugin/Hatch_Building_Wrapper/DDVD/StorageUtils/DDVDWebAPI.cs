@@ -18,7 +18,7 @@ internal sealed class LineStringGeometry : PolymorphicBase
     public LineStringGeometry(List<double[]> coordinates)
     {
         this.Coordinates = coordinates;
-        Type = "Polygon";
+        Type = "LineString";
     }
 
     [JsonProperty("coordinates")]
