@@ -205,6 +205,7 @@ internal sealed class FontFace : IBinaryReader
 
     public double ReadValueAt(uint glyph)
     {
+        face.LoadGlyph(glyph, LoadFlags.Default, LoadTarget.Normal);
         return (double)(face.Glyph.Metrics.Height - face.Glyph.Metrics.HorizontalBearingY) / (1024.0 * fontScalingFactor);
     }
 
