@@ -96,13 +96,7 @@ internal sealed class BoundingCircle
             SetCenter(point);
             initialized = true;
         }
-        (Vector2D min, Vector2D max) = GetBounds();
-        min.X = Math.Min(min.X, point.X);
-        min.Y = Math.Min(min.Y, point.Y);
-        max.X = Math.Max(max.X, point.X);
-        max.Y = Math.Max(max.Y, point.Y);
-        SetCenter(Vector2D.Lerp(min, max, 0.5));
-        SetRadius(Vector2D.Distance(min, max) / 2d);
+        Merge(CreateAt(point, 0d));
     }
 
     public (Vector2D, Vector2D) GetBounds ()
