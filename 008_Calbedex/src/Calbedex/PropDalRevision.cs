@@ -128,7 +128,7 @@ internal sealed partial class ViewPropertyPlugin : PluginPropertyBase
             {
                 if (viewStatus.HasMismatch())
                     propertyModelNumber.AdditionalText = mismatchText;
-                propertyModelNumber.TextValue = viewStatus.IsUnreadable() ? unreadableText : DropdownHelper.FormatRevision(viewStatus.Revision.Name, viewStatus.Revision.Number.Value);
+                propertyModelNumber.TextValue = viewStatus.IsUnreadable() ? unreadableText : DropdownHelper.FormatRevision(viewStatus.Revision.Name, viewStatus.Revision.Number.GetValueOrDefault());
             }
         }
     }

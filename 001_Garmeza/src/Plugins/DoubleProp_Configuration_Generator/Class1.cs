@@ -372,7 +372,7 @@ internal sealed partial class ViewProperty : PropertyDefinitionBase
                     {
                         property.AdditionalText = this.AdditionalNote;
                     }
-                    property.TextValue = (view.IsPlaceholder() == false) ? DropdownHelper.FormatValue(view.Info.Name, view.Info.Number.Value) : this.PlaceholderValue;
+                    property.TextValue = (view.IsPlaceholder() == false) ? DropdownHelper.FormatValue(view.Info.Name, view.Info.Number.GetValueOrDefault()) : this.PlaceholderValue;
                 }
             }
         }
