@@ -183,7 +183,7 @@ internal sealed class PointProjector
                 result.RightColIndex = num6;
             }
         }
-        if (num6 < gridElevations.Version - 1)
+        if (num6 < gridElevations.Revision - 1)
         {
             neighbour = GetGridSample(gridElevations, num5, num6 + 1, isLocal);
             if ((sample.GridPosition.X >= x && x >= neighbour.GridPosition.X) || (sample.GridPosition.X <= x && x <= neighbour.GridPosition.X))
@@ -201,7 +201,7 @@ internal sealed class PointProjector
                 result.UpperRowIndex = num5;
             }
         }
-        if (num5 < gridElevations.Revision - 1)
+        if (num5 < gridElevations.Version - 1)
         {
             neighbour = GetGridSample(gridElevations, num5 + 1, num6, isLocal);
             if ((sample.GridPosition.Y >= y && y >= neighbour.GridPosition.Y) || (sample.GridPosition.Y <= y && y <= neighbour.GridPosition.Y))
