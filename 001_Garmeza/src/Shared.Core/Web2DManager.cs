@@ -172,7 +172,6 @@ public sealed class PluginRegistry : IWebViewHost, IDisposable
         if (!this.pluginStack.Remove(plugin))
         {
             Logger.LogDebug(ResourceStrings.LookupString(-337357580), null);
-            return;
         }
         plugin.Dispose();
         this.plugins.Remove(hostName);

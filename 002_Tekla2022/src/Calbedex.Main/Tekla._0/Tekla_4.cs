@@ -193,7 +193,6 @@ public sealed class ItemManager : IServiceHost, IDisposable
         if (!registry.Remove(instanceById))
         {
             Logger.LogInfo(StringPool.GetString(744398806), null);
-            return;
         }
 
         instanceById.Dispose();

@@ -698,7 +698,6 @@ public sealed class DocumentHost : ICalbedexClient, IDisposable
 		if (!windowStack.Remove(window))
 		{
 			Logger.Error(StringTable.Get(-260682214), null);
-			return;
 		}
 		window.Dispose();
 		windowsByLocation.Remove(location);
