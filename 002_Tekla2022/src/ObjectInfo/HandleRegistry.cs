@@ -18,10 +18,7 @@ public sealed class HandleRegistry
 
     public int GetMaxValue()
     {
-        return this.entries.Values.Max(delegate (int value)
-        {
-            return value & 16777215;
-        });
+        return this.entries.Values.Select(value => value & 16777215).DefaultIfEmpty(0).Max();
     }
 
     public bool TryGetId(long handle, out int id, bool withFlags)

@@ -14,7 +14,7 @@ public sealed class ModelIdRegistry
 
     public int CalculateMaxId()
     {
-        return entries.Values.Max(x => x & 0xFFFFFF);
+        return entries.Values.Select(x => x & 0xFFFFFF).DefaultIfEmpty(0).Max();
     }
 
     public bool TryGetIndex(long value, out int key, bool originalFormat)
