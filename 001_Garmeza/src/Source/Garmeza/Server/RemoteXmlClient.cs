@@ -307,11 +307,7 @@ internal abstract partial class RemoteXmlClient
             HttpWebRequest? webRequest = CreateRequest(request);
             if (IsHttpClientEnabled())
             {
-                string? body = request.Element.Document.ToString();
-                HttpRequestMessage message = new HttpRequestMessage(HttpMethod.Post, webRequest.RequestUri)
-                {
-                    Content = new StringContent(body, Encoding.UTF8, ResourceStrings.LookupString(-337284009))
-                };
+                HttpRequestMessage message = CreateHttpRequestMessage(request);
 
                 WebHttpClient client = new WebHttpClient();
                 Stream stream = client.SendEnsuringSuccess(message).Content.ReadAsStreamAsync().GetAwaiter().GetResult();
@@ -593,7 +589,13 @@ internal abstract partial class RemoteXmlClient
 
     protected async void FetchDeserializedAsync(RequestDescriptor request)
     {
-        await FetchXmlAsync(request);
+        try
+        {
+            await FetchXmlAsync(request);
+        }
+        catch (Exception)
+        {
+        }
     }
 
     protected async Task<T> FetchDeserializedAsync<T>(RequestDescriptor request)
