@@ -153,7 +153,7 @@ internal sealed class CadPropertyAdapter : FilePropertyHandler
                     }
                 case PropertyKind.Date:
                     {
-                        folderPropertyConfig.DateTimeValue = deliveryPropertyValue as DateTime?;
+                        folderPropertyConfig.DateTimeValue = deliveryPropertyValue is string text ? Convert.ToDateTime(text) : deliveryPropertyValue as DateTime?;
                         folderPropertyConfig.TextValue = folderPropertyConfig.DateTimeValue.Value.ToLongDateString();
                         break;
                     }

@@ -386,7 +386,7 @@ internal sealed partial class BoxPropertyItem : PluginPropertyBase
             switch (type)
             {
                 case PropertyTypeEnum.Date:
-                    property.DateTimeValue = value as DateTime?;
+                    property.DateTimeValue = value is string text && text.Length > 0 ? Convert.ToDateTime(text) : value as DateTime?;
                     if (property.DateTimeValue != null)
                     {
                         var date = property.DateTimeValue.Value;

@@ -193,7 +193,7 @@ namespace Calbedex.Plugins.Core.Upload.RPC.Properties
 					property.TextValue = Convert.ToString(value);
 					break;
 				case PropertyTypeEnum.Date:
-					property.DateTimeValue = value as DateTime?;
+					property.DateTimeValue = value is string text ? Convert.ToDateTime(text) : value as DateTime?;
 					property.TextValue = property.DateTimeValue.Value.ToLongDateString();
 					break;
 				case PropertyTypeEnum.Enum:
