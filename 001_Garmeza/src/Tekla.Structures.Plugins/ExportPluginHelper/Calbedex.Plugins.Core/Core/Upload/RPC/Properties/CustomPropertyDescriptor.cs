@@ -148,7 +148,7 @@ namespace Calbedex.Plugins.Core.Upload.RPC.Properties
 			{
 				throw new ValidationException(StringTable.Get(-587867740));
 			}
-			return file.GetPropertyIfExists(DefinitionId()).TextValue;
+			return file.GetPropertyIfExists(DefinitionId())?.TextValue;
 		}
 
 		public override bool CanEdit(UploadContext context)
