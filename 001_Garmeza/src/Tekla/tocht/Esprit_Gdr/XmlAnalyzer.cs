@@ -8,6 +8,7 @@ using System.Xml.Linq;
 internal sealed class KmlLoader
 {
     // Default namespace of the XML document
+    [ThreadStatic]
     public static XNamespace KmlNamespace = string.Empty;
 
     // Get components
@@ -279,7 +280,17 @@ internal sealed class KmlLoader
         }
 
         NameValuePair link = BuildBaseUrl(root, container, filePath);
-        AppendMarker(container.Element(KmlNamespace + ResourceStrings.LookupString(-337310253)), ref link);
+        if (link.Key == null)
+        {
+            result.Value = link.Value;
+            return result;
+        }
+
+        XElement assembly = container.Element(KmlNamespace + ResourceStrings.LookupString(-337310253));
+        if (assembly != null)
+        {
+            AppendMarker(assembly, ref link);
+        }
         result.Key = link.Key + ResourceStrings.LookupString(-337307673) + key;
         return result;
     }
@@ -575,7 +586,7 @@ internal sealed class KmlLoader
             return null;
         }
 
-        double.TryParse(element.Element(KmlNamespace + ResourceStrings.LookupString(-337309584))?.Value, out double rotation);
+        double.TryParse(element.Element(KmlNamespace + ResourceStrings.LookupString(-337309584))?.Value, NumberStyles.Any, CultureInfo.InvariantCulture, out double rotation);
 
         CadViewState view = new CadViewState
         {
