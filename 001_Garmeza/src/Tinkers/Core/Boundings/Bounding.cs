@@ -136,8 +136,9 @@ public sealed class BoundingBox2 : ICloneable, IEquatable<BoundingBox2>
 
     public void Scale(double scale)
     {
-        Min = (Min - Center()) * scale + Center();
-        Max = (Max - Center()) * scale + Center();
+        var center = Center();
+        Min = (Min - center) * scale + center;
+        Max = (Max - center) * scale + center;
     }
 
     public bool Intersects(BoundingBox2 other)
