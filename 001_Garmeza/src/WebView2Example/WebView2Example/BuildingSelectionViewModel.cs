@@ -640,7 +640,13 @@ namespace BuildPreview
                 {
                     list = null;
                 }
-                Options.lzf(exportService.hqo(viewBuilding.BuildingID, null).LevelsAllowed);
+                try
+                {
+                    Options.lzf(exportService.hqo(viewBuilding.BuildingID, null).LevelsAllowed);
+                }
+                catch
+                {
+                }
                 List<object> list2 = new List<object>();
                 object obj = null;
                 if (list == null)
