@@ -102,7 +102,7 @@ public static class GridLineFactory
     private static double[] parsePositions(string positions)
     {
         var parsedPositions = new List<double>();
-        var singlePostions = positions.Split();
+        var singlePostions = positions.Split((char[])null, System.StringSplitOptions.RemoveEmptyEntries);
         foreach (var singlePosition in singlePostions)
         {
             if (!singlePosition.Contains('*'))
