@@ -237,7 +237,7 @@ HashSet<Type> queue
 		}
 
 		// Recursively dig into our Base Classes and do the same for each
-		if (type.BaseType == typeof (Object)) return;
+		if (type.BaseType == null || type.BaseType == typeof (Object)) return;
         CollectMethods(type.BaseType, publicMethods, queue);
 	}
 
