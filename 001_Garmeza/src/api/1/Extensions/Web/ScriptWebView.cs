@@ -173,7 +173,14 @@ public sealed class ScriptWebView : WebView2
 
     protected override async void Dispose(bool disposing)
     {
-        await this.initializationTask;
+        try
+        {
+            await this.initializationTask;
+        }
+        catch (Exception)
+        {
+        }
+
         InitializePluginCancellation();
         InitializeClientCancellation();
         base.Dispose(disposing);
