@@ -98,7 +98,7 @@ internal sealed class UnitFormatter
         {
             return FormatImperial(first) + separator + FormatImperial(second);
         }
-        return Math.Round(KilometersToMiles(first)).ToString(format) + separator + Math.Round(KilometersToMiles(second)).ToString(format) + ResourceStrings.LookupString(-337285758);
+        return Math.Round(KilometersToMiles(first / 1000d)).ToString(format) + separator + Math.Round(KilometersToMiles(second / 1000d)).ToString(format) + ResourceStrings.LookupString(-337285758);
     }
 
     public static string FormatImperial(double meters)
@@ -130,7 +130,7 @@ internal sealed class UnitFormatter
         {
             return FormatFeetInches(value);
         }
-        return Math.Round(KilometersToMiles(value)).ToString(format) + ResourceStrings.LookupString(-337285758);
+        return Math.Round(KilometersToMiles(value / 1000d)).ToString(format) + ResourceStrings.LookupString(-337285758);
     }
 
     public static string FormatOptional(bool metric, double? value)
