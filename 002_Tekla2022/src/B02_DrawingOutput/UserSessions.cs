@@ -148,7 +148,7 @@ internal sealed partial class UserSessions
 					string _code = _auth.Code;
 
 					if (_auth.CodeType == UserAuthenticationInputTypeEnum.HashedPassword)
-						_code = CreateCredentialPair(_client, _login, _auth.Code).Digest;
+						_code = CreateCredentialPair(_client, _login ?? _identity.Value, _auth.Code).Digest;
 
 					string _hmac = OtpGenerator.HashWithSalt(_code, _nonce);
 

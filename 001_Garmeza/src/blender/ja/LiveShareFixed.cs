@@ -98,7 +98,7 @@ foreach (NordeBex.ClientLib.UserService.UserAuthenticationInput input in inputs)
 string code = input.Code;
 if (input.CodeType == NordeBex.ClientLib.UserService.UserAuthenticationInputTypeEnum.HashedPassword)
 {
-code = ComputePasswordHash(client, login, input.Code).PasswordHash;
+code = ComputePasswordHash(client, login ?? identity.Value, input.Code).PasswordHash;
 }
 string encoded = PasswordEncoder.kce(code, nonce);
 encodedInputs.Add(new NordeBex.ClientLib.UserService.UserAuthenticationInput
