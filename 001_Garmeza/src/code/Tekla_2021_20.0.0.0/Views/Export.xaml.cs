@@ -435,7 +435,11 @@ namespace Garmeza.Views
                     buildingModelData = null;
                 }
 
-                Options.SetLevelsData(rpc.GetBuildingInfo(selectedBuilding.BuildingID, null).LevelsAllowed);
+                try
+                {
+                    Options.SetLevelsData(rpc.GetBuildingInfo(selectedBuilding.BuildingID, null).LevelsAllowed);
+                }
+                catch (Exception ex) { Global.LogException(ex, rpc); }
 
                 List<object> buildingModels = new List<object>();
                 object ssel = null;
