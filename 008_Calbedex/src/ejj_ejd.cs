@@ -298,7 +298,7 @@ namespace ChangeSummary {
 							ActiveDrawingName = xElement4.Attribute(StringTable.bxz(2140931524))?.Value;
 						}
 						ViewGuids = new List<string>();
-						foreach (System.Xml.Linq.XElement current2 in xDocument.Descendants(StringTable.bxz(2140979827)))
+						foreach (System.Xml.Linq.XElement current2 in xDocument.Descendants(StringTable.bxz(2140932781)))
 						{
 							ViewGuids.Add(current2.Attribute(StringTable.bxz(2140931524))?.Value);
 						}

@@ -243,7 +243,7 @@ namespace PririLorExport
                     }
 
                     txtValues = new List<string>();
-                    foreach (XElement config in doc.Descendants("Model_config"))
+                    foreach (XElement config in doc.Descendants("Model_config").Elements("Class"))
                     {
                         txtValues.Add(config.Attribute("Guid")?.Value);
                     }

@@ -297,7 +297,7 @@ namespace App.ExportWizard {
                     DescendantGuids                 = new List<string>();
 
                     foreach (var        hmxx
-                        in tmp          .Descendants(StringTable.bsw(522406659)))
+                        in tmp          .Descendants(StringTable.bsw(522417898)))
                         DescendantGuids             .Add(hmxx.Attribute(StringTable.bsw(522419262))?.Value);
 
                     XElement    olq     = tmp
