@@ -253,7 +253,7 @@ internal sealed class TypeScriptWriter : ContractWriter {
         TextWriter.WriteLine(ResourceStrings.LookupString(-337294849));
         TextWriter.WriteLine(ResourceStrings.LookupString(-337295348) + enumName + ResourceStrings.LookupString(-337295240));
         foreach (MemberInfo member in filter.Type.GetMembers(BindingFlags.Static | BindingFlags.Public)) {
-            int value = (int)System.Enum.Parse(filter.Type, member.Name);
+            int value = Convert.ToInt32(System.Enum.Parse(filter.Type, member.Name));
             TextWriter.WriteLine(ResourceStrings.LookupString(-337295246) + member.Name + ResourceStrings.LookupString(-337293503) + value + ResourceStrings.LookupString(-337327200));
         }
         TextWriter.WriteLine(ResourceStrings.LookupString(-337295253));

@@ -234,7 +234,7 @@ internal sealed class TypeScriptGenerator
             return cache[enumType.FullName];
         var names = enumType.GetMembers(BindingFlags.Public | BindingFlags.Static).Select((a) =>
         {
-            return new LabelEntry(a.Name, (int)Enum.Parse(enumType, a.Name));
+            return new LabelEntry(a.Name, Convert.ToInt32(Enum.Parse(enumType, a.Name)));
         }).ToArray();
 
         EnumTypeInfo enumview = new EnumTypeInfo(enumType, names);
