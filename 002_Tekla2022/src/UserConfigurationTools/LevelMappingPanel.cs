@@ -267,13 +267,22 @@ namespace Wizard
                 NextEnabled = false;
                 context.viewLevels = new List<ViewLevel>();
                 context.elevationNames = new Dictionary<double, string>();
-                MappingSource mappingSource = Options.CreateMappingSource();
-                LevelMapping res = mappingSource.GetLevelMapping(Options.ProjectId, Options.ModelId);
-                if (res.Levels?.Count > 0)
+                LevelMapping res = null;
+                try
+                {
+                    MappingSource mappingSource = Options.CreateMappingSource();
+                    res = mappingSource.GetLevelMapping(Options.ProjectId, Options.ModelId);
+                }
+                catch (Exception ex)
+                {
+                    System.Diagnostics.Trace.WriteLine(ex);
+                }
+                if (res?.Levels?.Count > 0)
                 {
                     context.viewLevels = res.Levels.ToList();
                 }
 
+                if (res != null)
                 foreach (ResponseLevelsElevationMapping elevationMapping in res.ElevationMappings)
                 {
                     context.elevationNames[elevationMapping.Elevation] = elevationMapping.ExternalID;

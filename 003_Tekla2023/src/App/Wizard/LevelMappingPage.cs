@@ -121,12 +121,21 @@ namespace App.Wizard
 				NextEnabled = false;
 				List<ViewLevel> levels = new List<ViewLevel>();
 				Dictionary<double, string> elevationMappings = new Dictionary<double, string>();
-				MappingService service = Options.CreateIdentity();
-				LevelMapping mapping = service.GetLevelMapping(Options.DrawingCounter, Options.PartCounter);
-				if (mapping.Levels?.Count > 0)
+				LevelMapping mapping = null;
+				try
+				{
+					MappingService service = Options.CreateIdentity();
+					mapping = service.GetLevelMapping(Options.DrawingCounter, Options.PartCounter);
+				}
+				catch (Exception ex)
+				{
+					Trace.WriteLine(ex);
+				}
+				if (mapping?.Levels?.Count > 0)
 				{
 					levels = mapping.Levels.ToList();
 				}
+				if (mapping != null)
 				foreach (ResponseLevelsElevationMapping elevationMapping in mapping.ElevationMappings)
 				{
 					elevationMappings[elevationMapping.Elevation] = elevationMapping.ExternalID;

@@ -141,12 +141,21 @@ namespace a
                 NextEnabled = false;
                 System.Collections.Generic.List<PluginCore.RPC.ViewLevel> levels = new System.Collections.Generic.List<PluginCore.RPC.ViewLevel>();
                 System.Collections.Generic.Dictionary<double, string> elevationMappings = new System.Collections.Generic.Dictionary<double, string>();
-                ahg client = Options.kmy();
-                PluginCore.RPC.LevelMapping levelMapping = client.iwd(Options.kmg, Options.kmi);
-                if (levelMapping.Levels?.Count > 0)
+                PluginCore.RPC.LevelMapping levelMapping = null;
+                try
+                {
+                    ahg client = Options.kmy();
+                    levelMapping = client.iwd(Options.kmg, Options.kmi);
+                }
+                catch (System.Exception ex)
+                {
+                    System.Diagnostics.Trace.WriteLine(ex);
+                }
+                if (levelMapping?.Levels?.Count > 0)
                 {
                     levels = levelMapping.Levels.ToList();
                 }
+                if (levelMapping != null)
                 foreach (PluginCore.RPC.ResponseLevelsElevationMapping mapping in levelMapping.ElevationMappings)
                 {
                     elevationMappings[mapping.Elevation] = mapping.ExternalID;

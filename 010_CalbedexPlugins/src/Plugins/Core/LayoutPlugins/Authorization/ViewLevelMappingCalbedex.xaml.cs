@@ -173,11 +173,17 @@ namespace ExportWizard {
                 NextEnabled = false;
                 var viewLevels = new List<ViewLevel>();
                 var externalIdsByElevation = new Dictionary<double, string>();
-                var service = Options.GetLevelMappingService();
-                var levelMapping = service.GetLevelMapping(Options.ProjectId, Options.FileId);
-                if (levelMapping.Levels?.Count > 0) {
+                LevelMapping levelMapping = null;
+                try {
+                    var service = Options.GetLevelMappingService();
+                    levelMapping = service.GetLevelMapping(Options.ProjectId, Options.FileId);
+                } catch (Exception ex) {
+                    System.Diagnostics.Trace.WriteLine(ex);
+                }
+                if (levelMapping?.Levels?.Count > 0) {
                     viewLevels = levelMapping.Levels.ToList();
                 }
+                if (levelMapping != null)
                 foreach (var elevationMapping in levelMapping.ElevationMappings) {
                     externalIdsByElevation[elevationMapping.Elevation] = elevationMapping.ExternalID;
                 }

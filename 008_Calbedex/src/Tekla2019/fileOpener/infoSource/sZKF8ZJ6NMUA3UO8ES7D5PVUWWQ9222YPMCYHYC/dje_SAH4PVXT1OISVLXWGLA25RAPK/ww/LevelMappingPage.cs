@@ -114,12 +114,21 @@ namespace a
 				NextEnabled = false;
 				List<ViewLevel> levels = new List<ViewLevel>();
 				Dictionary<double, string> elevationMappings = new Dictionary<double, string>();
-				LevelService levelService = Options.CreateLevelService();
-				LevelMapping levelMapping = levelService.GetLevelMapping(Options.ProjectId, Options.FileId);
-				if (levelMapping.Levels?.Count > 0)
+				LevelMapping levelMapping = null;
+				try
+				{
+					LevelService levelService = Options.CreateLevelService();
+					levelMapping = levelService.GetLevelMapping(Options.ProjectId, Options.FileId);
+				}
+				catch (Exception ex)
+				{
+					Trace.WriteLine(ex);
+				}
+				if (levelMapping?.Levels?.Count > 0)
 				{
 					levels = levelMapping.Levels.ToList();
 				}
+				if (levelMapping != null)
 				foreach (ResponseLevelsElevationMapping elevationMapping in levelMapping.ElevationMappings)
 				{
 					elevationMappings[elevationMapping.Elevation] = elevationMapping.ExternalID;
