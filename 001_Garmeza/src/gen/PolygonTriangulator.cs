@@ -15,7 +15,7 @@ internal sealed class PolygonTriangulator
 		Vector2D edge = edgeEnd - edgeStart;
 		Vector2D normal = new Vector2D(-edge.Y, edge.X);
 		double t = (Vector2D.Dot(normal, start) - Vector2D.Dot(normal, edgeStart)) / Vector2D.Dot(normal, direction);
-		if (t >= 0d || t <= 1d)
+		if (t >= 0d && t <= 1d)
 		{
 			return true;
 		}
