@@ -233,7 +233,7 @@ using ModelGeneration = Calbedex.Plugins.Core.Upload.Models.ModelGeneration;
                 return;
             }
 
-            string marker = "<filter" + ExportABXElementName;
+            string marker = "<" + ExportABXElementName;
             int index = filterString.IndexOf(marker, StringComparison.Ordinal);
             if (index < 0)
             {
