@@ -442,7 +442,7 @@ public sealed partial class MessageCatalog
 
         public static implicit operator FormattedMessage((string, List<object>) value)
         {
-            return new FormattedMessage(value.Item1, new object[] { value.Item2 });
+            return new FormattedMessage(value.Item1, value.Item2?.ToArray());
         }
 
         public string ToPlainText()
