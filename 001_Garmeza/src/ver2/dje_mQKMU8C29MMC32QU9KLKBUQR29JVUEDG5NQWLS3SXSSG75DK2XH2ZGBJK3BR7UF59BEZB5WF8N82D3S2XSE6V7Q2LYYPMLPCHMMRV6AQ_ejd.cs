@@ -617,7 +617,7 @@ namespace a
 					if (settings.Sheets.Count > 0)
 					{
 						ViewFragment lastSheet = settings.Sheets.OrderBy((ViewFragment sheet) => sheet.UploadedDate).Last();
-						if (latestUpload != null && lastSheet.UploadedDate > latestUpload.UploadedDate)
+						if (latestUpload == null || lastSheet.UploadedDate > latestUpload.UploadedDate)
 						{
 							latestUpload = lastSheet;
 						}

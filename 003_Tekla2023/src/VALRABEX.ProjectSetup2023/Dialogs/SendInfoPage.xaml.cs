@@ -643,7 +643,7 @@ namespace a
                     if (buildingModelsDrawings.GetDrawings().Count > 0)
                     {
                         newestDrawing = Enumerable.Last<RemoteDrawing>((IEnumerable<RemoteDrawing>)Enumerable.OrderBy<RemoteDrawing, DateTime>((IEnumerable<RemoteDrawing>)buildingModelsDrawings.GetDrawings(), (Func<RemoteDrawing, DateTime>)(to => to.GetPublishedAt())));
-                        if (latestPublished != null && newestDrawing.GetPublishedAt() > latestPublished.GetPublishedAt())
+                        if (latestPublished == null || newestDrawing.GetPublishedAt() > latestPublished.GetPublishedAt())
                             latestPublished = newestDrawing;
                     }
 

@@ -180,7 +180,7 @@ namespace a {
                     ViewFragment latestUploadedContent = exportSettings.BuildingModel?.MainUpload;
                     if (exportSettings.Sheets.Count > 0) {
                         ViewFragment metaSheet = exportSettings.Sheets.OrderBy(to => to.UploadedDate).Last();
-                        if (latestUploadedContent != null && metaSheet.UploadedDate > latestUploadedContent.UploadedDate)
+                        if (latestUploadedContent == null || metaSheet.UploadedDate > latestUploadedContent.UploadedDate)
                             latestUploadedContent = metaSheet;
                     }
                     if (latestUploadedContent != null)

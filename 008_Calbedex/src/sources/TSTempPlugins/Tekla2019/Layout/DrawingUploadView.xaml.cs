@@ -630,7 +630,7 @@ namespace ChangeSummary
                     if (changeSet.GetRevisions().Count > 0)
                     {
                         RevisionItem lastUpload = changeSet.GetRevisions().OrderBy(p => p.GetCreatedAt()).Last();
-                        if (latestUpload != null && lastUpload.GetCreatedAt() > latestUpload.GetCreatedAt())
+                        if (latestUpload == null || lastUpload.GetCreatedAt() > latestUpload.GetCreatedAt())
                         {
                             latestUpload = lastUpload;
                         }
