@@ -129,7 +129,7 @@ public sealed partial class DrawingDataProvider : IProjectDataProvider
 
                 var viewName = string.IsNullOrWhiteSpace(view.Name) ? StringPool.GetString(744485316) + view.ViewType.ToString() : view.Name;
 
-                var viewGuid = DrawingHelper.CreateCalbedexGuid(pinZ.ToString(), view.Name).ToString();
+                var viewGuid = DrawingHelper.CreateCalbedexGuid(pinZ.ToString(), viewName).ToString();
 
                 if (ls.Exists(x => x.Guid == viewGuid))
                 {
