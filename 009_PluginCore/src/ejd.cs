@@ -28,10 +28,10 @@ namespace a
             }
             if (text.EndsWith(avf.lrr(-822570575)))
             {
-                double starValue = double.Parse(text.Substring(0, text.Length - 1));
+                double starValue = double.Parse(text.Substring(0, text.Length - 1), CultureInfo.InvariantCulture);
                 return new GridLength(starValue, GridUnitType.Star);
             }
-            double pixelValue = double.Parse(text);
+            double pixelValue = double.Parse(text, CultureInfo.InvariantCulture);
             return new GridLength(pixelValue);
         }
 

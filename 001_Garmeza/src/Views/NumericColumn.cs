@@ -15,10 +15,10 @@ namespace a {
             if (width == to.exg(1609438014))
                 return new GridLength(1.0, GridUnitType.Star);
             if (width.EndsWith(to.exg(1609438014))) {
-                double stars = double.Parse(width.Substring(0, width.Length - 1));
+                double stars = double.Parse(width.Substring(0, width.Length - 1), CultureInfo.InvariantCulture);
                 return new GridLength(stars, GridUnitType.Star);
             }
-            double pixels = double.Parse(width);
+            double pixels = double.Parse(width, CultureInfo.InvariantCulture);
             return new GridLength(pixels);
         }
     }

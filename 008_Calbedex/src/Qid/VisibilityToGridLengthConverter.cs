@@ -20,10 +20,10 @@ namespace a {
                     return new GridLength(1.0, GridUnitType.Star);
                 }
                 if(heightStr.EndsWith(StringTable.lhp(258917742))) {
-                    double starHeight = double.Parse(heightStr.Substring(0, heightStr.Length - 1));
+                    double starHeight = double.Parse(heightStr.Substring(0, heightStr.Length - 1), System.Globalization.CultureInfo.InvariantCulture);
                     return new GridLength(starHeight, GridUnitType.Star);
                 } else {
-                    double pixelHeight = double.Parse(heightStr);
+                    double pixelHeight = double.Parse(heightStr, System.Globalization.CultureInfo.InvariantCulture);
                     return new GridLength(pixelHeight);
                 }
             } else { 

@@ -27,10 +27,10 @@ public sealed class VisibilityToGridLengthConverter : IValueConverter
 		}
 		if (text.EndsWith(StringTable.Resolve(-1556099101)))
 		{
-			double stars = double.Parse(text.Substring(0, text.Length - 1));
+			double stars = double.Parse(text.Substring(0, text.Length - 1), global::System.Globalization.CultureInfo.InvariantCulture);
 			return new GridLength(stars, GridUnitType.Star);
 		}
-		double pixels = double.Parse(text);
+		double pixels = double.Parse(text, global::System.Globalization.CultureInfo.InvariantCulture);
 		return new GridLength(pixels);
 	}
 

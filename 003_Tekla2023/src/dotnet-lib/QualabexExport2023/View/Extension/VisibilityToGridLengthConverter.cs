@@ -29,11 +29,11 @@ namespace Calbedex.Plugins.Core_v2.View.Extensions
                     //1*, 2*, ...
                     if (gridLengthParameterString.EndsWith("*"))
                     {
-                        var starValue = double.Parse(gridLengthParameterString.Substring(0, gridLengthParameterString.Length - 1));
+                        var starValue = double.Parse(gridLengthParameterString.Substring(0, gridLengthParameterString.Length - 1), CultureInfo.InvariantCulture);
                         return new GridLength(starValue, GridUnitType.Star);
                     }
                     //Any number values
-                    var value2 = double.Parse(gridLengthParameterString);
+                    var value2 = double.Parse(gridLengthParameterString, CultureInfo.InvariantCulture);
                     return new GridLength(value2);
             }
         }
