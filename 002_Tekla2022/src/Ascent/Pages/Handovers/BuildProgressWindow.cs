@@ -142,9 +142,12 @@ public sealed class BuildProgressWindow : Window, IComponentConnector, IStyleCon
 					GetViewModel().EnableExit = true;
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				GetViewModel().ProcessingText = ex.Message;
+				GetViewModel().Processing = false;
 				GetViewModel().PreviewReady = true;
+				GetViewModel().EnableExit = true;
 			}
 		}
 		else if (buildResult.State == BuildState.Failed)
