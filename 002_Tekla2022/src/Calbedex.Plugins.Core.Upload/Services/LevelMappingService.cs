@@ -160,6 +160,7 @@ internal sealed partial class LevelMappingImporter : IInfoProvider
 
         foreach (var file in viewsAndDrawings)
         {
+            var drawingHandled = false;
             foreach (string tag in _model.Tags)
             {
                 string log = string.Empty;
@@ -170,8 +171,9 @@ internal sealed partial class LevelMappingImporter : IInfoProvider
                         _uploadFiles.Add(file);
                     }
                 }
-                else
+                else if (file.FileAssetType == ResourceKind.Drawing && !drawingHandled)
                 {
+                    drawingHandled = true;
                     var settings = _pluginModel.GetFileStore().FindByGuid(file.NativeFileGuid);
                     if (settings?.GetItems() == null || settings?.GetItems().Count == 0)
                     {

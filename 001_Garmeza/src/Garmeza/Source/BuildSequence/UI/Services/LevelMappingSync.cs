@@ -161,6 +161,7 @@ internal sealed partial class LevelMappingSync : IStructureProvider
 
         foreach (PluginWeb_File file in viewsAndDrawings)
         {
+            bool drawingHandled = false;
             foreach (string tag in level.Tags)
             {
                 string error = string.Empty;
@@ -171,8 +172,9 @@ internal sealed partial class LevelMappingSync : IStructureProvider
                         changedFiles.Add(file);
                     }
                 }
-                else
+                else if (file.FileAssetType == ViewKind.Drawing && !drawingHandled)
                 {
+                    drawingHandled = true;
                     ProjectSection section = plugin.GetUploadState().FindDocumentByGuid(file.NativeFileGuid);
                     if (section?.GetItems() == null || section.GetItems().Count == 0)
                     {
