@@ -49,6 +49,8 @@ internal sealed partial class JsonApiClient : ApiClientBase2
         catch (System.Net.WebException ex)
         {
             var webResponse = (System.Net.HttpWebResponse)ex.Response;
+            if (webResponse == null)
+                throw;
             using (webResponse)
             {
                 using (var streamReader = new System.IO.StreamReader(webResponse.GetResponseStream()))

@@ -49,6 +49,9 @@ internal sealed class RestApiClient : BaseClient
         }
         catch (WebException e)
         {
+            if (e.Response == null)
+                throw;
+
             using (var response = (HttpWebResponse)e.Response)
             using (var errorResponseStream = new StreamReader(response.GetResponseStream()))
             {
