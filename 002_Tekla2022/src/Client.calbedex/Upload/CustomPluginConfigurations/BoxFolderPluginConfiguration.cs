@@ -134,6 +134,8 @@ internal sealed class BoxFolderPropertyHandler : FilePluginBase
             }
         }
         prop.IsFontSubtle = boxDropdownEntry == null || string.IsNullOrEmpty(boxDropdownEntry.Id);
+        if (prop.DropdownValue == NoFolderDropdown || prop.DropdownValue == EmptyDropdown)
+            prop.DropdownValue = new BoxPropertyDropdown { Entries = prop.DropdownValue.Entries, SelectedEntry = prop.DropdownValue.SelectedEntry, SelectedKey = prop.DropdownValue.SelectedKey };
         prop.DropdownValue.SelectedEntry = boxDropdownEntry;
         prop.TextValue = boxDropdownEntry?.DisplayValue ?? string.Empty;
         this.WritePropertyValue(fileStructure, model, prop, boxDropdownEntry, ref warnings);
@@ -196,7 +198,7 @@ internal sealed class BoxFolderPropertyHandler : FilePluginBase
         if (configProperty is CadModelFile)
         {
             var p = FindProperty(model);
-            if (newValue == null || p.TextValue == newValue.ToString())
+            if (p == null || newValue == null || p.TextValue == newValue.ToString())
             {
                 Logger.LogDebug(StringPool.GetString(744372108) + model.NativeCadName + StringPool.GetString(744371222), null);
                 return;
@@ -221,6 +223,8 @@ internal sealed class BoxFolderPropertyHandler : FilePluginBase
         prop.DropdownValue = CreateDropdown(fileStructure, model, entries);
         prop.IsEditable = entries.Any();
         prop.EditableReason = unEditableReason;
+        string warnings = string.Empty;
+        TrySetDropdownValue(fileStructure, model, prop, newValue, ref warnings);
     }
 
     internal IEnumerable<PluginWeb_File> GetEditableFiles(UploadPluginBase fileStructure)

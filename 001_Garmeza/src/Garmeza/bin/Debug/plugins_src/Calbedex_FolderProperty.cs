@@ -198,6 +198,8 @@ internal sealed class BoxFolderPropertyProvider : FilePropertyHandler
         }
 
         propertyValue.IsFontSubtle = entry == null || string.IsNullOrEmpty(entry.Id);
+        if (propertyValue.DropdownValue == EmptyDropdown || propertyValue.DropdownValue == NoFoldersDropdown)
+            propertyValue.DropdownValue = new BoxPropertyDropdown { Entries = propertyValue.DropdownValue.Entries, SelectedEntry = propertyValue.DropdownValue.SelectedEntry, SelectedKey = propertyValue.DropdownValue.SelectedKey };
         propertyValue.DropdownValue.SelectedEntry = entry;
         propertyValue.TextValue = entry?.DisplayValue ?? string.Empty;
         SaveSelectedDropdownEntry(activeDatabase, fileInfo, propertyValue, entry, ref error);
@@ -268,7 +270,7 @@ internal sealed class BoxFolderPropertyProvider : FilePropertyHandler
         if (uploadProperty is ModelProperty)
         { 
             PluginWeb_Property  calbedexFolder = FindPropertyFor(nativeFile);
-            if (userInput == null || calbedexFolder.TextValue == userInput.ToString())
+            if (calbedexFolder == null || userInput == null || calbedexFolder.TextValue == userInput.ToString())
             {
                 Logger.LogTrace($"The native file '{nativeFile.NativeCadName}' already has the selected Calbedex folder", null);
                 return;
@@ -297,6 +299,8 @@ internal sealed class BoxFolderPropertyProvider : FilePropertyHandler
 
         calbedexFolderProperty.IsEditable = linkedFolders.Any();
         calbedexFolderProperty.EditableReason = editableReason;
+        string error = string.Empty;
+        ValidateFileProperty(activeDatabase, nativeFile, calbedexFolderProperty, selectedCalbedexFolderId, ref error);
     }
 
 
