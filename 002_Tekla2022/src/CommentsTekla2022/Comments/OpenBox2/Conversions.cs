@@ -95,7 +95,7 @@ internal static class ViewportExtensions
     {
         Vector32 vector = UnitConverter.ToInternalPoint3D(camera.GetViewPoint());
         Point teklaPoint = new Point(vector.X, vector.Y, vector.Z);
-        Vector teklaVector = new Vector(camera.GetDirection().X, camera.GetDirection().Y, camera.GetDirection().Z);
+        Vector teklaVector = ToGeometryVector(camera.GetDirection());
         Vector teklaVector2 = ToGeometryVector(camera.GetUpVector());
         return new Frame3d(teklaPoint, teklaVector, teklaVector2);
     }
