@@ -364,7 +364,7 @@ public sealed class DrawingExportJob
 				Footer = xElement3.Attribute(Messages.Get(136230232))?.Value;
 			}
 			DrawingGuids = new List<string>();
-			foreach (XElement item2 in xDocument.Descendants(Messages.Get(136213231)))
+			foreach (XElement item2 in xDocument.Descendants(Messages.Get(136231473)))
 			{
 				DrawingGuids.Add(item2.Attribute(Messages.Get(136230232))?.Value);
 			}
