@@ -18,7 +18,7 @@ public sealed class PublishPage : ModelContext
 
         nwd.SetFirstLevel(GetSource().GetSettings().FirstLevel);
         nwd.SetSecondLevel(GetSource().GetSettings().SecondLevel);
-        nwd.SetThirdLevel(GetSource().GetSettings().SecondLevel);
+        nwd.SetThirdLevel(GetSource().GetSettings().ThirdLevel);
 
         this.viewState = nwd;
     }
