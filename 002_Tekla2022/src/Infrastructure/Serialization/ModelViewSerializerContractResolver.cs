@@ -76,7 +76,7 @@ internal class DateAndNullableTypeConverter : ConfigSerializer
                 long milliseconds = 0L;
                 if (date.HasValue)
                 {
-                    TimeSpan sinceEpoch = date.Value.Subtract(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc));
+                    TimeSpan sinceEpoch = date.Value.ToUniversalTime().Subtract(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc));
                     milliseconds = (long)sinceEpoch.TotalMilliseconds;
                 }
                 value = (object)milliseconds;
