@@ -319,11 +319,12 @@ namespace PririLorExport
                     bp.Add(entry);
                 }
 
-                SelectedBasePointIndex = 0;
+                int storedIndex = bp.FindIndex(candidate => Options.qdo == candidate?.Guid);
+                SelectedBasePointIndex = storedIndex >= 0 ? storedIndex : 0;
 
                 BasePointObjects = new ObservableList<BasePointItem>(bp);
 
-                for (int i = 0; i < bp.Count; i++)
+                for (int i = 0; storedIndex < 0 && i < bp.Count; i++)
                 {
                     if (Options.qdo == bp[i]?.Guid)
                     {

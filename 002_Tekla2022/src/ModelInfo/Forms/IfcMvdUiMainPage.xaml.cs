@@ -73,7 +73,7 @@ namespace Wizard
 
         public void OnDeactivated()
         {
-            Options.OriginName = GetViewModel().BasePointObjects?[GetViewModel().SelectedBasePointIndex]?.Guid;
+            Options.OriginName = GetViewModel().BasePointObjects?.ElementAtOrDefault(GetViewModel().SelectedBasePointIndex)?.Guid;
             Options.KeepOrigin = true;
         }
 
@@ -91,7 +91,7 @@ namespace Wizard
             }
 
             BasePointItem selected = GetViewModel().SelectedBasePointIndex >= 0
-                ? GetViewModel().BasePointObjects?[GetViewModel().SelectedBasePointIndex]
+                ? GetViewModel().BasePointObjects?.ElementAtOrDefault(GetViewModel().SelectedBasePointIndex)
                 : null;
             GetViewModel().Options.BasePoint = selected?.BasePoint;
 
@@ -444,9 +444,10 @@ namespace Wizard
                     };
                     items.Add(item);
                 }
-                SelectedBasePointIndex = 0;
+                int storedIndex = items.FindIndex(item => Options.OriginName == item?.Guid);
+                SelectedBasePointIndex = storedIndex >= 0 ? storedIndex : 0;
                 BasePointObjects = new ObservableList<BasePointItem>(items);
-                for (int i = 0; i < items.Count; i++)
+                for (int i = 0; storedIndex < 0 && i < items.Count; i++)
                 {
                     if (Options.OriginName == items[i]?.Guid)
                     {

@@ -52,7 +52,7 @@ namespace ChangeSummary
 
 		public void ApplyBasePoint()
 		{
-			Options.ActiveDrawingName = GetViewModel().BasePointObjects?[GetViewModel().SelectedBasePointIndex]?.Guid;
+			Options.ActiveDrawingName = GetViewModel().BasePointObjects?.ElementAtOrDefault(GetViewModel().SelectedBasePointIndex)?.Guid;
 			Options.IsGuidLocked = true;
 		}
 
@@ -68,7 +68,7 @@ namespace ChangeSummary
 				Options.Entries.Clear();
 
 			BasePointItem selected = GetViewModel().SelectedBasePointIndex >= 0
-				? GetViewModel().BasePointObjects?[GetViewModel().SelectedBasePointIndex]
+				? GetViewModel().BasePointObjects?.ElementAtOrDefault(GetViewModel().SelectedBasePointIndex)
 				: null;
 			GetViewModel().Options.Origin = selected?.BasePoint;
 
@@ -307,9 +307,10 @@ namespace ChangeSummary
 					items.Add(item);
 				}
 
-				SelectedBasePointIndex = 0;
+				int storedIndex = items.FindIndex(candidate => Options.ActiveDrawingName == candidate?.Guid);
+				SelectedBasePointIndex = storedIndex >= 0 ? storedIndex : 0;
 				BasePointObjects = new ObservableList<BasePointItem>(items);
-				for (int i = 0; i < items.Count; i++)
+				for (int i = 0; storedIndex < 0 && i < items.Count; i++)
 				{
 					if (Options.ActiveDrawingName == items[i]?.Guid)
 					{

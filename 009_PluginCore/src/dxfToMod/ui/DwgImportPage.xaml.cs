@@ -56,7 +56,7 @@ namespace Tekla2020.ui
 
         public void UpdateValues()
         {
-            string baseString = DataContext.BasePointObjects?[DataContext.SelectedBasePointIndex]?.Guid;
+            string baseString = DataContext.BasePointObjects?.ElementAtOrDefault(DataContext.SelectedBasePointIndex)?.Guid;
             Options.BaseString = baseString;
             Options.ChangedBase = true;
         }
@@ -72,7 +72,7 @@ namespace Tekla2020.ui
                 Options.ChosenList.Clear();
             }
 
-            var bp = DataContext.SelectedBasePointIndex >= 0 ? DataContext.BasePointObjects?[DataContext.SelectedBasePointIndex] : null;
+            var bp = DataContext.SelectedBasePointIndex >= 0 ? DataContext.BasePointObjects?.ElementAtOrDefault(DataContext.SelectedBasePointIndex) : null;
             DataContext.Options.SavedBasePoint = bp?.BasePoint;
             if (bp != null && !string.IsNullOrEmpty(Options.BaseString) && bp.Guid != Options.BaseString)
             {

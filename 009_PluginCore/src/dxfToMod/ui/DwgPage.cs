@@ -158,9 +158,10 @@ namespace Tekla2020.ui
                     basePoints.Add(basePointElement);
                 }                        
 
-                SelectedBasePointIndex = 0;
+                var storedIndex = basePoints.FindIndex(candidate => Options.BaseString == candidate?.Guid);
+                SelectedBasePointIndex = storedIndex >= 0 ? storedIndex : 0;
                 BasePointObjects = new BindableList<BasePointElement>(basePoints);
-                for (var index = 0; index < basePoints.Count; index++)
+                for (var index = 0; storedIndex < 0 && index < basePoints.Count; index++)
                 {
                     if (Options.BaseString == basePoints[index]?.Guid)
                     {

@@ -56,7 +56,7 @@ namespace ExportWizard
 
         public void ExportButton_OnClick()
         {
-            this.Options.BasePointGuid = this.GetViewModel().BasePointObjects?[this.GetViewModel().SelectedBasePointIndex]?.Guid;
+            this.Options.BasePointGuid = this.GetViewModel().BasePointObjects?.ElementAtOrDefault(this.GetViewModel().SelectedBasePointIndex)?.Guid;
             this.Options.Dirty = true;
         }
 
@@ -73,7 +73,7 @@ namespace ExportWizard
                 }
 
                 var selectedBP = this.GetViewModel().SelectedBasePointIndex >= 0
-                    ? this.GetViewModel().BasePointObjects?[this.GetViewModel().SelectedBasePointIndex]
+                    ? this.GetViewModel().BasePointObjects?.ElementAtOrDefault(this.GetViewModel().SelectedBasePointIndex)
                     : null;
                 this.GetViewModel().Options.BasePoint = selectedBP?.BasePoint;
 
@@ -434,9 +434,10 @@ namespace ExportWizard
                     basePointsItems.Add(item);
                 }
 
-                this.SelectedBasePointIndex = 0;
+                int storedIndex = basePointsItems.FindIndex(candidate => this.Options.BasePointGuid == candidate?.Guid);
+                this.SelectedBasePointIndex = storedIndex >= 0 ? storedIndex : 0;
                 this.BasePointObjects = new ObservableList<BasePointItem>(basePointsItems);
-                for (int i = 0; i < basePointsItems.Count; i++)
+                for (int i = 0; storedIndex < 0 && i < basePointsItems.Count; i++)
                 {
                     if (this.Options.BasePointGuid == basePointsItems[i]?.Guid)
                     {
