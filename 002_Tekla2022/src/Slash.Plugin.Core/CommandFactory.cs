@@ -26,7 +26,7 @@ public sealed class CommandFactory
 		}
 		public static implicit operator Message((string text, List<object> args) value)
 		{
-			return new Message(value.text, new object[] { value.args });
+			return new Message(value.text, value.args.ToArray());
 		}
 		public string Localize()
 		{
