@@ -920,7 +920,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
             return;
         }
         FilePluginBase plugin = GetSettingsStore().FindPlugin((FilePluginBase p) => (long)p.GetMasterId() == (long)propertyMasterId);
-        if (plugin.SupportsBatch() && newStatus)
+        if (plugin != null && plugin.SupportsBatch() && newStatus)
         {
             plugin.UpdateWebFilesWithSource(this, GetSettingsStore().UploadFiles);
             UploadSelectedFilesInWeb(GetSettingsStore().UploadFiles);
@@ -955,7 +955,7 @@ public abstract class UploadPluginBase : WebViewHost, IWebViewSession, IPluginSe
         }
         property.IsVisible = newStatus;
         FilePluginBase columnFromMasterId = GetSettingsStore().FindPlugin((FilePluginBase p) => (long)p.GetMasterId() == (long)property.PropertyDefinitionMasterId);
-        if (columnFromMasterId.SupportsBatch() && newStatus)
+        if (columnFromMasterId != null && columnFromMasterId.SupportsBatch() && newStatus)
         {
             columnFromMasterId.UpdateWebFilesWithSource(this, GetSettingsStore().UploadFiles);
         }
