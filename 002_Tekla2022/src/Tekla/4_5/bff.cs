@@ -81,6 +81,13 @@ internal static class ShapeClipper
 		if (externalEndAngle < externalStartAngle)
 		{
 			externalEndAngle += 360.0;
+			for (int k = 0; k < list2.Count; k++)
+			{
+				if (list2[k].Item1 < externalStartAngle)
+				{
+					list2[k] = new Tuple<double, Point2D>(list2[k].Item1 + 360.0, list2[k].Item2);
+				}
+			}
 		}
 		List<Tuple<double, Point2D>> list3 = list2.Where((Tuple<double, Point2D> t) => t.Item1 >= externalStartAngle && t.Item1 <= externalEndAngle).OrderBy<Tuple<double, Point2D>, double>((Tuple<double, Point2D> t) => t.Item1).ToList();
 		if (bounds.Contains(arc.StartPoint))
