@@ -73,6 +73,7 @@ internal sealed class CloneableOptions : ICloneable
     {
         var clone = new CloneableOptions();
         clone.SetTargetSystem(GetTargetSystem());
+        clone.SetDataSource(GetDataSource());
         clone.SetFilterSet(GetFilterSet());
         clone.SetFormatOptions(GetFormatOptions()?.Copy());
         clone.SetLevel(GetLevel());
