@@ -74,7 +74,7 @@ internal static class AssemblyPaths
             DtdProcessing = DtdProcessing.Ignore,
             XmlResolver = null
         };
-        using (Stream stream = new FileStream(path, FileMode.Open))
+        using (Stream stream = new FileStream(path, FileMode.Open, FileAccess.Read))
         using (XmlReader reader = XmlReader.Create(stream, settings))
         {
             return (T)serializer.Deserialize(reader);
