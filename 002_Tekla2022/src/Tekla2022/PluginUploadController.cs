@@ -172,8 +172,8 @@ internal sealed class PluginUploadController : IInfoProvider
             return false;
         }
         _plugin.GetSettingsStore().DisciplineSetting.Commit();
-        ApplyMapping(_plugin.GetSettingsStore().DisciplineSetting.GetValue().Discipline, TextPropertyHandler.TextPropertyId, _plugin.GetSettingsStore().DisciplineSetting.GetValue().ConstantValueDiscipline, true);
-        ApplyMapping(_plugin.GetSettingsStore().DisciplineSetting.GetValue().SubDiscipline, SubDisciplineConstants.SubDisciplineId, _plugin.GetSettingsStore().DisciplineSetting.GetValue().ConstantValueSubDiscipline, true);
+        ApplyMapping(_plugin.GetSettingsStore().DisciplineSetting.GetValue().Discipline, TextPropertyHandler.TextPropertyId, _plugin.GetSettingsStore().DisciplineSetting.GetValue().ConstantDiscipline ? _plugin.GetSettingsStore().DisciplineSetting.GetValue().ConstantValueDiscipline : null, true);
+        ApplyMapping(_plugin.GetSettingsStore().DisciplineSetting.GetValue().SubDiscipline, SubDisciplineConstants.SubDisciplineId, _plugin.GetSettingsStore().DisciplineSetting.GetValue().ConstantSubDiscipline ? _plugin.GetSettingsStore().DisciplineSetting.GetValue().ConstantValueSubDiscipline : null, true);
         _plugin.ReloadFiles();
         return true;
     }
