@@ -160,8 +160,8 @@ public abstract class UploadHandlerBase2<T> where T : UploadSession
 
         string file_name = ex.Export.FileNameToExport;
         string generated_name;
-        sns.keyValues.TryGetValue(file_name, out generated_name);
-        ex.Export.FileNameToExport = generated_name;
+        if (sns.keyValues.TryGetValue(file_name, out generated_name))
+            ex.Export.FileNameToExport = generated_name;
 
         Logger.LogInfo(StringPool.GetString(744390265) + file_name + StringPool.GetString(744390295) + generated_name + StringPool.GetString(744390280) + ex.Export.Guid, null);
     }
