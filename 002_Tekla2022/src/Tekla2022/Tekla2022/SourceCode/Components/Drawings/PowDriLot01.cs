@@ -38,6 +38,7 @@ public struct Point2D : IComparable<Point2D>
     {
         if (this.X > pgw_other.X) return 1;
         if (this.X == pgw_other.X && Y > pgw_other.Y) return 1;
+        if (this.X == pgw_other.X && Y == pgw_other.Y) return 0;
         return -1;
     }
 
@@ -503,7 +504,7 @@ public struct Point2D : IComparable<Point2D>
         Point2D v0 = Normalized(pgw_p1 - pgw_p0);
         Point2D v1 = Normalized(pgw_p2 - pgw_p1);
 
-        double tmpd = Math.Acos(v0.Dot(v1));
+        double tmpd = Math.Acos(Math.Max(-1.0, Math.Min(1.0, v0.Dot(v1))));
         if (Cross(v0, v1) < 0)
         {
             return -tmpd;
