@@ -301,7 +301,7 @@ public struct Float2
     {
         var v1 = Normalized(b - a);
         var v2 = Normalized(c - b);
-        float angle = (float) System.Math.Acos(v1.Dot(v2)); // Angle between the two vectors
+        float angle = (float) System.Math.Acos(System.Math.Max(-1f, System.Math.Min(1f, v1.Dot(v2)))); // Angle between the two vectors
         if (Cross(v1, v2) < 0.0f) return -angle;
         return angle;
     }
