@@ -234,6 +234,7 @@ internal sealed partial class FreeTypeFontFace : IStreamReader
     /// <inheritdoc />
     public double GetWeight(uint glyphIndex)
     {
+        face.LoadGlyph(glyphIndex, LoadFlags.Default, LoadTarget.Normal);
         double num   = face.Glyph.Metrics.Height.ToDouble();
         double num2  = face.Glyph.Metrics.HorizontalBearingY.ToDouble();
         double num3  = 1024.0;
