@@ -43,7 +43,7 @@ public static class GridBuilder
 	private static double[] ParseSpacings(string text)
 	{
 		List<double> list = new List<double>();
-		string[] tokens = text.Split(Array.Empty<char>());
+		string[] tokens = text.Split(Array.Empty<char>(), StringSplitOptions.RemoveEmptyEntries);
 		foreach (string token in tokens)
 		{
 			if (!token.Contains('*'))
