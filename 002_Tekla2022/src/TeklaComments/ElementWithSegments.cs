@@ -120,6 +120,7 @@ public class ElementWithSegments : ScaledDrawingItem
 			{
 				Name = ((xel.Attribute(StringPool.GetString(744388418)) != null) ? xel.Attribute(StringPool.GetString(744388418)).Value : xel.Attribute(StringPool.GetString(744384664)).Value),
 				Category = xel.Attribute(StringPool.GetString(744419172)).Value,
+				Description = ((xel.Attribute(StringPool.GetString(744384890)) != null) ? xel.Attribute(StringPool.GetString(744384890)).Value : null),
 				IsFlagged = (xel.Attribute(StringPool.GetString(744387770)) != null),
 				StartPoint = start,
 				EndPoint = end,
