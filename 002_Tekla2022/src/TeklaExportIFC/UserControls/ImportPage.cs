@@ -720,7 +720,7 @@ namespace Wizard
 
             internal void LoadBuildings(object state)
             {
-                if (this.SelectedSite is Site)
+                if (!(this.SelectedSite is Site))
                 {
                     this.Options.IsPublished = false;
                 }
@@ -935,7 +935,13 @@ namespace Wizard
                 {
                     elements = null;
                 }
-                this.Options.SetHidden(exportService.GetBuildingInfo(building.GetId(), null).IsHidden());
+                try
+                {
+                    this.Options.SetHidden(exportService.GetBuildingInfo(building.GetId(), null).IsHidden());
+                }
+                catch
+                {
+                }
                 List<ModelItem> items = new List<ModelItem>();
                 if (elements == null)
                 {
