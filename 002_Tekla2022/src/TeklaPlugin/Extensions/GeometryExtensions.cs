@@ -202,10 +202,7 @@ public static class GeometryExtensions
 
     public static Vector Negate(this Vector a)
     {
-        a.X = a.X * -1;
-        a.Y = a.Y * -1;
-        a.Z = a.Z * -1;
-        return new Vector(a.X, a.Y, a.Z);
+        return new Vector(a.X * -1, a.Y * -1, a.Z * -1);
     }
 
     public static Vector Subtract(this Vector a, Vector b)
