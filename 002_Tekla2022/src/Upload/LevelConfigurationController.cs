@@ -86,7 +86,8 @@ internal sealed partial class LevelCreationUploader : IInfoProvider
 
             foreach (ServerEntry calbedexLevel in allLevelsFromCalbedex)
             {
-                if (ReportHelpers.AreClose(teklaExportLevel.Elevation(),
+                if (calbedexLevel.GetTimeout().HasValue &&
+                    ReportHelpers.AreClose(teklaExportLevel.Elevation(),
                         calbedexLevel.GetTimeout().Value))
                 {
                     currentLevel.IsEnabled = false;

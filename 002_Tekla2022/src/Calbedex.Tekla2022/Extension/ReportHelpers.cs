@@ -10,6 +10,8 @@ static class ReportHelpers
     {
         foreach (ServerEntry entry in entries)
         {
+            if (!entry.GetTimeout().HasValue)
+                continue;
             if (AreClose(level.Value, entry.GetTimeout().Value))
             {
                 builder.AppendLine(CommandFactory.SimilarEntryValue(DropdownExtensions.FormatEntryLabel(level.Key, level.Value), DropdownExtensions.FormatEntryLabel(entry.Name, entry.GetTimeout().Value)).GetText());
