@@ -11,7 +11,7 @@ internal sealed class VersionNumber : IComparable
 			{
 				throw new ArgumentException();
 			}
-			this.number = int.Parse(parts[0] + parts[1]);
+			this.number = (int.Parse(parts[0]) << 16) + int.Parse(parts[1]);
 			this.source = version;
 		}
 		catch
