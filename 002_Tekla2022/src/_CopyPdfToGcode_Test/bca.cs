@@ -242,7 +242,7 @@ internal sealed class PageRenderer
 			}
 			data = imageData;
 		}
-		string fileName = GetSettings().Footer ?? Path.GetRandomFileName();
+		string fileName = (GetSettings().Footer ?? Path.GetRandomFileName()) + imageCount.ToString(CultureInfo.InvariantCulture);
 		string path = Path.Combine(GetSettings().Subtitle, fileName);
 		File.WriteAllBytes(path, data);
 		int imageId = imageCount;
