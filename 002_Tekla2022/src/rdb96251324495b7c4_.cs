@@ -47,6 +47,11 @@ internal sealed class GeometryHelpers
 
     public static BoundingBox3 TranslateShape(BoundingBox3 box, AffineTransform transform)
     {
-        return new BoundingBox3(transform.TransformPoint(box.Min), transform.TransformPoint(box.Max));
+        BoundingBox3 result = new BoundingBox3();
+        result.Extend(transform.TransformPoint(box.Min));
+        result.Extend(transform.TransformPoint(box.Max));
+        result.Extend(transform.TransformPoint(new Point2D(box.Min.X, box.Max.Y)));
+        result.Extend(transform.TransformPoint(new Point2D(box.Max.X, box.Min.Y)));
+        return result;
     }
 } // GeometryHelpers

@@ -39,7 +39,11 @@ internal sealed class GeometryHelpers
 
     public static BoundingBox2 TransformSegment(BoundingBox2 bb, AffineMatrix transform)
     {
-        AffineMatrix transformB = transform;
-        return new BoundingBox2(transformB.rfj(bb.Min), transform.rfj(bb.Max));
+        BoundingBox2 result = new BoundingBox2();
+        result.Include(transform.rfj(bb.Min));
+        result.Include(transform.rfj(bb.Max));
+        result.Include(transform.rfj(new Vector2D(bb.Min.X, bb.Max.Y)));
+        result.Include(transform.rfj(new Vector2D(bb.Max.X, bb.Min.Y)));
+        return result;
     }
 }

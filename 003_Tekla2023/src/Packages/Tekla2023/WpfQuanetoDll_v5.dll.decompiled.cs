@@ -486,7 +486,12 @@ internal sealed class AffineTransform
 
 	public static BoundingBox TransformSegment(BoundingBox box, AffineTransform transform)
 	{
-		return new BoundingBox(transform.Transform(box.Min), transform.Transform(box.Max));
+		BoundingBox result = new BoundingBox();
+		result.Extend(transform.Transform(box.Min));
+		result.Extend(transform.Transform(box.Max));
+		result.Extend(transform.Transform(new Point2D(box.Min.X, box.Max.Y)));
+		result.Extend(transform.Transform(new Point2D(box.Max.X, box.Min.Y)));
+		return result;
 	}
 }
 public sealed class DocumentHost : ICalbedexClient, IDisposable

@@ -288,6 +288,14 @@ internal sealed class AffineTransform
 
     public static BoundingBox3 TransformRect(BoundingBox3 rect, AffineTransform transform)
     {
-        return new BoundingBox3(transform.TransformPoint(rect.Min), transform.TransformPoint(rect.Max));
+        Point2D p1 = transform.TransformPoint(rect.Min);
+        Point2D p2 = transform.TransformPoint(rect.Max);
+        Point2D p3 = transform.TransformPoint(new Point2D(rect.Min.X, rect.Max.Y));
+        Point2D p4 = transform.TransformPoint(new Point2D(rect.Max.X, rect.Min.Y));
+        double minX = System.Math.Min(System.Math.Min(p1.X, p2.X), System.Math.Min(p3.X, p4.X));
+        double minY = System.Math.Min(System.Math.Min(p1.Y, p2.Y), System.Math.Min(p3.Y, p4.Y));
+        double maxX = System.Math.Max(System.Math.Max(p1.X, p2.X), System.Math.Max(p3.X, p4.X));
+        double maxY = System.Math.Max(System.Math.Max(p1.Y, p2.Y), System.Math.Max(p3.Y, p4.Y));
+        return new BoundingBox3(new Point2D(minX, minY), new Point2D(maxX, maxY));
     }
 }
