@@ -193,7 +193,7 @@ internal sealed class Block {
 	}
 
 	private static string Quote(DateTime value) {
-		string text = value.ToString(StringPool.GetString(744423276));
+		string text = value.ToString(StringPool.GetString(744423276), CultureInfo.InvariantCulture);
 		return StringPool.GetString(744478818) + text + StringPool.GetString(744394899);
 	}
 
