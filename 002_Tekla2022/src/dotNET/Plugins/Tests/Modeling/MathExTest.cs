@@ -58,8 +58,6 @@ internal sealed class EllipticArc : XmlElementBase2
     {
         this.Center = this.Center.RotatedAround(angle, origin);
         this.Rotation += angle;
-        this.StartAngle += angle;
-        this.EndAngle += angle;
     }
 
     public override void InitState(BoundingBox3 box)
