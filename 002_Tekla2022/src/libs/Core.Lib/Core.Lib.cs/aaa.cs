@@ -116,7 +116,7 @@ internal sealed class LinkNode
 	{
 		LinkNode node = new LinkNode(
 			(Bridge.LinkType)Enum.Parse(typeof(Bridge.LinkType), element.Attribute(StringPool.GetString(744384878)).Value),
-			element.Attribute(StringPool.GetString(744473137)).Value,
+			BoundsShape.Base64Decode(element.Attribute(StringPool.GetString(744473137)).Value, StringPool.GetString(744417011)),
 			element.Attribute(StringPool.GetString(744473066)).Value);
 		foreach (XElement child in element.Elements(StringPool.GetString(744473083))) node.children.Add(FromXml(child));
 		return node;
