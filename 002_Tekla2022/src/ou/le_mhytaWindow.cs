@@ -140,6 +140,8 @@ internal sealed class Triangle : XmlElementBase2
 	public override void ApplyEntry(Point2D offset)
 	{
 		this.First += offset;
+		this.Second += offset;
+		this.Third += offset;
 	}
 
 	public override void ApplyScalar(double factor)
