@@ -130,7 +130,7 @@ internal sealed partial class ItemValidator2 : EntityValidator2<AssetItem>
         {
             index = text.IndexOf(ResourceStrings.LookupString(-337318993), StringComparison.Ordinal);
         }
-        return text.Substring(index);
+        return index < 0 ? string.Empty : text.Substring(index);
     }
 
     private static bool IsValidXml(string text)

@@ -34,7 +34,7 @@ internal sealed partial class DrawingUploadValidator : EntityValidator2<FileDocu
         {
             index = combinedValue.IndexOf(StringPool.GetString(744366221), StringComparison.Ordinal);
         }
-        return combinedValue.Substring(index);
+        return index < 0 ? string.Empty : combinedValue.Substring(index);
     }
 
     private static bool IsWellFormedXml(string sValue)
