@@ -88,7 +88,7 @@ public class ViewDataService : IPluginWebApi {
     }
 
     public Task<List<DrawingStyle>> GetLevelsAsync(long configurationId, List<ItemData> levelInfosArg) {
-        return _internalService.GetViewLevelsAsync(configurationId, levelInfosArg.ConvertAll(LevelInfoMapper.ToLevelInfo))
+        return _internalService.GetViewLevelsAsync(configurationId, levelInfosArg?.ConvertAll(LevelInfoMapper.ToLevelInfo))
             .ContinueWith(task => task.Result.ConvertAll(ViewLevelExtensions.ToAuo));
     }
 

@@ -107,7 +107,7 @@ public class ViewerDataClient : ICalbedexApiService
 
 	public Task<List<ProfileData>> GetLevelsAsync(long orderId, List<LevelRequest> levels)
 	{
-		return _client.gbg(orderId, levels.ConvertAll((LevelRequest level) => bcr.oce(level))).ContinueWith((Task<List<Allocation.ViewLevel>> task) => task.Result.ConvertAll((Allocation.ViewLevel level) => bbn.nxq(level)));
+		return _client.gbg(orderId, levels?.ConvertAll((LevelRequest level) => bcr.oce(level))).ContinueWith((Task<List<Allocation.ViewLevel>> task) => task.Result.ConvertAll((Allocation.ViewLevel level) => bbn.nxq(level)));
 	}
 
 	public Task<List<BuildingView>> GetBuildingsAsync(long orderId)
