@@ -20,7 +20,9 @@ internal sealed class FileUploadMapper : FileMapperBase<ReportSection, CadModelF
         file.Properties = (entries != null ? PropertyConversions.ToPluginWebProperties(entries, selection?.GetTagsOrEmpty()) : null) ?? new List<Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Property>();
         file.FileName = !string.IsNullOrWhiteSpace(selection?.GetDisplayName()) ? selection?.GetDisplayName() : file.FileName;
         if (selection is PropertyDraft || context is BoxDataHolder) {
-            file.BoxData = Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_BoxData.From((PropertyDraft)selection);
+            if (selection != null) {
+                file.BoxData = Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_BoxData.From((PropertyDraft)selection);
+            }
             return;
         }
         if (selection is ProjectRecord || context is DrawingSet) {

@@ -48,7 +48,10 @@ internal sealed class PluginFileMapper : FileMapperBase<ProjectSection, ExportRe
 
         if (selection is PropertyDraft || context is BoxDataHolder)
         {
-            file.BoxData = PluginWeb_BoxData.From((PropertyDraft)selection);
+            if (selection != null)
+            {
+                file.BoxData = PluginWeb_BoxData.From((PropertyDraft)selection);
+            }
             return;
         }
         if (selection is ProjectRecord || context is DrawingSet)

@@ -54,7 +54,11 @@ internal sealed class FileModelMapper : FileBuilderBase<RequestContext, FileDesc
 
         if (template is BoxItem || catalog is IBoxItemMarker)
         {
-            file.BoxData = PluginWeb_BoxData.From((BoxItem)template);
+            if (template != null)
+            {
+                file.BoxData = PluginWeb_BoxData.From((BoxItem)template);
+            }
+
             return;
         }
 

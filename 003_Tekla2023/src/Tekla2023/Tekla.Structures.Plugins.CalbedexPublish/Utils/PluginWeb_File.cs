@@ -28,7 +28,10 @@ internal sealed class PluginFileMapper : FileBuilderBase<SourceItem, ExportOptio
 
         if (existingFile is BoxItem || catalog is IBoxItemMarker)
         {
-            upstreamFile.BoxData = PluginWeb_BoxData.From((BoxItem)existingFile);
+            if (existingFile != null)
+            {
+                upstreamFile.BoxData = PluginWeb_BoxData.From((BoxItem)existingFile);
+            }
             return;
         }
 
