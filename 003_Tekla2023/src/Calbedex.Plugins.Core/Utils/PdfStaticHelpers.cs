@@ -28,7 +28,7 @@ internal sealed class TextSanitizer
 
         var pattern = @"\<\/line\>[\r\n ]+\<line\>";
 
-        return Regex.IsMatch(partialResult, pattern);
+        return !Regex.IsMatch(partialResult, pattern);
     }
 
     public static string Sanitize(string partialResult, string languageCode)
