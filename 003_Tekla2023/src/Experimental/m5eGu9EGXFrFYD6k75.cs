@@ -141,9 +141,12 @@ namespace a
                             ((ava)this.DataContext).EnableExit = true;
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        ((ava)this.DataContext).Processing = false;
                         ((ava)this.DataContext).PreviewReady = true;
+                        ((ava)this.DataContext).EnableExit = true;
+                        ((ava)this.DataContext).ProcessingText = "Failed with following message: " + ex.Message;
                     }
                 }
                 else if (this.progress.status == adp.NoConnection)
