@@ -134,8 +134,9 @@ public sealed class BoundingBox : ICloneable, IEquatable<BoundingBox>
 
 	public void Scale(double factor)
 	{
-		Min = (Min - Center()) * factor + Center();
-		Max = (Max - Center()) * factor + Center();
+		Point2D center = Center();
+		Min = (Min - center) * factor + center;
+		Max = (Max - center) * factor + center;
 	}
 
 	public bool Intersects(BoundingBox other)
