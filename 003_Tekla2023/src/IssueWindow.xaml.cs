@@ -55,7 +55,7 @@ namespace App.Wizard
 
 		protected string JoinWithSeparator(string[] items)
 		{
-			return string.Join<string>("', '", items);
+			return string.Join<string>("/", items);
 		}
 
 		
