@@ -29,7 +29,7 @@ internal static class ZipArchiveHelper
   internal static void AddFileToArchive(ZipArchive target, string sourceFilePath, Uri targetRelativePath, CompressionLevel compression)
   {
     using FileStream sourceFile = new FileStream(sourceFilePath, FileMode.Open, FileAccess.Read);
-    using Stream targetEntryStream = target.CreateEntry(targetRelativePath.AbsoluteUri, compression).Open();
+    using Stream targetEntryStream = target.CreateEntry(targetRelativePath.IsAbsoluteUri ? targetRelativePath.AbsoluteUri : targetRelativePath.OriginalString, compression).Open();
 
     CopyStream(sourceFile, targetEntryStream);
   }
