@@ -41,6 +41,11 @@ internal sealed partial class ModelValidator : BaseValidator<FileUploadData>
             index = text.IndexOf(StringTable.Get(-260640447), StringComparison.Ordinal);
         }
 
+        if (index < 0)
+        {
+            return string.Empty;
+        }
+
         return text.Substring(index);
     }
 
