@@ -181,6 +181,7 @@ internal sealed partial class ShapeFactory {
                             groups[j].Bounds.Include(boxes[i].Min);
                             groups[j].Bounds.Include(boxes[i].Max);
                             groups[j].Rings.Add(source[i]);
+                            break;
                         }
                     }
                     if (!found) {
