@@ -404,7 +404,7 @@ namespace WebHost
         /// <param name="values">Array of things to join together</param>
         protected string JoinParts(string[] values)
         {
-            return string.Join(" :: ", values);
+            return string.Join("/", values);
         }
 
         #endregion
