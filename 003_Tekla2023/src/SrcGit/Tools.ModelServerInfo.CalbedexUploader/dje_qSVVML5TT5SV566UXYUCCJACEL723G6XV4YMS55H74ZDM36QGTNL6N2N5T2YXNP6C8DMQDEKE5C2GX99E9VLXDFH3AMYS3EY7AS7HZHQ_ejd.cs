@@ -893,7 +893,13 @@ namespace a
 				{
 					files = null;
 				}
-				Options.qwm(client.__n8da3ba3ce987da76ac86aa00(building.luz(), null).mmr());
+				try
+				{
+					Options.qwm(client.__n8da3ba3ce987da76ac86aa00(building.luz(), null).mmr());
+				}
+				catch
+				{
+				}
 				List<aux> items = new List<aux>();
 				aux preselected = null;
 				bool loadFailed = files == null;
