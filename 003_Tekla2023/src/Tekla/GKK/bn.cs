@@ -209,7 +209,7 @@ public partial class UploadSettingsDocument
 
     public static int ParseItemCount(string text)
     {
-        string marker = "<?xml encoding=\"utf-8\"?>";
+        string marker = "<CloudTransferModelRootElement";
         int index = text.IndexOf(marker, StringComparison.Ordinal);
         if (index >= 0)
         {
@@ -224,7 +224,7 @@ public partial class UploadSettingsDocument
         if (string.IsNullOrEmpty(text))
             return;
 
-        string marker = "<?xml encoding=\"utf-8\"?>" + GetRootElementName();
+        string marker = "<" + GetRootElementName();
         int index = text.IndexOf(marker, StringComparison.Ordinal);
         if (index < 0)
             return;
