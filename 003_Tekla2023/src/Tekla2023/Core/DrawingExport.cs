@@ -320,7 +320,7 @@ namespace App.Wizard
                 }
 
                 ObjectNames = new List<string>();
-                foreach (XElement element in document.Descendants(ResourceStrings.GetString(1300094901)))
+                foreach (XElement element in document.Descendants(ResourceStrings.GetString(1300096056)))
                 {
                     ObjectNames.Add(element.Attribute(ResourceStrings.GetString(1300098787))?.Value);
                 }
