@@ -22,6 +22,8 @@ public struct Point2D : IComparable<Point2D>
             return 1;
         if (X == other.X && Y > other.Y)
             return 1;
+        if (X == other.X && Y == other.Y)
+            return 0;
         return -1;
     }
     public static Point2D Zero()
@@ -352,7 +354,7 @@ public struct Point2D : IComparable<Point2D>
         Point2D first = Normalized(n - m);
         Point2D second = Normalized(o - n);
 
-        double num2 = Math.Acos(first.Dot(second));
+        double num2 = Math.Acos(Math.Max(-1.0, Math.Min(1.0, first.Dot(second))));
         if (Cross(first, second) < 0.0)
             return -num2;
         return num2;
