@@ -7,7 +7,7 @@ using System.Globalization;
 /// </summary>
 internal static class UnitConversion
 {
-    public static NumberFormatInfo InvariantFormat = new CultureInfo(@"da-DK", false).NumberFormat;
+    public static NumberFormatInfo InvariantFormat = CultureInfo.InvariantCulture.NumberFormat;
 
     public static readonly double BytesPerKilobyte = 1024;
     public static readonly double BytesPerMegabyte = Math.Pow(1024, 2);
