@@ -475,7 +475,7 @@ public sealed class MessageFactory
 
         public static implicit operator LocalizedMessage((string, List<object>) tuple)
         {
-            return new LocalizedMessage(tuple.Item1, tuple.Item2);
+            return new LocalizedMessage(tuple.Item1, tuple.Item2?.ToArray());
         }
 
         public string Resolve()
