@@ -11,7 +11,7 @@ internal static class ResultMerger
 
         if (source == null)
         {
-            return null;
+            return target;
         }
 
         atz.mde(target.thj, 
