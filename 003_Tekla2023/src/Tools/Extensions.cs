@@ -159,9 +159,9 @@ public static class GeometryExtensions
     public static Vector Difference(this Vector vector, Vector other) => new Vector(vector.X - other.X, vector.Y - other.Y, vector.Z - other.Z);
     public static Vector Negate(this Vector a)
     {
-        double x = (a.X = a.X * -1);
-        double y = (a.Y = a.Y * -1);
-        double z = (a.Z = a.Z * -1);
+        double x = a.X * -1;
+        double y = a.Y * -1;
+        double z = a.Z * -1;
 
         return new Vector(x, y, z);
     }
