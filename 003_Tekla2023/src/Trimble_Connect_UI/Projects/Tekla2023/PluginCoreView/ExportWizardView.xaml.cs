@@ -215,7 +215,7 @@ namespace App.Wizard
 					if (this.buildingModelsEnabled != value)
 					{
 						this.buildingModelsEnabled = value;
-						this.__n01f8377781a4c85cc7a54912("ModelsEnabled");
+						this.__n01f8377781a4c85cc7a54912("BuildingModelsEnabled");
 					}
 				}
 			}
@@ -531,7 +531,13 @@ namespace App.Wizard
 				{
 					list = null;
 				}
-				Options.SetIncludeDimensions(mappingService.GetSiteRestrictions(viewBuilding.BuildingID, null).LevelsAllowed);
+				try
+				{
+					Options.SetIncludeDimensions(mappingService.GetSiteRestrictions(viewBuilding.BuildingID, null).LevelsAllowed);
+				}
+				catch
+				{
+				}
 				List<object> list2 = new List<object>();
 				object obj = null;
 				if (list == null)
