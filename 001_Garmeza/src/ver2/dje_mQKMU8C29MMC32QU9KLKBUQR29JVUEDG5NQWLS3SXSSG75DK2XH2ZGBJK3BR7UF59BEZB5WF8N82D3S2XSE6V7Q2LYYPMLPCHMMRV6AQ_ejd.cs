@@ -610,7 +610,7 @@ namespace a
 							Dialogs.GetInstance().Log("Skipping upload of sheet \"" + sheetFragment.SheetName + "\" because the model contains drawing with GUID " + sheetFragment.ExternalID + ". Please run placement check and sheet numbering update before upload.", null, false, false);
 							continue;
 						}
-						uploadedNames.Add(sheetFragment.ExternalID, sheetFragment.SheetName);
+						uploadedNames[sheetFragment.ExternalID] = sheetFragment.SheetName;
 						uploadedSheets[sheetFragment.ExternalID] = sheetFragment;
 					}
 					ViewFragment latestUpload = settings.BuildingModel?.MainUpload;

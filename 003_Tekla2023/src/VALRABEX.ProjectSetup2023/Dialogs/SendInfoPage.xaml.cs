@@ -633,7 +633,7 @@ namespace a
                             continue;
                         }
 
-                        mExistingUploads.Add(remoteDrawing.GetExternalFileId(), remoteDrawing.GetFileId());
+                        mExistingUploads[remoteDrawing.GetExternalFileId()] = remoteDrawing.GetFileId();
                         dictionary1[remoteDrawing.GetExternalFileId()] = remoteDrawing;
                     }
 
@@ -826,7 +826,7 @@ namespace a
                             if (this.DrawingID == 0)
                                 this.IsChecked = false;
                         }
-                        this.OnPropertyChanged(@"IsChecked");
+                        this.OnPropertyChanged(@"IsSelected");
                     }
                 }
 

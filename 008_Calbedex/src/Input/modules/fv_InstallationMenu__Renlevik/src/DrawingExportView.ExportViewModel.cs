@@ -174,7 +174,7 @@ namespace a {
                             Diagnostics2.GetInstance().Log(StringTable.Get(258919270) + sheet.SheetName + StringTable.Get(258919286) + sheet.ExternalID + StringTable.Get(258919243), null, false, true);
                             continue;
                         }
-                        alreadySelectedSheets.Add(sheet.ExternalID, sheet.SheetName);
+                        alreadySelectedSheets[sheet.ExternalID] = sheet.SheetName;
                         buildingModelRevision[sheet.ExternalID] = sheet;
                     }
                     ViewFragment latestUploadedContent = exportSettings.BuildingModel?.MainUpload;
