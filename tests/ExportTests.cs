@@ -260,6 +260,28 @@ namespace Garmeza.Tests
         }
 
         [Fact]
+        public void ExportedGridsTakeEverySpacingInTheModelsUnit()
+        {
+            Tekla.Structures.Datatype.Distance.UnitType unit = Tekla.Structures.Datatype.Distance.CurrentUnitType;
+            Grid grid = new Grid { CoordinateX = "0.00  500.00", CoordinateY = "0.00 600.00", CoordinateZ = "0.00 400.00", LabelX = "1 2", LabelY = "A B" };
+            grid.Insert();
+            try
+            {
+                Tekla.Structures.Datatype.Distance.CurrentUnitType = Tekla.Structures.Datatype.Distance.UnitType.Centimeter;
+                GridSet set = Assert.Single(GridLineFactory.CreateGrids(new Model(), new Vector3D(0, 0, 0), null));
+
+                // two blanks between two spacings still give two lines an axis; the highest level, 400 cm, is 4 m
+                Assert.Equal(4, set.GetLines().Count);
+                Assert.Equal(4.0, set.GetEndOffset(), 9);
+            }
+            finally
+            {
+                Tekla.Structures.Datatype.Distance.CurrentUnitType = unit;
+                grid.Delete();
+            }
+        }
+
+        [Fact]
         public void LinkedModelPackageWritesMetadataAndManifestThatReadBack()
         {
             string folder;

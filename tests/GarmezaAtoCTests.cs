@@ -520,5 +520,17 @@ namespace Garmeza.Tests
             Assert.Equal(3.0, read.endPoint.X);
             Assert.Equal(2.5, read.anchor.Y);
         }
+
+        [Fact]
+        public void StraightCurveOfADrawingIsLaidOutBetweenItsEnds()
+        {
+            BezierCurve curve = new BezierCurve(new Vector2D(0, 0), new Vector2D(1, 0), new Vector2D(2, 0), new Vector2D(3, 0), 0, 0, 3.0);
+
+            BoundingBox2 bounds = DrawingLoader.CombineEntities(new List<FormElement> { curve }, false, true, null);
+
+            Assert.Equal(0.0, bounds.Min.X);
+            Assert.Equal(3.0, bounds.Max.X);
+            Assert.Equal(0.0, bounds.Max.Y);
+        }
     }
 }
