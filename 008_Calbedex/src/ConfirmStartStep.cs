@@ -202,6 +202,9 @@ namespace App.ExportWizard
 				this.OnPropertyChanged(StringTable.Get(522404628));
 				this.OnPropertyChanged(StringTable.Get(522404561));
 				this.OnPropertyChanged(StringTable.Get(522404596));
+				this.OnPropertyChanged(StringTable.Get(522404608));
+				this.OnPropertyChanged(StringTable.Get(522404579));
+				this.OnPropertyChanged(nameof(DeleteVisible));
 			}
 
 			private void AppendText(TextBlock target, string text, bool lineBreak, bool bold)

@@ -279,6 +279,7 @@ namespace a
                 __n4e27afe3371791e03091befd(avf.lrr(-822506387));
                 __n4e27afe3371791e03091befd(avf.lrr(-822506456));
                 __n4e27afe3371791e03091befd(avf.lrr(-822506419));
+                __n4e27afe3371791e03091befd(nameof(AddVisible));
             }
             
             private void AppendText(System.Windows.Controls.TextBlock textBlock, string text, bool lineBreak, bool bold)

@@ -497,6 +497,9 @@ namespace Wizard
                 RaisePropertyChanged(
                     StringTable.Resolve(-1556101522)
                 );
+                RaisePropertyChanged(StringTable.Resolve(-1556101566));
+                RaisePropertyChanged(StringTable.Resolve(-1556101505));
+                RaisePropertyChanged(StringTable.Resolve(-1556101630));
             }
 
             private void WriteLine(

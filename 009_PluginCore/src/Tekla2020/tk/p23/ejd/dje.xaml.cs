@@ -368,6 +368,9 @@ namespace a
 				this.__n49e5de07f6be8ee481a0a422(aga.hso(659953153));
 				this.__n49e5de07f6be8ee481a0a422(aga.hso(659953348));
 				this.__n49e5de07f6be8ee481a0a422(aga.hso(659953377));
+				this.__n49e5de07f6be8ee481a0a422(aga.hso(659953173));
+				this.__n49e5de07f6be8ee481a0a422(aga.hso(659953394));
+				this.__n49e5de07f6be8ee481a0a422(nameof(DeleteVisible));
 			}
 
 			private void AppendText(TextBlock textBlock, string text, bool lineBreak = true, bool bold = false)

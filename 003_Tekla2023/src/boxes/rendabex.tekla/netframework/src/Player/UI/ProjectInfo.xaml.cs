@@ -192,6 +192,9 @@ namespace App.Wizard
                 NotifyPropertyChanged("AddTb");
                 NotifyPropertyChanged("DeleteTb");
                 NotifyPropertyChanged("UpdateTb");
+                NotifyPropertyChanged("AddVisible");
+                NotifyPropertyChanged("DeleteVisible");
+                NotifyPropertyChanged("UpdateVisible");
             }
 
             private void AppendText(TextBlock tb, string text, bool br, bool bold)
