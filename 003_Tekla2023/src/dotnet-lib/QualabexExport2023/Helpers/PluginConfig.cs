@@ -171,7 +171,7 @@ namespace Calbedex.Plugins.Core.Config
             {
                 string configFilePath = GetConfigFilePath();
                 XmlSerializationWriter xmlSerializationReader = new XmlSerializationWriter();
-                using (FileStream configReader = new FileStream(configFilePath, FileMode.Open))
+                using (FileStream configReader = new FileStream(configFilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                     XDocument configXml = XDocument.Load(configReader);
                     xmlSerializationReader.Read(configXml.Root, _currentConfig);
