@@ -16,7 +16,7 @@ namespace Calbedex.Plugins.Core.Client.Build.Mappers
                 File = CommitUploadFileMapper.MapToBoxDto(model.File),
                 OnlySurroundings = model.OnlySurroundings,
                 EnableGridlines = model.EnableGridlines,
-                EnableRooms = model.EnableGridlines
+                EnableRooms = model.EnableRooms
             };
         }
     }
