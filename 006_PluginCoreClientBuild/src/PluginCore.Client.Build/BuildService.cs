@@ -178,7 +178,7 @@ namespace Calbedex.Plugins.Core.Client.Build
         {
             var requestBody = new ValidateFileNamingTemplatesRequest
             {
-                ProjectID = _projectId,
+                ProjectID = projectId,
                 Files = files?.ConvertAll(ValidateFileNameDataMapper.MapToBoxDto)
             };
             var serviceCall = () => _pluginsBoxApi.ValidateFileNamingTemplates(requestBody);
