@@ -8,7 +8,7 @@ namespace Calbedex.Plugins.Core.Client.Shared.Extensions
     {
         public static string GetDisplayName(this Enum enumValue)
         {
-            return enumValue.GetType().GetMember(enumValue.ToString()) [0].GetCustomAttribute<DisplayNameAttribute>().DisplayName;
+            return enumValue.GetType().GetMember(enumValue.ToString()) [0].GetCustomAttribute<DisplayNameAttribute>()?.DisplayName ?? enumValue.ToString();
         }
     }
 }
