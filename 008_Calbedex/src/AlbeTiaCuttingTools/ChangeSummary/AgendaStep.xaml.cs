@@ -391,6 +391,11 @@ namespace ChangeSummary
 			private static string SplitLine(string text, out string value)
 			{
 				int index = text.IndexOf(StringTable.Get(2140959681), StringComparison.Ordinal);
+				if (index < 0)
+				{
+					value = string.Empty;
+					return text;
+				}
 				string key = text.Substring(0, index);
 				value = text.Substring(index + 1);
 				return key;

@@ -257,6 +257,11 @@ namespace Tekla2020.ui
             private static string SplitLine(string line, out string value)
             {
                 var indexOfHash = line.IndexOf("#", StringComparison.Ordinal);
+                if (indexOfHash < 0)
+                {
+                    value = string.Empty;
+                    return line;
+                }
                 var name = line.Substring(0, indexOfHash);
 
                 value = line.Substring(indexOfHash + 1);
