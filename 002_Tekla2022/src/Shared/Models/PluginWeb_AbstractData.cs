@@ -10,7 +10,7 @@ namespace PluginCore.Shared.Models
 
 		public override bool Equals(object obj) => (obj as PluginWeb_AbstractData)?.Guid == this.Guid;
 
-		public int CompareTo(object? obj) => Guid.CompareTo((obj as PluginWeb_AbstractData)?.Guid);
+		public int CompareTo(object? obj) => string.Compare(Guid, (obj as PluginWeb_AbstractData)?.Guid);
 
 		public override int GetHashCode() => unchecked(-1407724873 * -1521134295 + this.Guid.GetHashCode());
 

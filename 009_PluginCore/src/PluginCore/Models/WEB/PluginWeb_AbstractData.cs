@@ -43,7 +43,7 @@ namespace PluginCore.Shared.Models
 		{
 			PluginWeb_AbstractData pluginWeb_AbstractData = obj as PluginWeb_AbstractData;
 			string text = pluginWeb_AbstractData != null ? pluginWeb_AbstractData.Guid : null;
-			return Guid.CompareTo(text);
+			return string.Compare(Guid, text);
 		}
 
 		public override int GetHashCode()

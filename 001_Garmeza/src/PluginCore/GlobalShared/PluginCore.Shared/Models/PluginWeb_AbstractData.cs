@@ -17,7 +17,7 @@ namespace PluginCore.Shared.Models
 		public int CompareTo(object obj)
 		{
 			var guid = (obj as PluginWeb_AbstractData)?.Guid;
-			return Guid.CompareTo(guid);
+			return string.Compare(Guid, guid);
 		}
 
 		public override int GetHashCode()

@@ -28,7 +28,7 @@ namespace PluginCore.Shared.Models
         }
         public int CompareTo(object obj)
         {
-            return Guid.CompareTo((obj as PluginWeb_AbstractData)?.Guid);
+            return string.Compare(Guid, (obj as PluginWeb_AbstractData)?.Guid);
         }
         public override int GetHashCode()
         {
