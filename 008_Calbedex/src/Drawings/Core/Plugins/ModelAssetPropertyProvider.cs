@@ -81,12 +81,12 @@ internal sealed class ModelAssetPropertyProvider : PropertyProviderBase
 
     public static string GetDropdownDisplayValue(PluginWeb_File file)
     {
-      return file?.GetPropertyIfExists(ModelAssetPropertyProvider.RepositoryPropertyId)?.DropdownValue?.SelectedEntry.DisplayValue;
+      return file?.GetPropertyIfExists(ModelAssetPropertyProvider.RepositoryPropertyId)?.DropdownValue?.SelectedEntry?.DisplayValue;
     }
 
     public static string GetDropdownEntryId(PluginWeb_File file)
     {
-      return file?.GetPropertyIfExists(ModelAssetPropertyProvider.RepositoryPropertyId)?.DropdownValue?.SelectedEntry.Id;
+      return file?.GetPropertyIfExists(ModelAssetPropertyProvider.RepositoryPropertyId)?.DropdownValue?.SelectedEntry?.Id;
     }
 
     public static CAD_DropdownEntry GetSelectedDropdownEntry(PluginWeb_File file)
@@ -180,7 +180,7 @@ internal sealed class ModelAssetPropertyProvider : PropertyProviderBase
       else
         localCopy.SelectedEntry = localCopy.Entries.Count > 0 ? localCopy.Entries[0] : (CAD_DropdownEntry) null;
       property.DropdownValue = localCopy;
-      property.TextValue = localCopy.SelectedEntry.DisplayValue;
+      property.TextValue = localCopy.SelectedEntry?.DisplayValue;
     }
 
     protected override bool ApplyDropdownKey(
