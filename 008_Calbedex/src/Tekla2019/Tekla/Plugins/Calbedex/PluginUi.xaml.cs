@@ -162,7 +162,7 @@ namespace ChangeSummary
         private string CreateUrlForUi(string slugName, string route, string target)
         {
             string[] parts = { target, slugName, route ?? "" };
-            string url = String.Join("/#", parts);
+            string url = String.Join("/", parts);
             return url;
         }
 
