@@ -163,9 +163,9 @@ internal sealed class CadModelPropertyPlugin : PluginPropertyBase
 
         if (title != null)
         {
-            if (!title.EndsWith("drawing"))
+            if (!title.EndsWith(".drawing"))
             {
-                title += "drawing";
+                title += ".drawing";
             }
         }
         return title;
