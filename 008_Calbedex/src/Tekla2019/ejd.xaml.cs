@@ -98,6 +98,7 @@ namespace App.ExportWizard
             private AsyncOperation _eventHandlerManager = AsyncOperationManager.CreateOperation((object)null);
             public bool isWatching;
             private EventHandler selectionChanged;
+            private Tekla.Structures.Model.Events.SelectionChangeDelegate selectionChangeHandler;
             public View selectedView;
             private static Tekla.Structures.Model.Events events = new Tekla.Structures.Model.Events();
 
@@ -237,7 +238,9 @@ namespace App.ExportWizard
             public void StartSelectionWatch()
             {
                 this.isWatching = true;
-                ExportScopePage.ExportViewModel.events.SelectionChange +=
+                if (this.selectionChangeHandler != null)
+                    ExportScopePage.ExportViewModel.events.SelectionChange -= this.selectionChangeHandler;
+                this.selectionChangeHandler =
                     new Tekla.Structures.Model.Events.SelectionChangeDelegate(() =>
                     {
                         ThreadPool.QueueUserWorkItem(new WaitCallback(this.UpdateSelection),
@@ -245,12 +248,18 @@ namespace App.ExportWizard
                         if (ModelAccessor.GetCurrentWindowHandle() != SessionHelper.GetMainWindowHandle())
                             ModelAccessor.GetInstance().ActivateWindow(SessionHelper.GetMainWindowHandle());
                     });
+                ExportScopePage.ExportViewModel.events.SelectionChange += this.selectionChangeHandler;
                 ExportScopePage.ExportViewModel.events.Register();
             }
 
             public void StopSelectionWatch()
             {
                 this.isWatching = false;
+                if (this.selectionChangeHandler != null)
+                {
+                    ExportScopePage.ExportViewModel.events.SelectionChange -= this.selectionChangeHandler;
+                    this.selectionChangeHandler = null;
+                }
                 ExportScopePage.ExportViewModel.events.UnRegister();
             }
 

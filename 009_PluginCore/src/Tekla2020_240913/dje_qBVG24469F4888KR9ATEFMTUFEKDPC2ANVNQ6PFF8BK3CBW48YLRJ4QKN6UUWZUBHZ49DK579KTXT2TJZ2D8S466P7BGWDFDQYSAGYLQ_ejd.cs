@@ -71,6 +71,8 @@ namespace a
 
 			private static Tekla.Structures.Model.Events modelEvents = new Tekla.Structures.Model.Events();
 
+			private Tekla.Structures.Model.Events.SelectionChangeDelegate selectionHandler;
+
 			private dje_qWZY36TKXX7NT52RN4B8JF9DXA9H7ZF4CY7HU3LZHZFUSXS7KNXC5HK7FKNY34MMUV4WXDS57YV5T6KX3LL69QX7DXUSEMF64XYAE6UQ_ejd options;
 
 			private List<Tekla.Structures.Model.ModelObject> exportElements;
@@ -257,7 +259,7 @@ namespace a
 			public void pzd()
 			{
 				pyw = true;
-				modelEvents.SelectionChange += delegate
+				modelEvents.SelectionChange += selectionHandler = delegate
 				{
 					ThreadPool.QueueUserWorkItem(pzg, dispatcher);
 					if (sn.fiv() != dje_q555MZ5NA7NKNRF547DGP5Q5UBP8F2RMJBUYLWKPGUVBEWHQPVV28UYR78SUE2QLHNETHBM2RXXJ4XGBZC6BE4DSQ83FRWAW2EYZ9VSQ_ejd.pru())
@@ -271,6 +273,7 @@ namespace a
 			public void pze()
 			{
 				pyw = false;
+				modelEvents.SelectionChange -= selectionHandler;
 				modelEvents.UnRegister();
 			}
 		}

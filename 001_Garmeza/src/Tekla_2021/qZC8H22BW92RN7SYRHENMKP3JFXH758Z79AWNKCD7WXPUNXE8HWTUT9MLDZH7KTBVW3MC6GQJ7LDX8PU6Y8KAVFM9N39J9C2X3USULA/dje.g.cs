@@ -383,6 +383,7 @@ namespace PririLorExport
             public void StopSelectionWatch()
             {
                 IsWatching = false;
+                events.SelectionChange -= OnSelectionChange;
                 events.UnRegister();
             }
 

@@ -117,6 +117,8 @@ namespace App.Wizard
 
 			private static Events selectionEvents = new Events();
 
+			private Events.SelectionChangeDelegate selectionHandler;
+
 			public ExportViewModel()
 			{
 			}
@@ -297,7 +299,7 @@ namespace App.Wizard
 			public void StartTracking()
 			{
 				SelectionTracking = true;
-				selectionEvents.SelectionChange += delegate
+				selectionEvents.SelectionChange += selectionHandler = delegate
 				{
 					ThreadPool.QueueUserWorkItem(UpdateSelection, dispatcher);
 					if (HandleValidator.GetCurrentWindowHandle() != WizardWindow.GetWindowHandle())
@@ -311,6 +313,7 @@ namespace App.Wizard
 			public void StopTracking()
 			{
 				SelectionTracking = false;
+				selectionEvents.SelectionChange -= selectionHandler;
 				selectionEvents.UnRegister();
 			}
 

@@ -367,6 +367,7 @@ namespace ChangeSummary
       public void StopTracking()
       {
         IsTracking = false;
+        events.SelectionChange -= OnSelectionChange;
         events.UnRegister();
       }
 

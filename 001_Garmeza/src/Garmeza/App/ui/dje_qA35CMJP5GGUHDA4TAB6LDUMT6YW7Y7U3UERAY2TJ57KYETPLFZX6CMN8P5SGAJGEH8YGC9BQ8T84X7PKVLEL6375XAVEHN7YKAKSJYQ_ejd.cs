@@ -302,6 +302,7 @@ namespace a
             public void kko()
             {
                 this.kkg = false;
+                events.SelectionChange -= this.kkp;
                 events.UnRegister();
             }
 

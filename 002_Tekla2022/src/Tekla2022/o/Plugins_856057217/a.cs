@@ -108,6 +108,7 @@ namespace Wizard
 			public void UnregisterSelectionChange()
 			{
 				this.isSelectionRegistered = false;
+				ExportControl.ExportViewModel.selectionEvents.SelectionChange -= this.OnSelectionChanged;
 				ExportControl.ExportViewModel.selectionEvents.UnRegister();
 			}
 
