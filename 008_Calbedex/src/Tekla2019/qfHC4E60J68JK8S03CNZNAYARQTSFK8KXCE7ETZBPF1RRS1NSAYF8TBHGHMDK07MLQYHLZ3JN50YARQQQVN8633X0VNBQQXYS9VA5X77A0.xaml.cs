@@ -39,7 +39,7 @@ namespace App.ExportWizard
         }
 
         private string JoinParts(string[] parts) {
-            string separator = ",";
+            string separator = "/";
             string joined = string.Join(separator, parts);
             return joined;
         }
