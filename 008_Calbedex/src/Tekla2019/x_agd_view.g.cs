@@ -57,7 +57,7 @@ namespace ChangeSummary {
 			}
 			else {
 				contentLoaded = true;
-            	System.Uri resourceLocator = new System.Uri(@"/Tekla2019;component/agd/x_agd_view.g.cs", System.UriKind.Relative);
+            	System.Uri resourceLocator = new System.Uri(@"/Tekla2019;component/agd/x_agd_view.xaml", System.UriKind.Relative);
             	System.Windows.Application.LoadComponent(this, resourceLocator);
 			}
         }
