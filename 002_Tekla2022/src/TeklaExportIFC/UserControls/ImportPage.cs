@@ -722,7 +722,7 @@ namespace Wizard
             {
                 if (!(this.SelectedSite is Site))
                 {
-                    this.Options.IsPublished = false;
+                    return;
                 }
                 if (this.Options.IsPublished)
                 {

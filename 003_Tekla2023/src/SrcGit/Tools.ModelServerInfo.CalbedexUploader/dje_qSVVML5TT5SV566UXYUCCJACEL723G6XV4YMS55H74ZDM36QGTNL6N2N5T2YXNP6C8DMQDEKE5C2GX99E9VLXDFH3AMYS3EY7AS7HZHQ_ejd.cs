@@ -657,9 +657,9 @@ namespace a
 			{
 				iw site = this.SelectedSite as iw;
 				bool hasSite = site != null;
-				if (hasSite)
+				if (!hasSite)
 				{
-					Options.quv = false;
+					return;
 				}
 				bool quv = Options.quv;
 				if (quv)

@@ -660,9 +660,9 @@ namespace ChangeSummary
 			internal void RefreshBuildingsSelection(object state)
 			{
 				SiteInfo site = this.SelectedSite as SiteInfo;
-				if (site != null)
+				if (site == null)
 				{
-					Options.IsUploaded = false;
+					return;
 				}
 				if (Options.IsUploaded)
 				{
@@ -863,11 +863,11 @@ namespace ChangeSummary
 				try
 				{
 					list = service.GetModels(building.GetId()).Cast<ModelInfo>().ToList<ModelInfo>();
+					Options.SetIsDirty(service.GetBuildingDetails(building.GetId(), null).HasChanges());
 				}
 				catch
 				{
 				}
-				Options.SetIsDirty(service.GetBuildingDetails(building.GetId(), null).HasChanges());
 				List<ModelItem> items = new List<ModelItem>();
 				if (list == null)
 				{
