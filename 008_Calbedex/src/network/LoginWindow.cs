@@ -325,7 +325,7 @@ namespace App.ExportWizard
 
             // Recheck the base urls for the selected environment.
             var baseUrl = EnvBaseUrlConvert.Invoke(GetViewModel().Environment);
-            var userClientBaseUrl = UserClientBaseUrlConvert.Invoke(GetViewModel().Environment);
+            var userClientBaseUrl = UserClientBaseUrlConvert?.Invoke(GetViewModel().Environment);
             if (string.IsNullOrEmpty(baseUrl)) baseUrl = _baseUrlDefaultLocal;
             if (string.IsNullOrEmpty(userClientBaseUrl)) userClientBaseUrl = _userClientBaseUrlDefaultLocal;
 
