@@ -69,14 +69,14 @@ namespace a
                     }
                 }
                 System.Text.StringBuilder ifcFiles = new System.Text.StringBuilder();
-                foreach (var ifcFile in Options.pqj) { if (ifcFile.psj == null) ifcFiles.Append(ifcFile.psk + ";"); }
+                foreach (var ifcFile in Options.pqj) { if (ifcFile.psj == null) ifcFiles.Append(ifcFile.psk + "; "); }
                 if (ifcFiles.Length > 0) { AddText(AddTb, "Ifc-filer: ", true, true);  AddText(AddTb, ifcFiles.ToString(0, ifcFiles.Length - 2), true, false); }
                 string drawingsLabel = "Ritningar: ";
                 System.Text.StringBuilder newDrawings = new System.Text.StringBuilder();
                 System.Text.StringBuilder updatedDrawings = new System.Text.StringBuilder();
                 System.Text.StringBuilder deletedDrawings = new System.Text.StringBuilder();
                 foreach (var drawing in Options.pqg) {
-                    var entry = (hasPages && pages.ContainsKey(drawing.pta)) ? drawing.Name + $", sida {pages[drawing.pta]};" : drawing.Name + ";";
+                    var entry = (hasPages && pages.ContainsKey(drawing.pta)) ? drawing.Name + $", sida {pages[drawing.pta]}; " : drawing.Name + "; ";
                     switch (drawing.psx) {
                         case dje_q2UF673C2HHG4ZBG2FHPB7PUGHJX9ZBFACWV64MSXTB4TX7QX2YMP9R426UWDEL8CPX2AFT9T3LTBWUMYTHGH8XS44BGETPF3WSEG7EQ_ejd.dje_q8RJFD253FPGYQADPJV5JZRSLVK3GKH5MEQ9Q6V7ZAZ6ZPMK48YPA_ejd.dje_q3HUAAW47JLH5Y8R4T8QVPBK6FK6Y78GBHUMLBAGXQ4GGPZNYLGLA_ejd.New: newDrawings.Append(entry); break;
                         case dje_q2UF673C2HHG4ZBG2FHPB7PUGHJX9ZBFACWV64MSXTB4TX7QX2YMP9R426UWDEL8CPX2AFT9T3LTBWUMYTHGH8XS44BGETPF3WSEG7EQ_ejd.dje_q8RJFD253FPGYQADPJV5JZRSLVK3GKH5MEQ9Q6V7ZAZ6ZPMK48YPA_ejd.dje_q3HUAAW47JLH5Y8R4T8QVPBK6FK6Y78GBHUMLBAGXQ4GGPZNYLGLA_ejd.Update: updatedDrawings.Append(entry); break;
