@@ -64,7 +64,7 @@ namespace a
             // Construct an email with standard subject-line
             var message = "There is a problem with the values in the Calbedex National Impact Score/Calbedex ICE Plugin inside Revit:\r\n" + Text + "\r\n\r\n";
             message += "Full error message:\r\n" + axc.med();
-            string encodedMessage = HttpUtility.UrlPathEncode(message);
+            string encodedMessage = HttpUtility.UrlEncode(message).Replace("+", "%20");
 
             // Call email client
             string email = "mailto:support@bimvendor.example?subject=What%3F!%20Problem%20with%20parameter%20values%20in%20Revit&body=" + encodedMessage;

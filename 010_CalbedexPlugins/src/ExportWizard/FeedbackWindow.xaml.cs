@@ -60,8 +60,8 @@ namespace ExportWizard
 
         private void OnSendMailClick(object sender, RoutedEventArgs e)
         {
-            string message = "feedback@vendor.example?subject=" + this.Text + "&cc=sales@vendor.example&body=" + Logger.ReadLogText();
-            string encoded = HttpUtility.UrlPathEncode(message);
+            string message = "feedback@vendor.example?subject=" + HttpUtility.UrlEncode(this.Text) + "&cc=sales@vendor.example&body=" + HttpUtility.UrlEncode(Logger.ReadLogText());
+            string encoded = message.Replace("+", "%20");
             string url = "mailto:" + encoded;
             Process.Start(url);
         }

@@ -43,7 +43,7 @@ namespace ChangeSummary
         private void MailExceptionClick(object sender, RoutedEventArgs e)
         {
             var text = $"Exception for Calbedex Plugins:\n\n{Text}\n\n\n--------------\nPlease add your own comments in the line before this. Thank you!\n\nversion {Logger.GetBuildNumber()}";
-            var sub = System.Web.HttpUtility.UrlPathEncode(text);
+            var sub = System.Web.HttpUtility.UrlEncode(text).Replace("+", "%20");
             System.Diagnostics.Process.Start($"mailto:support@vendor.example?subject=Exception message report&body={sub}");
         }
 

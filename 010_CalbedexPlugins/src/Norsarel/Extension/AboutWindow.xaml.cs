@@ -82,12 +82,12 @@ namespace Norsarel.Extension
         {
             // allow the plugin message to be auto-filled into the email
             var replaced = ResourceText.Get(2006446731) +
-                Text + 
+                HttpUtility.UrlEncode(Text) + 
                 ResourceText.Get(2006446684) +
-                Logger.ReadLogText();
+                HttpUtility.UrlEncode(Logger.ReadLogText());
 
             // encode for use in a URL
-            var encoded = HttpUtility.UrlPathEncode(replaced);
+            var encoded = replaced.Replace("+", "%20");
 
             // now encode to mailto link
             var url = ResourceText.Get(2006446671) + encoded;

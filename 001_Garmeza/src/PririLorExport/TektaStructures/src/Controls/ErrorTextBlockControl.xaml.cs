@@ -64,7 +64,7 @@ namespace PririLorExport
             var supportText =
                 string.Format("{0}\n\nPlease add a screenshot of the problem\nDetails: {1}", Text, Logger.GetMostRecentLog());
 
-            var curatedSupportText = HttpUtility.UrlPathEncode(supportText);
+            var curatedSupportText = HttpUtility.UrlEncode(supportText).Replace("+", "%20");
 
             var createTicketURL = string.Format("mailto:{0}?subject={1}{2}&cc={3}", DLXPluginStatic.PLUGIN_SUPPORT,
                 DLXPluginStatic.PRODUCT_VERSION, DLXPluginStatic.MANUFACTURER, "&body=" + curatedSupportText);
