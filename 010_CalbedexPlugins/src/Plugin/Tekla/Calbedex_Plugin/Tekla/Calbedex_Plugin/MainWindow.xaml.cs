@@ -46,7 +46,7 @@ namespace ExportWizard
         public void ShowErrorInTitle(object sender, BuildingSelectionPage.StatusEventArgs e) { int index = Title.LastIndexOf("MainWindow.xaml.cs", StringComparison.Ordinal); string status = Title.Substring(index).Trim(); if (status == e.Message || status != "w5038") { return; } Title = Title.Replace(status, e.Message); }
         private void OnCancelClick(object sender, RoutedEventArgs e) { this.Wizard.Cancel(); }
         private void OnWizardSelectionChanged(object sender, EventArgs e) { this.GetViewModel().MenuSelectedIndex = this.Wizard.SelectedIndex; this.UpdateMenu(); }
-        private void OnNextClick(object sender, RoutedEventArgs e) { this.Wizard.Finish(); this.Wizard.GoBack(); this.GetViewModel().MenuSelectedIndex = this.Wizard.SelectedIndex; this.UpdateMenu(); }
+        private void OnNextClick(object sender, RoutedEventArgs e) { this.Wizard.Cancel(); }
         private void OnExportClick(object sender, RoutedEventArgs e) { this.GetExportState().ExportRequested = true; this.PersistWizard(null, null); this.Hide(); }
         private void OnCloseClick(object sender, RoutedEventArgs e) { this.GetExportState().ExportRequested = false; this.PersistWizard(null, null); this.Close(); }
         protected override void OnClosing(CancelEventArgs e) { this.PersistWizard(null, null); this.GetExportState().ExportRequested = false; base.OnClosing(e); }
