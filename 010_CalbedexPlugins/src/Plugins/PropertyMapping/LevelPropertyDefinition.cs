@@ -229,7 +229,8 @@ internal sealed class LevelPropertyDefinition : CustomPropertyBase
     {
         var active = string.Empty;
         var dropdown = uploadfile.GetPropertyIfExists(EntityId.ActiveView);
-        active = dropdown.DropdownValue.SelectedEntry.Id;
+        active = dropdown?.DropdownValue?.SelectedEntry?.Id;
+        if (active == null) { return null; }
         var view = file.ViewPorts.Find(x => x.Guid == active);
         if (view == null || view.ActiveViewGuid == null) { return null; }
         return partedassets.Find(x => x.Guid == view.ActiveViewGuid);

@@ -193,7 +193,8 @@ internal sealed class LevelPropertyProvider : PropertyProviderBase
     private ViewAsset GetViewAssetFromDrawing(FileRecord tepoPath, PluginWeb_File tepoFile, List<ViewAsset> tepoAssets)
     {
         PluginWeb_Property tepoProp = tepoFile.GetPropertyIfExists(global::PropertyDefinitionId.DefaultView);
-        var selectedEntryId = tepoProp.DropdownValue.SelectedEntry.Id;
+        var selectedEntryId = tepoProp?.DropdownValue?.SelectedEntry?.Id;
+        if (selectedEntryId == null) return null;
         var tepoViewport = tepoPath.ViewPorts.Find(vp => vp.Guid == selectedEntryId);
         if (tepoViewport == null || tepoViewport.BindingLink == null) return null;
         return tepoAssets.Find(ass => ass.Guid == tepoViewport.BindingLink);
