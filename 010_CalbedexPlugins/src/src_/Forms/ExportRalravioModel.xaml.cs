@@ -216,6 +216,7 @@ namespace Norsarel
             public void StopObservingSelection()
             {
                 IsObservingSelection = false;
+                events.SelectionChange -= new Events.SelectionChangeDelegate(OnSelectionChange);
                 events.UnRegister();
             }
 
