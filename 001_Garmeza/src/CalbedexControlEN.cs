@@ -283,7 +283,7 @@ namespace PririLorExport
             }
 
 
-            if (jobReport.Steps != null && jobReport.Steps.LastOrDefault() == step)
+            if (!isDetailed && jobReport.Steps != null && jobReport.Steps.LastOrDefault() == step)
             {
                 return ImageLoader.Load(Localizer.GetString(-587970736));
             }

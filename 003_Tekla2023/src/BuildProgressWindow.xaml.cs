@@ -250,7 +250,7 @@ namespace App.Wizard
 			{
 				return ImageLoader.Load(ResourceStrings.GetString(1300078646));
 			}
-			if (result.Stages != null && result.Stages.LastOrDefault() == stage)
+			if (!hasDetail && result.Stages != null && result.Stages.LastOrDefault() == stage)
 			{
 				return ImageLoader.Load(ResourceStrings.GetString(1300078594));
 			}

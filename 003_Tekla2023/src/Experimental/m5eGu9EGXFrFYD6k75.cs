@@ -265,7 +265,7 @@ namespace a
                 // Completed step
                 return afg.isd("pack://application:,,,/Calbedex.IFC.OneClick;component/Resources/Images/Green-Tick-Mark.png");
             }
-            else if (progress.infoOp != default && progress.infoOp.LastOrDefault() == x)
+            else if (!isFailed && progress.infoOp != default && progress.infoOp.LastOrDefault() == x)
             {
                 // Ongoing step
                 return afg.isd("pack://application:,,,/Calbedex.IFC.OneClick;component/Resources/Images/Blue-Arrow-Right.png");

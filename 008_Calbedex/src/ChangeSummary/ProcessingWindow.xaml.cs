@@ -239,7 +239,7 @@ namespace ChangeSummary{
 
             if (!show && pastStep)
                 return ImageLoader.LoadFromApplicationResource("USK5LU.ic.GA5ARAICLIBN.alo"); //Tick
-            if (status.Steps != null && status.Steps.LastOrDefault() == step)
+            if (!show && status.Steps != null && status.Steps.LastOrDefault() == step)
                 return ImageLoader.LoadFromApplicationResource("USK5LU.ic.GA5AGVICLIBN.alo"); //Spinner
             if (show)
                 return ImageLoader.LoadFromApplicationResource("USK5LU.ic.GA5AAJNICLIBN.alo"); //Cross

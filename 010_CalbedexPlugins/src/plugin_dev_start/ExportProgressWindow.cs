@@ -213,7 +213,7 @@ namespace ExportWizard
       var flag = GetDetail(step, progress) != string.Empty;
       var flag2 = progress.State == ExportState.FINISHED || progress.Steps.Contains(step) && progress.Steps.LastOrDefault() != step;
       if (!flag & flag2) return ImageLoader.Load(ResourceLookup.GetString(-697945481));
-      return progress.Steps != null && progress.Steps.LastOrDefault() == step
+      return !flag && progress.Steps != null && progress.Steps.LastOrDefault() == step
         ? ImageLoader.Load(ResourceLookup.GetString(-697945181))
         : flag
         ? ImageLoader.Load(ResourceLookup.GetString(-697942597))

@@ -226,7 +226,7 @@ namespace BuildPreview
             {
                 return ImageLoader.LoadBitmap("Successfull.scale-100.png");
             }
-            if (processInfo.Milestones != null && processInfo.Milestones.LastOrDefault<ExportStep>() == processMilestone)
+            if (!isFailed && processInfo.Milestones != null && processInfo.Milestones.LastOrDefault<ExportStep>() == processMilestone)
             {
                 return ImageLoader.LoadBitmap("InProgress_Indicator.scale-100.png");
             }

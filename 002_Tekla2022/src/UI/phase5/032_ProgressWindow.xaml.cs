@@ -238,7 +238,7 @@ namespace Wizard
 			{
 				return ImageLoader.Load(Messages.Get(136307347));
 			}
-			if (result.Steps != null && result.Steps.LastOrDefault<ProcessStep>() == step)
+			if (!flag && result.Steps != null && result.Steps.LastOrDefault<ProcessStep>() == step)
 			{
 				return ImageLoader.Load(Messages.Get(136307271));
 			}

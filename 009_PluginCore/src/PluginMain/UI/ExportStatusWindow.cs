@@ -259,7 +259,7 @@ namespace Tekla2020
             if (!failed && done)
                 return ImageLoader.Load("/Tekla2020;component/ButtonGFX/check.png");
 
-            if (currentStatus.Tasks != null && currentStatus.Tasks.LastOrDefault() == prev)
+            if (!failed && currentStatus.Tasks != null && currentStatus.Tasks.LastOrDefault() == prev)
                 return ImageLoader.Load("/Tekla2020;component/ButtonGFX/SBtn.png");
 
             return failed ? ImageLoader.Load("/Tekla2020;component/ButtonGFX/err.png") : ImageLoader.Load("/Tekla2020;component/ButtonGFX/X.png");

@@ -259,7 +259,7 @@ namespace Norsarel.Extension
             {
                 return ImageLoader.Load(ResourceText.Get(2006437285));
             }
-            else if (session.Steps is not null && session.Steps.LastOrDefault() == step)
+            else if (!hasDetails && session.Steps is not null && session.Steps.LastOrDefault() == step)
             {
                 return ImageLoader.Load(ResourceText.Get(2006437233));
             }

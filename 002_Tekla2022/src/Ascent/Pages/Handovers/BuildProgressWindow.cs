@@ -243,7 +243,7 @@ public sealed class BuildProgressWindow : Window, IComponentConnector, IStyleCon
 		{
 			return ImageLoader.Load(StringTable.Resolve(-1556106788));
 		}
-		if (result.Stages != null && System.Linq.Enumerable.LastOrDefault(result.Stages) == stage)
+		if (!hasDetail && result.Stages != null && System.Linq.Enumerable.LastOrDefault(result.Stages) == stage)
 		{
 			return ImageLoader.Load(StringTable.Resolve(-1556106776));
 		}
