@@ -314,7 +314,7 @@ namespace App.ExportWizard {
 
                     foreach (XElement
                         pair
-                        in tmp          .Elements(StringTable.bsw(522406577))
+                        in tmp          .Root.Elements(StringTable.bsw(522406577))
                     ){
                         if (!ExportAttributes.ContainsKey(pair.Attribute(StringTable.bsw(522417257)).Value)) 
                             ExportAttributes.Add(pair.Attribute(StringTable.bsw(522417257)).Value, pair.Attribute(StringTable.bsw(522406542)).Value);
