@@ -312,7 +312,7 @@ namespace ChangeSummary {
 							MessageBody = ((xAttribute3 == null) ? string.Empty : xAttribute3.Value);
 						}
 						Parameters.Clear();
-						foreach (System.Xml.Linq.XElement current3 in xDocument.Elements(StringTable.bxz(2140979758)))
+						foreach (System.Xml.Linq.XElement current3 in xDocument.Root.Elements(StringTable.bxz(2140979758)))
 						{
 							bool flag5 = !Parameters.ContainsKey(current3.Attribute(StringTable.bxz(2140961561)).Value);
 							if (flag5)
