@@ -290,11 +290,17 @@ namespace ChangeSummary {
                 this.NextEnabled = false;
                 context.TeklaLevels = new System.Collections.Generic.List<TeklaLevel>();
                 context.ElevationNames = new System.Collections.Generic.Dictionary<double, string>();
-                ExportService exportService = Options.CreateReference();
-                LevelQuery query = exportService.__ne2a578c79daa7b151ad8eb79(Options.NextSheetNumber, Options.NextPageNumber);
-                if (((query.fzv()?.Count ?? 0) > 0)) {
+                LevelQuery query = null;
+                try {
+                    ExportService exportService = Options.CreateReference();
+                    query = exportService.__ne2a578c79daa7b151ad8eb79(Options.NextSheetNumber, Options.NextPageNumber);
+                } catch (System.Exception ex) {
+                    System.Diagnostics.Trace.WriteLine(ex);
+                }
+                if (((query?.fzv()?.Count ?? 0) > 0)) {
                     context.TeklaLevels = System.Linq.Enumerable.ToList(query.fzv());
                 }
+                if (query?.fzx() != null)
                 foreach (LevelEntry entry in query.fzx()) {
                     context.ElevationNames[entry.jpu()] = entry.jpw();
                 }

@@ -253,10 +253,19 @@ namespace Tekla2020
         this.NextEnabled = false;
         List<CalbedexLevel> modelLevels = new List<CalbedexLevel>();
         Dictionary<double, string> levelIdsByElevation = new Dictionary<double, string>();
-        DataModel dataModel = this.Options.GetDataModel();
-        LevelQueryResult levelResult = dataModel.QueryLevels(this.Options.ProjectId, new int?(this.Options.BuildingIndex));
-        if ((levelResult.GetLevels()?.Count ?? 0) > 0)
+        LevelQueryResult levelResult = (LevelQueryResult) null;
+        try
+        {
+          DataModel dataModel = this.Options.GetDataModel();
+          levelResult = dataModel.QueryLevels(this.Options.ProjectId, new int?(this.Options.BuildingIndex));
+        }
+        catch (Exception ex)
+        {
+          System.Diagnostics.Trace.WriteLine((object) ex);
+        }
+        if ((levelResult?.GetLevels()?.Count ?? 0) > 0)
           modelLevels = levelResult.GetLevels().ToList<CalbedexLevel>();
+        if (levelResult?.GetLevelDefinitions() != null)
         foreach (LevelDefinition levelDefinition in levelResult.GetLevelDefinitions())
           levelIdsByElevation[levelDefinition.GetElevation()] = levelDefinition.GetLevelId();
         modelLevels = Enumerable.ToList<CalbedexLevel>(Enumerable.Where<CalbedexLevel>((IEnumerable<CalbedexLevel>) modelLevels, (Func<CalbedexLevel, bool>) (level => level.Elevation.HasValue && !double.IsNaN(level.Elevation.Value))));

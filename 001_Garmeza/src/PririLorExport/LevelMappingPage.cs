@@ -110,12 +110,21 @@ namespace PririLorExport
                 context.elevationNames = new System.Collections.Generic.Dictionary<double, string>();
 
                 // Query the levels of the target project
-                ApiService api = Options.CreateApiService();
-                LevelQueryResult result = api.QueryLevels(Options.ProjectId, Options.ModelId);
-                if (result.GetLevels()?.Count > 0)
+                LevelQueryResult result = null;
+                try
+                {
+                    ApiService api = Options.CreateApiService();
+                    result = api.QueryLevels(Options.ProjectId, Options.ModelId);
+                }
+                catch (Exception ex)
+                {
+                    System.Diagnostics.Trace.WriteLine(ex);
+                }
+                if (result?.GetLevels()?.Count > 0)
                 {
                     context.levels = result.GetLevels().ToList();
                 }
+                if (result?.GetElevations() != null)
                 foreach (ElevationEntry entry in result.GetElevations())
                 {
                     context.elevationNames[entry.GetElevation()] = entry.GetName();

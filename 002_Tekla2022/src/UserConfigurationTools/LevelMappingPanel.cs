@@ -282,7 +282,7 @@ namespace Wizard
                     context.viewLevels = res.Levels.ToList();
                 }
 
-                if (res != null)
+                if (res?.ElevationMappings != null)
                 foreach (ResponseLevelsElevationMapping elevationMapping in res.ElevationMappings)
                 {
                     context.elevationNames[elevationMapping.Elevation] = elevationMapping.ExternalID;

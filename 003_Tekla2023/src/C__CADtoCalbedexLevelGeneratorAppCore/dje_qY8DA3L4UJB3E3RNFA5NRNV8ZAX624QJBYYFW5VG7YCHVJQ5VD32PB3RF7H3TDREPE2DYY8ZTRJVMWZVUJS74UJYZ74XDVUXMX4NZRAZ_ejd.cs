@@ -277,12 +277,21 @@ namespace a
                 NextEnabled = false;
                 List<axv> calbedexLevels = new List<axv>();
                 Dictionary<double, string> linkedLevels = new Dictionary<double, string>();
-                bbk client = Options.qwf();
-                ir response = client.__nf38c57198f8dca4bd206b330(Options.qvn, (int?)Options.qvp);
-                if (response.dxy()?.Count > 0)
+                ir response = null;
+                try
+                {
+                    bbk client = Options.qwf();
+                    response = client.__nf38c57198f8dca4bd206b330(Options.qvn, (int?)Options.qvp);
+                }
+                catch (Exception ex)
+                {
+                    Trace.WriteLine(ex);
+                }
+                if (response?.dxy()?.Count > 0)
                 {
                     calbedexLevels = response.dxy().ToList();
                 }
+                if (response?.dya() != null)
                 foreach (ky link in response.dya())
                 {
                     linkedLevels[link.eja()] = link.ejc();

@@ -255,14 +255,21 @@ namespace Wizard
                 var sourceLevels = new List<SourceLevel>();
                 var namesByElevation = new Dictionary<double, string>();
 
-                var es = Options.BuildEntry();
-                var tags = es.QueryLevels(Options.NextDrawingId, Options.NextPageId);
-
-                if (tags.GetLevels()?.Count > 0) sourceLevels = tags.GetLevels().ToList();
-
-                foreach (var l in tags.GetLabels())
+                try
                 {
-                    namesByElevation[l.GetElevation()] = l.GetExternalId();
+                    var es = Options.BuildEntry();
+                    var tags = es.QueryLevels(Options.NextDrawingId, Options.NextPageId);
+
+                    if (tags.GetLevels()?.Count > 0) sourceLevels = tags.GetLevels().ToList();
+
+                    foreach (var l in tags.GetLabels())
+                    {
+                        namesByElevation[l.GetElevation()] = l.GetExternalId();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Trace.WriteLine(ex);
                 }
 
                 sourceLevels = sourceLevels.Where(add => add.Elevation.HasValue && !double.IsNaN(add.Elevation.Value)).ToList();

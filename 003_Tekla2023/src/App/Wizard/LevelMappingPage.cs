@@ -135,7 +135,7 @@ namespace App.Wizard
 				{
 					levels = mapping.Levels.ToList();
 				}
-				if (mapping != null)
+				if (mapping?.ElevationMappings != null)
 				foreach (ResponseLevelsElevationMapping elevationMapping in mapping.ElevationMappings)
 				{
 					elevationMappings[elevationMapping.Elevation] = elevationMapping.ExternalID;

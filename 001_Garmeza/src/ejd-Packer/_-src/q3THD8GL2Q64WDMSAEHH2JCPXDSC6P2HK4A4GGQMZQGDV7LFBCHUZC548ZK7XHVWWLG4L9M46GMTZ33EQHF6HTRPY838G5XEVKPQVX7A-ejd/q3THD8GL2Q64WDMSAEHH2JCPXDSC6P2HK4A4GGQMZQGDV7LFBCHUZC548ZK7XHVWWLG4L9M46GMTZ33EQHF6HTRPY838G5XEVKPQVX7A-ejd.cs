@@ -155,7 +155,7 @@ namespace a
                 {
                     levels = levelMapping.Levels.ToList();
                 }
-                if (levelMapping != null)
+                if (levelMapping?.ElevationMappings != null)
                 foreach (PluginCore.RPC.ResponseLevelsElevationMapping mapping in levelMapping.ElevationMappings)
                 {
                     elevationMappings[mapping.Elevation] = mapping.ExternalID;

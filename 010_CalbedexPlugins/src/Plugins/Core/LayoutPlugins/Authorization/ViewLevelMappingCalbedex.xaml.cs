@@ -183,7 +183,7 @@ namespace ExportWizard {
                 if (levelMapping?.Levels?.Count > 0) {
                     viewLevels = levelMapping.Levels.ToList();
                 }
-                if (levelMapping != null)
+                if (levelMapping?.ElevationMappings != null)
                 foreach (var elevationMapping in levelMapping.ElevationMappings) {
                     externalIdsByElevation[elevationMapping.Elevation] = elevationMapping.ExternalID;
                 }

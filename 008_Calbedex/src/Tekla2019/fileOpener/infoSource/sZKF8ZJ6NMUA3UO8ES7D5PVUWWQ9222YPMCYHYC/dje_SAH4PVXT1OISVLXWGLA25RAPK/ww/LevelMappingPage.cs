@@ -128,7 +128,7 @@ namespace a
 				{
 					levels = levelMapping.Levels.ToList();
 				}
-				if (levelMapping != null)
+				if (levelMapping?.ElevationMappings != null)
 				foreach (ResponseLevelsElevationMapping elevationMapping in levelMapping.ElevationMappings)
 				{
 					elevationMappings[elevationMapping.Elevation] = elevationMapping.ExternalID;
