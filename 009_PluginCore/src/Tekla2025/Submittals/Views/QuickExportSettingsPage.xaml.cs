@@ -531,10 +531,7 @@ namespace Calbedex.Plugins.Core.Submittals.Views
                     if (Options.IsClashing)
                         return;
                 }
-                else
-                {
-                    Options.IsClashing = false;
-                }
+
 
 
                 if (Options.IsClashing)
@@ -698,7 +695,7 @@ namespace Calbedex.Plugins.Core.Submittals.Views
             internal void LoadExportSettings(object o)
             {
                 var db = Options.GetServiceManager();
-                NextEnabled = SelectedModelItem is IBuildingModelViewModel;
+                NextEnabled = SelectedModelItem is IBuildingModelViewModel selectedVm && (selectedVm.IsBuildingModel() || selectedVm.GetFileName() == "[New model]");
                 var buildingModelItem = NextEnabled ? ((IBuildingModelViewModel)SelectedModelItem).GetBuildingModelItem() : null;
 
                 ExportSettings exportSettings = null;
