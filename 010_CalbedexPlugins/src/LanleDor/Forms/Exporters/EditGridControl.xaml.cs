@@ -479,7 +479,7 @@ namespace ExportWizard
                             string dummy;
                             string param = GetPrefix(line, out dummy);
                             string value = GetNameOrValue(dummy);
-                            if (X_Y_Regex.IsMatch(line))
+                            if (X_Y_Regex.IsMatch(line) || Z_Regex.IsMatch(line))
                             {
                                 switch (line[0])
                                 {
@@ -526,6 +526,11 @@ namespace ExportWizard
             private static string GetPrefix(string input, out string value)
             {
                 var indexOfFirst = input.IndexOf("=", System.StringComparison.Ordinal);
+                if (indexOfFirst < 0)
+                {
+                    value = string.Empty;
+                    return input;
+                }
 
                 string prefix = input.Substring(0, indexOfFirst);
                 value = input.Substring(indexOfFirst + 1);
