@@ -7,10 +7,5 @@ namespace PririLorExport
         {
             return StringData.Text(id);
         }
-
-        internal static string jri(int id)
-        {
-            return StringData.Text(id);
-        }
     }
 }

@@ -10,9 +10,4 @@ internal sealed partial class Messages
     {
         return StringData.Text(id);
     }
-
-    internal static string csb(int id)
-    {
-        return StringData.Text(id);
-    }
 }

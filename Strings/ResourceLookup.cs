@@ -5,9 +5,4 @@ internal sealed partial class ResourceLookup
     {
         return StringData.Text(id);
     }
-
-    internal static string ltf(int id)
-    {
-        return StringData.Text(id);
-    }
 }

@@ -15,19 +15,4 @@ internal sealed partial class ResourceStrings
     {
         return StringData.Text(id);
     }
-
-    internal static string ibp(int id)
-    {
-        return StringData.Text(id);
-    }
-
-    internal static string ihe(int id)
-    {
-        return StringData.Text(id);
-    }
-
-    internal static string lbr(int id)
-    {
-        return StringData.Text(id);
-    }
 }

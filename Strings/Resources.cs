@@ -5,9 +5,4 @@ internal sealed partial class Resources
     {
         return StringData.Text(id);
     }
-
-    internal static string bxz(int id)
-    {
-        return StringData.Text(id);
-    }
 }

@@ -173,7 +173,7 @@ namespace Garmeza.Tests
             FluentValidation.Results.ValidationResult result = validator.Validate(new ValidationContext<CreateViewConfiguration>(null));
 
             Assert.False(result.IsValid);
-            Assert.StartsWith(string.Format(StringTable.nyb(-260652174), validator), result.Errors.Single().ErrorMessage);
+            Assert.StartsWith(string.Format(StringTable.GetString(-260652174), validator), result.Errors.Single().ErrorMessage);
             Assert.True(validator.Validate(new CreateViewConfiguration()).IsValid);
         }
 

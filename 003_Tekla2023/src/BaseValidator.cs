@@ -11,7 +11,7 @@ internal abstract class BaseValidator<T> : AbstractValidator<T>
             var nullResult = new ValidationResult();
             var nullFailure = new ValidationFailure
                                   {
-                                      ErrorMessage = string.Format(StringTable.nyb(-260652174), this)
+                                      ErrorMessage = string.Format(StringTable.GetString(-260652174), this)
                                   };
             nullResult.Errors.Add(nullFailure);
             return nullResult;

@@ -2,6 +2,6 @@ internal class PluginDescriptor : FileReference2
 {
     public override string GetKindName()
     {
-        return StringTable.nyb(-260659672);
+        return StringTable.GetString(-260659672);
     }
 }

@@ -7,7 +7,7 @@ internal sealed class ReportRowList : List<Path2>
         var s = string.Empty;
         foreach (var docNumbering in this)
         {
-            s += docNumbering.mnd(indent) + StringTable.nyb(-260688042);
+            s += docNumbering.mnd(indent) + StringTable.GetString(-260688042);
         }
 
         return s;

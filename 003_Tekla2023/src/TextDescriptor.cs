@@ -2,7 +2,7 @@ internal sealed class TextDescriptor : ReportBase
 {
     public override string GetName()
     {
-        return StringTable.nyb(-260628646);
+        return StringTable.GetString(-260628646);
     }
 
     public override bool IsEnabled()

@@ -55,7 +55,7 @@ internal static class ValidatorExtensions
                 .ToList();
             if (errors.Any())
             {
-                Logger.lxt(string.Format(StringTable.nyb(-260652037), (object) item), null);
+                Logger.lxt(string.Format(StringTable.GetString(-260652037), (object) item), null);
                 invalidItems.Add(new Tuple<ValidationFailure, T>(errors[0], item));
             }
             else
@@ -78,10 +78,10 @@ internal static class ValidatorExtensions
                 .ToList();
             if (errors.Any())
             {
-                Logger.lxt(string.Format(StringTable.nyb(-260652037), (object) item), null);
+                Logger.lxt(string.Format(StringTable.GetString(-260652037), (object) item), null);
                 foreach (ValidationFailure failure in errors)
                 {
-                    string message = string.Format(StringTable.nyb(-260652125), (object) item, (object) failure.ErrorMessage);
+                    string message = string.Format(StringTable.GetString(-260652125), (object) item, (object) failure.ErrorMessage);
                     Logger.lxt(message, null);
                 }
             }
@@ -115,7 +115,7 @@ internal static class ValidatorExtensions
         {
             if (suffixes.Any(suffix => value.EndsWith(suffix)))
                 return;
-            context.AddFailure(StringTable.nyb(-260651911) + value + StringTable.nyb(-260651931) + string.Join(StringTable.nyb(-260696872), suffixes));
+            context.AddFailure(StringTable.GetString(-260651911) + value + StringTable.GetString(-260651931) + string.Join(StringTable.GetString(-260696872), suffixes));
         });
     }
 
@@ -127,7 +127,7 @@ internal static class ValidatorExtensions
         {
             if (!suffixes.Any(suffix => value.EndsWith(suffix)))
                 return;
-            context.AddFailure(StringTable.nyb(-260651911) + value + StringTable.nyb(-260651972) + string.Join(StringTable.nyb(-260696872), suffixes));
+            context.AddFailure(StringTable.GetString(-260651911) + value + StringTable.GetString(-260651972) + string.Join(StringTable.GetString(-260696872), suffixes));
         });
     }
 
@@ -138,7 +138,7 @@ internal static class ValidatorExtensions
         return ruleBuilder.Custom((value, context) =>
         {
             if (collection.Contains(value))
-                context.AddFailure(string.Format(StringTable.nyb(-260651782), (object) value));
+                context.AddFailure(string.Format(StringTable.GetString(-260651782), (object) value));
         });
     }
 
@@ -149,7 +149,7 @@ internal static class ValidatorExtensions
         return ruleBuilder.Custom((value, context) =>
         {
             if (!collection.Contains(value))
-                context.AddFailure(string.Format(StringTable.nyb(-260651875), (object) value));
+                context.AddFailure(string.Format(StringTable.GetString(-260651875), (object) value));
         });
     }
 
@@ -160,7 +160,7 @@ internal static class ValidatorExtensions
         return ruleBuilder.Custom((value, context) =>
         {
             if (!predicate(value))
-                context.AddFailure(string.Format(StringTable.nyb(-260651864), (object) value));
+                context.AddFailure(string.Format(StringTable.GetString(-260651864), (object) value));
         });
     }
 
@@ -175,7 +175,7 @@ internal static class ValidatorExtensions
             if (!failingElements.Any())
                 return;
             foreach (TElement element in failingElements)
-                context.AddFailure(string.Format(StringTable.nyb(-260662334), (object) propertyName, (object) element));
+                context.AddFailure(string.Format(StringTable.GetString(-260662334), (object) propertyName, (object) element));
         });
     }
 
@@ -191,9 +191,9 @@ internal static class ValidatorExtensions
         return ruleBuilder.Custom((value, context) =>
         {
             if (string.IsNullOrEmpty(value))
-                context.AddFailure(StringTable.nyb(-260651691) + value + StringTable.nyb(-260651705));
+                context.AddFailure(StringTable.GetString(-260651691) + value + StringTable.GetString(-260651705));
             if (value == Guid.Empty.ToString())
-                context.AddFailure(StringTable.nyb(-260651691) + value + StringTable.nyb(-260651673));
+                context.AddFailure(StringTable.GetString(-260651691) + value + StringTable.GetString(-260651673));
         });
     }
 
@@ -212,8 +212,8 @@ internal static class ValidatorExtensions
                     .Where(group => group.Count() > 1)
                     .Select(group => group.Key)
                     .ToList();
-                string duplicateText = string.Join(StringTable.nyb(-260696872), duplicates);
-                context.AddFailure(StringTable.nyb(-260651748) + duplicateText);
+                string duplicateText = string.Join(StringTable.GetString(-260696872), duplicates);
+                context.AddFailure(StringTable.GetString(-260651748) + duplicateText);
             }
         });
     }
@@ -225,7 +225,7 @@ internal static class ValidatorExtensions
         {
             char? invalidChar;
             if (CharParser.pcp(value, out invalidChar))
-                context.AddFailure(string.Format(StringTable.nyb(-260651739), (object) value, (object) invalidChar));
+                context.AddFailure(string.Format(StringTable.GetString(-260651739), (object) value, (object) invalidChar));
         });
     }
 }

@@ -32,7 +32,7 @@ namespace a
     
     public string Title {
       get {
-          return lt.dwe(-811331622);
+          return StringTable.GetString(-811331622);
       }
     }
 
@@ -273,8 +273,8 @@ namespace a
                     return;
                 }
                 this.addTb = value;
-                this.__n11e394b7e61acf95d5c794b1(lt.dwe(-811331918));
-                this.__n11e394b7e61acf95d5c794b1(lt.dwe(-811331930));
+                this.__n11e394b7e61acf95d5c794b1(StringTable.GetString(-811331918));
+                this.__n11e394b7e61acf95d5c794b1(StringTable.GetString(-811331930));
             }
         }
         
@@ -287,8 +287,8 @@ namespace a
                     return;
                 }
                 this.updateTb = value;
-                this.__n11e394b7e61acf95d5c794b1(lt.dwe(-811331759));
-                this.__n11e394b7e61acf95d5c794b1(lt.dwe(-811331770));
+                this.__n11e394b7e61acf95d5c794b1(StringTable.GetString(-811331759));
+                this.__n11e394b7e61acf95d5c794b1(StringTable.GetString(-811331770));
             }
         }
 
@@ -302,8 +302,8 @@ namespace a
                   return;
                 }
                 this.deleteTb = value;
-                this.__n11e394b7e61acf95d5c794b1(lt.dwe(-811331726));
-                this.__n11e394b7e61acf95d5c794b1(lt.dwe(-811331741));
+                this.__n11e394b7e61acf95d5c794b1(StringTable.GetString(-811331726));
+                this.__n11e394b7e61acf95d5c794b1(StringTable.GetString(-811331741));
             }
         }
         
@@ -320,9 +320,9 @@ namespace a
         {
             System.Windows.Threading.Dispatcher dispatcher = ((System.Windows.Threading.Dispatcher)(state));
             this.__n808d6bc1c3994d88aaba9145(dispatcher, new System.Action(this.RefreshSummary));
-            this.__n11e394b7e61acf95d5c794b1(lt.dwe(-811331930));
-            this.__n11e394b7e61acf95d5c794b1(lt.dwe(-811331741));
-            this.__n11e394b7e61acf95d5c794b1(lt.dwe(-811331770));
+            this.__n11e394b7e61acf95d5c794b1(StringTable.GetString(-811331930));
+            this.__n11e394b7e61acf95d5c794b1(StringTable.GetString(-811331741));
+            this.__n11e394b7e61acf95d5c794b1(StringTable.GetString(-811331770));
         }
         
         private void AppendInline(System.Windows.Controls.TextBlock textBlock, string text, bool lineBreak, bool bold)
@@ -346,18 +346,18 @@ namespace a
             bool hasBoxFiles = this.Options.mce != null && this.Options.mce.HasBoxPage && this.Options.mcf.Any();
             Dictionary<string, string> filePaths = new Dictionary<string, string>();
             if (hasBoxFiles) {
-                filePaths = this.Options.mcf.ToDictionary(file => file.ExternalID, file => file.Path + lt.dwe(-811280490) + file.Name);
+                filePaths = this.Options.mcf.ToDictionary(file => file.ExternalID, file => file.Path + StringTable.GetString(-811280490) + file.Name);
             }
             if (this.Options.mbp) {
                 string existingId = amn.jvg(this.Options);
-                string location = !hasBoxFiles || !filePaths.ContainsKey(string.Empty) ? string.Empty : lt.dwe(-811331809) + filePaths[string.Empty];
+                string location = !hasBoxFiles || !filePaths.ContainsKey(string.Empty) ? string.Empty : StringTable.GetString(-811331809) + filePaths[string.Empty];
                 if (this.Options.mbr.HasValue) {
                     string name = ant.jzx(this.Options.mbk, this.Options.mbr)?.Name;
-                    this.AppendInline(((existingId == null) ? this.AddTb : this.UpdateTb), lt.dwe(-811331838), true, true);
+                    this.AppendInline(((existingId == null) ? this.AddTb : this.UpdateTb), StringTable.GetString(-811331838), true, true);
                     this.AppendInline(((existingId == null) ? this.AddTb : this.UpdateTb), (name + location), true, false);
                 }
                 else if ((existingId != null)) {
-                    this.AppendInline(this.DeleteTb, lt.dwe(-811331788), true, true);
+                    this.AppendInline(this.DeleteTb, StringTable.GetString(-811331788), true, true);
                     if ((location != null)) {
                         this.AppendInline(this.DeleteTb, location, true, false);
                     }
@@ -368,15 +368,15 @@ namespace a
             {
                 if ((plan.meb == null))
                 {
-                  newPlans.Append(plan.mec + lt.dwe(-811278221));
+                  newPlans.Append(plan.mec + StringTable.GetString(-811278221));
                 }
             }
             if ((newPlans.Length > 0))
             {
-                this.AppendInline(this.AddTb, lt.dwe(-811331777), true, true);
+                this.AppendInline(this.AddTb, StringTable.GetString(-811331777), true, true);
                 this.AppendInline(this.AddTb, newPlans.ToString(0, (newPlans.Length - 2)), true, false);
             }
-            string relatedHeader = lt.dwe(-811331795);
+            string relatedHeader = StringTable.GetString(-811331795);
             StringBuilder updatedItems = new StringBuilder();
             StringBuilder addedItems = new StringBuilder();
             StringBuilder deletedItems = new StringBuilder();
@@ -385,11 +385,11 @@ namespace a
               string entry;
               if (hasBoxFiles && filePaths.ContainsKey(item.mep))
               {
-                entry = item.Name + lt.dwe(-811331809) + filePaths[item.mep] + lt.dwe(-811331629);
+                entry = item.Name + StringTable.GetString(-811331809) + filePaths[item.mep] + StringTable.GetString(-811331629);
               }
               else
               {
-                entry = item.Name + lt.dwe(-811278221);
+                entry = item.Name + StringTable.GetString(-811278221);
               }
               switch (item.mem)
               {

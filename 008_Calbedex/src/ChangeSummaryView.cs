@@ -20,7 +20,7 @@ public sealed partial class ChangeSummaryView : UserControl, IDrawingView, IView
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private EventHandler refreshed;
 
-    public string Title => Resources.bxz(2141020954);
+    public string Title => Resources.GetString(2141020954);
 
     public bool NextEnabled => false;
 

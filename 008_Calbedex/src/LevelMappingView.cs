@@ -83,9 +83,9 @@ namespace ChangeSummary {
             if ((this.applied != null)) {
                 System.Collections.Generic.List<LevelItem> unusedLevels = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(this.GetViewModel().List, FilterCache.LevelFilter ?? (FilterCache.LevelFilter = new System.Func<LevelItem, bool>(FilterCache.Instance.IsUnusedNewLevel))));
                 if (System.Linq.Enumerable.Any(unusedLevels)) {
-                    string message = StringTable.bxz(2141022685) + System.Environment.NewLine;
-                    message = System.Linq.Enumerable.Aggregate(unusedLevels, message, (string text, LevelItem level) => text + StringTable.bxz(2141022472) + level.Name + System.Environment.NewLine);
-                    System.Windows.MessageBox.Show(message, StringTable.bxz(2140942917), System.Windows.MessageBoxButton.OK);
+                    string message = StringTable.GetString(2141022685) + System.Environment.NewLine;
+                    message = System.Linq.Enumerable.Aggregate(unusedLevels, message, (string text, LevelItem level) => text + StringTable.GetString(2141022472) + level.Name + System.Environment.NewLine);
+                    System.Windows.MessageBox.Show(message, StringTable.GetString(2140942917), System.Windows.MessageBoxButton.OK);
                 }
                 else {
                     this.GetViewModel().Options.Files.Clear();
@@ -115,7 +115,7 @@ namespace ChangeSummary {
 
         public string Title {
             get {
-                return StringTable.bxz(2141022688);
+                return StringTable.GetString(2141022688);
             }
         }
 
@@ -157,7 +157,7 @@ namespace ChangeSummary {
                 return;
             }
             int selectedIndex = comboBox.SelectedIndex;
-            if ((comboBox.Name != StringTable.bxz(2141022612))) {
+            if ((comboBox.Name != StringTable.GetString(2141022612))) {
                 return;
             }
             if ((level.CalbedexLevelIndex != selectedIndex)) {
@@ -175,7 +175,7 @@ namespace ChangeSummary {
                 return;
             }
             this.contentLoaded = true;
-            System.Uri resourceLocator = new System.Uri(StringTable.bxz(2141022654), System.UriKind.Relative);
+            System.Uri resourceLocator = new System.Uri(StringTable.GetString(2141022654), System.UriKind.Relative);
             System.Windows.Application.LoadComponent(this, resourceLocator);
         }
 
@@ -257,7 +257,7 @@ namespace ChangeSummary {
                         return;
                     }
                     this.list = value;
-                    this.__na7d519ae16e7af069145f3bb(StringTable.bxz(2141027311));
+                    this.__na7d519ae16e7af069145f3bb(StringTable.GetString(2141027311));
                 }
             }
 
@@ -270,7 +270,7 @@ namespace ChangeSummary {
                         return;
                     }
                     this.nextEnabled = value;
-                    this.__na7d519ae16e7af069145f3bb(StringTable.bxz(2141028152));
+                    this.__na7d519ae16e7af069145f3bb(StringTable.GetString(2141028152));
                     this.asyncOperation.Post(new System.Threading.SendOrPostCallback(this.RaiseNextEnabledChanged), null);
                 }
             }
@@ -365,7 +365,7 @@ namespace ChangeSummary {
                                     dhw = key
                                 };
                             level.CalbedexLevelList.AddRange(CalbedexLevels);
-                            level.NewLevelText = level.TeklaLevelName = level.Name + StringTable.bxz(2141022522) + level.Elevation.ToString(StringTable.bxz(2140972733), System.Globalization.CultureInfo.InvariantCulture) + StringTable.bxz(2141022513);
+                            level.NewLevelText = level.TeklaLevelName = level.Name + StringTable.GetString(2141022522) + level.Elevation.ToString(StringTable.GetString(2140972733), System.Globalization.CultureInfo.InvariantCulture) + StringTable.GetString(2141022513);
                             LevelsByKey.Add(level.dhw, level);
                         }
                     }
@@ -401,7 +401,7 @@ namespace ChangeSummary {
                         else {
                             System.Collections.Generic.List<CalbedexLevel> calbedexLevels = level.CalbedexLevelList;
                             CalbedexLevel newLevel = new CalbedexLevel();
-                            newLevel.Name = StringTable.bxz(2141022504);
+                            newLevel.Name = StringTable.GetString(2141022504);
                             newLevel.ExternalID = null;
                             newLevel.Elevation = null;
                             calbedexLevels.Add(newLevel);

@@ -126,7 +126,7 @@ namespace ChangeSummary {
 			public string Date;
 			public override string ToString()
 			{
-				return Source + StringTable.bxz(2140979856) + Target + StringTable.bxz(2140979856) + Date;
+				return Source + StringTable.GetString(2140979856) + Target + StringTable.GetString(2140979856) + Date;
 			}
 		}
 
@@ -197,61 +197,61 @@ namespace ChangeSummary {
 
 		public string ToXml(string attributeValue)
 		{
-			System.Xml.Linq.XElement xElement = new System.Xml.Linq.XElement(StringTable.bxz(2141025512));
+			System.Xml.Linq.XElement xElement = new System.Xml.Linq.XElement(StringTable.GetString(2141025512));
 			bool flag = ExportId.HasValue;
 			if (flag)
 			{
 				System.Xml.Linq.XElement content = CreateIdElement();
 				xElement.Add(content);
 			}
-			System.Xml.Linq.XElement xElement2 = new System.Xml.Linq.XElement(StringTable.bxz(2140979827));
-			xElement2.SetAttributeValue(StringTable.bxz(2140979796), Header.Target);
-			xElement2.SetAttributeValue(StringTable.bxz(2140931727), Header.Source);
-			xElement2.SetAttributeValue(StringTable.bxz(2140931774), Header.Date);
+			System.Xml.Linq.XElement xElement2 = new System.Xml.Linq.XElement(StringTable.GetString(2140979827));
+			xElement2.SetAttributeValue(StringTable.GetString(2140979796), Header.Target);
+			xElement2.SetAttributeValue(StringTable.GetString(2140931727), Header.Source);
+			xElement2.SetAttributeValue(StringTable.GetString(2140931774), Header.Date);
 			foreach (DrawingEntry entry in Entries)
 			{
-				System.Xml.Linq.XElement xElement3 = new System.Xml.Linq.XElement(StringTable.bxz(2140932781));
-				xElement3.Add(new System.Xml.Linq.XAttribute(StringTable.bxz(2140961561), entry.Name));
-				xElement3.Add(new System.Xml.Linq.XAttribute(StringTable.bxz(2140931524), entry.Guid));
+				System.Xml.Linq.XElement xElement3 = new System.Xml.Linq.XElement(StringTable.GetString(2140932781));
+				xElement3.Add(new System.Xml.Linq.XAttribute(StringTable.GetString(2140961561), entry.Name));
+				xElement3.Add(new System.Xml.Linq.XAttribute(StringTable.GetString(2140931524), entry.Guid));
 				xElement2.Add(xElement3);
 			}
 			xElement.Add(xElement2);
-			System.Xml.Linq.XElement xElement4 = new System.Xml.Linq.XElement(StringTable.bxz(2141025528));
-			xElement4.SetAttributeValue(StringTable.bxz(2140961561), this.Origin?.Name);
-			xElement4.SetAttributeValue(StringTable.bxz(2140931524), this.Origin?.Guid.ToString());
+			System.Xml.Linq.XElement xElement4 = new System.Xml.Linq.XElement(StringTable.GetString(2141025528));
+			xElement4.SetAttributeValue(StringTable.GetString(2140961561), this.Origin?.Name);
+			xElement4.SetAttributeValue(StringTable.GetString(2140931524), this.Origin?.Guid.ToString());
 			xElement.Add(xElement4);
 			foreach (string tag in Tags)
 			{
-				System.Xml.Linq.XElement xElement5 = new System.Xml.Linq.XElement(StringTable.bxz(2141026431));
-				xElement5.SetAttributeValue(StringTable.bxz(2140961561), tag);
+				System.Xml.Linq.XElement xElement5 = new System.Xml.Linq.XElement(StringTable.GetString(2141026431));
+				xElement5.SetAttributeValue(StringTable.GetString(2140961561), tag);
 				xElement.Add(xElement5);
 			}
-			System.Xml.Linq.XElement xElement6 = new System.Xml.Linq.XElement(StringTable.bxz(2141026414));
-			xElement6.SetAttributeValue(StringTable.bxz(2140964654), MessageTitle);
-			xElement6.SetAttributeValue(StringTable.bxz(2140930454), MessageBody);
+			System.Xml.Linq.XElement xElement6 = new System.Xml.Linq.XElement(StringTable.GetString(2141026414));
+			xElement6.SetAttributeValue(StringTable.GetString(2140964654), MessageTitle);
+			xElement6.SetAttributeValue(StringTable.GetString(2140930454), MessageBody);
 			xElement.Add(xElement6);
-			xElement.SetAttributeValue(StringTable.bxz(2140986668), OrderIndex.ToString());
+			xElement.SetAttributeValue(StringTable.GetString(2140986668), OrderIndex.ToString());
 			foreach (KeyValuePair<string, string> current3 in CustomProperties)
 			{
-				System.Xml.Linq.XElement xElement7 = new System.Xml.Linq.XElement(StringTable.bxz(2140979758));
-				xElement7.SetAttributeValue(StringTable.bxz(2140961561), current3.Key);
-				xElement7.SetAttributeValue(StringTable.bxz(2140979923), current3.Value);
+				System.Xml.Linq.XElement xElement7 = new System.Xml.Linq.XElement(StringTable.GetString(2140979758));
+				xElement7.SetAttributeValue(StringTable.GetString(2140961561), current3.Key);
+				xElement7.SetAttributeValue(StringTable.GetString(2140979923), current3.Value);
 				xElement.Add(xElement7);
 			}
 			bool flag2 = attributeValue != null;
 			if (flag2)
 			{
-				xElement.SetAttributeValue(StringTable.bxz(2140979722), attributeValue);
+				xElement.SetAttributeValue(StringTable.GetString(2140979722), attributeValue);
 			}
 			return xElement.ToString();
 		}
 
 		public System.Xml.Linq.XElement CreateIdElement()
 		{
-			System.Xml.Linq.XElement xElement = new System.Xml.Linq.XElement(StringTable.bxz(2140994708));
+			System.Xml.Linq.XElement xElement = new System.Xml.Linq.XElement(StringTable.GetString(2140994708));
 			string value = HashCalculator.jrp(ExportId.Value, GetContentBytes());
-			xElement.SetAttributeValue(StringTable.bxz(2140931524), value);
-			xElement.SetAttributeValue(StringTable.bxz(2140961561), ExportName);
+			xElement.SetAttributeValue(StringTable.GetString(2140931524), value);
+			xElement.SetAttributeValue(StringTable.GetString(2140961561), ExportName);
 			return xElement;
 		}
 
@@ -262,7 +262,7 @@ namespace ChangeSummary {
 			bool flag = xml != null;
 			if (flag)
 			{
-				int num = xml.IndexOf(StringTable.bxz(2140985648), StringComparison.Ordinal);
+				int num = xml.IndexOf(StringTable.GetString(2140985648), StringComparison.Ordinal);
 				bool flag2 = num >= 0;
 				if (flag2)
 				{
@@ -271,53 +271,53 @@ namespace ChangeSummary {
 						xml = xml.Substring(num);
 						System.Xml.Linq.XDocument xDocument = System.Xml.Linq.XDocument.Parse(xml);
 						this.Header = new ExportHeader();
-						System.Xml.Linq.XElement xElement = System.Linq.Enumerable.FirstOrDefault<System.Xml.Linq.XElement>(xDocument.Descendants(StringTable.bxz(2140979827)));
-						Header.Target = xElement?.Attribute(StringTable.bxz(2140979796))?.Value;
-						Header.Source = xElement?.Attribute(StringTable.bxz(2140931727))?.Value;
-						Header.Date = xElement?.Attribute(StringTable.bxz(2140931774))?.Value;
-						foreach (System.Xml.Linq.XElement current in xDocument.Root.Elements(StringTable.bxz(2141026431)))
+						System.Xml.Linq.XElement xElement = System.Linq.Enumerable.FirstOrDefault<System.Xml.Linq.XElement>(xDocument.Descendants(StringTable.GetString(2140979827)));
+						Header.Target = xElement?.Attribute(StringTable.GetString(2140979796))?.Value;
+						Header.Source = xElement?.Attribute(StringTable.GetString(2140931727))?.Value;
+						Header.Date = xElement?.Attribute(StringTable.GetString(2140931774))?.Value;
+						foreach (System.Xml.Linq.XElement current in xDocument.Root.Elements(StringTable.GetString(2141026431)))
 						{
-							this.Tags.Add(current.Attribute(StringTable.bxz(2140961561))?.Value);
+							this.Tags.Add(current.Attribute(StringTable.GetString(2140961561))?.Value);
 						}
 						System.Xml.Linq.XElement xElement2 = xDocument.Root;
-						System.Xml.Linq.XAttribute xAttribute = xElement2?.Attribute(StringTable.bxz(2140986668));
+						System.Xml.Linq.XAttribute xAttribute = xElement2?.Attribute(StringTable.GetString(2140986668));
 						int num2;
 						if (xAttribute != null && int.TryParse(xAttribute.Value, out num2))
 						{
 							OrderIndex = num2;
 						}
-						System.Xml.Linq.XElement xElement3 = System.Linq.Enumerable.FirstOrDefault<System.Xml.Linq.XElement>(xDocument.Descendants(StringTable.bxz(2140994708)));
+						System.Xml.Linq.XElement xElement3 = System.Linq.Enumerable.FirstOrDefault<System.Xml.Linq.XElement>(xDocument.Descendants(StringTable.GetString(2140994708)));
 						if (xElement3 != null)
 						{
-							ActiveDrawingId = xElement3.Attribute(StringTable.bxz(2140931524))?.Value;
+							ActiveDrawingId = xElement3.Attribute(StringTable.GetString(2140931524))?.Value;
 						}
-						System.Xml.Linq.XElement xElement4 = System.Linq.Enumerable.FirstOrDefault<System.Xml.Linq.XElement>(xDocument.Descendants(StringTable.bxz(2141025528)));
+						System.Xml.Linq.XElement xElement4 = System.Linq.Enumerable.FirstOrDefault<System.Xml.Linq.XElement>(xDocument.Descendants(StringTable.GetString(2141025528)));
 						bool flag3 = xElement4 != null && !IsGuidLocked;
 						if (flag3)
 						{
-							ActiveDrawingName = xElement4.Attribute(StringTable.bxz(2140931524))?.Value;
+							ActiveDrawingName = xElement4.Attribute(StringTable.GetString(2140931524))?.Value;
 						}
 						ViewGuids = new List<string>();
-						foreach (System.Xml.Linq.XElement current2 in xDocument.Descendants(StringTable.bxz(2140932781)))
+						foreach (System.Xml.Linq.XElement current2 in xDocument.Descendants(StringTable.GetString(2140932781)))
 						{
-							ViewGuids.Add(current2.Attribute(StringTable.bxz(2140931524))?.Value);
+							ViewGuids.Add(current2.Attribute(StringTable.GetString(2140931524))?.Value);
 						}
-						System.Xml.Linq.XElement xElement5 = System.Linq.Enumerable.FirstOrDefault<System.Xml.Linq.XElement>(xDocument.Descendants(StringTable.bxz(2141026414)));
+						System.Xml.Linq.XElement xElement5 = System.Linq.Enumerable.FirstOrDefault<System.Xml.Linq.XElement>(xDocument.Descendants(StringTable.GetString(2141026414)));
 						bool flag4 = xElement5 != null;
 						if (flag4)
 						{
-							System.Xml.Linq.XAttribute xAttribute2 = xElement5.Attribute(StringTable.bxz(2140964654));
-							System.Xml.Linq.XAttribute xAttribute3 = xElement5.Attribute(StringTable.bxz(2140930454));
+							System.Xml.Linq.XAttribute xAttribute2 = xElement5.Attribute(StringTable.GetString(2140964654));
+							System.Xml.Linq.XAttribute xAttribute3 = xElement5.Attribute(StringTable.GetString(2140930454));
 							MessageTitle = ((xAttribute2 == null) ? string.Empty : xAttribute2.Value);
 							MessageBody = ((xAttribute3 == null) ? string.Empty : xAttribute3.Value);
 						}
 						Parameters.Clear();
-						foreach (System.Xml.Linq.XElement current3 in xDocument.Root.Elements(StringTable.bxz(2140979758)))
+						foreach (System.Xml.Linq.XElement current3 in xDocument.Root.Elements(StringTable.GetString(2140979758)))
 						{
-							bool flag5 = !Parameters.ContainsKey(current3.Attribute(StringTable.bxz(2140961561)).Value);
+							bool flag5 = !Parameters.ContainsKey(current3.Attribute(StringTable.GetString(2140961561)).Value);
 							if (flag5)
 							{
-								Parameters.Add(current3.Attribute(StringTable.bxz(2140961561)).Value, current3.Attribute(StringTable.bxz(2140979923)).Value);
+								Parameters.Add(current3.Attribute(StringTable.GetString(2140961561)).Value, current3.Attribute(StringTable.GetString(2140979923)).Value);
 							}
 						}
 					}

@@ -34,7 +34,7 @@ namespace a
         {
             get
             {
-                return avf.lrr(-822506303);
+                return StringTable.GetString(-822506303);
             }
         }
         
@@ -219,8 +219,8 @@ namespace a
                 {
                     if (addTextBlock == value) return;
                     addTextBlock = value;
-                    __n4e27afe3371791e03091befd(avf.lrr(-822505575));
-                    __n4e27afe3371791e03091befd(avf.lrr(-822506387));
+                    __n4e27afe3371791e03091befd(StringTable.GetString(-822505575));
+                    __n4e27afe3371791e03091befd(StringTable.GetString(-822506387));
                 }
             }
             
@@ -236,8 +236,8 @@ namespace a
                 {
                     if (updateTextBlock == value) return;
                     updateTextBlock = value;
-                    __n4e27afe3371791e03091befd(avf.lrr(-822506374));
-                    __n4e27afe3371791e03091befd(avf.lrr(-822506419));
+                    __n4e27afe3371791e03091befd(StringTable.GetString(-822506374));
+                    __n4e27afe3371791e03091befd(StringTable.GetString(-822506419));
                 }
             }
             
@@ -253,8 +253,8 @@ namespace a
                 {
                     if (deleteTextBlock == value) return;
                     deleteTextBlock = value;
-                    __n4e27afe3371791e03091befd(avf.lrr(-822506407));
-                    __n4e27afe3371791e03091befd(avf.lrr(-822506456));
+                    __n4e27afe3371791e03091befd(StringTable.GetString(-822506407));
+                    __n4e27afe3371791e03091befd(StringTable.GetString(-822506456));
                 }
             }
             
@@ -276,9 +276,9 @@ namespace a
             {
                 System.Windows.Threading.Dispatcher dispatcher = (System.Windows.Threading.Dispatcher)state;
                 __n6ec25ae134af501d2db1c6ac(dispatcher, new System.Action(this.BuildSummary));
-                __n4e27afe3371791e03091befd(avf.lrr(-822506387));
-                __n4e27afe3371791e03091befd(avf.lrr(-822506456));
-                __n4e27afe3371791e03091befd(avf.lrr(-822506419));
+                __n4e27afe3371791e03091befd(StringTable.GetString(-822506387));
+                __n4e27afe3371791e03091befd(StringTable.GetString(-822506456));
+                __n4e27afe3371791e03091befd(StringTable.GetString(-822506419));
                 __n4e27afe3371791e03091befd(nameof(AddVisible));
             }
             
@@ -307,7 +307,7 @@ namespace a
                 Dictionary<string, string> filesById = new Dictionary<string, string>();
                 if (@units)
                 {
-                    filesById = Options.qzn.ToDictionary(file => file.ExternalID, file => file.Path + avf.lrr(-822566997) + file.Name);
+                    filesById = Options.qzn.ToDictionary(file => file.ExternalID, file => file.Path + StringTable.GetString(-822566997) + file.Name);
                 }
                 string areaName;
                 string activityName;
@@ -315,17 +315,17 @@ namespace a
                 if (Options.qyw)
                 {
                     areaName = bek.nrd(Options);
-                    string activityPath = (@units && filesById.ContainsKey(string.Empty)) ? avf.lrr(-822506492) + filesById[string.Empty] : string.Empty;
+                    string activityPath = (@units && filesById.ContainsKey(string.Empty)) ? StringTable.GetString(-822506492) + filesById[string.Empty] : string.Empty;
                     activityPath2 = activityPath;
                     if (Options.qyy.HasValue)
                     {
                         activityName = ajd.jdf(Options.qyr, Options.qyy)?.Name;
-                        AppendText(areaName == null ? AddTb : UpdateTb, avf.lrr(-822506487), true, true);
+                        AppendText(areaName == null ? AddTb : UpdateTb, StringTable.GetString(-822506487), true, true);
                         AppendText(areaName == null ? AddTb : UpdateTb, activityName + activityPath2, true, false);
                     }
                     else if (areaName != null)
                     {
-                        AppendText(DeleteTb, avf.lrr(-822506465), true, true);
+                        AppendText(DeleteTb, StringTable.GetString(-822506465), true, true);
                         if (activityPath2 != null)
                         {
                             AppendText(DeleteTb, activityPath2, true, false);
@@ -338,25 +338,25 @@ namespace a
                 {
                     if (item.rbj == null)
                     {
-                        sbAddRtiList.Append(item.rbk + avf.lrr(-822566804));
+                        sbAddRtiList.Append(item.rbk + StringTable.GetString(-822566804));
                     }
 
                 }
                 if (sbAddRtiList.Length > 0)
                 {
-                    AppendText(AddTb, avf.lrr(-822506268), true, true);
+                    AppendText(AddTb, StringTable.GetString(-822506268), true, true);
                     AppendText(AddTb, sbAddRtiList.ToString(0, sbAddRtiList.Length - 2), true, false);
                 }
 
-                string addedfn = avf.lrr(-822506250);
+                string addedfn = StringTable.GetString(-822506250);
                 StringBuilder sbAdd = new StringBuilder();
                 StringBuilder sbUpdate = new StringBuilder();
                 StringBuilder sbDelete = new StringBuilder();
                 foreach (dje_qWZY36TKXX7NT52RN4B8JF9DXA9H7ZF4CY7HU3LZHZFUSXS7KNXC5HK7FKNY34MMUV4WXDS57YV5T6KX3LL69QX7DXUSEMF64XYAE6UQ_ejd.dje_q8XRPFFPZHDHX284QR3DJQEEKL7FF2S5XNGLU2AGK2SJH33DPT3MQ_ejd item in this.Options.qzd)
                 {
                     string linkInfo = @units && filesById.ContainsKey(item.rbx)
-                        ? $"{item.Name}{avf.lrr(-822506492)}{filesById[item.rbx]}{avf.lrr(-822506248)}"
-                        : $"{item.Name}{avf.lrr(-822566804)}";
+                        ? $"{item.Name}{StringTable.GetString(-822506492)}{filesById[item.rbx]}{StringTable.GetString(-822506248)}"
+                        : $"{item.Name}{StringTable.GetString(-822566804)}";
                     switch (item.rbu)
                     {
                         case dje_qWZY36TKXX7NT52RN4B8JF9DXA9H7ZF4CY7HU3LZHZFUSXS7KNXC5HK7FKNY34MMUV4WXDS57YV5T6KX3LL69QX7DXUSEMF64XYAE6UQ_ejd.dje_q8XRPFFPZHDHX284QR3DJQEEKL7FF2S5XNGLU2AGK2SJH33DPT3MQ_ejd.dje_qNRRDK8HG4QD7EYEHWJ2K2BPNUHQC9HSXSDENHQ3LT5RVLSGNTGPQ_ejd.New:

@@ -16,17 +16,17 @@ namespace a
             string text = parameter as string;
             if (text == null)
             {
-                return avf.lrr(-822503999);
+                return StringTable.GetString(-822503999);
             }
-            if (text == avf.lrr(-822503999))
+            if (text == StringTable.GetString(-822503999))
             {
                 return new GridLength(0.0, GridUnitType.Auto);
             }
-            if (text == avf.lrr(-822570575))
+            if (text == StringTable.GetString(-822570575))
             {
                 return new GridLength(1.0, GridUnitType.Star);
             }
-            if (text.EndsWith(avf.lrr(-822570575)))
+            if (text.EndsWith(StringTable.GetString(-822570575)))
             {
                 double starValue = double.Parse(text.Substring(0, text.Length - 1), CultureInfo.InvariantCulture);
                 return new GridLength(starValue, GridUnitType.Star);

@@ -33,7 +33,7 @@ namespace PririLorExport
             GetViewModel().PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(
                     (sender, arg) =>
                     {
-                        if (arg.PropertyName == Localizer.jri(-587961402) | arg.PropertyName == Localizer.jri(-587961362))
+                        if (arg.PropertyName == Localizer.GetString(-587961402) | arg.PropertyName == Localizer.GetString(-587961362))
                         {
                             this.dje_qU4SEFKAD4QM2MXZWR7K9CZCEZS_ejd?.Invoke(sender, arg);
                         }
@@ -49,7 +49,7 @@ namespace PririLorExport
         {
             get
             {
-                return Localizer.jri(-587961731);
+                return Localizer.GetString(-587961731);
             }
         }
 
@@ -112,7 +112,7 @@ namespace PririLorExport
 
                     var result = MessageBox.Show(
                         "Document basic data from another base point currently exists. Proceeding could change correlation between models. \n" +
-                        (oldBasePoint != null ? ("Proceed?\n Previous base point = " + oldBasePoint.Name + Localizer.jri(-587922476)) : "Proceed?"),
+                        (oldBasePoint != null ? ("Proceed?\n Previous base point = " + oldBasePoint.Name + Localizer.GetString(-587922476)) : "Proceed?"),
                         "Warning",
                         MessageBoxButton.YesNo);
 
@@ -143,7 +143,7 @@ namespace PririLorExport
                 return;
             }
             contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri(Localizer.jri(-587961647), System.UriKind.Relative);
+            System.Uri resourceLocater = new System.Uri(Localizer.GetString(-587961647), System.UriKind.Relative);
 
             System.Windows.Application.LoadComponent(this, resourceLocater);
         }
@@ -301,7 +301,7 @@ namespace PririLorExport
                 }
                 catch (Exception ex)
                 {
-                    Logger.ogx(Localizer.jri(-587889053), ex);
+                    Logger.ogx(Localizer.GetString(-587889053), ex);
                 }
 
                 var modelPathName = Options.qcb;
@@ -341,18 +341,18 @@ namespace PririLorExport
                         SelectedBasePointIndex = bp.Count - 1;
                     }
                 }
-                __n373312d15ec56d2fb3ec144f(Localizer.jri(-587961765));
+                __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587961765));
             }
 
             HashSet<GridRecord> ReadGridRecords(ExportOptions options)
             {
                 var modelPath = options.qca.GetInfo().ModelPath;
                 var folder = System.IO.Path.Combine(modelPath, $"testdata{System.IO.Path.DirectorySeparatorChar}madori");
-                var filter = new { Extensions = Localizer.jri(-587961750) };
+                var filter = new { Extensions = Localizer.GetString(-587961750) };
 
                 try
                 {
-                    var files = System.IO.Directory.EnumerateFiles(folder, Localizer.jri(-587961737), System.IO.SearchOption.AllDirectories)
+                    var files = System.IO.Directory.EnumerateFiles(folder, Localizer.GetString(-587961737), System.IO.SearchOption.AllDirectories)
                         .Where(file => filter.Extensions.Contains(System.IO.Path.GetExtension(file).TrimStart('.').ToLowerInvariant())).ToList();
                     if (files.Count < 0) return null;
 

@@ -51,7 +51,7 @@ namespace PririLorExport
         {
         }
 
-        public string Title => Localizer.jri(-587959444);
+        public string Title => Localizer.GetString(-587959444);
 
         public bool NextEnabled => GetViewModel().NextEnabled;
 
@@ -118,13 +118,13 @@ namespace PririLorExport
                         {
                             if (!Options.qck)
                             {
-                                MessageBox.Show(string.Join(Localizer.jri(-587897294), errors));
+                                MessageBox.Show(string.Join(Localizer.GetString(-587897294), errors));
                                 return;
                             }
 
-                            if (errors.Count > 1 || !errors.Contains(Localizer.jri(-587886739)))
+                            if (errors.Count > 1 || !errors.Contains(Localizer.GetString(-587886739)))
                             {
-                                MessageBox.Show(string.Join(Localizer.jri(-587897294), errors));
+                                MessageBox.Show(string.Join(Localizer.GetString(-587897294), errors));
                                 return;
                             }
                         }
@@ -132,13 +132,13 @@ namespace PririLorExport
                         List<string> warnings = validation.warnings;
                         if (warnings != null && warnings.Any())
                         {
-                            MessageBox.Show(string.Join(Localizer.jri(-587897294), warnings));
+                            MessageBox.Show(string.Join(Localizer.GetString(-587897294), warnings));
                         }
                     }
                 }
                 catch (Exception ex)
                 {
-                    Logger.ogx(Localizer.jri(-587959414) + ex.Message, ex);
+                    Logger.ogx(Localizer.GetString(-587959414) + ex.Message, ex);
                     if (ex is UploadClient.ServiceException)
                     {
                         MessageBox.Show(ex.Message);
@@ -146,11 +146,11 @@ namespace PririLorExport
 
                     if (ex is UploadClient.AccessDeniedException)
                     {
-                        MessageBox.Show(Localizer.jri(-587911096));
+                        MessageBox.Show(Localizer.GetString(-587911096));
                     }
                     else
                     {
-                        MessageBox.Show(Localizer.jri(-587959378));
+                        MessageBox.Show(Localizer.GetString(-587959378));
                     }
 
                     return;
@@ -162,7 +162,7 @@ namespace PririLorExport
                     {
                         if (property.DropdownValues.Count > 0 && property.DisplayValue == null)
                         {
-                            MessageBox.Show(Localizer.jri(-587959322) + property.Source.PropertyName + Localizer.jri(-587959797));
+                            MessageBox.Show(Localizer.GetString(-587959322) + property.Source.PropertyName + Localizer.GetString(-587959797));
                             return;
                         }
                     }
@@ -182,7 +182,7 @@ namespace PririLorExport
         {
             if (files.Any(file => string.IsNullOrWhiteSpace(file.Name)))
             {
-                MessageBox.Show(Localizer.jri(-587959773));
+                MessageBox.Show(Localizer.GetString(-587959773));
                 return false;
             }
 
@@ -190,25 +190,25 @@ namespace PririLorExport
             {
                 if (!FileNameFilter.jry(file.Name))
                     continue;
-                MessageBox.Show(Localizer.jri(-587959742) + file.Name + Localizer.jri(-587959723), Localizer.jri(-587959658));
+                MessageBox.Show(Localizer.GetString(-587959742) + file.Name + Localizer.GetString(-587959723), Localizer.GetString(-587959658));
                 return false;
             }
 
             if (GetViewModel().PackagesRequired && GetViewModel().SelectedPackage == null)
             {
-                MessageBox.Show(Localizer.jri(-587959622));
+                MessageBox.Show(Localizer.GetString(-587959622));
                 return false;
             }
 
             if (files.Any(file => !file.FolderID.HasValue))
             {
-                MessageBox.Show(Localizer.jri(-587959586));
+                MessageBox.Show(Localizer.GetString(-587959586));
                 return false;
             }
 
             if (files.Any(IsModelExtensionNotAllowed))
             {
-                MessageBox.Show(GetViewModel().Options.qcv.AllowedModelExtension.Count == 1 ? (Localizer.jri(-587959996) + GetViewModel().Options.qcv.AllowedModelExtension.Single()) : (Localizer.jri(-587960051) + string.Join(Localizer.jri(-587900663), GetViewModel().Options.qcv.AllowedModelExtension)));
+                MessageBox.Show(GetViewModel().Options.qcv.AllowedModelExtension.Count == 1 ? (Localizer.GetString(-587959996) + GetViewModel().Options.qcv.AllowedModelExtension.Single()) : (Localizer.GetString(-587960051) + string.Join(Localizer.GetString(-587900663), GetViewModel().Options.qcv.AllowedModelExtension)));
                 return false;
             }
 
@@ -219,21 +219,21 @@ namespace PririLorExport
                 return !filter.File.ModelFile && !GetViewModel().Options.qcv.AllowedDrawingExtension.Any(filter.EndsWith);
             }))
             {
-                MessageBox.Show(GetViewModel().Options.qcv.AllowedDrawingExtension.Count() == 1 ? (Localizer.jri(-587959890) + GetViewModel().Options.qcv.AllowedDrawingExtension.Single()) : (Localizer.jri(-587959948) + string.Join(Localizer.jri(-587900663), GetViewModel().Options.qcv.AllowedDrawingExtension)));
+                MessageBox.Show(GetViewModel().Options.qcv.AllowedDrawingExtension.Count() == 1 ? (Localizer.GetString(-587959890) + GetViewModel().Options.qcv.AllowedDrawingExtension.Single()) : (Localizer.GetString(-587959948) + string.Join(Localizer.GetString(-587900663), GetViewModel().Options.qcv.AllowedDrawingExtension)));
                 return false;
             }
 
             if (!files.Any(IsExtensionOnly))
                 return true;
 
-            MessageBox.Show(Localizer.jri(-587959773));
+            MessageBox.Show(Localizer.GetString(-587959773));
             return false;
         }
 
         public void Load()
         {
             string name = ModelQueries.mcs(GetViewModel().Options.qca);
-            GetViewModel().TeklaFileName = Options.qcg ? name : name + Localizer.jri(-587959847);
+            GetViewModel().TeklaFileName = Options.qcg ? name : name + Localizer.GetString(-587959847);
             GetViewModel().List = null;
             listLoaded = false;
             ThreadPool.QueueUserWorkItem(GetViewModel().Load, Dispatcher);
@@ -271,7 +271,7 @@ namespace PririLorExport
                         continue;
                     }
 
-                    comboBox.SelectedIndex = comboBox.Name.Equals(Localizer.jri(-587860970)) ? 2 : 0;
+                    comboBox.SelectedIndex = comboBox.Name.Equals(Localizer.GetString(-587860970)) ? 2 : 0;
                 }
             }
 
@@ -456,7 +456,7 @@ namespace PririLorExport
                     }
                     else if (ex is UploadClient.AccessDeniedException)
                     {
-                        MessageBox.Show(Localizer.jri(-587911096));
+                        MessageBox.Show(Localizer.GetString(-587911096));
                     }
                     else
                     {
@@ -488,7 +488,7 @@ namespace PririLorExport
                     if (items == value)
                         return;
                     items = value;
-                    OnPropertyChanged(Localizer.jri(-587961319));
+                    OnPropertyChanged(Localizer.GetString(-587961319));
                 }
             }
 
@@ -502,7 +502,7 @@ namespace PririLorExport
                     if (nextEnabled == value)
                         return;
                     nextEnabled = value;
-                    OnPropertyChanged(Localizer.jri(-587961910));
+                    OnPropertyChanged(Localizer.GetString(-587961910));
                     asyncOperation.Post(RaiseNextEnabledChanged, null);
                 }
             }
@@ -528,7 +528,7 @@ namespace PririLorExport
                     if (showPackages == value)
                         return;
                     showPackages = value;
-                    OnPropertyChanged(Localizer.jri(-587959077));
+                    OnPropertyChanged(Localizer.GetString(-587959077));
                 }
             }
 
@@ -542,7 +542,7 @@ namespace PririLorExport
                     if (showUploadLogTextBox == value)
                         return;
                     showUploadLogTextBox = value;
-                    OnPropertyChanged(Localizer.jri(-587959064));
+                    OnPropertyChanged(Localizer.GetString(-587959064));
                 }
             }
 
@@ -578,7 +578,7 @@ namespace PririLorExport
                     if (logMessage == value)
                         return;
                     logMessage = value;
-                    OnPropertyChanged(Localizer.jri(-587959547));
+                    OnPropertyChanged(Localizer.GetString(-587959547));
                 }
             }
 
@@ -592,7 +592,7 @@ namespace PririLorExport
                     if (selectedPackage == value)
                         return;
                     selectedPackage = value;
-                    OnPropertyChanged(Localizer.jri(-587959532));
+                    OnPropertyChanged(Localizer.GetString(-587959532));
                 }
             }
 
@@ -606,7 +606,7 @@ namespace PririLorExport
                     if (selectablePackages == value)
                         return;
                     selectablePackages = value;
-                    OnPropertyChanged(Localizer.jri(-587959506));
+                    OnPropertyChanged(Localizer.GetString(-587959506));
                 }
             }
 
@@ -618,7 +618,7 @@ namespace PririLorExport
                 set
                 {
                     comboBoxItems = value;
-                    OnPropertyChanged(Localizer.jri(-587959483));
+                    OnPropertyChanged(Localizer.GetString(-587959483));
                 }
             }
 
@@ -630,7 +630,7 @@ namespace PririLorExport
                 set
                 {
                     comboBoxItems2 = value;
-                    OnPropertyChanged(Localizer.jri(-587959463));
+                    OnPropertyChanged(Localizer.GetString(-587959463));
                 }
             }
 
@@ -740,7 +740,7 @@ namespace PririLorExport
                         if (displayValue == value)
                             return;
                         displayValue = value;
-                        OnPropertyChanged(Localizer.jri(-587959153));
+                        OnPropertyChanged(Localizer.GetString(-587959153));
                     }
                 }
 
@@ -754,7 +754,7 @@ namespace PririLorExport
                         if (boxDisplayValue == value)
                             return;
                         boxDisplayValue = value;
-                        OnPropertyChanged(Localizer.jri(-587959140));
+                        OnPropertyChanged(Localizer.GetString(-587959140));
                     }
                 }
 
@@ -770,7 +770,7 @@ namespace PririLorExport
                         if (dateTime.HasValue == dateTime2.HasValue && (!dateTime.HasValue || dateTime.GetValueOrDefault() == dateTime2.GetValueOrDefault()))
                             return;
                         date = value;
-                        OnPropertyChanged(Localizer.jri(-587960949));
+                        OnPropertyChanged(Localizer.GetString(-587960949));
                     }
                 }
 
@@ -786,7 +786,7 @@ namespace PririLorExport
                         if (dateTime.HasValue == dateTime2.HasValue && (!dateTime.HasValue || dateTime.GetValueOrDefault() == dateTime2.GetValueOrDefault()))
                             return;
                         boxDate = value;
-                        OnPropertyChanged(Localizer.jri(-587959114));
+                        OnPropertyChanged(Localizer.GetString(-587959114));
                     }
                 }
 
@@ -800,7 +800,7 @@ namespace PririLorExport
                         if (drawing == value)
                             return;
                         drawing = value;
-                        OnPropertyChanged(Localizer.jri(-587920167));
+                        OnPropertyChanged(Localizer.GetString(-587920167));
                     }
                 }
 
@@ -814,7 +814,7 @@ namespace PririLorExport
                         if (isReadOnly == value)
                             return;
                         isReadOnly = value;
-                        OnPropertyChanged(Localizer.jri(-587959199));
+                        OnPropertyChanged(Localizer.GetString(-587959199));
                     }
                 }
 
@@ -828,7 +828,7 @@ namespace PririLorExport
                         if (dropdownValues == value)
                             return;
                         dropdownValues = value;
-                        OnPropertyChanged(Localizer.jri(-587959104));
+                        OnPropertyChanged(Localizer.GetString(-587959104));
                     }
                 }
 
@@ -905,7 +905,7 @@ namespace PririLorExport
                         if (name == value)
                             return;
                         name = value;
-                        OnPropertyChanged(Localizer.jri(-587860542));
+                        OnPropertyChanged(Localizer.GetString(-587860542));
                     }
                 }
 
@@ -919,7 +919,7 @@ namespace PririLorExport
                         if (fileName == value)
                             return;
                         fileName = value;
-                        OnPropertyChanged(Localizer.jri(-587959293));
+                        OnPropertyChanged(Localizer.GetString(-587959293));
                     }
                 }
 
@@ -955,7 +955,7 @@ namespace PririLorExport
                         if (title == value)
                             return;
                         title = value;
-                        OnPropertyChanged(Localizer.jri(-587959284));
+                        OnPropertyChanged(Localizer.GetString(-587959284));
                     }
                 }
 
@@ -969,7 +969,7 @@ namespace PririLorExport
                         if (version == value)
                             return;
                         version = value;
-                        OnPropertyChanged(Localizer.jri(-587894337));
+                        OnPropertyChanged(Localizer.GetString(-587894337));
                     }
                 }
 
@@ -983,7 +983,7 @@ namespace PririLorExport
                         if (path == value)
                             return;
                         path = value;
-                        OnPropertyChanged(Localizer.jri(-587959272));
+                        OnPropertyChanged(Localizer.GetString(-587959272));
                     }
                 }
 
@@ -997,7 +997,7 @@ namespace PririLorExport
                         if (assetType == value)
                             return;
                         assetType = value;
-                        OnPropertyChanged(Localizer.jri(-587959259));
+                        OnPropertyChanged(Localizer.GetString(-587959259));
                     }
                 }
 
@@ -1015,7 +1015,7 @@ namespace PririLorExport
                         if (oldValue.GetValueOrDefault() == newValue.GetValueOrDefault() && oldValue.HasValue == newValue.HasValue)
                             return;
                         selectedStatus = value;
-                        OnPropertyChanged(Localizer.jri(-587959243));
+                        OnPropertyChanged(Localizer.GetString(-587959243));
                     }
                 }
 
@@ -1060,7 +1060,7 @@ namespace PririLorExport
                         if (properties == value)
                             return;
                         properties = value;
-                        OnPropertyChanged(Localizer.jri(-587915391));
+                        OnPropertyChanged(Localizer.GetString(-587915391));
                     }
                 }
 
@@ -1074,7 +1074,7 @@ namespace PririLorExport
                         if (selectableStatuses == value)
                             return;
                         selectableStatuses = value;
-                        OnPropertyChanged(Localizer.jri(-587959184));
+                        OnPropertyChanged(Localizer.GetString(-587959184));
                     }
                 }
 
@@ -1088,7 +1088,7 @@ namespace PririLorExport
                         if (showStatusColumn == value)
                             return;
                         showStatusColumn = value;
-                        OnPropertyChanged(Localizer.jri(-587959224));
+                        OnPropertyChanged(Localizer.GetString(-587959224));
                     }
                 }
 
@@ -1102,7 +1102,7 @@ namespace PririLorExport
                         if (isReadOnly == value)
                             return;
                         isReadOnly = value;
-                        OnPropertyChanged(Localizer.jri(-587959199));
+                        OnPropertyChanged(Localizer.GetString(-587959199));
                     }
                 }
             }

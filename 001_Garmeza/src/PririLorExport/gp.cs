@@ -33,7 +33,7 @@ namespace PririLorExport
         {
         }
 
-        public string Title => Localizer.jri(-587958876);
+        public string Title => Localizer.GetString(-587958876);
 
         public bool CanFinish() => false;
 
@@ -245,8 +245,8 @@ namespace PririLorExport
                     if (addTb == value)
                         return;
                     addTb = value;
-                    __n373312d15ec56d2fb3ec144f(Localizer.jri(-587958532));
-                    __n373312d15ec56d2fb3ec144f(Localizer.jri(-587959032));
+                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587958532));
+                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587959032));
                 }
             }
 
@@ -261,8 +261,8 @@ namespace PririLorExport
                     if (updateTb == value)
                         return;
                     updateTb = value;
-                    __n373312d15ec56d2fb3ec144f(Localizer.jri(-587959009));
-                    __n373312d15ec56d2fb3ec144f(Localizer.jri(-587959000));
+                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587959009));
+                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587959000));
                 }
             }
 
@@ -277,8 +277,8 @@ namespace PririLorExport
                     if (deleteTb == value)
                         return;
                     deleteTb = value;
-                    __n373312d15ec56d2fb3ec144f(Localizer.jri(-587958980));
-                    __n373312d15ec56d2fb3ec144f(Localizer.jri(-587958963));
+                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587958980));
+                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587958963));
                 }
             }
 
@@ -306,21 +306,21 @@ namespace PririLorExport
                     Dictionary<string, string> paths = new Dictionary<string, string>();
                     if (flag)
                     {
-                        paths = Options.qcw.ToDictionary((PririLorFile t) => t.ExternalID, (PririLorFile t) => t.Path + Localizer.jri(-587897138) + t.Name);
+                        paths = Options.qcw.ToDictionary((PririLorFile t) => t.ExternalID, (PririLorFile t) => t.Path + Localizer.GetString(-587897138) + t.Name);
                     }
                     if (Options.qcf)
                     {
                         var dipResult = BoxPaths.dip(Options);
-                        var serverFilesPath = (flag && paths.ContainsKey(string.Empty)) ? (Localizer.jri(-587958943) + paths[string.Empty]) : string.Empty;
+                        var serverFilesPath = (flag && paths.ContainsKey(string.Empty)) ? (Localizer.GetString(-587958943) + paths[string.Empty]) : string.Empty;
                         if (Options.qch != null)
                         {
                             var contextPdfs = ModelQueries.mcl(Options.qca, Options.qch)?.Name;
-                            AppendText(dipResult != null ? UpdateTb : AddTb, Localizer.jri(-587958932), addLinebreak: true, bold: true);
+                            AppendText(dipResult != null ? UpdateTb : AddTb, Localizer.GetString(-587958932), addLinebreak: true, bold: true);
                             AppendText(dipResult != null ? UpdateTb : AddTb, contextPdfs + serverFilesPath, addLinebreak: true, bold: false);
                         }
                         else if (dipResult != null)
                         {
-                            AppendText(DeleteTb, Localizer.jri(-587958918), addLinebreak: true, bold: true);
+                            AppendText(DeleteTb, Localizer.GetString(-587958918), addLinebreak: true, bold: true);
                             if (serverFilesPath != null)
                             {
                                 AppendText(DeleteTb, serverFilesPath, addLinebreak: true, bold: false);
@@ -332,21 +332,21 @@ namespace PririLorExport
                     {
                         if (item.qep == null)
                         {
-                            stringBuilder.Append(item.qeq + Localizer.jri(-587900663));
+                            stringBuilder.Append(item.qeq + Localizer.GetString(-587900663));
                         }
                     }
                     if (stringBuilder.Length > 0)
                     {
-                        AppendText(AddTb, Localizer.jri(-587958911), addLinebreak: true, bold: true);
+                        AppendText(AddTb, Localizer.GetString(-587958911), addLinebreak: true, bold: true);
                         AppendText(AddTb, stringBuilder.ToString(0, stringBuilder.Length - 2), addLinebreak: true, bold: false);
                     }
-                    string header = Localizer.jri(-587958893);
+                    string header = Localizer.GetString(-587958893);
                     StringBuilder add = new StringBuilder();
                     StringBuilder update = new StringBuilder();
                     StringBuilder delete = new StringBuilder();
                     foreach (ExportOptions.ExportItem item2 in Options.qcm)
                     {
-                        string text = (flag && paths.ContainsKey(item2.qfg)) ? (item2.Name + Localizer.jri(-587958943) + paths[item2.qfg] + Localizer.jri(-587958883)) : (item2.Name + Localizer.jri(-587900663));
+                        string text = (flag && paths.ContainsKey(item2.qfg)) ? (item2.Name + Localizer.GetString(-587958943) + paths[item2.qfg] + Localizer.GetString(-587958883)) : (item2.Name + Localizer.GetString(-587900663));
                         switch (item2.qfd)
                         {
                             case ExportOptions.ExportItem.dje_qNB5GTQZUCNXHB83TSQAPUEMFN78T948KAWKW59AXMKVNXUMWXWFQ_ejd.New:
@@ -376,9 +376,9 @@ namespace PririLorExport
                         AppendText(DeleteTb, delete.ToString(0, delete.Length - 2), addLinebreak: true, bold: false);
                     }
                 });
-                __n373312d15ec56d2fb3ec144f(Localizer.jri(-587959032));
-                __n373312d15ec56d2fb3ec144f(Localizer.jri(-587958963));
-                __n373312d15ec56d2fb3ec144f(Localizer.jri(-587959000));
+                __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587959032));
+                __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587958963));
+                __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587959000));
             }
 
             private void AppendText(TextBlock tb, string text, bool addLinebreak, bool bold)

@@ -10,11 +10,11 @@ namespace a {
                 return new GridLength(0);
 
             string width = parameter as string;
-            if (width == to.exg(1609437891))
+            if (width == StringTable.GetString(1609437891))
                 return new GridLength(0, GridUnitType.Auto);
-            if (width == to.exg(1609438014))
+            if (width == StringTable.GetString(1609438014))
                 return new GridLength(1.0, GridUnitType.Star);
-            if (width.EndsWith(to.exg(1609438014))) {
+            if (width.EndsWith(StringTable.GetString(1609438014))) {
                 double stars = double.Parse(width.Substring(0, width.Length - 1), CultureInfo.InvariantCulture);
                 return new GridLength(stars, GridUnitType.Star);
             }

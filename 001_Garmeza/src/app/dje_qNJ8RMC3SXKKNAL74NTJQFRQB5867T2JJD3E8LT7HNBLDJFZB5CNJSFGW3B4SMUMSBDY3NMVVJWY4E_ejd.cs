@@ -20,7 +20,7 @@ namespace a
         private aix browser; 
         public dje_qNJ8RMC3SXKKNAL74NTJQFRQB5867T2JJD3E8LT7HNBLDJFZB5CNJSFGW3B4SMUMSBDY3NMVVJWY4E_ejd() 
         {
-            ajn.iqm(this, to.exg(1609492510));
+            ajn.iqm(this, StringTable.GetString(1609492510));
         }
 
         public void kzs(aix x)
@@ -43,7 +43,7 @@ namespace a
         {
             var request = new NavigateRequest();
             request.owner = this;
-            request.address = JoinParts(new string[] { prefix, index.ToString(), suffix ?? to.exg(1609441899) });
+            request.address = JoinParts(new string[] { prefix, index.ToString(), suffix ?? StringTable.GetString(1609441899) });
             if (browser != null)
             {
                 Dispatcher.Invoke(new System.Action(request.Navigate));
@@ -52,7 +52,7 @@ namespace a
 
         private  string JoinParts(string[] x)
         {
-            var y = to.exg(1609441907);
+            var y = StringTable.GetString(1609441907);
             string[] arr = x;
             return string.Join(y, arr);
         }

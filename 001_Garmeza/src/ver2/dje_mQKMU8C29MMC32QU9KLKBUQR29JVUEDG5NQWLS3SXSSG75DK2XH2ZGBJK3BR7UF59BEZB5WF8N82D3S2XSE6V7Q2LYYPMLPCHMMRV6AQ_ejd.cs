@@ -790,7 +790,7 @@ namespace a
 
 		public event EventHandler dje_qLFKHQWTEGVXH7KDF3BLAC7ZWES_ejd;
 
-		public string Title => to.exg(1609458205);
+		public string Title => StringTable.GetString(1609458205);
 
 		public bool NextEnabled => lcb().NextEnabled;
 
@@ -937,7 +937,7 @@ namespace a
 				}
 				if (rl.enj(item.Name))
 				{
-					MessageBox.Show(to.exg(1609458182) + item.Name + to.exg(1609458287), to.exg(1609458336));
+					MessageBox.Show(StringTable.GetString(1609458182) + item.Name + StringTable.GetString(1609458287), StringTable.GetString(1609458336));
 					return;
 				}
 				SheetUpload upload = new SheetUpload();

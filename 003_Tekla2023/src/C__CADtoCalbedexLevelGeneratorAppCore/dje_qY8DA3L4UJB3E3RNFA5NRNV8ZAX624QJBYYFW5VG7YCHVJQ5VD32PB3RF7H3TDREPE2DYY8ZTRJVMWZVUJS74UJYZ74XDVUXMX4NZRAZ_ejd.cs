@@ -70,9 +70,9 @@ namespace a
                 List<aek> unnamedLevels = levels.Where(level => level.CalbedexLevelIndex == level.CalbedexLevelList.Count - 1 && string.IsNullOrWhiteSpace(level.NewLevelText)).ToList();
                 if (unnamedLevels.Any())
                 {
-                    string message = blw.pnc(-995971879) + Environment.NewLine;
-                    message = unnamedLevels.Aggregate(message, (text, level) => text + blw.pnc(-995971802) + level.Name + Environment.NewLine);
-                    MessageBox.Show(message, blw.pnc(-995888674), MessageBoxButton.OK);
+                    string message = StringTable.GetString(-995971879) + Environment.NewLine;
+                    message = unnamedLevels.Aggregate(message, (text, level) => text + StringTable.GetString(-995971802) + level.Name + Environment.NewLine);
+                    MessageBox.Show(message, StringTable.GetString(-995888674), MessageBoxButton.OK);
                 }
                 else
                 {
@@ -103,7 +103,7 @@ namespace a
         {
         }
 
-        public string Title => blw.pnc(-995971954);
+        public string Title => StringTable.GetString(-995971954);
 
         public bool NextEnabled
         {
@@ -142,7 +142,7 @@ namespace a
             {
                 int selectedIndex = comboBox.SelectedIndex;
                 string comboBoxName = comboBox.Name;
-                if (comboBoxName == blw.pnc(-995971934))
+                if (comboBoxName == StringTable.GetString(-995971934))
                 {
                     if (level.CalbedexLevelIndex != selectedIndex)
                     {
@@ -165,7 +165,7 @@ namespace a
                 return;
             }
             _contentLoaded = true;
-            Uri resourceLocator = new Uri(blw.pnc(-995971912), UriKind.Relative);
+            Uri resourceLocator = new Uri(StringTable.GetString(-995971912), UriKind.Relative);
             Application.LoadComponent(this, resourceLocator);
         }
 
@@ -239,7 +239,7 @@ namespace a
                         return;
                     }
                     _list = value;
-                    __n9b606692e4c7bc86099ee004(blw.pnc(-995968377));
+                    __n9b606692e4c7bc86099ee004(StringTable.GetString(-995968377));
                 }
             }
 
@@ -254,7 +254,7 @@ namespace a
                     if (_nextEnabled != value)
                     {
                         _nextEnabled = value;
-                        __n9b606692e4c7bc86099ee004(blw.pnc(-995967178));
+                        __n9b606692e4c7bc86099ee004(StringTable.GetString(-995967178));
                         _asyncOperation.Post(RaiseNextEnabledChanged, null);
                     }
                 }
@@ -332,7 +332,7 @@ namespace a
                                 gno = levelKey
                             };
                             level.CalbedexLevelList.AddRange(levelChoices);
-                            level.NewLevelText = (level.TeklaLevelName = level.Name + blw.pnc(-995971788) + level.Elevation.ToString(blw.pnc(-995924698), CultureInfo.InvariantCulture) + blw.pnc(-995971779));
+                            level.NewLevelText = (level.TeklaLevelName = level.Name + StringTable.GetString(-995971788) + level.Elevation.ToString(StringTable.GetString(-995924698), CultureInfo.InvariantCulture) + StringTable.GetString(-995971779));
                             levels.Add(level.gno, level);
                         }
                     }
@@ -375,7 +375,7 @@ namespace a
                         }
                         else
                         {
-                            level.CalbedexLevelList.Add(new dd { Name = blw.pnc(-995971898), ExternalID = null, Elevation = null });
+                            level.CalbedexLevelList.Add(new dd { Name = StringTable.GetString(-995971898), ExternalID = null, Elevation = null });
                             if (level.CalbedexLevelIndex < 0)
                             {
                                 level.CalbedexLevelIndex = level.CalbedexLevelList.Count - 1;

@@ -25,7 +25,7 @@ internal static class EnumerableExtensions
     {
         if (outer is IQueryable || inner is IQueryable)
         {
-            throw new ArgumentException(StringTable.nyb(-260595171));
+            throw new ArgumentException(StringTable.GetString(-260595171));
         }
         return outer
             .GroupJoin(inner, outerKeySelector, innerKeySelector, (TOuter item, IEnumerable<TInner> matches) => new KeyedGroup<TOuter, IEnumerable<TInner>>(item, matches))
@@ -37,7 +37,7 @@ internal static class EnumerableExtensions
     {
         if (outer is IQueryable || inner is IQueryable)
         {
-            throw new ArgumentException(StringTable.nyb(-260595171));
+            throw new ArgumentException(StringTable.GetString(-260595171));
         }
         return outer
             .GroupJoin(inner, outerKeySelector, innerKeySelector, (TOuter item, IEnumerable<TInner> matches) => new KeyedGroup<TOuter, IEnumerable<TInner>>(item, matches))
@@ -71,7 +71,7 @@ internal static class EnumerableExtensions
     {
         if (!(source.Expression.Type == typeof(IOrderedQueryable<TSource>)))
         {
-            throw new ArgumentException(StringTable.nyb(-260595103));
+            throw new ArgumentException(StringTable.GetString(-260595103));
         }
         int page = 0;
         while (true)

@@ -15,7 +15,7 @@ internal sealed class ElementList : List<Contour>
 			while (enumerator.MoveNext())
 			{
 				contour = enumerator.Current;
-				text = text + contour.ToString() + StringTable.nyb(-260688042);
+				text = text + contour.ToString() + StringTable.GetString(-260688042);
 			}
 		}
 		return text;

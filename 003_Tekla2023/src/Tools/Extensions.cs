@@ -117,9 +117,9 @@ public static class GeometryExtensions
     public static IEnumerable<T> WhereMatching<T>(this IEnumerator items, Func<T, bool> Where)
     {
         if (items == null)
-            throw new ArgumentException(StringTable.nyb(-260649260));
+            throw new ArgumentException(StringTable.GetString(-260649260));
         if (Where == null)
-            throw new ArgumentException(StringTable.nyb(-260649275));
+            throw new ArgumentException(StringTable.GetString(-260649275));
 
         while (items.MoveNext())
         {

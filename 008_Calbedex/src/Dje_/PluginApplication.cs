@@ -29,7 +29,7 @@ namespace a {
                 return;
             }
 
-            if (arg == StringTable.lhp(258916124)) {
+            if (arg == StringTable.GetString(258916124)) {
                 RunCommand(arg);
                 LoadDynamicInputParameters(0);
                 return;
@@ -39,7 +39,7 @@ namespace a {
                 Model = new Tekla.Structures.Model.Model();
 
                 if (!Model.GetConnectionStatus()) {
-                    System.Windows.Forms.MessageBox.Show(StringTable.lhp(258916329), StringTable.lhp(258878810), System.Windows.Forms.MessageBoxButtons.OK);
+                    System.Windows.Forms.MessageBox.Show(StringTable.GetString(258916329), StringTable.GetString(258878810), System.Windows.Forms.MessageBoxButtons.OK);
                     LoadDynamicInputParameters(0);
                     return;
                 }
@@ -49,7 +49,7 @@ namespace a {
                 Ev.ModelUnloading += OnModelClosing;
                 Ev.Register();
 
-                string TVersion = StringTable.lhp(258916291) + Tekla.Structures.TeklaStructuresInfo.GetCurrentProgramVersion();
+                string TVersion = StringTable.GetString(258916291) + Tekla.Structures.TeklaStructuresInfo.GetCurrentProgramVersion();
                 string bn = Tekla.Structures.TeklaStructuresInfo.GetBuildNumber();
                 CADServiceCommandsCADProgramEnum Program = CADServiceCommandsCADProgramEnum.Tekla;
                 string AddinVersion = ProductSettings.eiz();
@@ -78,23 +78,23 @@ namespace a {
         public int RunCommand(string? commandparameter) {
             int returnValue = 1;
             string? command = commandparameter?.ToLower();
-            if (command == StringTable.lhp(258916304)) {
+            if (command == StringTable.GetString(258916304)) {
                 returnValue = Publish();
-            } else if (command == StringTable.lhp(258916317)) {
+            } else if (command == StringTable.GetString(258916317)) {
                 returnValue = CloseCommand();
-            } else if (command == StringTable.lhp(258916124)) {
+            } else if (command == StringTable.GetString(258916124)) {
                 returnValue = CheckEss();
-            } else if (command == StringTable.lhp(258916268)) {
+            } else if (command == StringTable.GetString(258916268)) {
                 returnValue = DeleteOldLog();
-            } else if (command == StringTable.lhp(258916284)) {
+            } else if (command == StringTable.GetString(258916284)) {
                 returnValue = Settings();
-            } else if (command == StringTable.lhp(258916236)) {
+            } else if (command == StringTable.GetString(258916236)) {
                 returnValue = ShowLicense();
             } else if (command == null) {
-                MessageBox.Show(StringTable.lhp(258915936), StringTable.lhp(258915914), MessageBoxButton.OK);
+                MessageBox.Show(StringTable.GetString(258915936), StringTable.GetString(258915914), MessageBoxButton.OK);
                 LoadDynamicInputParameters(1);
             } else {
-                throw new ArgumentException(StringTable.lhp(258915926) + commandparameter + StringTable.lhp(258915896));
+                throw new ArgumentException(StringTable.GetString(258915926) + commandparameter + StringTable.GetString(258915896));
             }
 
             return returnValue;
@@ -108,8 +108,8 @@ namespace a {
         int Settings() => 0;
 
         int Publish() {
-            Diagnostics2.bch().bcm(StringTable.lhp(258916035), null, false, true);
-            PickResult? api = PluginHost.kpj().__n2bb726c3108aa401063e5094(StringTable.lhp(258882903), Tekla.Structures.Dialog.MainWindow.Frame.Handle);
+            Diagnostics2.bch().bcm(StringTable.GetString(258916035), null, false, true);
+            PickResult? api = PluginHost.kpj().__n2bb726c3108aa401063e5094(StringTable.GetString(258882903), Tekla.Structures.Dialog.MainWindow.Frame.Handle);
             bool noSelection = api == null;
             if (noSelection) {
                 LoadDynamicInputParameters(0);
@@ -137,7 +137,7 @@ namespace a {
         int ShowLicense() {
             bool denied = !PermissionCheck.hzc();
             if (denied){
-                Diagnostics2.bch().bcm(StringTable.lhp(258916021), null, false, true);
+                Diagnostics2.bch().bcm(StringTable.GetString(258916021), null, false, true);
                 return 1;
             }
 
@@ -147,17 +147,17 @@ namespace a {
         }
 
         void OnModelClosing() {
-            Diagnostics2.bch().bcm(StringTable.lhp(258914657), null, false, true);
+            Diagnostics2.bch().bcm(StringTable.GetString(258914657), null, false, true);
             bool vf = this.active;
             if(vf){ return; }
             this.active = true;
             try {
                 Current.Dispatcher.Invoke(new Action(CloseFromDispatcher));
             } catch (Exception m) {
-                Diagnostics2.bch().bcm(StringTable.lhp(258914634) + m.Message, m, false, true);
+                Diagnostics2.bch().bcm(StringTable.GetString(258914634) + m.Message, m, false, true);
             }
 
-            Diagnostics2.bch().bcm(StringTable.lhp(258914619), null, false, true);
+            Diagnostics2.bch().bcm(StringTable.GetString(258914619), null, false, true);
             return;
         }
 
@@ -173,11 +173,11 @@ namespace a {
             MessageBoxResult result = MessageBoxResult.None;
             versionInfo = FV.jwa(ProductSettings.eiz());
             if (!versionInfo.VersionValid) {
-                message = StringTable.lhp(258877099) + ProductSettings.eiz() + StringTable.lhp(258877072);
-                caption = StringTable.lhp(258875703);
+                message = StringTable.GetString(258877099) + ProductSettings.eiz() + StringTable.GetString(258877072);
+                caption = StringTable.GetString(258875703);
             } else if (versionInfo.NewVersionAvailable) {
-                message = StringTable.lhp(258875900);
-                caption = StringTable.lhp(258875807);
+                message = StringTable.GetString(258875900);
+                caption = StringTable.GetString(258875807);
             }
             if (!string.IsNullOrEmpty(message)) {
                 result = MessageBox.Show(message, caption, MessageBoxButton.YesNo);
@@ -194,7 +194,7 @@ namespace a {
         }
 
         void OnExit(object sender, ExitEventArgs e) {
-            Diagnostics2.bch().bcm(StringTable.lhp(258914790), null, false, true);
+            Diagnostics2.bch().bcm(StringTable.GetString(258914790), null, false, true);
 
             MF?.Dispose();
             ((System.Windows.Forms.Form)ViewChecks.brr)?.Close();
@@ -202,11 +202,11 @@ namespace a {
         }
 
         void HandleError(Exception customException) {
-            Diagnostics2.bch().bcm(string.Format(StringTable.lhp(258914758), customException.Message, customException.TargetSite, customException.StackTrace), customException, false, true);
+            Diagnostics2.bch().bcm(string.Format(StringTable.GetString(258914758), customException.Message, customException.TargetSite, customException.StackTrace), customException, false, true);
 
-            FV?.jvu(customException.Message + StringTable.lhp(258872391) + Diagnostics2.bch().bcv());
+            FV?.jvu(customException.Message + StringTable.GetString(258872391) + Diagnostics2.bch().bcv());
 
-            MessageBox.Show(StringTable.lhp(258914746), StringTable.lhp(258915914), MessageBoxButton.OK);
+            MessageBox.Show(StringTable.GetString(258914746), StringTable.GetString(258915914), MessageBoxButton.OK);
 
             LoadDynamicInputParameters(1);
             return;
@@ -218,7 +218,7 @@ namespace a {
 
         void CloseFromDispatcher() => LoadDynamicInputParameters(0);
 
-        static string modelName = StringTable.lhp(258916098);
+        static string modelName = StringTable.GetString(258916098);
         static string GetModelName() => modelName;
 
 
@@ -231,7 +231,7 @@ namespace a {
             this.loaded = true;
             this.Startup += new StartupEventHandler(OnStartup);
             this.Exit += new ExitEventHandler(OnExit);
-            Uri resourceLocater = new Uri(StringTable.lhp(258914409), UriKind.Relative);
+            Uri resourceLocater = new Uri(StringTable.GetString(258914409), UriKind.Relative);
             Application.LoadComponent(this, resourceLocater);
         }
 

@@ -33,8 +33,8 @@ public sealed partial class ChangeSummaryView
                 if (addTb != value)
                 {
                     addTb = value;
-                    __na7d519ae16e7af069145f3bb(Resources.bxz(2141020866));
-                    __na7d519ae16e7af069145f3bb(Resources.bxz(2141020926));
+                    __na7d519ae16e7af069145f3bb(Resources.GetString(2141020866));
+                    __na7d519ae16e7af069145f3bb(Resources.GetString(2141020926));
                 }
             }
         }
@@ -50,8 +50,8 @@ public sealed partial class ChangeSummaryView
                 if (updateTb != value)
                 {
                     updateTb = value;
-                    __na7d519ae16e7af069145f3bb(Resources.bxz(2141020909));
-                    __na7d519ae16e7af069145f3bb(Resources.bxz(2141020830));
+                    __na7d519ae16e7af069145f3bb(Resources.GetString(2141020909));
+                    __na7d519ae16e7af069145f3bb(Resources.GetString(2141020830));
                 }
             }
         }
@@ -67,8 +67,8 @@ public sealed partial class ChangeSummaryView
                 if (deleteTb != value)
                 {
                     deleteTb = value;
-                    __na7d519ae16e7af069145f3bb(Resources.bxz(2141020802));
-                    __na7d519ae16e7af069145f3bb(Resources.bxz(2141020851));
+                    __na7d519ae16e7af069145f3bb(Resources.GetString(2141020802));
+                    __na7d519ae16e7af069145f3bb(Resources.GetString(2141020851));
                 }
             }
         }
@@ -95,9 +95,9 @@ public sealed partial class ChangeSummaryView
         {
             Dispatcher dispatcher = (Dispatcher)state;
             __nac5c0dbac22963aaa051163b(dispatcher, this.BuildSummary);
-            __na7d519ae16e7af069145f3bb(Resources.bxz(2141020926));
-            __na7d519ae16e7af069145f3bb(Resources.bxz(2141020851));
-            __na7d519ae16e7af069145f3bb(Resources.bxz(2141020830));
+            __na7d519ae16e7af069145f3bb(Resources.GetString(2141020926));
+            __na7d519ae16e7af069145f3bb(Resources.GetString(2141020851));
+            __na7d519ae16e7af069145f3bb(Resources.GetString(2141020830));
         }
 
         private void AppendText(TextBlock textBlock, string text, bool lineBreak, bool bold)
@@ -125,7 +125,7 @@ public sealed partial class ChangeSummaryView
             Dictionary<string, string> dictionary = new Dictionary<string, string>();
             if (flag)
             {
-                dictionary = Options.UploadedFiles.ToDictionary((PririLorFile file) => file.ExternalID, (PririLorFile file) => file.Path + Resources.bxz(2140959638) + file.Name);
+                dictionary = Options.UploadedFiles.ToDictionary((PririLorFile file) => file.ExternalID, (PririLorFile file) => file.Path + Resources.GetString(2140959638) + file.Name);
             }
             if (Options.IsIncluded)
             {
@@ -133,7 +133,7 @@ public sealed partial class ChangeSummaryView
                 string location;
                 if (flag && dictionary.ContainsKey(string.Empty))
                 {
-                    location = Resources.bxz(2141020839) + dictionary[string.Empty];
+                    location = Resources.GetString(2141020839) + dictionary[string.Empty];
                 }
                 else
                 {
@@ -142,12 +142,12 @@ public sealed partial class ChangeSummaryView
                 if (Options.ExportId.HasValue)
                 {
                     string fileName = FileLookup.jrm(Options.Model, Options.ExportId)?.Name;
-                    AppendText(resolvedName == null ? AddTb : UpdateTb, Resources.bxz(2141021010), lineBreak: true, bold: true);
+                    AppendText(resolvedName == null ? AddTb : UpdateTb, Resources.GetString(2141021010), lineBreak: true, bold: true);
                     AppendText(resolvedName == null ? AddTb : UpdateTb, fileName + location, lineBreak: true, bold: false);
                 }
                 else if (resolvedName != null)
                 {
-                    AppendText(DeleteTb, Resources.bxz(2141021000), lineBreak: true, bold: true);
+                    AppendText(DeleteTb, Resources.GetString(2141021000), lineBreak: true, bold: true);
                     if (location != null)
                     {
                         AppendText(DeleteTb, location, lineBreak: true, bold: false);
@@ -157,14 +157,14 @@ public sealed partial class ChangeSummaryView
             StringBuilder stringBuilder = new StringBuilder();
             foreach (DrawingPackage.UploadFile item in Options.Files.Where((DrawingPackage.UploadFile file) => file.FilePath == null))
             {
-                stringBuilder.Append(item.FileId + Resources.bxz(2140949585));
+                stringBuilder.Append(item.FileId + Resources.GetString(2140949585));
             }
             if (stringBuilder.Length > 0)
             {
-                AppendText(AddTb, Resources.bxz(2141020999), lineBreak: true, bold: true);
+                AppendText(AddTb, Resources.GetString(2141020999), lineBreak: true, bold: true);
                 AppendText(AddTb, stringBuilder.ToString(0, stringBuilder.Length - 2), lineBreak: true, bold: false);
             }
-            string header = Resources.bxz(2141021041);
+            string header = Resources.GetString(2141021041);
             StringBuilder stringBuilder2 = new StringBuilder();
             StringBuilder stringBuilder3 = new StringBuilder();
             StringBuilder stringBuilder4 = new StringBuilder();
@@ -173,11 +173,11 @@ public sealed partial class ChangeSummaryView
                 string line;
                 if (flag && dictionary.ContainsKey(entry.Guid))
                 {
-                    line = entry.Name + Resources.bxz(2141020839) + dictionary[entry.Guid] + Resources.bxz(2141021027);
+                    line = entry.Name + Resources.GetString(2141020839) + dictionary[entry.Guid] + Resources.GetString(2141021027);
                 }
                 else
                 {
-                    line = entry.Name + Resources.bxz(2140949585);
+                    line = entry.Name + Resources.GetString(2140949585);
                 }
                 switch (entry.State)
                 {

@@ -13,13 +13,13 @@ namespace a {
 
             string heightStr = parameter as string;
             if(heightStr is not null) { 
-                if (heightStr == StringTable.lhp(258917731)) {
+                if (heightStr == StringTable.GetString(258917731)) {
                     return new GridLength(0.0, GridUnitType.Auto);
                 }
-                if (heightStr == StringTable.lhp(258917742)) {
+                if (heightStr == StringTable.GetString(258917742)) {
                     return new GridLength(1.0, GridUnitType.Star);
                 }
-                if(heightStr.EndsWith(StringTable.lhp(258917742))) {
+                if(heightStr.EndsWith(StringTable.GetString(258917742))) {
                     double starHeight = double.Parse(heightStr.Substring(0, heightStr.Length - 1), System.Globalization.CultureInfo.InvariantCulture);
                     return new GridLength(starHeight, GridUnitType.Star);
                 } else {
@@ -27,7 +27,7 @@ namespace a {
                     return new GridLength(pixelHeight);
                 }
             } else { 
-                return StringTable.lhp(258917731); 
+                return StringTable.GetString(258917731); 
             }
         }
     }

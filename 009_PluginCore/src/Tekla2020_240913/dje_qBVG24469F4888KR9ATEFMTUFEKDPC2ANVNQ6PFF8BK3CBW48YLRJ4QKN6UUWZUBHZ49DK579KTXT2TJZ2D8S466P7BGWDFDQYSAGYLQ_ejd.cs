@@ -30,8 +30,8 @@ namespace a
 						if (elementCount != value)
 						{
 							elementCount = value;
-							__n4e27afe3371791e03091befd(avf.lrr(-822508076));
-							__n4e27afe3371791e03091befd(avf.lrr(-822604633));
+							__n4e27afe3371791e03091befd(StringTable.GetString(-822508076));
+							__n4e27afe3371791e03091befd(StringTable.GetString(-822604633));
 						}
 					}
 				}
@@ -42,7 +42,7 @@ namespace a
 					{
 						if (elementCount > 0)
 						{
-							return name + avf.lrr(-822508125) + elementCount.ToString() + avf.lrr(-822508119);
+							return name + StringTable.GetString(-822508125) + elementCount.ToString() + StringTable.GetString(-822508119);
 						}
 						return name;
 					}
@@ -104,7 +104,7 @@ namespace a
 					if (list != value)
 					{
 						list = value;
-						__n4e27afe3371791e03091befd(avf.lrr(-822504068));
+						__n4e27afe3371791e03091befd(StringTable.GetString(-822504068));
 					}
 				}
 			}
@@ -158,7 +158,7 @@ namespace a
 					if (value != linkWarningVisible)
 					{
 						linkWarningVisible = value;
-						__n4e27afe3371791e03091befd(avf.lrr(-822508111));
+						__n4e27afe3371791e03091befd(StringTable.GetString(-822508111));
 					}
 				}
 			}
@@ -174,7 +174,7 @@ namespace a
 					if (noSelectedObjectsVisible != value)
 					{
 						noSelectedObjectsVisible = value;
-						__n4e27afe3371791e03091befd(avf.lrr(-822508138));
+						__n4e27afe3371791e03091befd(StringTable.GetString(-822508138));
 					}
 				}
 			}
@@ -190,7 +190,7 @@ namespace a
 					if (selectedIndex != value)
 					{
 						selectedIndex = value;
-						__n4e27afe3371791e03091befd(avf.lrr(-822508951));
+						__n4e27afe3371791e03091befd(StringTable.GetString(-822508951));
 						if (selectedIndex < 2)
 						{
 							NextEnabled = true;
@@ -210,7 +210,7 @@ namespace a
 					if (nextEnabled != value)
 					{
 						nextEnabled = value;
-						__n4e27afe3371791e03091befd(avf.lrr(-822505297));
+						__n4e27afe3371791e03091befd(StringTable.GetString(-822505297));
 						asyncOperation.Post(delegate
 						{
 							nextEnabledChanged?.Invoke(null, null);
@@ -240,15 +240,15 @@ namespace a
 						{
 							new bmw
 							{
-								Name = avf.lrr(-822508270)
+								Name = StringTable.GetString(-822508270)
 							},
 							new bmw
 							{
-								Name = avf.lrr(-822508049)
+								Name = StringTable.GetString(-822508049)
 							},
 							new bmw
 							{
-								Name = avf.lrr(-822508035)
+								Name = StringTable.GetString(-822508035)
 							}
 						});
 						LinkWarningVisible = hasReferenceModels;
@@ -360,7 +360,7 @@ namespace a
 			}
 		}
 
-		public string Title => avf.lrr(-822508987);
+		public string Title => StringTable.GetString(-822508987);
 
 		public bool NextEnabled => pyj().NextEnabled;
 

@@ -48,16 +48,16 @@ namespace ExportWizard
 		public BrowserWindow(string url, int height, int width, string id, int minHeight = 0, int minWidth = 0)
 		{
 			string text = ((!string.IsNullOrWhiteSpace(SessionInfo.jgo().ToString())) ? SessionInfo.jgo().ToString() : string.Empty);
-			string text2 = ((!string.IsNullOrWhiteSpace(SessionInfo.jgt())) ? (ResourceLookup.ltf(-697918471) + SessionInfo.jgt() + ResourceLookup.ltf(-697918479)) : string.Empty);
+			string text2 = ((!string.IsNullOrWhiteSpace(SessionInfo.jgt())) ? (ResourceLookup.GetString(-697918471) + SessionInfo.jgt() + ResourceLookup.GetString(-697918479)) : string.Empty);
 			StartUrl = url;
-			base.Title = ResourceLookup.ltf(-697918519) + text + ResourceLookup.ltf(-697918522) + text2 + ResourceLookup.ltf(-697903816) + id;
+			base.Title = ResourceLookup.GetString(-697918519) + text + ResourceLookup.GetString(-697918522) + text2 + ResourceLookup.GetString(-697903816) + id;
 			base.Height = height;
 			base.Width = width;
 			base.MinHeight = minHeight;
 			base.MinWidth = minWidth;
 			Closing += HandleClosing;
-			WindowHelper.dew(this, ResourceLookup.ltf(-697918507));
-			base.Icon = ImageLoader.ird(ResourceLookup.ltf(-697918682));
+			WindowHelper.dew(this, ResourceLookup.GetString(-697918507));
+			base.Icon = ImageLoader.ird(ResourceLookup.GetString(-697918682));
 			Closing += delegate
 			{
 				try
@@ -89,7 +89,7 @@ namespace ExportWizard
 		{
 			DisposeBrowser();
 			browser = control;
-			if (ControlFilter.ebz(control, ResourceLookup.ltf(-697918666)))
+			if (ControlFilter.ebz(control, ResourceLookup.GetString(-697918666)))
 			{
 				ContentGrid.Children.Add(control);
 			}
@@ -147,7 +147,7 @@ namespace ExportWizard
 			}
 			else
 			{
-				NotificationHub.dpw().dqb(string.Format(ResourceLookup.ltf(-697918876), url), null, false, true);
+				NotificationHub.dpw().dqb(string.Format(ResourceLookup.GetString(-697918876), url), null, false, true);
 			}
 		}
 
@@ -199,7 +199,7 @@ namespace ExportWizard
 
 		protected string JoinUrlSegments(string[] pathChunks)
 		{
-			return string.Join(ResourceLookup.ltf(-697901936), pathChunks);
+			return string.Join(ResourceLookup.GetString(-697901936), pathChunks);
 		}
 
 		protected virtual void DisposeResources(bool disposing)

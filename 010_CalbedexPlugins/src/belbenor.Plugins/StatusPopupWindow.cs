@@ -44,8 +44,8 @@ public sealed class StatusPopupWindow : Window, IPopupView, IDisposable, ICompon
 			AttachOwner(ownerHandle);
 		}
 		WindowStartupLocation = ((!hasOwner) ? WindowStartupLocation.CenterScreen : WindowStartupLocation.CenterOwner);
-		WindowHelper.LoadViewComponent(this, ResourceStrings.lbr(2016804679));
-		iconImage.Source = ImageLoader.Load(ResourceStrings.lbr(2016801484));
+		WindowHelper.LoadViewComponent(this, ResourceStrings.GetString(2016804679));
+		iconImage.Source = ImageLoader.Load(ResourceStrings.GetString(2016801484));
 	}
 
 	protected override void OnSourceInitialized(EventArgs e)
@@ -76,7 +76,7 @@ public sealed class StatusPopupWindow : Window, IPopupView, IDisposable, ICompon
 			{
 				base.Dispatcher.BeginInvoke(DispatcherPriority.Background, (Action)delegate
 				{
-					messageText.Text = message + ResourceStrings.lbr(2016804685);
+					messageText.Text = message + ResourceStrings.GetString(2016804685);
 				});
 			}
 			else
@@ -229,7 +229,7 @@ public sealed class StatusPopupWindow : Window, IPopupView, IDisposable, ICompon
 		if (!contentLoaded)
 		{
 			contentLoaded = true;
-			Uri resourceLocator = new Uri(ResourceStrings.lbr(2016804716), UriKind.Relative);
+			Uri resourceLocator = new Uri(ResourceStrings.GetString(2016804716), UriKind.Relative);
 			System.Windows.Application.LoadComponent(this, resourceLocator);
 		}
 	}

@@ -978,7 +978,7 @@ namespace PririLorExport
 
         private void OnHelpLinkClick(object sender, global::System.Windows.RoutedEventArgs e)
         {
-            global::System.Diagnostics.Process.Start(global::PririLorExport.Localizer.jri(-587958662));
+            global::System.Diagnostics.Process.Start(global::PririLorExport.Localizer.GetString(-587958662));
         }
 
         private void OnNewUploadLinkClick(object sender, global::System.Windows.RoutedEventArgs e)
@@ -997,7 +997,7 @@ namespace PririLorExport
             if (this.contentLoaded)
                 return;
             this.contentLoaded = true;
-            var resourceLocator = new global::System.Uri(global::PririLorExport.Localizer.jri(-587958612), global::System.UriKind.Relative);
+            var resourceLocator = new global::System.Uri(global::PririLorExport.Localizer.GetString(-587958612), global::System.UriKind.Relative);
             global::System.Windows.Application.LoadComponent((object) this, resourceLocator);
         }
 

@@ -59,7 +59,7 @@ namespace PririLorExport
 
         public string Title
         {
-            get { return Localizer.jri(-587957472); }
+            get { return Localizer.GetString(-587957472); }
         }
 
         public bool NextEnabled
@@ -142,8 +142,8 @@ namespace PririLorExport
 
                         elementCount = value;
 
-                        __n373312d15ec56d2fb3ec144f(Localizer.jri(-587957071));
-                        __n373312d15ec56d2fb3ec144f(Localizer.jri(-587860542));
+                        __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587957071));
+                        __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587860542));
                     }
                 }
 
@@ -154,7 +154,7 @@ namespace PririLorExport
                         if (elementCount <= 0)
                             return name;
 
-                        return name + Localizer.jri(-587957050) + elementCount.ToString() + Localizer.jri(-587957044);
+                        return name + Localizer.GetString(-587957050) + elementCount.ToString() + Localizer.GetString(-587957044);
                     }
                     set
                     {
@@ -208,7 +208,7 @@ namespace PririLorExport
 
                     list = value;
 
-                    __n373312d15ec56d2fb3ec144f(Localizer.jri(-587961319));
+                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587961319));
                 }
             }
 
@@ -267,7 +267,7 @@ namespace PririLorExport
 
                     linkWarningVisible = value;
 
-                    __n373312d15ec56d2fb3ec144f(Localizer.jri(-587957036));
+                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587957036));
                 }
             }
 
@@ -284,7 +284,7 @@ namespace PririLorExport
 
                     noSelectedObjectsVisible = value;
 
-                    __n373312d15ec56d2fb3ec144f(Localizer.jri(-587957005));
+                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587957005));
                 }
             }
 
@@ -301,7 +301,7 @@ namespace PririLorExport
 
                     selectedIndex = value;
 
-                    __n373312d15ec56d2fb3ec144f(Localizer.jri(-587957492));
+                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587957492));
 
                     if (selectedIndex < 2)
                         NextEnabled = true;
@@ -321,7 +321,7 @@ namespace PririLorExport
 
                     nextEnabled = value;
 
-                    __n373312d15ec56d2fb3ec144f(Localizer.jri(-587961910));
+                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587961910));
 
                     asyncOperation.Post(delegate (object obj)
                     {
@@ -363,9 +363,9 @@ namespace PririLorExport
                 base.__nf766d15a3464d1c9ca4d37b7(Dispatcher, () =>
                 {
                     List<ExportItem> items = new List<ExportItem>();
-                    items.Add(new ExportItem() { Name = Localizer.jri(-587957129) });
-                    items.Add(new ExportItem() { Name = Localizer.jri(-587957110) });
-                    items.Add(new ExportItem() { Name = Localizer.jri(-587957096) });
+                    items.Add(new ExportItem() { Name = Localizer.GetString(-587957129) });
+                    items.Add(new ExportItem() { Name = Localizer.GetString(-587957110) });
+                    items.Add(new ExportItem() { Name = Localizer.GetString(-587957096) });
 
                     List = new ObservableList<ExportItem>(items);
 

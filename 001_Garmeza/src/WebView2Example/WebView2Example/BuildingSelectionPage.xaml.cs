@@ -119,7 +119,7 @@ namespace BuildPreview
         {
             get
             {
-                return ResourceStrings.ihe(1587993401);
+                return ResourceStrings.GetString(1587993401);
             }
         }
 
@@ -194,7 +194,7 @@ namespace BuildPreview
                 string externalID = modelItem.BuildingModel == null ? null : modelItem.BuildingModel.MainUpload?.ExternalID;
                 if (externalID != null && externalID != GetViewModel().ModelId)
                 {
-                    MessageBox.Show(ResourceStrings.ihe(1587993344));
+                    MessageBox.Show(ResourceStrings.GetString(1587993344));
                     return;
                 }
 
@@ -202,7 +202,7 @@ namespace BuildPreview
                 BuildingModelSelection buildingModelSelection = exportService.hqt(iD, buildingID, screenModelID, GetViewModel().ModelId, GetViewModel().ModelFileName);
                 if (buildingModelSelection == null)
                 {
-                    Notifications.NotificationItem notification = Notifications.hiv().hja(ResourceStrings.ihe(1587993194), null, false, true);
+                    Notifications.NotificationItem notification = Notifications.hiv().hja(ResourceStrings.GetString(1587993194), null, false, true);
                     Notifications.hiv().hji(notification, null);
                     return;
                 }
@@ -247,7 +247,7 @@ namespace BuildPreview
                 }
                 catch (Exception message)
                 {
-                    Notifications.hiv().hja(ResourceStrings.ihe(1587993164), message, false, true);
+                    Notifications.hiv().hja(ResourceStrings.GetString(1587993164), message, false, true);
                 }
 
                 if (!string.IsNullOrWhiteSpace(Options.lxq))
@@ -265,11 +265,11 @@ namespace BuildPreview
                         }
                         else if (ex is ExportClient.ExportLicenseException)
                         {
-                            MessageBox.Show(ResourceStrings.ihe(1587955694));
+                            MessageBox.Show(ResourceStrings.GetString(1587955694));
                         }
                         else
                         {
-                            MessageBox.Show(ResourceStrings.ihe(1587993194));
+                            MessageBox.Show(ResourceStrings.GetString(1587993194));
                         }
                         return;
                     }
@@ -299,7 +299,7 @@ namespace BuildPreview
 
         private void OnHelpLinkClick(object sender, RoutedEventArgs e)
         {
-            Process.Start(ResourceStrings.ihe(1587991893));
+            Process.Start(ResourceStrings.GetString(1587991893));
         }
 
         private void OnSiteSelectionChanged(object sender, SelectionChangedEventArgs e)

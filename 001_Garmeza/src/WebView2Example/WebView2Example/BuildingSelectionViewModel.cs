@@ -90,7 +90,7 @@ namespace BuildPreview
                     if (sites != value)
                     {
                         sites = value;
-                        __n63e15da51083ea8dca112af9(ResourceStrings.ihe(1587994252));
+                        __n63e15da51083ea8dca112af9(ResourceStrings.GetString(1587994252));
                     }
                 }
             }
@@ -111,7 +111,7 @@ namespace BuildPreview
                     if (accountRestrictions != value)
                     {
                         accountRestrictions = value;
-                        __n63e15da51083ea8dca112af9(ResourceStrings.ihe(1587994264));
+                        __n63e15da51083ea8dca112af9(ResourceStrings.GetString(1587994264));
                     }
                 }
             }
@@ -132,7 +132,7 @@ namespace BuildPreview
                     if (buildings != value)
                     {
                         buildings = value;
-                        __n63e15da51083ea8dca112af9(ResourceStrings.ihe(1587992934));
+                        __n63e15da51083ea8dca112af9(ResourceStrings.GetString(1587992934));
                     }
                 }
             }
@@ -154,7 +154,7 @@ namespace BuildPreview
                     if (buildingModels != value)
                     {
                         buildingModels = value;
-                        __n63e15da51083ea8dca112af9(ResourceStrings.ihe(1587992950));
+                        __n63e15da51083ea8dca112af9(ResourceStrings.GetString(1587992950));
                     }
                 }
             }
@@ -175,7 +175,7 @@ namespace BuildPreview
                     if (sitesEnabled != value)
                     {
                         sitesEnabled = value;
-                        __n63e15da51083ea8dca112af9(ResourceStrings.ihe(1587992921));
+                        __n63e15da51083ea8dca112af9(ResourceStrings.GetString(1587992921));
                     }
                 }
             }
@@ -196,7 +196,7 @@ namespace BuildPreview
                     if (buildingsEnabled != value)
                     {
                         buildingsEnabled = value;
-                        __n63e15da51083ea8dca112af9(ResourceStrings.ihe(1587992878));
+                        __n63e15da51083ea8dca112af9(ResourceStrings.GetString(1587992878));
                     }
                 }
             }
@@ -217,7 +217,7 @@ namespace BuildPreview
                     if (buildingModelsEnabled != value)
                     {
                         buildingModelsEnabled = value;
-                        __n63e15da51083ea8dca112af9(ResourceStrings.ihe(1587992887));
+                        __n63e15da51083ea8dca112af9(ResourceStrings.GetString(1587992887));
                     }
                 }
             }
@@ -238,7 +238,7 @@ namespace BuildPreview
                     if (currentExportSettings != value)
                     {
                         currentExportSettings = value;
-                        __n63e15da51083ea8dca112af9(ResourceStrings.ihe(1587992851));
+                        __n63e15da51083ea8dca112af9(ResourceStrings.GetString(1587992851));
                     }
                 }
             }
@@ -259,8 +259,8 @@ namespace BuildPreview
                     if (nextEnabled != value)
                     {
                         nextEnabled = value;
-                        __n63e15da51083ea8dca112af9(ResourceStrings.ihe(1587993062));
-                        __n63e15da51083ea8dca112af9(ResourceStrings.ihe(1587993074));
+                        __n63e15da51083ea8dca112af9(ResourceStrings.GetString(1587993062));
+                        __n63e15da51083ea8dca112af9(ResourceStrings.GetString(1587993074));
                         asyncOperation.Post(delegate
                         {
                             System.EventHandler eventHandler = nextEnabledChanged;
@@ -289,7 +289,7 @@ namespace BuildPreview
                     if (selectedSite != value)
                     {
                         selectedSite = value;
-                        __n63e15da51083ea8dca112af9(ResourceStrings.ihe(1587993024));
+                        __n63e15da51083ea8dca112af9(ResourceStrings.GetString(1587993024));
                     }
                 }
             }
@@ -310,7 +310,7 @@ namespace BuildPreview
                     if (selectedBuilding != value)
                     {
                         selectedBuilding = value;
-                        __n63e15da51083ea8dca112af9(ResourceStrings.ihe(1587993045));
+                        __n63e15da51083ea8dca112af9(ResourceStrings.GetString(1587993045));
                     }
                 }
             }
@@ -331,8 +331,8 @@ namespace BuildPreview
                     if (selectedModelItem != value)
                     {
                         selectedModelItem = value;
-                        __n63e15da51083ea8dca112af9(ResourceStrings.ihe(1587993022));
-                        __n63e15da51083ea8dca112af9(ResourceStrings.ihe(1587992966));
+                        __n63e15da51083ea8dca112af9(ResourceStrings.GetString(1587993022));
+                        __n63e15da51083ea8dca112af9(ResourceStrings.GetString(1587992966));
                     }
                 }
             }
@@ -348,7 +348,7 @@ namespace BuildPreview
                     if (message != value)
                     {
                         message = value;
-                        __n63e15da51083ea8dca112af9(ResourceStrings.ihe(1587992980));
+                        __n63e15da51083ea8dca112af9(ResourceStrings.GetString(1587992980));
                     }
                 }
             }
@@ -412,17 +412,17 @@ namespace BuildPreview
                         list2 = exportService.hqp();
                         if (list2.Count > 1)
                         {
-                            list.Add(new MessageItem<string>(ResourceStrings.ihe(1587992678)));
+                            list.Add(new MessageItem<string>(ResourceStrings.GetString(1587992678)));
                         }
                         else if (list2.Count == 0)
                         {
-                            list.Add(new MessageItem<string>(ResourceStrings.ihe(1587992650)));
+                            list.Add(new MessageItem<string>(ResourceStrings.GetString(1587992650)));
                         }
                         list.AddRange(list2);
                     }
                     catch (Exception)
                     {
-                        list.Add(new MessageItem<string>(ResourceStrings.ihe(1587992620)));
+                        list.Add(new MessageItem<string>(ResourceStrings.GetString(1587992620)));
                     }
                     object obj = list[0];
                     if (exportSettings != null && exportSettings.SelectedSiteID != 0)
@@ -452,14 +452,14 @@ namespace BuildPreview
                             {
                                 if (stringBuilder.Length > 0)
                                 {
-                                    stringBuilder.Append(ResourceStrings.ihe(1587952461));
+                                    stringBuilder.Append(ResourceStrings.GetString(1587952461));
                                 }
-                                string d = item3.ToString().Replace(ResourceStrings.ihe(1587992590), ResourceStrings.ihe(1587992600)).Replace(ResourceStrings.ihe(1587992814), ResourceStrings.ihe(1587992824)).Replace(ResourceStrings.ihe(1587992780), ResourceStrings.ihe(1587992785));
+                                string d = item3.ToString().Replace(ResourceStrings.GetString(1587992590), ResourceStrings.GetString(1587992600)).Replace(ResourceStrings.GetString(1587992814), ResourceStrings.GetString(1587992824)).Replace(ResourceStrings.GetString(1587992780), ResourceStrings.GetString(1587992785));
                                 stringBuilder.Append(d);
                             }
                             if (stringBuilder.Length > 0)
                             {
-                                viewSite2.Name = stringBuilder.ToString() + ResourceStrings.ihe(1587973414) + viewSite2.Name;
+                                viewSite2.Name = stringBuilder.ToString() + ResourceStrings.GetString(1587973414) + viewSite2.Name;
                             }
                         }
                     }
@@ -517,17 +517,17 @@ namespace BuildPreview
                     List<object> list = new List<object>();
                     if (buildingArray == null)
                     {
-                        list.Add(new MessageItem<string>(ResourceStrings.ihe(1587992620)));
+                        list.Add(new MessageItem<string>(ResourceStrings.GetString(1587992620)));
                     }
                     else
                     {
                         if (buildingArray.Length > 1)
                         {
-                            list.Add(new MessageItem<string>(ResourceStrings.ihe(1587992762)));
+                            list.Add(new MessageItem<string>(ResourceStrings.GetString(1587992762)));
                         }
                         else if (buildingArray.Length == 0)
                         {
-                            list.Add(new MessageItem<string>(ResourceStrings.ihe(1587992706)));
+                            list.Add(new MessageItem<string>(ResourceStrings.GetString(1587992706)));
                         }
 
                         list.AddRange(buildingArray);
@@ -588,7 +588,7 @@ namespace BuildPreview
                 }
                 catch
                 {
-                    AccountRestrictions = ResourceStrings.ihe(1587993464);
+                    AccountRestrictions = ResourceStrings.GetString(1587993464);
                 }
 
                 ExportSettings = exportSettings;
@@ -607,13 +607,13 @@ namespace BuildPreview
             /// </param>
             internal static void ApplyModelName(ModelItem item, bool stripExisting)
             {
-                string separator = ResourceStrings.ihe(1587952304);
+                string separator = ResourceStrings.GetString(1587952304);
                 if (item.FileName.Contains(separator) & stripExisting)
                 {
                     item.FileName = item.FileName.Substring(0, item.FileName.IndexOf(separator));
                 }
 
-                if (item.ModelName != ResourceStrings.ihe(1587993433) && item.ModelName != string.Empty)
+                if (item.ModelName != ResourceStrings.GetString(1587993433) && item.ModelName != string.Empty)
                 {
                     item.FileName = item.FileName + separator + item.ModelName;
                 }
@@ -651,7 +651,7 @@ namespace BuildPreview
                 object obj = null;
                 if (list == null)
                 {
-                    list2.Add(new NoticeItem<string>(ResourceStrings.ihe(1587992620)));
+                    list2.Add(new NoticeItem<string>(ResourceStrings.GetString(1587992620)));
                 }
                 else
                 {
@@ -666,7 +666,7 @@ namespace BuildPreview
                         ModelItem modelItem2 = modelItem;
                         if (string.IsNullOrEmpty(modelItem2.FileName))
                         {
-                            modelItem2.FileName = ResourceStrings.ihe(1587952291);
+                            modelItem2.FileName = ResourceStrings.GetString(1587952291);
                             if (obj == null)
                             {
                                 obj = modelItem2;
@@ -677,13 +677,13 @@ namespace BuildPreview
                     }
                     if (list3.Count > 0)
                     {
-                        list2.Add(new NoticeItem<string>(ResourceStrings.ihe(1587993384)));
+                        list2.Add(new NoticeItem<string>(ResourceStrings.GetString(1587993384)));
                     }
                     if (list3.All((ModelItem item) => item.FileName != this.ModelFileName))
                     {
                         list2.Add(new ModelItem
                         {
-                            FileName = ResourceStrings.ihe(1587969927),
+                            FileName = ResourceStrings.GetString(1587969927),
                             ModelName = null,
                             Surroundings = false,
                             BuildingModel = null

@@ -13,7 +13,7 @@ namespace PririLorExport
 			string str = string.IsNullOrWhiteSpace(CadProgramProvider.iof()) ? string.Empty : (" [" + CadProgramProvider.iof() + "]");
 
 			this.contentId = id;
-			base.Title = "Calbedex Cloud - " + text + Localizer.jri(-587922449) + str + " - " + pluginId;
+			base.Title = "Calbedex Cloud - " + text + Localizer.GetString(-587922449) + str + " - " + pluginId;
 			base.Height = (double)height;
 			base.Width = (double)width;
 			base.MinHeight = (double)minHeight;

@@ -179,7 +179,7 @@ namespace PririLorExport
 
             if (drawingname != null)
             {
-                allModelInfo.SetAttributeValue(StringTable.jri(-587868334), drawingname);
+                allModelInfo.SetAttributeValue(StringTable.GetString(-587868334), drawingname);
             }
 
             return allModelInfo.ToString();

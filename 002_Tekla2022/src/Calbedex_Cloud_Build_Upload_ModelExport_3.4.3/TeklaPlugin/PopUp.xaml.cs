@@ -55,7 +55,7 @@ namespace Wizard
         {
         }
 
-        public string Title => Messages.csb(136304219);
+        public string Title => Messages.GetString(136304219);
 
         public bool NextEnabled => GetViewModel().NextEnabled;
 
@@ -118,13 +118,13 @@ namespace Wizard
                     {
                         if (!Options.ExportAll)
                         {
-                            MessageBox.Show(string.Join(Messages.csb(136233974), validationErrors));
+                            MessageBox.Show(string.Join(Messages.GetString(136233974), validationErrors));
                             return;
                         }
 
-                        if (validationErrors.Count > 1 || !validationErrors.Contains(Messages.csb(136194729)))
+                        if (validationErrors.Count > 1 || !validationErrors.Contains(Messages.GetString(136194729)))
                         {
-                            MessageBox.Show(string.Join(Messages.csb(136233974), validationErrors));
+                            MessageBox.Show(string.Join(Messages.GetString(136233974), validationErrors));
                             return;
                         }
                     }
@@ -132,13 +132,13 @@ namespace Wizard
                     List<string> warnings = validationResult.warnings;
                     if (warnings != null && warnings.Any())
                     {
-                        MessageBox.Show(string.Join(Messages.csb(136233974), warnings));
+                        MessageBox.Show(string.Join(Messages.GetString(136233974), warnings));
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logger.ioc(Messages.csb(136304241) + ex.Message, ex);
+                Logger.ioc(Messages.GetString(136304241) + ex.Message, ex);
 
                 if (ex is BoxUploadService.UploadServiceException)
                 {
@@ -147,11 +147,11 @@ namespace Wizard
 
                 if (ex is BoxUploadService.UploadAuthException)
                 {
-                    MessageBox.Show(Messages.csb(136222092));
+                    MessageBox.Show(Messages.GetString(136222092));
                 }
                 else
                 {
-                    MessageBox.Show(Messages.csb(136304157));
+                    MessageBox.Show(Messages.GetString(136304157));
                 }
 
                 return;
@@ -163,7 +163,7 @@ namespace Wizard
                 {
                     if (property.DropdownValues.Count > 0 && property.DisplayValue == null)
                     {
-                        MessageBox.Show(Messages.csb(136304597) + property.Source.PropertyName + Messages.csb(136304626));
+                        MessageBox.Show(Messages.GetString(136304597) + property.Source.PropertyName + Messages.GetString(136304626));
                         return;
                     }
                 }
@@ -184,7 +184,7 @@ namespace Wizard
         {
             if (files.Any(file => string.IsNullOrWhiteSpace(file.Name)))
             {
-                MessageBox.Show(Messages.csb(136304522));
+                MessageBox.Show(Messages.GetString(136304522));
                 return false;
             }
 
@@ -192,20 +192,20 @@ namespace Wizard
             {
                 if (FileNameHelper.eru(file.Name))
                 {
-                    MessageBox.Show(Messages.csb(136304553) + file.Name + Messages.csb(136304452), Messages.csb(136304389));
+                    MessageBox.Show(Messages.GetString(136304553) + file.Name + Messages.GetString(136304452), Messages.GetString(136304389));
                     return false;
                 }
             }
 
             if (GetViewModel().PackagesRequired && GetViewModel().SelectedPackage == null)
             {
-                MessageBox.Show(Messages.csb(136304417));
+                MessageBox.Show(Messages.GetString(136304417));
                 return false;
             }
 
             if (files.Any(file => !file.FolderID.HasValue))
             {
-                MessageBox.Show(Messages.csb(136303821));
+                MessageBox.Show(Messages.GetString(136303821));
                 return false;
             }
 
@@ -215,16 +215,16 @@ namespace Wizard
             if (files.Any(HasInvalidModelExtension))
             {
                 MessageBox.Show(modelExtensions.Count == 1
-                    ? Messages.csb(136303795) + modelExtensions.Single()
-                    : Messages.csb(136303868) + string.Join(Messages.csb(136248525), modelExtensions));
+                    ? Messages.GetString(136303795) + modelExtensions.Single()
+                    : Messages.GetString(136303868) + string.Join(Messages.GetString(136248525), modelExtensions));
                 return false;
             }
 
             if (files.Any(HasInvalidDrawingExtension))
             {
                 MessageBox.Show(drawingExtensions.Count == 1
-                    ? Messages.csb(136303645) + drawingExtensions.Single()
-                    : Messages.csb(136303715) + string.Join(Messages.csb(136248525), drawingExtensions));
+                    ? Messages.GetString(136303645) + drawingExtensions.Single()
+                    : Messages.GetString(136303715) + string.Join(Messages.GetString(136248525), drawingExtensions));
                 return false;
             }
 
@@ -233,7 +233,7 @@ namespace Wizard
                 return true;
             }
 
-            MessageBox.Show(Messages.csb(136304522));
+            MessageBox.Show(Messages.GetString(136304522));
             return false;
         }
 
@@ -241,7 +241,7 @@ namespace Wizard
         {
             string modelFileName = PathHelper.joc(GetViewModel().Options.ActiveModel);
 
-            GetViewModel().TeklaFileName = Options.IsActive ? modelFileName : modelFileName + Messages.csb(136304064);
+            GetViewModel().TeklaFileName = Options.IsActive ? modelFileName : modelFileName + Messages.GetString(136304064);
 
             GetViewModel().List = null;
             _selectionSetupComplited = false;
@@ -300,7 +300,7 @@ namespace Wizard
                         int i = comboBox.Items.IndexOf(Options.UserAttributes[comboBox.Name]);
                         comboBox.SelectedIndex = i != -1 ? i : 0;
                     }
-                    else if (comboBox.Name.Equals(Messages.csb(136204754))) comboBox.SelectedIndex = 2;
+                    else if (comboBox.Name.Equals(Messages.GetString(136204754))) comboBox.SelectedIndex = 2;
                     else comboBox.SelectedIndex = 0;
                 }
             }
@@ -357,7 +357,7 @@ namespace Wizard
                     }
 
                     list = value;
-                    __ncf27cc8e46ab406457087d6a(Messages.csb(136300928));
+                    __ncf27cc8e46ab406457087d6a(Messages.GetString(136300928));
                 }
             }
 
@@ -372,7 +372,7 @@ namespace Wizard
                     }
 
                     nextEnabled = value;
-                    __ncf27cc8e46ab406457087d6a(Messages.csb(136301617));
+                    __ncf27cc8e46ab406457087d6a(Messages.GetString(136301617));
                     asyncOperation.Post(RaiseCompleted, null);
                 }
             }
@@ -394,7 +394,7 @@ namespace Wizard
                     }
 
                     showPackages = value;
-                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304322));
+                    __ncf27cc8e46ab406457087d6a(Messages.GetString(136304322));
                 }
             }
 
@@ -409,7 +409,7 @@ namespace Wizard
                     }
 
                     showUploadLogTextBox = value;
-                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304351));
+                    __ncf27cc8e46ab406457087d6a(Messages.GetString(136304351));
                 }
             }
 
@@ -436,7 +436,7 @@ namespace Wizard
                     }
 
                     logMessage = value;
-                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304372));
+                    __ncf27cc8e46ab406457087d6a(Messages.GetString(136304372));
                 }
             }
 
@@ -451,7 +451,7 @@ namespace Wizard
                     }
 
                     selectedPackage = value;
-                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304259));
+                    __ncf27cc8e46ab406457087d6a(Messages.GetString(136304259));
                 }
             }
 
@@ -466,7 +466,7 @@ namespace Wizard
                     }
 
                     selectablePackages = value;
-                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304285));
+                    __ncf27cc8e46ab406457087d6a(Messages.GetString(136304285));
                 }
             }
 
@@ -476,7 +476,7 @@ namespace Wizard
                 set
                 {
                     comboBoxItems = value;
-                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304308));
+                    __ncf27cc8e46ab406457087d6a(Messages.GetString(136304308));
                 }
             }
 
@@ -486,7 +486,7 @@ namespace Wizard
                 set
                 {
                     comboBoxItems2 = value;
-                    __ncf27cc8e46ab406457087d6a(Messages.csb(136304192));
+                    __ncf27cc8e46ab406457087d6a(Messages.GetString(136304192));
                 }
             }
 
@@ -589,7 +589,7 @@ namespace Wizard
 
                     if (ex is BoxUploadService.UploadAuthException)
                     {
-                        MessageBox.Show(Messages.csb(136222092));
+                        MessageBox.Show(Messages.GetString(136222092));
                     }
                     else
                     {
@@ -678,7 +678,7 @@ namespace Wizard
                         }
 
                         name = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136204294));
+                        __ncf27cc8e46ab406457087d6a(Messages.GetString(136204294));
                     }
                 }
 
@@ -693,7 +693,7 @@ namespace Wizard
                         }
 
                         fileName = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136303082));
+                        __ncf27cc8e46ab406457087d6a(Messages.GetString(136303082));
                     }
                 }
 
@@ -720,7 +720,7 @@ namespace Wizard
                         }
 
                         title = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136303099));
+                        __ncf27cc8e46ab406457087d6a(Messages.GetString(136303099));
                     }
                 }
 
@@ -735,7 +735,7 @@ namespace Wizard
                         }
 
                         version = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136238203));
+                        __ncf27cc8e46ab406457087d6a(Messages.GetString(136238203));
                     }
                 }
 
@@ -750,7 +750,7 @@ namespace Wizard
                         }
 
                         path = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302991));
+                        __ncf27cc8e46ab406457087d6a(Messages.GetString(136302991));
                     }
                 }
 
@@ -765,7 +765,7 @@ namespace Wizard
                         }
 
                         assetType = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302996));
+                        __ncf27cc8e46ab406457087d6a(Messages.GetString(136302996));
                     }
                 }
 
@@ -780,7 +780,7 @@ namespace Wizard
                         }
 
                         selectedStatus = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136303012));
+                        __ncf27cc8e46ab406457087d6a(Messages.GetString(136303012));
                     }
                 }
 
@@ -803,7 +803,7 @@ namespace Wizard
                         }
 
                         showStatusColumnFlag = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136303039));
+                        __ncf27cc8e46ab406457087d6a(Messages.GetString(136303039));
                     }
                 }
 
@@ -818,7 +818,7 @@ namespace Wizard
                         }
 
                         isReadOnly = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302920));
+                        __ncf27cc8e46ab406457087d6a(Messages.GetString(136302920));
                     }
                 }
 
@@ -854,7 +854,7 @@ namespace Wizard
                         }
 
                         properties = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136231493));
+                        __ncf27cc8e46ab406457087d6a(Messages.GetString(136231493));
                     }
                 }
 
@@ -869,7 +869,7 @@ namespace Wizard
                         }
 
                         selectableStatuses = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302951));
+                        __ncf27cc8e46ab406457087d6a(Messages.GetString(136302951));
                     }
                 }
             }
@@ -896,7 +896,7 @@ namespace Wizard
                         }
 
                         displayValue = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302974));
+                        __ncf27cc8e46ab406457087d6a(Messages.GetString(136302974));
                     }
                 }
 
@@ -911,7 +911,7 @@ namespace Wizard
                         }
 
                         boxDisplayValue = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302859));
+                        __ncf27cc8e46ab406457087d6a(Messages.GetString(136302859));
                     }
                 }
 
@@ -926,7 +926,7 @@ namespace Wizard
                         }
 
                         date = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136300658));
+                        __ncf27cc8e46ab406457087d6a(Messages.GetString(136300658));
                     }
                 }
 
@@ -941,7 +941,7 @@ namespace Wizard
                         }
 
                         boxDate = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302885));
+                        __ncf27cc8e46ab406457087d6a(Messages.GetString(136302885));
                     }
                 }
 
@@ -956,7 +956,7 @@ namespace Wizard
                         }
 
                         drawing = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136227101));
+                        __ncf27cc8e46ab406457087d6a(Messages.GetString(136227101));
                     }
                 }
 
@@ -971,7 +971,7 @@ namespace Wizard
                         }
 
                         isReadOnlyFlag = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302920));
+                        __ncf27cc8e46ab406457087d6a(Messages.GetString(136302920));
                     }
                 }
 
@@ -986,7 +986,7 @@ namespace Wizard
                         }
 
                         dropdownValues = value;
-                        __ncf27cc8e46ab406457087d6a(Messages.csb(136302903));
+                        __ncf27cc8e46ab406457087d6a(Messages.GetString(136302903));
                     }
                 }
 

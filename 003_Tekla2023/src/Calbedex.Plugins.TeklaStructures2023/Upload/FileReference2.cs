@@ -33,17 +33,17 @@ public abstract class FileReference2
         PdfState state = (PdfState)ConfigStore.rug(PluginConfigKey.PurePdfState);
         if ((state == PdfState.Required || state == PdfState.Enabled) && !isPdfOnly)
         {
-            bool useLinkedValue = IsLinked || Path.GetExtension(FilePath) == StringTable.nyb(-260654358);
-            element.SetAttributeValue(StringTable.nyb(-260654442), useLinkedValue ? StringTable.nyb(-260654463) : FilePath);
+            bool useLinkedValue = IsLinked || Path.GetExtension(FilePath) == StringTable.GetString(-260654358);
+            element.SetAttributeValue(StringTable.GetString(-260654442), useLinkedValue ? StringTable.GetString(-260654463) : FilePath);
         }
         else
         {
-            element.SetAttributeValue(StringTable.nyb(-260654442), IsLinked ? StringTable.nyb(-260654463) : FilePath);
+            element.SetAttributeValue(StringTable.GetString(-260654442), IsLinked ? StringTable.GetString(-260654463) : FilePath);
         }
 
         if (IsLinked)
         {
-            element.SetAttributeValue(StringTable.nyb(-260654406), Path.GetFileName(FilePath));
+            element.SetAttributeValue(StringTable.GetString(-260654406), Path.GetFileName(FilePath));
         }
 
         return element;
@@ -52,10 +52,10 @@ public abstract class FileReference2
     public virtual XElement ToSimpleXml(Vector3D offset)
     {
         XElement element = new XElement(GetSimpleName());
-        element.SetAttributeValue(StringTable.nyb(-260654442), IsLinked ? StringTable.nyb(-260654463) : FilePath);
-        if (IsLinked && GetSimpleName() != StringTable.nyb(-260654419))
+        element.SetAttributeValue(StringTable.GetString(-260654442), IsLinked ? StringTable.GetString(-260654463) : FilePath);
+        if (IsLinked && GetSimpleName() != StringTable.GetString(-260654419))
         {
-            element.SetAttributeValue(StringTable.nyb(-260654406), Path.GetFileName(FilePath));
+            element.SetAttributeValue(StringTable.GetString(-260654406), Path.GetFileName(FilePath));
         }
 
         return element;
@@ -64,8 +64,8 @@ public abstract class FileReference2
     public virtual XElement ToXmlWithValue(string value)
     {
         XElement element = new XElement(GetPrimaryName());
-        element.SetAttributeValue(StringTable.nyb(-260654500), Path.GetFileName(FilePath));
-        element.SetAttributeValue(StringTable.nyb(-260654517), value);
+        element.SetAttributeValue(StringTable.GetString(-260654500), Path.GetFileName(FilePath));
+        element.SetAttributeValue(StringTable.GetString(-260654517), value);
         return element;
     }
 }

@@ -14,6 +14,6 @@ internal sealed class ExportableElement : FileReference2
     }
     public override string GetKindName()
     {
-        return StringTable.nyb(-260659771);
+        return StringTable.GetString(-260659771);
     }
 }

@@ -4,7 +4,7 @@ internal sealed class PolygonGeometry2 : PolymorphicBase
     private List<double[]> coordinates;
     public PolygonGeometry2(List<double[]> coordinates)
     {
-        Type = StringTable.nyb(-260635497);
+        Type = StringTable.GetString(-260635497);
         Coordinates = coordinates;
     }
     [Newtonsoft.Json.JsonPropertyAttribute("coordinates")]

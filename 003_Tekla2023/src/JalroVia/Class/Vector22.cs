@@ -11,13 +11,13 @@ public sealed class Vector22
     internal double GetY() { return y; }
     public override string ToString()
     {
-        return string.Format(StringTable.nyb(-260649352), x, y);
+        return string.Format(StringTable.GetString(-260649352), x, y);
     }
     public static Vector22 operator *(double factor, Vector22 vector)
     {
         if (vector == null)
         {
-            throw new System.ArgumentNullException(StringTable.nyb(-260649367));
+            throw new System.ArgumentNullException(StringTable.GetString(-260649367));
         }
         return vector.Scale(factor);
     }
@@ -25,7 +25,7 @@ public sealed class Vector22
     {
         if (vector == null)
         {
-            throw new System.ArgumentNullException(StringTable.nyb(-260649452));
+            throw new System.ArgumentNullException(StringTable.GetString(-260649452));
         }
         return vector.Scale(factor);
     }
@@ -33,7 +33,7 @@ public sealed class Vector22
     {
         if (left == null)
         {
-            throw new System.ArgumentNullException(StringTable.nyb(-260649469));
+            throw new System.ArgumentNullException(StringTable.GetString(-260649469));
         }
         if (right == null)
         {
@@ -45,7 +45,7 @@ public sealed class Vector22
     {
         if (left == null)
         {
-            throw new System.ArgumentNullException(StringTable.nyb(-260649458));
+            throw new System.ArgumentNullException(StringTable.GetString(-260649458));
         }
         if (right == null)
         {
@@ -57,7 +57,7 @@ public sealed class Vector22
     {
         if (other == null)
         {
-            throw new System.ArgumentNullException(StringTable.nyb(-260649419));
+            throw new System.ArgumentNullException(StringTable.GetString(-260649419));
         }
         return new Vector22(x - other.GetX(), y - other.GetY());
     }
@@ -65,7 +65,7 @@ public sealed class Vector22
     {
         if (other == null)
         {
-            throw new System.ArgumentNullException(StringTable.nyb(-260649440));
+            throw new System.ArgumentNullException(StringTable.GetString(-260649440));
         }
         return new Vector22(x + other.GetX(), y + other.GetY());
     }

@@ -60,7 +60,7 @@ namespace a
 		{
 			get
 			{
-				return blw.pnc(-995974818);
+				return StringTable.GetString(-995974818);
 			}
 		}
 
@@ -108,7 +108,7 @@ namespace a
 				string remoteModelId = (selectedFile == null) ? null : selectedFile.idn()?.mij();
 				if (remoteModelId != null && remoteModelId != this.GetViewModel().ModelIdentifier)
 				{
-					MessageBox.Show(blw.pnc(-995974793));
+					MessageBox.Show(StringTable.GetString(-995974793));
 					return;
 				}
 				bbk client = this.GetViewModel().Options.qwf();
@@ -128,7 +128,7 @@ namespace a
 				}
 				if (uploadInfo == null)
 				{
-					axc.axe error = axc.mdr(blw.pnc(-995975027), null);
+					axc.axe error = axc.mdr(StringTable.GetString(-995975027), null);
 					axc.mec(error, null);
 					return;
 				}
@@ -169,7 +169,7 @@ namespace a
 					}
 					catch (Exception)
 					{
-						MessageBox.Show(blw.pnc(-995974989));
+						MessageBox.Show(StringTable.GetString(-995974989));
 						return;
 					}
 				}
@@ -188,11 +188,11 @@ namespace a
 						}
 						else if (ex is lh.li)
 						{
-							MessageBox.Show(blw.pnc(-995891573));
+							MessageBox.Show(StringTable.GetString(-995891573));
 						}
 						else
 						{
-							MessageBox.Show(blw.pnc(-995975027));
+							MessageBox.Show(StringTable.GetString(-995975027));
 						}
 						return;
 					}
@@ -248,7 +248,7 @@ namespace a
 
 		private void HelpLinkClicked(object sender, RoutedEventArgs e)
 		{
-			Process.Start(blw.pnc(-995975066));
+			Process.Start(StringTable.GetString(-995975066));
 		}
 
 		private void UseNewUploadClicked(object sender, RoutedEventArgs e)
@@ -336,7 +336,7 @@ namespace a
 					if (!unchanged)
 					{
 						this.sites = value;
-						this.__n9b606692e4c7bc86099ee004(blw.pnc(-995967100));
+						this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995967100));
 					}
 				}
 			}
@@ -353,7 +353,7 @@ namespace a
 					if (!unchanged)
 					{
 						this.accountRestrictions = value;
-						this.__n9b606692e4c7bc86099ee004(blw.pnc(-995967088));
+						this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995967088));
 					}
 				}
 			}
@@ -370,7 +370,7 @@ namespace a
 					if (!unchanged)
 					{
 						this.buildings = value;
-						this.__n9b606692e4c7bc86099ee004(blw.pnc(-995967062));
+						this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995967062));
 					}
 				}
 			}
@@ -387,7 +387,7 @@ namespace a
 					if (!unchanged)
 					{
 						this.buildingModels = value;
-						this.__n9b606692e4c7bc86099ee004(blw.pnc(-995967046));
+						this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995967046));
 					}
 				}
 			}
@@ -404,7 +404,7 @@ namespace a
 					if (!unchanged)
 					{
 						this.sitesEnabled = value;
-						this.__n9b606692e4c7bc86099ee004(blw.pnc(-995967153));
+						this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995967153));
 					}
 				}
 			}
@@ -421,7 +421,7 @@ namespace a
 					if (!unchanged)
 					{
 						this.buildingsEnabled = value;
-						this.__n9b606692e4c7bc86099ee004(blw.pnc(-995967134));
+						this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995967134));
 					}
 				}
 			}
@@ -438,7 +438,7 @@ namespace a
 					if (!unchanged)
 					{
 						this.buildingModelsEnabled = value;
-						this.__n9b606692e4c7bc86099ee004(blw.pnc(-995967111));
+						this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995967111));
 					}
 				}
 			}
@@ -455,7 +455,7 @@ namespace a
 					if (!unchanged)
 					{
 						this.exportSettings = value;
-						this.__n9b606692e4c7bc86099ee004(blw.pnc(-995967211));
+						this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995967211));
 					}
 				}
 			}
@@ -472,8 +472,8 @@ namespace a
 					if (!unchanged)
 					{
 						this.nextEnabled = value;
-						this.__n9b606692e4c7bc86099ee004(blw.pnc(-995967190));
-						this.__n9b606692e4c7bc86099ee004(blw.pnc(-995967178));
+						this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995967190));
+						this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995967178));
 						this.asyncOperation.Post(delegate(object state)
 						{
 							EventHandler handler = this.nextEnabledChanged;
@@ -498,7 +498,7 @@ namespace a
 					if (!unchanged)
 					{
 						this.selectedSite = value;
-						this.__n9b606692e4c7bc86099ee004(blw.pnc(-995967288));
+						this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995967288));
 					}
 				}
 			}
@@ -515,7 +515,7 @@ namespace a
 					if (!unchanged)
 					{
 						this.selectedBuilding = value;
-						this.__n9b606692e4c7bc86099ee004(blw.pnc(-995967269));
+						this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995967269));
 					}
 				}
 			}
@@ -532,8 +532,8 @@ namespace a
 					if (!unchanged)
 					{
 						this.selectedModelItem = value;
-						this.__n9b606692e4c7bc86099ee004(blw.pnc(-995967246));
-						this.__n9b606692e4c7bc86099ee004(blw.pnc(-995967350));
+						this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995967246));
+						this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995967350));
 					}
 				}
 			}
@@ -550,7 +550,7 @@ namespace a
 					if (!unchanged)
 					{
 						this.message = value;
-						this.__n9b606692e4c7bc86099ee004(blw.pnc(-995967332));
+						this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995967332));
 					}
 				}
 			}
@@ -578,21 +578,21 @@ namespace a
 						bool manySites = loadedSites.Count > 1;
 						if (manySites)
 						{
-							siteItems.Add(new ny<string>(blw.pnc(-995967318)));
+							siteItems.Add(new ny<string>(StringTable.GetString(-995967318)));
 						}
 						else
 						{
 							bool noSites = loadedSites.Count == 0;
 							if (noSites)
 							{
-								siteItems.Add(new ny<string>(blw.pnc(-995967298)));
+								siteItems.Add(new ny<string>(StringTable.GetString(-995967298)));
 							}
 						}
 						siteItems.AddRange(loadedSites);
 					}
 					catch (Exception)
 					{
-						siteItems.Add(new ny<string>(blw.pnc(-995967388)));
+						siteItems.Add(new ny<string>(StringTable.GetString(-995967388)));
 					}
 					object preselectedSite = siteItems[0];
 					bool hasPreferredSite = settings != null && settings.ltb() != 0;
@@ -625,16 +625,16 @@ namespace a
 								bool needsSeparator = stringBuilder.Length > 0;
 								if (needsSeparator)
 								{
-									stringBuilder.Append(blw.pnc(-995913782));
+									stringBuilder.Append(StringTable.GetString(-995913782));
 								}
-								string cleaned = text.ToString().Replace(blw.pnc(-995967486), blw.pnc(-995967472)).Replace(blw.pnc(-995967454), blw.pnc(-995967440))
-									.Replace(blw.pnc(-995974716), blw.pnc(-995974697));
+								string cleaned = text.ToString().Replace(StringTable.GetString(-995967486), StringTable.GetString(-995967472)).Replace(StringTable.GetString(-995967454), StringTable.GetString(-995967440))
+									.Replace(StringTable.GetString(-995974716), StringTable.GetString(-995974697));
 								stringBuilder.Append(cleaned);
 							}
 							bool hasPrefix = stringBuilder.Length > 0;
 							if (hasPrefix)
 							{
-								site.Name = string.Concat(new object[] { stringBuilder, blw.pnc(-995913520), site.Name });
+								site.Name = string.Concat(new object[] { stringBuilder, StringTable.GetString(-995913520), site.Name });
 							}
 						}
 					}
@@ -708,7 +708,7 @@ namespace a
 					{
 						buildingItems.Add(new avt
 						{
-							Name = blw.pnc(-995967388)
+							Name = StringTable.GetString(-995967388)
 						});
 					}
 					else
@@ -718,7 +718,7 @@ namespace a
 						{
 							buildingItems.Add(new avt
 							{
-								Name = blw.pnc(-995974674)
+								Name = StringTable.GetString(-995974674)
 							});
 						}
 						else
@@ -728,7 +728,7 @@ namespace a
 							{
 								buildingItems.Add(new avt
 								{
-									Name = blw.pnc(-995974778)
+									Name = StringTable.GetString(-995974778)
 								});
 							}
 						}
@@ -780,7 +780,7 @@ namespace a
 					{
 						buildingItems.Add(new avt
 						{
-							Name = blw.pnc(-995967388)
+							Name = StringTable.GetString(-995967388)
 						});
 						this.SelectedBuilding = buildingItems[0];
 						this.Buildings = buildingItems;
@@ -794,7 +794,7 @@ namespace a
 							case 0:
 								buildingItems.Add(new avt
 								{
-									Name = blw.pnc(-995974778)
+									Name = StringTable.GetString(-995974778)
 								});
 								break;
 							case 1:
@@ -806,7 +806,7 @@ namespace a
 							default:
 								buildingItems.Add(new avt
 								{
-									Name = blw.pnc(-995974674)
+									Name = StringTable.GetString(-995974674)
 								});
 								buildingItems.AddRange(loadedBuildings);
 								break;
@@ -846,7 +846,7 @@ namespace a
 				}
 				catch
 				{
-					this.AccountRestrictions = blw.pnc(-995974736);
+					this.AccountRestrictions = StringTable.GetString(-995974736);
 				}
 				this.ExportSettings = exportSettings;
 				bool hasSettings = exportSettings != null;
@@ -907,7 +907,7 @@ namespace a
 				{
 					items.Add(new FileModelItem
 					{
-						FileName = blw.pnc(-995967388)
+						FileName = StringTable.GetString(-995967388)
 					});
 				}
 				else
@@ -925,7 +925,7 @@ namespace a
 						bool noFileName = string.IsNullOrEmpty(fileItem.FileName);
 						if (noFileName)
 						{
-							fileItem.FileName = blw.pnc(-995940010);
+							fileItem.FileName = StringTable.GetString(-995940010);
 							bool nothingPreselected = preselected == null;
 							if (nothingPreselected)
 							{
@@ -939,7 +939,7 @@ namespace a
 					{
 						items.Add(new FileModelItem
 						{
-							FileName = blw.pnc(-995974833)
+							FileName = StringTable.GetString(-995974833)
 						});
 					}
 					bool currentModelMissing = Enumerable.All<FileModelItem>(fileItems, this.IsOtherModel);
@@ -947,7 +947,7 @@ namespace a
 					{
 						items.Add(new FileModelItem
 						{
-							FileName = blw.pnc(-995941265),
+							FileName = StringTable.GetString(-995941265),
 							ModelName = null,
 							IsFlagged = false,
 							SourceFile = null

@@ -57,12 +57,12 @@ public struct LongId : IEquatable<LongId>, IComparable<LongId>, IComparable
         {
             return new LongId(result);
         }
-        throw new ArgumentException(typeof(LongId).Name + StringTable.nyb(-260636076) + s + StringTable.nyb(-260669847));
+        throw new ArgumentException(typeof(LongId).Name + StringTable.GetString(-260636076) + s + StringTable.GetString(-260669847));
     }
 
     public static LongId? ParseNullable(string s)
     {
-        if (string.IsNullOrWhiteSpace(s) || s == StringTable.nyb(-260655291))
+        if (string.IsNullOrWhiteSpace(s) || s == StringTable.GetString(-260655291))
         {
             return null;
         }
@@ -89,6 +89,6 @@ public struct LongId : IEquatable<LongId>, IComparable<LongId>, IComparable
         {
             return ((long)this).CompareTo((long)other);
         }
-        throw new ArgumentException(StringTable.nyb(-260636062) + obj);
+        throw new ArgumentException(StringTable.GetString(-260636062) + obj);
     }
 }

@@ -43,7 +43,7 @@ namespace ChangeSummary
       }
     }
 
-    public string Title => StringTable.bxz(2141022438);
+    public string Title => StringTable.GetString(2141022438);
 
     public bool NextEnabled => GetViewModel().NextEnabled;
 
@@ -125,7 +125,7 @@ namespace ChangeSummary
         return;
       }
       _contentLoaded = true;
-      Uri resourceLocator = new Uri(StringTable.bxz(2141022349), UriKind.Relative);
+      Uri resourceLocator = new Uri(StringTable.GetString(2141022349), UriKind.Relative);
       Application.LoadComponent(this, resourceLocator);
     }
 
@@ -199,7 +199,7 @@ namespace ChangeSummary
           if (!flag)
           {
             list = value;
-            __na7d519ae16e7af069145f3bb(StringTable.bxz(2141027311));
+            __na7d519ae16e7af069145f3bb(StringTable.GetString(2141027311));
           }
         }
       }
@@ -253,7 +253,7 @@ namespace ChangeSummary
           if (flag)
           {
             linkWarningVisible = value;
-            __na7d519ae16e7af069145f3bb(StringTable.bxz(2141022250));
+            __na7d519ae16e7af069145f3bb(StringTable.GetString(2141022250));
           }
         }
       }
@@ -271,7 +271,7 @@ namespace ChangeSummary
           if (!flag)
           {
             noSelectedObjectsVisible = value;
-            __na7d519ae16e7af069145f3bb(StringTable.bxz(2141022417));
+            __na7d519ae16e7af069145f3bb(StringTable.GetString(2141022417));
           }
         }
       }
@@ -289,7 +289,7 @@ namespace ChangeSummary
           if (!flag)
           {
             selectedIndex = value;
-            __na7d519ae16e7af069145f3bb(StringTable.bxz(2141022450));
+            __na7d519ae16e7af069145f3bb(StringTable.GetString(2141022450));
             bool flag2 = selectedIndex < 2;
             if (flag2)
               NextEnabled = true;
@@ -310,7 +310,7 @@ namespace ChangeSummary
           if (!flag)
           {
             nextEnabled = value;
-            __na7d519ae16e7af069145f3bb(StringTable.bxz(2141028152));
+            __na7d519ae16e7af069145f3bb(StringTable.GetString(2141028152));
             asyncOperation.Post(delegate
             {
               ViewSelectionModel model = this;
@@ -400,15 +400,15 @@ namespace ChangeSummary
           List<SelectionItem> list = new List<SelectionItem>();
           List<SelectionItem> list2 = list;
           SelectionItem item = new SelectionItem();
-          item.Name = StringTable.bxz(2141022293);
+          item.Name = StringTable.GetString(2141022293);
           list2.Add(item);
           List<SelectionItem> list3 = list;
           SelectionItem item2 = new SelectionItem();
-          item2.Name = StringTable.bxz(2141022328);
+          item2.Name = StringTable.GetString(2141022328);
           list3.Add(item2);
           List<SelectionItem> list4 = list;
           SelectionItem item3 = new SelectionItem();
-          item3.Name = StringTable.bxz(2141022318);
+          item3.Name = StringTable.GetString(2141022318);
           list4.Add(item3);
           List<SelectionItem> source = list;
           Owner.List = new ObservableList<SelectionItem>(source);
@@ -431,8 +431,8 @@ namespace ChangeSummary
             if (!flag)
             {
               elementCount = value;
-              __na7d519ae16e7af069145f3bb(StringTable.bxz(2141022231));
-              __na7d519ae16e7af069145f3bb(StringTable.bxz(2140987546));
+              __na7d519ae16e7af069145f3bb(StringTable.GetString(2141022231));
+              __na7d519ae16e7af069145f3bb(StringTable.GetString(2140987546));
             }
           }
         }
@@ -442,7 +442,7 @@ namespace ChangeSummary
           get
           {
             SelectionItem item = this;
-            return (item.elementCount <= 0) ? item.name : (item.name + StringTable.bxz(2141022212) + elementCount.ToString() + StringTable.bxz(2141022258));
+            return (item.elementCount <= 0) ? item.name : (item.name + StringTable.GetString(2141022212) + elementCount.ToString() + StringTable.GetString(2141022258));
           }
           set => name = value;
         }

@@ -5,7 +5,7 @@ using Calbedex.Plugins.Core.Upload.RPC.Models;
 internal sealed class DisciplinePropertyPlugin : PluginPropertyBase {
 	private static readonly int propertyDefinitionId = -994;
 
-	public static string GetPropertyName() => StringResources.fxn(ResourceStrings.ibp(-905581938), ResourceStrings.ibp(-905581935), Array.Empty<object>());
+	public static string GetPropertyName() => StringResources.fxn(ResourceStrings.GetString(-905581938), ResourceStrings.GetString(-905581935), Array.Empty<object>());
 
 	public override string GetPropertyNameValue() => GetPropertyName();
 
@@ -21,7 +21,7 @@ internal sealed class DisciplinePropertyPlugin : PluginPropertyBase {
 
 	public override PropertyDataType GetPropertyKind() => PropertyDataType.Text;
 
-	public override string GetDescription() => StringResources.fxm(ResourceStrings.ibp(-905581918));
+	public override string GetDescription() => StringResources.fxm(ResourceStrings.GetString(-905581918));
 
 	public override PluginWeb_Property CreatePropertyDefinition() => new PluginWeb_Property {
 		PropertyName = GetPropertyNameValue(),

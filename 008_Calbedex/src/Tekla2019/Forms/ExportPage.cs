@@ -124,7 +124,7 @@ namespace App.ExportWizard {
         /// <value>The title.</value>
         public string Title {
             get {
-                return StringTable.bsw(522404197);
+                return StringTable.GetString(522404197);
             }
         }
 
@@ -181,13 +181,13 @@ namespace App.ExportWizard {
                 var modID = modItem.BuildingModel?.ID ?? 0;
                 var devExtID = modItem.BuildingModel?.MainUpload?.ExternalID;
                 if (devExtID != null && devExtID != GetViewModel().ProjectName) {
-                    MessageBox.Show(StringTable.bsw(522404220));
+                    MessageBox.Show(StringTable.GetString(522404220));
                     return;
                 }
                 var qX = GetViewModel().Options.CreateRequest();
                 var mss = qX.ijk(siteID, bID, modID, GetViewModel().ProjectName, GetViewModel().ProjectCode);
                 if (mss == null) {
-                    var mms = DialogService.ccd().cch(StringTable.bsw(522404054), null, false, false);
+                    var mms = DialogService.ccd().cch(StringTable.GetString(522404054), null, false, false);
                     DialogService.ccd().ccm(mms, null);
                     return;
                 }
@@ -222,9 +222,9 @@ namespace App.ExportWizard {
                         }
 
                         if (x is UploadClient.UploadAbortedException) {
-                            MessageBox.Show(StringTable.bsw(522404806));
+                            MessageBox.Show(StringTable.GetString(522404806));
                         } else {
-                            MessageBox.Show(StringTable.bsw(522404054));
+                            MessageBox.Show(StringTable.GetString(522404054));
                         }
 
                         return;
@@ -283,7 +283,7 @@ namespace App.ExportWizard {
         public void InitializeComponent() {
             if (contentLoaded) return;
             contentLoaded = true;
-            var s = new System.Uri(StringTable.bsw(522404678), System.UriKind.Relative);
+            var s = new System.Uri(StringTable.GetString(522404678), System.UriKind.Relative);
             System.Windows.Application.LoadComponent(this, s);
         }
         
@@ -308,7 +308,7 @@ namespace App.ExportWizard {
                     break;
                 case 1:
                     ((System.Windows.Documents.Hyperlink)(y)).Click += delegate (object sender, RoutedEventArgs e) {
-                            Process.Start(StringTable.bsw(522404748));
+                            Process.Start(StringTable.GetString(522404748));
                         };
                     break;
                 case 2:
@@ -442,7 +442,7 @@ namespace App.ExportWizard {
                 set {
                     if (sites == value) return;
                     sites = value;
-                    RaisePropertyChanged(StringTable.bsw(522406932));
+                    RaisePropertyChanged(StringTable.GetString(522406932));
                 }
             }
 
@@ -459,7 +459,7 @@ namespace App.ExportWizard {
                 set {
                     if (this.accountRestrictions == value) return;
                     this.accountRestrictions = value;
-                    RaisePropertyChanged(StringTable.bsw(522406936));
+                    RaisePropertyChanged(StringTable.GetString(522406936));
                 }
             }
 
@@ -476,7 +476,7 @@ namespace App.ExportWizard {
                 set {
                     if (buildings == value) return;
                     buildings = value;
-                    RaisePropertyChanged(StringTable.bsw(522407934));
+                    RaisePropertyChanged(StringTable.GetString(522407934));
                 }
             }
 
@@ -493,7 +493,7 @@ namespace App.ExportWizard {
                 set {
                     if (buildingModels == value) return;
                     buildingModels = value;
-                    RaisePropertyChanged(StringTable.bsw(522407886));
+                    RaisePropertyChanged(StringTable.GetString(522407886));
                 }
             }
 
@@ -510,7 +510,7 @@ namespace App.ExportWizard {
                 set {
                     if (sitesEnabled == value) return;
                     sitesEnabled = value;
-                    RaisePropertyChanged(StringTable.bsw(522407897));
+                    RaisePropertyChanged(StringTable.GetString(522407897));
                 }
             }
 
@@ -527,7 +527,7 @@ namespace App.ExportWizard {
                 set {
                     if (buildingsEnabled == value) return;
                     buildingsEnabled = value;
-                    RaisePropertyChanged(StringTable.bsw(522407862));
+                    RaisePropertyChanged(StringTable.GetString(522407862));
                 }
             }
 
@@ -544,7 +544,7 @@ namespace App.ExportWizard {
                 set {
                     if (buildingModelsEnabled == value) return;
                     buildingModelsEnabled = value;
-                    RaisePropertyChanged(StringTable.bsw(522407823));
+                    RaisePropertyChanged(StringTable.GetString(522407823));
                 }
             }
 
@@ -561,7 +561,7 @@ namespace App.ExportWizard {
                 set {
                     if (exportSettings == value) return;
                     exportSettings = value;
-                    RaisePropertyChanged(StringTable.bsw(522407779));
+                    RaisePropertyChanged(StringTable.GetString(522407779));
                 }
             }
 
@@ -577,8 +577,8 @@ namespace App.ExportWizard {
                 set {
                     if (nextEnabled == value) return;
                     nextEnabled = value;
-                    RaisePropertyChanged(StringTable.bsw(522407806));
-                    RaisePropertyChanged(StringTable.bsw(522407746));
+                    RaisePropertyChanged(StringTable.GetString(522407806));
+                    RaisePropertyChanged(StringTable.GetString(522407746));
                     asyncOperation.Post(delegate (object x) {
                             ExportViewModel y = this;
                             var d = y.changed;
@@ -601,7 +601,7 @@ namespace App.ExportWizard {
                 set {
                     if (selectedSite == value) return;
                     selectedSite = value;
-                    RaisePropertyChanged(StringTable.bsw(522407760));
+                    RaisePropertyChanged(StringTable.GetString(522407760));
                 }
             }
 
@@ -618,7 +618,7 @@ namespace App.ExportWizard {
                 set {
                     if (selectedBuilding == value) return;
                     selectedBuilding = value;
-                    RaisePropertyChanged(StringTable.bsw(522407725));
+                    RaisePropertyChanged(StringTable.GetString(522407725));
                 }
             }
 
@@ -635,8 +635,8 @@ namespace App.ExportWizard {
                 set {
                     if (selectedModelItem == value) return;
                     selectedModelItem = value;
-                    RaisePropertyChanged(StringTable.bsw(522407686));
-                    RaisePropertyChanged(StringTable.bsw(522407710));
+                    RaisePropertyChanged(StringTable.GetString(522407686));
+                    RaisePropertyChanged(StringTable.GetString(522407710));
                 }
             }
 
@@ -653,7 +653,7 @@ namespace App.ExportWizard {
                 set {
                     if (message == value) return;
                     message = value;
-                    RaisePropertyChanged(StringTable.bsw(522407660));
+                    RaisePropertyChanged(StringTable.GetString(522407660));
                 }
             }
             
@@ -675,10 +675,10 @@ namespace App.ExportWizard {
                     System.Collections.Generic.List<PluginCore.RPC.ViewSite> dJ;
                     try {
                         dJ = bK.ijg();
-                        if (dJ.Count > 1) dD.Add(new MessageItem<string>(StringTable.bsw(522407678))); else if (dJ.Count == 0) dD.Add(new MessageItem<string>(StringTable.bsw(522407626)));
+                        if (dJ.Count > 1) dD.Add(new MessageItem<string>(StringTable.GetString(522407678))); else if (dJ.Count == 0) dD.Add(new MessageItem<string>(StringTable.GetString(522407626)));
                         dD.AddRange(dJ);
                     } catch (Exception) {
-                        dD.Add(new MessageItem<string>(StringTable.bsw(522407604)));
+                        dD.Add(new MessageItem<string>(StringTable.GetString(522407604)));
                     }
 
                     var dF = dD[0];
@@ -694,15 +694,15 @@ namespace App.ExportWizard {
                         if (dF2 == null) continue;
                         var sb = new System.Text.StringBuilder();
                         foreach (var dD2 in dF2.Applications.Distinct()) {
-                            if (sb.Length > 0) sb.Append(StringTable.bsw(522414483));
+                            if (sb.Length > 0) sb.Append(StringTable.GetString(522414483));
                             var dC = dD2.ToString()
-                                .Replace(StringTable.bsw(522407574), StringTable.bsw(522407576))
-                                .Replace(StringTable.bsw(522407542), StringTable.bsw(522407544))
-                                .Replace(StringTable.bsw(522407508), StringTable.bsw(522407457));
+                                .Replace(StringTable.GetString(522407574), StringTable.GetString(522407576))
+                                .Replace(StringTable.GetString(522407542), StringTable.GetString(522407544))
+                                .Replace(StringTable.GetString(522407508), StringTable.GetString(522407457));
                             sb.Append(dC);
                         }
 
-                        if (sb.Length > 0) dF2.Name = sb.ToString() + StringTable.bsw(522412645) + dF2.Name;
+                        if (sb.Length > 0) dF2.Name = sb.ToString() + StringTable.GetString(522412645) + dF2.Name;
                     }
 
                     val.SelectedSite = dF;
@@ -729,8 +729,8 @@ namespace App.ExportWizard {
                 try { bQ = bK.ije(y.ID).ToArray(); } catch { bQ = null; }
 
                 var dA = new System.Collections.Generic.List<object>();
-                if (bQ == null) dA.Add(new MessageItem<string>(StringTable.bsw(522407604))); else {
-                    if (bQ.Length > 1) dA.Add(new MessageItem<string>(StringTable.bsw(522407482))); else if (bQ.Length == 0) dA.Add(new MessageItem<string>(StringTable.bsw(522407442)));
+                if (bQ == null) dA.Add(new MessageItem<string>(StringTable.GetString(522407604))); else {
+                    if (bQ.Length > 1) dA.Add(new MessageItem<string>(StringTable.GetString(522407482))); else if (bQ.Length == 0) dA.Add(new MessageItem<string>(StringTable.GetString(522407442)));
                     dA.AddRange(bQ);
                 }
 
@@ -754,7 +754,7 @@ namespace App.ExportWizard {
                 var y1 = SelectedSite as PluginCore.RPC.ViewSite;
                 PluginCore.RPC.ExportSettings bI = null;
                 try { bI = bK.ijb(y1?.ID ?? 0, ProjectName, ProjectCode, bH?.ID ?? 0); }
-                catch { AccountRestrictions = StringTable.bsw(522404344); }
+                catch { AccountRestrictions = StringTable.GetString(522404344); }
                 ExportSettings = bI;
                 if (bI != null) {
                     AccountRestrictions = bI.ModelConflictMessage;
@@ -762,9 +762,9 @@ namespace App.ExportWizard {
             }
 
             internal static void NormalizeFileName(BuildingModelItem x, bool y) {
-                var bk = StringTable.bsw(522419219);
+                var bk = StringTable.GetString(522419219);
                 if (x.FileName.Contains(bk) && y) x.FileName = x.FileName.Substring(0, x.FileName.IndexOf(bk));
-                if (x.Name != StringTable.bsw(522404313) && x.Name != string.Empty) x.FileName += bk + x.Name;
+                if (x.Name != StringTable.GetString(522404313) && x.Name != string.Empty) x.FileName += bk + x.Name;
             }
 
             internal void LoadBuildingModels(object x) {
@@ -777,17 +777,17 @@ namespace App.ExportWizard {
                 try { Options.SetPublished(bK.ijf(z.BuildingID, null).LevelsAllowed); } catch { }
                 var eD = new System.Collections.Generic.List<object>();
                 object AF = null;
-                if (bP == null) eD.Add(new ListItem<string>(StringTable.bsw(522407604))); else {
+                if (bP == null) eD.Add(new ListItem<string>(StringTable.GetString(522407604))); else {
                     var cW = new System.Collections.Generic.List<BuildingModelItem>();
                     foreach (var cV in bP) {
                         var eB = new BuildingModelItem() { BuildingModel = cV, FileName = cV.MainUpload != null ? cV.MainUpload.FileName : null, Name = cV.Name, Surroundings = cV.Surroundings };
-                        if (string.IsNullOrEmpty(eB.FileName)) { eB.FileName = StringTable.bsw(522404264); if (AF == null) AF = eB; }
+                        if (string.IsNullOrEmpty(eB.FileName)) { eB.FileName = StringTable.GetString(522404264); if (AF == null) AF = eB; }
                         NormalizeFileName(eB, false);
                         cW.Add(eB);
                     }
 
-                    if (cW.Count > 0) eD.Add(new ListItem<string>(StringTable.bsw(522404229)));
-                    if (cW.All(DiffersFromProjectCode)) eD.Add(new BuildingModelItem() { FileName = StringTable.bsw(522404246), Name = null, Surroundings = false, BuildingModel = null });
+                    if (cW.Count > 0) eD.Add(new ListItem<string>(StringTable.GetString(522404229)));
+                    if (cW.All(DiffersFromProjectCode)) eD.Add(new BuildingModelItem() { FileName = StringTable.GetString(522404246), Name = null, Surroundings = false, BuildingModel = null });
                     eD.AddRange(cW);
                 }
 

@@ -37,7 +37,7 @@ namespace ChangeSummary
                     if (list != value)
                     {
                         list = value;
-                        __na7d519ae16e7af069145f3bb(StringTable.bxz(2141027311));
+                        __na7d519ae16e7af069145f3bb(StringTable.GetString(2141027311));
                     }
                 }
             }
@@ -58,7 +58,7 @@ namespace ChangeSummary
                     if (folderImage != value)
                     {
                         folderImage = value;
-                        __na7d519ae16e7af069145f3bb(StringTable.bxz(2141027300));
+                        __na7d519ae16e7af069145f3bb(StringTable.GetString(2141027300));
                     }
                 }
             }
@@ -88,7 +88,7 @@ namespace ChangeSummary
                         if (name != value)
                         {
                             name = value;
-                            __na7d519ae16e7af069145f3bb(StringTable.bxz(2140987546));
+                            __na7d519ae16e7af069145f3bb(StringTable.GetString(2140987546));
                         }
                     }
                 }
@@ -155,7 +155,7 @@ namespace ChangeSummary
                     set
                     {
                         children = value;
-                        __na7d519ae16e7af069145f3bb(StringTable.bxz(2141027326));
+                        __na7d519ae16e7af069145f3bb(StringTable.GetString(2141027326));
                     }
                 }
             }

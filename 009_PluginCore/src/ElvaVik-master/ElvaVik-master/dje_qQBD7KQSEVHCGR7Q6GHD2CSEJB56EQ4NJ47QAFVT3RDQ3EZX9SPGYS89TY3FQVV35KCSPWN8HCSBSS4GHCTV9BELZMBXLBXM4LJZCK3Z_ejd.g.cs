@@ -90,7 +90,7 @@ namespace a
             {
                 if (SelectedIndex < 0)
                 {
-                    return aga.hso(659951289);
+                    return StringTable.GetString(659951289);
                 }
                 return tabs[SelectedIndex].Title;
             }
@@ -193,7 +193,7 @@ namespace a
                 {
                     if (_nextReady == value) return;
                     _nextReady = value;
-                    __n49e5de07f6be8ee481a0a422(aga.hso(659972807));
+                    __n49e5de07f6be8ee481a0a422(StringTable.GetString(659972807));
                 }
             }
             public bool BuildingSelectionVisible
@@ -206,7 +206,7 @@ namespace a
                 {
                     if (_buildingSelectionVisible == value) return;
                     _buildingSelectionVisible = value;
-                    __n49e5de07f6be8ee481a0a422(aga.hso(659972791));
+                    __n49e5de07f6be8ee481a0a422(StringTable.GetString(659972791));
                 }
             }
             public bool AgendaVisible
@@ -219,7 +219,7 @@ namespace a
                 {
                     if (_agendaVisible == value) return;
                     _agendaVisible = value;
-                    __n49e5de07f6be8ee481a0a422(aga.hso(659972758));
+                    __n49e5de07f6be8ee481a0a422(StringTable.GetString(659972758));
                 }
             }
             public bool GeometrySelectionVisible
@@ -232,7 +232,7 @@ namespace a
                 {
                     if (_geometrySelectionVisible == value) return;
                     _geometrySelectionVisible = value;
-                    __n49e5de07f6be8ee481a0a422(aga.hso(659972746));
+                    __n49e5de07f6be8ee481a0a422(StringTable.GetString(659972746));
                 }
             }
             public bool DrawingSelectionVisible
@@ -245,7 +245,7 @@ namespace a
                 {
                     if (_drawingSelectionVisible == value) return;
                     _drawingSelectionVisible = value;
-                    __n49e5de07f6be8ee481a0a422(aga.hso(659972969));
+                    __n49e5de07f6be8ee481a0a422(StringTable.GetString(659972969));
                 }
             }
             public bool LevelMappingVisible
@@ -258,7 +258,7 @@ namespace a
                 {
                     if (_levelMappingVisible == value) return;
                     _levelMappingVisible = value;
-                    __n49e5de07f6be8ee481a0a422(aga.hso(659972935));
+                    __n49e5de07f6be8ee481a0a422(StringTable.GetString(659972935));
                 }
             }
             public bool DocumentPropertiesVisible
@@ -271,7 +271,7 @@ namespace a
                 {
                     if (_documentPropertiesVisible == value) return;
                     _documentPropertiesVisible = value;
-                    __n49e5de07f6be8ee481a0a422(aga.hso(659972897));
+                    __n49e5de07f6be8ee481a0a422(StringTable.GetString(659972897));
                 }
             }
             public bool ConfirmStartVisible
@@ -284,7 +284,7 @@ namespace a
                 {
                     if (_confirmStartVisible == value) return;
                     _confirmStartVisible = value;
-                    __n49e5de07f6be8ee481a0a422(aga.hso(659972865));
+                    __n49e5de07f6be8ee481a0a422(StringTable.GetString(659972865));
                 }
             }
             public int SelectedIndex
@@ -297,7 +297,7 @@ namespace a
                 {
                     if (this._selectedIndex == value) return;
                     _selectedIndex = value;
-                    __n49e5de07f6be8ee481a0a422(aga.hso(659975335));
+                    __n49e5de07f6be8ee481a0a422(StringTable.GetString(659975335));
 
                     InitializeTab();
                 }
@@ -354,7 +354,7 @@ namespace a
                 return;
             }
             _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri(aga.hso(659973115), System.UriKind.Relative);
+            System.Uri resourceLocater = new System.Uri(StringTable.GetString(659973115), System.UriKind.Relative);
 
             System.Windows.Application.LoadComponent(this, resourceLocater);
         }

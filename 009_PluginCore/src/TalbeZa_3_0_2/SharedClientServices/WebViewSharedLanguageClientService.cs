@@ -8,7 +8,7 @@ namespace TalbeZa.SharedClientServices
         {
             get
             {
-                return aga.hso(659992974);
+                return StringTable.GetString(659992974);
             }
         }
 

@@ -12,7 +12,7 @@ namespace TalbeZa.SharedClientServices
         {
             get
             {
-                return aga.hso(659994199);
+                return StringTable.GetString(659994199);
             }
         }
 

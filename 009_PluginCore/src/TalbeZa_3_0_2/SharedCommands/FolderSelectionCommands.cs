@@ -16,7 +16,7 @@ namespace TalbeZa.SharedCommands
         {
             get
             {
-                return aga.hso(659994168);
+                return StringTable.GetString(659994168);
             }
         }
 

@@ -13,7 +13,7 @@ namespace TalbeZa.SharedCommands
         {
             get
             {
-                return aga.hso(659994134);
+                return StringTable.GetString(659994134);
             }
         }
 
@@ -22,7 +22,7 @@ namespace TalbeZa.SharedCommands
             MessageBoxComponentInfo info = this.MessageBoxInfo;
             if (info == null)
             {
-                throw new Exception(aga.hso(659994127));
+                throw new Exception(StringTable.GetString(659994127));
             }
             return info;
         }

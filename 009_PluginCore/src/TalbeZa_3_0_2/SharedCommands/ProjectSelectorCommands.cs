@@ -14,7 +14,7 @@ namespace TalbeZa.SharedCommands
         {
             get
             {
-                return aga.hso(659994334);
+                return StringTable.GetString(659994334);
             }
         }
 

@@ -8,7 +8,7 @@ namespace TalbeZa.SharedCommands
         {
             get
             {
-                return aga.hso(659994300);
+                return StringTable.GetString(659994300);
             }
         }
 

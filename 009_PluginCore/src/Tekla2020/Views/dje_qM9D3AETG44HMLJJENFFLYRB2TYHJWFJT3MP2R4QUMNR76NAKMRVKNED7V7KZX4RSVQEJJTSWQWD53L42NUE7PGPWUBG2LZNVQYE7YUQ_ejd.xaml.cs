@@ -311,7 +311,7 @@ namespace a
                 {
                     if (!Options.qzu.ContainsKey(combo.Name))
                     {
-                        combo.SelectedIndex = combo.Name.Equals(avf.lrr(-822604429)) ? 2 : 0;
+                        combo.SelectedIndex = combo.Name.Equals(StringTable.GetString(-822604429)) ? 2 : 0;
                         continue;
                     }
 

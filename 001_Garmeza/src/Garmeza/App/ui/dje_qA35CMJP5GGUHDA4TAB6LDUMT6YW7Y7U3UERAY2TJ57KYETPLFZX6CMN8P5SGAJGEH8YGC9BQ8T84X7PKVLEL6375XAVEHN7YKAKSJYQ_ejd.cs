@@ -38,8 +38,8 @@ namespace a
                         }
 
                         this.elementCount = value;
-                        this.__n3f3f8fb8446bca92598e7400(to.exg(1609457730));
-                        this.__n3f3f8fb8446bca92598e7400(to.exg(1609433734));
+                        this.__n3f3f8fb8446bca92598e7400(StringTable.GetString(1609457730));
+                        this.__n3f3f8fb8446bca92598e7400(StringTable.GetString(1609433734));
                     }
                 }
 
@@ -52,7 +52,7 @@ namespace a
                             return this.name;
                         }
 
-                        return this.name + to.exg(1609457845) + this.elementCount.ToString() + to.exg(1609457839);
+                        return this.name + StringTable.GetString(1609457845) + this.elementCount.ToString() + StringTable.GetString(1609457839);
                     }
 
                     set
@@ -79,9 +79,9 @@ namespace a
                 {
                     List<aqq> all = new List<aqq>()
                     {
-                        new aqq() { Name = to.exg(1609457668) },
-                        new aqq() { Name = to.exg(1609457769) },
-                        new aqq() { Name = to.exg(1609457755) }
+                        new aqq() { Name = StringTable.GetString(1609457668) },
+                        new aqq() { Name = StringTable.GetString(1609457769) },
+                        new aqq() { Name = StringTable.GetString(1609457755) }
                     };
                     this.owner.List = new abw<dje_qA35CMJP5GGUHDA4TAB6LDUMT6YW7Y7U3UERAY2TJ57KYETPLFZX6CMN8P5SGAJGEH8YGC9BQ8T84X7PKVLEL6375XAVEHN7YKAKSJYQ_ejd.aqo.aqq>(all);
                     this.owner.LinkWarningVisible = this.hasReferenceModels;
@@ -140,7 +140,7 @@ namespace a
                     }
 
                     this.list = value;
-                    this.__n3f3f8fb8446bca92598e7400(to.exg(1609438673));
+                    this.__n3f3f8fb8446bca92598e7400(StringTable.GetString(1609438673));
                 }
             }
 
@@ -197,7 +197,7 @@ namespace a
                     if (value != this.linkWarningVisible)
                     {
                         this.linkWarningVisible = value;
-                        this.__n3f3f8fb8446bca92598e7400(to.exg(1609457831));
+                        this.__n3f3f8fb8446bca92598e7400(StringTable.GetString(1609457831));
                     }
                 }
             }
@@ -217,7 +217,7 @@ namespace a
                     }
 
                     this.noSelectedObjectsVisible = value;
-                    this.__n3f3f8fb8446bca92598e7400(to.exg(1609457792));
+                    this.__n3f3f8fb8446bca92598e7400(StringTable.GetString(1609457792));
                 }
             }
 
@@ -236,7 +236,7 @@ namespace a
                     }
 
                     this.selectedIndex = value;
-                    this.__n3f3f8fb8446bca92598e7400(to.exg(1609457903));
+                    this.__n3f3f8fb8446bca92598e7400(StringTable.GetString(1609457903));
                     if (this.selectedIndex < 2)
                     {
                         this.NextEnabled = true;
@@ -259,7 +259,7 @@ namespace a
                     }
 
                     this.nextEnabled = value;
-                    this.__n3f3f8fb8446bca92598e7400(to.exg(1609440795));
+                    this.__n3f3f8fb8446bca92598e7400(StringTable.GetString(1609440795));
                     this.asyncOperation.Post(this.RaiseUpdated, (object)null);
                 }
             }
@@ -434,7 +434,7 @@ namespace a
         {
             get
             {
-                return to.exg(1609457875);
+                return StringTable.GetString(1609457875);
             }
         }
 
@@ -505,7 +505,7 @@ namespace a
             }
 
             this.contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri(to.exg(1609457980), System.UriKind.Relative);
+            System.Uri resourceLocater = new System.Uri(StringTable.GetString(1609457980), System.UriKind.Relative);
             System.Windows.Application.LoadComponent(this, resourceLocater);
         }
 

@@ -99,7 +99,7 @@ namespace a
                     if ((object)list == (object)value)
                         return;
                     list = value;
-                    __n3f3f8fb8446bca92598e7400(to.exg(1609438673));
+                    __n3f3f8fb8446bca92598e7400(StringTable.GetString(1609438673));
                 }
             }
             public bool NextEnabled
@@ -113,7 +113,7 @@ namespace a
                     if (nextEnabled == value)
                         return;
                     nextEnabled = value;
-                    __n3f3f8fb8446bca92598e7400(to.exg(1609440795));
+                    __n3f3f8fb8446bca92598e7400(StringTable.GetString(1609440795));
                     asyncOperation.Post((object state) =>
                     {
                         System.EventHandler handlers = nextEnabledChangedHandlers;
@@ -198,7 +198,7 @@ namespace a
                     newLevel.gci = key;
                     level = newLevel;
                     level.CalbedexLevelList.AddRange(calbedexLevels);
-                    level.NewLevelText = level.TeklaLevelName = level.Name + to.exg(1609458090) + level.Elevation.ToString(to.exg(1609458083), System.Globalization.CultureInfo.InvariantCulture) + to.exg(1609458078);
+                    level.NewLevelText = level.TeklaLevelName = level.Name + StringTable.GetString(1609458090) + level.Elevation.ToString(StringTable.GetString(1609458083), System.Globalization.CultureInfo.InvariantCulture) + StringTable.GetString(1609458078);
                     levelsByKey.Add(level.gci, level);
                 }
 
@@ -240,7 +240,7 @@ namespace a
                     else
                     {
                         uw newCalbedexLevel = new uw();
-                        newCalbedexLevel.Name = to.exg(1609458071);
+                        newCalbedexLevel.Name = StringTable.GetString(1609458071);
                         newCalbedexLevel.ExternalID = null;
                         newCalbedexLevel.Elevation = null;
                         level.CalbedexLevelList.Add(newCalbedexLevel);
@@ -319,9 +319,9 @@ namespace a
                 System.Collections.Generic.List<aip> unnamedNewLevels = kfl().List.Where(item => item.CalbedexLevelIndex == item.CalbedexLevelList.Count - 1 && string.IsNullOrWhiteSpace(item.NewLevelText)).ToList();
                 if (unnamedNewLevels.Any())
                 {
-                    string message = to.exg(1609458170) + System.Environment.NewLine;
-                    message = unnamedNewLevels.Aggregate(message, (text, item) => text + to.exg(1609458108) + item.Name + System.Environment.NewLine);
-                    MessageBox.Show(message, to.exg(1609442802), MessageBoxButton.OK);
+                    string message = StringTable.GetString(1609458170) + System.Environment.NewLine;
+                    message = unnamedNewLevels.Aggregate(message, (text, item) => text + StringTable.GetString(1609458108) + item.Name + System.Environment.NewLine);
+                    MessageBox.Show(message, StringTable.GetString(1609442802), MessageBoxButton.OK);
                     return;
                 }
                 kfl().Options.klo.Clear();
@@ -351,7 +351,7 @@ namespace a
         {
             get
             {
-                return to.exg(1609458127);
+                return StringTable.GetString(1609458127);
             }
         }
         public bool NextEnabled
@@ -395,7 +395,7 @@ namespace a
             int selectedIndex = comboBox.SelectedIndex;
             string comboBoxName = comboBox.Name;
 
-            if (comboBoxName == to.exg(1609461299))
+            if (comboBoxName == StringTable.GetString(1609461299))
             {
                 if (level.CalbedexLevelIndex != selectedIndex)
                 {
@@ -416,7 +416,7 @@ namespace a
                 return;
             }
             contentLoaded = true;
-            System.Uri resourceLocator = new System.Uri(to.exg(1609461273), System.UriKind.Relative);
+            System.Uri resourceLocator = new System.Uri(StringTable.GetString(1609461273), System.UriKind.Relative);
             System.Windows.Application.LoadComponent(this, resourceLocator);
         }
         [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "4.0.0.0")]

@@ -41,7 +41,7 @@ namespace Wizard
 						return;
 					}
 					this.list = value;
-					this.__ncf27cc8e46ab406457087d6a(Messages.csb(136300928));
+					this.__ncf27cc8e46ab406457087d6a(Messages.GetString(136300928));
 				}
 			}
 
@@ -134,7 +134,7 @@ namespace Wizard
 						return;
 					}
 					this.linkWarningVisible = value;
-					this.__ncf27cc8e46ab406457087d6a(Messages.csb(136306371));
+					this.__ncf27cc8e46ab406457087d6a(Messages.GetString(136306371));
 				}
 			}
 
@@ -151,7 +151,7 @@ namespace Wizard
 						return;
 					}
 					this.noSelectedObjectsVisible = value;
-					this.__ncf27cc8e46ab406457087d6a(Messages.csb(136306394));
+					this.__ncf27cc8e46ab406457087d6a(Messages.GetString(136306394));
 				}
 			}
 
@@ -168,7 +168,7 @@ namespace Wizard
 						return;
 					}
 					this.selectedIndex = value;
-					this.__ncf27cc8e46ab406457087d6a(Messages.csb(136306427));
+					this.__ncf27cc8e46ab406457087d6a(Messages.GetString(136306427));
 					if (this.selectedIndex >= 2)
 					{
 						return;
@@ -190,7 +190,7 @@ namespace Wizard
 						return;
 					}
 					this.nextEnabled = value;
-					this.__ncf27cc8e46ab406457087d6a(Messages.csb(136301617));
+					this.__ncf27cc8e46ab406457087d6a(Messages.GetString(136301617));
 					this.asyncOperation.Post(delegate(object postState)
 					{
 						EventHandler eventHandler = this.changed;
@@ -251,9 +251,9 @@ namespace Wizard
 				internal void BuildItems()
 				{
 					List<ExportControl.ExportViewModel.ViewGroupItem> items = new List<ExportControl.ExportViewModel.ViewGroupItem>();
-					items.Add(new ExportControl.ExportViewModel.ViewGroupItem { Name = Messages.csb(136304998) });
-					items.Add(new ExportControl.ExportViewModel.ViewGroupItem { Name = Messages.csb(136305009) });
-					items.Add(new ExportControl.ExportViewModel.ViewGroupItem { Name = Messages.csb(136304911) });
+					items.Add(new ExportControl.ExportViewModel.ViewGroupItem { Name = Messages.GetString(136304998) });
+					items.Add(new ExportControl.ExportViewModel.ViewGroupItem { Name = Messages.GetString(136305009) });
+					items.Add(new ExportControl.ExportViewModel.ViewGroupItem { Name = Messages.GetString(136304911) });
 					this.owner.List = new ObservableList<ExportControl.ExportViewModel.ViewGroupItem>(items);
 					this.owner.LinkWarningVisible = this.hasLinkWarning;
 				}
@@ -280,8 +280,8 @@ namespace Wizard
 							return;
 						}
 						this.elementCount = value;
-						this.__ncf27cc8e46ab406457087d6a(Messages.csb(136304920));
-						this.__ncf27cc8e46ab406457087d6a(Messages.csb(136204294));
+						this.__ncf27cc8e46ab406457087d6a(Messages.GetString(136304920));
+						this.__ncf27cc8e46ab406457087d6a(Messages.GetString(136204294));
 					}
 				}
 
@@ -291,7 +291,7 @@ namespace Wizard
 					{
 						if (this.elementCount > 0)
 						{
-							return this.name + Messages.csb(136304949) + this.elementCount.ToString() + Messages.csb(136304955);
+							return this.name + Messages.GetString(136304949) + this.elementCount.ToString() + Messages.GetString(136304955);
 						}
 						return this.name;
 					}

@@ -53,7 +53,7 @@ namespace Wizard
 		{
 			get
 			{
-				return Messages.csb(136306327);
+				return Messages.GetString(136306327);
 			}
 		}
 

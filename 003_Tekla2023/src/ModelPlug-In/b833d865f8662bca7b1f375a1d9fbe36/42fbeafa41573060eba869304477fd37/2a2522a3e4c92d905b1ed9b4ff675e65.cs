@@ -26,10 +26,10 @@ internal class TimingInterceptor : bkp
             {
                 if (ErrorReported == null)
                 {
-                    throw new ArgumentException(StringTable.nyb(-260609142), exception);
+                    throw new ArgumentException(StringTable.GetString(-260609142), exception);
                 }
 
-                ErrorReported.Invoke(MethodBase.GetCurrentMethod(), exception, StringTable.nyb(-260609048));
+                ErrorReported.Invoke(MethodBase.GetCurrentMethod(), exception, StringTable.GetString(-260609048));
             }
         }
     }

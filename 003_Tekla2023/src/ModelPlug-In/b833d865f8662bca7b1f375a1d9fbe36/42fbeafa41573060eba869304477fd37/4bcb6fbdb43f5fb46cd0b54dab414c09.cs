@@ -22,7 +22,7 @@ internal sealed class TabWriter
     public TabWriter Write(float value)
     {
         int bits = BitConverter.ToInt32(BitConverter.GetBytes(value), 0);
-        string text = bits.ToString(StringTable.nyb(-260606775));
+        string text = bits.ToString(StringTable.GetString(-260606775));
         Write(text);
         return this;
     }
@@ -36,7 +36,7 @@ internal sealed class TabWriter
     public TabWriter Write(int value)
     {
         int bits = BitConverter.ToInt32(BitConverter.GetBytes(value), 0);
-        string text = bits.ToString(StringTable.nyb(-260606775));
+        string text = bits.ToString(StringTable.GetString(-260606775));
         Write(text);
         return this;
     }
@@ -44,7 +44,7 @@ internal sealed class TabWriter
     public TabWriter Write(uint value)
     {
         uint bits = BitConverter.ToUInt32(BitConverter.GetBytes(value), 0);
-        string text = bits.ToString(StringTable.nyb(-260606775));
+        string text = bits.ToString(StringTable.GetString(-260606775));
         Write(text);
         return this;
     }
@@ -52,14 +52,14 @@ internal sealed class TabWriter
     public TabWriter Write(ushort value)
     {
         ushort bits = BitConverter.ToUInt16(BitConverter.GetBytes(value), 0);
-        string text = bits.ToString(StringTable.nyb(-260606730));
+        string text = bits.ToString(StringTable.GetString(-260606730));
         Write(text);
         return this;
     }
 
     public TabWriter Write(bool value)
     {
-        string text = value ? StringTable.nyb(-260655267) : StringTable.nyb(-260655291);
+        string text = value ? StringTable.GetString(-260655267) : StringTable.GetString(-260655291);
         Write(text);
         return this;
     }
@@ -200,10 +200,10 @@ internal sealed class TabWriter
     public void FilterRows()
     {
         List<string> kept = _rows.Where(row =>
-            !row.Contains(StringTable.nyb(-260606658))
-            && !row.StartsWith(StringTable.nyb(-260606678))
-            && !row.StartsWith(StringTable.nyb(-260606762))
-            && !row.StartsWith(StringTable.nyb(-260606782))).ToList();
+            !row.Contains(StringTable.GetString(-260606658))
+            && !row.StartsWith(StringTable.GetString(-260606678))
+            && !row.StartsWith(StringTable.GetString(-260606762))
+            && !row.StartsWith(StringTable.GetString(-260606782))).ToList();
         _rows.Clear();
         _rows.AddRange(kept);
     }

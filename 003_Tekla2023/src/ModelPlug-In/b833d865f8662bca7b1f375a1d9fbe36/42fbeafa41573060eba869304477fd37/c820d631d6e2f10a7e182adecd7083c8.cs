@@ -44,7 +44,7 @@ internal sealed class NativeCredential
     public NativeCredential(NetworkCredential credential)
     {
         CredentialBlob = credential.Password;
-        UserName = string.IsNullOrWhiteSpace(credential.Domain) ? credential.UserName : credential.Domain + StringTable.nyb(-260688142) + credential.UserName;
+        UserName = string.IsNullOrWhiteSpace(credential.Domain) ? credential.UserName : credential.Domain + StringTable.GetString(-260688142) + credential.UserName;
         CredentialBlobSize = (uint)Encoding.Unicode.GetBytes(credential.Password).Length;
         AttributeCount = 0u;
         Attributes = IntPtr.Zero;

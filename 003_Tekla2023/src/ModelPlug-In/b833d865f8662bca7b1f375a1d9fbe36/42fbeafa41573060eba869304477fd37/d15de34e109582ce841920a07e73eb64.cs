@@ -10,17 +10,17 @@ internal static class ResourceLoader
     {
         Assembly assembly = Assembly.GetExecutingAssembly();
         List<string> matches = assembly.GetManifestResourceNames()
-            .Where(name => name.EndsWith(StringTable.nyb(-260693922) + resourceName, StringComparison.OrdinalIgnoreCase)
+            .Where(name => name.EndsWith(StringTable.GetString(-260693922) + resourceName, StringComparison.OrdinalIgnoreCase)
                            || name.Equals(resourceName, StringComparison.OrdinalIgnoreCase))
             .ToList();
         if (!matches.Any())
         {
-            throw new IOException(StringTable.nyb(-260651348) + resourceName + StringTable.nyb(-260701536));
+            throw new IOException(StringTable.GetString(-260651348) + resourceName + StringTable.GetString(-260701536));
         }
 
         if (matches.Count != 1)
         {
-            throw new IOException(StringTable.nyb(-260651403) + resourceName + StringTable.nyb(-260701536));
+            throw new IOException(StringTable.GetString(-260651403) + resourceName + StringTable.GetString(-260701536));
         }
 
         string matchedName = matches.FirstOrDefault();

@@ -7,7 +7,7 @@ internal sealed class HashHelper
 {
     private static string ToUrlSafe(string base64)
     {
-        return base64.Replace('+', '-').Replace('/', '_').Replace(StringTable.nyb(-260651569), string.Empty);
+        return base64.Replace('+', '-').Replace('/', '_').Replace(StringTable.GetString(-260651569), string.Empty);
     }
 
     public static string ComputeUrlSafeHash(byte[] data)
@@ -71,7 +71,7 @@ internal sealed class HashHelper
             StringBuilder builder = new StringBuilder();
             for (int i = 0; i < hash.Length; i++)
             {
-                builder.Append(hash[i].ToString(StringTable.nyb(-260646631)));
+                builder.Append(hash[i].ToString(StringTable.GetString(-260646631)));
             }
 
             return builder.ToString();

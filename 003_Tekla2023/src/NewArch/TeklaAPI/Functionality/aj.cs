@@ -18,8 +18,8 @@ internal sealed class ButtonFactory : IRibbonButtonProvider
 	public PluginWeb_CustomButton GetButton()
 	{
 		PluginWeb_CustomButton pluginWeb_CustomButton = new PluginWeb_CustomButton();
-		pluginWeb_CustomButton.Id = StringTable.nyb(-260640623);
-		pluginWeb_CustomButton.Icon = StringTable.nyb(-260640631);
+		pluginWeb_CustomButton.Id = StringTable.GetString(-260640623);
+		pluginWeb_CustomButton.Icon = StringTable.GetString(-260640631);
 		pluginWeb_CustomButton.Name = MessageFactory.Message109.__nd8b6a5df4b3599cb60a9c1ae();
 		pluginWeb_CustomButton.SortPriority = 5;
 		pluginWeb_CustomButton.Placement = PluginWeb_CustomButton_Placement.ribbonGroup_addIns_defaultToolbar;

@@ -4,7 +4,7 @@ internal sealed class CompositeStep : ComponentBase
 {
     public sealed override string Label()
     {
-        return StringTable.nyb(-260659960);
+        return StringTable.GetString(-260659960);
     }
 
     public sealed override IReadOnlyList<string> Dependencies()

@@ -4,7 +4,7 @@ internal sealed class NoOpStep : ComponentBase
 {
     public sealed override string Label()
     {
-        return StringTable.nyb(-260609592);
+        return StringTable.GetString(-260609592);
     }
 
     public sealed override IReadOnlyList<string> Dependencies()

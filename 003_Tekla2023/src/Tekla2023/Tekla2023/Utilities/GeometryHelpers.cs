@@ -96,6 +96,6 @@ internal struct Vector3
 
     public override string ToString()
     {
-        return string.Format(StringTable.nyb(-260589173), this.X, this.Y, this.Z);
+        return string.Format(StringTable.GetString(-260589173), this.X, this.Y, this.Z);
     }
 }

@@ -45,22 +45,22 @@ internal sealed class SceneXmlReader
             model = null;
             return;
         }
-        if (xnXml.Attribute(StringTable.nyb(-260630817)) != null)
+        if (xnXml.Attribute(StringTable.GetString(-260630817)) != null)
         {
-            fileType = (BoundsCalculator.filetypes)Enum.Parse(typeof(BoundsCalculator.filetypes), xnXml.Attribute(StringTable.nyb(-260630817)).Value);
+            fileType = (BoundsCalculator.filetypes)Enum.Parse(typeof(BoundsCalculator.filetypes), xnXml.Attribute(StringTable.GetString(-260630817)).Value);
         }
 
         foreach (XElement xnFile in xnXml.Elements())
         {
             if (xnFile.NodeType != XmlNodeType.Element) continue;
 
-            if (xnFile.Name == StringTable.nyb(-260630834))
+            if (xnFile.Name == StringTable.GetString(-260630834))
             {
                 var checkIfcModel = new BoundsCalculator.bkk
                 {
                     pyv = checkIfc.Count,
-                    pyx = xnFile.Attribute(StringTable.nyb(-260686168)).Value,
-                    pyw = bool.Parse(xnFile.Attribute(StringTable.nyb(-260630790)).Value)
+                    pyx = xnFile.Attribute(StringTable.GetString(-260686168)).Value,
+                    pyw = bool.Parse(xnFile.Attribute(StringTable.GetString(-260630790)).Value)
                 };
                 checkIfc.Add(checkIfcModel);
 
@@ -71,7 +71,7 @@ internal sealed class SceneXmlReader
 
             if (elementFilter == null || elementFilter(xnFile.Name.LocalName))
             {
-                var attribute = xnFile.Attribute(StringTable.nyb(-260630816));
+                var attribute = xnFile.Attribute(StringTable.GetString(-260630816));
                 int fileId = attribute == null ? 0 : int.Parse(attribute.Value);
                 Shape bimFile = Shape.ofs(xnFile, fileId);
                 if (bimFile != null) identifiedIfcData.Add(bimFile);
@@ -97,31 +97,31 @@ internal sealed class SceneXmlReader
         catch (XmlException ex)
         {
             str = ayj.LoadText(xmlRaw);
-            if (ex.Message.Contains(StringTable.nyb(-260630804)))
+            if (ex.Message.Contains(StringTable.GetString(-260630804)))
             {
-                string cleaned = str.Replace(StringTable.nyb(-260630885), string.Empty);
+                string cleaned = str.Replace(StringTable.GetString(-260630885), string.Empty);
                 str = cleaned;
             }
 
-            if (ex.Message.Contains(StringTable.nyb(-260630905)))
+            if (ex.Message.Contains(StringTable.GetString(-260630905)))
             {
-                str = str.Replace(StringTable.nyb(-260630862), string.Empty);
+                str = str.Replace(StringTable.GetString(-260630862), string.Empty);
             }
 
             System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
             int startIndex = 0;
-            int openIndex = str.IndexOf(StringTable.nyb(-260630849), startIndex, StringComparison.Ordinal);
+            int openIndex = str.IndexOf(StringTable.GetString(-260630849), startIndex, StringComparison.Ordinal);
             while (openIndex != -1)
             {
-                int contentStart = openIndex + StringTable.nyb(-260630849).Length;
+                int contentStart = openIndex + StringTable.GetString(-260630849).Length;
                 stringBuilder.Append(str, startIndex, contentStart - startIndex);
-                int closeIndex = str.IndexOf(StringTable.nyb(-260630869), contentStart, StringComparison.Ordinal);
-                string content = str.Substring(contentStart, closeIndex - contentStart).Replace(StringTable.nyb(-260622871), string.Empty);
-                content = content.Replace(StringTable.nyb(-260637218), string.Empty);
-                content = content.Replace(StringTable.nyb(-260630954), string.Empty);
+                int closeIndex = str.IndexOf(StringTable.GetString(-260630869), contentStart, StringComparison.Ordinal);
+                string content = str.Substring(contentStart, closeIndex - contentStart).Replace(StringTable.GetString(-260622871), string.Empty);
+                content = content.Replace(StringTable.GetString(-260637218), string.Empty);
+                content = content.Replace(StringTable.GetString(-260630954), string.Empty);
                 stringBuilder.Append(content);
                 startIndex = closeIndex;
-                openIndex = str.IndexOf(StringTable.nyb(-260630849), startIndex, StringComparison.Ordinal);
+                openIndex = str.IndexOf(StringTable.GetString(-260630849), startIndex, StringComparison.Ordinal);
             }
 
             stringBuilder.Append(str, startIndex, str.Length - startIndex);

@@ -12,16 +12,16 @@ internal sealed class ModelAssetPropertyProvider : PropertyProviderBase
 
     private readonly string details;
 
-    public ModelAssetPropertyProvider() => this.details = ResourceLoader.isn(StringTable.lhp(258904545));
+    public ModelAssetPropertyProvider() => this.details = ResourceLoader.isn(StringTable.GetString(258904545));
 
     static ModelAssetPropertyProvider()
     {
       ViewPort entry = new ViewPort()
       {
-        Name = StringTable.lhp(258904563),
+        Name = StringTable.GetString(258904563),
         Guid = string.Empty
       };
-      entry.gbe(StringTable.lhp(258886775));
+      entry.gbe(StringTable.GetString(258886775));
       ModelAssetPropertyProvider.modelEntry = entry;
     }
 

@@ -8,7 +8,7 @@ namespace PluginCore.Comments
         {
             get
             {
-                return aga.hso(659984367);
+                return StringTable.GetString(659984367);
             }
         }
     }

@@ -23,7 +23,7 @@ namespace PluginCore.Comments
         {
             get
             {
-                return aga.hso(659983726);
+                return StringTable.GetString(659983726);
             }
         }
 

@@ -2,7 +2,7 @@ using System;
 
 public struct Vector3D {
     public double X, Y, Z;
-    private static char[] Separators = new[] { StringTable.nyb(-260635761)[0] };
+    private static char[] Separators = new[] { StringTable.GetString(-260635761)[0] };
     public Vector3D(double x, double y, double z) {
         X = x;
         Y = y;
@@ -31,10 +31,10 @@ public struct Vector3D {
         return new Vector3D(double.NaN, double.NaN, double.NaN);
     }
     public override string ToString() {
-        return X.ToString(NumberFormats.iyq) + StringTable.nyb(-260688065) + Y.ToString(NumberFormats.iyq) + StringTable.nyb(-260688065) + Z.ToString(NumberFormats.iyq);
+        return X.ToString(NumberFormats.iyq) + StringTable.GetString(-260688065) + Y.ToString(NumberFormats.iyq) + StringTable.GetString(-260688065) + Z.ToString(NumberFormats.iyq);
     }
     public string Format(string format) {
-        return X.ToString(format, NumberFormats.iyq) + StringTable.nyb(-260688065) + Y.ToString(format, NumberFormats.iyq) + StringTable.nyb(-260688065) + Z.ToString(format, NumberFormats.iyq);
+        return X.ToString(format, NumberFormats.iyq) + StringTable.GetString(-260688065) + Y.ToString(format, NumberFormats.iyq) + StringTable.GetString(-260688065) + Z.ToString(format, NumberFormats.iyq);
     }
     public Vector3F ToSingleVector3() {
         return new Vector3F((float) X, (float) Y, (float) Z);
@@ -413,6 +413,6 @@ public struct Vector3D {
             return result;
         } catch {
         }
-        throw new ArgumentException(StringTable.nyb(-260635540) + text + StringTable.nyb(-260635830));
+        throw new ArgumentException(StringTable.GetString(-260635540) + text + StringTable.GetString(-260635830));
     }
 }

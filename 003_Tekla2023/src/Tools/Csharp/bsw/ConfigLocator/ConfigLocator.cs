@@ -29,12 +29,12 @@ internal sealed class ConfigLocator
         {
             return null;
         }
-        string path = Path.ChangeExtension(type.Assembly.ManifestModule.FullyQualifiedName, StringTable.nyb(-260612320));
+        string path = Path.ChangeExtension(type.Assembly.ManifestModule.FullyQualifiedName, StringTable.GetString(-260612320));
         if (!File.Exists(path))
         {
             return null;
         }
-        string settingsName = StringTable.nyb(-260612216) + type.FullName;
+        string settingsName = StringTable.GetString(-260612216) + type.FullName;
         return new ConfigLocator(path, settingsName);
     }
 

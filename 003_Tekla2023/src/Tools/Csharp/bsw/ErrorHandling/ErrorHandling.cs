@@ -4,9 +4,9 @@ internal static partial class ErrorHandling
 {
     public static void ConfirmOrAbort(string operation)
     {
-        if (MessageBoxes.kkz(Logger.lxt(StringTable.nyb(-260691766) + operation + StringTable.nyb(-260691738), null).lys, StringTable.nyb(-260691844), DialogButtons.OKCancel, MessageIcon.Exclamation).GetValueOrDefault() == bab.Cancel)
+        if (MessageBoxes.kkz(Logger.lxt(StringTable.GetString(-260691766) + operation + StringTable.GetString(-260691738), null).lys, StringTable.GetString(-260691844), DialogButtons.OKCancel, MessageIcon.Exclamation).GetValueOrDefault() == bab.Cancel)
         {
-            throw new TeklaOperationException(StringTable.nyb(-260691766) + operation + StringTable.nyb(-260691940));
+            throw new TeklaOperationException(StringTable.GetString(-260691766) + operation + StringTable.GetString(-260691940));
         }
     }
 
@@ -25,10 +25,10 @@ internal static partial class ErrorHandling
 
     public static void RegisterUnhandledHandler()
     {
-        Logger.lxr(StringTable.nyb(-260691934), null);
+        Logger.lxr(StringTable.GetString(-260691934), null);
         AppDomain.CurrentDomain.UnhandledException += delegate(object sender, UnhandledExceptionEventArgs e)
         {
-            Logger.lxr(StringTable.nyb(-260691703) + (e.IsTerminating ? StringTable.nyb(-260691757) : string.Empty), e.ExceptionObject as Exception);
+            Logger.lxr(StringTable.GetString(-260691703) + (e.IsTerminating ? StringTable.GetString(-260691757) : string.Empty), e.ExceptionObject as Exception);
         };
     }
 }

@@ -7,9 +7,9 @@ internal sealed class TextReplacer
 
     private readonly string baseName;
 
-    private readonly string prefix = StringTable.nyb(-260620267);
+    private readonly string prefix = StringTable.GetString(-260620267);
 
-    private readonly string suffix = StringTable.nyb(-260620283);
+    private readonly string suffix = StringTable.GetString(-260620283);
 
     private readonly string separator = string.Empty;
 
@@ -75,7 +75,7 @@ internal sealed class TextReplacer
             }
             string text = input.Substring(input.IndexOf(item.Key));
             input = text;
-            return input.Replace(item.Key, item.Value + GetPrefix() + StringTable.nyb(-260688655) + item.Key);
+            return input.Replace(item.Key, item.Value + GetPrefix() + StringTable.GetString(-260688655) + item.Key);
         }
         return input;
     }

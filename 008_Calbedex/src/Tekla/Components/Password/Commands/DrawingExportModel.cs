@@ -131,25 +131,25 @@ namespace App.ExportWizard {
         public string ToXml   (
             string              complexModelWithDrawingsStateMetadata
         ){
-            XElement xmlTree            = new XElement(StringTable.bsw(522406718));
+            XElement xmlTree            = new XElement(StringTable.GetString(522406718));
 
             if (KeyId != null) {
                 XElement tmp = BuildKeyElement();
                 xmlTree     .Add        (tmp);
             }
 
-            XElement            tmp2    = new XElement(StringTable.bsw(522406659));
+            XElement            tmp2    = new XElement(StringTable.GetString(522406659));
 
-            tmp2                        .SetAttributeValue(StringTable.bsw(522406678), CurrentReference.ReferenceId);
-            tmp2                        .SetAttributeValue(StringTable.bsw(522416694), CurrentReference.ReferenceName);
-            tmp2                        .SetAttributeValue(StringTable.bsw(522416645), CurrentReference.ReferenceGuid);
+            tmp2                        .SetAttributeValue(StringTable.GetString(522406678), CurrentReference.ReferenceId);
+            tmp2                        .SetAttributeValue(StringTable.GetString(522416694), CurrentReference.ReferenceName);
+            tmp2                        .SetAttributeValue(StringTable.GetString(522416645), CurrentReference.ReferenceGuid);
 
             foreach(ViewExportItem qmp             in ExportItems){
                 XElement            tmp3 
-                                    = new XElement(StringTable.bsw(522417898));
+                                    = new XElement(StringTable.GetString(522417898));
 
-                tmp3                .Add(new XAttribute(StringTable.bsw(522417257), qmp.Name));
-                tmp3                .Add(new XAttribute(StringTable.bsw(522419262), qmp.ExportName));
+                tmp3                .Add(new XAttribute(StringTable.GetString(522417257), qmp.Name));
+                tmp3                .Add(new XAttribute(StringTable.GetString(522419262), qmp.ExportName));
                 
                 tmp2                .Add(tmp3);
             }
@@ -157,10 +157,10 @@ namespace App.ExportWizard {
             xmlTree                     .Add(tmp2);
 
             XElement                tmp4
-                                        = new XElement(StringTable.bsw(522406637));
+                                        = new XElement(StringTable.GetString(522406637));
             
-            tmp4                        .SetAttributeValue(StringTable.bsw(522417257), OriginPoint?.Name);
-            tmp4                        .SetAttributeValue(StringTable.bsw(522419262), OriginPoint?.Guid.ToString());
+            tmp4                        .SetAttributeValue(StringTable.GetString(522417257), OriginPoint?.Name);
+            tmp4                        .SetAttributeValue(StringTable.GetString(522419262), OriginPoint?.Guid.ToString());
 
             xmlTree                     .Add(tmp4);
 
@@ -168,41 +168,41 @@ namespace App.ExportWizard {
                 in ReferenceNames  
             ){
                 XElement            qmr 
-                                    = new XElement(StringTable.bsw(522406653));
+                                    = new XElement(StringTable.GetString(522406653));
                 
-                qmr                 .SetAttributeValue(StringTable.bsw(522417257), qmq);
+                qmr                 .SetAttributeValue(StringTable.GetString(522417257), qmq);
 
                 xmlTree             .Add(qmr);
             }
             
             XElement                tmp5 
-                                    = new XElement(StringTable.bsw(522406604));
+                                    = new XElement(StringTable.GetString(522406604));
             
-            tmp5                    .SetAttributeValue(StringTable.bsw(522410381), OutputFolder);
-            tmp5                    .SetAttributeValue(StringTable.bsw(522406608), OutputFileName);
+            tmp5                    .SetAttributeValue(StringTable.GetString(522410381), OutputFolder);
+            tmp5                    .SetAttributeValue(StringTable.GetString(522406608), OutputFileName);
             
             xmlTree                 .Add(tmp5);
 
-            xmlTree                     .SetAttributeValue(StringTable.bsw(522406565), ExportVersion.ToString());
+            xmlTree                     .SetAttributeValue(StringTable.GetString(522406565), ExportVersion.ToString());
 
             foreach (var kvp in RequestAttributes){
-                XElement            pair = new XElement(StringTable.bsw(522406577));
-                pair.SetAttributeValue(StringTable.bsw(522417257), kvp.Key);
-                pair.SetAttributeValue(StringTable.bsw(522406542), kvp.Value);
+                XElement            pair = new XElement(StringTable.GetString(522406577));
+                pair.SetAttributeValue(StringTable.GetString(522417257), kvp.Key);
+                pair.SetAttributeValue(StringTable.GetString(522406542), kvp.Value);
                 xmlTree.Add(pair);
             }
 
             if (complexModelWithDrawingsStateMetadata != null)
-                xmlTree.SetAttributeValue(StringTable.bsw(522413539), complexModelWithDrawingsStateMetadata);
+                xmlTree.SetAttributeValue(StringTable.GetString(522413539), complexModelWithDrawingsStateMetadata);
 
             return xmlTree.ToString();
         }
 
         public XElement   BuildKeyElement() {
-            XElement tmp = new XElement(StringTable.bsw(522419234));
+            XElement tmp = new XElement(StringTable.GetString(522419234));
             string txt = DrawingMetadataService.jdt((int)KeyId, this.GetXmlBytes());
-            tmp.SetAttributeValue(StringTable.bsw(522419262), txt);
-            tmp.SetAttributeValue(StringTable.bsw(522417257), KeyName);
+            tmp.SetAttributeValue(StringTable.GetString(522419262), txt);
+            tmp.SetAttributeValue(StringTable.GetString(522417257), KeyName);
             return tmp;
         }
 
@@ -214,7 +214,7 @@ namespace App.ExportWizard {
             if (qmw)
                  return;
 
-            int idx = data.IndexOf(StringTable.bsw(522412575), StringComparison.Ordinal);
+            int idx = data.IndexOf(StringTable.GetString(522412575), StringComparison.Ordinal);
 
             if (idx >= 0) {
                 try {
@@ -229,14 +229,14 @@ namespace App.ExportWizard {
                     DrawingReference 
                                         tmp3    = new DrawingReference();
                     XElement            qmz     = tmp
-                                                    .Descendants(StringTable.bsw(522406659))
+                                                    .Descendants(StringTable.GetString(522406659))
                                                     .FirstOrDefault();
 
                     var tmp5 = qmz;
                     string tmp2;
 
                     if   (tmp5  != null)
-                         tmp2    = qmz?.Attribute(StringTable.bsw(522406678))?.Value;
+                         tmp2    = qmz?.Attribute(StringTable.GetString(522406678))?.Value;
                     else tmp2    = null;
 
                     tmp3        .ReferenceId            = tmp2;
@@ -245,7 +245,7 @@ namespace App.ExportWizard {
                     string tmp6;
 
                     if   (tmp7  != null)
-                         tmp6    = qmz?.Attribute(StringTable.bsw(522416694))?.Value;
+                         tmp6    = qmz?.Attribute(StringTable.GetString(522416694))?.Value;
 
                     else tmp6    = null;
 
@@ -255,7 +255,7 @@ namespace App.ExportWizard {
                     string tmp8;
 
                     if   (tmp9 != null)
-                         tmp8   = qmz?.Attribute(StringTable.bsw(522416645))?.Value;
+                         tmp8   = qmz?.Attribute(StringTable.GetString(522416645))?.Value;
                     
                     else tmp8   = null;
 
@@ -265,47 +265,47 @@ namespace App.ExportWizard {
 
                     foreach (var mdw    
                         in tmp  .Root         
-                                .Elements(StringTable.bsw(522406653)))
-                        ReferenceNames     .Add(mdw    .Attribute(StringTable.bsw(522417257))?.Value);
+                                .Elements(StringTable.GetString(522406653)))
+                        ReferenceNames     .Add(mdw    .Attribute(StringTable.GetString(522417257))?.Value);
 
                     XElement    qna     = tmp.Root;
                     XAttribute  qnb     = qna
-                                            ?.Attribute(StringTable.bsw(522406565));
+                                            ?.Attribute(StringTable.GetString(522406565));
                     
                     if (qnb != null && int.TryParse(qnb.Value, out var th))
                         ExportVersion = th;
 
                     XElement            tmp11 
                                         = tmp
-                                            .Descendants(StringTable.bsw(522419234))
+                                            .Descendants(StringTable.GetString(522419234))
                                             .FirstOrDefault();
                              
                     if (tmp11 != null) {
-                        string tmp10    = tmp11?.Attribute(StringTable.bsw(522419262))?.Value;
-                        string tmp12    = tmp11?.Attribute(StringTable.bsw(522417257))?.Value;
+                        string tmp10    = tmp11?.Attribute(StringTable.GetString(522419262))?.Value;
+                        string tmp12    = tmp11?.Attribute(StringTable.GetString(522417257))?.Value;
 
                         ReportGuid             = tmp10;
                     }
 
                     XElement tmp13      = tmp
-                                            .Descendants(StringTable.bsw(522406637))
+                                            .Descendants(StringTable.GetString(522406637))
                                             .FirstOrDefault();
 
                     if (tmp13 != null && IsGuidOverridden == false)
-                        BasePointGuid             = tmp13.Attribute(StringTable.bsw(522419262))?.Value;
+                        BasePointGuid             = tmp13.Attribute(StringTable.GetString(522419262))?.Value;
 
                     DescendantGuids                 = new List<string>();
 
                     foreach (var        hmxx
-                        in tmp          .Descendants(StringTable.bsw(522417898)))
-                        DescendantGuids             .Add(hmxx.Attribute(StringTable.bsw(522419262))?.Value);
+                        in tmp          .Descendants(StringTable.GetString(522417898)))
+                        DescendantGuids             .Add(hmxx.Attribute(StringTable.GetString(522419262))?.Value);
 
                     XElement    olq     = tmp
-                                            .Descendants(StringTable.bsw(522406604))
+                                            .Descendants(StringTable.GetString(522406604))
                                             .FirstOrDefault();
                     if (olq != null) {
-                        XAttribute pui  = olq.Attribute(StringTable.bsw(522410381));
-                        XAttribute plu  = olq.Attribute(StringTable.bsw(522406608));
+                        XAttribute pui  = olq.Attribute(StringTable.GetString(522410381));
+                        XAttribute plu  = olq.Attribute(StringTable.GetString(522406608));
                         OutputFolder             = pui == null ? string.Empty : pui.Value;
                         OutputFileName             = plu == null ? string.Empty : plu.Value;
                     }
@@ -314,10 +314,10 @@ namespace App.ExportWizard {
 
                     foreach (XElement
                         pair
-                        in tmp          .Root.Elements(StringTable.bsw(522406577))
+                        in tmp          .Root.Elements(StringTable.GetString(522406577))
                     ){
-                        if (!ExportAttributes.ContainsKey(pair.Attribute(StringTable.bsw(522417257)).Value)) 
-                            ExportAttributes.Add(pair.Attribute(StringTable.bsw(522417257)).Value, pair.Attribute(StringTable.bsw(522406542)).Value);
+                        if (!ExportAttributes.ContainsKey(pair.Attribute(StringTable.GetString(522417257)).Value)) 
+                            ExportAttributes.Add(pair.Attribute(StringTable.GetString(522417257)).Value, pair.Attribute(StringTable.GetString(522406542)).Value);
                     }
 
                 } catch (Exception) {
@@ -332,9 +332,9 @@ namespace App.ExportWizard {
 
             public override String ToString()
                 => ReferenceName
-                    + StringTable.bsw(522406710)
+                    + StringTable.GetString(522406710)
                     + ReferenceId
-                    + StringTable.bsw(522406710)
+                    + StringTable.GetString(522406710)
                     + ReferenceGuid;
         }
         #endregion // XML Serialization / Deserialization

@@ -76,7 +76,7 @@ namespace ChangeSummary
 				m_Events.ModelUnloading += new Events.ModelLoadDelegate(OnTeklaStructuresExit);
 				m_Events.Register();
 
-				var cadVersion = new CADVersion(CadProgram.Tekla, "CalbedexTeklaPlugin", TeklaStructuresInfo.GetCurrentProgramVersion(), string.Concat(new string[] { TeklaStructuresInfo.GetCurrentProgramVersion(), StringTable.bxz(2140972678), TeklaStructuresInfo.GetRevisionDate(), StringTable.bxz(2140967597), TeklaStructuresInfo.GetBuildNumber() }), null);
+				var cadVersion = new CADVersion(CadProgram.Tekla, "CalbedexTeklaPlugin", TeklaStructuresInfo.GetCurrentProgramVersion(), string.Concat(new string[] { TeklaStructuresInfo.GetCurrentProgramVersion(), StringTable.GetString(2140972678), TeklaStructuresInfo.GetRevisionDate(), StringTable.GetString(2140967597), TeklaStructuresInfo.GetBuildNumber() }), null);
 				PluginVersion pluginVersion = new PluginVersion(BuildInfo.izy());
 				CadProgramFactory.grr(cadVersion, pluginVersion);
 				azs.mos();
@@ -107,11 +107,11 @@ namespace ChangeSummary
 		{
 			int result = 1;
 			string command = sourceArg?.ToLower();
-			if (command == StringTable.bxz(2140967770))
+			if (command == StringTable.GetString(2140967770))
 			{
 				result = UploadModel();
 			}
-			else if (command == StringTable.bxz(2140967765))
+			else if (command == StringTable.GetString(2140967765))
 			{
 				result = RunSecondaryCommand();
 			}
@@ -119,22 +119,22 @@ namespace ChangeSummary
 			{
 				result = RunVersionCheck();
 			}
-			else if (command == StringTable.bxz(2140967750))
+			else if (command == StringTable.GetString(2140967750))
 			{
 				result = RunEmptyCommand();
 			}
-			else if (command == StringTable.bxz(2140967798))
+			else if (command == StringTable.GetString(2140967798))
 			{
 				result = RunInstaller();
 			}
 			else if (command == null)
 			{
-				System.Windows.MessageBox.Show(StringTable.bxz(2140967706), StringTable.bxz(2140967728), MessageBoxButton.OK);
+				System.Windows.MessageBox.Show(StringTable.GetString(2140967706), StringTable.GetString(2140967728), MessageBoxButton.OK);
 				ShutDown(1);
 			}
 			else
 			{
-				throw new ArgumentException(StringTable.bxz(2140967724) + sourceArg + StringTable.bxz(2140967874));
+				throw new ArgumentException(StringTable.GetString(2140967724) + sourceArg + StringTable.GetString(2140967874));
 			}
 			return result;
 		}
@@ -146,8 +146,8 @@ namespace ChangeSummary
 
 		private int UploadModel()
 		{
-			Logger.fvw(StringTable.bxz(2140967030), null);
-			WindowFinder window = PluginRunner.lzq().__ne5caa78df52f585f8d33f129(StringTable.bxz(2140954549), Tekla.Structures.Dialog.MainWindow.Frame.Handle);
+			Logger.fvw(StringTable.GetString(2140967030), null);
+			WindowFinder window = PluginRunner.lzq().__ne5caa78df52f585f8d33f129(StringTable.GetString(2140954549), Tekla.Structures.Dialog.MainWindow.Frame.Handle);
 			if (window == null)
 			{
 				ShutDown(0);
@@ -169,7 +169,7 @@ namespace ChangeSummary
 			}
 			catch (Exception e)
 			{
-				Logger.fvy(StringTable.bxz(2140966933), e);
+				Logger.fvy(StringTable.GetString(2140966933), e);
 			}
 
 			if (useNewUpload)
@@ -181,8 +181,8 @@ namespace ChangeSummary
 
 		private int UploadModelLegacy()
 		{
-			Logger.fvw(StringTable.bxz(2140967030), null);
-			WindowFinder window = PluginRunner.lzq().__ne5caa78df52f585f8d33f129(StringTable.bxz(2140954549), Tekla.Structures.Dialog.MainWindow.Frame.Handle);
+			Logger.fvw(StringTable.GetString(2140967030), null);
+			WindowFinder window = PluginRunner.lzq().__ne5caa78df52f585f8d33f129(StringTable.GetString(2140954549), Tekla.Structures.Dialog.MainWindow.Frame.Handle);
 			if (window == null)
 			{
 				ShutDown(0);
@@ -210,7 +210,7 @@ namespace ChangeSummary
 		{
 			if (!AdminChecker.neu())
 			{
-				Logger.fvz(StringTable.bxz(2140967143), null);
+				Logger.fvz(StringTable.GetString(2140967143), null);
 				return 1;
 			}
 			InstallerDialog dialog = new InstallerDialog();
@@ -254,13 +254,13 @@ namespace ChangeSummary
 
 			if (!isSupported)
 			{
-				confirmationMessage = StringTable.bxz(2140967222) + BuildInfo.izy() + StringTable.bxz(2140967369);
-				confirmationLabel = StringTable.bxz(2140940929);
+				confirmationMessage = StringTable.GetString(2140967222) + BuildInfo.izy() + StringTable.GetString(2140967369);
+				confirmationLabel = StringTable.GetString(2140940929);
 			}
 			else if (isDeprecated)
 			{
-				confirmationMessage = StringTable.bxz(2140967330);
-				confirmationLabel = StringTable.bxz(2140941008);
+				confirmationMessage = StringTable.GetString(2140967330);
+				confirmationLabel = StringTable.GetString(2140941008);
 			}
 
 			if (!string.IsNullOrEmpty(confirmationMessage))
@@ -284,16 +284,16 @@ namespace ChangeSummary
 
 		private void OnExit(object sender, ExitEventArgs e)
 		{
-			Logger.fvv(StringTable.bxz(2140968455), null);
+			Logger.fvv(StringTable.GetString(2140968455), null);
 			_processMonitor?.Dispose();
 			ModelUploader.imy?.Close();
 		}
 
 		private void QuickFail(Exception error)
 		{
-			Logger.fvy(StringTable.bxz(2140968487), error);
-			_exportService?.__nda5a57be9bae4dbc9409dc6a(error.Message + StringTable.bxz(2140959594) + Logger.fwk());
-			System.Windows.MessageBox.Show(StringTable.bxz(2140968655), StringTable.bxz(2140967728), MessageBoxButton.OK);
+			Logger.fvy(StringTable.GetString(2140968487), error);
+			_exportService?.__nda5a57be9bae4dbc9409dc6a(error.Message + StringTable.GetString(2140959594) + Logger.fwk());
+			System.Windows.MessageBox.Show(StringTable.GetString(2140968655), StringTable.GetString(2140967728), MessageBoxButton.OK);
 			ShutDown(1);
 		}
 
@@ -328,7 +328,7 @@ namespace ChangeSummary
 			_InitializeComponentCalled = true;
 			this.Startup += onStartUp;
             this.Exit += OnExit;
-            System.Uri resourceLocater = new System.Uri(StringTable.bxz(2140968600), System.UriKind.Relative);
+            System.Uri resourceLocater = new System.Uri(StringTable.GetString(2140968600), System.UriKind.Relative);
             System.Windows.Application.LoadComponent(this, resourceLocater);
 		}
 

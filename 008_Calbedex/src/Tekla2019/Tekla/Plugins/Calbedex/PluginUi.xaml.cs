@@ -19,7 +19,7 @@ namespace ChangeSummary
         public TeklaPluginUi(string uid)
         {
             pageKey = uid;
-            ComponentLoader.fnc(this, StringTable.bxz(2140935779));
+            ComponentLoader.fnc(this, StringTable.GetString(2140935779));
         }
 
         #region IDisposable Members

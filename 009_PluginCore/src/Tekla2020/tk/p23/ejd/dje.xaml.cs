@@ -38,7 +38,7 @@ namespace a
 		{
 		}
 
-		public string Title => aga.hso(659953533);
+		public string Title => StringTable.GetString(659953533);
 
 		[SpecialName]
 		public bool __n598d346023ce6abdd0cf2d99()
@@ -310,8 +310,8 @@ namespace a
 					if (this.addTb != value)
 					{
 						this.addTb = value;
-						this.__n49e5de07f6be8ee481a0a422(aga.hso(659953173));
-						this.__n49e5de07f6be8ee481a0a422(aga.hso(659953153));
+						this.__n49e5de07f6be8ee481a0a422(StringTable.GetString(659953173));
+						this.__n49e5de07f6be8ee481a0a422(StringTable.GetString(659953153));
 					}
 				}
 			}
@@ -327,8 +327,8 @@ namespace a
 					if (this.updateTb != value)
 					{
 						this.updateTb = value;
-						this.__n49e5de07f6be8ee481a0a422(aga.hso(659953394));
-						this.__n49e5de07f6be8ee481a0a422(aga.hso(659953377));
+						this.__n49e5de07f6be8ee481a0a422(StringTable.GetString(659953394));
+						this.__n49e5de07f6be8ee481a0a422(StringTable.GetString(659953377));
 					}
 				}
 			}
@@ -344,8 +344,8 @@ namespace a
 					if (this.deleteTb != value)
 					{
 						this.deleteTb = value;
-						this.__n49e5de07f6be8ee481a0a422(aga.hso(659953365));
-						this.__n49e5de07f6be8ee481a0a422(aga.hso(659953348));
+						this.__n49e5de07f6be8ee481a0a422(StringTable.GetString(659953365));
+						this.__n49e5de07f6be8ee481a0a422(StringTable.GetString(659953348));
 					}
 				}
 			}
@@ -365,11 +365,11 @@ namespace a
 			internal sealed override void __n718d265d3163558bcd5480d5(object x)
 			{
 				this.__ndd64de8cfb67bb475764d6c8((Dispatcher)x, (Action)FillSummary);
-				this.__n49e5de07f6be8ee481a0a422(aga.hso(659953153));
-				this.__n49e5de07f6be8ee481a0a422(aga.hso(659953348));
-				this.__n49e5de07f6be8ee481a0a422(aga.hso(659953377));
-				this.__n49e5de07f6be8ee481a0a422(aga.hso(659953173));
-				this.__n49e5de07f6be8ee481a0a422(aga.hso(659953394));
+				this.__n49e5de07f6be8ee481a0a422(StringTable.GetString(659953153));
+				this.__n49e5de07f6be8ee481a0a422(StringTable.GetString(659953348));
+				this.__n49e5de07f6be8ee481a0a422(StringTable.GetString(659953377));
+				this.__n49e5de07f6be8ee481a0a422(StringTable.GetString(659953173));
+				this.__n49e5de07f6be8ee481a0a422(StringTable.GetString(659953394));
 				this.__n49e5de07f6be8ee481a0a422(nameof(DeleteVisible));
 			}
 
@@ -398,22 +398,22 @@ namespace a
 				Dictionary<string, string> dictionary = new Dictionary<string, string>();
 				if (box)
 				{
-					dictionary = Enumerable.ToDictionary(Options.kug, (PririLorFile x) => x.ExternalID, (PririLorFile x) => x.Path + aga.hso(659958782) + x.Name);
+					dictionary = Enumerable.ToDictionary(Options.kug, (PririLorFile x) => x.ExternalID, (PririLorFile x) => x.Path + StringTable.GetString(659958782) + x.Name);
 				}
 				string path;
 				if (Options.ktq)
 				{
 					path = g.atd(Options);
-					string text2 = (!(box && dictionary.ContainsKey(""))) ? "" : (aga.hso(659953336) + dictionary[""]);
+					string text2 = (!(box && dictionary.ContainsKey(""))) ? "" : (StringTable.GetString(659953336) + dictionary[""]);
 					if (Options.kts.HasValue)
 					{
 						string text3 = bf.bce(Options.ktl, Options.kts)?.Name;
-						AppendText(path != null ? this.UpdateTb : this.AddTb, aga.hso(659953317), lineBreak: true, bold: true);
+						AppendText(path != null ? this.UpdateTb : this.AddTb, StringTable.GetString(659953317), lineBreak: true, bold: true);
 						AppendText(path != null ? this.UpdateTb : this.AddTb, text3 + text2);
 					}
 					else if (path != null)
 					{
-						AppendText(this.DeleteTb, aga.hso(659953327), lineBreak: true, bold: true);
+						AppendText(this.DeleteTb, StringTable.GetString(659953327), lineBreak: true, bold: true);
 						if (text2 != null)
 						{
 							AppendText(this.DeleteTb, text2);
@@ -425,21 +425,21 @@ namespace a
 				{
 					if (item.kwd == null)
 					{
-						stringBuilder.Append(item.kwe + aga.hso(659962393));
+						stringBuilder.Append(item.kwe + StringTable.GetString(659962393));
 					}
 				}
 				if (stringBuilder.Length > 0)
 				{
-					AppendText(this.AddTb, aga.hso(659953304), lineBreak: true, bold: true);
+					AppendText(this.AddTb, StringTable.GetString(659953304), lineBreak: true, bold: true);
 					AppendText(this.AddTb, stringBuilder.ToString(0, stringBuilder.Length - 2));
 				}
-				string text4 = aga.hso(659953286);
+				string text4 = StringTable.GetString(659953286);
 				StringBuilder stringBuilder2 = new StringBuilder();
 				StringBuilder stringBuilder3 = new StringBuilder();
 				StringBuilder stringBuilder4 = new StringBuilder();
 				foreach (dje_qGP3QV7TCBL83S4WWSFWKD8FHZV6283BKJ2DU38UQZ3KJZS4BFF8TTTUA4HXAPR4VTL42R8UPNKPWCTVZG9ANJH32RWBL3FVUAMBHL3Q_ejd.dje_qTT5JFTCFA2RKDQMERM47AB4WK3E2Q5FB4M8Q4PXLCFAUCMM9SFYQ_ejd item2 in Options.ktx)
 				{
-					string text5 = (!(box && dictionary.ContainsKey(item2.kwq))) ? (item2.Name + aga.hso(659962393)) : (item2.Name + aga.hso(659953336) + dictionary[item2.kwq] + aga.hso(659953524));
+					string text5 = (!(box && dictionary.ContainsKey(item2.kwq))) ? (item2.Name + StringTable.GetString(659962393)) : (item2.Name + StringTable.GetString(659953336) + dictionary[item2.kwq] + StringTable.GetString(659953524));
 					switch (item2.kwn)
 					{
 					case dje_qGP3QV7TCBL83S4WWSFWKD8FHZV6283BKJ2DU38UQZ3KJZS4BFF8TTTUA4HXAPR4VTL42R8UPNKPWCTVZG9ANJH32RWBL3FVUAMBHL3Q_ejd.dje_qTT5JFTCFA2RKDQMERM47AB4WK3E2Q5FB4M8Q4PXLCFAUCMM9SFYQ_ejd.dje_q59X3E6WJKWEPYM2D3W9VQ85LCV2EX4XURYZSMQ4SXWMW68VLSLXQ_ejd.New:

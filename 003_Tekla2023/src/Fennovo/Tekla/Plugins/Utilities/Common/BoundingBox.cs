@@ -81,12 +81,12 @@ public sealed class BoundingBox : ICloneable, IEquatable<BoundingBox>
 
 	public override string ToString()
 	{
-		return Min.X.ToString(StringTable.nyb(-260635546), NumberFormats.iyq) + StringTable.nyb(-260648626) + Min.Y.ToString(StringTable.nyb(-260635546), NumberFormats.iyq) + StringTable.nyb(-260648626) + Max.X.ToString(StringTable.nyb(-260635546), NumberFormats.iyq) + StringTable.nyb(-260648626) + Max.Y.ToString(StringTable.nyb(-260635546), NumberFormats.iyq);
+		return Min.X.ToString(StringTable.GetString(-260635546), NumberFormats.iyq) + StringTable.GetString(-260648626) + Min.Y.ToString(StringTable.GetString(-260635546), NumberFormats.iyq) + StringTable.GetString(-260648626) + Max.X.ToString(StringTable.GetString(-260635546), NumberFormats.iyq) + StringTable.GetString(-260648626) + Max.Y.ToString(StringTable.GetString(-260635546), NumberFormats.iyq);
 	}
 
 	public string ToPreciseString()
 	{
-		return Min.X.ToString(StringTable.nyb(-260625207), NumberFormats.iyq) + StringTable.nyb(-260648626) + Min.Y.ToString(StringTable.nyb(-260625207), NumberFormats.iyq) + StringTable.nyb(-260648626) + Max.X.ToString(StringTable.nyb(-260625207), NumberFormats.iyq) + StringTable.nyb(-260648626) + Max.Y.ToString(StringTable.nyb(-260625207), NumberFormats.iyq);
+		return Min.X.ToString(StringTable.GetString(-260625207), NumberFormats.iyq) + StringTable.GetString(-260648626) + Min.Y.ToString(StringTable.GetString(-260625207), NumberFormats.iyq) + StringTable.GetString(-260648626) + Max.X.ToString(StringTable.GetString(-260625207), NumberFormats.iyq) + StringTable.GetString(-260648626) + Max.Y.ToString(StringTable.GetString(-260625207), NumberFormats.iyq);
 	}
 
 	public void Extend(BoundingBox other)

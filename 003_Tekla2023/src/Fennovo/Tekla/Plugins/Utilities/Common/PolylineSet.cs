@@ -116,7 +116,7 @@ internal sealed class PolylineSet
 
 	public static PolylineSet FromXml(XElement element)
 	{
-		if (element.Element(StringTable.nyb(-260635658)) != null)
+		if (element.Element(StringTable.GetString(-260635658)) != null)
 		{
 			return ReadWithHoles(element);
 		}
@@ -125,10 +125,10 @@ internal sealed class PolylineSet
 
 	private XElement WriteWithHoles()
 	{
-		XElement xElement = new XElement(StringTable.nyb(-260635678));
-		XElement xElement2 = new XElement(StringTable.nyb(-260635658));
+		XElement xElement = new XElement(StringTable.GetString(-260635678));
+		XElement xElement2 = new XElement(StringTable.GetString(-260635658));
 		xElement2.Add(polylines[0].mnu());
-		XElement xElement3 = new XElement(StringTable.nyb(-260635753));
+		XElement xElement3 = new XElement(StringTable.GetString(-260635753));
 		foreach (Contour2 item in polylines.Skip(1))
 		{
 			XElement content = item.mnu();
@@ -141,7 +141,7 @@ internal sealed class PolylineSet
 
 	private XElement WriteFlat()
 	{
-		XElement xElement = new XElement(StringTable.nyb(-260635773));
+		XElement xElement = new XElement(StringTable.GetString(-260635773));
 		foreach (Contour2 item in polylines)
 		{
 			XElement content = item.mnu();
@@ -153,14 +153,14 @@ internal sealed class PolylineSet
 	private static PolylineSet ReadWithHoles(XElement element)
 	{
 		PolylineSet set = new PolylineSet();
-		XElement xElement2 = element.Element(StringTable.nyb(-260635658));
-		XElement xElement3 = element.Element(StringTable.nyb(-260635753));
-		XElement xElement4 = xElement2.Element(StringTable.nyb(-260631851));
+		XElement xElement2 = element.Element(StringTable.GetString(-260635658));
+		XElement xElement3 = element.Element(StringTable.GetString(-260635753));
+		XElement xElement4 = xElement2.Element(StringTable.GetString(-260631851));
 		if (xElement4 != null)
 		{
 			set.AddPolyline(Contour2.mnw(xElement4));
 		}
-		foreach (XElement item in xElement3.Elements(StringTable.nyb(-260631851)))
+		foreach (XElement item in xElement3.Elements(StringTable.GetString(-260631851)))
 		{
 			set.AddPolyline(Contour2.mnw(item));
 		}
@@ -170,7 +170,7 @@ internal sealed class PolylineSet
 	private static PolylineSet ReadFlat(XElement element)
 	{
 		PolylineSet set = new PolylineSet();
-		foreach (XElement item in element.Elements(StringTable.nyb(-260631851)))
+		foreach (XElement item in element.Elements(StringTable.GetString(-260631851)))
 		{
 			set.AddPolyline(Contour2.mnw(item));
 		}

@@ -4,91 +4,91 @@ public struct Descriptor : IEquatable<Descriptor>
 {
     public static readonly Descriptor Preset1 = new Descriptor
     {
-        Title = StringTable.nyb(-260698322),
-        Primary = StringTable.nyb(-260698398),
-        Secondary = StringTable.nyb(-260698491),
-        Tertiary = AppDataPaths.cse(StringTable.nyb(-260698398), new string[] { StringTable.nyb(-260698449) }),
-        Quaternary = StringTable.nyb(-260698554),
-        Quinary = StringTable.nyb(-260698617)
+        Title = StringTable.GetString(-260698322),
+        Primary = StringTable.GetString(-260698398),
+        Secondary = StringTable.GetString(-260698491),
+        Tertiary = AppDataPaths.cse(StringTable.GetString(-260698398), new string[] { StringTable.GetString(-260698449) }),
+        Quaternary = StringTable.GetString(-260698554),
+        Quinary = StringTable.GetString(-260698617)
     };
 
     public static readonly Descriptor Preset2 = new Descriptor
     {
-        Title = StringTable.nyb(-260698675),
-        Primary = StringTable.nyb(-260698747),
-        Secondary = StringTable.nyb(-260698713),
-        Tertiary = AppDataPaths.cse(StringTable.nyb(-260698747), new string[] { StringTable.nyb(-260698449) }),
-        Quaternary = StringTable.nyb(-260698816),
-        Quinary = StringTable.nyb(-260698877)
+        Title = StringTable.GetString(-260698675),
+        Primary = StringTable.GetString(-260698747),
+        Secondary = StringTable.GetString(-260698713),
+        Tertiary = AppDataPaths.cse(StringTable.GetString(-260698747), new string[] { StringTable.GetString(-260698449) }),
+        Quaternary = StringTable.GetString(-260698816),
+        Quinary = StringTable.GetString(-260698877)
     };
 
     public static readonly Descriptor Preset3 = new Descriptor
     {
-        Title = StringTable.nyb(-260698675),
-        Primary = StringTable.nyb(-260698937),
-        Secondary = StringTable.nyb(-260698713),
-        Tertiary = AppDataPaths.cse(StringTable.nyb(-260698937), new string[] { StringTable.nyb(-260699001) }),
-        Quaternary = StringTable.nyb(-260698816),
-        Quinary = StringTable.nyb(-260699053)
+        Title = StringTable.GetString(-260698675),
+        Primary = StringTable.GetString(-260698937),
+        Secondary = StringTable.GetString(-260698713),
+        Tertiary = AppDataPaths.cse(StringTable.GetString(-260698937), new string[] { StringTable.GetString(-260699001) }),
+        Quaternary = StringTable.GetString(-260698816),
+        Quinary = StringTable.GetString(-260699053)
     };
 
     public static readonly Descriptor Preset4 = new Descriptor
     {
-        Title = StringTable.nyb(-260698322),
-        Primary = StringTable.nyb(-260698398),
-        Secondary = StringTable.nyb(-260698713),
-        Tertiary = AppDataPaths.cse(StringTable.nyb(-260698398), new string[] { StringTable.nyb(-260698449) }),
-        Quaternary = StringTable.nyb(-260698554),
-        Quinary = StringTable.nyb(-260698617)
+        Title = StringTable.GetString(-260698322),
+        Primary = StringTable.GetString(-260698398),
+        Secondary = StringTable.GetString(-260698713),
+        Tertiary = AppDataPaths.cse(StringTable.GetString(-260698398), new string[] { StringTable.GetString(-260698449) }),
+        Quaternary = StringTable.GetString(-260698554),
+        Quinary = StringTable.GetString(-260698617)
     };
 
     public static readonly Descriptor Preset5 = new Descriptor
     {
-        Title = StringTable.nyb(-260699112),
-        Primary = StringTable.nyb(-260698398),
-        Secondary = StringTable.nyb(-260698713),
-        Tertiary = AppDataPaths.cse(StringTable.nyb(-260698398), new string[] { StringTable.nyb(-260698449) }),
-        Quaternary = StringTable.nyb(-260699095),
-        Quinary = StringTable.nyb(-260698617)
+        Title = StringTable.GetString(-260699112),
+        Primary = StringTable.GetString(-260698398),
+        Secondary = StringTable.GetString(-260698713),
+        Tertiary = AppDataPaths.cse(StringTable.GetString(-260698398), new string[] { StringTable.GetString(-260698449) }),
+        Quaternary = StringTable.GetString(-260699095),
+        Quinary = StringTable.GetString(-260698617)
     };
 
     public static readonly Descriptor Preset6 = new Descriptor
     {
-        Title = StringTable.nyb(-260698675),
-        Primary = StringTable.nyb(-260698937),
-        Secondary = StringTable.nyb(-260699157),
-        Tertiary = AppDataPaths.cse(StringTable.nyb(-260698937), new string[] { StringTable.nyb(-260699001) }),
-        Quaternary = StringTable.nyb(-260698816),
-        Quinary = StringTable.nyb(-260699053)
+        Title = StringTable.GetString(-260698675),
+        Primary = StringTable.GetString(-260698937),
+        Secondary = StringTable.GetString(-260699157),
+        Tertiary = AppDataPaths.cse(StringTable.GetString(-260698937), new string[] { StringTable.GetString(-260699001) }),
+        Quaternary = StringTable.GetString(-260698816),
+        Quinary = StringTable.GetString(-260699053)
     };
 
     public static readonly Descriptor Preset7 = new Descriptor
     {
-        Title = StringTable.nyb(-260699112),
-        Primary = StringTable.nyb(-260698398),
-        Secondary = StringTable.nyb(-260698491),
-        Tertiary = AppDataPaths.cse(StringTable.nyb(-260698398), new string[] { StringTable.nyb(-260698449) }),
-        Quaternary = StringTable.nyb(-260699095),
-        Quinary = StringTable.nyb(-260698617)
+        Title = StringTable.GetString(-260699112),
+        Primary = StringTable.GetString(-260698398),
+        Secondary = StringTable.GetString(-260698491),
+        Tertiary = AppDataPaths.cse(StringTable.GetString(-260698398), new string[] { StringTable.GetString(-260698449) }),
+        Quaternary = StringTable.GetString(-260699095),
+        Quinary = StringTable.GetString(-260698617)
     };
 
     public static readonly Descriptor Preset8 = new Descriptor
     {
-        Title = StringTable.nyb(-260699112),
-        Primary = StringTable.nyb(-260699222),
-        Secondary = StringTable.nyb(-260699292),
-        Tertiary = StringTable.nyb(-260699359),
-        Quaternary = StringTable.nyb(-260698554),
+        Title = StringTable.GetString(-260699112),
+        Primary = StringTable.GetString(-260699222),
+        Secondary = StringTable.GetString(-260699292),
+        Tertiary = StringTable.GetString(-260699359),
+        Quaternary = StringTable.GetString(-260698554),
         Quinary = null
     };
 
     public static readonly Descriptor Preset9 = new Descriptor
     {
-        Title = StringTable.nyb(-260698675),
-        Primary = StringTable.nyb(-260699501),
-        Secondary = StringTable.nyb(-260699482),
-        Tertiary = AppDataPaths.cse(StringTable.nyb(-260699501), new string[] { StringTable.nyb(-260698449) }),
-        Quaternary = StringTable.nyb(-260698816),
+        Title = StringTable.GetString(-260698675),
+        Primary = StringTable.GetString(-260699501),
+        Secondary = StringTable.GetString(-260699482),
+        Tertiary = AppDataPaths.cse(StringTable.GetString(-260699501), new string[] { StringTable.GetString(-260698449) }),
+        Quaternary = StringTable.GetString(-260698816),
         Quinary = null
     };
 

@@ -73,7 +73,7 @@ namespace a {
         public string Title {
             get {
                 if ((SelectedIndex < 0)) {
-                    return blw.pnc(-995932053);
+                    return StringTable.GetString(-995932053);
                 }
                 return this.pages[SelectedIndex].Title;
             }
@@ -174,7 +174,7 @@ namespace a {
                         return;
                     }
                     this.nextReady = value;
-                    this.__n9b606692e4c7bc86099ee004(blw.pnc(-995971112));
+                    this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995971112));
                 }
             }
             
@@ -187,7 +187,7 @@ namespace a {
                         return;
                     }
                     this.buildingSelectionVisible = value;
-                    this.__n9b606692e4c7bc86099ee004(blw.pnc(-995971096));
+                    this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995971096));
                 }
             }
             
@@ -200,7 +200,7 @@ namespace a {
                         return;
                     }
                     this.agendaVisible = value;
-                    this.__n9b606692e4c7bc86099ee004(blw.pnc(-995971193));
+                    this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995971193));
                 }
             }
             
@@ -213,7 +213,7 @@ namespace a {
                         return;
                     }
                     this.geometrySelectionVisible = value;
-                    this.__n9b606692e4c7bc86099ee004(blw.pnc(-995971173));
+                    this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995971173));
                 }
             }
             
@@ -226,7 +226,7 @@ namespace a {
                         return;
                     }
                     this.drawingSelectionVisible = value;
-                    this.__n9b606692e4c7bc86099ee004(blw.pnc(-995971142));
+                    this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995971142));
                 }
             }
             
@@ -239,7 +239,7 @@ namespace a {
                         return;
                     }
                     this.levelMappingVisible = value;
-                    this.__n9b606692e4c7bc86099ee004(blw.pnc(-995971240));
+                    this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995971240));
                 }
             }
             
@@ -252,7 +252,7 @@ namespace a {
                         return;
                     }
                     this.documentPropertiesVisible = value;
-                    this.__n9b606692e4c7bc86099ee004(blw.pnc(-995971214));
+                    this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995971214));
                 }
             }
             
@@ -265,7 +265,7 @@ namespace a {
                         return;
                     }
                     this.confirmStartVisible = value;
-                    this.__n9b606692e4c7bc86099ee004(blw.pnc(-995971310));
+                    this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995971310));
                 }
             }
             
@@ -278,7 +278,7 @@ namespace a {
                         return;
                     }
                     this.selectedIndex = value;
-                    this.__n9b606692e4c7bc86099ee004(blw.pnc(-995971588));
+                    this.__n9b606692e4c7bc86099ee004(StringTable.GetString(-995971588));
                     UpdateVisibility();
                 }
             }
