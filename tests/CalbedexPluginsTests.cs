@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Garmeza.Tests
 {
-    /// <summary>The handlers, commands and screens' logic of 010_CalbedexPlugins, 011_Core and 006 that came in with issue 24.</summary>
+    /// <summary>The handlers, commands and screens' logic of 010_CalbedexPlugins, 011_Core and 006.</summary>
     public class CalbedexPluginsTests
     {
         private sealed class BoxUploadPlugin : UploadPluginBase

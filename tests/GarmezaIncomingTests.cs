@@ -9,7 +9,7 @@ using CustomColumn = Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_CustomCol
 
 namespace Garmeza.Tests
 {
-    /// <summary> The commands and handlers of 001_Garmeza that came into the build with issue 18. </summary>
+    /// <summary> The commands and handlers of 001_Garmeza. </summary>
     public class GarmezaIncomingTests
     {
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Garmeza.Tests
 {
-    /// <summary> Jobs whose result rests on texts of the string table that were only their method's name (issue 25). </summary>
+    /// <summary> Jobs whose result rests on texts of the string table that were only their method's name. </summary>
     public class StringTextsTests
     {
         /// <summary> The service configuration as the remote configuration service answers it (stands in for RemoteConfigFetcher). </summary>
