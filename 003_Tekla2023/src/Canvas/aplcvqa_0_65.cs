@@ -127,7 +127,7 @@ namespace App.Wizard
 
                 deletedGuids = this.GetViewModel().Options.Entries.Where(x => x.Change == DrawingExport.DrawingEntry.ChangeKind.Delete).Select(x => x.Guid).ToList();
 
-                validation = this.GetViewModel().BoxClient.fbn(payload, deletedGuids, Options.ViewCounter, false);
+                validation = this.GetViewModel().BoxClient.ValidateFiles3(payload, deletedGuids, Options.ViewCounter, false);
 
                 errors = validation?.errors;
 
@@ -599,7 +599,7 @@ namespace App.Wizard
 
                 try
                 {
-                    PluginCore.RPC.PririLorUploadData data = this.BoxClient.fbj(entryNames, Options.IsEnabled, this.TeklaFileName, ((Options.PartCounter != 0) ? Options.PartCounter : new int?()), Options.ViewCounter);
+                    PluginCore.RPC.PririLorUploadData data = this.BoxClient.GetUploadData2(entryNames, Options.IsEnabled, this.TeklaFileName, ((Options.PartCounter != 0) ? Options.PartCounter : new int?()), Options.ViewCounter);
 
                     this.Folders = data.Folders;
                     this.Columns = data.Columns;

@@ -38,7 +38,7 @@ namespace App.Wizard
         }
 
         /// <summary>The Box settings of the site that the admin site right belongs to (GetSettingsFromSiteRightID).</summary>
-        public PririLorSettings fbi(int adminSiteRightID, int? buildingModelID)
+        public PririLorSettings GetSettingsFromSiteRightID(int adminSiteRightID, int? buildingModelID)
         {
             return Read<PririLorSettings>(ExecuteRequest(CreateRequest("GetSettingsFromSiteRightID")
                 .AddAttribute("adminSiteRightID", adminSiteRightID)
@@ -46,7 +46,7 @@ namespace App.Wizard
         }
 
         /// <summary>The columns, folders and files of the upload of the named drawings (GetUploadData2).</summary>
-        public PririLorUploadData fbj(List<KeyValueStringString> drawingExternalAndName, bool include3DFile, string modelName, int? buildingModelID, int buildingBaseID)
+        public PririLorUploadData GetUploadData2(List<KeyValueStringString> drawingExternalAndName, bool include3DFile, string modelName, int? buildingModelID, int buildingBaseID)
         {
             return Read<PririLorUploadData>(ExecuteRequest(CreateRequest("GetUploadData2")
                 .AddSerialized("drawingExtenalAndName", drawingExternalAndName)
@@ -57,7 +57,7 @@ namespace App.Wizard
         }
 
         /// <summary>The service's check of the files to upload and of the drawings to delete (ValidateFiles3).</summary>
-        public ValidationResult fbn(List<PririLorFile> files, List<string> deletedDrawingExternalIDs, int buildingBaseID, bool skipWarnings)
+        public ValidationResult ValidateFiles3(List<PririLorFile> files, List<string> deletedDrawingExternalIDs, int buildingBaseID, bool skipWarnings)
         {
             return Read<ValidationResult>(ExecuteRequest(CreateRequest("ValidateFiles3")
                 .AddSerialized("files", files)

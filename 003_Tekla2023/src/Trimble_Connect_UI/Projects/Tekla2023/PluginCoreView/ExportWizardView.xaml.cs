@@ -732,7 +732,7 @@ namespace App.Wizard
 					try
 					{
 						BoxClient boxClient = new BoxClient(Options.DrawingName, 0, Options.ProjectTitle);
-						Options.CadSettings = boxClient.fbi(adminSiteRightsID, selectedModelID);
+						Options.CadSettings = boxClient.GetSettingsFromSiteRightID(adminSiteRightsID, selectedModelID);
 					}
 					catch (Exception ex)
 					{
