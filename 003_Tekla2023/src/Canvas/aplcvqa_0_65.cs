@@ -620,7 +620,7 @@ namespace App.Wizard
                                 Title = titles[file.ExternalID],
                                 FileName = file.Name,
                                 BoxFileName = file.ExistingBoxName,
-                                coa = file.ExternalID,
+                                ExternalId = file.ExternalID,
                                 Path = file.Path,
                                 Version = file.Version,
                                 FolderId = file.FolderID,
@@ -641,7 +641,7 @@ namespace App.Wizard
                                 Title = this.TeklaFileName,
                                 FileName = file.Name,
                                 BoxFileName = file.ExistingBoxName,
-                                coa = file.ExternalID,
+                                ExternalId = file.ExternalID,
                                 Path = file.Path,
                                 Version = file.Version,
                                 FolderId = file.FolderID,
@@ -732,7 +732,7 @@ namespace App.Wizard
                 private string _teklaName;
 
                 private string _boxFileName;
-                public string coa;
+                public string ExternalId;
                 public int? MasterId;
                 public int? AreaFileId;
                 public int? FolderId;
@@ -878,7 +878,7 @@ namespace App.Wizard
                     {
                         PluginCore.RPC.PririLorFile pririLorFile = new PluginCore.RPC.PririLorFile()
                         {
-                            ExternalID = this.coa,
+                            ExternalID = this.ExternalId,
                             Name = this.FileName,
                             MasterID = this.MasterId,
                             AreaFileID = this.AreaFileId,
