@@ -1,6 +1,6 @@
 /// <summary>
 /// An item together with the items that were joined to it (the result of a group join,
-/// see EnumerableExtensions.SemiJoin and AntiJoin): mef() gives the item, meg() the joined items.
+/// see EnumerableExtensions.SemiJoin and AntiJoin): GetKey() gives the item, GetValue() the joined items.
 /// </summary>
 internal sealed class KeyedGroup<TKey, TValue>
 {
@@ -15,13 +15,13 @@ internal sealed class KeyedGroup<TKey, TValue>
     }
 
     /// <summary>The item that the group was made for.</summary>
-    public TKey mef()
+    public TKey GetKey()
     {
         return key;
     }
 
     /// <summary>The items joined to it.</summary>
-    public TValue meg()
+    public TValue GetValue()
     {
         return value;
     }

@@ -29,8 +29,8 @@ internal static class EnumerableExtensions
         }
         return outer
             .GroupJoin(inner, outerKeySelector, innerKeySelector, (TOuter item, IEnumerable<TInner> matches) => new KeyedGroup<TOuter, IEnumerable<TInner>>(item, matches))
-            .Where((KeyedGroup<TOuter, IEnumerable<TInner>> group) => group.meg().Any())
-            .Select((KeyedGroup<TOuter, IEnumerable<TInner>> group) => group.mef());
+            .Where((KeyedGroup<TOuter, IEnumerable<TInner>> group) => group.GetValue().Any())
+            .Select((KeyedGroup<TOuter, IEnumerable<TInner>> group) => group.GetKey());
     }
 
     public static IEnumerable<TOuter> AntiJoin<TOuter, TInner, TKey>(this IEnumerable<TOuter> outer, IEnumerable<TInner> inner, Func<TOuter, TKey> outerKeySelector, Func<TInner, TKey> innerKeySelector)
@@ -41,8 +41,8 @@ internal static class EnumerableExtensions
         }
         return outer
             .GroupJoin(inner, outerKeySelector, innerKeySelector, (TOuter item, IEnumerable<TInner> matches) => new KeyedGroup<TOuter, IEnumerable<TInner>>(item, matches))
-            .Where((KeyedGroup<TOuter, IEnumerable<TInner>> group) => !group.meg().Any())
-            .Select((KeyedGroup<TOuter, IEnumerable<TInner>> group) => group.mef());
+            .Where((KeyedGroup<TOuter, IEnumerable<TInner>> group) => !group.GetValue().Any())
+            .Select((KeyedGroup<TOuter, IEnumerable<TInner>> group) => group.GetKey());
     }
 
     public static IEnumerable<IReadOnlyList<TSource>> Chunk<TSource>(this IEnumerable<TSource> source, int size)
