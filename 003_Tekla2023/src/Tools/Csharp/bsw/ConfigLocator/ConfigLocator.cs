@@ -38,8 +38,8 @@ internal sealed class ConfigLocator
         return new ConfigLocator(path, settingsName);
     }
 
-    public gd LoadSettings()
+    public IniSection LoadSettings()
     {
-        return gd.drl(GetPath(), GetName());
+        return IniSection.Read(GetPath(), GetName());
     }
 }

@@ -6,19 +6,19 @@ using System.IO;
 /// The settings of one section of an .ini file beside the plug-in assembly (see <see cref="ConfigLocator"/>):
 /// "key=value" lines under "[section]".
 /// </summary>
-internal sealed class gd
+internal sealed class IniSection
 {
     private readonly Dictionary<string, string> values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
     /// <summary>Reads the section <paramref name="section"/> of the .ini file <paramref name="path"/>; null when the file can't be read.</summary>
-    public static gd drl(string path, string section)
+    public static IniSection Read(string path, string section)
     {
         if (string.IsNullOrEmpty(path) || !File.Exists(path))
         {
             return null;
         }
 
-        gd settings = new gd();
+        IniSection settings = new IniSection();
         bool inSection = string.IsNullOrEmpty(section);
         foreach (string raw in File.ReadAllLines(path))
         {
