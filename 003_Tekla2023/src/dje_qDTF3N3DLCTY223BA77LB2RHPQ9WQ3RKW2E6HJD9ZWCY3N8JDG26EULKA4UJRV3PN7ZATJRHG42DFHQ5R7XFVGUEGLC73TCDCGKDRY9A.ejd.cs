@@ -10,7 +10,7 @@ using System.Windows.Threading;
 
 namespace a
 {
-  public partial class ChangesSummaryPage : System.Windows.Controls.UserControl, lb, oi
+  public partial class ChangesSummaryPage : System.Windows.Controls.UserControl, lb, IChangeNotifier
   {
     private System.Windows.RoutedEventHandler routedHandlers;
     private aql actionHandlers;
@@ -215,7 +215,7 @@ namespace a
         handler();
     }
     
-    public sealed class ChangesSummaryViewModel : yc, oi
+    public sealed class ChangesSummaryViewModel : yc, IChangeNotifier
     {
         private System.Windows.Controls.TextBlock addTb;
         

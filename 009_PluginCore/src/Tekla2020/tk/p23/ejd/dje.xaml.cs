@@ -14,7 +14,7 @@ namespace a
 	using System.Windows.Documents;
 	using System.Windows.Threading;
 
-	public sealed partial class dje_q4JBXWUXM2M2FK2TFL6DH2RHNAHH6K7699G89QV73TXRDQABXAZHV4SXZCMXDVC456C293CN6EX28UPMKQ9UL4PBX5L4J3R32CTH9AAQ_ejd : UserControl, aqa, oi
+	public sealed partial class dje_q4JBXWUXM2M2FK2TFL6DH2RHNAHH6K7699G89QV73TXRDQABXAZHV4SXZCMXDVC456C293CN6EX28UPMKQ9UL4PBX5L4J3R32CTH9AAQ_ejd : UserControl, aqa, IChangeNotifier
 	{
 		private RoutedEventHandler routedHandler;
 
@@ -253,7 +253,7 @@ namespace a
 			}
 		}
 
-		public sealed class aqc : acg, oi
+		public sealed class aqc : acg, IChangeNotifier
 		{
 			private TextBlock addTb;
 
