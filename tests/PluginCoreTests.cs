@@ -137,14 +137,14 @@ namespace Garmeza.Tests
             Assert.Equal(300.5, host.Height);
         }
 
-        private sealed class CommentPageHost : gc, PluginCore.Interfaces.ICommentsCommand
+        private sealed class CommentPageHost : ICommentsHost, PluginCore.Interfaces.ICommentsCommand
         {
             public bool Creatable;
             public List<string> Calls = new List<string>();
             public PluginCore.Shared.Interfaces.IUiService GetUiService() => null;
-            public void ccp(int commentId) => Calls.Add("show " + commentId);
-            public void ccr() => Calls.Add("add");
-            public void ccq() => Calls.Add("refresh");
+            public void ShowComment(int commentId) => Calls.Add("show " + commentId);
+            public void CreateComment() => Calls.Add("add");
+            public void NotifyParentRefreshOnClose() => Calls.Add("refresh");
             public void SelectFile(string drawingId) => Calls.Add("file " + drawingId);
             public void SelectModel(PluginCore.RPC.BoxCommentLocationModel model) { }
             public PluginCore.RPC.BoxCommentLocationModel GetModel() => null;

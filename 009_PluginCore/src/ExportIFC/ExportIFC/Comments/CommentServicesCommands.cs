@@ -11,9 +11,9 @@ namespace PluginCore.Comments
     {
         internal PluginCore.Interfaces.ICommentsCommand CommentCommands;
 
-        private readonly gc _host;
+        private readonly ICommentsHost _host;
 
-        internal CommentServiceCommands(PluginCore.Interfaces.ICommentsCommand commands, gc host) : base((PluginCore.Shared.Interfaces.IHost)host)
+        internal CommentServiceCommands(PluginCore.Interfaces.ICommentsCommand commands, ICommentsHost host) : base((PluginCore.Shared.Interfaces.IHost)host)
         {
             this.CommentCommands = commands;
             this._host = host;
@@ -29,7 +29,7 @@ namespace PluginCore.Comments
 
         public void BoxCommentShow(int commentID)
         {
-            this._host.ccp(commentID);
+            this._host.ShowComment(commentID);
         }
 
         [Obsolete("Kept only for backwards compapility. Used in Revit 5.4, Navisworks 1.6, and Tekla 1.5 (and versions below)")]
@@ -47,13 +47,13 @@ namespace PluginCore.Comments
         {
             if (this.CommentCommands.CanCreate())
             {
-                this._host.ccr();
+                this._host.CreateComment();
             }
         }
 
         public void NotifyParentRefreshOnClose()
         {
-            this._host.ccq();
+            this._host.NotifyParentRefreshOnClose();
         }
 
         public void SelectFile(string drawingId)

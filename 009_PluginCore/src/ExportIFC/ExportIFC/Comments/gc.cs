@@ -1,14 +1,14 @@
 using PluginCore.Shared.Interfaces;
 
 /// <summary>
-/// The host of the comment page's commands (PluginCore.Comments.CommentServiceCommands): it shows a comment (ccp),
-/// opens the page to add one (ccr) and refreshes the window that opened the page when the page closes (ccq).
+/// The host of the comment page's commands (PluginCore.Comments.CommentServiceCommands): it shows a comment,
+/// opens the page to add one and refreshes the window that opened the page when the page closes.
 /// </summary>
-internal interface gc : IHost
+internal interface ICommentsHost : IHost
 {
-    void ccp(int commentId);
+    void ShowComment(int commentId);
 
-    void ccr();
+    void CreateComment();
 
-    void ccq();
+    void NotifyParentRefreshOnClose();
 }
