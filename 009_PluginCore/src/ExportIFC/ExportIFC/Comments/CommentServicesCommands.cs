@@ -35,7 +35,7 @@ namespace PluginCore.Comments
         [Obsolete("Kept only for backwards compapility. Used in Revit 5.4, Navisworks 1.6, and Tekla 1.5 (and versions below)")]
         public void BoxCommentChangeProject()
         {
-            lp.djd();
+            LegacyCommentUtilities.SelectProject();
         }
 
         [Obsolete("Kept only for backwards compapility. Used in Revit 5.3.2 and Tekla 1.3 (and versions below)")]

@@ -2,9 +2,9 @@
 /// The legacy project change of the comment page (CommentServiceCommands.BoxCommentChangeProject, kept for old
 /// pages): no longer supported, as in the first commit's copy of the same commands.
 /// </summary>
-internal static class lp
+internal static class LegacyCommentUtilities
 {
-    internal static void djd()
+    internal static void SelectProject()
     {
         throw new System.NotSupportedException();
     }
