@@ -2,7 +2,7 @@ namespace TalbeZa.SharedCommands
 {
     internal class WebViewSharedCommands : ServiceCommands
     {
-        private IWebViewBehaviour llp;
+        private IWebViewBehaviour _webViewSharedCommandsBehaviour;
 
         public override string CommandsNamespace
         {
@@ -16,11 +16,11 @@ namespace TalbeZa.SharedCommands
         {
             get
             {
-                return this.llp;
+                return this._webViewSharedCommandsBehaviour;
             }
             set
             {
-                this.llp = value;
+                this._webViewSharedCommandsBehaviour = value;
             }
         }
 
