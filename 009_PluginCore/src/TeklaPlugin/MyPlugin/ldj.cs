@@ -9,11 +9,11 @@ namespace a
     
     public sealed partial class ChoiceDialog : System.Windows.Window {
         
-        private dje_q9RBAKW42LWYAXB77LE3KS4FQRE69FYMJPD6J893L6KH9RLTEPWWLLAFDPCUKGMBRGQG2MNSKJD3ZW_ejd _owner;
+        private ChoiceDialogOwner _owner;
         private int _result;
 
-        public ChoiceDialog(dje_q9RBAKW42LWYAXB77LE3KS4FQRE69FYMJPD6J893L6KH9RLTEPWWLLAFDPCUKGMBRGQG2MNSKJD3ZW_ejd x) {
-            this._owner = x;
+        public ChoiceDialog(ChoiceDialogOwner owner) {
+            this._owner = owner;
             SetResult(1);
             this.InitializeComponent();
         }
