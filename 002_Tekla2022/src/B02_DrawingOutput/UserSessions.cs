@@ -542,25 +542,25 @@ internal sealed class Annotation2 : XmlElementBase2
 			StringPool.GetString(744476140),
 			this.Text,
 			StringPool.GetString(744417011),
-			this.Origin.X.ToString(Culture.hbp),
+			this.Origin.X.ToString(Culture.Invariant),
 			StringPool.GetString(744417011),
-			this.Origin.Y.ToString(Culture.hbp),
+			this.Origin.Y.ToString(Culture.Invariant),
 			StringPool.GetString(744417011),
-			this.Angle.ToString(Culture.hbp),
+			this.Angle.ToString(Culture.Invariant),
 			StringPool.GetString(744417011),
 			this.Alignment2.ToString(),
 			StringPool.GetString(744417011),
-			this.StartPoint.X.ToString(Culture.hbp),
+			this.StartPoint.X.ToString(Culture.Invariant),
 			StringPool.GetString(744358018),
-			this.StartPoint.Y.ToString(Culture.hbp),
+			this.StartPoint.Y.ToString(Culture.Invariant),
 			StringPool.GetString(744358018),
-			this.StartPoint.Z.ToString(Culture.hbp),
+			this.StartPoint.Z.ToString(Culture.Invariant),
 			StringPool.GetString(744417011),
-			this.EndPoint.X.ToString(Culture.hbp),
+			this.EndPoint.X.ToString(Culture.Invariant),
 			StringPool.GetString(744358018),
-			this.EndPoint.Y.ToString(Culture.hbp),
+			this.EndPoint.Y.ToString(Culture.Invariant),
 			StringPool.GetString(744358018),
-			this.EndPoint.Z.ToString(Culture.hbp)
+			this.EndPoint.Z.ToString(Culture.Invariant)
 		});
 	}
 
@@ -605,7 +605,7 @@ internal sealed class Annotation2 : XmlElementBase2
 	public static Annotation2 ParseAnnotation(string[] parts)
 	{
 		int order = HashUtil.oom(parts[6] + parts[7] + parts[8] + parts[9]) & 15790320;
-		return new Annotation2(parts[1], new Point2D(double.Parse(parts[2], Culture.hbp), double.Parse(parts[3], Culture.hbp)), double.Parse(parts[4], Culture.hbp), (Annotation2.Alignment)Enum.Parse(typeof(Annotation2.Alignment), parts[5]), new Vector32(double.Parse(parts[6], Culture.hbp), double.Parse(parts[7], Culture.hbp), double.Parse(parts[8], Culture.hbp)), new Vector32(double.Parse(parts[9], Culture.hbp), double.Parse(parts[10], Culture.hbp), double.Parse(parts[11], Culture.hbp)), order);
+		return new Annotation2(parts[1], new Point2D(double.Parse(parts[2], Culture.Invariant), double.Parse(parts[3], Culture.Invariant)), double.Parse(parts[4], Culture.Invariant), (Annotation2.Alignment)Enum.Parse(typeof(Annotation2.Alignment), parts[5]), new Vector32(double.Parse(parts[6], Culture.Invariant), double.Parse(parts[7], Culture.Invariant), double.Parse(parts[8], Culture.Invariant)), new Vector32(double.Parse(parts[9], Culture.Invariant), double.Parse(parts[10], Culture.Invariant), double.Parse(parts[11], Culture.Invariant)), order);
 	}
 
 	public override XElement ToElement(bool includeDepth, int indent = 5)
@@ -617,7 +617,7 @@ internal sealed class Annotation2 : XmlElementBase2
 			new XAttribute(StringPool.GetString(744480967), this.StartPoint.ToFormattedString(indentText)),
 			new XAttribute(StringPool.GetString(744481019), this.EndPoint.ToFormattedString(indentText)),
 			new XAttribute(StringPool.GetString(744390026), this.Origin.Format(indentText)),
-			new XAttribute(StringPool.GetString(744475159), this.Angle.ToString(Culture.hbp)),
+			new XAttribute(StringPool.GetString(744475159), this.Angle.ToString(Culture.Invariant)),
 			new XAttribute(StringPool.GetString(744475799), this.Alignment2.ToString()),
 			includeDepth ? new XAttribute(StringPool.GetString(744474412), this.Depth.ToString()) : null
 		});
@@ -627,7 +627,7 @@ internal sealed class Annotation2 : XmlElementBase2
 	{
 		string text = element.Attribute(StringPool.GetString(744476128)).Value;
 		Point2D origin = Point2D.Parse(element.Attribute(StringPool.GetString(744390026)).Value);
-		return new Annotation2(text, origin, double.Parse(element.Attribute(StringPool.GetString(744475159)).Value, Culture.hbp), (Annotation2.Alignment)Enum.Parse(typeof(Annotation2.Alignment), element.Attribute(StringPool.GetString(744475799)).Value), Vector32.Parse(element.Attribute(StringPool.GetString(744480967)).Value), Vector32.Parse(element.Attribute(StringPool.GetString(744481019)).Value), 0);
+		return new Annotation2(text, origin, double.Parse(element.Attribute(StringPool.GetString(744475159)).Value, Culture.Invariant), (Annotation2.Alignment)Enum.Parse(typeof(Annotation2.Alignment), element.Attribute(StringPool.GetString(744475799)).Value), Vector32.Parse(element.Attribute(StringPool.GetString(744480967)).Value), Vector32.Parse(element.Attribute(StringPool.GetString(744481019)).Value), 0);
 	}
 
 	public enum Alignment

@@ -111,7 +111,7 @@ internal sealed class ArcElement : XmlElementBase2
 
 	public static ArcElement FromStringArray(string[] parts)
 	{
-		return new ArcElement(new Point2D(double.Parse(parts[1], Culture.hbp), double.Parse(parts[2], Culture.hbp)), new Point2D(double.Parse(parts[3], Culture.hbp), double.Parse(parts[4], Culture.hbp)), new Point2D(double.Parse(parts[5], Culture.hbp), double.Parse(parts[6], Culture.hbp)), int.Parse(parts[7]), int.Parse(parts[8]), null);
+		return new ArcElement(new Point2D(double.Parse(parts[1], Culture.Invariant), double.Parse(parts[2], Culture.Invariant)), new Point2D(double.Parse(parts[3], Culture.Invariant), double.Parse(parts[4], Culture.Invariant)), new Point2D(double.Parse(parts[5], Culture.Invariant), double.Parse(parts[6], Culture.Invariant)), int.Parse(parts[7]), int.Parse(parts[8]), null);
 	}
 
 	public override XElement ToElement(bool includeDepth, int precision = 5)

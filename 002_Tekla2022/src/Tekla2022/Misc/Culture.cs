@@ -9,8 +9,6 @@ internal static class Culture
 {
     public static readonly CultureInfo Invariant = CultureInfo.InvariantCulture;
 
-    public static readonly CultureInfo hbp = CultureInfo.InvariantCulture;
-
     public static readonly CultureInfo Provider = CultureInfo.InvariantCulture;
 
     public static readonly NumberFormatInfo DoubleFormatting = CultureInfo.InvariantCulture.NumberFormat;

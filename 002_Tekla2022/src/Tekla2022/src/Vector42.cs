@@ -40,12 +40,12 @@ public struct Vector42
 
 	public override string ToString()
 	{
-		return X.ToString(Culture.hbp) + StringPool.GetString(744417011) + Y.ToString(Culture.hbp) + StringPool.GetString(744417011) + Z.ToString(Culture.hbp) + StringPool.GetString(744417011) + W.ToString(Culture.hbp);
+		return X.ToString(Culture.Invariant) + StringPool.GetString(744417011) + Y.ToString(Culture.Invariant) + StringPool.GetString(744417011) + Z.ToString(Culture.Invariant) + StringPool.GetString(744417011) + W.ToString(Culture.Invariant);
 	}
 
 	public string ToString2(string format)
 	{
-		return X.ToString(format, Culture.hbp) + StringPool.GetString(744417011) + Y.ToString(format, Culture.hbp) + StringPool.GetString(744417011) + Z.ToString(format, Culture.hbp) + StringPool.GetString(744417011) + W.ToString(format, Culture.hbp);
+		return X.ToString(format, Culture.Invariant) + StringPool.GetString(744417011) + Y.ToString(format, Culture.Invariant) + StringPool.GetString(744417011) + Z.ToString(format, Culture.Invariant) + StringPool.GetString(744417011) + W.ToString(format, Culture.Invariant);
 	}
 
 	[Swizzle]
@@ -293,10 +293,10 @@ public struct Vector42
 			string[] parts = input.Split(Separators);
 			Vector42 result = default(Vector42);
 			string[] values = parts;
-			float x = float.Parse(values[0], Culture.hbp);
-			float y = float.Parse(values[1], Culture.hbp);
-			result.Z = float.Parse(values[2], Culture.hbp);
-			result.W = float.Parse(values[3], Culture.hbp);
+			float x = float.Parse(values[0], Culture.Invariant);
+			float y = float.Parse(values[1], Culture.Invariant);
+			result.Z = float.Parse(values[2], Culture.Invariant);
+			result.W = float.Parse(values[3], Culture.Invariant);
 			result.X = x;
 			result.Y = y;
 			return result;

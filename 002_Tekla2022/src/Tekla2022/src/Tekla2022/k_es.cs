@@ -69,8 +69,8 @@ internal sealed class Segment : XmlElementBase2
 
 	public static Segment FromFields(string[] fields)
 	{
-		Point2D start = new Point2D(double.Parse(fields[1], Culture.hbp), double.Parse(fields[2], Culture.hbp));
-		Point2D end = new Point2D(double.Parse(fields[3], Culture.hbp), double.Parse(fields[4], Culture.hbp));
+		Point2D start = new Point2D(double.Parse(fields[1], Culture.Invariant), double.Parse(fields[2], Culture.Invariant));
+		Point2D end = new Point2D(double.Parse(fields[3], Culture.Invariant), double.Parse(fields[4], Culture.Invariant));
 		return new Segment(start, end, int.Parse(fields[5]), int.Parse(fields[6]), null);
 	}
 

@@ -71,12 +71,12 @@ public struct Point2D : IComparable<Point2D>
 
     public override string ToString()
     {
-        return X.ToString(Culture.hbp) + "," + Y.ToString(Culture.hbp);
+        return X.ToString(Culture.Invariant) + "," + Y.ToString(Culture.Invariant);
     }
 
     public string Format(string pgw_s)
     {
-        return X.ToString(pgw_s, Culture.hbp) + "," + Y.ToString(pgw_s, Culture.hbp);
+        return X.ToString(pgw_s, Culture.Invariant) + "," + Y.ToString(pgw_s, Culture.Invariant);
     }
 
     [System.Runtime.Serialization.IgnoreDataMember]
@@ -519,8 +519,8 @@ public struct Point2D : IComparable<Point2D>
             int tmpi = pgw_s.IndexOf(' ');
             if (tmpi != -1)
             {
-                double tmpx = double.Parse(pgw_s.Substring(0, tmpi), Culture.hbp);
-                double tmpy = double.Parse(pgw_s.Substring(tmpi + 1, pgw_s.Length - (tmpi + 1)), Culture.hbp);
+                double tmpx = double.Parse(pgw_s.Substring(0, tmpi), Culture.Invariant);
+                double tmpy = double.Parse(pgw_s.Substring(tmpi + 1, pgw_s.Length - (tmpi + 1)), Culture.Invariant);
                 return new Point2D(tmpx, tmpy);
             }
         }
