@@ -1,6 +1,4 @@
 using System;
-using aki = System.Collections;
-using akk = System.Collections.Generic;
 using TSG = Tekla.Structures.Geometry3d;
 using Tekla.Structures.Model;
 using Drawing = Tekla.Structures.Drawing.DrawingObject;
