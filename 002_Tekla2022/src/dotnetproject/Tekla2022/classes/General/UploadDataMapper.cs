@@ -1,12 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
-using mm = Calbedex.uk.UploadToCalbedex_201123;
 
 internal static class UploadDataMapper {
-  public static mm.FmUploadData ToUploadData(this ItemFilter filter) {
+  public static Calbedex.uk.UploadToCalbedex_201123.FmUploadData ToUploadData(this ItemFilter filter) {
     if (filter == null) return null;
 
-    var result = new mm.FmUploadData();
+    var result = new Calbedex.uk.UploadToCalbedex_201123.FmUploadData();
     result.BuildingModelIds =
         filter.BuildingModelIds;
     result.BuildingBaseId = filter.BuildingBaseId;
@@ -15,7 +14,7 @@ internal static class UploadDataMapper {
     result.RoomLevelMappings =
         filter.RoomLevelMappings?.Select(RoomLevelMappingExtensions.ToRoomLevelMapping)
           .ToList() ??
-        new List<mm.RoomLevelMapping>();
+        new List<Calbedex.uk.UploadToCalbedex_201123.RoomLevelMapping>();
     result.BIMData = BuildingDataMapper.ToBimData(filter.BimData);
     return result;
   }
