@@ -409,7 +409,7 @@ namespace App.Wizard
                     if ((object)this._list == (object)value)
                         return;
                     this._list = value;
-                    this.__n01f8377781a4c85cc7a54912("List");
+                    this.OnPropertyChanged("List");
                 }
             }
 
@@ -421,7 +421,7 @@ namespace App.Wizard
                     if (this._nextEnabled == value)
                         return;
                     this._nextEnabled = value;
-                    this.__n01f8377781a4c85cc7a54912("NextEnabled");
+                    this.OnPropertyChanged("NextEnabled");
                     this._asyncOperation.Post(new System.Threading.SendOrPostCallback(this.RaiseReady), null);
                 }
             }
@@ -440,7 +440,7 @@ namespace App.Wizard
                     if (this._showPackages == value)
                         return;
                     this._showPackages = value;
-                    this.__n01f8377781a4c85cc7a54912("ShowPackages");
+                    this.OnPropertyChanged("ShowPackages");
                 }
             }
             public bool ShowUploadLogTextBox
@@ -451,7 +451,7 @@ namespace App.Wizard
                     if (this._showUploadLogTextBox == value)
                         return;
                     this._showUploadLogTextBox = value;
-                    this.__n01f8377781a4c85cc7a54912("ShowUploadLogTextBox");
+                    this.OnPropertyChanged("ShowUploadLogTextBox");
                 }
             }
             public DrawingExport Options
@@ -474,7 +474,7 @@ namespace App.Wizard
                     if (this._logMessage == value)
                         return;
                     this._logMessage = value;
-                    this.__n01f8377781a4c85cc7a54912("LogMessage");
+                    this.OnPropertyChanged("LogMessage");
                 }
             }
 
@@ -486,7 +486,7 @@ namespace App.Wizard
                     if ((object)this._selectedPackage == (object)value)
                         return;
                     this._selectedPackage = value;
-                    this.__n01f8377781a4c85cc7a54912("SelectedPackage");
+                    this.OnPropertyChanged("SelectedPackage");
                 }
             }
 
@@ -498,7 +498,7 @@ namespace App.Wizard
                     if ((object)this._selectablePackages == (object)value)
                         return;
                     this._selectablePackages = value;
-                    this.__n01f8377781a4c85cc7a54912("SelectablePackages");
+                    this.OnPropertyChanged("SelectablePackages");
                 }
             }
 
@@ -508,7 +508,7 @@ namespace App.Wizard
                 set
                 {
                     this._comboBoxItems = value;
-                    this.__n01f8377781a4c85cc7a54912("ComboBoxItems");
+                    this.OnPropertyChanged("ComboBoxItems");
                 }
             }
 
@@ -518,7 +518,7 @@ namespace App.Wizard
                 set
                 {
                     this._comboBoxItems2 = value;
-                    this.__n01f8377781a4c85cc7a54912("ComboBoxItems2");
+                    this.OnPropertyChanged("ComboBoxItems2");
                 }
             }
 
@@ -748,7 +748,7 @@ namespace App.Wizard
                         if (this._name == value)
                             return;
                         this._name = value;
-                        this.__n01f8377781a4c85cc7a54912("Name");
+                        this.OnPropertyChanged("Name");
                     }
                 }
 
@@ -760,7 +760,7 @@ namespace App.Wizard
                         if (this._fileName == value)
                             return;
                         this._fileName = value;
-                        this.__n01f8377781a4c85cc7a54912("FileName");
+                        this.OnPropertyChanged("FileName");
                     }
                 }
 
@@ -784,7 +784,7 @@ namespace App.Wizard
                         if (this._title == value)
                             return;
                         this._title = value;
-                        this.__n01f8377781a4c85cc7a54912("Title");
+                        this.OnPropertyChanged("Title");
                     }
                 }
 
@@ -796,7 +796,7 @@ namespace App.Wizard
                         if (_version == value)
                             return;
                         _version = value;
-                        this.__n01f8377781a4c85cc7a54912("Version");
+                        this.OnPropertyChanged("Version");
                     }
                 }
 
@@ -808,7 +808,7 @@ namespace App.Wizard
                         if (this._path == value)
                             return;
                         this._path = value;
-                        this.__n01f8377781a4c85cc7a54912("Path");
+                        this.OnPropertyChanged("Path");
                     }
                 }
 
@@ -820,7 +820,7 @@ namespace App.Wizard
                         if (this._assetType == value)
                             return;
                         this._assetType = value;
-                        this.__n01f8377781a4c85cc7a54912("AssetType");
+                        this.OnPropertyChanged("AssetType");
                     }
                 }
 
@@ -834,7 +834,7 @@ namespace App.Wizard
                         if (nullable1.GetValueOrDefault() == nullable2.GetValueOrDefault() & nullable1.HasValue == nullable2.HasValue)
                             return;
                         this._selectedStatus = value;
-                        this.__n01f8377781a4c85cc7a54912("SelectedStatus");
+                        this.OnPropertyChanged("SelectedStatus");
                     }
                 }
 
@@ -856,7 +856,7 @@ namespace App.Wizard
                         if (_showStatusColumn == value)
                             return;
                         _showStatusColumn = value;
-                        this.__n01f8377781a4c85cc7a54912("ShowStatusColumn");
+                        this.OnPropertyChanged("ShowStatusColumn");
                     }
                 }
 
@@ -868,7 +868,7 @@ namespace App.Wizard
                         if (_isReadOnly == value)
                             return;
                         this._isReadOnly = value;
-                        this.__n01f8377781a4c85cc7a54912("IsReadOnly");
+                        this.OnPropertyChanged("IsReadOnly");
                     }
                 }
 
@@ -901,7 +901,7 @@ namespace App.Wizard
                         if ((object)this._properties == (object)value)
                             return;
                         this._properties = value;
-                        this.__n01f8377781a4c85cc7a54912("Properties");
+                        this.OnPropertyChanged("Properties");
                     }
                 }
 
@@ -913,7 +913,7 @@ namespace App.Wizard
                         if ((object)this._selectableStatuses == (object)value)
                             return;
                         this._selectableStatuses = value;
-                        this.__n01f8377781a4c85cc7a54912("SelectableStatuses");
+                        this.OnPropertyChanged("SelectableStatuses");
                     }
                 }
             }
@@ -962,7 +962,7 @@ namespace App.Wizard
                         if (this._displayValue == value)
                             return;
                         this._displayValue = value;
-                        this.__n01f8377781a4c85cc7a54912("DisplayValue");
+                        this.OnPropertyChanged("DisplayValue");
                     }
                 }
 
@@ -974,7 +974,7 @@ namespace App.Wizard
                         if (this._boxDisplayValue == value)
                             return;
                         this._boxDisplayValue = value;
-                        this.__n01f8377781a4c85cc7a54912("BoxDisplayValue");
+                        this.OnPropertyChanged("BoxDisplayValue");
                     }
                 }
 
@@ -988,7 +988,7 @@ namespace App.Wizard
                         if (nullable1.HasValue == nullable2.HasValue && (!nullable1.HasValue || nullable1.GetValueOrDefault() == nullable2.GetValueOrDefault()))
                             return;
                         this._date = value;
-                        this.__n01f8377781a4c85cc7a54912("Date");
+                        this.OnPropertyChanged("Date");
                     }
                 }
 
@@ -1002,7 +1002,7 @@ namespace App.Wizard
                         if (nullable1.HasValue == nullable2.HasValue && (!nullable1.HasValue || nullable1.GetValueOrDefault() == nullable2.GetValueOrDefault()))
                             return;
                         this._boxDate = value;
-                        this.__n01f8377781a4c85cc7a54912("BoxDate");
+                        this.OnPropertyChanged("BoxDate");
                     }
                 }
 
@@ -1014,7 +1014,7 @@ namespace App.Wizard
                         if (_drawing == value)
                             return;
                         _drawing = value;
-                        __n01f8377781a4c85cc7a54912("Drawing");
+                        OnPropertyChanged("Drawing");
                     }
                 }
 
@@ -1026,7 +1026,7 @@ namespace App.Wizard
                         if (_isReadOnly == value)
                             return;
                         _isReadOnly = value;
-                        this.__n01f8377781a4c85cc7a54912("IsReadOnly");
+                        this.OnPropertyChanged("IsReadOnly");
                     }
                 }
 
@@ -1038,7 +1038,7 @@ namespace App.Wizard
                         if ((object)this._dropdownValues == (object)value)
                             return;
                         this._dropdownValues = value;
-                        this.__n01f8377781a4c85cc7a54912("DropdownValues");
+                        this.OnPropertyChanged("DropdownValues");
                     }
                 }
 

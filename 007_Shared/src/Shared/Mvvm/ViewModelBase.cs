@@ -25,9 +25,6 @@ public abstract class ViewModelBase : INotifyPropertyChanged
 
     protected void NotifyPropertyChanged([CallerMemberName] string propertyName = null) => OnPropertyChanged(propertyName);
 
-    /// <summary>OnPropertyChanged under the obfuscated name that the 003 export wizard's view models call.</summary>
-    protected void __n01f8377781a4c85cc7a54912(string propertyName) => OnPropertyChanged(propertyName);
-
     /// <summary>Sets the field and raises PropertyChanged when the value changes; returns whether it changed.</summary>
     protected bool SetProperty<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
     {

@@ -119,7 +119,7 @@ namespace App.Wizard
 					if (this.sites != value)
 					{
 						this.sites = value;
-						this.__n01f8377781a4c85cc7a54912("Sites");
+						this.OnPropertyChanged("Sites");
 					}
 				}
 			}
@@ -135,7 +135,7 @@ namespace App.Wizard
 					if (this.accountRestrictions != value)
 					{
 						this.accountRestrictions = value;
-						this.__n01f8377781a4c85cc7a54912("AccountRestrictions");
+						this.OnPropertyChanged("AccountRestrictions");
 					}
 				}
 			}
@@ -151,7 +151,7 @@ namespace App.Wizard
 					if (this.buildings != value)
 					{
 						this.buildings = value;
-						this.__n01f8377781a4c85cc7a54912("Buildings");
+						this.OnPropertyChanged("Buildings");
 					}
 				}
 			}
@@ -167,7 +167,7 @@ namespace App.Wizard
 					if (this.buildingModels != value)
 					{
 						this.buildingModels = value;
-						this.__n01f8377781a4c85cc7a54912("BuildingModels");
+						this.OnPropertyChanged("BuildingModels");
 					}
 				}
 			}
@@ -183,7 +183,7 @@ namespace App.Wizard
 					if (this.sitesEnabled != value)
 					{
 						this.sitesEnabled = value;
-						this.__n01f8377781a4c85cc7a54912("SitesEnabled");
+						this.OnPropertyChanged("SitesEnabled");
 					}
 				}
 			}
@@ -199,7 +199,7 @@ namespace App.Wizard
 					if (this.buildingsEnabled != value)
 					{
 						this.buildingsEnabled = value;
-						this.__n01f8377781a4c85cc7a54912("BuildingsEnabled");
+						this.OnPropertyChanged("BuildingsEnabled");
 					}
 				}
 			}
@@ -215,7 +215,7 @@ namespace App.Wizard
 					if (this.buildingModelsEnabled != value)
 					{
 						this.buildingModelsEnabled = value;
-						this.__n01f8377781a4c85cc7a54912("BuildingModelsEnabled");
+						this.OnPropertyChanged("BuildingModelsEnabled");
 					}
 				}
 			}
@@ -231,7 +231,7 @@ namespace App.Wizard
 					if (this.exportSettings != value)
 					{
 						this.exportSettings = value;
-						this.__n01f8377781a4c85cc7a54912("ExportSettings");
+						this.OnPropertyChanged("ExportSettings");
 					}
 				}
 			}
@@ -247,8 +247,8 @@ namespace App.Wizard
 					if (this.nextEnabled != value)
 					{
 						this.nextEnabled = value;
-						this.__n01f8377781a4c85cc7a54912("NextEnabled");
-						this.__n01f8377781a4c85cc7a54912("OkEnabled");
+						this.OnPropertyChanged("NextEnabled");
+						this.OnPropertyChanged("OkEnabled");
 						this.asyncOperation.Post(delegate
 						{
 							EventHandler eventHandler = this.changeHandlers;
@@ -269,7 +269,7 @@ namespace App.Wizard
 					if (this.selectedSite != value)
 					{
 						this.selectedSite = value;
-						this.__n01f8377781a4c85cc7a54912("SelectedSite");
+						this.OnPropertyChanged("SelectedSite");
 					}
 				}
 			}
@@ -285,7 +285,7 @@ namespace App.Wizard
 					if (this.selectedBuilding != value)
 					{
 						this.selectedBuilding = value;
-						this.__n01f8377781a4c85cc7a54912("SelectedBuilding");
+						this.OnPropertyChanged("SelectedBuilding");
 					}
 				}
 			}
@@ -301,8 +301,8 @@ namespace App.Wizard
 					if (this.selectedModelItem != value)
 					{
 						this.selectedModelItem = value;
-						this.__n01f8377781a4c85cc7a54912("SelectedModelItem");
-						this.__n01f8377781a4c85cc7a54912("ModelDetailText");
+						this.OnPropertyChanged("SelectedModelItem");
+						this.OnPropertyChanged("ModelDetailText");
 					}
 				}
 			}
@@ -318,7 +318,7 @@ namespace App.Wizard
 					if (this.message != value)
 					{
 						this.message = value;
-						this.__n01f8377781a4c85cc7a54912("Message");
+						this.OnPropertyChanged("Message");
 					}
 				}
 			}
