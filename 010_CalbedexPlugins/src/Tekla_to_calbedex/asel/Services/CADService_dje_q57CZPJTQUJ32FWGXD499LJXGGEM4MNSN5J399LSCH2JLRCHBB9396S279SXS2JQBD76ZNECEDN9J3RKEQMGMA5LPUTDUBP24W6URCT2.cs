@@ -6,138 +6,138 @@ namespace a
     using System.Xml.Linq;
     using System.Runtime.Serialization;
 
-    class dje_q57CZPJTQUJ32FWGXD499LJXGGEM4MNSN5J399LSCH2JLRCHBB9396S279SXS2JQBD76ZNECEDN9J3RKEQMGMA5LPUTDUBP24W6URCT2_ejd : asl
+    class UploadClient : asl
     {
-        protected string pur;
-        protected CADServiceCommandsCADProgramEnum pus;
-        protected int put = 1;
-        public dje_q57CZPJTQUJ32FWGXD499LJXGGEM4MNSN5J399LSCH2JLRCHBB9396S279SXS2JQBD76ZNECEDN9J3RKEQMGMA5LPUTDUBP24W6URCT2_ejd(string clientVersion, CADServiceCommandsCADProgramEnum program, string serviceAddress, string sessionId = null) : base(serviceAddress, sessionId, false)
+        protected string authToken;
+        protected CADServiceCommandsCADProgramEnum cadProgram;
+        protected int apiVersion = 1;
+        public UploadClient(string authToken, CADServiceCommandsCADProgramEnum program, string serviceAddress, string sessionId = null) : base(serviceAddress, sessionId, false)
         {
-            pur = clientVersion;
-            pus = program;
+            this.authToken = authToken;
+            cadProgram = program;
         }
 
-        protected asl.atd puu(string command)
+        protected asl.atd CreateRequest(string command)
         {
-            asl.atd request = new asl.atd(command, put);
-            request.lnz(StringTable.GetString(2006377849), pur);
-            request.lny<CADServiceCommandsCADProgramEnum>(StringTable.GetString(2006377826), pus);
+            asl.atd request = new asl.atd(command, apiVersion);
+            request.lnz(StringTable.GetString(2006377849), authToken);
+            request.lny<CADServiceCommandsCADProgramEnum>(StringTable.GetString(2006377826), cadProgram);
             return request;
         }
 
-        public void puv(string captureName, int captureGroupId, string fileId, CaptureElementTypeEnum elementType, System.DateTime captureDate, AppAABB boundingBox)
+        public void UploadCapture(string captureName, int captureGroupId, string fileId, CaptureElementTypeEnum elementType, System.DateTime captureDate, AppAABB boundingBox)
         {
-            __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006377808)).lnz(StringTable.GetString(2006377805), captureName).lnz<int>(StringTable.GetString(2006377791), captureGroupId).lnz(StringTable.GetString(2006377773), fileId).lny<CaptureElementTypeEnum>(StringTable.GetString(2006377728), elementType).lny<System.DateTime>(StringTable.GetString(2006377713), captureDate).lny<AppAABB>(StringTable.GetString(2006377701), boundingBox));
+            __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006377808)).lnz(StringTable.GetString(2006377805), captureName).lnz<int>(StringTable.GetString(2006377791), captureGroupId).lnz(StringTable.GetString(2006377773), fileId).lny<CaptureElementTypeEnum>(StringTable.GetString(2006377728), elementType).lny<System.DateTime>(StringTable.GetString(2006377713), captureDate).lny<AppAABB>(StringTable.GetString(2006377701), boundingBox));
         }
 
-        public ViewCaptureGroup puw(int siteId, string groupName)
+        public ViewCaptureGroup GetCaptureGroup(int siteId, string groupName)
         {
-            XElement response = __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006377710)).lnz<int>(StringTable.GetString(2006377668), siteId).lnz(StringTable.GetString(2006377651), groupName));
+            XElement response = __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006377710)).lnz<int>(StringTable.GetString(2006377668), siteId).lnz(StringTable.GetString(2006377651), groupName));
             return (ViewCaptureGroup)ljo.poa(typeof(ViewCaptureGroup), StringTable.GetString(2006377660), bmf.pnh(), response, StringTable.GetString(2006377640), null);
         }
 
-        public List<ViewCaptureGroup> pux(int siteId)
+        public List<ViewCaptureGroup> GetCaptureGroups(int siteId)
         {
-            XElement response = __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006377625)).lnz<int>(StringTable.GetString(2006377668), siteId));
+            XElement response = __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006377625)).lnz<int>(StringTable.GetString(2006377668), siteId));
             return (List<ViewCaptureGroup>)ljo.poa(typeof(List<ViewCaptureGroup>), StringTable.GetString(2006377660), bmf.pnh(), response, StringTable.GetString(2006377640), null);
         }
 
-        public List<string> puy(int firstId, int secondId)
+        public List<string> GetFragmentIds(int firstId, int secondId)
         {
-            XElement response = __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006377588)).lnz<int>(StringTable.GetString(2006377580), firstId).lnz<int>(StringTable.GetString(2006377560), secondId));
+            XElement response = __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006377588)).lnz<int>(StringTable.GetString(2006377580), firstId).lnz<int>(StringTable.GetString(2006377560), secondId));
             return (List<string>)ljo.poa(typeof(List<string>), StringTable.GetString(2006377660), bmf.pnh(), response, StringTable.GetString(2006377640), null);
         }
 
-        public List<ViewBuildingModel> puz(int buildingId)
+        public List<ViewBuildingModel> GetBuildingModels(int buildingId)
         {
-            XElement response = __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006377543)).lnz<int>(StringTable.GetString(2006377535), buildingId));
+            XElement response = __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006377543)).lnz<int>(StringTable.GetString(2006377535), buildingId));
             return (List<ViewBuildingModel>)ljo.poa(typeof(List<ViewBuildingModel>), StringTable.GetString(2006377660), bmf.pnh(), response, StringTable.GetString(2006377640), null);
         }
 
-        public BuildingStatus pva(int buildingId)
+        public BuildingStatus GetBuildingStatus(int buildingId)
         {
-            XElement response = __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006377518)).lnz<int>(StringTable.GetString(2006377535), buildingId));
+            XElement response = __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006377518)).lnz<int>(StringTable.GetString(2006377535), buildingId));
             return (BuildingStatus)ljo.poa(typeof(BuildingStatus), StringTable.GetString(2006377660), bmf.pnh(), response, StringTable.GetString(2006377640), null);
         }
 
-        public DrawingExportSettings pvb(int buildingId, System.Nullable<int> modelId)
+        public DrawingExportSettings GetDrawingExportSettings(int buildingId, System.Nullable<int> modelId)
         {
-            XElement response = __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006377478)).lnz<int>(StringTable.GetString(2006377535), buildingId).lny<System.Nullable<int>>(StringTable.GetString(2006378471), modelId));
+            XElement response = __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006377478)).lnz<int>(StringTable.GetString(2006377535), buildingId).lny<System.Nullable<int>>(StringTable.GetString(2006378471), modelId));
             return (DrawingExportSettings)ljo.poa(typeof(DrawingExportSettings), StringTable.GetString(2006377660), bmf.pnh(), response, StringTable.GetString(2006377640), null);
         }
 
-        public ExportSettings pvc(int siteId, string buildingName, string modelName, int modelId)
+        public ExportSettings GetExportSettings(int siteId, string buildingName, string modelName, int modelId)
         {
-            XElement response = __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006378461)).lnz<int>(StringTable.GetString(2006377668), siteId).lnz(StringTable.GetString(2006378421), buildingName).lnz(StringTable.GetString(2006377980), modelName).lnz<int>(StringTable.GetString(2006378471), modelId));
+            XElement response = __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006378461)).lnz<int>(StringTable.GetString(2006377668), siteId).lnz(StringTable.GetString(2006378421), buildingName).lnz(StringTable.GetString(2006377980), modelName).lnz<int>(StringTable.GetString(2006378471), modelId));
             return (ExportSettings)ljo.poa(typeof(ExportSettings), StringTable.GetString(2006377660), bmf.pnh(), response, StringTable.GetString(2006377640), null);
         }
 
-        public LevelMapping pvd(int buildingId, System.Nullable<int> modelId)
+        public LevelMapping GetLevelMapping(int buildingId, System.Nullable<int> modelId)
         {
-            XElement response = __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006378413)).lnz<int>(StringTable.GetString(2006377535), buildingId).lny<System.Nullable<int>>(StringTable.GetString(2006378471), modelId));
+            XElement response = __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006378413)).lnz<int>(StringTable.GetString(2006377535), buildingId).lny<System.Nullable<int>>(StringTable.GetString(2006378471), modelId));
             return (LevelMapping)ljo.poa(typeof(LevelMapping), StringTable.GetString(2006377660), bmf.pnh(), response, StringTable.GetString(2006377640), null);
         }
 
-        public DrawingModelData pve(int siteId, string externalId)
+        public DrawingModelData GetDrawingModelData(int siteId, string externalId)
         {
-            XElement response = __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006378397)).lnz<int>(StringTable.GetString(2006377668), siteId).lnz(StringTable.GetString(2006378359), externalId));
+            XElement response = __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006378397)).lnz<int>(StringTable.GetString(2006377668), siteId).lnz(StringTable.GetString(2006378359), externalId));
             return (DrawingModelData)ljo.poa(typeof(DrawingModelData), StringTable.GetString(2006377660), bmf.pnh(), response, StringTable.GetString(2006377640), null);
         }
 
-        public List<ViewBuilding> pvf(int siteId)
+        public List<ViewBuilding> GetBuildings(int siteId)
         {
-            XElement response = __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006378351)).lnz<int>(StringTable.GetString(2006377668), siteId));
+            XElement response = __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006378351)).lnz<int>(StringTable.GetString(2006377668), siteId));
             return (List<ViewBuilding>)ljo.poa(typeof(List<ViewBuilding>), StringTable.GetString(2006377660), bmf.pnh(), response, StringTable.GetString(2006377640), null);
         }
 
-        public SiteRestrictions pvg(int buildingId, System.Nullable<int> buildingModelId)
+        public SiteRestrictions GetSiteRestrictions(int buildingId, System.Nullable<int> buildingModelId)
         {
-            XElement response = __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006378308)).lnz<int>(StringTable.GetString(2006377535), buildingId).lny<System.Nullable<int>>(StringTable.GetString(2006378302), buildingModelId));
+            XElement response = __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006378308)).lnz<int>(StringTable.GetString(2006377535), buildingId).lny<System.Nullable<int>>(StringTable.GetString(2006378302), buildingModelId));
             return (SiteRestrictions)ljo.poa(typeof(SiteRestrictions), StringTable.GetString(2006377660), bmf.pnh(), response, StringTable.GetString(2006377640), null);
         }
 
-        public List<ViewSite> pvh()
+        public List<ViewSite> GetSites()
         {
-            XElement response = __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006378260)));
+            XElement response = __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006378260)));
             return (List<ViewSite>)ljo.poa(typeof(List<ViewSite>), StringTable.GetString(2006377660), bmf.pnh(), response, StringTable.GetString(2006377640), null);
         }
 
-        public void pvi(string text)
+        public void DeleteBuildingModel(string text)
         {
-            __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006378249)).lnz(StringTable.GetString(2006378230), text));
+            __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006378249)).lnz(StringTable.GetString(2006378230), text));
         }
 
-        public void pvj(string value)
+        public void DeleteDrawing(string value)
         {
-            __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006378208)).lnz(StringTable.GetString(2006378197), value));
+            __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006378208)).lnz(StringTable.GetString(2006378197), value));
         }
 
-        public UploadResult pvk(List<LevelInfo> levels, List<FragmentInfo> fragments, List<string> fileIds, int buildingId, System.Nullable<int> buildingModelId, bool isSurroundings, string modelName, string fileName, string externalId, string extraInformation)
+        public UploadResult UploadFragments(List<LevelInfo> levels, List<FragmentInfo> fragments, List<string> fileIds, int buildingId, System.Nullable<int> buildingModelId, bool isSurroundings, string modelName, string fileName, string externalId, string extraInformation)
         {
-            XElement response = __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006378206)).lny<List<LevelInfo>>(StringTable.GetString(2006378189), levels).lny<List<FragmentInfo>>(StringTable.GetString(2006378168), fragments).lny<List<string>>(StringTable.GetString(2006378152), fileIds).lnz<int>(StringTable.GetString(2006378113), buildingId).lny<System.Nullable<int>>(StringTable.GetString(2006378096), buildingModelId).lnz<bool>(StringTable.GetString(2006378086), isSurroundings).lnz(StringTable.GetString(2006378075), modelName).lnz(StringTable.GetString(2006378059), fileName).lnz(StringTable.GetString(2006378016), externalId).lnz(StringTable.GetString(2006378003), extraInformation));
+            XElement response = __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006378206)).lny<List<LevelInfo>>(StringTable.GetString(2006378189), levels).lny<List<FragmentInfo>>(StringTable.GetString(2006378168), fragments).lny<List<string>>(StringTable.GetString(2006378152), fileIds).lnz<int>(StringTable.GetString(2006378113), buildingId).lny<System.Nullable<int>>(StringTable.GetString(2006378096), buildingModelId).lnz<bool>(StringTable.GetString(2006378086), isSurroundings).lnz(StringTable.GetString(2006378075), modelName).lnz(StringTable.GetString(2006378059), fileName).lnz(StringTable.GetString(2006378016), externalId).lnz(StringTable.GetString(2006378003), extraInformation));
             return (UploadResult)ljo.poa(typeof(UploadResult), StringTable.GetString(2006377660), bmf.pnh(), response, StringTable.GetString(2006377640), null);
         }
 
-        public BuildingModelSelection pvl(int siteId, int buildingId, System.Nullable<int> modelId, string externalId, string modelName)
+        public BuildingModelSelection GetBuildingModelSelection(int siteId, int buildingId, System.Nullable<int> modelId, string externalId, string modelName)
         {
-            XElement response = __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006377984)).lnz<int>(StringTable.GetString(2006377668), siteId).lnz<int>(StringTable.GetString(2006377535), buildingId).lny<System.Nullable<int>>(StringTable.GetString(2006378471), modelId).lnz(StringTable.GetString(2006376935), externalId).lnz(StringTable.GetString(2006377980), modelName));
+            XElement response = __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006377984)).lnz<int>(StringTable.GetString(2006377668), siteId).lnz<int>(StringTable.GetString(2006377535), buildingId).lny<System.Nullable<int>>(StringTable.GetString(2006378471), modelId).lnz(StringTable.GetString(2006376935), externalId).lnz(StringTable.GetString(2006377980), modelName));
             return (BuildingModelSelection)ljo.poa(typeof(BuildingModelSelection), StringTable.GetString(2006377660), bmf.pnh(), response, StringTable.GetString(2006377640), null);
         }
 
-        public void pvm()
+        public void CheckConnection()
         {
-            XElement response = __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006376921)));
+            XElement response = __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006376921)));
         }
 
-        public bool pvn(string value)
+        public bool CheckAccess(string value)
         {
-            XElement response = __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006376906)).lnz(StringTable.GetString(2006376864), value));
+            XElement response = __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006376906)).lnz(StringTable.GetString(2006376864), value));
             return (bool)ljo.poa(typeof(bool), StringTable.GetString(2006377660), bmf.pnh(), response, StringTable.GetString(2006377640), null);
         }
 
-        public ResponseVersionInfo pvo(string version)
+        public ResponseVersionInfo GetVersionInfo(string version)
         {
-            XElement response = __n95cee37a144d3d80dd6f84f0(puu(StringTable.GetString(2006376852)).lnz(StringTable.GetString(2006376845), version));
+            XElement response = __n95cee37a144d3d80dd6f84f0(CreateRequest(StringTable.GetString(2006376852)).lnz(StringTable.GetString(2006376845), version));
             return (ResponseVersionInfo)ljo.poa(typeof(ResponseVersionInfo), StringTable.GetString(2006377660), bmf.pnh(), response, StringTable.GetString(2006377640), null);
         }
 
