@@ -20,7 +20,7 @@ namespace a
     
     public ChangesSummaryPage()
     {
-        this.mim(new ChangesSummaryViewModel());
+        this.SetViewModel(new ChangesSummaryViewModel());
         this.InitializeComponent();
     }
 
@@ -50,25 +50,25 @@ namespace a
     
     public dje_q933EVDC8KF6HASYSXQZCQX646XP2BWJBL6CWGTTGBQWXG6828AXGVNZDU4Y7BJ7N2DYKTP96CEYJX6SHLRK2EAC6LGLMH7S2YL6WHP2_ejd Options {
       get {
-          return this.mil().Options;
+          return this.GetViewModel().Options;
       }
 
       set {
-          this.mil().Options = value;
+          this.GetViewModel().Options = value;
       }
     }
     
-    public ChangesSummaryViewModel mil()
+    public ChangesSummaryViewModel GetViewModel()
     {
         return ((ChangesSummaryViewModel)(this.DataContext));
     }
 
-    public void mim(ChangesSummaryViewModel viewModel)
+    public void SetViewModel(ChangesSummaryViewModel viewModel)
     {
         this.DataContext = viewModel;
     }
 
-    public void min(System.Windows.RoutedEventHandler handler)
+    public void AddClick(System.Windows.RoutedEventHandler handler)
     {
         System.Windows.RoutedEventHandler current = this.routedHandlers;
         System.Windows.RoutedEventHandler previous;
@@ -80,7 +80,7 @@ namespace a
         while (((object)current != (object)previous));
     }
 
-    public void mio(System.Windows.RoutedEventHandler handler)
+    public void RemoveClick(System.Windows.RoutedEventHandler handler)
     {
         System.Windows.RoutedEventHandler current = this.routedHandlers;
         System.Windows.RoutedEventHandler previous;
@@ -92,7 +92,7 @@ namespace a
         while (((object)current != (object)previous));
     }
 
-    public void mip(aql handler)
+    public void AddSyncCompleted(aql handler)
     {
         aql current = this.actionHandlers;
         aql previous;
@@ -104,7 +104,7 @@ namespace a
         while (((object)current != (object)previous));
     }
 
-    public void miq(aql handler)
+    public void RemoveSyncCompleted(aql handler)
     {
         aql current = this.actionHandlers;
         aql previous;
@@ -118,11 +118,11 @@ namespace a
 
     public void __n97c65110dfcba1f656aa96ce()
     {
-        this.mil().AddTb = this.AddTextBlock;
-        this.mil().DeleteTb = this.DeleteTextBlock;
-        this.mil().UpdateTb = this.UpdateTextBlock;
+        this.GetViewModel().AddTb = this.AddTextBlock;
+        this.GetViewModel().DeleteTb = this.DeleteTextBlock;
+        this.GetViewModel().UpdateTb = this.UpdateTextBlock;
         this.Options.mdo(true);
-        System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(this.mil().__n97c65110dfcba1f656aa96ce), this.Dispatcher);
+        System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(this.GetViewModel().__n97c65110dfcba1f656aa96ce), this.Dispatcher);
     }
 
     private void ForwardRoutedEvent(object sender, System.Windows.RoutedEventArgs e)
