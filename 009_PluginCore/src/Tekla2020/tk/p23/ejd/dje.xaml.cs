@@ -26,7 +26,7 @@ namespace a
 
 		public dje_q4JBXWUXM2M2FK2TFL6DH2RHNAHH6K7699G89QV73TXRDQABXAZHV4SXZCMXDVC456C293CN6EX28UPMKQ9UL4PBX5L4J3R32CTH9AAQ_ejd()
 		{
-			this.kfr(new dje_q4JBXWUXM2M2FK2TFL6DH2RHNAHH6K7699G89QV73TXRDQABXAZHV4SXZCMXDVC456C293CN6EX28UPMKQ9UL4PBX5L4J3R32CTH9AAQ_ejd.aqc());
+			this.SetViewModel(new dje_q4JBXWUXM2M2FK2TFL6DH2RHNAHH6K7699G89QV73TXRDQABXAZHV4SXZCMXDVC456C293CN6EX28UPMKQ9UL4PBX5L4J3R32CTH9AAQ_ejd.aqc());
 			this.InitializeComponent();
 		}
 
@@ -58,25 +58,25 @@ namespace a
 		{
 			get
 			{
-				return this.kfq().Options;
+				return this.GetViewModel().Options;
 			}
 			set
 			{
-				this.kfq().Options = value;
+				this.GetViewModel().Options = value;
 			}
 		}
 
-		public dje_q4JBXWUXM2M2FK2TFL6DH2RHNAHH6K7699G89QV73TXRDQABXAZHV4SXZCMXDVC456C293CN6EX28UPMKQ9UL4PBX5L4J3R32CTH9AAQ_ejd.aqc kfq()
+		public dje_q4JBXWUXM2M2FK2TFL6DH2RHNAHH6K7699G89QV73TXRDQABXAZHV4SXZCMXDVC456C293CN6EX28UPMKQ9UL4PBX5L4J3R32CTH9AAQ_ejd.aqc GetViewModel()
 		{
 			return (dje_q4JBXWUXM2M2FK2TFL6DH2RHNAHH6K7699G89QV73TXRDQABXAZHV4SXZCMXDVC456C293CN6EX28UPMKQ9UL4PBX5L4J3R32CTH9AAQ_ejd.aqc)this.DataContext;
 		}
 
-		public void kfr(dje_q4JBXWUXM2M2FK2TFL6DH2RHNAHH6K7699G89QV73TXRDQABXAZHV4SXZCMXDVC456C293CN6EX28UPMKQ9UL4PBX5L4J3R32CTH9AAQ_ejd.aqc x)
+		public void SetViewModel(dje_q4JBXWUXM2M2FK2TFL6DH2RHNAHH6K7699G89QV73TXRDQABXAZHV4SXZCMXDVC456C293CN6EX28UPMKQ9UL4PBX5L4J3R32CTH9AAQ_ejd.aqc x)
 		{
 			this.DataContext = (object)x;
 		}
 
-		public void kfs(RoutedEventHandler x)
+		public void AddClick(RoutedEventHandler x)
 		{
 			RoutedEventHandler routedEventHandler = this.routedHandler;
 			while (true)
@@ -91,7 +91,7 @@ namespace a
 			}
 		}
 
-		public void kft(RoutedEventHandler x)
+		public void RemoveClick(RoutedEventHandler x)
 		{
 			RoutedEventHandler routedEventHandler = this.routedHandler;
 			while (true)
@@ -106,7 +106,7 @@ namespace a
 			}
 		}
 
-		public void kfu(wj x)
+		public void AddSyncCompleted(wj x)
 		{
 			wj wjVar = this.callbackHandler;
 			while (true)
@@ -121,7 +121,7 @@ namespace a
 			}
 		}
 
-		public void kfv(wj x)
+		public void RemoveSyncCompleted(wj x)
 		{
 			wj wjVar = this.callbackHandler;
 			while (true)
@@ -138,14 +138,14 @@ namespace a
 
 		public void __n718d265d3163558bcd5480d5()
 		{
-			this.kfq().AddTb = this.addTextBlock;
-			this.kfq().DeleteTb = this.deleteTextBlock;
-			this.kfq().UpdateTb = this.updateTextBlock;
+			this.GetViewModel().AddTb = this.addTextBlock;
+			this.GetViewModel().DeleteTb = this.deleteTextBlock;
+			this.GetViewModel().UpdateTb = this.updateTextBlock;
 			this.Options.kvp(true);
-			ThreadPool.QueueUserWorkItem(new WaitCallback(this.kfq().__n718d265d3163558bcd5480d5), this.Dispatcher);
+			ThreadPool.QueueUserWorkItem(new WaitCallback(this.GetViewModel().__n718d265d3163558bcd5480d5), this.Dispatcher);
 		}
 
-		private void kfw(object x, RoutedEventArgs y)
+		private void CloseCore(object x, RoutedEventArgs y)
 		{
 			dje_q4JBXWUXM2M2FK2TFL6DH2RHNAHH6K7699G89QV73TXRDQABXAZHV4SXZCMXDVC456C293CN6EX28UPMKQ9UL4PBX5L4J3R32CTH9AAQ_ejd @this = this;
 			RoutedEventHandler routedEventHandler = @this.routedHandler;
@@ -156,7 +156,7 @@ namespace a
 			}
 		}
 
-		private void kfx(object x, RoutedEventArgs y)
+		private void Close_Click(object x, RoutedEventArgs y)
 		{
 			this.__nf6842e12bb8fa3d2c3ac7042();
 		}
