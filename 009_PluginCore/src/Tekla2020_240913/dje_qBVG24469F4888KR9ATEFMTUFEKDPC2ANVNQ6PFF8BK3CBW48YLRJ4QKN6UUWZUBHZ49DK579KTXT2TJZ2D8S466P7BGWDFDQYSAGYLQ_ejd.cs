@@ -67,7 +67,7 @@ namespace a
 
 			private Dispatcher dispatcher;
 
-			public bool pyw;
+			public bool SelectionTracking;
 
 			private static Tekla.Structures.Model.Events modelEvents = new Tekla.Structures.Model.Events();
 
@@ -79,7 +79,7 @@ namespace a
 
 			private EventHandler nextEnabledChanged;
 
-			public View pza;
+			public View SelectedView;
 
 			public dje_qWZY36TKXX7NT52RN4B8JF9DXA9H7ZF4CY7HU3LZHZFUSXS7KNXC5HK7FKNY34MMUV4WXDS57YV5T6KX3LL69QX7DXUSEMF64XYAE6UQ_ejd Options
 			{
@@ -121,7 +121,7 @@ namespace a
 				}
 			}
 
-			public void pzb(EventHandler handler)
+			public void AddNextEnabledHandler(EventHandler handler)
 			{
 				EventHandler eventHandler = nextEnabledChanged;
 				EventHandler comparand;
@@ -134,7 +134,7 @@ namespace a
 				while (eventHandler != comparand);
 			}
 
-			public void pzc(EventHandler handler)
+			public void RemoveNextEnabledHandler(EventHandler handler)
 			{
 				EventHandler eventHandler = nextEnabledChanged;
 				EventHandler comparand;
@@ -228,7 +228,7 @@ namespace a
 					NextEnabled = false;
 					IEnumerable<View> source = ajd.jdg(Options.qyr);
 					string fileName = sn.fjg().fjm(ajd.jdn());
-					pza = source?.FirstOrDefault((View view) => fileName.EndsWith(view.Name));
+					SelectedView = source?.FirstOrDefault((View view) => fileName.EndsWith(view.Name));
 					Tekla.Structures.Model.ModelObjectEnumerator.AutoFetch = false;
 					bool hasReferenceModels = Options.qyr.GetModelObjectSelector().GetAllObjectsWithType(new Type[] { typeof(Tekla.Structures.Model.ReferenceModelObject), typeof(Tekla.Structures.Model.ReferenceModel) }).GetSize() > 0;
 					NextEnabled = true;
@@ -256,12 +256,12 @@ namespace a
 				}
 			}
 
-			public void pzd()
+			public void StartTracking()
 			{
-				pyw = true;
+				SelectionTracking = true;
 				modelEvents.SelectionChange += selectionHandler = delegate
 				{
-					ThreadPool.QueueUserWorkItem(pzg, dispatcher);
+					ThreadPool.QueueUserWorkItem(UpdateSelection, dispatcher);
 					if (sn.fiv() != dje_q555MZ5NA7NKNRF547DGP5Q5UBP8F2RMJBUYLWKPGUVBEWHQPVV28UYR78SUE2QLHNETHBM2RXXJ4XGBZC6BE4DSQ83FRWAW2EYZ9VSQ_ejd.pru())
 					{
 						sn.fjg().fji(dje_q555MZ5NA7NKNRF547DGP5Q5UBP8F2RMJBUYLWKPGUVBEWHQPVV28UYR78SUE2QLHNETHBM2RXXJ4XGBZC6BE4DSQ83FRWAW2EYZ9VSQ_ejd.pru());
@@ -270,9 +270,9 @@ namespace a
 				modelEvents.Register();
 			}
 
-			public void pze()
+			public void StopTracking()
 			{
-				pyw = false;
+				SelectionTracking = false;
 				modelEvents.SelectionChange -= selectionHandler;
 				modelEvents.UnRegister();
 			}
@@ -338,12 +338,12 @@ namespace a
 			}
 		}
 
-		public bmv pyj()
+		public bmv GetViewModel()
 		{
 			return (bmv)base.DataContext;
 		}
 
-		public void pyk(bmv bmv)
+		public void SetViewModel(bmv bmv)
 		{
 			base.DataContext = bmv;
 		}
@@ -352,22 +352,22 @@ namespace a
 		{
 			get
 			{
-				return pyj().Options;
+				return GetViewModel().Options;
 			}
 			set
 			{
-				pyj().Options = value;
+				GetViewModel().Options = value;
 			}
 		}
 
 		public string Title => StringTable.GetString(-822508987);
 
-		public bool NextEnabled => pyj().NextEnabled;
+		public bool NextEnabled => GetViewModel().NextEnabled;
 
 		[System.Runtime.CompilerServices.SpecialName]
 		public bool __n2c32810a4bafe4704005a507()
 		{
-			return !pyj().Options.qyw;
+			return !GetViewModel().Options.qyw;
 		}
 
 		private void OnNextEnabledChanged(object sender, EventArgs e)
@@ -383,39 +383,39 @@ namespace a
 		{
 			if (this.exportRequested != null)
 			{
-				Options.qyx = pyj().SelectedIndex > 0;
-				Options.qza = pyj().ExportElements;
-				Options.qyy = pyj().pza?.Identifier.ID;
-				dje_qWZY36TKXX7NT52RN4B8JF9DXA9H7ZF4CY7HU3LZHZFUSXS7KNXC5HK7FKNY34MMUV4WXDS57YV5T6KX3LL69QX7DXUSEMF64XYAE6UQ_ejd options = pyj().Options;
-				Tekla.Structures.Model.UI.View pza = pyj().pza;
-				options.qyz = pza?.Name;
+				Options.qyx = GetViewModel().SelectedIndex > 0;
+				Options.qza = GetViewModel().ExportElements;
+				Options.qyy = GetViewModel().SelectedView?.Identifier.ID;
+				dje_qWZY36TKXX7NT52RN4B8JF9DXA9H7ZF4CY7HU3LZHZFUSXS7KNXC5HK7FKNY34MMUV4WXDS57YV5T6KX3LL69QX7DXUSEMF64XYAE6UQ_ejd options = GetViewModel().Options;
+				Tekla.Structures.Model.UI.View selectedView = GetViewModel().SelectedView;
+				options.qyz = selectedView?.Name;
 				exportRequested();
 			}
 		}
 
 		public void __nee1c956a0b1dda5ba8426868()
 		{
-			if (!pyj().pyw)
+			if (!GetViewModel().SelectionTracking)
 			{
-				pyj().pzd();
+				GetViewModel().StartTracking();
 			}
-			pyj().List = null;
-			ThreadPool.QueueUserWorkItem(pyj().__nee1c956a0b1dda5ba8426868, Dispatcher);
+			GetViewModel().List = null;
+			ThreadPool.QueueUserWorkItem(GetViewModel().__nee1c956a0b1dda5ba8426868, Dispatcher);
 		}
 
 		public void __n36d46b6bcacd023fa14643bd()
 		{
-			pyj().pzg(null);
+			GetViewModel().UpdateSelection(null);
 		}
 
-		public void pyn()
+		public void OnDeactivated()
 		{
-			pyj().pze();
+			GetViewModel().StopTracking();
 		}
 
 		private void OnExportScopeSelectionChanged(object sender, SelectionChangedEventArgs e)
 		{
-			ThreadPool.QueueUserWorkItem(pyj().pzg, Dispatcher);
+			ThreadPool.QueueUserWorkItem(GetViewModel().UpdateSelection, Dispatcher);
 		}
 
 		public dje_qBVG24469F4888KR9ATEFMTUFEKDPC2ANVNQ6PFF8BK3CBW48YLRJ4QKN6UUWZUBHZ49DK579KTXT2TJZ2D8S466P7BGWDFDQYSAGYLQ_ejd()
@@ -423,8 +423,8 @@ namespace a
 			InitializeComponent();
 			if (!DesignerProperties.GetIsInDesignMode(this))
 			{
-				pyk(new bmv());
-				pyj().pzb(OnNextEnabledChanged);
+				SetViewModel(new bmv());
+				GetViewModel().AddNextEnabledHandler(OnNextEnabledChanged);
 			}
 		}
 	}
