@@ -17,7 +17,7 @@ namespace a
         
         public dje_qL8AWRPNVJP2EAXY94MHML4Q54EK5QQZ6XPR6FXX2MGFKTUPCC78GLTD4REFDBZ6GS4R6UGE6ESCKV936LZTCFB3Q3HEH8B7T4BAQJDA_ejd()
         {
-            qky(new bnw());
+            SetViewModel(new bnw());
             
             InitializeComponent();
         }
@@ -55,27 +55,27 @@ namespace a
         {
             get
             {
-                return qkx().Options;
+                return GetViewModel().Options;
             }
             set
             {
-                bnw context = qkx();
+                bnw context = GetViewModel();
                 dje_qWZY36TKXX7NT52RN4B8JF9DXA9H7ZF4CY7HU3LZHZFUSXS7KNXC5HK7FKNY34MMUV4WXDS57YV5T6KX3LL69QX7DXUSEMF64XYAE6UQ_ejd options = value;
                 context.Options = options;
             }
         }
         
-        public bnw qkx()
+        public bnw GetViewModel()
         {
             return (bnw)DataContext;
         }
         
-        public void qky(bnw context)
+        public void SetViewModel(bnw context)
         {
             this.DataContext = context;
         }
         
-        public void qkz(RoutedEventHandler handler)
+        public void AddClick(RoutedEventHandler handler)
         {
             RoutedEventHandler current = routedHandlers;
             RoutedEventHandler previous;
@@ -88,7 +88,7 @@ namespace a
             while ((object)current != (object)previous);
         }
         
-        public void qla(RoutedEventHandler handler)
+        public void RemoveClick(RoutedEventHandler handler)
         {
             RoutedEventHandler current = routedHandlers;
             RoutedEventHandler previous;
@@ -101,7 +101,7 @@ namespace a
             while ((object)current != (object)previous);
         }
         
-        public void qlb(axt handler)
+        public void AddSyncCompleted(axt handler)
         {
             axt current = actionHandlers;
             axt previous;
@@ -114,7 +114,7 @@ namespace a
             while ((object)current != (object)previous);
         }
         
-        public void qlc(axt handler)
+        public void RemoveSyncCompleted(axt handler)
         {
             axt current = actionHandlers;
             axt previous;
@@ -133,12 +133,12 @@ namespace a
         
         public void __nee1c956a0b1dda5ba8426868()
         {
-            bnw context = qkx();
+            bnw context = GetViewModel();
             context.AddTb = addTextBlock;
-            qkx().DeleteTb = deleteTextBlock;
-            qkx().UpdateTb = updateTextBlock;
+            GetViewModel().DeleteTb = deleteTextBlock;
+            GetViewModel().UpdateTb = updateTextBlock;
             Options.raw(true);
-            ThreadPool.QueueUserWorkItem(new WaitCallback(qkx().__nee1c956a0b1dda5ba8426868), this.Dispatcher);
+            ThreadPool.QueueUserWorkItem(new WaitCallback(GetViewModel().__nee1c956a0b1dda5ba8426868), this.Dispatcher);
         }
         
         public void __nd43b55111f5ae0f8e6ed0e29()
