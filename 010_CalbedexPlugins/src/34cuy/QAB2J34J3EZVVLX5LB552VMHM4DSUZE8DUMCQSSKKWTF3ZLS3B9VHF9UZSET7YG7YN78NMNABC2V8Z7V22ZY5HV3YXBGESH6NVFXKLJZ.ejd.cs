@@ -10,7 +10,7 @@ namespace a
 {
     public sealed partial class dje_qAB2J34J3EZVVLX5LB552VMHM4DSUZE8DUMCQSSKKWTF3ZLS3B9VHF9UZSET7YG7YN78NMNABC2V8Z7V22ZY5HV3YXBGESH6NVFXKLJZ_ejd : System.Windows.Controls.UserControl, ake, aoj {
         public dje_qAB2J34J3EZVVLX5LB552VMHM4DSUZE8DUMCQSSKKWTF3ZLS3B9VHF9UZSET7YG7YN78NMNABC2V8Z7V22ZY5HV3YXBGESH6NVFXKLJZ_ejd() {
-            qjc(new bnn());
+            SetViewModel(new bnn());
             InitializeComponent();
         }
         public void __n8537064f2285479c0b108391() {}
@@ -18,18 +18,18 @@ namespace a
         public string Title => "Importera till Calbedex";
         public bool __n2c5f490510fd542d6ec70384() => false;
         public bool NextEnabled { get => false; }
-        public dje_q2UF673C2HHG4ZBG2FHPB7PUGHJX9ZBFACWV64MSXTB4TX7QX2YMP9R426UWDEL8CPX2AFT9T3LTBWUMYTHGH8XS44BGETPF3WSEG7EQ_ejd Options { get=> qjb().Options; set=> qjb().Options = value; }
-        public bnn qjb()=> (bnn)this.DataContext;
-        public void qjc(bnn viewModel) => this.DataContext = viewModel;
+        public dje_q2UF673C2HHG4ZBG2FHPB7PUGHJX9ZBFACWV64MSXTB4TX7QX2YMP9R426UWDEL8CPX2AFT9T3LTBWUMYTHGH8XS44BGETPF3WSEG7EQ_ejd Options { get=> GetViewModel().Options; set=> GetViewModel().Options = value; }
+        public bnn GetViewModel()=> (bnn)this.DataContext;
+        public void SetViewModel(bnn viewModel) => this.DataContext = viewModel;
         private event System.Windows.RoutedEventHandler routedHandlers;
-        public void qjd(System.Windows.RoutedEventHandler h) { routedHandlers = (System.Windows.RoutedEventHandler)System.Delegate.Combine(routedHandlers, h); }
-        public void qje(System.Windows.RoutedEventHandler h) { routedHandlers = (System.Windows.RoutedEventHandler)System.Delegate.Remove(routedHandlers, h); }
+        public void AddClick(System.Windows.RoutedEventHandler h) { routedHandlers = (System.Windows.RoutedEventHandler)System.Delegate.Combine(routedHandlers, h); }
+        public void RemoveClick(System.Windows.RoutedEventHandler h) { routedHandlers = (System.Windows.RoutedEventHandler)System.Delegate.Remove(routedHandlers, h); }
         private aam actionHandlers;
         private aam requestHandlers;
         public event aam dje_qNY8ZDVVMMN5DDN39ARFMUMPYQZ_ejd { add{requestHandlers+=value;} remove{requestHandlers-=value;}}
-        public void qjf(aam h) { actionHandlers = (aam)System.Delegate.Combine(actionHandlers, h); }
-        public void qjg(aam h) { actionHandlers = (aam)System.Delegate.Remove(actionHandlers, h); }
-        public void __na08f3c5648eb3b6c8460b3b0() { qjb().AddTb = AddTextBlock; qjb().DeleteTb = DeleteTextBlock; qjb().UpdateTb = UpdateTextBlock; Options.prz(true); System.Threading.ThreadPool.QueueUserWorkItem(qjb().__na08f3c5648eb3b6c8460b3b0, Dispatcher); }
+        public void AddSyncCompleted(aam h) { actionHandlers = (aam)System.Delegate.Combine(actionHandlers, h); }
+        public void RemoveSyncCompleted(aam h) { actionHandlers = (aam)System.Delegate.Remove(actionHandlers, h); }
+        public void __na08f3c5648eb3b6c8460b3b0() { GetViewModel().AddTb = AddTextBlock; GetViewModel().DeleteTb = DeleteTextBlock; GetViewModel().UpdateTb = UpdateTextBlock; Options.prz(true); System.Threading.ThreadPool.QueueUserWorkItem(GetViewModel().__na08f3c5648eb3b6c8460b3b0, Dispatcher); }
         private void OnForwardRoutedEvent(object sender, System.Windows.RoutedEventArgs e) { System.Windows.RoutedEventHandler handler = routedHandlers; if (handler != null) { handler(sender, e); } }
         private void OnInvokeRequest(object sender, System.Windows.RoutedEventArgs e) { __n976b0478ca2d282b58af5d5e(); }
         private void OptionCheckBox_Changed(object sender, System.Windows.RoutedEventArgs e) { if (Options != null) { Options.prz((sender as System.Windows.Controls.CheckBox).IsChecked ?? true); } }
