@@ -21,8 +21,8 @@ namespace a
         public dje_qY8DA3L4UJB3E3RNFA5NRNV8ZAX624QJBYYFW5VG7YCHVJQ5VD32PB3RF7H3TDREPE2DYY8ZTRJVMWZVUJS74UJYZ74XDVUXMX4NZRAZ_ejd()
         {
             InitializeComponent();
-            qxt(new bot());
-            qxs().qyh((sender, e) =>
+            SetViewModel(new bot());
+            GetViewModel().AddNextEnabledChangedHandler((sender, e) =>
             {
                 EventHandler handler = dje_q2P46BVWJYCQWR3TEWHA8JF3J23_ejd;
                 if (handler != null)
@@ -32,12 +32,12 @@ namespace a
             });
         }
 
-        public bot qxs()
+        public bot GetViewModel()
         {
             return (bot)DataContext;
         }
 
-        public void qxt(bot model)
+        public void SetViewModel(bot model)
         {
             DataContext = model;
         }
@@ -46,11 +46,11 @@ namespace a
         {
             get
             {
-                return qxs().Options;
+                return GetViewModel().Options;
             }
             set
             {
-                qxs().Options = value;
+                GetViewModel().Options = value;
             }
         }
 
@@ -66,7 +66,7 @@ namespace a
         {
             if (dje_qR76RLRXX4FUEMBR9D7QQTETSES_ejd != null)
             {
-                bl<aek> levels = qxs().List;
+                bl<aek> levels = GetViewModel().List;
                 List<aek> unnamedLevels = levels.Where(level => level.CalbedexLevelIndex == level.CalbedexLevelList.Count - 1 && string.IsNullOrWhiteSpace(level.NewLevelText)).ToList();
                 if (unnamedLevels.Any())
                 {
@@ -76,8 +76,8 @@ namespace a
                 }
                 else
                 {
-                    qxs().Options.quu.Clear();
-                    foreach (aek level in qxs().List)
+                    GetViewModel().Options.quu.Clear();
+                    foreach (aek level in GetViewModel().List)
                     {
                         dje_qVLAPM2WQJ8C8TRRZZ9RD2R5UW6R9ZW48P3BV8Y7ZDBKHC5SJJF6RUC9JZW7B5RU2KCVHDC5H4F2BJZK6KV4FEK5PJH39DBUBLV27X4Q_ejd.boq mapping = new dje_qVLAPM2WQJ8C8TRRZZ9RD2R5UW6R9ZW48P3BV8Y7ZDBKHC5SJJF6RUC9JZW7B5RU2KCVHDC5H4F2BJZK6KV4FEK5PJH39DBUBLV27X4Q_ejd.boq()
                         {
@@ -86,7 +86,7 @@ namespace a
                         mapping.qxb = ((level.CalbedexLevelIndex < 0) ? default(double?) : level.CalbedexLevelList[level.CalbedexLevelIndex].Elevation);
                         mapping.qwx = ((level.CalbedexLevelIndex >= 0) ? level.CalbedexLevelList[level.CalbedexLevelIndex].ExternalID : null);
                         mapping.qwy = level.NewLevelText.Trim();
-                        qxs().Options.quu.Add(mapping);
+                        GetViewModel().Options.quu.Add(mapping);
                     }
                     dje_qR76RLRXX4FUEMBR9D7QQTETSES_ejd();
                 }
@@ -95,8 +95,8 @@ namespace a
 
         public void __n2b331fa839334a5a9e3a3aa8()
         {
-            qxs().List = null;
-            ThreadPool.QueueUserWorkItem(qxs().__n2b331fa839334a5a9e3a3aa8, Dispatcher);
+            GetViewModel().List = null;
+            ThreadPool.QueueUserWorkItem(GetViewModel().__n2b331fa839334a5a9e3a3aa8, Dispatcher);
         }
 
         public void __n396e93f308465586f818da94()
@@ -109,7 +109,7 @@ namespace a
         {
             get
             {
-                return qxs().NextEnabled;
+                return GetViewModel().NextEnabled;
             }
         }
 
@@ -200,7 +200,7 @@ namespace a
 
             private AsyncOperation _asyncOperation = AsyncOperationManager.CreateOperation(null);
 
-            public void qyh(EventHandler handler)
+            public void AddNextEnabledChangedHandler(EventHandler handler)
             {
                 EventHandler current = _nextEnabledChanged;
                 EventHandler previous;
@@ -213,7 +213,7 @@ namespace a
                 while (current != previous);
             }
 
-            public void qyi(EventHandler handler)
+            public void RemoveNextEnabledChangedHandler(EventHandler handler)
             {
                 EventHandler current = _nextEnabledChanged;
                 EventHandler previous;
