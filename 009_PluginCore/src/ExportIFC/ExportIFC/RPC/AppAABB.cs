@@ -6,27 +6,27 @@ namespace PluginCore.RPC
 
     public class AppAABB
     {
-        private Double llq;
+        private Double _xMin;
 
-        private Double llr;
+        private Double _xMax;
 
-        private Double lls;
+        private Double _yMin;
 
-        private Double llt;
+        private Double _yMax;
 
-        private Double llu;
+        private Double _zMin;
 
-        private Double llv;
+        private Double _zMax;
 
         public Double XMin
         {
             get
             {
-                return this.llq;
+                return this._xMin;
             }
             set
             {
-                this.llq = value;
+                this._xMin = value;
             }
         }
 
@@ -34,11 +34,11 @@ namespace PluginCore.RPC
         {
             get
             {
-                return this.llr;
+                return this._xMax;
             }
             set
             {
-                this.llr = value;
+                this._xMax = value;
             }
         }
 
@@ -46,11 +46,11 @@ namespace PluginCore.RPC
         {
             get
             {
-                return this.lls;
+                return this._yMin;
             }
             set
             {
-                this.lls = value;
+                this._yMin = value;
             }
         }
 
@@ -58,11 +58,11 @@ namespace PluginCore.RPC
         {
             get
             {
-                return this.llt;
+                return this._yMax;
             }
             set
             {
-                this.llt = value;
+                this._yMax = value;
             }
         }
 
@@ -70,11 +70,11 @@ namespace PluginCore.RPC
         {
             get
             {
-                return this.llu;
+                return this._zMin;
             }
             set
             {
-                this.llu = value;
+                this._zMin = value;
             }
         }
 
@@ -82,11 +82,11 @@ namespace PluginCore.RPC
         {
             get
             {
-                return this.llv;
+                return this._zMax;
             }
             set
             {
-                this.llv = value;
+                this._zMax = value;
             }
         }
     }

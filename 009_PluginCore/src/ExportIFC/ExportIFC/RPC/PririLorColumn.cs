@@ -7,25 +7,25 @@ namespace PluginCore.RPC
 
     public class PririLorColumn
     {
-        private Int32 llw;
+        private Int32 _propertyDefinitionMasterID;
 
-        private String llx;
+        private String _name;
 
-        private PropertyTypeEnum lly;
+        private PropertyTypeEnum _valueType;
 
-        private Int32 llz;
+        private Int32 _columnWidth;
 
-        private List<AssetTypeEnum> lma;
+        private List<AssetTypeEnum> _types;
 
         public Int32 PropertyDefinitionMasterID
         {
             get
             {
-                return this.llw;
+                return this._propertyDefinitionMasterID;
             }
             set
             {
-                this.llw = value;
+                this._propertyDefinitionMasterID = value;
             }
         }
 
@@ -33,11 +33,11 @@ namespace PluginCore.RPC
         {
             get
             {
-                return this.llx;
+                return this._name;
             }
             set
             {
-                this.llx = value;
+                this._name = value;
             }
         }
 
@@ -45,11 +45,11 @@ namespace PluginCore.RPC
         {
             get
             {
-                return this.lly;
+                return this._valueType;
             }
             set
             {
-                this.lly = value;
+                this._valueType = value;
             }
         }
 
@@ -57,11 +57,11 @@ namespace PluginCore.RPC
         {
             get
             {
-                return this.llz;
+                return this._columnWidth;
             }
             set
             {
-                this.llz = value;
+                this._columnWidth = value;
             }
         }
 
@@ -69,11 +69,11 @@ namespace PluginCore.RPC
         {
             get
             {
-                return this.lma;
+                return this._types;
             }
             set
             {
-                this.lma = value;
+                this._types = value;
             }
         }
     }

@@ -6,37 +6,37 @@ namespace PluginCore.RPC
 
     public class PririLorErrorLogEntry
     {
-        private String lmb;
+        private String _errorTrackingID;
 
-        private Nullable<Int32> lmc;
+        private Nullable<Int32> _projectID;
 
-        private Nullable<Int32> lmd;
+        private Nullable<Int32> _siteRightsID;
 
-        private String lme;
+        private String _exceptionMessage;
 
-        private String lmf;
+        private String _exceptionType;
 
-        private String lmg;
+        private String _stackTrace;
 
-        private String lmh;
+        private String _customMessage;
 
-        private String lmi;
+        private String _userMessage;
 
-        private String lmj;
+        private String _plugin;
 
-        private String lmk;
+        private String _pluginVersion;
 
-        private Boolean lml;
+        private Boolean _isCritical;
 
         public String errorTrackingID
         {
             get
             {
-                return this.lmb;
+                return this._errorTrackingID;
             }
             set
             {
-                this.lmb = value;
+                this._errorTrackingID = value;
             }
         }
 
@@ -44,11 +44,11 @@ namespace PluginCore.RPC
         {
             get
             {
-                return this.lmc;
+                return this._projectID;
             }
             set
             {
-                this.lmc = value;
+                this._projectID = value;
             }
         }
 
@@ -56,11 +56,11 @@ namespace PluginCore.RPC
         {
             get
             {
-                return this.lmd;
+                return this._siteRightsID;
             }
             set
             {
-                this.lmd = value;
+                this._siteRightsID = value;
             }
         }
 
@@ -68,11 +68,11 @@ namespace PluginCore.RPC
         {
             get
             {
-                return this.lme;
+                return this._exceptionMessage;
             }
             set
             {
-                this.lme = value;
+                this._exceptionMessage = value;
             }
         }
 
@@ -80,11 +80,11 @@ namespace PluginCore.RPC
         {
             get
             {
-                return this.lmf;
+                return this._exceptionType;
             }
             set
             {
-                this.lmf = value;
+                this._exceptionType = value;
             }
         }
 
@@ -92,11 +92,11 @@ namespace PluginCore.RPC
         {
             get
             {
-                return this.lmg;
+                return this._stackTrace;
             }
             set
             {
-                this.lmg = value;
+                this._stackTrace = value;
             }
         }
 
@@ -104,11 +104,11 @@ namespace PluginCore.RPC
         {
             get
             {
-                return this.lmh;
+                return this._customMessage;
             }
             set
             {
-                this.lmh = value;
+                this._customMessage = value;
             }
         }
 
@@ -116,11 +116,11 @@ namespace PluginCore.RPC
         {
             get
             {
-                return this.lmi;
+                return this._userMessage;
             }
             set
             {
-                this.lmi = value;
+                this._userMessage = value;
             }
         }
 
@@ -128,11 +128,11 @@ namespace PluginCore.RPC
         {
             get
             {
-                return this.lmj;
+                return this._plugin;
             }
             set
             {
-                this.lmj = value;
+                this._plugin = value;
             }
         }
 
@@ -140,11 +140,11 @@ namespace PluginCore.RPC
         {
             get
             {
-                return this.lmk;
+                return this._pluginVersion;
             }
             set
             {
-                this.lmk = value;
+                this._pluginVersion = value;
             }
         }
 
@@ -152,11 +152,11 @@ namespace PluginCore.RPC
         {
             get
             {
-                return this.lml;
+                return this._isCritical;
             }
             set
             {
-                this.lml = value;
+                this._isCritical = value;
             }
         }
     }
