@@ -21,7 +21,7 @@ namespace App.ExportWizard
 
         protected BaseDialogWindow(HostedContent htp, int hti, int htj, string htz)
         {
-            this.kpm = htp;
+            this.content = htp;
             string arg = !string.IsNullOrWhiteSpace(AppInfo.bgd().ToString()) ? AppInfo.bgd().ToString() : string.Empty;
             string arg2 = !string.IsNullOrWhiteSpace(AppInfo.bgg()) ? (bsw(522407392) + AppInfo.bgg() + bsw(522414191)) : string.Empty;
             base.Title = bsw(522433730) + arg + bsw(522433749) + arg2 + bsw(522418364) + htz;
@@ -43,7 +43,7 @@ namespace App.ExportWizard
         {
             base.Dispatcher.Invoke(delegate ()
             {
-                this.kpm.Source = new Uri(htp);
+                this.content.Source = new Uri(htp);
             });
         }
 
@@ -55,12 +55,12 @@ namespace App.ExportWizard
                 htj,
                 hti
             });
-            bool flag = this.kpm != null;
+            bool flag = this.content != null;
             if (flag)
             {
                 base.Dispatcher.Invoke(delegate ()
                 {
-                    this.kpm.Source = new Uri(js);
+                    this.content.Source = new Uri(js);
                 });
             }
         }
@@ -72,10 +72,10 @@ namespace App.ExportWizard
 
         public void Dispose()
         {
-            bool flag = this.RootGrid.Children.Contains(this.kpm);
+            bool flag = this.RootGrid.Children.Contains(this.content);
             if (flag)
             {
-                this.RootGrid.Children.Remove(this.kpm);
+                this.RootGrid.Children.Remove(this.content);
             }
         }
 
@@ -83,10 +83,10 @@ namespace App.ExportWizard
         [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
         public void InitializeComponent()
         {
-            bool hkn = this.kpo;
+            bool hkn = this._contentLoaded;
             if (!hkn)
             {
-                this.kpo = true;
+                this._contentLoaded = true;
                 Uri resourceLocator = new Uri(bsw(522433669), UriKind.Relative);
                 Application.LoadComponent(this, resourceLocator);
             }
@@ -104,15 +104,15 @@ namespace App.ExportWizard
             }
             else
             {
-                this.kpo = true;
+                this._contentLoaded = true;
             }
         }
 
-        private readonly HostedContent kpm;
+        private readonly HostedContent content;
 
         internal Grid RootGrid;
 
-        private bool kpo;
+        private bool _contentLoaded;
     }
 
     public sealed class MailtoWindow : Window, IComponentConnector
@@ -164,10 +164,10 @@ namespace App.ExportWizard
         [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
         public void InitializeComponent()
         {
-            bool flag = this.kpx;
+            bool flag = this._contentLoaded;
             if (!flag)
             {
-                this.kpx = true;
+                this._contentLoaded = true;
                 Uri resourceLocator = new Uri(bsw(522399992), UriKind.Relative);
                 Application.LoadComponent(this, resourceLocator);
             }
@@ -183,7 +183,7 @@ namespace App.ExportWizard
             {
                 if (num != 2)
                 {
-                    this.kpx = true;
+                    this._contentLoaded = true;
                 }
                 else
                 {
@@ -202,7 +202,7 @@ namespace App.ExportWizard
             }
         }
 
-        private bool kpx;
+        private bool _contentLoaded;
 
         public sealed class MailViewModel : ViewModelBase
         {
@@ -210,14 +210,14 @@ namespace App.ExportWizard
             {
                 get
                 {
-                    return this.kqd;
+                    return this.text;
                 }
                 set
                 {
-                    bool flag = this.kqd == value;
+                    bool flag = this.text == value;
                     if (!flag)
                     {
-                        this.kqd = value;
+                        this.text = value;
                         this.__n672b189930caa966fefbc369(bsw(522400168));
                     }
                 }
@@ -227,14 +227,14 @@ namespace App.ExportWizard
             {
                 get
                 {
-                    return this.kqe;
+                    return this.mailToVisibility;
                 }
                 set
                 {
-                    bool flag = this.kqe == value;
+                    bool flag = this.mailToVisibility == value;
                     if (!flag)
                     {
-                        this.kqe = value;
+                        this.mailToVisibility = value;
                         this.__n672b189930caa966fefbc369(bsw(522400189));
                     }
                 }
@@ -243,9 +243,9 @@ namespace App.ExportWizard
             {
             }
 
-            private string kqd;
+            private string text;
 
-            private Visibility kqe;
+            private Visibility mailToVisibility;
         }
     }
 }
