@@ -17,7 +17,7 @@ namespace a
         
         public dje_qL8AWRPNVJP2EAXY94MHML4Q54EK5QQZ6XPR6FXX2MGFKTUPCC78GLTD4REFDBZ6GS4R6UGE6ESCKV936LZTCFB3Q3HEH8B7T4BAQJDA_ejd()
         {
-            SetViewModel(new bnw());
+            SetViewModel(new ChangeSummaryModel());
             
             InitializeComponent();
         }
@@ -59,18 +59,18 @@ namespace a
             }
             set
             {
-                bnw context = GetViewModel();
+                ChangeSummaryModel context = GetViewModel();
                 dje_qWZY36TKXX7NT52RN4B8JF9DXA9H7ZF4CY7HU3LZHZFUSXS7KNXC5HK7FKNY34MMUV4WXDS57YV5T6KX3LL69QX7DXUSEMF64XYAE6UQ_ejd options = value;
                 context.Options = options;
             }
         }
         
-        public bnw GetViewModel()
+        public ChangeSummaryModel GetViewModel()
         {
-            return (bnw)DataContext;
+            return (ChangeSummaryModel)DataContext;
         }
         
-        public void SetViewModel(bnw context)
+        public void SetViewModel(ChangeSummaryModel context)
         {
             this.DataContext = context;
         }
@@ -133,7 +133,7 @@ namespace a
         
         public void __nee1c956a0b1dda5ba8426868()
         {
-            bnw context = GetViewModel();
+            ChangeSummaryModel context = GetViewModel();
             context.AddTb = addTextBlock;
             GetViewModel().DeleteTb = deleteTextBlock;
             GetViewModel().UpdateTb = updateTextBlock;
@@ -150,7 +150,7 @@ namespace a
             }
         }
         
-        public sealed class bnw : bjh, auo
+        public sealed class ChangeSummaryModel : bjh, auo
         {
             public bool UpdateVisible
             {

@@ -21,7 +21,7 @@ namespace a
         public dje_qY8DA3L4UJB3E3RNFA5NRNV8ZAX624QJBYYFW5VG7YCHVJQ5VD32PB3RF7H3TDREPE2DYY8ZTRJVMWZVUJS74UJYZ74XDVUXMX4NZRAZ_ejd()
         {
             InitializeComponent();
-            SetViewModel(new bot());
+            SetViewModel(new LevelMappingViewModel());
             GetViewModel().AddNextEnabledChangedHandler((sender, e) =>
             {
                 EventHandler handler = dje_q2P46BVWJYCQWR3TEWHA8JF3J23_ejd;
@@ -32,12 +32,12 @@ namespace a
             });
         }
 
-        public bot GetViewModel()
+        public LevelMappingViewModel GetViewModel()
         {
-            return (bot)DataContext;
+            return (LevelMappingViewModel)DataContext;
         }
 
-        public void SetViewModel(bot model)
+        public void SetViewModel(LevelMappingViewModel model)
         {
             DataContext = model;
         }
@@ -188,7 +188,7 @@ namespace a
             }
         }
 
-        public sealed class bot : uf, re
+        public sealed class LevelMappingViewModel : uf, re
         {
             private bool _nextEnabled;
 

@@ -11,9 +11,9 @@ namespace a
 {
 	public sealed partial class dje_qBVG24469F4888KR9ATEFMTUFEKDPC2ANVNQ6PFF8BK3CBW48YLRJ4QKN6UUWZUBHZ49DK579KTXT2TJZ2D8S466P7BGWDFDQYSAGYLQ_ejd : UserControl, aoe, auo
 	{
-		public sealed partial class bmv : bjh, auo
+		public sealed partial class ExportViewModel : bjh, auo
 		{
-			public sealed class bmw : aak
+			public sealed class ExportItem : aak
 			{
 				private int elementCount;
 
@@ -53,7 +53,7 @@ namespace a
 				}
 			}
 
-			private ju<bmw> list;
+			private ju<ExportItem> list;
 
 			private AsyncOperation asyncOperation = AsyncOperationManager.CreateOperation(null);
 
@@ -93,7 +93,7 @@ namespace a
 				}
 			}
 
-			public ju<bmw> List
+			public ju<ExportItem> List
 			{
 				get
 				{
@@ -236,17 +236,17 @@ namespace a
 					dispatcher = dispatcher ?? uiDispatcher;
 					base.__n6ec25ae134af501d2db1c6ac(uiDispatcher, new Action(delegate
 					{
-						List = new ju<bmw>(new List<bmw>
+						List = new ju<ExportItem>(new List<ExportItem>
 						{
-							new bmw
+							new ExportItem
 							{
 								Name = StringTable.GetString(-822508270)
 							},
-							new bmw
+							new ExportItem
 							{
 								Name = StringTable.GetString(-822508049)
 							},
-							new bmw
+							new ExportItem
 							{
 								Name = StringTable.GetString(-822508035)
 							}
@@ -338,14 +338,14 @@ namespace a
 			}
 		}
 
-		public bmv GetViewModel()
+		public ExportViewModel GetViewModel()
 		{
-			return (bmv)base.DataContext;
+			return (ExportViewModel)base.DataContext;
 		}
 
-		public void SetViewModel(bmv bmv)
+		public void SetViewModel(ExportViewModel viewModel)
 		{
-			base.DataContext = bmv;
+			base.DataContext = viewModel;
 		}
 
 		public dje_qWZY36TKXX7NT52RN4B8JF9DXA9H7ZF4CY7HU3LZHZFUSXS7KNXC5HK7FKNY34MMUV4WXDS57YV5T6KX3LL69QX7DXUSEMF64XYAE6UQ_ejd Options
@@ -423,7 +423,7 @@ namespace a
 			InitializeComponent();
 			if (!DesignerProperties.GetIsInDesignMode(this))
 			{
-				SetViewModel(new bmv());
+				SetViewModel(new ExportViewModel());
 				GetViewModel().AddNextEnabledHandler(OnNextEnabledChanged);
 			}
 		}

@@ -10,7 +10,7 @@ namespace a
 {
     public sealed partial class dje_qAB2J34J3EZVVLX5LB552VMHM4DSUZE8DUMCQSSKKWTF3ZLS3B9VHF9UZSET7YG7YN78NMNABC2V8Z7V22ZY5HV3YXBGESH6NVFXKLJZ_ejd : System.Windows.Controls.UserControl, ake, aoj {
         public dje_qAB2J34J3EZVVLX5LB552VMHM4DSUZE8DUMCQSSKKWTF3ZLS3B9VHF9UZSET7YG7YN78NMNABC2V8Z7V22ZY5HV3YXBGESH6NVFXKLJZ_ejd() {
-            SetViewModel(new bnn());
+            SetViewModel(new ChangeSummaryModel());
             InitializeComponent();
         }
         public void __n8537064f2285479c0b108391() {}
@@ -19,8 +19,8 @@ namespace a
         public bool __n2c5f490510fd542d6ec70384() => false;
         public bool NextEnabled { get => false; }
         public dje_q2UF673C2HHG4ZBG2FHPB7PUGHJX9ZBFACWV64MSXTB4TX7QX2YMP9R426UWDEL8CPX2AFT9T3LTBWUMYTHGH8XS44BGETPF3WSEG7EQ_ejd Options { get=> GetViewModel().Options; set=> GetViewModel().Options = value; }
-        public bnn GetViewModel()=> (bnn)this.DataContext;
-        public void SetViewModel(bnn viewModel) => this.DataContext = viewModel;
+        public ChangeSummaryModel GetViewModel()=> (ChangeSummaryModel)this.DataContext;
+        public void SetViewModel(ChangeSummaryModel viewModel) => this.DataContext = viewModel;
         private event System.Windows.RoutedEventHandler routedHandlers;
         public void AddClick(System.Windows.RoutedEventHandler h) { routedHandlers = (System.Windows.RoutedEventHandler)System.Delegate.Combine(routedHandlers, h); }
         public void RemoveClick(System.Windows.RoutedEventHandler h) { routedHandlers = (System.Windows.RoutedEventHandler)System.Delegate.Remove(routedHandlers, h); }
@@ -37,7 +37,7 @@ namespace a
         private event System.EventHandler changedHandlers;
         public void __n976b0478ca2d282b58af5d5e() { requestHandlers?.Invoke(); }
 
-        public sealed class bnn : ayy, aoj {
+        public sealed class ChangeSummaryModel : ayy, aoj {
             public bool UpdateVisible => UpdateTb?.Inlines.Count > 0;
             public bool DeleteVisible => DeleteTb?.Inlines.Count > 0;
             public bool AddVisible => AddTb?.Inlines.Count > 0;
