@@ -48,7 +48,7 @@ internal sealed class CallDispatcher<T0, T1>
     public System.Tuple<string, string> SerializeResult(T1 obj)
     {
         string item = JsonConvert.SerializeObject(
-            new Pair3<T1, atz>(obj, atz.Success),
+            new Pair3<T1, ResponseStatus>(obj, ResponseStatus.Success),
             settings);
 
         return new System.Tuple<string, string>(this.factory.ConvertToText(default(T1)), item);
@@ -87,7 +87,7 @@ internal sealed class CallDispatcher<T0, T1>
             if (rethrowExceptions)
                 throw;
             return new System.Tuple<string, string>(this.factory.ConvertToText(default(T1)), JsonConvert.SerializeObject(
-                new Pair3<T1, atz>(this.factory.ConvertNullToEmpty(e), atz.InvalidRequest),
+                new Pair3<T1, ResponseStatus>(this.factory.ConvertNullToEmpty(e), ResponseStatus.InvalidRequest),
                 settings));
         }
 
@@ -97,27 +97,27 @@ internal sealed class CallDispatcher<T0, T1>
 
         bool crossDomain = false;
         object execResult;
-        atz status;
+        ResponseStatus status;
         try
         {
             var parameterJObject = JsonConvert.DeserializeObject<object>(jsonParams, settings) as IDictionary<string, JToken>;
             crossDomain = method.StartsWith(staticContent);
             execResult = InvokeTarget(methodAndParams, parameterJObject[ResourceStrings.LookupString(-337292813)]);
-            status = atz.Success;
+            status = ResponseStatus.Success;
         }
         catch (Exception e)
         {
             if (rethrowExceptions)
                 throw;
 
-            if (e is auy)
-                status = atz.MethodNotFound;
+            if (e is MethodNotFoundException)
+                status = ResponseStatus.MethodNotFound;
             else if (e is XElementSerializer.RequiredValueException)
-                status = atz.ParameterMissing;
+                status = ResponseStatus.ParameterMissing;
             else if (e is XElementSerializer.InvalidValueException)
-                status = atz.InvalidRequest;
+                status = ResponseStatus.InvalidRequest;
             else
-                status = atz.Error;
+                status = ResponseStatus.Error;
 
             execResult = this.factory.ConvertNullToEmpty(e);
         }
@@ -126,7 +126,7 @@ internal sealed class CallDispatcher<T0, T1>
         try
         {
             chunk = JsonConvert.SerializeObject(
-                new Pair3<object, atz>(execResult, status),
+                new Pair3<object, ResponseStatus>(execResult, status),
                 settings);
         }
         catch (Exception e2)
@@ -139,13 +139,13 @@ internal sealed class CallDispatcher<T0, T1>
                 error = lastConverterException.Pop();
 
             return new System.Tuple<string, string>(factory.ConvertToText(default(T1)), JsonConvert.SerializeObject(
-                    new Pair3<T1, atz>(factory.ConvertNullToEmpty(error), atz.Error),
+                    new Pair3<T1, ResponseStatus>(factory.ConvertNullToEmpty(error), ResponseStatus.Error),
                     settings));
         }
 
         if (crossDomain)
         {
-            if (status != atz.Success)
+            if (status != ResponseStatus.Success)
                 return new System.Tuple<string, string>(factory.ConvertToText(default(T1)), chunk);
 
             return null;
@@ -163,7 +163,7 @@ internal sealed class CallDispatcher<T0, T1>
 
         if (mi == null)
         {
-            throw new auy(ResourceStrings.LookupString(-337293199) + actionName);
+            throw new MethodNotFoundException(ResourceStrings.LookupString(-337293199) + actionName);
         }
 
         JsonSerializer serializer = JsonSerializer.Create(settings);

@@ -2,7 +2,7 @@
 /// The status of a call from the web page that CallDispatcher answers with next to the call's result:
 /// done, failed in the called method, no such method, a parameter missing, or a request it could not read.
 /// </summary>
-internal enum atz
+internal enum ResponseStatus
 {
     Success = 0,
     Error = 1,

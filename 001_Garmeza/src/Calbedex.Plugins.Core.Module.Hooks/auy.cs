@@ -3,9 +3,9 @@ using System;
 /// <summary>
 /// The web page called a method that the command class does not have (CallDispatcher.InvokeTarget).
 /// </summary>
-internal sealed class auy : Exception
+internal sealed class MethodNotFoundException : Exception
 {
-    public auy(string message) : base(message)
+    public MethodNotFoundException(string message) : base(message)
     {
     }
 }
