@@ -6,19 +6,19 @@ internal static class ProcessKindExtensions
 {
     #region Messages
 
-    internal static PluginFeature ToProcessKind(this tf sender)
+    internal static PluginFeature ToProcessKind(this UserModule sender)
     {
         switch (sender)
         {
-            case tf.heg:
+            case UserModule.Comments:
                 return PluginFeature.Comments;
-            case tf.heh:
+            case UserModule.Upload:
                 return PluginFeature.Upload;
-            case tf.hei:
+            case UserModule.ClashDetection:
                 return PluginFeature.ClashDetection;
-            case tf.hej:
+            case UserModule.ModelSelection:
                 return PluginFeature.ModelSelection;
-            case tf.hek:
+            case UserModule.ModelValidation:
                 return PluginFeature.ModelValidation;
             default:
                 return PluginFeature.Unknown;

@@ -1,12 +1,12 @@
 /// <summary>
 /// A module that a user may use (UserProfile.Modules); ProcessKindExtensions maps it to the plug-in feature:
-/// heg comments, heh upload, hei clash detection, hej model selection, hek model validation.
+/// comments, upload, clash detection, model selection, model validation.
 /// </summary>
-public enum tf
+public enum UserModule
 {
-    heg,
-    heh,
-    hei,
-    hej,
-    hek
+    Comments,
+    Upload,
+    ClashDetection,
+    ModelSelection,
+    ModelValidation
 }

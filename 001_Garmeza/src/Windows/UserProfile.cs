@@ -10,7 +10,7 @@ internal sealed class UserProfile
     private bool isMfaRequired;
     private long siteRightId;
     private System.DateTime? lastUsedByUser;
-    private List<tf> modules;
+    private List<UserModule> modules;
     private bool boxFolderRequired;
     private long siteId;
     private bool hasBoxFolders;
@@ -64,7 +64,7 @@ internal sealed class UserProfile
         set => lastUsedByUser = value;
     }
 
-    public List<tf> Modules
+    public List<UserModule> Modules
     {
         get => modules;
         set => modules = value;

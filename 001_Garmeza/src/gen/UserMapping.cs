@@ -17,7 +17,7 @@ internal static class UserMapping
 		node.SetSelected(profile.IsMFARequired);
 		node.SetParentId(new long?(profile.SiteRightID));
 		node.SetModifiedAt(profile.LastUsedByUser);
-		List<tf> modules = profile.Modules;
+		List<UserModule> modules = profile.Modules;
 		node.SetPluginFeatures(modules?.ConvertAll<PluginFeature>(ProcessKindExtensions.ToProcessKind));
 		node.SetSelected2(profile.BoxFolderRequired);
 		node.SetLinkedId(new long?(profile.SiteID));
