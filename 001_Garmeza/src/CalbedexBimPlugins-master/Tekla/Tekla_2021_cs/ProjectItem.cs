@@ -2,7 +2,7 @@
 internal sealed class ProjectItem
 {
   private string name;
-  private ahr owner;
+  private ProjectItemOwner owner;
   private string path;
   private long revision;
 
@@ -12,9 +12,9 @@ internal sealed class ProjectItem
     set => this.name = value;
   }
 
-  public ahr GetOwner() => this.owner;
+  public ProjectItemOwner GetOwner() => this.owner;
 
-  public void SetOwner(ahr value) => this.owner = value;
+  public void SetOwner(ProjectItemOwner value) => this.owner = value;
 
   public string GetPath() => this.path;
 

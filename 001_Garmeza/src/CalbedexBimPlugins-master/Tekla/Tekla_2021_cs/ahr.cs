@@ -2,6 +2,6 @@
 /// <summary>
 /// The owner of a project item (ProjectItem.GetOwner/SetOwner). Nothing in the code base reads its members.
 /// </summary>
-internal sealed class ahr
+internal sealed class ProjectItemOwner
 {
 }
