@@ -12,7 +12,7 @@ internal interface IModelImporter
 {
 	UserGroupContainer GetUserGroups(ProjectEntry entry);
 	UserDisciplineProvider GetDisciplines(ProjectRequest2 request);
-	amf ImportFileRecord(ProjectFileRecord record);
+	ImportFileRecordResult ImportFileRecord(ProjectFileRecord record);
 	ExistingFileRequest GetExistingFile(ProjectFile file);
 	FileResponseBatch GetFileResponses(ProjectRequest request);
 	FileReference GetFileReference(ProjectFileRequest2 request);

@@ -184,7 +184,7 @@ internal sealed class ObjectTagProvider : ApiClientBase, IModelImporter
 		return PostRequest(request, nameof(GetDisciplines));
 	}
 
-	public amf ImportFileRecord(ProjectFileRecord record)
+	public ImportFileRecordResult ImportFileRecord(ProjectFileRecord record)
 	{
 		return PostRequest(record, nameof(ImportFileRecord));
 	}

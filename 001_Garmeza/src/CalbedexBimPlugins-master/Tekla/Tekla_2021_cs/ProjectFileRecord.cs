@@ -1,5 +1,5 @@
 #nullable disable
-internal sealed class ProjectFileRecord : RequestBase<amf>
+internal sealed class ProjectFileRecord : RequestBase<ImportFileRecordResult>
 {
   private long projectId;
   private string fileId;

@@ -3,6 +3,6 @@
 /// The service's answer to a ProjectFileRecord request (IModelImporter.ImportFileRecord):
 /// whether the file record was imported, and the service's message.
 /// </summary>
-internal sealed class amf : FileRequestBase
+internal sealed class ImportFileRecordResult : FileRequestBase
 {
 }
