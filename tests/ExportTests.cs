@@ -202,7 +202,7 @@ namespace Garmeza.Tests
                 Assert.Contains(upload.Descendants(), e => e.Value == "upload-1");
                 Assert.Contains(upload.Descendants(), e => e.Value.EndsWith(".zip"));
                 DisplayOptions2 modelSettings = Assert.Single(session.WebApi.UpdatedModels);
-                Assert.Equal("box", XElement.Parse(((Dataset)modelSettings.Target).qoe()).Name.LocalName);
+                Assert.Equal("box", XElement.Parse(((Dataset)modelSettings.Target).GetBoundingVolume()).Name.LocalName);
                 // then the model goes into the project's folder (the document's payload builder), with the upload's model ids,
                 // and the page gets the export's end: the upload at 100%, the service processing it
                 var exported = Assert.Single(session.WebApi.ExportedModels);

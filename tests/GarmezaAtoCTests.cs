@@ -467,10 +467,10 @@ namespace Garmeza.Tests
             Assert.Equal("cache/5", building.GetUnit());
             Assert.Equal("A", building.GetCategory());
 
-            Dataset dataset = new Dataset { tib = "slot", tic = "model.ifc", tid = "ext-1" };
-            dataset.qod("selection");
-            dataset.qof("volume");
-            dataset.qoh(new byte[] { 1, 2 });
+            Dataset dataset = new Dataset { UploadSlotGuid = "slot", FileName = "model.ifc", FileExternalId = "ext-1" };
+            dataset.SetGeometrySelection("selection");
+            dataset.SetBoundingVolume("volume");
+            dataset.SetDbeData(new byte[] { 1, 2 });
             DisplayOptions2 settings = new DisplayOptions2 { Target = dataset };
             settings.SetLeft(120);
             settings.SetTop(4);

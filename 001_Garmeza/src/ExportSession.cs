@@ -18,13 +18,13 @@ public sealed class ExportSession : CommentSession
         var metadata = new ItemMetadata();
         var dataset = new Dataset
         {
-            tib = headers.tey,
-            tic = datasetId,
-            tid = headers.ter
+            UploadSlotGuid = headers.tey,
+            FileName = datasetId,
+            FileExternalId = headers.ter
         };
-        dataset.qod(headers.tet);
-        dataset.qof(headers.teu);
-        dataset.qoh(headers.tes);
+        dataset.SetGeometrySelection(headers.tet);
+        dataset.SetBoundingVolume(headers.teu);
+        dataset.SetDbeData(headers.tes);
         metadata.Model = dataset;
         metadata.SetConfig(headers.tez.GetContext());
         metadata.SetTitle(headers.tez.Name);
@@ -52,7 +52,7 @@ public sealed class ExportSession : CommentSession
     public void RefreshHeader()
     {
         ArgumentGuards.ThrowIfNull<Dataset>(ReportData.Model, ResourceStrings.LookupString(-337335465), ResourceStrings.LookupString(-337335488));
-        ReportData.Model.tib = GetOptions().GetLoadedPackage().tey;
+        ReportData.Model.UploadSlotGuid = GetOptions().GetLoadedPackage().tey;
     }
 
 }

@@ -20,13 +20,13 @@ public sealed class SettingsProvider : CommentSession
         DisplayOptions2 configModel = configurationModel;
         Dataset exportConfig = new Dataset
         {
-            tib = loaded.tey,
-            tic = exportFolder,
-            tid = loaded.ter
+            UploadSlotGuid = loaded.tey,
+            FileName = exportFolder,
+            FileExternalId = loaded.ter
         };
-        exportConfig.qod(loaded.tet);
-        exportConfig.qof(loaded.teu);
-        exportConfig.qoh(loaded.tes);
+        exportConfig.SetGeometrySelection(loaded.tet);
+        exportConfig.SetBoundingVolume(loaded.teu);
+        exportConfig.SetDbeData(loaded.tes);
         configModel.Target = exportConfig;
         configurationModel.SetLeft(loaded.tev);
         configurationModel.SetTop(loaded.tew);
@@ -45,6 +45,6 @@ public sealed class SettingsProvider : CommentSession
     public void ApplyConfiguration()
     {
         ArgumentGuards.ThrowIfNull<Dataset>(Settings.Target, "Configuration", "ExportIFC.FormConfiguration");
-        Settings.Target.tib = GetOptions().GetLoadedPackage().tey;
+        Settings.Target.UploadSlotGuid = GetOptions().GetLoadedPackage().tey;
     }
 }

@@ -6,27 +6,27 @@
 public sealed class Dataset
 {
   // upload slot guid
-  public string tib;
+  public string UploadSlotGuid;
   // file name
-  public string tic;
+  public string FileName;
   // file external id
-  public string tid;
+  public string FileExternalId;
   private string geometrySelection;
   private string boundingVolume;
   private byte[] dbeData;
 
   // the dataset goes under its file name
-  public string Name => this.tic;
+  public string Name => this.FileName;
 
-  public string qoc() => this.geometrySelection;
+  public string GetGeometrySelection() => this.geometrySelection;
 
-  public void qod(string value) => this.geometrySelection = value;
+  public void SetGeometrySelection(string value) => this.geometrySelection = value;
 
-  public string qoe() => this.boundingVolume;
+  public string GetBoundingVolume() => this.boundingVolume;
 
-  public void qof(string value) => this.boundingVolume = value;
+  public void SetBoundingVolume(string value) => this.boundingVolume = value;
 
-  public byte[] qog() => this.dbeData;
+  public byte[] GetDbeData() => this.dbeData;
 
-  public void qoh(byte[] value) => this.dbeData = value;
+  public void SetDbeData(byte[] value) => this.dbeData = value;
 }

@@ -9,12 +9,12 @@ internal static class UploadInfoMapper
       return (UploadInfo) null;
     return new UploadInfo()
     {
-      UploadSlotGuid = dataset.tib,
-      FileName = dataset.tic,
-      FileExternalId = dataset.tid,
-      GeometrySelection = dataset.qoc(),
-      BoundingVolume = dataset.qoe(),
-      DbeData = dataset.qog()
+      UploadSlotGuid = dataset.UploadSlotGuid,
+      FileName = dataset.FileName,
+      FileExternalId = dataset.FileExternalId,
+      GeometrySelection = dataset.GetGeometrySelection(),
+      BoundingVolume = dataset.GetBoundingVolume(),
+      DbeData = dataset.GetDbeData()
     };
   }
 }
