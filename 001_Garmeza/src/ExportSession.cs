@@ -10,7 +10,7 @@ public sealed class ExportSession : CommentSession
         var headers = GetOptions().GetLoadedPackage();
 
         {
-            ArgumentGuards.ThrowIfNull<ModelUploadSettings>(headers.tez, ResourceStrings.LookupString(-337335517), ResourceStrings.LookupString(-337335535));
+            ArgumentGuards.ThrowIfNull<ModelUploadSettings>(headers.modelUploadSettings, ResourceStrings.LookupString(-337335517), ResourceStrings.LookupString(-337335535));
         }
 
         SetSessionId(initialSessionId);
@@ -18,27 +18,27 @@ public sealed class ExportSession : CommentSession
         var metadata = new ItemMetadata();
         var dataset = new Dataset
         {
-            UploadSlotGuid = headers.tey,
+            UploadSlotGuid = headers.storageKey,
             FileName = datasetId,
-            FileExternalId = headers.ter
+            FileExternalId = headers.schemaFileName
         };
-        dataset.SetGeometrySelection(headers.tet);
-        dataset.SetBoundingVolume(headers.teu);
-        dataset.SetDbeData(headers.tes);
+        dataset.SetGeometrySelection(headers.pluginDirectory);
+        dataset.SetBoundingVolume(headers.schemaFileVersion);
+        dataset.SetDbeData(headers.schemaFileContent);
         metadata.Model = dataset;
-        metadata.SetConfig(headers.tez.GetContext());
-        metadata.SetTitle(headers.tez.Name);
-        metadata.SetLabel(headers.tez.GetTitle());
-        metadata.SetCategory(headers.tez.Description);
-        metadata.SetDescription(headers.tez.Note);
-        metadata.SetUnit(headers.tez.Code);
-        metadata.SetFormat(headers.tez.GetRemark());
-        metadata.SetEnabled(headers.tez.GetEnabled());
-        metadata.SetMinValue(headers.tez.PrimaryLevel);
-        metadata.SetMaxValue(headers.tez.SecondaryLevel);
-        metadata.SetDefaultValue(headers.tez.TertiaryLevel);
-        metadata.SetMinimum(headers.tez.GetWeight());
-        metadata.SetMaximum(headers.tez.GetRatio());
+        metadata.SetConfig(headers.modelUploadSettings.GetContext());
+        metadata.SetTitle(headers.modelUploadSettings.Name);
+        metadata.SetLabel(headers.modelUploadSettings.GetTitle());
+        metadata.SetCategory(headers.modelUploadSettings.Description);
+        metadata.SetDescription(headers.modelUploadSettings.Note);
+        metadata.SetUnit(headers.modelUploadSettings.Code);
+        metadata.SetFormat(headers.modelUploadSettings.GetRemark());
+        metadata.SetEnabled(headers.modelUploadSettings.GetEnabled());
+        metadata.SetMinValue(headers.modelUploadSettings.PrimaryLevel);
+        metadata.SetMaxValue(headers.modelUploadSettings.SecondaryLevel);
+        metadata.SetDefaultValue(headers.modelUploadSettings.TertiaryLevel);
+        metadata.SetMinimum(headers.modelUploadSettings.GetWeight());
+        metadata.SetMaximum(headers.modelUploadSettings.GetRatio());
         reportData = metadata;
     }
 
@@ -52,7 +52,7 @@ public sealed class ExportSession : CommentSession
     public void RefreshHeader()
     {
         ArgumentGuards.ThrowIfNull<Dataset>(ReportData.Model, ResourceStrings.LookupString(-337335465), ResourceStrings.LookupString(-337335488));
-        ReportData.Model.UploadSlotGuid = GetOptions().GetLoadedPackage().tey;
+        ReportData.Model.UploadSlotGuid = GetOptions().GetLoadedPackage().storageKey;
     }
 
 }

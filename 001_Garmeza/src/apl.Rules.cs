@@ -9,24 +9,24 @@ internal sealed partial class ItemValidator2
     private void ckm()
     {
         ItemRuleCache cache = ItemRuleCache.Instance;
-        RuleFor((AssetItem item) => item.tes).NotNull().WithMessage(ItemRuleCache.DefaultMessageCache ?? (ItemRuleCache.DefaultMessageCache = cache.GetDefaultMessage));
-        RuleFor((AssetItem item) => item.tes).Must(ItemRuleCache.MinimumLengthCache ?? (ItemRuleCache.MinimumLengthCache = cache.HasMinimumLength))
-            .When((AssetItem item) => item.tes != null).WithMessage(ItemRuleCache.TerLengthCache ?? (ItemRuleCache.TerLengthCache = cache.FormatTerWithLength));
-        RuleFor((AssetItem item) => item.ter).NotEmpty().WithMessage(ItemRuleCache.TerLabelCache ?? (ItemRuleCache.TerLabelCache = cache.BuildTerLabel));
-        RuleFor((AssetItem item) => item.tet).NotEmpty().When(ItemRuleCache.HasTetCache ?? (ItemRuleCache.HasTetCache = cache.HasTetValue))
+        RuleFor((AssetItem item) => item.schemaFileContent).NotNull().WithMessage(ItemRuleCache.DefaultMessageCache ?? (ItemRuleCache.DefaultMessageCache = cache.GetDefaultMessage));
+        RuleFor((AssetItem item) => item.schemaFileContent).Must(ItemRuleCache.MinimumLengthCache ?? (ItemRuleCache.MinimumLengthCache = cache.HasMinimumLength))
+            .When((AssetItem item) => item.schemaFileContent != null).WithMessage(ItemRuleCache.TerLengthCache ?? (ItemRuleCache.TerLengthCache = cache.FormatTerWithLength));
+        RuleFor((AssetItem item) => item.schemaFileName).NotEmpty().WithMessage(ItemRuleCache.TerLabelCache ?? (ItemRuleCache.TerLabelCache = cache.BuildTerLabel));
+        RuleFor((AssetItem item) => item.pluginDirectory).NotEmpty().When(ItemRuleCache.HasTetCache ?? (ItemRuleCache.HasTetCache = cache.HasTetValue))
             .WithMessage(ItemRuleCache.TerNoteCache ?? (ItemRuleCache.TerNoteCache = cache.BuildTerNote));
     }
 
     private void ckn()
     {
         ItemRuleCache cache = ItemRuleCache.Instance;
-        RuleFor((AssetItem item) => item.teu).Must((AssetItem item, string version) => (ItemRuleCache.HasTeuCache ?? (ItemRuleCache.HasTeuCache = cache.HasTeuValue))(item))
+        RuleFor((AssetItem item) => item.schemaFileVersion).Must((AssetItem item, string version) => (ItemRuleCache.HasTeuCache ?? (ItemRuleCache.HasTeuCache = cache.HasTeuValue))(item))
             .WithMessage(ItemRuleCache.TerCodeCache ?? (ItemRuleCache.TerCodeCache = cache.BuildTerCode));
         When(ItemRuleCache.IsTezMissingAltCache ?? (ItemRuleCache.IsTezMissingAltCache = cache.IsTezMissingAlt), () =>
         {
-            RuleFor((AssetItem item) => item.tev).GreaterThanOrEqualTo(0).WithMessage(ItemRuleCache.TerTitleCache ?? (ItemRuleCache.TerTitleCache = cache.FormatTerWithDate));
-            RuleFor((AssetItem item) => item.tew).GreaterThanOrEqualTo(0).WithMessage(ItemRuleCache.TerSummaryCache ?? (ItemRuleCache.TerSummaryCache = cache.FormatTerWithRange));
-            RuleFor((AssetItem item) => item.tex).GreaterThanOrEqualTo(0).WithMessage(ItemRuleCache.TerDetailCache ?? (ItemRuleCache.TerDetailCache = cache.FormatTerWithCount));
+            RuleFor((AssetItem item) => item.typeCompositions).GreaterThanOrEqualTo(0).WithMessage(ItemRuleCache.TerTitleCache ?? (ItemRuleCache.TerTitleCache = cache.FormatTerWithDate));
+            RuleFor((AssetItem item) => item.typeExtensions).GreaterThanOrEqualTo(0).WithMessage(ItemRuleCache.TerSummaryCache ?? (ItemRuleCache.TerSummaryCache = cache.FormatTerWithRange));
+            RuleFor((AssetItem item) => item.typeMain).GreaterThanOrEqualTo(0).WithMessage(ItemRuleCache.TerDetailCache ?? (ItemRuleCache.TerDetailCache = cache.FormatTerWithCount));
         });
     }
 
@@ -35,17 +35,17 @@ internal sealed partial class ItemValidator2
         ItemRuleCache cache = ItemRuleCache.Instance;
         When(ItemRuleCache.HasTezCache ?? (ItemRuleCache.HasTezCache = cache.HasTez), () =>
         {
-            RuleFor((AssetItem item) => item.tez.Description).NotEmpty().WithMessage(ItemRuleCache.TerRefCache ?? (ItemRuleCache.TerRefCache = cache.BuildTerRef));
-            RuleFor((AssetItem item) => item.tez.PrimaryLevel).NotNull().WithMessage(ItemRuleCache.TerOwnerCache ?? (ItemRuleCache.TerOwnerCache = cache.BuildTerOwner));
-            RuleFor((AssetItem item) => item.tez.SecondaryLevel).NotNull().WithMessage(ItemRuleCache.TerDateCache ?? (ItemRuleCache.TerDateCache = cache.BuildTerDate));
-            RuleFor((AssetItem item) => item.tez.TertiaryLevel).NotNull().WithMessage(ItemRuleCache.TerPathCache ?? (ItemRuleCache.TerPathCache = cache.BuildTerPath));
+            RuleFor((AssetItem item) => item.modelUploadSettings.Description).NotEmpty().WithMessage(ItemRuleCache.TerRefCache ?? (ItemRuleCache.TerRefCache = cache.BuildTerRef));
+            RuleFor((AssetItem item) => item.modelUploadSettings.PrimaryLevel).NotNull().WithMessage(ItemRuleCache.TerOwnerCache ?? (ItemRuleCache.TerOwnerCache = cache.BuildTerOwner));
+            RuleFor((AssetItem item) => item.modelUploadSettings.SecondaryLevel).NotNull().WithMessage(ItemRuleCache.TerDateCache ?? (ItemRuleCache.TerDateCache = cache.BuildTerDate));
+            RuleFor((AssetItem item) => item.modelUploadSettings.TertiaryLevel).NotNull().WithMessage(ItemRuleCache.TerPathCache ?? (ItemRuleCache.TerPathCache = cache.BuildTerPath));
             When(ItemRuleCache.HasQwqCache ?? (ItemRuleCache.HasQwqCache = cache.HasQwq), () =>
             {
-                RuleFor((AssetItem item) => item.tez).Must((ModelUploadSettings settings) => settings.GetRatio() > 0.0)
+                RuleFor((AssetItem item) => item.modelUploadSettings).Must((ModelUploadSettings settings) => settings.GetRatio() > 0.0)
                     .WithMessage(ItemRuleCache.TerRevisionCache ?? (ItemRuleCache.TerRevisionCache = cache.BuildTerRevision));
-                RuleFor((AssetItem item) => item.tez.SecondaryLevel).Must((Vector3D? axis) => axis == null || HasLength(axis.Value))
+                RuleFor((AssetItem item) => item.modelUploadSettings.SecondaryLevel).Must((Vector3D? axis) => axis == null || HasLength(axis.Value))
                     .WithMessage(ItemRuleCache.TerAuthorCache ?? (ItemRuleCache.TerAuthorCache = cache.BuildTerAuthor));
-                RuleFor((AssetItem item) => item.tez.TertiaryLevel).Must((Vector3D? axis) => axis == null || HasLength(axis.Value))
+                RuleFor((AssetItem item) => item.modelUploadSettings.TertiaryLevel).Must((Vector3D? axis) => axis == null || HasLength(axis.Value))
                     .WithMessage(ItemRuleCache.TerCommentCache ?? (ItemRuleCache.TerCommentCache = cache.BuildTerComment));
             });
         });

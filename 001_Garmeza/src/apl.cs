@@ -101,12 +101,12 @@ internal sealed partial class ItemValidator2 : EntityValidator2<AssetItem>
 
         if (isTezMissing == null)
         {
-            isTezMissing = (AssetItem item) => item.tez == null;
+            isTezMissing = (AssetItem item) => item.modelUploadSettings == null;
             ItemRuleCache.IsTezMissingCache = isTezMissing;
         }
 
         base.When(isTezMissing, new Action(ckn));
-        base.When((AssetItem item) => item.tez != null, new Action(cko));
+        base.When((AssetItem item) => item.modelUploadSettings != null, new Action(cko));
     }
 
     private static string GetPrefix(string text)
@@ -203,7 +203,7 @@ internal sealed partial class ItemValidator2 : EntityValidator2<AssetItem>
 
         internal bool IsFlagged(AssetItem item)
         {
-            return item.kdp();
+            return item.GetStrictMode();
         }
 
         internal string GetDefaultMessage(AssetItem item)
@@ -218,112 +218,112 @@ internal sealed partial class ItemValidator2 : EntityValidator2<AssetItem>
 
         internal string BuildTerLabel(AssetItem item)
         {
-            return ResourceStrings.LookupString(-337317919) + item.ter + ResourceStrings.LookupString(-337317935);
+            return ResourceStrings.LookupString(-337317919) + item.schemaFileName + ResourceStrings.LookupString(-337317935);
         }
 
         internal string FormatTerWithLength(AssetItem item)
         {
-            return string.Format(ResourceStrings.LookupString(-337318374), item.ter, item.tes.Length);
+            return string.Format(ResourceStrings.LookupString(-337318374), item.schemaFileName, item.schemaFileContent.Length);
         }
 
         internal bool HasTetValue(AssetItem item)
         {
-            return item.tet != null;
+            return item.pluginDirectory != null;
         }
 
         internal string BuildTerNote(AssetItem item)
         {
-            return ResourceStrings.LookupString(-337317919) + item.ter + ResourceStrings.LookupString(-337318320);
+            return ResourceStrings.LookupString(-337317919) + item.schemaFileName + ResourceStrings.LookupString(-337318320);
         }
 
         internal bool IsTezMissing(AssetItem item)
         {
-            return item.tez == null;
+            return item.modelUploadSettings == null;
         }
 
         internal bool HasTeuValue(AssetItem item)
         {
-            return !string.IsNullOrEmpty(item.teu);
+            return !string.IsNullOrEmpty(item.schemaFileVersion);
         }
 
         internal string BuildTerCode(AssetItem item)
         {
-            return ResourceStrings.LookupString(-337318226) + item.ter + ResourceStrings.LookupString(-337318247);
+            return ResourceStrings.LookupString(-337318226) + item.schemaFileName + ResourceStrings.LookupString(-337318247);
         }
 
         internal bool IsTezMissingAlt(AssetItem item)
         {
-            return item.tez == null;
+            return item.modelUploadSettings == null;
         }
 
         internal string FormatTerWithDate(AssetItem item)
         {
-            return string.Format(ResourceStrings.LookupString(-337318195), item.ter, item.tev);
+            return string.Format(ResourceStrings.LookupString(-337318195), item.schemaFileName, item.typeCompositions);
         }
 
         internal string FormatTerWithRange(AssetItem item)
         {
-            return string.Format(ResourceStrings.LookupString(-337319670), item.ter, item.tew);
+            return string.Format(ResourceStrings.LookupString(-337319670), item.schemaFileName, item.typeExtensions);
         }
 
         internal string FormatTerWithCount(AssetItem item)
         {
-            return string.Format(ResourceStrings.LookupString(-337319491), item.ter, item.tex);
+            return string.Format(ResourceStrings.LookupString(-337319491), item.schemaFileName, item.typeMain);
         }
 
         internal bool HasTez(AssetItem item)
         {
-            return item.tez != null;
+            return item.modelUploadSettings != null;
         }
 
         internal string BuildTerRef(AssetItem item)
         {
-            return ResourceStrings.LookupString(-337319452) + item.ter + ResourceStrings.LookupString(-337319479);
+            return ResourceStrings.LookupString(-337319452) + item.schemaFileName + ResourceStrings.LookupString(-337319479);
         }
 
         internal string BuildTerStatus(AssetItem item)
         {
-            return ResourceStrings.LookupString(-337319452) + item.ter + ResourceStrings.LookupString(-337319895);
+            return ResourceStrings.LookupString(-337319452) + item.schemaFileName + ResourceStrings.LookupString(-337319895);
         }
 
         internal string BuildTerKind(AssetItem item)
         {
-            return ResourceStrings.LookupString(-337319452) + item.ter + ResourceStrings.LookupString(-337319838);
+            return ResourceStrings.LookupString(-337319452) + item.schemaFileName + ResourceStrings.LookupString(-337319838);
         }
 
         internal string BuildTerOwner(AssetItem item)
         {
-            return ResourceStrings.LookupString(-337319452) + item.ter + ResourceStrings.LookupString(-337319861);
+            return ResourceStrings.LookupString(-337319452) + item.schemaFileName + ResourceStrings.LookupString(-337319861);
         }
 
         internal string BuildTerDate(AssetItem item)
         {
-            return ResourceStrings.LookupString(-337319452) + item.ter + ResourceStrings.LookupString(-337319779);
+            return ResourceStrings.LookupString(-337319452) + item.schemaFileName + ResourceStrings.LookupString(-337319779);
         }
 
         internal string BuildTerPath(AssetItem item)
         {
-            return ResourceStrings.LookupString(-337319452) + item.ter + ResourceStrings.LookupString(-337319689);
+            return ResourceStrings.LookupString(-337319452) + item.schemaFileName + ResourceStrings.LookupString(-337319689);
         }
 
         internal bool HasQwq(AssetItem item)
         {
-            return item.tez.GetRatio() != null;
+            return item.modelUploadSettings.GetRatio() != null;
         }
 
         internal string BuildTerRevision(AssetItem item)
         {
-            return ResourceStrings.LookupString(-337319733) + item.ter + ResourceStrings.LookupString(-337319120);
+            return ResourceStrings.LookupString(-337319733) + item.schemaFileName + ResourceStrings.LookupString(-337319120);
         }
 
         internal string BuildTerAuthor(AssetItem item)
         {
-            return ResourceStrings.LookupString(-337319452) + item.ter + ResourceStrings.LookupString(-337319163);
+            return ResourceStrings.LookupString(-337319452) + item.schemaFileName + ResourceStrings.LookupString(-337319163);
         }
 
         internal string BuildTerComment(AssetItem item)
         {
-            return ResourceStrings.LookupString(-337319452) + item.ter + ResourceStrings.LookupString(-337319067);
+            return ResourceStrings.LookupString(-337319452) + item.schemaFileName + ResourceStrings.LookupString(-337319067);
         }
     }
 }

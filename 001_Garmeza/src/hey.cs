@@ -20,17 +20,17 @@ public sealed class SettingsProvider : CommentSession
         DisplayOptions2 configModel = configurationModel;
         Dataset exportConfig = new Dataset
         {
-            UploadSlotGuid = loaded.tey,
+            UploadSlotGuid = loaded.storageKey,
             FileName = exportFolder,
-            FileExternalId = loaded.ter
+            FileExternalId = loaded.schemaFileName
         };
-        exportConfig.SetGeometrySelection(loaded.tet);
-        exportConfig.SetBoundingVolume(loaded.teu);
-        exportConfig.SetDbeData(loaded.tes);
+        exportConfig.SetGeometrySelection(loaded.pluginDirectory);
+        exportConfig.SetBoundingVolume(loaded.schemaFileVersion);
+        exportConfig.SetDbeData(loaded.schemaFileContent);
         configModel.Target = exportConfig;
-        configurationModel.SetLeft(loaded.tev);
-        configurationModel.SetTop(loaded.tew);
-        configurationModel.SetDepth(loaded.tex);
+        configurationModel.SetLeft(loaded.typeCompositions);
+        configurationModel.SetTop(loaded.typeExtensions);
+        configurationModel.SetDepth(loaded.typeMain);
         m_exportConfig                                 = configurationModel;
     }
 
@@ -45,6 +45,6 @@ public sealed class SettingsProvider : CommentSession
     public void ApplyConfiguration()
     {
         ArgumentGuards.ThrowIfNull<Dataset>(Settings.Target, "Configuration", "ExportIFC.FormConfiguration");
-        Settings.Target.UploadSlotGuid = GetOptions().GetLoadedPackage().tey;
+        Settings.Target.UploadSlotGuid = GetOptions().GetLoadedPackage().storageKey;
     }
 }
