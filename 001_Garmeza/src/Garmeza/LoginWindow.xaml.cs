@@ -193,7 +193,7 @@ namespace App {
       AuxFactory.DefaultKey = urlIdVar;
 
       try {
-        NordeBex.ClientLib.UserService.ResponseLoginOptions options = AuxFactory.CreateAux().mwr(instanceVm.Email);
+        NordeBex.ClientLib.UserService.ResponseLoginOptions options = AuxFactory.CreateAux().GetLoginOptions(instanceVm.Email);
         this.externalLoginButton.Content = options.Value.ExternalLoginButtonText;
 
         if (
@@ -280,7 +280,7 @@ namespace App {
           AuxFactory.DefaultTitle = projectidVar;
           AuxFactory.DefaultKey = urlIdVar;
 
-          NordeBex.ClientLib.UserService.ResponseExternalLoginRedirect redirect = AuxFactory.CreateAux().mwp(this.GetViewModel().Email, string.Empty, NordeBex.ClientLib.UserService.ExternalLoginUtilLoginResponseTypeEnum.Poll);
+          NordeBex.ClientLib.UserService.ResponseExternalLoginRedirect redirect = AuxFactory.CreateAux().GetExternalLoginRedirect(this.GetViewModel().Email, string.Empty, NordeBex.ClientLib.UserService.ExternalLoginUtilLoginResponseTypeEnum.Poll);
           DummyPollingParameter = redirect.Value.TemporarySessionToken;
           externalRedirectUrl = redirect.Value.ExternalLoginRedirectUrl;
         }
@@ -373,7 +373,7 @@ namespace App {
       try {
         creds = GetCred();
         if (creds != null) {
-          AuxFactory.CreateAux().mxp(creds.Password);
+          AuxFactory.CreateAux().SyncPassword(creds.Password);
           StatusLogger("Pass cred complete");
         }
       } catch (Exception e) {
@@ -570,7 +570,7 @@ namespace App {
             LoginWindow.StatusLogger("Using hashed password");
             AuxFactory.DefaultTitle = pollUrl;
             AuxFactory.DefaultKey = pollId;
-            ResponseLoginAuthentication auth = AuxFactory.CreateAux().mxc(password);
+            ResponseLoginAuthentication auth = AuxFactory.CreateAux().LoginAuthentication(password);
             accessToken = auth.Auth;
           }
           else if (sequence == 1) {
@@ -655,7 +655,7 @@ namespace App {
           LoginWindow.StatusLogger(string.Format("Polling {0}", count));
           try {
             ResponseAuth auth = null;
-            auth = instance.mvz(tempSessionId);
+            auth = instance.PollExternalLogin(tempSessionId);
             isValidCredentials = true;
             LoginRequest request = new LoginRequest {
               tenant = projectIdVariable,

@@ -37,7 +37,7 @@ internal sealed class SessionStarter : IProjectContext
         _auxItem = new AuxItem(ResourceStrings.LookupString(-337378063) + appDataName, null, view.GetSessionOptions().GetIdentityHost());
 
         Logger.LogDebug(ResourceStrings.LookupString(-337378074), null);
-        ResponseUserSessionClaims claims = GetAuxItem().mwy(accessToken);
+        ResponseUserSessionClaims claims = GetAuxItem().GetSessionClaims(accessToken);
 
         Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337378094), claims.Result), null);
         SetUserClaims(claims.Value);

@@ -13,13 +13,13 @@ internal sealed partial class AuxItem
     }
 
     /// <summary>The ways the account with this e-mail address may sign in.</summary>
-    public ResponseLoginOptions mwr(string email)
+    public ResponseLoginOptions GetLoginOptions(string email)
     {
         return Call<ResponseLoginOptions>(BuildEntry("GetLoginOptions").AddAttribute("Email", email));
     }
 
     /// <summary>Starts an external (single sign-on) login: where to send the user, and the token to poll with.</summary>
-    public ResponseExternalLoginRedirect mwp(string email, string returnUrl, ExternalLoginUtilLoginResponseTypeEnum responseType)
+    public ResponseExternalLoginRedirect GetExternalLoginRedirect(string email, string returnUrl, ExternalLoginUtilLoginResponseTypeEnum responseType)
     {
         return Call<ResponseExternalLoginRedirect>(BuildEntry("GetExternalLoginRedirect")
             .AddAttribute("Email", email)
@@ -27,46 +27,46 @@ internal sealed partial class AuxItem
             .AddSerialized("ResponseType", responseType));
     }
 
-    /// <summary>The token of an external login started with mwp, once the user has signed in.</summary>
-    public ResponseAuth mvz(string temporarySessionToken)
+    /// <summary>The token of an external login started with GetExternalLoginRedirect, once the user has signed in.</summary>
+    public ResponseAuth PollExternalLogin(string temporarySessionToken)
     {
         return Call<ResponseAuth>(BuildEntry("PollExternalLogin").AddAttribute("TemporarySessionToken", temporarySessionToken));
     }
 
     /// <summary>Signs in with a hashed password.</summary>
-    public ResponseLoginAuthentication mxc(string hashedPassword)
+    public ResponseLoginAuthentication LoginAuthentication(string hashedPassword)
     {
         return Call<ResponseLoginAuthentication>(BuildEntry("LoginAuthentication").AddAttribute("Password", hashedPassword));
     }
 
     /// <summary>Stores the password kept on this computer on the server as well.</summary>
-    public RemoteResponse mxp(string password)
+    public RemoteResponse SyncPassword(string password)
     {
         return Call<RemoteResponse>(BuildEntry("SyncPassword").AddAttribute("Password", password));
     }
 
     /// <summary>Sends a request (e.g. a validation or reset e-mail) for an account.</summary>
-    public RemoteResponse mye(string request)
+    public RemoteResponse SendRequest(string request)
     {
         return Call<RemoteResponse>(BuildEntry("SendRequest").AddAttribute("Request", request));
     }
 
-    public RemoteResponse myf(string key, string request)
+    public RemoteResponse SendRequest(string key, string request)
     {
         return Call<RemoteResponse>(BuildEntry("SendRequest").AddAttribute("Key", key).AddAttribute("Request", request));
     }
 
-    public ResponseUser mwz(string lookupKey)
+    public ResponseUser GetUser(string lookupKey)
     {
         return Call<ResponseUser>(BuildEntry("GetUser").AddAttribute("LookupKey", lookupKey));
     }
 
-    public ResponseUserSessionClaims mwy(string session)
+    public ResponseUserSessionClaims GetSessionClaims(string session)
     {
         return Call<ResponseUserSessionClaims>(BuildEntry("GetSessionClaims").AddAttribute("Session", session));
     }
 
-    public ResponseAuthorizeBegin mvx(UserIdentity identity, AuthenticationMethodReferenceEnum method, string clientName)
+    public ResponseAuthorizeBegin AuthorizeBegin(UserIdentity identity, AuthenticationMethodReferenceEnum method, string clientName)
     {
         return Call<ResponseAuthorizeBegin>(BuildEntry("AuthorizeBegin")
             .AddSerialized("Identity", identity)
@@ -74,7 +74,7 @@ internal sealed partial class AuxItem
             .AddAttribute("ClientName", clientName ?? string.Empty));
     }
 
-    public ResponseUserSession mvw(UserIdentity identity, List<UserAuthenticationInput> inputs, string nonce, string scope, string clientName)
+    public ResponseUserSession CreateSession(UserIdentity identity, List<UserAuthenticationInput> inputs, string nonce, string scope, string clientName)
     {
         return Call<ResponseUserSession>(BuildEntry("CreateSession")
             .AddSerialized("Identity", identity)
@@ -85,12 +85,12 @@ internal sealed partial class AuxItem
     }
 
     /// <summary>The salt and the number of hash rounds of an account's password.</summary>
-    public ResponseSalt mwx(string login)
+    public ResponseSalt GetSalt(string login)
     {
         return Call<ResponseSalt>(BuildEntry("GetSalt").AddAttribute("Login", login));
     }
 
-    public ResponseExternalLogin mws(string provider, string token)
+    public ResponseExternalLogin ExternalLogin(string provider, string token)
     {
         return Call<ResponseExternalLogin>(BuildEntry("ExternalLogin").AddAttribute("Provider", provider).AddAttribute("Token", token));
     }

@@ -9,12 +9,12 @@ AuxFactory.DefaultTitle = key;
 public static void SendRemoteRequest(string request)
 {
 AuxItem client = AuxFactory.CreateAux();
-NordeBex.ClientLib.UserService.RemoteResponse response = client.mye(request);
+NordeBex.ClientLib.UserService.RemoteResponse response = client.SendRequest(request);
 }
 public static void SendKeyedRequest(string key, string request)
 {
 AuxItem client = AuxFactory.CreateAux();
-NordeBex.ClientLib.UserService.RemoteResponse response = client.myf(key, request);
+NordeBex.ClientLib.UserService.RemoteResponse response = client.SendRequest(key, request);
 }
 public static string ComposeCredential(string login, string password)
 {
@@ -25,7 +25,7 @@ private static AuthFacade.UserDetails FetchUserDetails(AuxItem client, string lo
 {
 try
 {
-return AuthFacade.UserDetails.FromViewUser(client.mwz(lookupKey).User, lookupKey);
+return AuthFacade.UserDetails.FromViewUser(client.GetUser(lookupKey).User, lookupKey);
 }
 catch (System.Exception ex)
 {
@@ -56,7 +56,7 @@ return FetchUserDetails(client, ComputePasswordHash(client, login, password).Com
 public static NordeBex.ClientLib.UserService.UserSessionClaims GetSessionClaims(string session)
 {
 AuxItem client = AuxFactory.CreateAux();
-return client.mwy(session).Value;
+return client.GetSessionClaims(session).Value;
 }
 public static NordeBex.ClientLib.UserService.AuthorizeBegin BeginEmailAuthorization(string email)
 {
@@ -64,7 +64,7 @@ AuxItem client = AuxFactory.CreateAux();
 NordeBex.ClientLib.UserService.UserIdentity identity = new NordeBex.ClientLib.UserService.UserIdentity();
 identity.Value = email;
 identity.ValueType = NordeBex.ClientLib.UserService.UserIdentityTypeEnum.Email;
-return client.mvx(identity, NordeBex.ClientLib.UserService.AuthenticationMethodReferenceEnum.EmailOneTimePassword, null).Value;
+return client.AuthorizeBegin(identity, NordeBex.ClientLib.UserService.AuthenticationMethodReferenceEnum.EmailOneTimePassword, null).Value;
 }
 public static NordeBex.ClientLib.UserService.UserSession CreateSession(AuxItem client, NordeBex.ClientLib.UserService.UserIdentity identity, string login, System.Collections.Generic.IList<NordeBex.ClientLib.UserService.UserAuthenticationInput> inputs, string clientName)
 {
@@ -108,7 +108,7 @@ CodeType = input.CodeType
 });
 }
 }
-return client.mvw(identity, encodedInputs, nonce, (string)null, clientName).Value;
+return client.CreateSession(identity, encodedInputs, nonce, (string)null, clientName).Value;
 }
 catch (System.Exception ex)
 {
@@ -193,7 +193,7 @@ if (login.Contains<char>(':'))
 {
 throw new System.Exception(ResourceStrings.LookupString(-337286439));
 }
-NordeBex.ClientLib.UserService.ResponseSalt response = AuxFactory.CreateAux().mwx(login);
+NordeBex.ClientLib.UserService.ResponseSalt response = AuxFactory.CreateAux().GetSalt(login);
 salt = response.Salt;
 return ComputeIteratedHash(password + response.Salt, response.HashCount);
 }
@@ -212,7 +212,7 @@ if (separator > 0)
 user = login.Substring(0, separator);
 otherUser = login.Substring(separator + 1);
 }
-NordeBex.ClientLib.UserService.ResponseSalt userSalt = client.mwx(user);
+NordeBex.ClientLib.UserService.ResponseSalt userSalt = client.GetSalt(user);
 string hash, combined;
 if (otherUser == null)
 {
@@ -221,7 +221,7 @@ combined = user + ResourceStrings.LookupString(-337315907) + hash;
 }
 else
 {
-NordeBex.ClientLib.UserService.ResponseSalt otherSalt = client.mwx(otherUser);
+NordeBex.ClientLib.UserService.ResponseSalt otherSalt = client.GetSalt(otherUser);
 if (otherSalt.Result != 0)
 {
 throw new AuthFacade.LoginFailedException(otherSalt.Message, (System.Exception)null);
@@ -238,7 +238,7 @@ PasswordHash = hash
 public static NordeBex.ClientLib.UserService.ResponseExternalLogin GetExternalLoginInfo(string provider, string token)
 {
 AuxItem client = AuxFactory.CreateAux();
-return client.mws(provider, token);
+return client.ExternalLogin(provider, token);
 }
 public sealed class UserDetails
 {
