@@ -5,15 +5,15 @@ namespace Calbedex.Plugins.Core.RPC
 {
     public class PririLorColumn
     {
-        private EntityId rcl;
+        private EntityId propertyDefinitionMasterID;
 
-        private string rcm;
+        private string name;
 
-        private PropertyTypeEnum rcn;
+        private PropertyTypeEnum valueType;
 
-        private int rco;
+        private int columnWidth;
 
-        private List<AssetTypeEnum> rcp;
+        private List<AssetTypeEnum> types;
 
         #region Public properties
 
@@ -21,11 +21,11 @@ namespace Calbedex.Plugins.Core.RPC
         {
             get
             {
-                return this.rcl;
+                return this.propertyDefinitionMasterID;
             }
             set
             {
-                this.rcl = value;
+                this.propertyDefinitionMasterID = value;
             }
         }
 
@@ -33,11 +33,11 @@ namespace Calbedex.Plugins.Core.RPC
         {
             get
             {
-                return this.rcm;
+                return this.name;
             }
             set
             {
-                this.rcm = value;
+                this.name = value;
             }
         }
 
@@ -45,11 +45,11 @@ namespace Calbedex.Plugins.Core.RPC
         {
             get
             {
-                return this.rcn;
+                return this.valueType;
             }
             set
             {
-                this.rcn = value;
+                this.valueType = value;
             }
         }
 
@@ -57,11 +57,11 @@ namespace Calbedex.Plugins.Core.RPC
         {
             get
             {
-                return this.rco;
+                return this.columnWidth;
             }
             set
             {
-                this.rco = value;
+                this.columnWidth = value;
             }
         }
 
@@ -69,11 +69,11 @@ namespace Calbedex.Plugins.Core.RPC
         {
             get
             {
-                return this.rcp;
+                return this.types;
             }
             set
             {
-                this.rcp = value;
+                this.types = value;
             }
         }
         #endregion

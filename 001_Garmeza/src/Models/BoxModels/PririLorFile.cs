@@ -5,33 +5,33 @@ namespace Calbedex.Plugins.Core.RPC
 {
     public class PririLorFile
     {
-        private string rcq;
+        private string name;
 
-        private string rcr;
+        private string existingBoxName;
 
-        private string rcs;
+        private string externalID;
 
-        private System.Nullable<EntityId> rct;
+        private System.Nullable<EntityId> masterID;
 
-        private System.Nullable<EntityId> rcu;
+        private System.Nullable<EntityId> areaFileID;
 
-        private System.Nullable<EntityId> rcv;
+        private System.Nullable<EntityId> folderID;
 
-        private string rcw;
+        private string version;
 
 
-        private bool rcx;
+        private bool modelFile;
 
-        private string rcy;
+        private string assetTypeName;
 
-        private List<PririLorProperty> rcz;
+        private List<PririLorProperty> properties;
 
-        private bool rda;
+        private bool statusCodeRequired;
 
-        private List<KeyValueRPC_IDString> rdb;
+        private List<KeyValueRPC_IDString> selectableStatusKeyValues;
 
-        private System.Nullable<EntityId> rdc;
-        private string rdd;
+        private System.Nullable<EntityId> selectedStatusID;
+        private string path;
 
         #region Public properties
 
@@ -39,11 +39,11 @@ namespace Calbedex.Plugins.Core.RPC
         {
             get
             {
-                return this.rcq;
+                return this.name;
             }
             set
             {
-                this.rcq = value;
+                this.name = value;
             }
         }
 
@@ -52,11 +52,11 @@ namespace Calbedex.Plugins.Core.RPC
         {
             get
             {
-                return this.rcr;
+                return this.existingBoxName;
             }
             set
             {
-                this.rcr = value;
+                this.existingBoxName = value;
             }
         }
 
@@ -64,11 +64,11 @@ namespace Calbedex.Plugins.Core.RPC
         {
             get
             {
-                return this.rcs;
+                return this.externalID;
             }
             set
             {
-                this.rcs = value;
+                this.externalID = value;
             }
         }
 
@@ -76,11 +76,11 @@ namespace Calbedex.Plugins.Core.RPC
         {
             get
             {
-                return this.rct;
+                return this.masterID;
             }
             set
             {
-                this.rct = value;
+                this.masterID = value;
             }
         }
 
@@ -89,11 +89,11 @@ namespace Calbedex.Plugins.Core.RPC
         {
             get
             {
-                return this.rcu;
+                return this.areaFileID;
             }
             set
             {
-                this.rcu = value;
+                this.areaFileID = value;
             }
         }
 
@@ -101,11 +101,11 @@ namespace Calbedex.Plugins.Core.RPC
         {
             get
             {
-                return this.rcv;
+                return this.folderID;
             }
             set
             {
-                this.rcv = value;
+                this.folderID = value;
             }
         }
 
@@ -113,11 +113,11 @@ namespace Calbedex.Plugins.Core.RPC
         {
             get
             {
-                return this.rcw;
+                return this.version;
             }
             set
             {
-                this.rcw = value;
+                this.version = value;
             }
         }
 
@@ -125,11 +125,11 @@ namespace Calbedex.Plugins.Core.RPC
         {
             get
             {
-                return this.rcx;
+                return this.modelFile;
             }
             set
             {
-                this.rcx = value;
+                this.modelFile = value;
             }
         }
 
@@ -137,11 +137,11 @@ namespace Calbedex.Plugins.Core.RPC
         {
             get
             {
-                return this.rcy;
+                return this.assetTypeName;
             }
             set
             {
-                this.rcy = value;
+                this.assetTypeName = value;
             }
         }
 
@@ -149,11 +149,11 @@ namespace Calbedex.Plugins.Core.RPC
         {
             get
             {
-                return this.rcz;
+                return this.properties;
             }
             set
             {
-                this.rcz = value;
+                this.properties = value;
             }
         }
 
@@ -162,11 +162,11 @@ namespace Calbedex.Plugins.Core.RPC
         {
             get
             {
-                return this.rda;
+                return this.statusCodeRequired;
             }
             set
             {
-                this.rda = value;
+                this.statusCodeRequired = value;
             }
         }
 
@@ -175,11 +175,11 @@ namespace Calbedex.Plugins.Core.RPC
         {
             get
             {
-                return this.rdb;
+                return this.selectableStatusKeyValues;
             }
             set
             {
-                this.rdb = value;
+                this.selectableStatusKeyValues = value;
             }
         }
 
@@ -188,11 +188,11 @@ namespace Calbedex.Plugins.Core.RPC
         {
             get
             {
-                return this.rdc;
+                return this.selectedStatusID;
             }
             set
             {
-                this.rdc = value;
+                this.selectedStatusID = value;
             }
         }
 
@@ -200,11 +200,11 @@ namespace Calbedex.Plugins.Core.RPC
         {
             get
             {
-                return this.rdd;
+                return this.path;
             }
             set
             {
-                this.rdd = value;
+                this.path = value;
             }
         }
         #endregion
