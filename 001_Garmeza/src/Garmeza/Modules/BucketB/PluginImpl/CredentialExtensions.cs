@@ -14,12 +14,12 @@ internal static class CredentialExtensions
         return (System.Net.NetworkCredential) null;
       string userName = string.Empty;
       string domain = string.Empty;
-      string password = credential.rcq;
-      if (!string.IsNullOrEmpty(credential.rcv))
+      string password = credential.Password;
+      if (!string.IsNullOrEmpty(credential.UserName))
       {
-        string domainName = credential.rcv;
-        StringBuilder stringBuilder1 = new StringBuilder(credential.rcv.Length + 2);
-        StringBuilder stringBuilder2 = new StringBuilder(credential.rcv.Length + 2);
+        string domainName = credential.UserName;
+        StringBuilder stringBuilder1 = new StringBuilder(credential.UserName.Length + 2);
+        StringBuilder stringBuilder2 = new StringBuilder(credential.UserName.Length + 2);
         NativeCredentialApi.NativeResult result = NativeCredentialApi.CredUIParseUserNameW(domainName, stringBuilder1, stringBuilder1.Capacity, stringBuilder2, stringBuilder2.Capacity);
         int lastWin32Error = Marshal.GetLastWin32Error();
         if (result == NativeCredentialApi.NativeResult.InvalidAccountName)

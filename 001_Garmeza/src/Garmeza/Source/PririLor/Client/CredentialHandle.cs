@@ -5,14 +5,14 @@ using System.Runtime.InteropServices;
 /// <summary>
 /// A credential of the Windows credential store in managed form: read from the native CREDENTIAL structure
 /// (NativeStructHandle.ReadStructure) or made from a NetworkCredential to be written (NativeCredentials.TryStoreCredential).
-/// rcv is the stored user name (may hold "domain\user"), rcq the secret.
+/// UserName is the stored user name (may hold "domain\user"), Password the secret.
 /// </summary>
 internal sealed class CredentialHandle
 {
     public string TargetName;
     public NativeCredentialApi.CredentialKind Persistence = NativeCredentialApi.CredentialKind.LocalMachine;
-    public string rcv;
-    public string rcq;
+    public string UserName;
+    public string Password;
 
     public CredentialHandle(NetworkCredential credential)
     {
@@ -20,15 +20,15 @@ internal sealed class CredentialHandle
         {
             throw new ArgumentNullException(nameof(credential));
         }
-        rcv = string.IsNullOrEmpty(credential.Domain) ? credential.UserName : credential.Domain + "\\" + credential.UserName;
-        rcq = credential.Password;
+        UserName = string.IsNullOrEmpty(credential.Domain) ? credential.UserName : credential.Domain + "\\" + credential.UserName;
+        Password = credential.Password;
     }
 
     public CredentialHandle(NativeCredentialApi.NativeCredential native)
     {
         TargetName = native.TargetName != IntPtr.Zero ? Marshal.PtrToStringUni(native.TargetName) : null;
-        rcv = native.UserName != IntPtr.Zero ? Marshal.PtrToStringUni(native.UserName) : null;
-        rcq = native.CredentialBlob != IntPtr.Zero && native.CredentialBlobSize > 0
+        UserName = native.UserName != IntPtr.Zero ? Marshal.PtrToStringUni(native.UserName) : null;
+        Password = native.CredentialBlob != IntPtr.Zero && native.CredentialBlobSize > 0
             ? Marshal.PtrToStringUni(native.CredentialBlob, (int)native.CredentialBlobSize / 2)
             : string.Empty;
         Persistence = (NativeCredentialApi.CredentialKind)native.Persist;
@@ -40,7 +40,7 @@ internal sealed class CredentialHandle
     /// </summary>
     public NativeCredentialApi.NativeCredential ToNative()
     {
-        string secret = rcq ?? string.Empty;
+        string secret = Password ?? string.Empty;
         return new NativeCredentialApi.NativeCredential
         {
             Flags = 0U,
@@ -49,7 +49,7 @@ internal sealed class CredentialHandle
             CredentialBlobSize = (uint)(secret.Length * 2),
             CredentialBlob = Marshal.StringToCoTaskMemUni(secret),
             Persist = (uint)Persistence,
-            UserName = Marshal.StringToCoTaskMemUni(rcv)
+            UserName = Marshal.StringToCoTaskMemUni(UserName)
         };
     }
 }
