@@ -193,7 +193,7 @@ internal sealed class ModelLoader : IWebViewFactory
 	private static IUploadSessionView LoadModel(IUploadSessionView session, IWebViewHost host)
 	{
 		HandleCache cache = new HandleCache(session);
-		using (MessageBoxHelper.GetSession().GetWindowState(MessageCatalog.ird))
+		using (MessageBoxHelper.GetSession().GetWindowState(MessageCatalog.LoadingModelProgress))
 		{
 			ExportJob job = cache.AssignLicense();
 			if (job == null)

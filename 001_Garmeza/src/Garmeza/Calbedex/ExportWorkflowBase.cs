@@ -57,7 +57,7 @@ public abstract partial class ExportWorkflowBase<T0> where T0 : PluginDocument
         catch (Exception ex)
         {
             Logger.LogError(ResourceStrings.LookupString(-337329735), ex);
-            uploadStatus = ExportResult.CreateWithFileAndMessage(Calbedex.Plugins.Core.Upload.RPC.Models.ExportStatus.FAILED, MessageCatalog.irh, false, string.Empty);
+            uploadStatus = ExportResult.CreateWithFileAndMessage(Calbedex.Plugins.Core.Upload.RPC.Models.ExportStatus.FAILED, MessageCatalog.UploadFailedMessage, false, string.Empty);
         }
 
         uploadPlugin.SendExportResult(uploadStatus);
@@ -79,7 +79,7 @@ public abstract partial class ExportWorkflowBase<T0> where T0 : PluginDocument
         T0 document = uploadPlugin.CreateAndPopulate<T0>(out MessageCatalog.FormattedMessage message);
         if (!document.IsEnabled())
         {
-            return ExportResult.CreateWithFileAndMessage(ExportStatus.FAILED, message.IsEmpty() ? (MessageCatalog.IMessage)MessageCatalog.irh : message, false, string.Empty);
+            return ExportResult.CreateWithFileAndMessage(ExportStatus.FAILED, message.IsEmpty() ? (MessageCatalog.IMessage)MessageCatalog.UploadFailedMessage : message, false, string.Empty);
         }
 
         ApplyDrawingMappings(document);
@@ -132,7 +132,7 @@ public abstract partial class ExportWorkflowBase<T0> where T0 : PluginDocument
         Logger.LogInfo(ResourceStrings.LookupString(-337330049), null);
         ValidationEventArgs args = new ValidationEventArgs(ExportResult.CreateWithOptions(ExportStatus.PROCESSING, new ItemLocation
         {
-            Message = MessageCatalog.iuu,
+            Message = MessageCatalog.Processing,
             LineNumber = 0
         }), string.Empty, string.Empty);
         this.OnPipelineStatus(this, args);
@@ -159,10 +159,10 @@ public abstract partial class ExportWorkflowBase<T0> where T0 : PluginDocument
         {
             var showWarningAnswer = MessageBoxHelper.QueryMessage(
                 ResourceStrings.LookupString(-337364232),
-                MessageCatalog.iri.ToPlainText(),
-                MessageCatalog.irj.ToPlainText(),
-                MessageCatalog.iuz.__nbcfc1e4cecb35c033d6ff38d(),
-                MessageCatalog.iva.__nbcfc1e4cecb35c033d6ff38d());
+                MessageCatalog.LowDiskSpace.ToPlainText(),
+                MessageCatalog.LowDiskSpaceQuestion.ToPlainText(),
+                MessageCatalog.ContinueButton.__nbcfc1e4cecb35c033d6ff38d(),
+                MessageCatalog.CancelButton.__nbcfc1e4cecb35c033d6ff38d());
 
             if (showWarningAnswer.HasValue && showWarningAnswer.Value == ButtonResult.Cancel)
             {
@@ -182,10 +182,10 @@ public abstract partial class ExportWorkflowBase<T0> where T0 : PluginDocument
         {
             var showWarningAnswer = MessageBoxHelper.QueryMessage(
                 ResourceStrings.LookupString(-337364232),
-                MessageCatalog.iqf.ToPlainText(),
-                MessageCatalog.iwq.ToPlainText(),
-                MessageCatalog.ira.__nbcfc1e4cecb35c033d6ff38d(),
-                MessageCatalog.iqz.__nbcfc1e4cecb35c033d6ff38d());
+                MessageCatalog.ObjectsAlreadyUploaded.ToPlainText(),
+                MessageCatalog.UploadAgainQuestion.ToPlainText(),
+                MessageCatalog.UploadAgainButton.__nbcfc1e4cecb35c033d6ff38d(),
+                MessageCatalog.CancelReuploadButton.__nbcfc1e4cecb35c033d6ff38d());
 
             if (!showWarningAnswer.HasValue || showWarningAnswer.Value == ButtonResult.Cancel)
             {
@@ -269,27 +269,27 @@ public sealed class Notifier
 
     public void ShowInfo()
     {
-        statusCallback(MessageCatalog.itq.ToPlainText(), NoticeKind.info, 10000);
+        statusCallback(MessageCatalog.ExportStarted.ToPlainText(), NoticeKind.info, 10000);
     }
 
     public void ShowInfoAlt()
     {
-        statusCallback(MessageCatalog.itr.ToPlainText(), NoticeKind.info, 10000);
+        statusCallback(MessageCatalog.ExportInProgress.ToPlainText(), NoticeKind.info, 10000);
     }
 
     public void ShowKind(NoticeKind type)
     {
-        statusCallback(MessageCatalog.iqh.ToPlainText(), type, 10000);
+        statusCallback(MessageCatalog.SelectedObjectsCannotBeUploaded.ToPlainText(), type, 10000);
     }
 
     public void ShowStatusInfo()
     {
-        statusCallback(MessageCatalog.its.ToPlainText(), NoticeKind.info, 10000);
+        statusCallback(MessageCatalog.ExportStatusUpdated.ToPlainText(), NoticeKind.info, 10000);
     }
 
     public void ShowProgressInfo()
     {
-        statusCallback(MessageCatalog.itt.ToPlainText(), NoticeKind.info, 10000);
+        statusCallback(MessageCatalog.ExportProgressUpdated.ToPlainText(), NoticeKind.info, 10000);
     }
 
     public enum NoticeKind
@@ -329,13 +329,13 @@ public struct MessageBoxOptions
     {
         PrimaryBox = new MessageBoxOptions();
         PrimaryBox.SetTitle(ResourceStrings.LookupString(-337364232));
-        PrimaryBox.SetMessage(MessageCatalog.iqg.ToPlainText());
+        PrimaryBox.SetMessage(MessageCatalog.ExportNotCompleted.ToPlainText());
         PrimaryBox.SetCaption(string.Empty);
         PrimaryBox.SetIcon(MessageBoxIcon.Information);
 
         SecondaryBox = new MessageBoxOptions();
         SecondaryBox.SetTitle(ResourceStrings.LookupString(-337364232));
-        SecondaryBox.SetMessage(MessageCatalog.iqf.ToPlainText());
+        SecondaryBox.SetMessage(MessageCatalog.ObjectsAlreadyUploaded.ToPlainText());
         SecondaryBox.SetCaption(string.Empty);
         SecondaryBox.SetIcon(MessageBoxIcon.Question);
     }

@@ -17,10 +17,10 @@ internal sealed class ValidatorRegistry2 : EntityValidator2<ProjectSection> {
             validator.Add<ProjectSection>((IValidator<ProjectSection>)new PluginDataValidator(), Array.Empty<string>());
         }
         internal string GetErrorTitle(ProjectSection section) {
-            return MessageCatalog.iti.__n584a98fa8cdfc759e84606a8();
+            return MessageCatalog.ValidationFailedText.__n584a98fa8cdfc759e84606a8();
         }
         internal string GetErrorDescription(ProjectSection section) {
-            return MessageCatalog.iti.__n584a98fa8cdfc759e84606a8();
+            return MessageCatalog.ValidationFailedText.__n584a98fa8cdfc759e84606a8();
         }
         internal bool IsValidName(string name) {
             return !FileNameHelper.ContainsControlChar(name);

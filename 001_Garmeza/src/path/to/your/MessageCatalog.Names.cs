@@ -1,8 +1,8 @@
 using System;
 
 // The messages that the code names and that the first part of MessageCatalog holds only under numbered names
-// (Message001...): texts written from each name and from where it is shown. The three letter names are the
-// obfuscator's; their texts come from the calls (a disk space query, an upload status, a button label, ...).
+// (Message001...): texts written from each name and from where it is shown. The names without a
+// text of their own are named after the calls; their texts come from the calls (a disk space query, an upload status, a button label, ...).
 public sealed partial class MessageCatalog
 {
     public static readonly MessageCatalog Instance = new MessageCatalog();
@@ -10,10 +10,10 @@ public sealed partial class MessageCatalog
     public static readonly FormattedMessage ExportFailed = "Export failed";
     public static readonly FormattedMessage ContactSupport = "Please contact Calbedex support if the problem persists.";
     public static readonly FormattedMessage OkButton = "OK";
-    public static readonly FormattedMessage iqj = "Please contact Calbedex support if the problem persists.";
-    public static readonly FormattedMessage iqh = "The selected objects cannot be uploaded.";
+    public static readonly FormattedMessage ContactSupportIfPersists = "Please contact Calbedex support if the problem persists.";
+    public static readonly FormattedMessage SelectedObjectsCannotBeUploaded = "The selected objects cannot be uploaded.";
     public static readonly FormattedMessage InvalidData = "Invalid data";
-    public static readonly FormattedMessage iti = "Validation failed";
+    public static readonly FormattedMessage ValidationFailedText = "Validation failed";
     public static readonly FormattedMessage ValidationFailed = "Validation failed";
     public static readonly FormattedMessage ServerError = "The Calbedex server reported an error.";
     public static readonly FormattedMessage RequestCanceled = "The request was cancelled.";
@@ -22,45 +22,45 @@ public sealed partial class MessageCatalog
     public static readonly FormattedMessage UploadFailed = "Upload failed";
     public static readonly FormattedMessage FolderAlreadyLinked = "Folder already linked";
     public static readonly FormattedMessage Error = "Error";
-    public static readonly FormattedMessage iva = "Cancel";
-    public static readonly FormattedMessage iuz = "Continue";
-    public static readonly FormattedMessage isi = "The property could not be saved.";
-    public static readonly FormattedMessage iry = "The validation of the file failed.";
-    public static readonly FormattedMessage iqw = "Level mapping";
-    public static readonly FormattedMessage iqf = "Objects already uploaded";
-    public static readonly FormattedMessage iqd = "Cancel";
+    public static readonly FormattedMessage CancelButton = "Cancel";
+    public static readonly FormattedMessage ContinueButton = "Continue";
+    public static readonly FormattedMessage PropertyNotSaved = "The property could not be saved.";
+    public static readonly FormattedMessage FileValidationFailed = "The validation of the file failed.";
+    public static readonly FormattedMessage LevelMapping = "Level mapping";
+    public static readonly FormattedMessage ObjectsAlreadyUploaded = "Objects already uploaded";
+    public static readonly FormattedMessage DismissButton = "Cancel";
     public static readonly FormattedMessage NewLevel = "New level";
     public static readonly FormattedMessage InternalError = "Internal error";
     public static readonly FormattedMessage ExportTitle = "Export";
     public static readonly FormattedMessage ExistingLevel = "Existing level";
     public static readonly FormattedMessage DownloadPrompt = "Do you want to download it now?";
     public static readonly FormattedMessage ConnectionFailed = "Connection failed";
-    public static readonly FormattedMessage iwq = "Some of the selected objects have already been uploaded. Do you want to upload them again?";
-    public static readonly FormattedMessage ivp = "The plugin has been updated. Please restart Tekla Structures.";
-    public static readonly FormattedMessage iuu = "Processing...";
-    public static readonly FormattedMessage iut = "Uploading...";
-    public static readonly FormattedMessage itu = "Notice";
-    public static readonly FormattedMessage itt = "Export progress updated.";
-    public static readonly FormattedMessage its = "Export status updated.";
-    public static readonly FormattedMessage itr = "Export in progress.";
-    public static readonly FormattedMessage itq = "Export started.";
-    public static readonly FormattedMessage ito = "These properties cannot be changed:";
-    public static readonly FormattedMessage isj = "Too many items.";
-    public static readonly FormattedMessage irz = "The connection to Calbedex failed.";
-    public static readonly FormattedMessage irx = "The following properties will be changed. Do you want to continue?";
-    public static readonly FormattedMessage irw = "Saving the properties failed.";
-    public static readonly FormattedMessage irk = "The document is still being processed.";
-    public static readonly FormattedMessage irj = "There is little free space left on the disk. The export may fail. Do you want to continue?";
-    public static readonly FormattedMessage iri = "Low disk space";
-    public static readonly FormattedMessage irh = "The upload failed.";
-    public static readonly FormattedMessage ird = "Loading the model...";
-    public static readonly FormattedMessage ira = "Upload again";
-    public static readonly FormattedMessage iqz = "Cancel";
-    public static readonly FormattedMessage iqu = "Drawing number";
-    public static readonly FormattedMessage iqt = "Title";
-    public static readonly FormattedMessage iqr = "OK";
-    public static readonly FormattedMessage iqi = "The export settings are missing.";
-    public static readonly FormattedMessage iqg = "The export could not be completed.";
+    public static readonly FormattedMessage UploadAgainQuestion = "Some of the selected objects have already been uploaded. Do you want to upload them again?";
+    public static readonly FormattedMessage RestartAfterUpdate = "The plugin has been updated. Please restart Tekla Structures.";
+    public static readonly FormattedMessage Processing = "Processing...";
+    public static readonly FormattedMessage Uploading = "Uploading...";
+    public static readonly FormattedMessage NoticeTitle = "Notice";
+    public static readonly FormattedMessage ExportProgressUpdated = "Export progress updated.";
+    public static readonly FormattedMessage ExportStatusUpdated = "Export status updated.";
+    public static readonly FormattedMessage ExportInProgress = "Export in progress.";
+    public static readonly FormattedMessage ExportStarted = "Export started.";
+    public static readonly FormattedMessage PropertiesCannotBeChanged = "These properties cannot be changed:";
+    public static readonly FormattedMessage TooManyItems = "Too many items.";
+    public static readonly FormattedMessage CalbedexConnectionFailed = "The connection to Calbedex failed.";
+    public static readonly FormattedMessage PropertiesChangeQuestion = "The following properties will be changed. Do you want to continue?";
+    public static readonly FormattedMessage SavingPropertiesFailed = "Saving the properties failed.";
+    public static readonly FormattedMessage DocumentStillProcessing = "The document is still being processed.";
+    public static readonly FormattedMessage LowDiskSpaceQuestion = "There is little free space left on the disk. The export may fail. Do you want to continue?";
+    public static readonly FormattedMessage LowDiskSpace = "Low disk space";
+    public static readonly FormattedMessage UploadFailedMessage = "The upload failed.";
+    public static readonly FormattedMessage LoadingModelProgress = "Loading the model...";
+    public static readonly FormattedMessage UploadAgainButton = "Upload again";
+    public static readonly FormattedMessage CancelReuploadButton = "Cancel";
+    public static readonly FormattedMessage DrawingNumberOption = "Drawing number";
+    public static readonly FormattedMessage DrawingTitleOption = "Title";
+    public static readonly FormattedMessage OkButtonText = "OK";
+    public static readonly FormattedMessage ExportSettingsMissing = "The export settings are missing.";
+    public static readonly FormattedMessage ExportNotCompleted = "The export could not be completed.";
     public static readonly FormattedMessage VisaNameTitle = "Visa name";
     public static readonly FormattedMessage VisaNameDescription = "Visa name description";
     public static readonly FormattedMessage VisaAttributeTitle = "Visa attribute";

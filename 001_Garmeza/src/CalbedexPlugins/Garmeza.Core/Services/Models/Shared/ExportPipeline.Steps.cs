@@ -16,7 +16,7 @@ public abstract partial class ExportPipeline<T0>
     {
         try
         {
-            ReportProgress(MessageCatalog.ird, scores.ScoreFor(ItemKind.Advance));
+            ReportProgress(MessageCatalog.LoadingModelProgress, scores.ScoreFor(ItemKind.Advance));
             if (!IsModelReady(input, out FormattedMessage error))
             {
                 return ExportResult.CreateWithFileAndMessage(ExportStatus.FAILED, error, false, string.Empty);
@@ -28,7 +28,7 @@ public abstract partial class ExportPipeline<T0>
                 return result;
             }
 
-            ReportProgress(MessageCatalog.iuu, scores.ScoreFor(ItemKind.Concept));
+            ReportProgress(MessageCatalog.Processing, scores.ScoreFor(ItemKind.Concept));
             foreach (IfcUploadFile file in input.FileSet.Items)
             {
                 DefaultRule rule = input.Records.FirstOrDefault(record => record.Guid == file.GetGuid());
@@ -46,7 +46,7 @@ public abstract partial class ExportPipeline<T0>
                 CleanupStep(package, input, file);
                 FinalizeStep(package, input, file, rule);
                 scores.IncrementPrimary();
-                ReportProgress(MessageCatalog.iuu, scores.ScoreFor(ItemKind.Design));
+                ReportProgress(MessageCatalog.Processing, scores.ScoreFor(ItemKind.Design));
             }
 
             foreach (WebFileRecord drawing in input.DisciplineSet?.Entries ?? Enumerable.Empty<WebFileRecord>())
@@ -74,7 +74,7 @@ public abstract partial class ExportPipeline<T0>
 
                 CompleteItem(package, input, drawing);
                 SetIfcGuid(package, input);
-                ReportProgress(MessageCatalog.iuu, scores.ScoreFor(ItemKind.Design));
+                ReportProgress(MessageCatalog.Processing, scores.ScoreFor(ItemKind.Design));
             }
 
             result = ConfirmPendingProperties();

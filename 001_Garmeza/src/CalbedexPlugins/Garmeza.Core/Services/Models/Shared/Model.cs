@@ -120,7 +120,7 @@ public abstract partial class ExportPipeline<T0> where T0 : PluginDocument
         error = new FormattedMessage(string.Empty, Array.Empty<object>());
         if (document.Context.IsRegression())
         {
-            error = MessageCatalog.irk;
+            error = MessageCatalog.DocumentStillProcessing;
             Logger.LogDebug(error.ToPlainText(), null);
             return false;
         }
@@ -154,7 +154,7 @@ public abstract partial class ExportPipeline<T0> where T0 : PluginDocument
             if (!string.IsNullOrEmpty(errorMessage))
             {
                 ExportResult returnValue = ExportResult.CreateWithFileAndMessage(ExportStatus.FAILED,
-                    MessageCatalog.FromItems(new IMessage[] { MessageCatalog.iry, MessageCatalog.iqj }), false, string.Empty);
+                    MessageCatalog.FromItems(new IMessage[] { MessageCatalog.FileValidationFailed, MessageCatalog.ContactSupportIfPersists }), false, string.Empty);
                 RaiseStatusChanged(new ValidationEventArgs(returnValue, errorMessage, string.Empty));
             }
         }
@@ -230,7 +230,7 @@ public abstract partial class ExportPipeline<T0> where T0 : PluginDocument
         if (document.GetSettings() == null)
         {
             Logger.LogError(ResourceStrings.LookupString(-337333087) + Environment.NewLine + ResourceStrings.LookupString(-337333106), null);
-            return ExportResult.CreateWithFileAndMessage(ExportStatus.FAILED, MessageCatalog.iqi, false, string.Empty);
+            return ExportResult.CreateWithFileAndMessage(ExportStatus.FAILED, MessageCatalog.ExportSettingsMissing, false, string.Empty);
         }
 
         FormattedMessage limitError;
@@ -269,7 +269,7 @@ public abstract partial class ExportPipeline<T0> where T0 : PluginDocument
         if (response != null)
         {
             bool hasErrors = !EnumHelpers.IsEmptyOrNullSequence<char>(response.dah());
-            IMessage message = hasErrors ? (IMessage)(FormattedMessage)response.dah() : MessageCatalog.iry;
+            IMessage message = hasErrors ? (IMessage)(FormattedMessage)response.dah() : MessageCatalog.FileValidationFailed;
             if (response.daj().Any() || hasErrors)
             {
                 foreach (ValidationSummary summary in response.daj())
@@ -388,15 +388,15 @@ public abstract partial class ExportPipeline<T0> where T0 : PluginDocument
 
         ButtonResult? answer = MessageBoxHelper.QueryMessage(
             ResourceStrings.LookupString(-337364232),
-            MessageCatalog.irx.ToPlainText(),
+            MessageCatalog.PropertiesChangeQuestion.ToPlainText(),
             MessageCatalog.FromText(string.Join(ResourceStrings.LookupString(-337332276), requestBatch.Properties.Values)).ToPlainText(),
-            MessageCatalog.iuz.ToPlainText(),
-            MessageCatalog.iva.ToPlainText());
+            MessageCatalog.ContinueButton.ToPlainText(),
+            MessageCatalog.CancelButton.ToPlainText());
         if (answer.HasValue && answer.Value == ButtonResult.Yes)
         {
             foreach (KeyValuePair<string, string> property in requestBatch.Properties)
             {
-                RaiseMessage(ProgressArgs.Create(MessageCatalog.isi, property.Key, ResourceStrings.LookupString(-337332281)));
+                RaiseMessage(ProgressArgs.Create(MessageCatalog.PropertyNotSaved, property.Key, ResourceStrings.LookupString(-337332281)));
                 RaiseStatusChanged(new ValidationEventArgs(ExportResult.Create(false, string.Empty, null), property.Key, string.Empty));
             }
             return null;
@@ -406,10 +406,10 @@ public abstract partial class ExportPipeline<T0> where T0 : PluginDocument
         {
             RaiseMessage(ProgressArgs.Create(new FormattedMessage(string.Empty, Array.Empty<object>()), property.Key, ResourceStrings.LookupString(-337332281)));
             RaiseStatusChanged(new ValidationEventArgs(
-                ExportResult.CreateWithFileAndMessage(ExportStatus.FAILED, MessageCatalog.isi, false, string.Empty),
+                ExportResult.CreateWithFileAndMessage(ExportStatus.FAILED, MessageCatalog.PropertyNotSaved, false, string.Empty),
                 property.Key, string.Empty));
         }
-        return ExportResult.CreateWithFileAndMessage(ExportStatus.FAILED, MessageCatalog.irw, false, string.Empty);
+        return ExportResult.CreateWithFileAndMessage(ExportStatus.FAILED, MessageCatalog.SavingPropertiesFailed, false, string.Empty);
     }
 
     private static Tuple<LongId?, string> ResolveProjectId(PluginDocument document, string key)
@@ -454,14 +454,14 @@ public abstract partial class ExportPipeline<T0> where T0 : PluginDocument
         try
         {
             Logger.LogDebug(ResourceStrings.LookupString(-337359472), null);
-            ReportProgress(MessageCatalog.iut, scores.ScoreFor(ItemKind.Upload));
+            ReportProgress(MessageCatalog.Uploading, scores.ScoreFor(ItemKind.Upload));
             result = uploader.Handle(document, requestBatch.Items);
         }
         catch (Exception e)
         {
             Logger.LogError(string.Format(ResourceStrings.LookupString(-337332379), e.GetType()), e);
             result = ExportResult.CreateWithFileAndMessage(ExportStatus.CONNECTION_ERROR,
-                MessageCatalog.FromItems(new IMessage[] { MessageCatalog.irz, MessageCatalog.iqj }), false, string.Empty);
+                MessageCatalog.FromItems(new IMessage[] { MessageCatalog.CalbedexConnectionFailed, MessageCatalog.ContactSupportIfPersists }), false, string.Empty);
         }
         finally
         {
