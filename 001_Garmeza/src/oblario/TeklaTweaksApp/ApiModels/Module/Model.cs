@@ -145,7 +145,7 @@ public sealed class DataGateway
     // come back with their failures), the report sections, the placements, the flags (warnings), the data links
     // and the layers (rows).
 
-    public List<ProjectSection> qxa(out List<Tuple<ValidationFailure, ProjectSection>> failures)
+    public List<ProjectSection> GetValidSections(out List<Tuple<ValidationFailure, ProjectSection>> failures)
     {
         failures = new List<Tuple<ValidationFailure, ProjectSection>>();
         List<ProjectSection> valid = new List<ProjectSection>();
@@ -166,27 +166,27 @@ public sealed class DataGateway
         return valid;
     }
 
-    public List<ReportSection> qxb()
+    public List<ReportSection> GetReportSections()
     {
         return this.provider.GetReportSections() ?? new List<ReportSection>();
     }
 
-    public List<PluginPlacement> qxk()
+    public List<PluginPlacement> GetPlacements()
     {
         return this.provider.GetPlacements() ?? new List<PluginPlacement>();
     }
 
-    public List<PluginFlags> qwy()
+    public List<PluginFlags> GetPluginFlags()
     {
         return this.provider.GetPluginFlags() ?? new List<PluginFlags>();
     }
 
-    public List<PluginData2> qxg()
+    public List<PluginData2> GetPluginData()
     {
         return this.provider.GetPluginData() ?? new List<PluginData2>();
     }
 
-    public List<Layer> qwz()
+    public List<Layer> GetLayers()
     {
         return this.provider.GetLayers() ?? new List<Layer>();
     }

@@ -34,18 +34,18 @@ public sealed class ImportResult
 			return result;
 		}
 		List<Tuple<ValidationFailure, ProjectSection>> failureList;
-		result.SetDocuments(gateway.qxa(out failureList));
+		result.SetDocuments(gateway.GetValidSections(out failureList));
 		result.SetFailures(failureList);
 		Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337316820), result.GetDocuments().Count, failureList.Count), null);
-		result.SetGroups(gateway.qxb());
+		result.SetGroups(gateway.GetReportSections());
 		Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337316741), result.GetGroups().Count), null);
-		result.SetAttachments(gateway.qxk());
+		result.SetAttachments(gateway.GetPlacements());
 		Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337316767), result.GetAttachments().Count), null);
-		result.SetWarnings(gateway.qwy());
+		result.SetWarnings(gateway.GetPluginFlags());
 		Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337316789), result.GetWarnings().Count), null);
-		result.SetLinks(gateway.qxg());
+		result.SetLinks(gateway.GetPluginData());
 		result.SetSource(gateway.ResolveValue());
-		result.SetRows(gateway.qwz());
+		result.SetRows(gateway.GetLayers());
 		return result;
 	}
 
