@@ -393,7 +393,7 @@ internal abstract partial class RemoteXmlClient
             ResponseRequestContext responseContext = new ResponseRequestContext();
             responseContext.Context = context;
             responseContext.Result = null;
-            BeginCreateRequest(responseContext.Context.Element, responseContext.BeginResponse, responseContext.Context.cws);
+            BeginCreateRequest(responseContext.Context.Element, responseContext.BeginResponse, responseContext.Context.HandleRequestError);
         }
         catch (Exception ex)
         {
@@ -609,7 +609,7 @@ internal abstract partial class RemoteXmlClient
         TypedCallbackClosure<T> closure = new TypedCallbackClosure<T>();
         closure.Callback = onSuccess;
         closure.Owner = this;
-        BeginExecute(request, onError, closure.cwm);
+        BeginExecute(request, onError, closure.HandleResponse);
     }
 
     protected void ExecuteWithCallback(RequestDescriptor request, Action<Exception, XElement> onError, Action onSuccess)
