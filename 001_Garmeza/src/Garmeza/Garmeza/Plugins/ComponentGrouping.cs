@@ -17,8 +17,8 @@ internal static class ComponentGrouping
             List<ExportPackage> matching = packages
                 .Where(p => p.ProjectIdentifier == guid || p.Signature == guid)
                 .ToList();
-            SettingsProvider provider = FindProvider(document.FileSet.Items, matching, guid, record.lxa());
-            List<ExportSession> sessions = BuildSessions(document.DisciplineSet.Entries, matching, guid, record.lxa());
+            SettingsProvider provider = FindProvider(document.FileSet.Items, matching, guid, record.GetExportName());
+            List<ExportSession> sessions = BuildSessions(document.DisciplineSet.Entries, matching, guid, record.GetExportName());
             groups.Add(new ElementGroup(guid, provider, sessions));
         }
         return groups;

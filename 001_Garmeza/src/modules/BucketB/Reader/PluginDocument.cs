@@ -321,7 +321,7 @@ public class PluginDocument
         foreach (ReportSection dataFormatsFile in sections)
         {
             PluginWeb_File model = files.FirstOrDefault(file => file.NativeFileGuid == dataFormatsFile.Guid);
-            DefaultRule selectedFile = DefaultRule.lwz(dataFormatsFile, model, distance, direction);
+            DefaultRule selectedFile = DefaultRule.FromSection(dataFormatsFile, model, distance, direction);
             result.Add(selectedFile);
         }
         return result;

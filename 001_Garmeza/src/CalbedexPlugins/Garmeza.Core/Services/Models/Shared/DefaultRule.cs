@@ -22,7 +22,7 @@ public sealed class DefaultRule
 
     private string exportName;
 
-    public string lxa()
+    public string GetExportName()
     {
         return exportName;
     }
@@ -32,7 +32,7 @@ public sealed class DefaultRule
     /// <paramref name="origin"/>, rotated by <paramref name="rotation"/>; <paramref name="model"/> is the
     /// model's file on the web page, if any.
     /// </summary>
-    public static DefaultRule lwz(ReportSection section, PluginWeb_File model, double rotation, Vector3D origin)
+    public static DefaultRule FromSection(ReportSection section, PluginWeb_File model, double rotation, Vector3D origin)
     {
         DefaultRule rule = new DefaultRule();
         rule.Guid = section.Guid;

@@ -102,7 +102,7 @@ public abstract partial class ExportPipeline<T0>
     {
         ExportPackage package = new ExportPackage();
         requestBatch.Items.Add(package);
-        package.ProjectName = rule?.lxa() ?? input.Title ?? string.Empty;
+        package.ProjectName = rule?.GetExportName() ?? input.Title ?? string.Empty;
         package.ProjectCode = input.GetKey();
         package.BasePoint = rule?.Origin ?? Vector3D.Zero();
         package.Rotation = rule?.Rotation ?? 0d;
