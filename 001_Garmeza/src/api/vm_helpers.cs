@@ -24,7 +24,7 @@ internal sealed class MessageBoxHelper
 
     private static void OnContextChanged(object obj, ContextEventArgs eventArgs)
     {
-        registerTranslator(eventArgs.rby());
+        registerTranslator(eventArgs.GetIdToken());
     }
 
     private static void OnViewClosed(object obj, EventArgs eventArgs)

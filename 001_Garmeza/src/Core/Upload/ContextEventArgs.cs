@@ -24,7 +24,7 @@ public class ContextEventArgs : EventArgs {
         idToken = value;
     }
 
-    public string rby() {
+    public string GetIdToken() {
         return idToken;
     }
 }
