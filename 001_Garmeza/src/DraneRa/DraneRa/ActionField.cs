@@ -52,7 +52,7 @@ internal sealed class ActionField : FormElement
 	}
 
 	/// <summary>Reads an outline written by ToXml.</summary>
-	internal static ActionField kcq(XElement element)
+	internal static ActionField FromXml(XElement element)
 	{
 		ActionField field = new ActionField();
 		foreach (XElement item in element.Elements("item"))
