@@ -7,7 +7,7 @@ using Calbedex.Plugins.Core.Upload.RPC.Models;
 /// <summary>
 /// The level creation page of the upload (UploadHelper's button, LevelCreationServiceCommands): the levels (storeys)
 /// that the model files hold, among which the user picks those to be created in the building on upload.
-/// The picks are the flags of the levels that the model property handler keeps (dib); UploadHelper.CollectUploadFiles
+/// The picks are the flags of the levels that the model property handler keeps (GetLevels); UploadHelper.CollectUploadFiles
 /// sends the flagged ones with the upload. (The callers name this class as the interface it stood behind.)
 /// </summary>
 internal sealed class ILevelCreationService
@@ -22,7 +22,7 @@ internal sealed class ILevelCreationService
     }
 
     /// <summary>The levels of the model files, as the model property handler of the upload keeps them.</summary>
-    public static List<EntryCopy> dib(ComponentContext context)
+    public static List<EntryCopy> GetLevels(ComponentContext context)
     {
         ModelPropertyHandler handler = context.FindHandler(h => h is ModelPropertyHandler) as ModelPropertyHandler;
         return handler?.GetItems() ?? new List<EntryCopy>();
@@ -98,7 +98,7 @@ internal sealed class ILevelCreationService
     /// <summary>Drops the picks made since the last upload: no level is flagged.</summary>
     public bool RevertLevelCreationToLastUploadedState()
     {
-        List<EntryCopy> levels = dib(plugin.GetUploadState2());
+        List<EntryCopy> levels = GetLevels(plugin.GetUploadState2());
         levels.ForEach(entry => entry.SetFlagged(false));
         return levels.Count > 0;
     }
@@ -106,7 +106,7 @@ internal sealed class ILevelCreationService
     // The levels that the selected model files hold (all of them when nothing is selected).
     private List<EntryCopy> GetLevels()
     {
-        List<EntryCopy> levels = dib(plugin.GetUploadState2());
+        List<EntryCopy> levels = GetLevels(plugin.GetUploadState2());
         if (selectedFileGuids.Count == 0)
         {
             return levels;

@@ -50,7 +50,7 @@ internal sealed class UploadHelper : IWebCustomButtonProvider
 
 	public static List<ItemData> CollectUploadFiles(ComponentContext context, ImportResult result, out Dictionary<long, string> guidsByVersion)
 	{
-		List<EntryCopy> entries = ILevelCreationService.dib(context);
+		List<EntryCopy> entries = ILevelCreationService.GetLevels(context);
 		List<ItemData> list = new List<ItemData>();
 		guidsByVersion = new Dictionary<long, string>();
 		if (!entries.Any())
