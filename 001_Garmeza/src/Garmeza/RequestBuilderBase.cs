@@ -217,9 +217,9 @@ public sealed class QueryOptions
     }
 
     // The project (Take) and the building (Skip) under the names that PluginDocument, boy.cs and UploadHelper read.
-    internal long tfx => take;
+    internal long ProjectId => take;
 
-    internal long tfw => skip;
+    internal long BuildingId => skip;
 
     public void SetTotalCount(long value)
     {

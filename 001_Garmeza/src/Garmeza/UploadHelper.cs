@@ -38,7 +38,7 @@ internal sealed class UploadHelper : IWebCustomButtonProvider
 		{
 			return;
 		}
-		ModelCollections collections = upload.GetSessionView().GetSessionModel().ProgramLink().GetProjectDetails(upload.GetUploadState2().tcs.tfx, null);
+		ModelCollections collections = upload.GetSessionView().GetSessionModel().ProgramLink().GetProjectDetails(upload.GetUploadState2().tcs.ProjectId, null);
 		bool hasScaledItems = collections?.GetItems()?.Any(item => item.GetScale().HasValue) ?? false;
 		bool hasFolders = collections?.GetFolders()?.Any() ?? false;
 		if (hasScaledItems | hasFolders)

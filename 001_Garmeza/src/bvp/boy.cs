@@ -61,7 +61,7 @@ internal static class ComparisonReports
         {
             List<PluginWeb_File> files = context.dje_z8WXPWT9FR4WJYKA_ejd;
             string nativeFileGuid = files.FirstOrDefault(file => file.IsModel())?.NativeFileGuid;
-            ModelCollections details = api.GetProjectDetails(context.tcs.tfx, nativeFileGuid);
+            ModelCollections details = api.GetProjectDetails(context.tcs.ProjectId, nativeFileGuid);
             List<Measurement> folders = details.GetFolders();
             if (folders == null)
             {

@@ -287,8 +287,8 @@ public class PluginDocument
         this.SetSettings(settings);
         this.SetKey(context.hyw());
         this.SetInfo(context.tcv);
-        this.FileCount = context.tcs.tfx;
-        this.FileSize = context.tcs.tfw;
+        this.FileCount = context.tcs.ProjectId;
+        this.FileSize = context.tcs.BuildingId;
         this.Document = context.hyq;
         this.BuildFileSet(context, importResult);
         this.BuildDisciplineSet(context, importResult);
