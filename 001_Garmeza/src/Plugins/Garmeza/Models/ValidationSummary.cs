@@ -13,13 +13,13 @@ public sealed class ValidationSummary
     private List<string> warnings = new List<string>();
 
     /// <summary> The id of the building model that the findings are about. </summary>
-    public long mmn() => this.buildingModelId;
+    public long GetBuildingModelId() => this.buildingModelId;
 
     /// <summary> The errors found; an upload with errors fails. </summary>
-    public List<string> mmp() => this.errors;
+    public List<string> GetErrors() => this.errors;
 
     /// <summary> The warnings found. </summary>
-    public List<string> mmr() => this.warnings;
+    public List<string> GetWarnings() => this.warnings;
 
     public void SetBuildingModelId(long value)
     {

@@ -274,18 +274,18 @@ public abstract partial class ExportPipeline<T0> where T0 : PluginDocument
             {
                 foreach (ValidationSummary summary in response.daj())
                 {
-                    string fileName = GetComponentName(components, summary.mmn());
-                    if (summary.mmp().Any())
+                    string fileName = GetComponentName(components, summary.GetBuildingModelId());
+                    if (summary.GetErrors().Any())
                     {
                         hasErrors = true;
-                        foreach (string error in summary.mmp())
+                        foreach (string error in summary.GetErrors())
                         {
                             RaiseStatusChanged(new ValidationEventArgs(
                                 ExportResult.CreateWithFileAndMessage(ExportStatus.FAILED, new FormattedMessage(error, Array.Empty<object>()), false, string.Empty),
                                 fileName, string.Empty));
                         }
                     }
-                    foreach (string warning in summary.mmr())
+                    foreach (string warning in summary.GetWarnings())
                     {
                         RaiseMessage(ProgressArgs.Create(new FormattedMessage(warning, Array.Empty<object>()), fileName, ResourceStrings.LookupString(-337332364)));
                     }
