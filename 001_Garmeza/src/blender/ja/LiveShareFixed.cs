@@ -100,7 +100,7 @@ if (input.CodeType == NordeBex.ClientLib.UserService.UserAuthenticationInputType
 {
 code = ComputePasswordHash(client, login ?? identity.Value, input.Code).PasswordHash;
 }
-string encoded = PasswordEncoder.kce(code, nonce);
+string encoded = PasswordEncoder.HashWithNonce(code, nonce);
 encodedInputs.Add(new NordeBex.ClientLib.UserService.UserAuthenticationInput
 {
 Code = encoded,

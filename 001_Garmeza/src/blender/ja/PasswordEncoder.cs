@@ -8,7 +8,7 @@ using System.Text;
 /// </summary>
 internal static class PasswordEncoder
 {
-    public static string kce(string code, string nonce)
+    public static string HashWithNonce(string code, string nonce)
     {
         if (nonce == null)
         {
