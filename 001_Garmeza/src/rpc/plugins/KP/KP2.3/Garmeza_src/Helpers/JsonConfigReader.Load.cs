@@ -10,7 +10,7 @@ static partial class JsonConfigReader
     /// becomes a configuration value under its name; a member named after a CAD program (e.g. "Tekla") holds the
     /// rows of that program's plugin versions ({ version, updateAvailable }), read with ReadVersionKeys.
     /// </summary>
-    static void orx(PluginSettingsProvider settings, string s)
+    static void ReadDocument(PluginSettingsProvider settings, string s)
     {
         CaseInsensitiveDictionary<string> values = settings.GetValues() ?? new CaseInsensitiveDictionary<string>();
         Dictionary<CadProgram, List<PluginVersionKey>> programs = settings.GetProgramPlugins() ?? new Dictionary<CadProgram, List<PluginVersionKey>>();
