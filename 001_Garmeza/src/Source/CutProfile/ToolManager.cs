@@ -81,7 +81,7 @@ internal sealed class ProjectSession : IPluginHost
 
     public IProjectRepository GetHostContext()
     {
-        var selectedId = PluginProvider.oso();
+        var selectedId = PluginProvider.GetSelectedProjectId();
         ShardInfo shard = currentShard;
         if (shard == null)
         {

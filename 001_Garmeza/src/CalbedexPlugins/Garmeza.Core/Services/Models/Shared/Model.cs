@@ -262,7 +262,7 @@ public abstract partial class ExportPipeline<T0> where T0 : PluginDocument
 
     private ExportResult ValidateComponents(PluginDocument document)
     {
-        IProjectRepository repository = PluginProvider.osw().SessionEvent();
+        IProjectRepository repository = PluginProvider.GetProjectContext().SessionEvent();
         List<ComponentInfo> components = document.GetCombinedItems();
         List<BoundedItem> items = ToBoundedItems(components);
         var response = repository.GetBounds(document.FileSize, items);
@@ -420,7 +420,7 @@ public abstract partial class ExportPipeline<T0> where T0 : PluginDocument
             {
                 key = string.Empty;
             }
-            IProjectRepository repository = PluginProvider.osw().SessionEvent();
+            IProjectRepository repository = PluginProvider.GetProjectContext().SessionEvent();
             return new Tuple<LongId?, string>(repository.CreateItem(document.Layout.Target, key), null);
         }
         catch (Exception e)
@@ -450,7 +450,7 @@ public abstract partial class ExportPipeline<T0> where T0 : PluginDocument
             Reset();
             return result;
         }
-        IRequestHandler uploader = new ExportUploader(PluginProvider.osw().ProgramLink(), document);
+        IRequestHandler uploader = new ExportUploader(PluginProvider.GetProjectContext().ProgramLink(), document);
         try
         {
             Logger.LogDebug(ResourceStrings.LookupString(-337359472), null);

@@ -128,15 +128,15 @@ static class PluginProvider
         return GetSession();
     }
 
-    public static IProjectContext osw()
+    public static IProjectContext GetProjectContext()
     {
         return GetSession();
     }
 
     /// <summary> The id of the session's selected project, null without a session. </summary>
-    public static long? oso()
+    public static long? GetSelectedProjectId()
     {
-        return Query(view => view.GetSessionStatus()?.GetModel()?.Revision, (long?)null, nameof(oso));
+        return Query(view => view.GetSessionStatus()?.GetModel()?.Revision, (long?)null, nameof(GetSelectedProjectId));
     }
 
     /// <summary> Whether the user may edit (upload) in the session's project. </summary>
