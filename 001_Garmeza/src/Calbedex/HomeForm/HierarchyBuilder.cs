@@ -25,7 +25,7 @@ internal static partial class HierarchyBuilder
     /// Calbedex level it is mapped to (its title, else its own guid), with its elevation and the first drawing placed on it.
     /// metadataByKey gives each drawing (section guid) the level it sits on; nameById the uploaded files by id.
     /// </summary>
-    internal static List<ItemData> djc(ComponentContext context, ImportResult importResult, out Dictionary<long, string> nameById, out Dictionary<string, string> metadataByKey)
+    internal static List<ItemData> BuildSegments(ComponentContext context, ImportResult importResult, out Dictionary<long, string> nameById, out Dictionary<string, string> metadataByKey)
     {
         nameById = new Dictionary<long, string>();
         metadataByKey = new Dictionary<string, string>();

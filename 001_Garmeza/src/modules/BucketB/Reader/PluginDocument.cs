@@ -256,7 +256,7 @@ public class PluginDocument
 
     protected virtual void LoadSegments(ComponentContext context, ImportResult importResult)
     {
-        this.Segments = HierarchyBuilder.djc(context, importResult, out this.NameById, out this.MetadataByKey);
+        this.Segments = HierarchyBuilder.BuildSegments(context, importResult, out this.NameById, out this.MetadataByKey);
     }
 
     public List<ComponentInfo> GetCombinedItems()
