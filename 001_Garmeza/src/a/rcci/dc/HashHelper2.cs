@@ -26,7 +26,7 @@ internal static class HashHelper2
         var joined = new byte[bytes0.Length + bytes.Length];
         bytes0.CopyTo(joined, 0);
         bytes.CopyTo(joined, bytes0.Length);
-        var hash_ = Base64Encoder.czy(joined).TrimEnd('=');
+        var hash_ = Base64Encoder.GetKey(joined).TrimEnd('=');
         return hash_;
     }
 

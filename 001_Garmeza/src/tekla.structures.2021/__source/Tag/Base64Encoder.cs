@@ -30,12 +30,12 @@ internal static class Base64Encoder
         }
     }
 
-    public static string czy(byte[] data)
+    public static string GetKey(byte[] data)
     {
         return Encode(data);
     }
 
-    public static string czy(string text)
+    public static string GetKey(string text)
     {
         return Encode(text);
     }

@@ -599,7 +599,7 @@ internal sealed class PathText : FormElement
 					list5[n][num6] = new Vector2D(num8, num9);
 				}
 			}
-			string text = ((list5.Count > 0) ? Base64Encoder.czy(FormatPathData(list5)) : ResourceStrings.LookupString(-337312082));
+			string text = ((list5.Count > 0) ? Base64Encoder.GetKey(FormatPathData(list5)) : ResourceStrings.LookupString(-337312082));
 			piece.Layout = new OutlineData(list5, text);
 			piece.Paths = Paths;
 			offset += advanceTransform.cnx(new Vector3D(num3, num4, 0.0)).XY;
@@ -621,7 +621,7 @@ internal sealed class PathText : FormElement
 			}
 			stringBuilder.Append(ResourceStrings.LookupString(-337300863));
 		}
-		return Base64Encoder.czy(stringBuilder.ToString());
+		return Base64Encoder.GetKey(stringBuilder.ToString());
 	}
 
 	private uint ResolveGlyph(FontFace face, char character, bool useFallback)
