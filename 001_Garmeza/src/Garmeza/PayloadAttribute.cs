@@ -5,7 +5,7 @@ using System;
 /// as the compiler writes it; SchemaVersionAttribute gives the default for the members of a type.
 /// </summary>
 [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Event | AttributeTargets.Parameter | AttributeTargets.ReturnValue | AttributeTargets.GenericParameter, AllowMultiple = false, Inherited = false)]
-[bgn]
+[Embedded]
 internal sealed class PayloadAttribute : Attribute
 {
 	public readonly byte[] Flags;

@@ -1,7 +1,7 @@
 using System;
 
 [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Method | AttributeTargets.Interface | AttributeTargets.Delegate, AllowMultiple = false, Inherited = false)]
-[bgn]
+[Embedded]
 internal sealed class SchemaVersionAttribute : Attribute
 {
 	public readonly byte Version;

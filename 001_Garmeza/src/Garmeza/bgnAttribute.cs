@@ -4,6 +4,6 @@ using System;
 /// Marks a type that the program declares for its own use (the attributes that the compiler would otherwise embed).
 /// </summary>
 [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = false)]
-internal sealed class bgnAttribute : Attribute
+internal sealed class EmbeddedAttribute : Attribute
 {
 }

@@ -1,5 +1,5 @@
 [SchemaVersion(1)]
-[bch]
+[IsReadOnly]
 internal struct Triplet {
     public readonly LongPoint First;
     public readonly SceneNode Second;

@@ -89,7 +89,7 @@ public struct CoordinateBasis
 		return string.Format(ResourceStrings.LookupString(-337364020), GetXAxis(), GetYAxis(), GetZAxis());
 	}
 }
-[bch]
+[IsReadOnly]
 internal struct ElementListKey : IEquatable<ElementListKey>
 {
 	public readonly List<MemberArgument> Elements;
