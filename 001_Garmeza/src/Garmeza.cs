@@ -129,7 +129,7 @@ internal sealed class PluginDataValidator : EntityValidator2<Plugin_AbstractData
 
         RuleFor(data => data.Name)
             .Must(name => !FileNameHelper.ContainsControlChar(name))
-            .WithMessage(data => MessageCatalog.FromDescription(data.Name).__n584a98fa8cdfc759e84606a8());
+            .WithMessage(data => MessageCatalog.FromDescription(data.Name).ToDisplayText());
     }
 }
 

@@ -22,7 +22,7 @@ internal sealed class UploadHelper : IWebCustomButtonProvider
 		button.Id = ResourceStrings.LookupString(-337319284);
 		button.Icon = ResourceStrings.LookupString(-337319176);
 		button.SortPriority = 1;
-		button.Name = MessageCatalog.LevelMapping.__n584a98fa8cdfc759e84606a8();
+		button.Name = MessageCatalog.LevelMapping.ToDisplayText();
 		button.Placement = ButtonPlacement.Default;
 		return button;
 	}

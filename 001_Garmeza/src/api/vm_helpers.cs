@@ -66,12 +66,12 @@ internal sealed class MessageBoxHelper
     {
         MessageBoxButtonSpec okButton = new MessageBoxButtonSpec();
         okButton.ButtonType2 = default(ButtonType2);
-        okButton.Text = MessageCatalog.OkButtonText.__n584a98fa8cdfc759e84606a8();
+        okButton.Text = MessageCatalog.OkButtonText.ToDisplayText();
         okButton.Callback = delegate { };
 
         using (new ProfilingScope())
         {
-            _commandsService.ShowMessageBox(string.Empty, MessageCatalog.SelectedObjectsCannotBeUploaded.__n584a98fa8cdfc759e84606a8(), BoxIcon.Warning, delegate { }, new MessageBoxButtonSpec[] { okButton });
+            _commandsService.ShowMessageBox(string.Empty, MessageCatalog.SelectedObjectsCannotBeUploaded.ToDisplayText(), BoxIcon.Warning, delegate { }, new MessageBoxButtonSpec[] { okButton });
         }
     }
 
@@ -107,12 +107,12 @@ internal sealed class MessageBoxHelper
 
     public static void ShowNotice()
     {
-        string title = MessageCatalog.NoticeTitle.__n584a98fa8cdfc759e84606a8();
-        string message = MessageCatalog.RestartAfterUpdate.__n584a98fa8cdfc759e84606a8();
+        string title = MessageCatalog.NoticeTitle.ToDisplayText();
+        string message = MessageCatalog.RestartAfterUpdate.ToDisplayText();
 
         MessageBoxButtonSpec okButton = new MessageBoxButtonSpec();
         okButton.ButtonType2 = default(ButtonType2);
-        okButton.Text = MessageCatalog.DismissButton.__n584a98fa8cdfc759e84606a8();
+        okButton.Text = MessageCatalog.DismissButton.ToDisplayText();
         okButton.Callback = delegate { };
 
         ShowMessage(title, message, BoxIcon.Warning, delegate { }, new MessageBoxButtonSpec[] { okButton });

@@ -161,8 +161,8 @@ public abstract partial class ExportWorkflowBase<T0> where T0 : PluginDocument
                 ResourceStrings.LookupString(-337364232),
                 MessageCatalog.LowDiskSpace.ToPlainText(),
                 MessageCatalog.LowDiskSpaceQuestion.ToPlainText(),
-                MessageCatalog.ContinueButton.__nbcfc1e4cecb35c033d6ff38d(),
-                MessageCatalog.CancelButton.__nbcfc1e4cecb35c033d6ff38d());
+                MessageCatalog.ContinueButton.ToCaption(),
+                MessageCatalog.CancelButton.ToCaption());
 
             if (showWarningAnswer.HasValue && showWarningAnswer.Value == ButtonResult.Cancel)
             {
@@ -184,8 +184,8 @@ public abstract partial class ExportWorkflowBase<T0> where T0 : PluginDocument
                 ResourceStrings.LookupString(-337364232),
                 MessageCatalog.ObjectsAlreadyUploaded.ToPlainText(),
                 MessageCatalog.UploadAgainQuestion.ToPlainText(),
-                MessageCatalog.UploadAgainButton.__nbcfc1e4cecb35c033d6ff38d(),
-                MessageCatalog.CancelReuploadButton.__nbcfc1e4cecb35c033d6ff38d());
+                MessageCatalog.UploadAgainButton.ToCaption(),
+                MessageCatalog.CancelReuploadButton.ToCaption());
 
             if (!showWarningAnswer.HasValue || showWarningAnswer.Value == ButtonResult.Cancel)
             {

@@ -44,8 +44,8 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
         if (this.plugin.ValidateItem(ApplicationComponentBehaviourFlags.Editable))
             return keyValueRpc_IdStrings;
         if (this.plugin.GetOptions().GetOverwriteExisting())
-            keyValueRpc_IdStrings.Add(new KeyValueRpc_IdString((LongId)(-991L), MessageCatalog.DrawingNumberOption.__n584a98fa8cdfc759e84606a8()));
-        keyValueRpc_IdStrings.Add(new KeyValueRpc_IdString((LongId)(-987L), MessageCatalog.DrawingTitleOption.__n584a98fa8cdfc759e84606a8()));
+            keyValueRpc_IdStrings.Add(new KeyValueRpc_IdString((LongId)(-991L), MessageCatalog.DrawingNumberOption.ToDisplayText()));
+        keyValueRpc_IdStrings.Add(new KeyValueRpc_IdString((LongId)(-987L), MessageCatalog.DrawingTitleOption.ToDisplayText()));
         return keyValueRpc_IdStrings;
     }
     public List<KeyValueRpc_IdString> GetCategoryOptions() {
@@ -145,10 +145,10 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
                 var disallowedPropNames = string.Join(", ", this.plugin.GetUploadState2().iab().Where(x => unresolvedIds.Contains(x.GetPropertyDefinitionId())).Select(x => x.GetDisplayName()));
                 var btn = new MessageBoxButtonSpec() {
                     ButtonType2 = ButtonType2.Cancel,
-                    Text = MessageCatalog.DismissButton.__n584a98fa8cdfc759e84606a8(),
+                    Text = MessageCatalog.DismissButton.ToDisplayText(),
                     Callback = () => { return; }
                 };
-                MessageBoxHelper.ShowMessage(MessageCatalog.PropertiesCannotBeChanged.__n584a98fa8cdfc759e84606a8(), disallowedPropNames, TalbeZa.Core.SharedCommands.MessageBoxCommands.MessageBoxIcon.Warning, () => { }, new MessageBoxButtonSpec[] { btn });
+                MessageBoxHelper.ShowMessage(MessageCatalog.PropertiesCannotBeChanged.ToDisplayText(), disallowedPropNames, TalbeZa.Core.SharedCommands.MessageBoxCommands.MessageBoxIcon.Warning, () => { }, new MessageBoxButtonSpec[] { btn });
                 return false;
             }
         }

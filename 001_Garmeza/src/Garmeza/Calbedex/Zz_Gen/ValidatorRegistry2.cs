@@ -17,10 +17,10 @@ internal sealed class ValidatorRegistry2 : EntityValidator2<ProjectSection> {
             validator.Add<ProjectSection>((IValidator<ProjectSection>)new PluginDataValidator(), Array.Empty<string>());
         }
         internal string GetErrorTitle(ProjectSection section) {
-            return MessageCatalog.ValidationFailedText.__n584a98fa8cdfc759e84606a8();
+            return MessageCatalog.ValidationFailedText.ToDisplayText();
         }
         internal string GetErrorDescription(ProjectSection section) {
-            return MessageCatalog.ValidationFailedText.__n584a98fa8cdfc759e84606a8();
+            return MessageCatalog.ValidationFailedText.ToDisplayText();
         }
         internal bool IsValidName(string name) {
             return !FileNameHelper.ContainsControlChar(name);
@@ -29,7 +29,7 @@ internal sealed class ValidatorRegistry2 : EntityValidator2<ProjectSection> {
             return section.Label != null;
         }
         internal string BuildMessage(ProjectSection section) {
-            return MessageCatalog.FromKeyAndValue(section.Name, section.Label).__n584a98fa8cdfc759e84606a8();
+            return MessageCatalog.FromKeyAndValue(section.Name, section.Label).ToDisplayText();
         }
     }
 }

@@ -100,7 +100,7 @@ internal static class ValidationExtensions
         }
     }
 
-    public static IRuleBuilderOptions<T, IList<TElement>> MaxCount<T, TElement>(this IRuleBuilder<T, IList<TElement>> ruleBuilder, int maxCount) => ruleBuilder.Must((IList<TElement> list) => list.Count < maxCount).WithMessage(MessageCatalog.TooManyItems.__n584a98fa8cdfc759e84606a8());
+    public static IRuleBuilderOptions<T, IList<TElement>> MaxCount<T, TElement>(this IRuleBuilder<T, IList<TElement>> ruleBuilder, int maxCount) => ruleBuilder.Must((IList<TElement> list) => list.Count < maxCount).WithMessage(MessageCatalog.TooManyItems.ToDisplayText());
 
     public static IRuleBuilderOptionsConditions<T, string> RequireSuffixFrom<T>(this IRuleBuilder<T, string> ruleBuilder, List<string> suffixes) => ruleBuilder.Custom(delegate (string value, ValidationContext<T> context)
     {

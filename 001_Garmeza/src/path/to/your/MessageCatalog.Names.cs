@@ -179,9 +179,9 @@ public sealed partial class MessageCatalog
 
         public string ToDotFormat() => ToPlainText();
 
-        public string __n584a98fa8cdfc759e84606a8() => ToPlainText();
+        public string ToDisplayText() => ToPlainText();
 
-        public string __nbcfc1e4cecb35c033d6ff38d() => ToPlainText();
+        public string ToCaption() => ToPlainText();
 
         /// <summary> The message's own text before formatting: what tells two messages apart. </summary>
         public string GetIdentifier() => text;
