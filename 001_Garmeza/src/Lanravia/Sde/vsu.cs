@@ -14,16 +14,16 @@ internal abstract class ActionBase<A> where A : class
     protected abstract string Title();
     protected abstract long Offset();
     protected abstract string Kind();
-    protected abstract string __nedc9539e1cd7cd4a1670d480();
+    protected abstract string DisplayName();
     protected abstract int PageNumber();
 
-    public virtual XElement __n3d696c65debb8b4c6c2f49e1()
+    public virtual XElement ToXml()
     {
         var xElement = new XElement(ResourceStrings.LookupString(-337320917));
         xElement.Add(new XAttribute(ResourceStrings.LookupString(-337320925), Kind()));
         xElement.Add(new XAttribute(ResourceStrings.LookupString(-337320939), Title()));
         xElement.Add(new XAttribute(ResourceStrings.LookupString(-337320947), PageNumber()));
-        var displayname = __nedc9539e1cd7cd4a1670d480();
+        var displayname = DisplayName();
         xElement.Add(new XAttribute(ResourceStrings.LookupString(-337331104), displayname));
         return xElement;
     }
