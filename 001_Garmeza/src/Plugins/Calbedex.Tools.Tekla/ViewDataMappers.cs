@@ -36,7 +36,7 @@ internal static class LevelMappingMapper
             return null;
         }
         ModelCollections collections = new ModelCollections();
-        collections.SetItems(mapping.Levels?.ConvertAll(new Converter<BuildingApiClient.ViewLevel, DrawingStyle>(ViewLevelExtensions.ToAuo)));
+        collections.SetItems(mapping.Levels?.ConvertAll(new Converter<BuildingApiClient.ViewLevel, DrawingStyle>(ViewLevelExtensions.ToDrawingStyle)));
         collections.SetFolders(mapping.ElevationMappings?.ConvertAll(new Converter<BuildingApiClient.ResponseLevelsElevationMapping, Measurement>(ElevationMappingExtensions.ToElevation)));
         return collections;
     }

@@ -13,7 +13,7 @@ public class ViewDataService : IPluginWebApi {
     public List<DrawingStyle> GetFilteredFiles(long configurationId, List<ItemData> levelInfosArg) {
         return _internalService.GetViewLevels(configurationId,
                 levelInfosArg?.ConvertAll(LevelInfoMapper.ToLevelInfo))
-            .ConvertAll(ViewLevelExtensions.ToAuo);
+            .ConvertAll(ViewLevelExtensions.ToDrawingStyle);
     }
 
     public List<TimeRange> GetProjectUsers(long configurationId) {
@@ -89,7 +89,7 @@ public class ViewDataService : IPluginWebApi {
 
     public Task<List<DrawingStyle>> GetLevelsAsync(long configurationId, List<ItemData> levelInfosArg) {
         return _internalService.GetViewLevelsAsync(configurationId, levelInfosArg?.ConvertAll(LevelInfoMapper.ToLevelInfo))
-            .ContinueWith(task => task.Result.ConvertAll(ViewLevelExtensions.ToAuo));
+            .ContinueWith(task => task.Result.ConvertAll(ViewLevelExtensions.ToDrawingStyle));
     }
 
     public Task<List<TimeRange>> GetBuildingsAsync(long configurationId) {

@@ -211,7 +211,7 @@ internal sealed class ObjectTagProvider : ApiClientBase, IModelImporter
 }
 internal static class ViewLevelExtensions
 {
-	public static DrawingStyle ToAuo(this BuildingApiClient.ViewLevel level)
+	public static DrawingStyle ToDrawingStyle(this BuildingApiClient.ViewLevel level)
 	{
 		if (level == null)
 		{
