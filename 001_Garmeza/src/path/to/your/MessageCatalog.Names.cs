@@ -1,8 +1,8 @@
 using System;
 
 // The messages that the code names and that the first part of MessageCatalog holds only under numbered names
-// (Message001...): texts written from each name and from where it is shown. The names without a
-// text of their own are named after the calls; their texts come from the calls (a disk space query, an upload status, a button label, ...).
+// (Message001...): texts written from each name and from where it is shown. Where the obfuscator
+// left only a scrambled name, name and text come from the calls (a disk space query, an upload status, a button label, ...).
 public sealed partial class MessageCatalog
 {
     public static readonly MessageCatalog Instance = new MessageCatalog();
