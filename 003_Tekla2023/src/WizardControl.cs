@@ -449,7 +449,7 @@ namespace App.Wizard
                 this.GeometryView = ((App.Wizard.ExportSourceStep)(target));
                 return;
             case 4:
-                this.DrawingView = ((global::a.dje_qQKMU8C29MMC32QU9KLKBUQR29JVUEDG5NQWLS3SXSSG75DK2XH2ZGBJK3BR7UF59BEZB5WF8N82D3S2XSE6V7Q2LYYPMLPCHMMRV6AQ_ejd)(target));
+                this.DrawingView = ((global::a.DrawingStep)(target));
                 return;
             case 5:
                 this.LevelMappingView = ((App.Wizard.LevelMappingPage)(target));
@@ -468,7 +468,7 @@ namespace App.Wizard
         internal ExportWizardView BuildingView;
         internal global::Wizard.BasePointPage AgendaView;
         internal ExportSourceStep GeometryView;
-        internal global::a.dje_qQKMU8C29MMC32QU9KLKBUQR29JVUEDG5NQWLS3SXSSG75DK2XH2ZGBJK3BR7UF59BEZB5WF8N82D3S2XSE6V7Q2LYYPMLPCHMMRV6AQ_ejd DrawingView;
+        internal global::a.DrawingStep DrawingView;
         internal LevelMappingPage LevelMappingView;
         internal UploadView DocumentPropertiesView;
         internal SyncOptionsPanel ExportView;

@@ -18,31 +18,24 @@ namespace a
 	using DrawingProperties = App.Wizard.DrawingExport.ExportHeader;
 	using SheetUpload = App.Wizard.DrawingExport.DrawingEntry;
 	using UploadAction = App.Wizard.DrawingExport.DrawingEntry.ChangeKind;
-	// The page is the drawing step of the App.Wizard export wizard (its options are App.Wizard.DrawingExport): its page
-	// interface, marker, done handler, view model and row bases and its CAD-service client under the built names.
-	using lx = App.Wizard.IExportStep;
-	using bp = App.Wizard.IChangeNotifier;
-	using cz = App.Wizard.ChangedHandler;
-	using gx = ViewModelBase;
-	using yr = App.Wizard.NamedItemBase;
-	using ahg = ChangeSummary.UploadClient;
+	// The page is the drawing step of the App.Wizard export wizard (its options are App.Wizard.DrawingExport).
 	using DrawingExportSettings = ChangeSummary.UploadClient.DrawingExportSettings;
 	using ViewFragment = ChangeSummary.UploadClient.ViewFragment;
 	using SiteRestrictions = ChangeSummary.UploadClient.SiteRestrictions;
 
-	public sealed partial class dje_qQKMU8C29MMC32QU9KLKBUQR29JVUEDG5NQWLS3SXSSG75DK2XH2ZGBJK3BR7UF59BEZB5WF8N82D3S2XSE6V7Q2LYYPMLPCHMMRV6AQ_ejd : UserControl, lx, bp
+	public sealed partial class DrawingStep : UserControl, App.Wizard.IExportStep, App.Wizard.IChangeNotifier
 	{
-		public sealed class arq : gx, bp
+		public sealed class PageModel : ViewModelBase, App.Wizard.IChangeNotifier
 		{
-			public sealed class arr : yr
+			public sealed class ViewPortItem : App.Wizard.NamedItemBase
 			{
 				private string name;
 
-				public double? ldk;
+				public double? Height;
 
-				public View ldl;
+				public View View;
 
-				public string gci;
+				public string Identifier;
 
 				public override string Name
 				{
@@ -57,11 +50,11 @@ namespace a
 				}
 			}
 
-			public sealed class ars : yr
+			public sealed class DrawingRow : App.Wizard.NamedItemBase
 			{
 				private bool isSelected;
 
-				public Drawing ldn;
+				public Drawing DrawingObject;
 
 				private int selectedViewPortIndex;
 
@@ -77,7 +70,7 @@ namespace a
 
 				private string sheetNumber;
 
-				private List<arr> viewPorts;
+				private List<ViewPortItem> viewPorts;
 
 				private int drawingID;
 
@@ -195,7 +188,7 @@ namespace a
 					}
 				}
 
-				public List<arr> ViewPorts
+				public List<ViewPortItem> ViewPorts
 				{
 					get
 					{
@@ -262,7 +255,7 @@ namespace a
 
 			private AsyncOperation asyncOperation = AsyncOperationManager.CreateOperation(null);
 
-			private BindableList<ars> list;
+			private BindableList<DrawingRow> list;
 
 			private string constantDisciplineValue;
 
@@ -290,7 +283,7 @@ namespace a
 
 			private ExportOptions options;
 
-			internal List<string> ldc = new List<string>();
+			internal List<string> propertyNames = new List<string>();
 
 			private Dictionary<string, string> existingUploads;
 
@@ -298,7 +291,7 @@ namespace a
 			{
 				get
 				{
-					if (List != null && List.Any((ars row) => row.IsSelected && string.IsNullOrWhiteSpace(row.Name)))
+					if (List != null && List.Any((DrawingRow row) => row.IsSelected && string.IsNullOrWhiteSpace(row.Name)))
 					{
 						return Visibility.Visible;
 					}
@@ -362,7 +355,7 @@ namespace a
 				}
 			}
 
-			public BindableList<ars> List
+			public BindableList<DrawingRow> List
 			{
 				get
 				{
@@ -471,7 +464,7 @@ namespace a
 				{
 					if (List != null)
 					{
-						return List.Any((ars row) => !string.IsNullOrEmpty(row.SheetNumber));
+						return List.Any((DrawingRow row) => !string.IsNullOrEmpty(row.SheetNumber));
 					}
 					return false;
 				}
@@ -515,12 +508,12 @@ namespace a
 				}
 			}
 
-			public arq()
+			public PageModel()
 			{
 				StaticLastBuildingModelID = -1;
 			}
 
-			public void ldd(EventHandler handler)
+			public void AddNextEnabledChanged(EventHandler handler)
 			{
 				EventHandler eventHandler = nextEnabledChanged;
 				while (true)
@@ -535,7 +528,7 @@ namespace a
 				}
 			}
 
-			public void lde(EventHandler handler)
+			public void RemoveNextEnabledChanged(EventHandler handler)
 			{
 				EventHandler eventHandler = nextEnabledChanged;
 				while (true)
@@ -550,17 +543,17 @@ namespace a
 				}
 			}
 
-			public void ldf(List<View> views, ref ars row)
+			public void AssignViewPorts(List<View> views, ref DrawingRow row)
 			{
 				int selectedViewPortIndex = row.SelectedViewPortIndex;
 				views = views.OrderBy((View sortedView) => sortedView.Name).ToList();
-				arr noneViewPort = new arr
+				ViewPortItem noneViewPort = new ViewPortItem
 				{
 					Name = "(None)",
-					ldl = null
+					View = null
 				};
-				noneViewPort.ldk = null;
-				List<arr> viewPorts = new List<arr>();
+				noneViewPort.Height = null;
+				List<ViewPortItem> viewPorts = new List<ViewPortItem>();
 				foreach (View view in views)
 				{
 					if (TeklaHelpers.IsPlanarView(view))
@@ -577,29 +570,29 @@ namespace a
 						{
 							viewName = view.Name;
 						}
-						viewPorts.Add(new arr
+						viewPorts.Add(new ViewPortItem
 						{
 							Name = viewName,
-							gci = view.GetIdentifier().GUID.ToString(),
-							ldl = view,
-							ldk = originZ
+							Identifier = view.GetIdentifier().GUID.ToString(),
+							View = view,
+							Height = originZ
 						});
 					}
 				}
-				viewPorts = viewPorts.OrderBy((arr viewPort) => viewPort.Name).ToList();
+				viewPorts = viewPorts.OrderBy((ViewPortItem viewPort) => viewPort.Name).ToList();
 				viewPorts.Insert(0, noneViewPort);
 				row.ViewPorts = viewPorts;
 				row.SelectedViewPortIndex = selectedViewPortIndex;
 			}
 
-			internal void __n84392261bf098cf77336d82a(object state)
+			internal void LoadDrawings(object state)
 			{
 				NextEnabled = false;
 				Dictionary<string, string> uploadedNames = new Dictionary<string, string>();
 				Dictionary<string, ViewFragment> uploadedSheets = new Dictionary<string, ViewFragment>();
 				string geometrySelection = string.Empty;
 				List<Drawing> drawings = Options.GetDrawings();
-				ahg client = Options.CreateIdentity();
+				ChangeSummary.UploadClient client = Options.CreateIdentity();
 				try
 				{
 					DrawingExportSettings settings = client.GetDrawingExportSettings(Options.DrawingCounter, Options.PartCounter);
@@ -633,31 +626,31 @@ namespace a
 					}
 					LastBuildingModelID = Options.PartCounter;
 					DrawingProperties drawingProperties = Options.Header;
-					List<ars> rows = new List<ars>();
-					ldc = BasePointHelper.GetPropertyNames(typeof(Drawing));
-					IEnumerable<string> parameterNames = ldc.Select(st.eth);
+					List<DrawingRow> rows = new List<DrawingRow>();
+					propertyNames = BasePointHelper.GetPropertyNames(typeof(Drawing));
+					IEnumerable<string> parameterNames = propertyNames.Select(st.eth);
 					List<string> parameters = new List<string>
 					{
 						""
 					};
 					parameters.AddRange(parameterNames);
 					DrawingParameters = parameters;
-					int parameterOffset = DrawingParameters.Count - ldc.Count;
+					int parameterOffset = DrawingParameters.Count - propertyNames.Count;
 					parameters = new List<string>
 					{
 						"(None)"
 					};
 					parameters.AddRange(parameterNames);
 					DrawingParametersMain = parameters;
-					int mainParameterOffset = DrawingParametersMain.Count - ldc.Count;
+					int mainParameterOffset = DrawingParametersMain.Count - propertyNames.Count;
 					ConstantDisciplineValue = drawingProperties.Revision;
 					DisciplineName = drawingProperties.Title;
 					SubDisciplineName = drawingProperties.Owner;
 					ConstantDisciplineVisible = DisciplineIndex == 0;
-					Dictionary<string, ars> selectedRows = new Dictionary<string, ars>();
+					Dictionary<string, DrawingRow> selectedRows = new Dictionary<string, DrawingRow>();
 					if (List != null)
 					{
-						foreach (ars item in List)
+						foreach (DrawingRow item in List)
 						{
 							if (item.IsSelected)
 							{
@@ -669,7 +662,7 @@ namespace a
 					{
 						string externalId = drawing.GetIdentifier().GUID.ToString();
 						bool wasSelected = selectedRows.ContainsKey(externalId);
-						ars row = new ars
+						DrawingRow row = new DrawingRow
 						{
 							DrawingID = drawing.GetIdentifier().ID,
 							Name = drawing.Name,
@@ -682,7 +675,7 @@ namespace a
 							ViewPorts = (wasSelected ? selectedRows[externalId].ViewPorts : null),
 							LastUpload = string.Empty,
 							SheetNumber = GetSheetNumber(drawing),
-							ldn = drawing
+							DrawingObject = drawing
 						};
 						string alternateId = BasePointHelper.ComputeKeyedHash(row.ExternalID, Options.GetContentBytes());
 						ViewFragment uploadedSheet;
@@ -715,17 +708,17 @@ namespace a
 						{
 							if (parameterName == DrawingParametersMain[DisciplineIndex])
 							{
-								row.Discipline = BasePointHelper.GetPropertyText(drawing, ldc[DisciplineIndex - mainParameterOffset]);
+								row.Discipline = BasePointHelper.GetPropertyText(drawing, propertyNames[DisciplineIndex - mainParameterOffset]);
 							}
 							if (parameterName == DrawingParameters[SubDisciplineIndex])
 							{
-								row.SubDiscipline = BasePointHelper.GetPropertyText(drawing, ldc[SubDisciplineIndex - parameterOffset]);
+								row.SubDiscipline = BasePointHelper.GetPropertyText(drawing, propertyNames[SubDisciplineIndex - parameterOffset]);
 							}
 						}
 					}
 					foreach (ViewFragment orphanSheet in uploadedSheets.Values)
 					{
-						ars orphanRow = new ars
+						DrawingRow orphanRow = new DrawingRow
 						{
 							DrawingID = 0,
 							Name = orphanSheet.SheetName,
@@ -743,9 +736,9 @@ namespace a
 						orphanRow.Action = orphanRow.ActionList[0];
 						rows.Add(orphanRow);
 					}
-					rows.Sort((ars first, ars second) => second.IsSelected.CompareTo(first.IsSelected));
-					List = new BindableList<ars>(rows);
-					ldh(null);
+					rows.Sort((DrawingRow first, DrawingRow second) => second.IsSelected.CompareTo(first.IsSelected));
+					List = new BindableList<DrawingRow>(rows);
+					UpdateNextEnabled(null);
 					ExistingUploads = uploadedNames;
 				}
 				catch (Exception ex)
@@ -774,7 +767,7 @@ namespace a
 				return null;
 			}
 
-			internal void ldh(object state)
+			internal void UpdateNextEnabled(object state)
 			{
 				OnPropertyChanged("WarningTextVisibility");
 				if (WarningTextVisibility == Visibility.Visible)
@@ -782,28 +775,28 @@ namespace a
 					NextEnabled = false;
 					return;
 				}
-				NextEnabled = List != null && List.Any((ars row) => row.IsSelected);
+				NextEnabled = List != null && List.Any((DrawingRow row) => row.IsSelected);
 			}
 		}
 
-		public event cz dje_qSBCKEPDVG2LPXLMGX4QFUNRAFA_ejd;
+		public event App.Wizard.ChangedHandler Proceeded;
 
-		public event EventHandler dje_qLFKHQWTEGVXH7KDF3BLAC7ZWES_ejd;
+		public event EventHandler NextEnabledChanged;
 
 		public string Title => StringTable.GetString(1609458205);
 
-		public bool NextEnabled => lcb().NextEnabled;
+		public bool NextEnabled => GetModel().NextEnabled;
 
 		[SpecialName]
-		public bool IsSkipped() => !lcb().Options.IncludeBolts;
+		public bool IsSkipped() => !GetModel().Options.IncludeBolts;
 
-		public dje_qQKMU8C29MMC32QU9KLKBUQR29JVUEDG5NQWLS3SXSSG75DK2XH2ZGBJK3BR7UF59BEZB5WF8N82D3S2XSE6V7Q2LYYPMLPCHMMRV6AQ_ejd()
+		public DrawingStep()
 		{
 			InitializeComponent();
-			lcc(new arq());
-			lcb().ldd(delegate(object sender, EventArgs e)
+			SetModel(new PageModel());
+			GetModel().AddNextEnabledChanged(delegate(object sender, EventArgs e)
 			{
-				dje_qLFKHQWTEGVXH7KDF3BLAC7ZWES_ejd?.Invoke(sender, e);
+				NextEnabledChanged?.Invoke(sender, e);
 			});
 		}
 
@@ -816,17 +809,17 @@ namespace a
 			}
 			bool changed = false;
 			string stageName = e.AddedItems.Count == 0 || comboBox.SelectedIndex == 0 ? null : e.AddedItems[0].ToString();
-			DrawingProperties drawingProperties = lcb().Options.Header;
+			DrawingProperties drawingProperties = GetModel().Options.Header;
 			if (comboBox == DisciplineComboBox)
 			{
 				if (comboBox.SelectedIndex == 0 || stageName == null)
 				{
 					stageName = null;
 				}
-				lcb().ConstantDisciplineVisible = comboBox.SelectedIndex == 0;
-				if (!lcb().ConstantDisciplineVisible)
+				GetModel().ConstantDisciplineVisible = comboBox.SelectedIndex == 0;
+				if (!GetModel().ConstantDisciplineVisible)
 				{
-					lcb().ConstantDisciplineValue = null;
+					GetModel().ConstantDisciplineValue = null;
 				}
 				if (drawingProperties.Title != stageName)
 				{
@@ -841,11 +834,11 @@ namespace a
 					changed = true;
 				}
 				drawingProperties.Owner = stageName;
-				drawingProperties.Revision = lcb().ConstantDisciplineValue;
+				drawingProperties.Revision = GetModel().ConstantDisciplineValue;
 			}
 			if (changed)
 			{
-				lcf();
+				QueueReload();
 			}
 		}
 
@@ -853,11 +846,11 @@ namespace a
 		{
 			get
 			{
-				return lcb().Options;
+				return GetModel().Options;
 			}
 			set
 			{
-				lcb().Options = value;
+				GetModel().Options = value;
 			}
 		}
 
@@ -865,12 +858,12 @@ namespace a
 		{
 		}
 
-		public arq lcb()
+		public PageModel GetModel()
 		{
-			return (arq)base.DataContext;
+			return (PageModel)base.DataContext;
 		}
 
-		public void lcc(arq viewModel)
+		public void SetModel(PageModel viewModel)
 		{
 			base.DataContext = viewModel;
 		}
@@ -879,31 +872,31 @@ namespace a
 		{
 			foreach (object item in items)
 			{
-				arq.ars row = item as arq.ars;
+				PageModel.DrawingRow row = item as PageModel.DrawingRow;
 				if (row == null)
 				{
 					continue;
 				}
 				if (row.IsSelected)
 				{
-					lcd(row);
+					LoadViewPorts(row);
 				}
 			}
 		}
 
 		// Lost in decompilation (LoadSelectedViewPorts and the view port drop-down call it): offers the views of the row's
 		// drawing as its view ports; the views of each drawing's sheet are read once and kept in the options.
-		private void lcd(arq.ars row)
+		private void LoadViewPorts(PageModel.DrawingRow row)
 		{
-			if (row.ldn == null)
+			if (row.DrawingObject == null)
 			{
 				return;
 			}
 			List<View> views;
-			if (!Options.ViewsByDrawing.TryGetValue(row.ldn, out views))
+			if (!Options.ViewsByDrawing.TryGetValue(row.DrawingObject, out views))
 			{
 				views = new List<View>();
-				DrawingObjectEnumerator sheetViews = row.ldn.GetSheet().GetViews();
+				DrawingObjectEnumerator sheetViews = row.DrawingObject.GetSheet().GetViews();
 				while (sheetViews.MoveNext())
 				{
 					View view = sheetViews.Current as View;
@@ -912,9 +905,9 @@ namespace a
 						views.Add(view);
 					}
 				}
-				Options.ViewsByDrawing[row.ldn] = views;
+				Options.ViewsByDrawing[row.DrawingObject] = views;
 			}
-			lcb().ldf(views, ref row);
+			GetModel().AssignViewPorts(views, ref row);
 		}
 
 		public void OnDeactivated()
@@ -923,15 +916,15 @@ namespace a
 
 		public void Proceed()
 		{
-			if (dje_qSBCKEPDVG2LPXLMGX4QFUNRAFA_ejd == null)
+			if (Proceeded == null)
 			{
 				return;
 			}
-			List<arq.ars> outdatedRows = new List<arq.ars>();
+			List<PageModel.DrawingRow> outdatedRows = new List<PageModel.DrawingRow>();
 			List<SheetUpload> uploads = new List<SheetUpload>();
-			foreach (arq.ars item in lcb().List.Where((arq.ars row) => row.IsSelected))
+			foreach (PageModel.DrawingRow item in GetModel().List.Where((PageModel.DrawingRow row) => row.IsSelected))
 			{
-				if (item.ldn.UpToDateStatus != DrawingUpToDateStatus.DrawingIsUpToDate)
+				if (item.DrawingObject.UpToDateStatus != DrawingUpToDateStatus.DrawingIsUpToDate)
 				{
 					outdatedRows.Add(item);
 				}
@@ -944,60 +937,60 @@ namespace a
 				upload.Index = item.DrawingID;
 				upload.EntryType = item.ExternalID;
 				upload.Guid = BasePointHelper.ComputeKeyedHash(item.ExternalID, Options.GetContentBytes());
-				upload.View = item.ViewPorts[item.SelectedViewPortIndex].ldl;
+				upload.View = item.ViewPorts[item.SelectedViewPortIndex].View;
 				upload.Change = item.Action;
 				upload.Name = item.Name;
 				upload.Code = item.SheetNumber;
-				upload.Drawing = item.ldn;
+				upload.Drawing = item.DrawingObject;
 				uploads.Add(upload);
 			}
 			if (outdatedRows.Count > 0)
 			{
 				StringBuilder message = new StringBuilder();
-				outdatedRows.ForEach(delegate(arq.ars row)
+				outdatedRows.ForEach(delegate(PageModel.DrawingRow row)
 				{
-					message.Append(row.ldn.Mark + "MBOM data is out of date for the drawing \"" + row.Name + "\"\n");
+					message.Append(row.DrawingObject.Mark + "MBOM data is out of date for the drawing \"" + row.Name + "\"\n");
 				});
 				MessageBox.Show(string.Format("MBOM data is out of date for {0} drawings.\n", message));
 				outdatedRows.Clear();
 			}
-			lcb().Options.Entries = uploads;
-			if (lcb().ExistingUploads != null && lcb().ExistingUploads.Count > 0)
+			GetModel().Options.Entries = uploads;
+			if (GetModel().ExistingUploads != null && GetModel().ExistingUploads.Count > 0)
 			{
-				lcb().Options.Tags = lcb().ExistingUploads;
+				GetModel().Options.Tags = GetModel().ExistingUploads;
 			}
-			if (lcb().Options.IncludeBolts)
+			if (GetModel().Options.IncludeBolts)
 			{
-				ahg client = lcb().Options.CreateIdentity();
-				SiteRestrictions siteRestrictions = client.GetSiteRestrictions(lcb().Options.DrawingCounter, lcb().Options.PartCounter);
+				ChangeSummary.UploadClient client = GetModel().Options.CreateIdentity();
+				SiteRestrictions siteRestrictions = client.GetSiteRestrictions(GetModel().Options.DrawingCounter, GetModel().Options.PartCounter);
 				if (siteRestrictions == null)
 				{
 					MessageBox.Show("Unable to check site restrictions.");
 					return;
 				}
 				string restrictionMessage;
-				if (akk.ixw(lcb().Options, siteRestrictions, out restrictionMessage))
+				if (akk.ixw(GetModel().Options, siteRestrictions, out restrictionMessage))
 				{
 					System.Windows.Forms.MessageBox.Show(restrictionMessage);
 					return;
 				}
 			}
-			DrawingProperties drawingProperties = lcb().Options.Header;
-			drawingProperties.Revision = lcb().ConstantDisciplineValue;
-			drawingProperties.Title = lcb().DisciplineName;
-			drawingProperties.Owner = lcb().SubDisciplineName;
-			dje_qSBCKEPDVG2LPXLMGX4QFUNRAFA_ejd();
+			DrawingProperties drawingProperties = GetModel().Options.Header;
+			drawingProperties.Revision = GetModel().ConstantDisciplineValue;
+			drawingProperties.Title = GetModel().DisciplineName;
+			drawingProperties.Owner = GetModel().SubDisciplineName;
+			Proceeded();
 		}
 
-		public void lcf()
+		public void QueueReload()
 		{
-			ThreadPool.QueueUserWorkItem(lcb().__n84392261bf098cf77336d82a, Dispatcher);
+			ThreadPool.QueueUserWorkItem(GetModel().LoadDrawings, Dispatcher);
 		}
 
 		public void BeginLoad()
 		{
-			lcb().List = null;
-			lcf();
+			GetModel().List = null;
+			QueueReload();
 		}
 
 		private void OnRowCheckBoxClick(object sender, RoutedEventArgs e)
@@ -1009,17 +1002,17 @@ namespace a
 			}
 			foreach (object selectedItem in DrawingsGrid.SelectedItems)
 			{
-				arq.ars row = selectedItem as arq.ars;
+				PageModel.DrawingRow row = selectedItem as PageModel.DrawingRow;
 				if (row != null)
 				{
 					row.IsSelected = checkBox.IsChecked.Value;
 					if (row.IsSelected && row.ViewPorts == null)
 					{
-						lcb().ldf(new List<View>(), ref row);
+						GetModel().AssignViewPorts(new List<View>(), ref row);
 					}
 				}
 			}
-			ThreadPool.QueueUserWorkItem(lcb().ldh);
+			ThreadPool.QueueUserWorkItem(GetModel().UpdateNextEnabled);
 		}
 
 		private void OnViewPortDropDownOpened(object sender, EventArgs e)
@@ -1029,14 +1022,14 @@ namespace a
 			{
 				return;
 			}
-			arq.ars row = comboBox.DataContext as arq.ars;
+			PageModel.DrawingRow row = comboBox.DataContext as PageModel.DrawingRow;
 			if (row == null)
 			{
 				return;
 			}
 			if (!DrawingsGrid.SelectedItems.Contains(row))
 			{
-				lcd(row);
+				LoadViewPorts(row);
 			}
 			LoadSelectedViewPorts(DrawingsGrid.SelectedItems);
 		}
