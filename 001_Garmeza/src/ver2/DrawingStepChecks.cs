@@ -4,26 +4,26 @@ using System.Text;
 
 namespace a
 {
-    // The helpers that the drawing step of the App.Wizard export wizard (ver2/dje_mQKMU8...ejd.cs) calls under its
-    // obfuscated names and that the code base holds nowhere else in the build.
+    // The helpers that the drawing step of the App.Wizard export wizard (ver2/dje_mQKMU8...ejd.cs) calls and that the
+    // code base holds nowhere else in the build.
 
     /// <summary>Names of drawings that can't be uploaded.</summary>
-    internal static class rl
+    internal static class NameValidator
     {
         /// <summary>Whether the drawing's name holds characters that a file name may not hold, which blocks its upload.</summary>
-        internal static bool enj(string name)
+        internal static bool HasInvalidCharacters(string name)
         {
             return name != null && name.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0;
         }
     }
 
     /// <summary>Checks of a drawing upload against what the CAD service allows on the building.</summary>
-    internal static class akk
+    internal static class UploadChecks
     {
         /// <summary>
         /// Whether the drawings that the export adds exceed the drawings that the site still allows; the message says so.
         /// </summary>
-        internal static bool ixw(App.Wizard.DrawingExport options, ChangeSummary.UploadClient.SiteRestrictions restrictions, out string message)
+        internal static bool ExceedsDrawingLimit(App.Wizard.DrawingExport options, ChangeSummary.UploadClient.SiteRestrictions restrictions, out string message)
         {
             message = null;
             int added = options.Entries.Count(entry => entry.Change == App.Wizard.DrawingExport.DrawingEntry.ChangeKind.New);
@@ -37,10 +37,10 @@ namespace a
     }
 
     /// <summary>The shown names of the drawing properties that the discipline columns can be read from.</summary>
-    internal static class st
+    internal static class UserPropertyNames
     {
         /// <summary>The property name with its words apart ("UpToDateStatus" shows as "Up To Date Status", "Title1" as "Title 1").</summary>
-        internal static string eth(string propertyName)
+        internal static string ToDisplayName(string propertyName)
         {
             if (string.IsNullOrEmpty(propertyName))
             {

@@ -628,7 +628,7 @@ namespace a
 					DrawingProperties drawingProperties = Options.Header;
 					List<DrawingRow> rows = new List<DrawingRow>();
 					propertyNames = BasePointHelper.GetPropertyNames(typeof(Drawing));
-					IEnumerable<string> parameterNames = propertyNames.Select(st.eth);
+					IEnumerable<string> parameterNames = propertyNames.Select(UserPropertyNames.ToDisplayName);
 					List<string> parameters = new List<string>
 					{
 						""
@@ -928,7 +928,7 @@ namespace a
 				{
 					outdatedRows.Add(item);
 				}
-				if (rl.enj(item.Name))
+				if (NameValidator.HasInvalidCharacters(item.Name))
 				{
 					MessageBox.Show(StringTable.GetString(1609458182) + item.Name + StringTable.GetString(1609458287), StringTable.GetString(1609458336));
 					return;
@@ -969,7 +969,7 @@ namespace a
 					return;
 				}
 				string restrictionMessage;
-				if (akk.ixw(GetModel().Options, siteRestrictions, out restrictionMessage))
+				if (UploadChecks.ExceedsDrawingLimit(GetModel().Options, siteRestrictions, out restrictionMessage))
 				{
 					System.Windows.Forms.MessageBox.Show(restrictionMessage);
 					return;

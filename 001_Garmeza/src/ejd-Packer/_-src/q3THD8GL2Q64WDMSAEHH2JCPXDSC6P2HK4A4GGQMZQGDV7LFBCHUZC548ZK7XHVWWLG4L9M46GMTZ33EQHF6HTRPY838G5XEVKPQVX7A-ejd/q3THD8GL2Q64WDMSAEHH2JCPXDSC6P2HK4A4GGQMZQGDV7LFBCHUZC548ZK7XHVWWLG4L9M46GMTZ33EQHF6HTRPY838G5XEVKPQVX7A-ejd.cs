@@ -181,7 +181,7 @@ namespace a
             private void BuildLevelList(byte[] hashKey, System.Collections.Generic.Dictionary<string, aip> levelsByKey, System.Collections.Generic.List<uw> calbedexLevels, System.Collections.Generic.Dictionary<double, string> elevationMappings, System.Collections.Generic.List<PluginCore.RPC.ViewLevel> levels)
             {
                 System.Collections.Generic.List<Tekla.Structures.Drawing.View> views = new System.Collections.Generic.List<Tekla.Structures.Drawing.View>();
-                views.AddRange(Options.kll.Where((x) => x.koa != null && akk.iys(x.koa)).Select((x) => x.koa));
+                views.AddRange(Options.kll.Where((x) => x.koa != null && UploadChecks.iys(x.koa)).Select((x) => x.koa));
                 foreach (Tekla.Structures.Drawing.View view in views)
                 {
                     double elevation = ky.dgd(System.Math.Round(view.ViewCoordinateSystem.Origin.Z, 2));
@@ -375,7 +375,7 @@ namespace a
             {
                 if (entry.koa == null)
                     continue;
-                if (akk.iys(entry.koa))
+                if (UploadChecks.iys(entry.koa))
                 {
                     return false;
                 }
