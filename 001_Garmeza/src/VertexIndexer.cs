@@ -40,23 +40,23 @@ internal sealed class VertexIndexer
 		int currVertex = 0;
 
 		var con = BuildConstraints(incoming, out Vector3D origin, default(MeshSettings));
-		con.fnw(direction, default(amd), interval, new ExternalInvokeHandler(NoCandidate), default(Vector3));
+		con.Tessellate(direction, default(ElementType), interval, new ExternalInvokeHandler(NoCandidate), default(Vector3));
 
 		incoming.ForEach(list => currVertex += list.Count);
 
 		outgoing = new List<Vector3D>();
 
 		int nextFreePoint = 0;
-		for (int i = 0; i < con.fnf().Length; ++i)
+		for (int i = 0; i < con.GetVertices().Length; ++i)
 		{
-			if (con.fnf()[i].Value != null)
+			if (con.GetVertices()[i].Value != null)
 				continue;
 
-			con.fnf()[i].Value = currVertex + nextFreePoint++;
+			con.GetVertices()[i].Value = currVertex + nextFreePoint++;
 
-			outgoing.Add(new Vector3D(con.fnf()[i].Label.X,
-								   con.fnf()[i].Label.Y,
-								   con.fnf()[i].Label.Z) + origin);
+			outgoing.Add(new Vector3D(con.GetVertices()[i].Label.X,
+								   con.GetVertices()[i].Label.Y,
+								   con.GetVertices()[i].Label.Z) + origin);
 		}
 
 		return CollectIndices(con);
@@ -66,14 +66,14 @@ internal sealed class VertexIndexer
 	{
 		var con = BuildConstraints(incoming, snapTo);
 
-		con.fnw(direction, default(amd), interval, new ExternalInvokeHandler(FirstCandidate), default(Vector3));
+		con.Tessellate(direction, default(ElementType), interval, new ExternalInvokeHandler(FirstCandidate), default(Vector3));
 
 		return CollectIndices(con);
 	}
 
-	private static pa BuildConstraints(List<List<Vector3D>> point, out Vector3D origin, MeshSettings snap)
+	private static Tess BuildConstraints(List<List<Vector3D>> point, out Vector3D origin, MeshSettings snap)
 	{
-		var con = new pa();
+		var con = new Tess();
 
 		int currVertex = 0;
 
@@ -98,29 +98,29 @@ internal sealed class VertexIndexer
 				constraintPoints[i].Value = currVertex++;
 			}
 
-			con.fnu(constraintPoints, snap);
+			con.AddContour(constraintPoints, snap);
 		}
 
 		return con;
 	}
 
-	private static pa BuildConstraints(List<List<Vector3D>> incoming, MeshSettings snapTo)
+	private static Tess BuildConstraints(List<List<Vector3D>> incoming, MeshSettings snapTo)
 	{
 		var con = BuildConstraints(incoming, out _, snapTo);
 
 		return con;
 	}
 
-	private static int[] CollectIndices(pa con)
+	private static int[] CollectIndices(Tess con)
 	{
-		if (con.fni() == 0)
+		if (con.GetElementCount() == 0)
 			return new int[0];
 
-		var results = new int[con.fnh().Length];
-		for (int i = 0; i < con.fnh().Length; ++i)
+		var results = new int[con.GetElements().Length];
+		for (int i = 0; i < con.GetElements().Length; ++i)
 		{
-			int vertex = con.fnh()[i];
-			results[i] = vertex == -1 ? -1 : (int)con.fnf()[vertex].Value;
+			int vertex = con.GetElements()[i];
+			results[i] = vertex == -1 ? -1 : (int)con.GetVertices()[vertex].Value;
 		}
 
 		return results;

@@ -159,7 +159,7 @@ internal static partial class MeshTopology
 
 		internal Face2 Face;
 
-		internal pa.ElementData Data;
+		internal Tess.ElementData Data;
 
 		internal int Index;
 

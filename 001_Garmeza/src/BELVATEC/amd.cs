@@ -1,8 +1,8 @@
 /// <summary>
-/// What a tessellation (pa.fnw) puts out: polygons of at most the given size, polygons that share edges,
+/// What a tessellation (Tess.Tessellate) puts out: polygons of at most the given size, polygons that share edges,
 /// or the boundary contours of the filled region.
 /// </summary>
-internal enum amd
+internal enum ElementType
 {
 	Polygons,
 	ConnectedPolygons,

@@ -2,15 +2,15 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// The polygon tessellator: contours are added with fnu, fnw fills the region they enclose with triangles,
-/// fnf gives the vertices and fnh the elements (fni of them, each one polygon of the requested size whose
+/// The polygon tessellator: contours are added with AddContour, Tessellate fills the region they enclose with triangles,
+/// GetVertices gives the vertices and GetElements the elements (GetElementCount of them, each one polygon of the requested size whose
 /// unused corners are -1).
 /// Contours are classified by nesting: a contour inside an even number of others bounds a filled region,
 /// one inside an odd number a hole of it (the even-odd rule; for outlines that do not cross themselves the
 /// non-zero and positive rules give the same region). Holes are bridged into their outer contour and the
 /// result is triangulated by ear clipping, so no new vertices are made and the combine callback is not needed.
 /// </summary>
-internal sealed partial class pa
+internal sealed partial class Tess
 {
 	private const int Undefined = -1;
 
@@ -28,7 +28,7 @@ internal sealed partial class pa
 	private int axisV = 1;
 
 	/// <summary>Adds a contour; <paramref name="orientation"/> forces its turning direction, if not Original.</summary>
-	public void fnu(TaggedValue[] contour, MeshSettings orientation)
+	public void AddContour(TaggedValue[] contour, MeshSettings orientation)
 	{
 		if (contour == null || contour.Length == 0)
 		{
@@ -42,7 +42,7 @@ internal sealed partial class pa
 		}
 		if (orientation != MeshSettings.Original)
 		{
-			// the orientation is applied in fnw, once the projection plane is known
+			// the orientation is applied in Tessellate, once the projection plane is known
 			orientations[contours.Count] = orientation;
 		}
 		contours.Add(indices);
@@ -51,18 +51,18 @@ internal sealed partial class pa
 	private readonly Dictionary<int, MeshSettings> orientations = new Dictionary<int, MeshSettings>();
 
 	/// <summary>The vertices of the tessellation (the ones of the contours: it makes no new ones).</summary>
-	public TaggedValue[] fnf()
+	public TaggedValue[] GetVertices()
 	{
 		return vertices.ToArray();
 	}
 
-	/// <summary>The elements: fni() polygons of polySize vertex indices each (-1 where a polygon has fewer corners).</summary>
-	public int[] fnh()
+	/// <summary>The elements: GetElementCount() polygons of polySize vertex indices each (-1 where a polygon has fewer corners).</summary>
+	public int[] GetElements()
 	{
 		return elements;
 	}
 
-	public int fni()
+	public int GetElementCount()
 	{
 		return elementCount;
 	}
@@ -72,7 +72,7 @@ internal sealed partial class pa
 	/// <paramref name="polySize"/> corners. <paramref name="normal"/> is the normal of the contours' plane, or zero
 	/// to take it from the contours.
 	/// </summary>
-	public bool fnw(ComparisonOp windingRule, amd elementType, int polySize, ExternalInvokeHandler combine, Vector3 normal)
+	public bool Tessellate(ComparisonOp windingRule, ElementType elementType, int polySize, ExternalInvokeHandler combine, Vector3 normal)
 	{
 		if (polySize < 3)
 		{
