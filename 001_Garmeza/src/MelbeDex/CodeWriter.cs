@@ -64,12 +64,12 @@ internal sealed class CodeWriter {
     }
 
     public CodeWriter Append9(AffineMatrix value) {
-        Append7(value.red());
-        Append7(value.reg());
-        Append7(value.rei());
-        Append7(value.rek());
-        Append7(value.rem());
-        Append7(value.reo());
+        Append7(value.GetA());
+        Append7(value.GetB());
+        Append7(value.GetC());
+        Append7(value.GetD());
+        Append7(value.GetE());
+        Append7(value.GetF());
         return this;
     }
 

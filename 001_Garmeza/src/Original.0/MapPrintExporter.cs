@@ -28,7 +28,7 @@ internal static class MapPrintExporter
         RenderWriter writer = new RenderWriter(settings, project);
         writer.ham(scene.Parts);
         MovableItem page = new MovableItem();
-        page.SetTransform(AffineMatrix.rev(scene.Layout.GetLayout().Left, scene.Layout.GetLayout().Top));
+        page.SetTransform(AffineMatrix.CreateTranslation(scene.Layout.GetLayout().Left, scene.Layout.GetLayout().Top));
         page.SetPosition(new Vector2D((double)scene.Layout.GetLayout().Left, (double)scene.Layout.GetLayout().Top));
         page.SetAnchor(new Vector2D((double)scene.Layout.GetLayout().Right, (double)scene.Layout.GetLayout().Bottom));
         page.SetDepthOrder(0);
@@ -185,9 +185,9 @@ internal static class MapPrintExporter
         }
 
         AffineMatrix translation = new AffineMatrix(scale, 0d, 0d, scale, offsetX, offsetY);
-        builder.res(translation);
-        inner.ret(builder);
-        result.res(inner);
+        builder.Append(translation);
+        inner.Prepend(builder);
+        result.Append(inner);
 
         return result;
     }

@@ -13,7 +13,7 @@ public sealed class AffineMatrix
 
     public AffineMatrix()
     {
-        rfi();
+        Reset();
     }
 
     public AffineMatrix(double a, double b, double c, double d, double e, double f)
@@ -26,43 +26,43 @@ public sealed class AffineMatrix
         this.f = f;
     }
 
-    public double red() { return a; }
+    public double GetA() { return a; }
 
-    public double reg() { return b; }
+    public double GetB() { return b; }
 
-    public double rei() { return c; }
+    public double GetC() { return c; }
 
-    public double rek() { return d; }
+    public double GetD() { return d; }
 
-    public double rem() { return e; }
+    public double GetE() { return e; }
 
-    public double reo() { return f; }
+    public double GetF() { return f; }
 
     /// <summary>A translation by (x, y).</summary>
-    public static AffineMatrix rev(double x, double y)
+    public static AffineMatrix CreateTranslation(double x, double y)
     {
         return new AffineMatrix(1d, 0d, 0d, 1d, x, y);
     }
 
     /// <summary>Appends <paramref name="m"/>: the result applies this transform first, then m.</summary>
-    public void res(AffineMatrix m)
+    public void Append(AffineMatrix m)
     {
         Set(Multiply(this, m));
     }
 
     /// <summary>Prepends <paramref name="m"/>: the result applies m first, then this transform.</summary>
-    public void ret(AffineMatrix m)
+    public void Prepend(AffineMatrix m)
     {
         Set(Multiply(m, this));
     }
 
     /// <summary>Resets to the identity.</summary>
-    public void rfi()
+    public void Reset()
     {
         a = 1d; b = 0d; c = 0d; d = 1d; e = 0d; f = 0d;
     }
 
-    public Vector2D rfj(Vector2D p)
+    public Vector2D Transform(Vector2D p)
     {
         return TransformPoint(p);
     }

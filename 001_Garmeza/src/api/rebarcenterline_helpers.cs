@@ -131,7 +131,7 @@ internal sealed class MovableItem
     {
         SetPosition(GetPosition() + offset);
         SetAnchor(GetAnchor() + offset);
-        GetTransform().res(AffineMatrix.rev(offset.X, offset.Y));
+        GetTransform().Append(AffineMatrix.CreateTranslation(offset.X, offset.Y));
         if (GetParentNode() != null)
         {
             GetParentNode().Min += offset;

@@ -16,7 +16,7 @@ internal sealed class GeometryHelpers
     public static AffineMatrix CreateBuilder()
     {
         AffineMatrix result = new AffineMatrix();
-        result.rfi();
+        result.Reset();
         return result;
     }
 
@@ -40,10 +40,10 @@ internal sealed class GeometryHelpers
     public static BoundingBox2 TransformSegment(BoundingBox2 bb, AffineMatrix transform)
     {
         BoundingBox2 result = new BoundingBox2();
-        result.Include(transform.rfj(bb.Min));
-        result.Include(transform.rfj(bb.Max));
-        result.Include(transform.rfj(new Vector2D(bb.Min.X, bb.Max.Y)));
-        result.Include(transform.rfj(new Vector2D(bb.Max.X, bb.Min.Y)));
+        result.Include(transform.Transform(bb.Min));
+        result.Include(transform.Transform(bb.Max));
+        result.Include(transform.Transform(new Vector2D(bb.Min.X, bb.Max.Y)));
+        result.Include(transform.Transform(new Vector2D(bb.Max.X, bb.Min.Y)));
         return result;
     }
 }
