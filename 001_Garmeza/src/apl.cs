@@ -492,12 +492,12 @@ internal sealed class ItemNameValidator : EntityValidator2<WebFileRecord>
 
         internal string GetLabelText(WebFileRecord record)
         {
-            return record.imh() + ResourceStrings.LookupString(-337367599) + MessageCatalog.ValidationFailedText.ToDisplayText();
+            return record.GetNativeGuid() + ResourceStrings.LookupString(-337367599) + MessageCatalog.ValidationFailedText.ToDisplayText();
         }
 
         internal string GetDisplayText(WebFileRecord record)
         {
-            return record.imh() + ResourceStrings.LookupString(-337367599) + MessageCatalog.ValidationFailedText.ToDisplayText();
+            return record.GetNativeGuid() + ResourceStrings.LookupString(-337367599) + MessageCatalog.ValidationFailedText.ToDisplayText();
         }
     }
 

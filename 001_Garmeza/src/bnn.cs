@@ -7,6 +7,6 @@ internal sealed class bnn : EntityValidator2<WebFileRecord>
     public bnn(bool isRequired)
     {
         RuleFor(record => record.Title).NotEmpty().When(record => isRequired)
-            .WithMessage(record => record.imh() + ResourceStrings.LookupString(-337367599) + MessageCatalog.ValidationFailedText.ToDisplayText());
+            .WithMessage(record => record.GetNativeGuid() + ResourceStrings.LookupString(-337367599) + MessageCatalog.ValidationFailedText.ToDisplayText());
     }
 }

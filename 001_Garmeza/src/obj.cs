@@ -192,12 +192,12 @@ using ModelGeneration = Calbedex.Plugins.Core.Upload.Models.ModelGeneration;
 
             string guidString = string.Empty;
 
-            if (!string.IsNullOrEmpty(component?.imn()))
+            if (!string.IsNullOrEmpty(component?.GetExternalId()))
             {
-                string name = component?.imn();
+                string name = component?.GetExternalId();
                 if (name != newGuid.ToString())
                 {
-                    guidString += component.imn();
+                    guidString += component.GetExternalId();
                 }
             }
 

@@ -20,11 +20,11 @@ public class CommentSession
     public CommentSession(ComponentInfo app, ExportPackage controlState)
     {
         SetOptions(new PackageFile(controlState));
-        Timestamp = app.imj();
+        Timestamp = app.GetBuildingModelId();
         Title = app.tcy;
-        key = app.imh();
-        repository = app.tdb;
-        source = app.imt();
+        key = app.GetNativeGuid();
+        repository = app.Tags;
+        source = app.GetSnapshot();
     }
 
     public long Timestamp

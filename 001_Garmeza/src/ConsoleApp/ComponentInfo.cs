@@ -7,7 +7,7 @@ using Calbedex.Plugins.Core.Upload.RPC.Models;
 public abstract class ComponentInfo
 {
     // Native CAD name of the file, as the web page sent it
-    public readonly string tcx;
+    public readonly string NativeCadName;
 
     private string title;
 
@@ -35,7 +35,7 @@ public abstract class ComponentInfo
 
     protected ComponentInfo(PluginWeb_File file)
     {
-        tcx = file.NativeCadName;
+        NativeCadName = file.NativeCadName;
         nativeGuid = file.NativeFileGuid;
         buildingModelId = (long)file.BuildingModelId;
         externalId = file.BuildingModelExternalId;
@@ -48,7 +48,7 @@ public abstract class ComponentInfo
         private set { title = value; }
     }
 
-    public ViewKind tcz
+    public ViewKind AssetType
     {
         get { return assetType; }
         private set { assetType = value; }
@@ -60,7 +60,7 @@ public abstract class ComponentInfo
         private set { draft = value; }
     }
 
-    public ItemCollection tdb
+    public ItemCollection Tags
     {
         get { return tags; }
         private set { tags = value; }
@@ -76,72 +76,72 @@ public abstract class ComponentInfo
     public string Label => label;
 
     // Native file guid: the key of the file within a document
-    public string imh()
+    public string GetNativeGuid()
     {
         return nativeGuid;
     }
 
-    public long imj()
+    public long GetBuildingModelId()
     {
         return buildingModelId;
     }
 
     public string GetFileId()
     {
-        return imh();
+        return GetNativeGuid();
     }
 
     public string GetGuid()
     {
-        return imh();
+        return GetNativeGuid();
     }
 
     public long GetModelId()
     {
-        return imj();
+        return GetBuildingModelId();
     }
 
-    public string imn()
+    public string GetExternalId()
     {
         return externalId;
     }
 
-    public int imp()
+    public int GetSortOrder()
     {
         return sortOrder;
     }
 
-    public SnapshotInfo imt()
+    public SnapshotInfo GetSnapshot()
     {
         return snapshot;
     }
 
-    public void imu(SnapshotInfo value)
+    public void SetSnapshot(SnapshotInfo value)
     {
         snapshot = value;
     }
 
-    public void imv(string value)
+    public void SetFolderId(string value)
     {
         folderId = value;
     }
 
-    public void imw(int value)
+    public void SetSortOrder(int value)
     {
         sortOrder = value;
     }
 
-    public void imx(string value)
+    public void SetTitle(string value)
     {
         tcy = value;
     }
 
-    public void imy(string value)
+    public void SetLabel(string value)
     {
         label = value;
     }
 
-    public void imz(PropertyDraft value)
+    public void SetDraft(PropertyDraft value)
     {
         tda = value;
     }

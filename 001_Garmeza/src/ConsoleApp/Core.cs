@@ -42,7 +42,7 @@ internal static class PluginFileMapper2
 
 		internal bool MatchesEntry(ProjectSection section)
 		{
-			return section.Guid == entry.imh();
+			return section.Guid == entry.GetNativeGuid();
 		}
 	}
 
@@ -76,17 +76,17 @@ internal static class PluginFileMapper2
 				folderMatch.folderId = CadFilePropertyProvider.GetDropdownEntryId(pluginWeb_File);
 				if (!string.IsNullOrEmpty(folderMatch.folderId))
 				{
-					entryMatch.entry.imv(folderMatch.folderId);
+					entryMatch.entry.SetFolderId(folderMatch.folderId);
 					int.TryParse(section.GetItems().Find(folderMatch.MatchesFolder)?.GetPayload(), out var result);
-					entryMatch.entry.imw(result);
+					entryMatch.entry.SetSortOrder(result);
 				}
 			}
 			string reference = pluginWeb_File.GetPropertyIfExists((LongId)(-987L))?.TextValue ?? pluginWeb_File.Title;
-			entryMatch.entry.imx(SystemHelpers.StripSuffix(reference.Trim()));
+			entryMatch.entry.SetTitle(SystemHelpers.StripSuffix(reference.Trim()));
 			string drawingNumber = SystemHelpers.ReplaceSuffix(pluginWeb_File.GetPropertyIfExists((LongId)(-991L))?.TextValue ?? pluginWeb_File.FileName, ResourceStrings.LookupString(-337330527));
-			entryMatch.entry.imy(drawingNumber);
+			entryMatch.entry.SetLabel(drawingNumber);
 			PropertyDraft value = (withProperties ? CreatePropertyDraft(pluginWeb_File, entryMatch.entry) : null);
-			entryMatch.entry.imz(value);
+			entryMatch.entry.SetDraft(value);
 			list.Add(entryMatch.entry);
 		}
 		return list;
@@ -104,7 +104,7 @@ internal static class PluginFileMapper2
 			uploadFile.ApplyFileName(displayValue);
 			uploadFile.ApplyValid(pluginWeb_File.RoomsExport.Key);
 			collectionMatch.collectionId = CadFilePropertyProvider.GetDropdownEntryId(pluginWeb_File);
-			uploadFile.imv(collectionMatch.collectionId);
+			uploadFile.SetFolderId(collectionMatch.collectionId);
 			Layer layer = ((layers != null) ? layers.Find(collectionMatch.MatchesCollection) : null);
 			if (layer != null)
 			{
@@ -112,13 +112,13 @@ internal static class PluginFileMapper2
 				{
 					Logger.LogWarning(ResourceStrings.LookupString(-337331906), null);
 				}
-				uploadFile.imw(result);
+				uploadFile.SetSortOrder(result);
 			}
-			uploadFile.imx(string.Empty);
+			uploadFile.SetTitle(string.Empty);
 			string drawingNumber = SystemHelpers.ReplaceSuffix(pluginWeb_File.GetPropertyIfExists((LongId)(-991L))?.TextValue ?? pluginWeb_File.FileName, ResourceStrings.LookupString(-337335321));
-			uploadFile.imy(drawingNumber);
+			uploadFile.SetLabel(drawingNumber);
 			PropertyDraft value = (withProperties ? CreatePropertyDraft(pluginWeb_File, uploadFile) : null);
-			uploadFile.imz(value);
+			uploadFile.SetDraft(value);
 			list.Add(uploadFile);
 			uploadFile.SetSelected(selected);
 		}
@@ -141,7 +141,7 @@ internal static class PluginFileMapper2
 		PropertyDraft draft = new PropertyDraft
 		{
 			Deadline = file.BoxData.FolderId,
-			Name = component.tcx
+			Name = component.NativeCadName
 		};
 		draft.SetLabel(file.BoxData.BoxName);
 		draft.Code = file.DrawingExternalId;

@@ -103,7 +103,7 @@ public abstract partial class ExportWorkflowBase<T0> where T0 : PluginDocument
 
         foreach (var metadataContainerUpload in metadataContainer.DisciplineSet.Entries)
         {
-            downloadedFileGuiIds.GetPrimaryMap()[metadataContainerUpload.imh()] = metadataContainerUpload.DrawingExternalId;
+            downloadedFileGuiIds.GetPrimaryMap()[metadataContainerUpload.GetNativeGuid()] = metadataContainerUpload.DrawingExternalId;
         }
 
         var linkedModels = uploadPlugin.GetUploadState().GetDocuments().Where(source => downloadedFileGuiIds.GetPrimaryMap().ContainsKey(source.Guid) && source.GetItems() != null).ToList();

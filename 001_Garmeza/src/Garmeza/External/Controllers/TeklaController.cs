@@ -374,7 +374,7 @@ public sealed partial class DrawingExporter : ExportPipeline<BasePointSelector>
         if (println_drawing != null)
         {
             drawingName = BasePointHelper.ComposeText(drawingInfo.Title, drawingInfo.GetSheetNumber(), batchData.GetInfo2().GetItemCount());
-            drawingPart = PrintSheet(template, DrawingHandler.Instance, println_drawing, drawingInfo.imp(), drawingName, package.WorkingDirectory, out scale, batchData.GetSettings().GetShowGrid(), drawingInfo.GetFileId(), batchData);
+            drawingPart = PrintSheet(template, DrawingHandler.Instance, println_drawing, drawingInfo.GetSortOrder(), drawingName, package.WorkingDirectory, out scale, batchData.GetSettings().GetShowGrid(), drawingInfo.GetFileId(), batchData);
         }
 
         if (drawingPart == null)

@@ -9,7 +9,7 @@ internal static class ComponentGrouping
         List<ElementGroup> groups = new List<ElementGroup>();
         foreach (ComponentInfo file in document.GetCombinedItems())
         {
-            file.imu(new SnapshotInfo(document, file));
+            file.SetSnapshot(new SnapshotInfo(document, file));
         }
         foreach (DefaultRule record in document.Records)
         {
@@ -29,7 +29,7 @@ internal static class ComponentGrouping
         List<ExportSession> sessions = new List<ExportSession>();
         foreach (ExportPackage package in packages.Where(p => p.ProjectIdentifier != parentGuid).ToList())
         {
-            WebFileRecord file = files.FirstOrDefault(f => f.imh() == package.ProjectIdentifier);
+            WebFileRecord file = files.FirstOrDefault(f => f.GetNativeGuid() == package.ProjectIdentifier);
             if (file == null)
             {
                 throw new DataException(ResourceStrings.LookupString(-337336498));
@@ -41,7 +41,7 @@ internal static class ComponentGrouping
 
     private static SettingsProvider FindProvider(List<IfcUploadFile> files, List<ExportPackage> packages, string key, string id)
     {
-        IfcUploadFile file = files.FirstOrDefault(f => f.imh() == key);
+        IfcUploadFile file = files.FirstOrDefault(f => f.GetNativeGuid() == key);
         ExportPackage package = packages.FirstOrDefault(p => p.ProjectIdentifier == key);
         if (file != null && package != null)
         {

@@ -27,12 +27,12 @@ public sealed class BasePointSelector : PluginDocument
                 break;
             }
         }
-        IfcUploadFile modelFile = FileSet.Items.Find((IfcUploadFile file) => file.tcz == ViewKind.Model);
+        IfcUploadFile modelFile = FileSet.Items.Find((IfcUploadFile file) => file.AssetType == ViewKind.Model);
         if (modelFile != null)
         {
             ModelName = modelFile.GetFileName();
-            ModelId = modelFile.imp();
-            IsUnsetId = modelFile.imp() == UnsetIdValue;
+            ModelId = modelFile.GetSortOrder();
+            IsUnsetId = modelFile.GetSortOrder() == UnsetIdValue;
         }
     }
 }

@@ -249,7 +249,7 @@ public class PluginDocument
     }
     public ComponentInfo FindItemByKey(string key)
     {
-        return this.GetCombinedItems().Find((ComponentInfo item) => item.imh() == key);
+        return this.GetCombinedItems().Find((ComponentInfo item) => item.GetNativeGuid() == key);
     }
 
     protected virtual void OnPopulated(ComponentContext context, IUploadSessionView session, ImportResult importResult, ViewSettings settings, IFlagsHolder layout) { }
@@ -313,7 +313,7 @@ public class PluginDocument
         List<Layer> csvData = importResult.GetRows();
         bool isSpatialModel = this.GetSettings()?.GetShowLabels() ?? false;
         this.FileSet.Items = PluginFileMapper2.BuildRecordEntries(models, importResult.GetGroups(), csvData, isSpatialModel, this.IsVisible());
-        this.SetDirty(this.FileSet.Items.Exists(file => file.tcz == ViewKind.Model));
+        this.SetDirty(this.FileSet.Items.Exists(file => file.AssetType == ViewKind.Model));
     }
     private static List<DefaultRule> BuildRecords(IReadOnlyList<ReportSection> sections, IReadOnlyList<PluginWeb_File> files, double distance, Vector3D direction)
     {

@@ -68,10 +68,10 @@ XmlPropertySerializer : UploadSettings
     public override string BuildSettingsXml(string primitiveMyString, ComponentInfo primitiveMyName, PluginDocument latestDataRowObject)
     {       
         string content = string.Empty;
-        if (!string.IsNullOrEmpty(primitiveMyName?.imn()))
+        if (!string.IsNullOrEmpty(primitiveMyName?.GetExternalId()))
         {
-            if (primitiveMyName?.imn() != Guid.Empty.ToString())
-                content += primitiveMyName.imn();
+            if (primitiveMyName?.GetExternalId() != Guid.Empty.ToString())
+                content += primitiveMyName.GetExternalId();
         }
 
         string rootName = ExportABXElementName;

@@ -326,7 +326,7 @@ public abstract partial class ExportPipeline<T0> where T0 : PluginDocument
             LongId? deadline = component.tda.Deadline;
             item.SetUpperBound((long)(deadline ?? (LongId)(-1L)));
             item.SetIsEnabled(component.tda.GetIsActive());
-            item.SetLowerBound(component.imj());
+            item.SetLowerBound(component.GetBuildingModelId());
             item.SetChildren(ToRecords(component.tda));
             return item;
         }).ToList();
@@ -359,14 +359,14 @@ public abstract partial class ExportPipeline<T0> where T0 : PluginDocument
 
     private static string GetComponentName(List<ComponentInfo> components, long id)
     {
-        return components.FirstOrDefault(component => component.imj() == id)?.imh() ?? string.Empty;
+        return components.FirstOrDefault(component => component.GetBuildingModelId() == id)?.GetNativeGuid() ?? string.Empty;
     }
 
     private static bool ExceedsFileLimit(PluginDocument document, out FormattedMessage error)
     {
         ViewSettings settings = document.GetSettings();
         int newFileCount = document.DisciplineSet.Entries
-            .Select(file => file.imh())
+            .Select(file => file.GetNativeGuid())
             .ToList()
             .Count(key => !document.DisciplineSet.GetProperties().ContainsKey(key));
         int existingFileCount = document.DisciplineSet.GetProperties().Count;
