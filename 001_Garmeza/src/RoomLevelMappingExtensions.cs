@@ -6,8 +6,8 @@ static class RoomLevelMappingExtensions
             ? null
             : new FmApiClient.RoomLevelMapping
             {
-                RoomUniqueId = room.dbq(),
-                LevelUniqueId = room.dbs(),
+                RoomUniqueId = room.GetRoomUniqueId(),
+                LevelUniqueId = room.GetLevelUniqueId(),
             };
     }
 }

@@ -8,11 +8,11 @@ public sealed class FolderTag
 
     private string levelUniqueId;
 
-    public string dbq() { return this.roomUniqueId; }
+    public string GetRoomUniqueId() { return this.roomUniqueId; }
 
-    public void dbr(string value) { this.roomUniqueId = value; }
+    public void SetRoomUniqueId(string value) { this.roomUniqueId = value; }
 
-    public string dbs() { return this.levelUniqueId; }
+    public string GetLevelUniqueId() { return this.levelUniqueId; }
 
-    public void dbt(string value) { this.levelUniqueId = value; }
+    public void SetLevelUniqueId(string value) { this.levelUniqueId = value; }
 }

@@ -42,8 +42,8 @@ public sealed class ItemCollection
         Items = labels.Select(label =>
         {
             FolderTag tag = new FolderTag();
-            tag.dbr(label.GetLabel());
-            tag.dbt(label.GetValue());
+            tag.SetRoomUniqueId(label.GetLabel());
+            tag.SetLevelUniqueId(label.GetValue());
             return tag;
         }).ToList();
     }
