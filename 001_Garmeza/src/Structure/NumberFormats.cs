@@ -25,7 +25,7 @@ internal static class NumberFormats
     public static readonly NumberFormatInfo iyq = Invariant;
 
     /// <summary> The path of a file with the given name in the user's temporary folder (where tools write their results). </summary>
-    public static string rft(string fileName)
+    public static string GetTempFilePath(string fileName)
     {
         return Path.Combine(Path.GetTempPath(), fileName ?? string.Empty);
     }

@@ -257,7 +257,7 @@ internal sealed partial class ExternalTool : ProcessRunner
 
     private static string GetResultFilePath(string name)
     {
-        string path = NumberFormats.rft(name);
+        string path = NumberFormats.GetTempFilePath(name);
         if (CustomTempPath != null)
             path = Path.Combine(CustomTempPath, Path.GetFileName(path));
         return path;
