@@ -45,11 +45,11 @@ internal static class Rotation
 
     public static AngleMath RotateQuaternion(Vector3D axis, AngleMath rotation)
     {
-        var q = AngleMath.cnw(-axis);
+        var q = AngleMath.CreateTranslation(-axis);
 
 
 
-        return q * rotation * AngleMath.cob(q);
+        return q * rotation * AngleMath.Invert(q);
     }
 
 

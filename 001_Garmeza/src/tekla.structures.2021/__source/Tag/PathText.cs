@@ -412,7 +412,7 @@ internal sealed class PathText : FormElement
 		float num = Size * 1.15f;
 		double num2 = 0.0;
 		double num3 = 0.0;
-		AngleMath transform = (rotate ? (AngleMath.cnt(Rotation) * AngleMath.cnq(num, num, num)) : AngleMath.cnq(num, num, num));
+		AngleMath transform = (rotate ? (AngleMath.CreateRotationZ(Rotation) * AngleMath.CreateScale(num, num, num)) : AngleMath.CreateScale(num, num, num));
 		FontFace face = (FontFace)reader;
 		List<uint> list = ((!UsesCharIndices) ? Text.Select((char c) => ResolveGlyph(face, c, useFallback)).ToList() : CharIndices.Select((int index) => (uint)index).ToList());
 		if (Alignment != AlignmentMode.Left)
@@ -420,20 +420,20 @@ internal sealed class PathText : FormElement
 			Vector2D advance = new Vector2D(0.0, 0.0);
 			foreach (uint item in list)
 			{
-				advance += transform.cnx(new Vector3D((double)Scale2 * reader.ReadDoubleAt(item), (double)Shear * reader.ReadDoubleAt(item), 0.0)).XY;
+				advance += transform.TransformDirection(new Vector3D((double)Scale2 * reader.ReadDoubleAt(item), (double)Shear * reader.ReadDoubleAt(item), 0.0)).XY;
 			}
 			if (Alignment == AlignmentMode.Center)
 			{
-				transform *= AngleMath.cnw((0.0 - advance.X) * 0.5, (0.0 - advance.Y) * 0.5, 0.0);
+				transform *= AngleMath.CreateTranslation((0.0 - advance.X) * 0.5, (0.0 - advance.Y) * 0.5, 0.0);
 			}
 			else if (Alignment == AlignmentMode.Right)
 			{
-				transform *= AngleMath.cnw(0.0 - advance.X, 0.0 - advance.Y, 0.0);
+				transform *= AngleMath.CreateTranslation(0.0 - advance.X, 0.0 - advance.Y, 0.0);
 			}
 		}
 		foreach (uint item2 in list)
 		{
-			transform = AngleMath.cnw(num2, num3, 0.0) * transform;
+			transform = AngleMath.CreateTranslation(num2, num3, 0.0) * transform;
 			num2 = (double)Scale2 * reader.ReadDoubleAt(item2);
 			num3 = (double)Shear * reader.ReadDoubleAt(item2);
 			List<List<Vector2D>> list2 = reader.ReadGroups(item2);
@@ -491,8 +491,8 @@ internal sealed class PathText : FormElement
 		List<PathText> list2 = new List<PathText>();
 		float num2 = Size * 1.15f;
 		Vector2D offset = new Vector2D(0.0, 0.0);
-		AngleMath transform = AngleMath.cnt(Rotation) * AngleMath.cnq(num2, num2, num2);
-		AngleMath advanceTransform = AngleMath.cnt(Rotation) * AngleMath.cnq(num2, num2, num2);
+		AngleMath transform = AngleMath.CreateRotationZ(Rotation) * AngleMath.CreateScale(num2, num2, num2);
+		AngleMath advanceTransform = AngleMath.CreateRotationZ(Rotation) * AngleMath.CreateScale(num2, num2, num2);
 		bool flag = false;
 		List<uint> list3 = ((!UsesCharIndices) ? Text.Select((char c) => face.GetCharIndex(c)).ToList() : CharIndices.Select((int index) => (uint)index).ToList());
 		if (Alignment != AlignmentMode.Left)
@@ -500,7 +500,7 @@ internal sealed class PathText : FormElement
 			Vector2D advance = new Vector2D(0.0, 0.0);
 			foreach (uint item in list3)
 			{
-				advance += advanceTransform.cnx(new Vector3D((double)Scale2 * reader.ReadDoubleAt(item), (double)Shear * reader.ReadDoubleAt(item), 0.0)).XY;
+				advance += advanceTransform.TransformDirection(new Vector3D((double)Scale2 * reader.ReadDoubleAt(item), (double)Shear * reader.ReadDoubleAt(item), 0.0)).XY;
 			}
 			if (Alignment == AlignmentMode.Center)
 			{
@@ -517,7 +517,7 @@ internal sealed class PathText : FormElement
 		double num4 = 0.0;
 		for (int k = 0; k < list3.Count; k++)
 		{
-			transform = AngleMath.cnw(num3, num4, 0.0) * transform;
+			transform = AngleMath.CreateTranslation(num3, num4, 0.0) * transform;
 			num3 = (double)Scale2 * reader.ReadDoubleAt(list3[k]);
 			num4 = (double)Shear * reader.ReadDoubleAt(list3[k]);
 			List<List<Vector2D>> list4 = reader.ReadGroups(list3[k]);
@@ -526,7 +526,7 @@ internal sealed class PathText : FormElement
 				for (int m = 0; m < list4[l].Count; m++)
 				{
 					list4[l][m] = new Vector2D((double)list4[l][m].X * (double)Scale2 + (double)list4[l][m].Y * (double)Skew, (double)list4[l][m].Y + (double)list4[l][m].X * (double)Scale2 * (double)Shear);
-					list4[l][m] = Position + transform.cnx(new Vector3D((double)list4[l][m].X, (double)list4[l][m].Y, 0.0)).XY;
+					list4[l][m] = Position + transform.TransformDirection(new Vector3D((double)list4[l][m].X, (double)list4[l][m].Y, 0.0)).XY;
 				}
 			}
 			bool flag2 = false;
@@ -551,7 +551,7 @@ internal sealed class PathText : FormElement
 			}
 			if (!flag2 && flag3 && !flag4)
 			{
-				offset += advanceTransform.cnx(new Vector3D(num3, num4, 0.0)).XY;
+				offset += advanceTransform.TransformDirection(new Vector3D(num3, num4, 0.0)).XY;
 				continue;
 			}
 			if (!flag2)
@@ -570,7 +570,7 @@ internal sealed class PathText : FormElement
 					list2[list2.Count - 1].CharIndices.Add((int)list3[k]);
 				}
 				list2[list2.Count - 1].Paths = null;
-				offset += advanceTransform.cnx(new Vector3D(num3, num4, 0.0)).XY;
+				offset += advanceTransform.TransformDirection(new Vector3D(num3, num4, 0.0)).XY;
 				continue;
 			}
 			flag = true;
@@ -587,12 +587,12 @@ internal sealed class PathText : FormElement
 			PatternMapper glyphMapper = new PatternMapper(list4);
 			PatternMapper boundaryMapper = new PatternMapper(boundary);
 			List<List<Vector2D>> list5 = boundaryMapper.Intersect(glyphMapper, mode, false, flags).ToPaths();
-			AngleMath inverse = AngleMath.cob(transform);
+			AngleMath inverse = AngleMath.Invert(transform);
 			for (int n = 0; n < list5.Count; n++)
 			{
 				for (int num6 = 0; num6 < list5[n].Count; num6++)
 				{
-					list5[n][num6] = inverse.cnx(new Vector3D(list5[n][num6].X - Position.X, list5[n][num6].Y - Position.Y, 0.0)).XY;
+					list5[n][num6] = inverse.TransformDirection(new Vector3D(list5[n][num6].X - Position.X, list5[n][num6].Y - Position.Y, 0.0)).XY;
 					double num7 = Scale2 - Scale2 * Shear * Skew;
 					double num8 = (list5[n][num6].X - list5[n][num6].Y * Skew) / num7;
 					double num9 = list5[n][num6].Y - num8 * Scale2 * Shear;
@@ -602,7 +602,7 @@ internal sealed class PathText : FormElement
 			string text = ((list5.Count > 0) ? Base64Encoder.GetKey(FormatPathData(list5)) : ResourceStrings.LookupString(-337312082));
 			piece.Layout = new OutlineData(list5, text);
 			piece.Paths = Paths;
-			offset += advanceTransform.cnx(new Vector3D(num3, num4, 0.0)).XY;
+			offset += advanceTransform.TransformDirection(new Vector3D(num3, num4, 0.0)).XY;
 		}
 		return list2;
 	}
@@ -658,13 +658,13 @@ internal sealed class PathText : FormElement
 
 	private void IncludeTransformed(AngleMath transform, BoundingBox2 source, BoundingBox2 target)
 	{
-		Vector3D corner = transform.cnx(new Vector3D(source.Min.X, source.Min.Y, 0.0));
+		Vector3D corner = transform.TransformDirection(new Vector3D(source.Min.X, source.Min.Y, 0.0));
 		target.Include(corner.X + Position.X, corner.Y + Position.Y);
-		corner = transform.cnx(new Vector3D(source.Max.X, source.Max.Y, 0.0));
+		corner = transform.TransformDirection(new Vector3D(source.Max.X, source.Max.Y, 0.0));
 		target.Include(corner.X + Position.X, corner.Y + Position.Y);
-		corner = transform.cnx(new Vector3D(source.Min.X, source.Max.Y, 0.0));
+		corner = transform.TransformDirection(new Vector3D(source.Min.X, source.Max.Y, 0.0));
 		target.Include(corner.X + Position.X, corner.Y + Position.Y);
-		corner = transform.cnx(new Vector3D(source.Max.X, source.Min.Y, 0.0));
+		corner = transform.TransformDirection(new Vector3D(source.Max.X, source.Min.Y, 0.0));
 		target.Include(corner.X + Position.X, corner.Y + Position.Y);
 	}
 }

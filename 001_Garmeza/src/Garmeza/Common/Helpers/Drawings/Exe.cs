@@ -688,12 +688,12 @@ internal sealed partial class ExternalTool : ProcessRunner
         PathText text = element as PathText;
         if (text != null)
         {
-            AngleMath rotation = AngleMath.cnt(text.Rotation);
+            AngleMath rotation = AngleMath.CreateRotationZ(text.Rotation);
             float width = MeasureText(text);
             if (text.Alignment == PathText.AlignmentMode.Center)
-                text.Position = text.Position + rotation.cnx(new Vector3D(-width / 2f, 0d, 0d)).XY;
+                text.Position = text.Position + rotation.TransformDirection(new Vector3D(-width / 2f, 0d, 0d)).XY;
             else if (text.Alignment == PathText.AlignmentMode.Right)
-                text.Position = text.Position + rotation.cnx(new Vector3D(-width, 0d, 0d)).XY;
+                text.Position = text.Position + rotation.TransformDirection(new Vector3D(-width, 0d, 0d)).XY;
 
             if (string.IsNullOrEmpty(text.Text))
                 return;

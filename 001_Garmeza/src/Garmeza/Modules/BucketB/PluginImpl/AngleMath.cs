@@ -12,15 +12,15 @@ internal sealed class AngleMath
     public double M41, M42, M43, M44;
 
     /// <summary>The identity.</summary>
-    public static AngleMath cnh()
+    public static AngleMath CreateIdentity()
     {
         return new AngleMath { M11 = 1d, M22 = 1d, M33 = 1d, M44 = 1d };
     }
 
     /// <summary>Rotation by an angle (radians, counter-clockwise) around the Z axis.</summary>
-    public static AngleMath cnt(double angle)
+    public static AngleMath CreateRotationZ(double angle)
     {
-        AngleMath m = cnh();
+        AngleMath m = CreateIdentity();
         double cos = Math.Cos(angle);
         double sin = Math.Sin(angle);
         m.M11 = cos;
@@ -30,14 +30,14 @@ internal sealed class AngleMath
         return m;
     }
 
-    public static AngleMath RotateAroundZ(double angle) => cnt(angle);
+    public static AngleMath RotateAroundZ(double angle) => CreateRotationZ(angle);
 
-    public static AngleMath Rotation(double angle) => cnt(angle);
+    public static AngleMath Rotation(double angle) => CreateRotationZ(angle);
 
     /// <summary>Rotation by an angle (radians) around the vertical Y axis, turning the X-Z plane of a model.</summary>
     public static AngleMath FromAngle(double angle)
     {
-        AngleMath m = cnh();
+        AngleMath m = CreateIdentity();
         double cos = Math.Cos(angle);
         double sin = Math.Sin(angle);
         m.M11 = cos;
@@ -50,9 +50,9 @@ internal sealed class AngleMath
     public static AngleMath CreateRotation(double angle) => FromAngle(angle);
 
     /// <summary>Scaling along the three axes.</summary>
-    public static AngleMath cnq(double x, double y, double z)
+    public static AngleMath CreateScale(double x, double y, double z)
     {
-        AngleMath m = cnh();
+        AngleMath m = CreateIdentity();
         m.M11 = x;
         m.M22 = y;
         m.M33 = z;
@@ -60,24 +60,24 @@ internal sealed class AngleMath
     }
 
     /// <summary>Translation by an offset.</summary>
-    public static AngleMath cnw(double x, double y, double z)
+    public static AngleMath CreateTranslation(double x, double y, double z)
     {
-        AngleMath m = cnh();
+        AngleMath m = CreateIdentity();
         m.M41 = x;
         m.M42 = y;
         m.M43 = z;
         return m;
     }
 
-    public static AngleMath cnw(Vector3D offset) => cnw(offset.X, offset.Y, offset.Z);
+    public static AngleMath CreateTranslation(Vector3D offset) => CreateTranslation(offset.X, offset.Y, offset.Z);
 
-    public static AngleMath FromOffset(Vector3D offset) => cnw(offset.X, offset.Y, offset.Z);
+    public static AngleMath FromOffset(Vector3D offset) => CreateTranslation(offset.X, offset.Y, offset.Z);
 
     /// <summary>The inverse matrix (Gauss-Jordan elimination with partial pivoting).</summary>
-    public static AngleMath cob(AngleMath m)
+    public static AngleMath Invert(AngleMath m)
     {
         double[,] a = m.ToArray();
-        double[,] inv = cnh().ToArray();
+        double[,] inv = CreateIdentity().ToArray();
         for (int col = 0; col < 4; col++)
         {
             int pivot = col;
@@ -163,7 +163,7 @@ internal sealed class AngleMath
 
     public Vector3D Transform(Vector3D p) => Apply(p);
 
-    public Vector3D cnx(Vector3D v) => TransformVector(v);
+    public Vector3D TransformDirection(Vector3D v) => TransformVector(v);
 
     /// <summary>Transforms a direction (without the translation).</summary>
     public Vector3D TransformVector(Vector3D v)

@@ -13,7 +13,7 @@ internal sealed class CameraMatrices
 
     public static AngleMath LookAt(Vector3D eye, Vector3D target, Vector3D up)
     {
-      AngleMath view = AngleMath.cnh();
+      AngleMath view = AngleMath.CreateIdentity();
       Vector3D direction = eye - target;
       Vector3D zAxis = direction.Normalize();
       Vector3D side = Vector3D.Cross(up, zAxis);
@@ -50,7 +50,7 @@ internal sealed class CameraMatrices
 
     public static AngleMath CreatePerspective(double aspectRatio, double focalLength, double nearPlane, double farPlane)
     {
-      AngleMath projection = AngleMath.cnh();
+      AngleMath projection = AngleMath.CreateIdentity();
       double top = nearPlane * (1.0 / focalLength);
       double bottom = -top;
       double left = bottom * aspectRatio;
