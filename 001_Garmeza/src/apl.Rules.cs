@@ -1,12 +1,12 @@
 using FluentValidation;
 
-// The rules of ItemValidator2 that its constructor adds with When(...): ckm for a package in strict mode (schema
-// file present and not truncated), ckn for a package without model upload settings (version, counts not negative), cko for
-// one with them (the drawing placement: external id, position and axes; with a scale, a positive scale
-// and axes of some length). The messages are the cached formatters of ItemRuleCache.
+// The rules of ItemValidator2 that its constructor adds with When(...): AddStrictModeRules for a package in strict
+// mode (schema file present and not truncated), AddVersionAndCountRules for a package without model upload settings
+// (version, counts not negative), AddPlacementRules for one with them (the drawing placement: external id, position
+// and axes; with a scale, a positive scale and axes of some length). The messages are the cached formatters of ItemRuleCache.
 internal sealed partial class ItemValidator2
 {
-    private void ckm()
+    private void AddStrictModeRules()
     {
         ItemRuleCache cache = ItemRuleCache.Instance;
         RuleFor((AssetItem item) => item.schemaFileContent).NotNull().WithMessage(ItemRuleCache.DefaultMessageCache ?? (ItemRuleCache.DefaultMessageCache = cache.GetDefaultMessage));
@@ -17,7 +17,7 @@ internal sealed partial class ItemValidator2
             .WithMessage(ItemRuleCache.TerNoteCache ?? (ItemRuleCache.TerNoteCache = cache.BuildTerNote));
     }
 
-    private void ckn()
+    private void AddVersionAndCountRules()
     {
         ItemRuleCache cache = ItemRuleCache.Instance;
         RuleFor((AssetItem item) => item.schemaFileVersion).Must((AssetItem item, string version) => (ItemRuleCache.HasTeuCache ?? (ItemRuleCache.HasTeuCache = cache.HasTeuValue))(item))
@@ -30,7 +30,7 @@ internal sealed partial class ItemValidator2
         });
     }
 
-    private void cko()
+    private void AddPlacementRules()
     {
         ItemRuleCache cache = ItemRuleCache.Instance;
         When(ItemRuleCache.HasTezCache ?? (ItemRuleCache.HasTezCache = cache.HasTez), () =>

@@ -96,7 +96,7 @@ internal sealed partial class ItemValidator2 : EntityValidator2<AssetItem>
             ItemRuleCache.IsFlaggedCache = isFlagged;
         }
 
-        base.When(isFlagged, new Action(ckm));
+        base.When(isFlagged, new Action(AddStrictModeRules));
         Func<AssetItem, bool> isTezMissing = ItemRuleCache.IsTezMissingCache;
 
         if (isTezMissing == null)
@@ -105,8 +105,8 @@ internal sealed partial class ItemValidator2 : EntityValidator2<AssetItem>
             ItemRuleCache.IsTezMissingCache = isTezMissing;
         }
 
-        base.When(isTezMissing, new Action(ckn));
-        base.When((AssetItem item) => item.modelUploadSettings != null, new Action(cko));
+        base.When(isTezMissing, new Action(AddVersionAndCountRules));
+        base.When((AssetItem item) => item.modelUploadSettings != null, new Action(AddPlacementRules));
     }
 
     private static string GetPrefix(string text)
