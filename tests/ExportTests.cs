@@ -49,7 +49,7 @@ namespace Garmeza.Tests
         public LongId CreateItem(LongId parentId, string name) => throw new NotSupportedException();
         public void DeleteItem(LongId id) => throw new NotSupportedException();
         public DrawingSet GetDrawingSet(long projectId, List<bqi> items) => throw new NotSupportedException();
-        public fi GetBounds(long projectId, List<BoundedItem> items) => throw new NotSupportedException();
+        public BoundsCheckResult GetBounds(long projectId, List<BoundedItem> items) => throw new NotSupportedException();
         public QueryParameters BuildQuery(LongId id, List<ValueHolder> values) => throw new NotSupportedException();
         public IProjectStore ProjectStore() => throw new NotSupportedException();
         public IPluginHost Credentials() => throw new NotSupportedException();

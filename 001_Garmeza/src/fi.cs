@@ -4,18 +4,18 @@ using System.Collections.Generic;
 /// Answer of the service to a check of the bounds of the items of a project (IProjectRepository.GetBounds):
 /// an error text (empty when the check passed) and the findings for single items.
 /// </summary>
-public sealed class fi
+public sealed class BoundsCheckResult
 {
 	private readonly string message;
 	private readonly List<ValidationSummary> summaries;
 
-	public fi(string message, List<ValidationSummary> summaries)
+	public BoundsCheckResult(string message, List<ValidationSummary> summaries)
 	{
 		this.message = message ?? string.Empty;
 		this.summaries = summaries ?? new List<ValidationSummary>();
 	}
 
-	public string dah() => this.message;
+	public string GetMessage() => this.message;
 
-	public List<ValidationSummary> daj() => this.summaries;
+	public List<ValidationSummary> GetSummaries() => this.summaries;
 }

@@ -48,7 +48,7 @@ internal sealed class SessionEventData : BaseClient, IProjectRepository
 
     public DrawingSet GetDrawingSet(long projectId, List<bqi> items) => SendCommand<DrawingSet>(Command("GetDrawingSet").AddArgumentSimple("id", projectId).AddArgument("items", items));
 
-    public fi GetBounds(long projectId, List<BoundedItem> items) => SendCommand<fi>(Command("GetBounds").AddArgumentSimple("id", projectId).AddArgument("items", items));
+    public BoundsCheckResult GetBounds(long projectId, List<BoundedItem> items) => SendCommand<BoundsCheckResult>(Command("GetBounds").AddArgumentSimple("id", projectId).AddArgument("items", items));
 
     public void ExportFolders(LongId id, SnapshotRoot root, List<BuildingModelSource> sources, long projectId) => SendCommandXml(Command("ExportFolders").AddArgumentSimple("id", id.GetValue()).AddArgument("root", root).AddArgument("sources", sources).AddArgumentSimple("targetProjectId", projectId));
 

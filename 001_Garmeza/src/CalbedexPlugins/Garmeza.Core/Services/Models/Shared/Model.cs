@@ -268,11 +268,11 @@ public abstract partial class ExportPipeline<T0> where T0 : PluginDocument
         var response = repository.GetBounds(document.FileSize, items);
         if (response != null)
         {
-            bool hasErrors = !EnumHelpers.IsEmptyOrNullSequence<char>(response.dah());
-            IMessage message = hasErrors ? (IMessage)(FormattedMessage)response.dah() : MessageCatalog.FileValidationFailed;
-            if (response.daj().Any() || hasErrors)
+            bool hasErrors = !EnumHelpers.IsEmptyOrNullSequence<char>(response.GetMessage());
+            IMessage message = hasErrors ? (IMessage)(FormattedMessage)response.GetMessage() : MessageCatalog.FileValidationFailed;
+            if (response.GetSummaries().Any() || hasErrors)
             {
-                foreach (ValidationSummary summary in response.daj())
+                foreach (ValidationSummary summary in response.GetSummaries())
                 {
                     string fileName = GetComponentName(components, summary.GetBuildingModelId());
                     if (summary.GetErrors().Any())
