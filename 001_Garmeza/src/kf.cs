@@ -2,6 +2,6 @@
 /// The service's answer to a ProjectIdentityRecord request (the project's model record, IEntityMapper.MapModelRequest):
 /// whether the call succeeded, and the service's message.
 /// </summary>
-internal sealed class kf : FileRequestBase
+internal sealed class ProjectIdentityResponse : FileRequestBase
 {
 }

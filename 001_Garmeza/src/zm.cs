@@ -1,6 +1,6 @@
 using System.Web;
 
-internal sealed class ProjectIdentityRecord:RequestBase<kf>
+internal sealed class ProjectIdentityRecord:RequestBase<ProjectIdentityResponse>
 {
 	public long ProjectID;
 }
