@@ -117,7 +117,7 @@ internal sealed class Arc : FormElement
     }
 
     // xml deserialization
-    internal static Arc kbi(XElement elem, int history)
+    internal static Arc FromXml(XElement elem, int history)
     {
         int id = 0;
         if (elem.Attribute("Id") != null)
