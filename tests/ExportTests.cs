@@ -48,7 +48,7 @@ namespace Garmeza.Tests
         public Snapshot GetSnapshot() => throw new NotSupportedException();
         public LongId CreateItem(LongId parentId, string name) => throw new NotSupportedException();
         public void DeleteItem(LongId id) => throw new NotSupportedException();
-        public DrawingSet GetDrawingSet(long projectId, List<bqi> items) => throw new NotSupportedException();
+        public DrawingSet GetDrawingSet(long projectId, List<DrawingSetItem> items) => throw new NotSupportedException();
         public BoundsCheckResult GetBounds(long projectId, List<BoundedItem> items) => throw new NotSupportedException();
         public QueryParameters BuildQuery(LongId id, List<ValueHolder> values) => throw new NotSupportedException();
         public IProjectStore ProjectStore() => throw new NotSupportedException();

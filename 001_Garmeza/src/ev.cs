@@ -13,7 +13,7 @@ public interface IProjectRepository
 
 	LongId CreateItem(LongId parentId, string name);
 	void DeleteItem(LongId id);
-	DrawingSet GetDrawingSet(long projectId, System.Collections.Generic.List<bqi> items);
+	DrawingSet GetDrawingSet(long projectId, System.Collections.Generic.List<DrawingSetItem> items);
 	BoundsCheckResult GetBounds(long projectId, System.Collections.Generic.List<BoundedItem> items);
 	void ExportFolders(LongId id, SnapshotRoot root, System.Collections.Generic.List<BuildingModelSource> sources, long projectId);
 	QueryParameters BuildQuery(LongId id, System.Collections.Generic.List<ValueHolder> values);

@@ -46,7 +46,7 @@ internal sealed class SessionEventData : BaseClient, IProjectRepository
 
     public void DeleteItem(LongId id) => SendCommandXml(Command("DeleteItem").AddArgumentSimple("id", id.GetValue()));
 
-    public DrawingSet GetDrawingSet(long projectId, List<bqi> items) => SendCommand<DrawingSet>(Command("GetDrawingSet").AddArgumentSimple("id", projectId).AddArgument("items", items));
+    public DrawingSet GetDrawingSet(long projectId, List<DrawingSetItem> items) => SendCommand<DrawingSet>(Command("GetDrawingSet").AddArgumentSimple("id", projectId).AddArgument("items", items));
 
     public BoundsCheckResult GetBounds(long projectId, List<BoundedItem> items) => SendCommand<BoundsCheckResult>(Command("GetBounds").AddArgumentSimple("id", projectId).AddArgument("items", items));
 
