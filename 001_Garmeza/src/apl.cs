@@ -509,7 +509,7 @@ internal sealed class ItemNameValidator : EntityValidator2<WebFileRecord>
 
         internal void AddRequiredRule(PolymorphicValidator<WebFileRecord, WebFileRecord> validator)
         {
-            validator.Add<WebFileRecord>(new bnn(isRequired));
+            validator.Add<WebFileRecord>(new RecordTitleValidator(isRequired));
         }
 
         internal void AddStringRule(PolymorphicValidator<WebFileRecord, string> validator)
