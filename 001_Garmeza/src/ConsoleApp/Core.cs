@@ -108,7 +108,7 @@ internal static class PluginFileMapper2
 			Layer layer = ((layers != null) ? layers.Find(collectionMatch.MatchesCollection) : null);
 			if (layer != null)
 			{
-				if (!int.TryParse(layer.mkd(), out var result))
+				if (!int.TryParse(layer.GetNumber(), out var result))
 				{
 					Logger.LogWarning(ResourceStrings.LookupString(-337331906), null);
 				}
@@ -268,7 +268,7 @@ internal sealed partial class DataBlockWriter
 	{
 		public BinaryWriter writer;
 
-		public biq kind;
+		public BlockWriterKind kind;
 
 		public int GetPosition()
 		{
@@ -292,9 +292,9 @@ internal sealed partial class DataBlockWriter
 	{
 		public List<DataBlock> blocks = new List<DataBlock>();
 
-		public DataBlockCollection(List<biq> kinds)
+		public DataBlockCollection(List<BlockWriterKind> kinds)
 		{
-			foreach (biq item in kinds)
+			foreach (BlockWriterKind item in kinds)
 			{
 				blocks.Add(new DataBlock
 				{
@@ -310,17 +310,17 @@ internal sealed partial class DataBlockWriter
 			{
 				blocks.Add(new DataBlock
 				{
-					kind = biq.kdint_colored_writer,
+					kind = BlockWriterKind.kdint_colored_writer,
 					writer = new BinaryWriter(new MemoryStream())
 				});
 				blocks.Add(new DataBlock
 				{
-					kind = biq.kdint_three_delta_writer,
+					kind = BlockWriterKind.kdint_three_delta_writer,
 					writer = new BinaryWriter(new MemoryStream())
 				});
 				blocks.Add(new DataBlock
 				{
-					kind = biq.kdu16_colored_writer,
+					kind = BlockWriterKind.kdu16_colored_writer,
 					writer = new BinaryWriter(new MemoryStream())
 				});
 			}
@@ -347,7 +347,7 @@ internal sealed partial class DataBlockWriter
 			blocks.Clear();
 		}
 
-		public int FindBlockIndex(biq kind)
+		public int FindBlockIndex(BlockWriterKind kind)
 		{
 			for (int num = blocks.Count - 1; num >= 0; num--)
 			{
@@ -358,7 +358,7 @@ internal sealed partial class DataBlockWriter
 			}
 			for (int num2 = blocks.Count - 1; num2 >= 0; num2--)
 			{
-				if (blocks[num2].kind == biq.kd_null_writer)
+				if (blocks[num2].kind == BlockWriterKind.kd_null_writer)
 				{
 					return num2;
 				}
@@ -366,7 +366,7 @@ internal sealed partial class DataBlockWriter
 			return blocks.Count - 1;
 		}
 
-		public int AllocateBlock(int size, biq kind)
+		public int AllocateBlock(int size, BlockWriterKind kind)
 		{
 			int num = FindBlockIndex(kind);
 			if (blocks[num].GetLength() + size > 700000000)
@@ -405,7 +405,7 @@ internal sealed partial class DataBlockWriter
 			writer.WriteStartElement(ResourceStrings.LookupString(-337302417));
 			writer.WriteAttributeString(ResourceStrings.LookupString(-337329243), ResourceStrings.LookupString(-337302436) + i.ToString(ResourceStrings.LookupString(-337325544)));
 			blocks.GetBlock(i).writer.Flush();
-			if (blocks.GetBlock(i).kind == biq.kdpos_writer)
+			if (blocks.GetBlock(i).kind == BlockWriterKind.kdpos_writer)
 			{
 				int num = blocks.GetBlock(i).GetLength();
 				byte[] buffer = ((MemoryStream)blocks.GetBlock(i).writer.BaseStream).GetBuffer();
@@ -425,7 +425,7 @@ internal sealed partial class DataBlockWriter
 					buffer[num2] -= buffer[num2 - 1];
 				}
 			}
-			else if (blocks.GetBlock(i).kind == biq.kdpos_delta_writer)
+			else if (blocks.GetBlock(i).kind == BlockWriterKind.kdpos_delta_writer)
 			{
 				int num3 = blocks.GetBlock(i).GetLength();
 				byte[] buffer2 = ((MemoryStream)blocks.GetBlock(i).writer.BaseStream).GetBuffer();
@@ -449,13 +449,13 @@ internal sealed partial class DataBlockWriter
 					buffer2[num4] -= buffer2[num4 - 1];
 				}
 			}
-			else if (blocks.GetBlock(i).kind == biq.kdint_colored_writer || blocks.GetBlock(i).kind == biq.kdu16_colored_writer || blocks.GetBlock(i).kind == biq.kdint_writer)
+			else if (blocks.GetBlock(i).kind == BlockWriterKind.kdint_colored_writer || blocks.GetBlock(i).kind == BlockWriterKind.kdu16_colored_writer || blocks.GetBlock(i).kind == BlockWriterKind.kdint_writer)
 			{
 				int num5 = blocks.GetBlock(i).GetLength() / 2;
 				BufferView view = new BufferView();
 				view.bytes = ((MemoryStream)blocks.GetBlock(i).writer.BaseStream).GetBuffer();
 				short[] array3 = view.shorts;
-				if (blocks.GetBlock(i).kind == biq.kdu16_colored_writer)
+				if (blocks.GetBlock(i).kind == BlockWriterKind.kdu16_colored_writer)
 				{
 					writer.WriteAttributeString(ResourceStrings.LookupString(-337302447), ResourceStrings.LookupString(-337302338));
 					short[] array4 = new short[num5];
@@ -468,7 +468,7 @@ internal sealed partial class DataBlockWriter
 						array3[l / 4 + num5 / 4 * 3] = array4[l + 3];
 					}
 				}
-				else if (blocks.GetBlock(i).kind == biq.kdint_writer)
+				else if (blocks.GetBlock(i).kind == BlockWriterKind.kdint_writer)
 				{
 					writer.WriteAttributeString(ResourceStrings.LookupString(-337310217), ResourceStrings.LookupString(-337302338));
 					short[] array5 = new short[num5];
@@ -486,7 +486,7 @@ internal sealed partial class DataBlockWriter
 					array3[num6] -= array3[num6 - 1];
 				}
 			}
-			else if (blocks.GetBlock(i).kind == biq.kducolored_writer)
+			else if (blocks.GetBlock(i).kind == BlockWriterKind.kducolored_writer)
 			{
 				int num7 = blocks.GetBlock(i).GetLength();
 				byte[] buffer3 = ((MemoryStream)blocks.GetBlock(i).writer.BaseStream).GetBuffer();
@@ -496,7 +496,7 @@ internal sealed partial class DataBlockWriter
 					buffer3[num8] -= buffer3[num8 - 1];
 				}
 			}
-			else if (blocks.GetBlock(i).kind == biq.kdint_three_delta_writer)
+			else if (blocks.GetBlock(i).kind == BlockWriterKind.kdint_three_delta_writer)
 			{
 				int num9 = blocks.GetBlock(i).GetLength() / 4;
 				BufferView view2 = new BufferView();
@@ -535,7 +535,7 @@ internal sealed partial class DataBlockWriter
 	{
 		string typeName = ResourceStrings.LookupString(-337334861) + (unsigned ? ResourceStrings.LookupString(-337337752) : ResourceStrings.LookupString(-337302270)) + (shortValues ? ResourceStrings.LookupString(-337302157) : ResourceStrings.LookupString(-337302150));
 		int count = (skipFourth ? (values.Length / 4 * 3) : values.Length);
-		biq kind = (shortValues ? biq.kdint_colored_writer : biq.kdint_three_delta_writer);
+		BlockWriterKind kind = (shortValues ? BlockWriterKind.kdint_colored_writer : BlockWriterKind.kdint_three_delta_writer);
 		int size = (shortValues ? (count * 2) : (count * 4));
 		int blockIndex = blocks.AllocateBlock(size, kind);
 		string result = WriteBlockHeader(writer, blocks, count, typeName, blockIndex, 12);

@@ -8,7 +8,7 @@ public sealed class Layer : Plugin_AbstractData
 {
 	private string number;
 
-	public string mkd()
+	public string GetNumber()
 	{
 		return number;
 	}

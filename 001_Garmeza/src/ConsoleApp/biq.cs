@@ -2,7 +2,7 @@
 /// The kind of a data block of the geometry writer (DataBlockCollection): which writer fills the block.
 /// kd_null_writer marks a free block.
 /// </summary>
-internal enum biq
+internal enum BlockWriterKind
 {
 	kd_null_writer,
 	kdpos_writer,
