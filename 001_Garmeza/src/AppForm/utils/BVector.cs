@@ -182,7 +182,7 @@ public struct Vector4
     {
         try {
             Vector4 v = new Vector4();
-            string[] strs = str.Split(arr);
+            string[] strs = str.Split(separators);
             v.X = float.Parse(strs[0], NumberFormats.CUS_CLUTURE_INFO);
             v.Y = float.Parse(strs[1], NumberFormats.CUS_CLUTURE_INFO);
             v.Z = float.Parse(strs[2], NumberFormats.CUS_CLUTURE_INFO);
@@ -195,5 +195,5 @@ public struct Vector4
     }
 
     /// <summary> 分割 </summary>
-    private static char[] arr = new char[] { ',' };
+    private static char[] separators = new char[] { ',' };
 }
