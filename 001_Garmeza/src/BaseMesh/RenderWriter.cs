@@ -132,7 +132,7 @@ internal sealed class RenderWriter
     /// Registers the fonts of the page's texts before the page is written: one entry per font (name, reversed, mirrored)
     /// with the characters drawn in it, loaded by name where the loader has the font, then the fallback font.
     /// </summary>
-    public void ham(List<FormElement> parts)
+    public void RegisterFonts(List<FormElement> parts)
     {
         List<PathText> texts = parts.OfType<PathText>().Where(text => text.Text != null).ToList();
         if (texts.Count == 0)

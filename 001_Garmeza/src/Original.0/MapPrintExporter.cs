@@ -26,7 +26,7 @@ internal static class MapPrintExporter
         ViewerSettings settings = ContentExtensions.BuildLayout(options);
         settings.SetDepth(scene.Layout.GetLevel());
         RenderWriter writer = new RenderWriter(settings, project);
-        writer.ham(scene.Parts);
+        writer.RegisterFonts(scene.Parts);
         MovableItem page = new MovableItem();
         page.SetTransform(AffineMatrix.CreateTranslation(scene.Layout.GetLayout().Left, scene.Layout.GetLayout().Top));
         page.SetPosition(new Vector2D((double)scene.Layout.GetLayout().Left, (double)scene.Layout.GetLayout().Top));
