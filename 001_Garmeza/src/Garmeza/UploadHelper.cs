@@ -29,7 +29,7 @@ internal sealed class UploadHelper : IWebCustomButtonProvider
 
 	public static void ValidateUpload(UploadPluginBase upload)
 	{
-		List<PluginWeb_File> files = upload.GetUploadState2().dje_z8WXPWT9FR4WJYKA_ejd;
+		List<PluginWeb_File> files = upload.GetUploadState2().Files;
 		if (files.Exists(file => file.BoxData.Version != ResourceStrings.LookupString(-337334861)))
 		{
 			return;
@@ -38,7 +38,7 @@ internal sealed class UploadHelper : IWebCustomButtonProvider
 		{
 			return;
 		}
-		ModelCollections collections = upload.GetSessionView().GetSessionModel().ProgramLink().GetProjectDetails(upload.GetUploadState2().tcs.ProjectId, null);
+		ModelCollections collections = upload.GetSessionView().GetSessionModel().ProgramLink().GetProjectDetails(upload.GetUploadState2().Query.ProjectId, null);
 		bool hasScaledItems = collections?.GetItems()?.Any(item => item.GetScale().HasValue) ?? false;
 		bool hasFolders = collections?.GetFolders()?.Any() ?? false;
 		if (hasScaledItems | hasFolders)
@@ -57,7 +57,7 @@ internal sealed class UploadHelper : IWebCustomButtonProvider
 		{
 			return list;
 		}
-		List<PluginWeb_File> modelFiles = context.tct.Where(file => file.IsModel()).ToList();
+		List<PluginWeb_File> modelFiles = context.Selection.Where(file => file.IsModel()).ToList();
 		foreach (EntryCopy entry in entries)
 		{
 			if (!entry.IsFlagged() || modelFiles.All(file => file.NativeFileGuid != entry.Tags.FirstOrDefault()))

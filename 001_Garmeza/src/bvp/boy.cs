@@ -59,9 +59,9 @@ internal static class ComparisonReports
         result.SetItems(new List<DrawingStyle>());
         try
         {
-            List<PluginWeb_File> files = context.dje_z8WXPWT9FR4WJYKA_ejd;
+            List<PluginWeb_File> files = context.Files;
             string nativeFileGuid = files.FirstOrDefault(file => file.IsModel())?.NativeFileGuid;
-            ModelCollections details = api.GetProjectDetails(context.tcs.ProjectId, nativeFileGuid);
+            ModelCollections details = api.GetProjectDetails(context.Query.ProjectId, nativeFileGuid);
             List<Measurement> folders = details.GetFolders();
             if (folders == null)
             {

@@ -44,26 +44,20 @@ public class ComponentContext
     /// <summary>The project and the page of its files that this upload works on; null until a project was chosen.</summary>
     public QueryOptions Query { get; set; }
 
-    internal QueryOptions tcs => Query;
-
-    /// <summary>True once the local files were mapped to the uploaded ones (iah).</summary>
+    /// <summary>True once the local files were mapped to the uploaded ones (SetMapping).</summary>
     public bool IsMappingComplete { get; private set; }
 
     public List<string> LastUploadedFilesList { get; } = new List<string>();
 
     public SelectionTracker Tracker { get; }
 
-    internal SelectionTracker tcw => Tracker;
-
     internal SelectionTracker CustomButtons => Tracker;
 
     public ModelPlacementState ModelSelection { get; }
 
-    public IPayloadBuilder hyq { get; set; }
+    public IPayloadBuilder PayloadBuilder { get; set; }
 
     public UploadSettings UploadSettings => uploadSettings;
-
-    internal UploadSettings tcv => uploadSettings;
 
     internal UploadSettings Options => uploadSettings;
 
@@ -79,14 +73,10 @@ public class ComponentContext
 
     public List<PluginWeb_File> FilesUpload => files;
 
-    internal List<PluginWeb_File> dje_z8WXPWT9FR4WJYKA_ejd => files;
-
     internal List<PluginWeb_File> filesMirror => files.ToList();
 
     /// <summary>The files the user chose to upload.</summary>
     public List<PluginWeb_File> Selection => selection;
-
-    internal List<PluginWeb_File> tct => selection;
 
     public bool HasSelection => selection.Count > 0;
 
@@ -150,7 +140,7 @@ public class ComponentContext
         }
     }
 
-    public List<FilePropertyHandler> iab() => handlers;
+    public List<FilePropertyHandler> GetHandlers() => handlers;
 
     public FilePropertyHandler FindHandler(Predicate<FilePropertyHandler> match) => handlers.Find(match);
 
@@ -165,8 +155,6 @@ public class ComponentContext
     internal FilePropertyHandler FindPropertyHandler(Predicate<FilePropertyHandler> match) => handlers.Find(match);
 
     internal FilePropertyHandler Find(Predicate<FilePropertyHandler> match) => handlers.Find(match);
-
-    internal FilePropertyHandler iaa(Predicate<FilePropertyHandler> match) => handlers.Find(match);
 
     public List<FilePropertyHandler> FindHandlers(Predicate<FilePropertyHandler> match) => handlers.FindAll(match);
 
@@ -214,11 +202,11 @@ public class ComponentContext
 
     public LongId GetFolderId() => folderId;
 
-    internal string hyt() => folderId.ToString();
+    internal string GetFolderIdText() => folderId.ToString();
 
-    internal string hyw() => uploadSettings.GetModelIdentifier();
+    internal string GetModelIdentifier() => uploadSettings.GetModelIdentifier();
 
-    internal Dictionary<string, string> hzj() => uploadSettings.CloneSettings();
+    internal Dictionary<string, string> CloneSettings() => uploadSettings.CloneSettings();
 
     /// <summary>Removes, at every depth, the folders that hold the model's layers of an earlier upload ("ghost" layer folders have no name).</summary>
     public void RemoveGhostLayersFolder(List<PluginWeb_Folder> tree)
@@ -241,20 +229,14 @@ public class ComponentContext
     /// <summary>Links between local files and uploaded files.</summary>
     public FileRegistry GetInternalDb() => registry;
 
-    internal FileRegistry hyr() => registry;
-
     public List<CadModelFile> GetModelFiles() => modelFiles;
-
-    internal List<CadModelFile> hzf() => modelFiles;
 
     public List<ExportRecord2> GetRecords() => records;
 
     public List<ExportRecord2> GetExportRecords() => records;
 
-    internal List<ExportRecord2> hzh() => records;
-
     /// <summary>Keeps the result of mapping the local files (model files) to the uploaded files (records).</summary>
-    public void iah(List<CadModelFile> mappedModelFiles, List<ExportRecord2> mappedRecords)
+    public void SetMapping(List<CadModelFile> mappedModelFiles, List<ExportRecord2> mappedRecords)
     {
         modelFiles = mappedModelFiles ?? new List<CadModelFile>();
         records = mappedRecords ?? new List<ExportRecord2>();

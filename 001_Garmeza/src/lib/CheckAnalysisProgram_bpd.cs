@@ -43,10 +43,10 @@ return chooseFolder;
 // Determines if the mapping table is ready and notifies the UI when it isn't
 public bool LoadPendingMappings()
 {
-this.pendingMappings = mappingService.BuildMappingFiles(this.controller.GetUploadState().GetGroups(), this.controller.GetUploadState().GetDocuments(), context.hzf(), context.hzh());
+this.pendingMappings = mappingService.BuildMappingFiles(this.controller.GetUploadState().GetGroups(), this.controller.GetUploadState().GetDocuments(), context.GetModelFiles(), context.GetRecords());
 if (this.pendingMappings.Count == 0)
 {
-context.iah(mappingService.GetSourceMappings(), mappingService.GetTargetMappings());
+context.SetMapping(mappingService.GetSourceMappings(), mappingService.GetTargetMappings());
 return false;
 }
 return true;
@@ -58,7 +58,7 @@ var request = this.controller.GetContext().RegisterPlugin(settings);
 this.controller.GetContext().LaunchPlugin(request);
 }
 // Returns the upload folder from the shared state
-public string GetUploadFolder() => this.context.hyt();
+public string GetUploadFolder() => this.context.GetFolderIdText();
 // Returns the latest mapping results
 public System.Collections.Generic.List<Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_LocalFileMappingData> GetPendingMappings() => this.pendingMappings;
 // Checks that all rows have a selected entry before saving
@@ -67,7 +67,7 @@ public bool AllEntriesSelected(System.Collections.Generic.List<Calbedex.Plugins.
 public void ReportMappingIssues(System.Collections.Generic.List<Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_LocalFileMappingData> mappingData)
 {
 var (files, records) = this.mappingService.SplitMappingFiles(mappingData);
-this.context.iah(files, records);
+this.context.SetMapping(files, records);
 }
 }
 #endregion

@@ -379,7 +379,7 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
             return document;
         }
 
-        GetUploadState2().hyq = new ExportJob2(GetSessionView().GetSessionModel().SessionEvent(), GetOptions().Kind ?? (LongId)0L, GetOptions().Revision);
+        GetUploadState2().PayloadBuilder = new ExportJob2(GetSessionView().GetSessionModel().SessionEvent(), GetOptions().Kind ?? (LongId)0L, GetOptions().Revision);
         document.Populate(GetUploadState2(), GetSessionView(), GetUploadState(), settings, flags);
         return document;
     }

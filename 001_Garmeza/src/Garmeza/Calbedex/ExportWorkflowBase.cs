@@ -98,7 +98,7 @@ public abstract partial class ExportWorkflowBase<T0> where T0 : PluginDocument
     private void ApplyDrawingMappings(T0 metadataContainer)
     {
         var downloadedFileGuiIds = new ResourceMaps();
-        downloadedFileGuiIds.SetPrimaryMap(uploadPlugin.GetUploadState2().dje_z8WXPWT9FR4WJYKA_ejd.Where(file => file.IsDrawing() && !string.IsNullOrWhiteSpace(file.BuildingModelExternalId)).ToDictionary(file => file.NativeFileGuid, file => file.DrawingExternalId));
+        downloadedFileGuiIds.SetPrimaryMap(uploadPlugin.GetUploadState2().Files.Where(file => file.IsDrawing() && !string.IsNullOrWhiteSpace(file.BuildingModelExternalId)).ToDictionary(file => file.NativeFileGuid, file => file.DrawingExternalId));
         downloadedFileGuiIds.SetSecondaryMap(new Dictionary<string, string>());
 
         foreach (var metadataContainerUpload in metadataContainer.DisciplineSet.Entries)
@@ -175,10 +175,10 @@ public abstract partial class ExportWorkflowBase<T0> where T0 : PluginDocument
 
     private bool ConfirmSelectedItems()
     {
-        var selectedItems = uploadPlugin.GetUploadState2().tct;
+        var selectedItems = uploadPlugin.GetUploadState2().Selection;
         var selectedItemsIds = selectedItems.Select(item => item.NativeFileGuid).ToList() ?? new List<string>();
 
-        if (uploadPlugin.GetUploadState2().hyr().ContainsAny(selectedItemsIds))
+        if (uploadPlugin.GetUploadState2().GetInternalDb().ContainsAny(selectedItemsIds))
         {
             var showWarningAnswer = MessageBoxHelper.QueryMessage(
                 ResourceStrings.LookupString(-337364232),

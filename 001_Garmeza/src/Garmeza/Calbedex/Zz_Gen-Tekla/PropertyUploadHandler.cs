@@ -36,10 +36,10 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
         return options;
     }
     public List<PluginWeb_File> GetWebFiles() {
-        return this.plugin.GetUploadState2().dje_z8WXPWT9FR4WJYKA_ejd;
+        return this.plugin.GetUploadState2().Files;
     }
     public List<KeyValueRpc_IdString> GetMappingOptions() {
-        List<FilePropertyHandler> propIds = this.plugin.GetUploadState2().iab();
+        List<FilePropertyHandler> propIds = this.plugin.GetUploadState2().GetHandlers();
         List<KeyValueRpc_IdString> keyValueRpc_IdStrings = this.converter.ToKeyValueFromItems(propIds);
         if (this.plugin.ValidateItem(ApplicationComponentBehaviourFlags.Editable))
             return keyValueRpc_IdStrings;
@@ -65,9 +65,9 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
         if (this.plugin == null)
             return false;
 
-        var previousMapping = this.plugin.GetUploadState2().tcv.CloneSettings();
-        this.plugin.GetUploadState2().tcv.CommitParsedValues();
-        var currentMapping = this.plugin.GetUploadState2().tcv.CloneSettings();
+        var previousMapping = this.plugin.GetUploadState2().UploadSettings.CloneSettings();
+        this.plugin.GetUploadState2().UploadSettings.CommitParsedValues();
+        var currentMapping = this.plugin.GetUploadState2().UploadSettings.CloneSettings();
         if (!this.converter.HasChanged(previousMapping, currentMapping)) {
             Logger.LogDebug(ResourceStrings.LookupString(-337338584), null);
             return false;
@@ -77,16 +77,16 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
         foreach (LongId changedKey in changedKeys)
         {
             LongId key = changedKey;
-            FilePropertyHandler handler = this.plugin.GetUploadState2().iaa(h => (long)h.GetPropertyDefinitionId() == (long)key);
+            FilePropertyHandler handler = this.plugin.GetUploadState2().FindHandler(h => (long)h.GetPropertyDefinitionId() == (long)key);
             if (handler == null) {
                 Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337338539), key), null);
                 continue;
             }
             if ((long)key > 0L) {
-                handler.ProcessFiles(this.plugin, this.plugin.GetUploadState2().dje_z8WXPWT9FR4WJYKA_ejd);
+                handler.ProcessFiles(this.plugin, this.plugin.GetUploadState2().Files);
             }
             else if ((long)key == -991L || (long)key == -987L) {
-                foreach (var file in this.plugin.GetUploadState2().dje_z8WXPWT9FR4WJYKA_ejd) {
+                foreach (var file in this.plugin.GetUploadState2().Files) {
                     string boxName = string.Empty;
                     string unsuccessfulReason = string.Empty;
                     bool flag = false;
@@ -98,7 +98,7 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
                         flag = handler.ProcessFileProperty(this.plugin, file, (object)box.BoxName, ref unsuccessfulReason);
                     }
                     else if ((long)key == -987L) {
-                        var matchingFile = System.Linq.Enumerable.FirstOrDefault(this.plugin.GetUploadState2().hzh(), (Func<ExportRecord2, bool>)(f => f.GetOwner() == file.NativeFileGuid));
+                        var matchingFile = System.Linq.Enumerable.FirstOrDefault(this.plugin.GetUploadState2().GetRecords(), (Func<ExportRecord2, bool>)(f => f.GetOwner() == file.NativeFileGuid));
                         boxName = matchingFile?.GetAuthor();
                         flag = handler.ProcessFileProperty(this.plugin, file, (object)boxName, ref unsuccessfulReason);
                     }
@@ -113,7 +113,7 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
         return true;
     }
     public List<KeyValueRpc_IdString> GetStoredMappings() {
-        Dictionary<string, string> mapping = this.plugin.GetUploadState2().tcv.CloneSettings();
+        Dictionary<string, string> mapping = this.plugin.GetUploadState2().UploadSettings.CloneSettings();
         return this.converter.ToKeyValueList(mapping);
     }
     // The value of a property on each file: a plug-in property through its handler, a property of the model
@@ -142,7 +142,7 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
         if (!PluginProvider.IsBlocked()) {
             var unresolvedIds = this.GetUnresolvedKeys(ref changes, this.plugin.GetUploadState2().GetPropertyEntries()).ToList();
             if (unresolvedIds.Count != 0) {
-                var disallowedPropNames = string.Join(", ", this.plugin.GetUploadState2().iab().Where(x => unresolvedIds.Contains(x.GetPropertyDefinitionId())).Select(x => x.GetDisplayName()));
+                var disallowedPropNames = string.Join(", ", this.plugin.GetUploadState2().GetHandlers().Where(x => unresolvedIds.Contains(x.GetPropertyDefinitionId())).Select(x => x.GetDisplayName()));
                 var btn = new MessageBoxButtonSpec() {
                     ButtonType2 = ButtonType2.Cancel,
                     Text = MessageCatalog.DismissButton.ToDisplayText(),
@@ -196,10 +196,10 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
     }
 
     private List<LongId> ApplyKeyMapping(ref List<KeyValueRpc_IdString> keyMappings) {
-        var value = this.plugin.GetUploadState2().tcv.CloneSettings();
+        var value = this.plugin.GetUploadState2().UploadSettings.CloneSettings();
         Dictionary<string, string> keyValues = this.converter.ToDictionary(keyMappings);
         List<LongId> alist = this.converter.GetRemovedKeys(value, keyValues);
-        this.plugin.GetUploadState2().tcv.RestoreSettings(keyValues);
+        this.plugin.GetUploadState2().UploadSettings.RestoreSettings(keyValues);
         Logger.LogDebug("Accepted key mapping: " + string.Join<LongId>(", ", alist), null);
         return alist;
     }

@@ -17,7 +17,7 @@ public sealed class BasePointSelector : PluginDocument
 
     protected override void OnPopulated(ComponentContext context, IUploadSessionView view, ImportResult importResult, ViewSettings settings, IFlagsHolder flags)
     {
-        IElementInfo parametricObject = context.tcw.Selected();
+        IElementInfo parametricObject = context.Tracker.Selected();
         string name = parametricObject.Name;
         foreach (BasePoint item in BasePointHelper.GetBasePoints())
         {

@@ -285,11 +285,11 @@ public class PluginDocument
         this.Title = session.GetSessionStatus().GetModel().GetTitle();
         this.Layout = layout;
         this.SetSettings(settings);
-        this.SetKey(context.hyw());
-        this.SetInfo(context.tcv);
-        this.FileCount = context.tcs.ProjectId;
-        this.FileSize = context.tcs.BuildingId;
-        this.Document = context.hyq;
+        this.SetKey(context.GetModelIdentifier());
+        this.SetInfo(context.UploadSettings);
+        this.FileCount = context.Query.ProjectId;
+        this.FileSize = context.Query.BuildingId;
+        this.Document = context.PayloadBuilder;
         this.BuildFileSet(context, importResult);
         this.BuildDisciplineSet(context, importResult);
         if (settings.GetAnimate())
@@ -301,15 +301,15 @@ public class PluginDocument
     private void BuildFileSet(ComponentContext context, ImportResult importResult)
     {
         ArgumentGuards.ThrowIfNullOrEmpty<ReportSection>(importResult.GetGroups(), ResourceStrings.LookupString(-337320953), ResourceStrings.LookupString(-337320856));
-        ArgumentGuards.ThrowIfNull<SelectionTracker>(context.tcw, ResourceStrings.LookupString(-337320774), ResourceStrings.LookupString(-337320799));
+        ArgumentGuards.ThrowIfNull<SelectionTracker>(context.Tracker, ResourceStrings.LookupString(-337320774), ResourceStrings.LookupString(-337320799));
 
         double clashDistance;
         Vector3D checkDirection;
-        context.tcw.ComputePosition(out clashDistance, out checkDirection);
-        this.Records = PluginDocument.BuildRecords(importResult.GetGroups(), context.dje_z8WXPWT9FR4WJYKA_ejd, clashDistance, checkDirection);
+        context.Tracker.ComputePosition(out clashDistance, out checkDirection);
+        this.Records = PluginDocument.BuildRecords(importResult.GetGroups(), context.Files, clashDistance, checkDirection);
 
         this.FileSet = new EntryList();
-        List<PluginWeb_File> models = context.tct.Where(file => file.IsModel()).ToList();
+        List<PluginWeb_File> models = context.Selection.Where(file => file.IsModel()).ToList();
         List<Layer> csvData = importResult.GetRows();
         bool isSpatialModel = this.GetSettings()?.GetShowLabels() ?? false;
         this.FileSet.Items = PluginFileMapper2.BuildRecordEntries(models, importResult.GetGroups(), csvData, isSpatialModel, this.IsVisible());
@@ -328,15 +328,15 @@ public class PluginDocument
     }
     private void BuildDisciplineSet(ComponentContext context, ImportResult importResult)
     {
-        List<PluginWeb_File> drawingFiles = context.tct.Where(file => file.IsDrawing()).ToList();
+        List<PluginWeb_File> drawingFiles = context.Selection.Where(file => file.IsDrawing()).ToList();
         this.SetFiltered(drawingFiles.Exists(file => true));
 
         this.DisciplineSet = new ExportModel();
-        this.DisciplineSet.SetProperties(context.hzj());
+        this.DisciplineSet.SetProperties(context.CloneSettings());
 
-        this.DisciplineSet.Entries = PluginFileMapper2.BuildFileEntries(drawingFiles, importResult.GetDocuments(), context.hyr(), this.IsVisible());
+        this.DisciplineSet.Entries = PluginFileMapper2.BuildFileEntries(drawingFiles, importResult.GetDocuments(), context.GetInternalDb(), this.IsVisible());
 
-        PluginWeb_DisciplineSelection discipline = context.tcv.GetExportDiscipline();
+        PluginWeb_DisciplineSelection discipline = context.UploadSettings.GetExportDiscipline();
         this.DisciplineSet.SetPrimary(new QualifiedName(discipline?.Discipline, discipline?.ConstantValueDiscipline));
         this.DisciplineSet.SetSecondary(new QualifiedName(discipline?.SubDiscipline, discipline?.ConstantValueSubDiscipline));
     }
