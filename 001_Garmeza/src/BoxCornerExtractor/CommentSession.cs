@@ -21,7 +21,7 @@ public class CommentSession
     {
         SetOptions(new PackageFile(controlState));
         Timestamp = app.GetBuildingModelId();
-        Title = app.tcy;
+        Title = app.Title;
         key = app.GetNativeGuid();
         repository = app.Tags;
         source = app.GetSnapshot();

@@ -42,7 +42,7 @@ public abstract class ComponentInfo
         assetType = file.FileAssetType;
     }
 
-    public string tcy
+    public string Title
     {
         get { return title; }
         private set { title = value; }
@@ -54,7 +54,7 @@ public abstract class ComponentInfo
         private set { assetType = value; }
     }
 
-    public PropertyDraft tda
+    public PropertyDraft Draft
     {
         get { return draft; }
         private set { draft = value; }
@@ -66,12 +66,8 @@ public abstract class ComponentInfo
         private set { tags = value; }
     }
 
-    public PropertyDraft Draft => tda;
-
     // code of the file in its model folder (ModelFolderUpdater)
     public string Code { get; set; }
-
-    public string Title => tcy;
 
     public string Label => label;
 
@@ -133,7 +129,7 @@ public abstract class ComponentInfo
 
     public void SetTitle(string value)
     {
-        tcy = value;
+        Title = value;
     }
 
     public void SetLabel(string value)
@@ -143,7 +139,7 @@ public abstract class ComponentInfo
 
     public void SetDraft(PropertyDraft value)
     {
-        tda = value;
+        Draft = value;
     }
 
     // size of the file in its model folder (ModelFolderUpdater)

@@ -269,9 +269,9 @@ public class PluginDocument
         List<PropertyDraft> result = new List<PropertyDraft>();
         foreach (ComponentInfo item in this.GetCombinedItems())
         {
-            if (item.tda != null)
+            if (item.Draft != null)
             {
-                result.Add(item.tda);
+                result.Add(item.Draft);
             }
         }
         return result;

@@ -322,12 +322,12 @@ public abstract partial class ExportPipeline<T0> where T0 : PluginDocument
         return components.Select(component =>
         {
             BoundedItem item = new BoundedItem();
-            item.Name = component.tda.Name;
-            LongId? deadline = component.tda.Deadline;
+            item.Name = component.Draft.Name;
+            LongId? deadline = component.Draft.Deadline;
             item.SetUpperBound((long)(deadline ?? (LongId)(-1L)));
-            item.SetIsEnabled(component.tda.GetIsActive());
+            item.SetIsEnabled(component.Draft.GetIsActive());
             item.SetLowerBound(component.GetBuildingModelId());
-            item.SetChildren(ToRecords(component.tda));
+            item.SetChildren(ToRecords(component.Draft));
             return item;
         }).ToList();
     }
