@@ -22,11 +22,4 @@ internal sealed class ReportRow
 	public bool IsRenamed { get => IsHidden; set => IsHidden = value; }
 	public bool IsCustom { get; set; }
 	public bool IncludeEvents { get; set; }
-
-	// the same under the names that MelriVex's SourceGenerator reads
-	public string jkp => Description;
-	public System.Collections.Generic.List<MemberArgument> jkl => Parameters;
-	public string jkk => Name;
-	public FieldDescriptor jko => ReturnType;
-	public bool jkq => IsOneWay;
 }

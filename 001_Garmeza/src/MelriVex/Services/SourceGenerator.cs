@@ -106,9 +106,9 @@ internal sealed class SourceGenerator : SchemaBuilder
         }
 
         return this.Entries.Where(
-                entry => string.IsNullOrEmpty(entry.jkp))
+                entry => string.IsNullOrEmpty(entry.Description))
             .Any(
-                entry => SourceGenerator.IsLongIdType(entry.jko) || entry.jkl.Any(
+                entry => SourceGenerator.IsLongIdType(entry.ReturnType) || entry.Parameters.Any(
                     member => SourceGenerator.IsLongIdType(
                         member.ValueType)));
     }
@@ -122,9 +122,9 @@ internal sealed class SourceGenerator : SchemaBuilder
         }
 
         return this.Entries.Where(
-                entry => string.IsNullOrEmpty(entry.jkp))
+                entry => string.IsNullOrEmpty(entry.Description))
             .Any(
-                entry => SourceGenerator.IsLongType(entry.jko) || entry.jkl.Any(
+                entry => SourceGenerator.IsLongType(entry.ReturnType) || entry.Parameters.Any(
                     member => SourceGenerator.IsLongType(
                         member.ValueType)));
     }
@@ -274,14 +274,14 @@ internal sealed class SourceGenerator : SchemaBuilder
         foreach (ReportRow entry in this.Entries)
         {
             SourceGenerator.MethodWriter method = new SourceGenerator.MethodWriter();
-            if (string.IsNullOrEmpty(entry.jkp))
+            if (string.IsNullOrEmpty(entry.Description))
             {
                 method.Writer = new StringBuilder();
-                method.IsKeyed = entry.jkl.Any(
+                method.IsKeyed = entry.Parameters.Any(
                     member => member.ValueType.GetFormatName().ToLower() == ResourceStrings.LookupString(-337297371));
                 if (method.IsKeyed)
                 {
-                    string[] keys = entry.jkl.Where(member => member.ValueType.GetFormatName().ToLower() == ResourceStrings.LookupString(-337297371))
+                    string[] keys = entry.Parameters.Where(member => member.ValueType.GetFormatName().ToLower() == ResourceStrings.LookupString(-337297371))
                         .Select(member => member.Name)
                         .ToArray();
                     method.keys = keys;
@@ -292,22 +292,22 @@ internal sealed class SourceGenerator : SchemaBuilder
                 }
 
                 method.Writer.AppendLine(ResourceStrings.LookupString(-337289229));
-                method.Writer.AppendLine(ResourceStrings.LookupString(-337289242) + entry.jkk);
-                if (SchemaTypeFactory.IsDecimal(entry.jko.GetFieldType()))
+                method.Writer.AppendLine(ResourceStrings.LookupString(-337289242) + entry.Name);
+                if (SchemaTypeFactory.IsDecimal(entry.ReturnType.GetFieldType()))
                 {
                     method.Writer.AppendLine(ResourceStrings.LookupString(-337289255));
                 }
 
-                if (entry.jkl.Any(
+                if (entry.Parameters.Any(
                         member => SchemaTypeFactory.IsDecimal(member.ValueType.GetFieldType())))
                 {
                     method.Writer.AppendLine(ResourceStrings.LookupString(-337289636));
                 }
 
                 method.Writer.AppendLine(ResourceStrings.LookupString(-337289497));
-                string methodName = SchemaTypeFactory.ResolvePropertyName(entry.jkk, false);
-                string parameterList = BuildParameterList(entry.jkl);
-                if (entry.jkq)
+                string methodName = SchemaTypeFactory.ResolvePropertyName(entry.Name, false);
+                string parameterList = BuildParameterList(entry.Parameters);
+                if (entry.IsOneWay)
                 {
                     method.Writer.AppendLine(string.Format(ResourceStrings.LookupString(-337289510), methodName, parameterList, '{'));
                 }
@@ -315,11 +315,11 @@ internal sealed class SourceGenerator : SchemaBuilder
                 {
                     method.Writer.AppendLine(string.Format(ResourceStrings.LookupString(-337290949), new object[]
                     {
-                        methodName, parameterList, SchemaTypeFactory.CreateContract(entry.jko, FilterFlags.Qualified).Name(), '{'
+                        methodName, parameterList, SchemaTypeFactory.CreateContract(entry.ReturnType, FilterFlags.Qualified).Name(), '{'
                     }));
                 }
 
-                List<Tuple<bool, MemberArgument>> arguments = entry.jkl.Select(
+                List<Tuple<bool, MemberArgument>> arguments = entry.Parameters.Select(
                         member => new Tuple<bool, MemberArgument>(false, member))
                     .ToList();
                 method.Writer.AppendLine(string.Format(ResourceStrings.LookupString(-337290998), '{'));
@@ -332,7 +332,7 @@ internal sealed class SourceGenerator : SchemaBuilder
                 string target;
                 if (this.GetContext().IsTrusted || this.GetContext().IsCached)
                 {
-                    if (entry.jkq)
+                    if (entry.IsOneWay)
                     {
                         target = ResourceStrings.LookupString(-337290903);
                     }
@@ -362,12 +362,12 @@ internal sealed class SourceGenerator : SchemaBuilder
 
                     method.Writer.AppendLine(
                         ResourceStrings.LookupString(-337291219) + target + ResourceStrings.LookupString(-337291256)
-                                                                 + entry.jkk + ResourceStrings.LookupString(-337291168));
+                                                                 + entry.Name + ResourceStrings.LookupString(-337291168));
                 }
                 else
                 {
                     method.Writer.AppendLine(ResourceStrings.LookupString(-337291219) + target + ResourceStrings.LookupString(-337291256)
-                                                  + entry.jkk + ResourceStrings.LookupString(-337291183));
+                                                  + entry.Name + ResourceStrings.LookupString(-337291183));
                 }
 
                 method.Writer.AppendLine(ResourceStrings.LookupString(-337293507));
