@@ -393,25 +393,25 @@ internal sealed class LabelAnnotation : FormElement
             ResourceStrings.LookupString(-337312007),
             label,
             ResourceStrings.LookupString(-337367599),
-            anchor.X.ToString(NumberFormats.rfr),
+            anchor.X.ToString(NumberFormats.Invariant),
             ResourceStrings.LookupString(-337367599),
-            anchor.Y.ToString(NumberFormats.rfr),
+            anchor.Y.ToString(NumberFormats.Invariant),
             ResourceStrings.LookupString(-337367599),
-            scale.ToString(NumberFormats.rfr),
+            scale.ToString(NumberFormats.Invariant),
             ResourceStrings.LookupString(-337367599),
             textAlignment.ToString(),
             ResourceStrings.LookupString(-337367599),
-            startPoint.X.ToString(NumberFormats.rfr),
+            startPoint.X.ToString(NumberFormats.Invariant),
             ResourceStrings.LookupString(-337327200),
-            startPoint.Y.ToString(NumberFormats.rfr),
+            startPoint.Y.ToString(NumberFormats.Invariant),
             ResourceStrings.LookupString(-337327200),
-            startPoint.Z.ToString(NumberFormats.rfr),
+            startPoint.Z.ToString(NumberFormats.Invariant),
             ResourceStrings.LookupString(-337367599),
-            endPoint.X.ToString(NumberFormats.rfr),
+            endPoint.X.ToString(NumberFormats.Invariant),
             ResourceStrings.LookupString(-337327200),
-            endPoint.Y.ToString(NumberFormats.rfr),
+            endPoint.Y.ToString(NumberFormats.Invariant),
             ResourceStrings.LookupString(-337327200),
-            endPoint.Z.ToString(NumberFormats.rfr)
+            endPoint.Z.ToString(NumberFormats.Invariant)
         });
     }
 
@@ -453,7 +453,7 @@ internal sealed class LabelAnnotation : FormElement
     public static LabelAnnotation FromStrings(string[] parts)
     {
         int depth = StringHasher.ComputeHash(parts[6] + parts[7] + parts[8] + parts[9]) & 15790320;
-        return new LabelAnnotation(parts[1], new Vector2D(double.Parse(parts[2], NumberFormats.rfr), double.Parse(parts[3], NumberFormats.rfr)), double.Parse(parts[4], NumberFormats.rfr), (Alignment)Enum.Parse(typeof(Alignment), parts[5]), new Vector3D(double.Parse(parts[6], NumberFormats.rfr), double.Parse(parts[7], NumberFormats.rfr), double.Parse(parts[8], NumberFormats.rfr)), new Vector3D(double.Parse(parts[9], NumberFormats.rfr), double.Parse(parts[10], NumberFormats.rfr), double.Parse(parts[11], NumberFormats.rfr)), depth);
+        return new LabelAnnotation(parts[1], new Vector2D(double.Parse(parts[2], NumberFormats.Invariant), double.Parse(parts[3], NumberFormats.Invariant)), double.Parse(parts[4], NumberFormats.Invariant), (Alignment)Enum.Parse(typeof(Alignment), parts[5]), new Vector3D(double.Parse(parts[6], NumberFormats.Invariant), double.Parse(parts[7], NumberFormats.Invariant), double.Parse(parts[8], NumberFormats.Invariant)), new Vector3D(double.Parse(parts[9], NumberFormats.Invariant), double.Parse(parts[10], NumberFormats.Invariant), double.Parse(parts[11], NumberFormats.Invariant)), depth);
     }
 
     public override XElement ToXml(bool includeOrder, int indent = 5)
@@ -465,7 +465,7 @@ internal sealed class LabelAnnotation : FormElement
             new XAttribute(ResourceStrings.LookupString(-337302555), startPoint.ToString2(indentText)),
             new XAttribute(ResourceStrings.LookupString(-337302567), endPoint.ToString2(indentText)),
             new XAttribute(ResourceStrings.LookupString(-337332568), anchor.ToString3(indentText)),
-            new XAttribute(ResourceStrings.LookupString(-337312032), scale.ToString(NumberFormats.rfr)),
+            new XAttribute(ResourceStrings.LookupString(-337312032), scale.ToString(NumberFormats.Invariant)),
             new XAttribute(ResourceStrings.LookupString(-337311904), textAlignment.ToString()),
             includeOrder ? new XAttribute(ResourceStrings.LookupString(-337310663), Order.ToString()) : null
         });
@@ -475,7 +475,7 @@ internal sealed class LabelAnnotation : FormElement
     {
         string text = element.Attribute(ResourceStrings.LookupString(-337312019)).Value;
         Vector2D anchorPoint = Vector2D.Parse(element.Attribute(ResourceStrings.LookupString(-337332568)).Value);
-        return new LabelAnnotation(text, anchorPoint, double.Parse(element.Attribute(ResourceStrings.LookupString(-337312032)).Value, NumberFormats.rfr), (Alignment)Enum.Parse(typeof(Alignment), element.Attribute(ResourceStrings.LookupString(-337311904)).Value), Vector3D.Parse(element.Attribute(ResourceStrings.LookupString(-337302555)).Value), Vector3D.Parse(element.Attribute(ResourceStrings.LookupString(-337302567)).Value), 0);
+        return new LabelAnnotation(text, anchorPoint, double.Parse(element.Attribute(ResourceStrings.LookupString(-337312032)).Value, NumberFormats.Invariant), (Alignment)Enum.Parse(typeof(Alignment), element.Attribute(ResourceStrings.LookupString(-337311904)).Value), Vector3D.Parse(element.Attribute(ResourceStrings.LookupString(-337302555)).Value), Vector3D.Parse(element.Attribute(ResourceStrings.LookupString(-337302567)).Value), 0);
     }
 }
 

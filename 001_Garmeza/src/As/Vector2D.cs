@@ -70,14 +70,14 @@ public struct Vector2D : IComparable<Vector2D>
     /// <summary>Returns a string version of this instance.</summary>
     public override string ToString()
     {
-        return this.X.ToString(NumberFormats.rfr) + ResourceStrings.LookupString(-337367599) + this.Y.ToString(NumberFormats.rfr);
+        return this.X.ToString(NumberFormats.Invariant) + ResourceStrings.LookupString(-337367599) + this.Y.ToString(NumberFormats.Invariant);
     }
 
     /// <summary>Returns a string version of this instance formatted by applying a format to both co-ordinates.</summary>
     /// <param name="format">The format to apply to the co-ordinates.</param>
     public string ToString3(string format)
     {
-        return this.X.ToString(format, NumberFormats.rfr) + ResourceStrings.LookupString(-337367599) + this.Y.ToString(format, NumberFormats.rfr);
+        return this.X.ToString(format, NumberFormats.Invariant) + ResourceStrings.LookupString(-337367599) + this.Y.ToString(format, NumberFormats.Invariant);
     }
 
     /// <summary>Gets and sets the value of the <see cref="Vector2D"/> as a <see cref="Vector2D"/>.  It returns a copy and does not provide a reference to the
@@ -498,8 +498,8 @@ public struct Vector2D : IComparable<Vector2D>
             separatorIndex = value.IndexOf(' ');
             if (separatorIndex == -1) throw new ArgumentException();
 
-            x = double.Parse(value.Substring(0, separatorIndex), NumberFormats.rfr);
-            y = double.Parse(value.Substring(separatorIndex + 1, value.Length - (separatorIndex + 1)), NumberFormats.rfr);
+            x = double.Parse(value.Substring(0, separatorIndex), NumberFormats.Invariant);
+            y = double.Parse(value.Substring(separatorIndex + 1, value.Length - (separatorIndex + 1)), NumberFormats.Invariant);
 
             point = new Vector2D(x, y);
         }

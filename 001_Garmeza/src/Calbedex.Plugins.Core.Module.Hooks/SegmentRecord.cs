@@ -91,10 +91,10 @@ internal class SegmentRecord : FormElement
 
         return new SegmentRecord(
             segments[1],
-            new Vector2D(float.Parse(segments[2], NumberFormats.rfr), float.Parse(segments[3], NumberFormats.rfr)),
+            new Vector2D(float.Parse(segments[2], NumberFormats.Invariant), float.Parse(segments[3], NumberFormats.Invariant)),
             int.Parse(segments[4]) > 0,
-            new Vector3D(double.Parse(segments[5], NumberFormats.rfr), double.Parse(segments[6], NumberFormats.rfr), double.Parse(segments[7], NumberFormats.rfr)),
-            new Vector3D(double.Parse(segments[8], NumberFormats.rfr), double.Parse(segments[9], NumberFormats.rfr), double.Parse(segments[10], NumberFormats.rfr)),
+            new Vector3D(double.Parse(segments[5], NumberFormats.Invariant), double.Parse(segments[6], NumberFormats.Invariant), double.Parse(segments[7], NumberFormats.Invariant)),
+            new Vector3D(double.Parse(segments[8], NumberFormats.Invariant), double.Parse(segments[9], NumberFormats.Invariant), double.Parse(segments[10], NumberFormats.Invariant)),
             hashValue);
     }
 

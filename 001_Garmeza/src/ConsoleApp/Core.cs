@@ -605,7 +605,7 @@ internal sealed partial class DataBlockWriter
 
 	public static int GetIntAttribute(XmlNode node, string name)
 	{
-		if (int.TryParse(GetAttributeValue(node, name), NumberStyles.Integer, NumberFormats.rfr, out var result))
+		if (int.TryParse(GetAttributeValue(node, name), NumberStyles.Integer, NumberFormats.Invariant, out var result))
 		{
 			return result;
 		}

@@ -20,10 +20,6 @@ internal static class NumberFormats
 
     public static readonly NumberFormatInfo NumberSpecification = Invariant;
 
-    public static readonly NumberFormatInfo rfr = Invariant;
-
-    public static readonly NumberFormatInfo iyq = Invariant;
-
     /// <summary> The path of a file with the given name in the user's temporary folder (where tools write their results). </summary>
     public static string GetTempFilePath(string fileName)
     {

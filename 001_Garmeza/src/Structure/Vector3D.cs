@@ -23,21 +23,21 @@ Vector3D
    public override string ToString()
    {
       string[] parts=new string[5];
-      parts[0] = X.ToString(NumberFormats.rfr);
+      parts[0] = X.ToString(NumberFormats.Invariant);
       parts[1] = ResourceStrings.LookupString(-337367599);
-      parts[2] = Y.ToString(NumberFormats.rfr);
+      parts[2] = Y.ToString(NumberFormats.Invariant);
       parts[3] = ResourceStrings.LookupString(-337367599);
-      parts[4] = Z.ToString(NumberFormats.rfr);
+      parts[4] = Z.ToString(NumberFormats.Invariant);
       return string.Concat(parts);
    }
    public string ToString2(string format)
    {
       string[] parts=new string[5];
-      parts[0] = X.ToString(format,NumberFormats.rfr);
+      parts[0] = X.ToString(format,NumberFormats.Invariant);
       parts[1] = ResourceStrings.LookupString(-337367599);
-      parts[2] = Y.ToString(format,NumberFormats.rfr);
+      parts[2] = Y.ToString(format,NumberFormats.Invariant);
       parts[3] = ResourceStrings.LookupString(-337367599);
-      parts[4] = Z.ToString(format,NumberFormats.rfr);
+      parts[4] = Z.ToString(format,NumberFormats.Invariant);
       return string.Concat(parts);
    }
    public Vector32 ToSingleVector() { return new Vector32((float)this.X, (float)this.Y, (float)this.Z); }
@@ -335,9 +335,9 @@ Vector3D
       {
          Vector3D result=new Vector3D();
          parts=text.Split(Separators);
-         result.X=double.Parse(parts[0],NumberFormats.rfr);
-         result.Y=double.Parse(parts[1],NumberFormats.rfr);
-         result.Z=double.Parse(parts[2],NumberFormats.rfr);
+         result.X=double.Parse(parts[0],NumberFormats.Invariant);
+         result.Y=double.Parse(parts[1],NumberFormats.Invariant);
+         result.Z=double.Parse(parts[2],NumberFormats.Invariant);
          return result;
       }
       catch

@@ -70,9 +70,9 @@ public struct Vector32
   /// </returns>
   public override string ToString()
   {
-    return X.ToString(NumberFormats.rfr)
-      + ResourceStrings.LookupString(-337367599) + Y.ToString(NumberFormats.rfr)
-      + ResourceStrings.LookupString(-337367599) + Z.ToString(NumberFormats.rfr);
+    return X.ToString(NumberFormats.Invariant)
+      + ResourceStrings.LookupString(-337367599) + Y.ToString(NumberFormats.Invariant)
+      + ResourceStrings.LookupString(-337367599) + Z.ToString(NumberFormats.Invariant);
   }
 
   /// <summary>
@@ -86,9 +86,9 @@ public struct Vector32
   /// <returns>Returns a string of format "x y z"</returns>
   public string ToFormattedString(string format)
   {
-    return X.ToString(format, NumberFormats.rfr)
-                    + ResourceStrings.LookupString(-337367599) + Y.ToString(format, NumberFormats.rfr)
-                    + ResourceStrings.LookupString(-337367599) + Z.ToString(format, NumberFormats.rfr);
+    return X.ToString(format, NumberFormats.Invariant)
+                    + ResourceStrings.LookupString(-337367599) + Y.ToString(format, NumberFormats.Invariant)
+                    + ResourceStrings.LookupString(-337367599) + Z.ToString(format, NumberFormats.Invariant);
   }
 
   #endregion
@@ -1095,9 +1095,9 @@ public struct Vector32
       Vector32 result;
       result = new Vector32();
       string[] parts = text.Split(Separators);
-      result.X = float.Parse(parts[0], NumberFormats.rfr);
-      result.Y = float.Parse(parts[1], NumberFormats.rfr);
-      result.Z = float.Parse(parts[2], NumberFormats.rfr);
+      result.X = float.Parse(parts[0], NumberFormats.Invariant);
+      result.Y = float.Parse(parts[1], NumberFormats.Invariant);
+      result.Z = float.Parse(parts[2], NumberFormats.Invariant);
       return result;
     }
     catch

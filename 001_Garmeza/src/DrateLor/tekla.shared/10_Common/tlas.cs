@@ -37,8 +37,8 @@ internal sealed class LinkAnnotation : FormElement
         if (type == LinkType.GoTo)
         {
             string[] xy = text.Split('/');
-            double x = double.Parse(xy[1], NumberFormats.rfr);
-            double y = double.Parse(xy[2], NumberFormats.rfr);
+            double x = double.Parse(xy[1], NumberFormats.Invariant);
+            double y = double.Parse(xy[2], NumberFormats.Invariant);
             Destination = new Vector2D(x, y);
         }
 
@@ -58,8 +58,8 @@ internal sealed class LinkAnnotation : FormElement
             }
         }
         return new LinkAnnotation(
-            new Vector2D(double.Parse(entries[1], NumberFormats.rfr), double.Parse(entries[2], NumberFormats.rfr)),
-            double.Parse(entries[3], NumberFormats.rfr), double.Parse(entries[4], NumberFormats.rfr),
+            new Vector2D(double.Parse(entries[1], NumberFormats.Invariant), double.Parse(entries[2], NumberFormats.Invariant)),
+            double.Parse(entries[3], NumberFormats.Invariant), double.Parse(entries[4], NumberFormats.Invariant),
             type,
             text2);
     }
@@ -114,14 +114,14 @@ internal sealed class LinkAnnotation : FormElement
         if (Kind == LinkType.GoTo)
         {
             string[] s = Target.Split('/');
-            Target = s[0] + ResourceStrings.LookupString(-337367521) + Destination.X.ToString(_strFormat, NumberFormats.rfr) + ResourceStrings.LookupString(-337367521) +
-                      Destination.Y.ToString(_strFormat, NumberFormats.rfr);
+            Target = s[0] + ResourceStrings.LookupString(-337367521) + Destination.X.ToString(_strFormat, NumberFormats.Invariant) + ResourceStrings.LookupString(-337367521) +
+                      Destination.Y.ToString(_strFormat, NumberFormats.Invariant);
         }
 
         return new XElement(ResourceStrings.LookupString(-337310905),
             new XAttribute(ResourceStrings.LookupString(-337299519), Origin.ToString3(_strFormat)),
-            new XAttribute(ResourceStrings.LookupString(-337312262), Width.ToString(_strFormat, NumberFormats.rfr)),
-            new XAttribute(ResourceStrings.LookupString(-337312274), Height.ToString(_strFormat, NumberFormats.rfr)),
+            new XAttribute(ResourceStrings.LookupString(-337312262), Width.ToString(_strFormat, NumberFormats.Invariant)),
+            new XAttribute(ResourceStrings.LookupString(-337312274), Height.ToString(_strFormat, NumberFormats.Invariant)),
             new XAttribute(ResourceStrings.LookupString(-337337780), Kind.ToString()),
             new XAttribute(ResourceStrings.LookupString(-337310981), Target));
     }
@@ -129,8 +129,8 @@ internal sealed class LinkAnnotation : FormElement
     internal static LinkAnnotation FromXml(XElement xElement)
     {
         var _corner = Vector2D.Parse(xElement.Attribute(ResourceStrings.LookupString(-337299519)).Value);
-        var dimensionsX = double.Parse(xElement.Attribute(ResourceStrings.LookupString(-337312262)).Value, NumberFormats.rfr);
-        var dimensionsY = double.Parse(xElement.Attribute(ResourceStrings.LookupString(-337312274)).Value, NumberFormats.rfr);
+        var dimensionsX = double.Parse(xElement.Attribute(ResourceStrings.LookupString(-337312262)).Value, NumberFormats.Invariant);
+        var dimensionsY = double.Parse(xElement.Attribute(ResourceStrings.LookupString(-337312274)).Value, NumberFormats.Invariant);
         var type = (LinkType)Enum.Parse(typeof(LinkType), xElement.Attribute(ResourceStrings.LookupString(-337337780)).Value);
         var uRIText = xElement.Attribute(ResourceStrings.LookupString(-337310981)).Value;
 

@@ -53,14 +53,14 @@ internal sealed class Triangle : FormElement
     public static Triangle Parse(string[] strsString) =>
         new Triangle(
             new Vector2D(
-                double.Parse(strsString[1], NumberFormats.rfr),
-                double.Parse(strsString[2], NumberFormats.rfr)),
+                double.Parse(strsString[1], NumberFormats.Invariant),
+                double.Parse(strsString[2], NumberFormats.Invariant)),
             new Vector2D(
-                double.Parse(strsString[3], NumberFormats.rfr),
-                double.Parse(strsString[4], NumberFormats.rfr)),
+                double.Parse(strsString[3], NumberFormats.Invariant),
+                double.Parse(strsString[4], NumberFormats.Invariant)),
             new Vector2D(
-                double.Parse(strsString[5], NumberFormats.rfr),
-                double.Parse(strsString[6], NumberFormats.rfr)));
+                double.Parse(strsString[5], NumberFormats.Invariant),
+                double.Parse(strsString[6], NumberFormats.Invariant)));
 
     public override XElement ToXml(bool zTag, int intPrecision = 5)
     {

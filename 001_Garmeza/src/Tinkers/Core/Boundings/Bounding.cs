@@ -14,10 +14,10 @@ public sealed class BoundingBox2 : ICloneable, IEquatable<BoundingBox2>
     public BoundingBox2(string csvData)
     {
         var values = csvData.Split(new[] {' ', ','});
-        Min.X = double.Parse(values[0], NumberFormats.rfr);
-        Min.Y = double.Parse(values[1], NumberFormats.rfr);
-        Max.X = double.Parse(values[2], NumberFormats.rfr);
-        Max.Y = double.Parse(values[3], NumberFormats.rfr);
+        Min.X = double.Parse(values[0], NumberFormats.Invariant);
+        Min.Y = double.Parse(values[1], NumberFormats.Invariant);
+        Max.X = double.Parse(values[2], NumberFormats.Invariant);
+        Max.Y = double.Parse(values[3], NumberFormats.Invariant);
     }
 
     public BoundingBox2(Vector2D start, Vector2D end)
@@ -76,18 +76,18 @@ public sealed class BoundingBox2 : ICloneable, IEquatable<BoundingBox2>
 
     public override string ToString()
     {
-        return Min.X.ToString(ResourceStrings.LookupString(-337305925), NumberFormats.rfr) + ResourceStrings.LookupString(-337327200) +
-               Min.Y.ToString(ResourceStrings.LookupString(-337305925), NumberFormats.rfr) + ResourceStrings.LookupString(-337327200) +
-               Max.X.ToString(ResourceStrings.LookupString(-337305925), NumberFormats.rfr) + ResourceStrings.LookupString(-337327200) +
-               Max.Y.ToString(ResourceStrings.LookupString(-337305925), NumberFormats.rfr);
+        return Min.X.ToString(ResourceStrings.LookupString(-337305925), NumberFormats.Invariant) + ResourceStrings.LookupString(-337327200) +
+               Min.Y.ToString(ResourceStrings.LookupString(-337305925), NumberFormats.Invariant) + ResourceStrings.LookupString(-337327200) +
+               Max.X.ToString(ResourceStrings.LookupString(-337305925), NumberFormats.Invariant) + ResourceStrings.LookupString(-337327200) +
+               Max.Y.ToString(ResourceStrings.LookupString(-337305925), NumberFormats.Invariant);
     }
 
     public string ToFormattedString()
     {
-        return Min.X.ToString(ResourceStrings.LookupString(-337299502), NumberFormats.rfr) + ResourceStrings.LookupString(-337327200) +
-               Min.Y.ToString(ResourceStrings.LookupString(-337299502), NumberFormats.rfr) + ResourceStrings.LookupString(-337327200) +
-               Max.X.ToString(ResourceStrings.LookupString(-337299502), NumberFormats.rfr) + ResourceStrings.LookupString(-337327200) +
-               Max.Y.ToString(ResourceStrings.LookupString(-337299502), NumberFormats.rfr);
+        return Min.X.ToString(ResourceStrings.LookupString(-337299502), NumberFormats.Invariant) + ResourceStrings.LookupString(-337327200) +
+               Min.Y.ToString(ResourceStrings.LookupString(-337299502), NumberFormats.Invariant) + ResourceStrings.LookupString(-337327200) +
+               Max.X.ToString(ResourceStrings.LookupString(-337299502), NumberFormats.Invariant) + ResourceStrings.LookupString(-337327200) +
+               Max.Y.ToString(ResourceStrings.LookupString(-337299502), NumberFormats.Invariant);
     }
 
     public void Include(BoundingBox2 other)

@@ -217,9 +217,9 @@ internal sealed class PathText : FormElement
 		if (extended)
 		{
 			outlined = Convert.ToBoolean(int.Parse(fields[11]));
-			scale = float.Parse(fields[12], NumberFormats.rfr);
-			shear = float.Parse(fields[13], NumberFormats.rfr);
-			skew = float.Parse(fields[14], NumberFormats.rfr);
+			scale = float.Parse(fields[12], NumberFormats.Invariant);
+			shear = float.Parse(fields[13], NumberFormats.Invariant);
+			skew = float.Parse(fields[14], NumberFormats.Invariant);
 			int num3 = int.Parse(fields[16]);
 			flag = true;
 			int num4 = 17;
@@ -233,7 +233,7 @@ internal sealed class PathText : FormElement
 		{
 			obj = NormalizeText(line.Substring(num), ResourceStrings.LookupString(-337311983));
 		}
-		return new PathText(new Vector2D(double.Parse(fields[1], NumberFormats.rfr), double.Parse(fields[2], NumberFormats.rfr)), float.Parse(fields[3], NumberFormats.rfr), float.Parse(fields[4], NumberFormats.rfr), (PathText.AlignmentMode)num2, int.Parse(fields[6]), obj, int.Parse(fields[7]), label, Convert.ToBoolean(int.Parse(fields[9])), Convert.ToBoolean(int.Parse(fields[10])), flag, outlined, scale, shear, skew, list);
+		return new PathText(new Vector2D(double.Parse(fields[1], NumberFormats.Invariant), double.Parse(fields[2], NumberFormats.Invariant)), float.Parse(fields[3], NumberFormats.Invariant), float.Parse(fields[4], NumberFormats.Invariant), (PathText.AlignmentMode)num2, int.Parse(fields[6]), obj, int.Parse(fields[7]), label, Convert.ToBoolean(int.Parse(fields[9])), Convert.ToBoolean(int.Parse(fields[10])), flag, outlined, scale, shear, skew, list);
 	}
 
 	public override XElement ToXml(bool includeOrder, int precision = 5)
@@ -243,8 +243,8 @@ internal sealed class PathText : FormElement
 		object[] obj = new object[16]
 		{
 			new XAttribute(ResourceStrings.LookupString(-337323574), Position.ToString3(format)),
-			new XAttribute(ResourceStrings.LookupString(-337311990), Rotation.ToString((IFormatProvider)NumberFormats.rfr)),
-			new XAttribute(ResourceStrings.LookupString(-337311876), Size.ToString((IFormatProvider)NumberFormats.rfr)),
+			new XAttribute(ResourceStrings.LookupString(-337311990), Rotation.ToString(NumberFormats.Invariant)),
+			new XAttribute(ResourceStrings.LookupString(-337311876), Size.ToString(NumberFormats.Invariant)),
 			null,
 			null,
 			null,
@@ -266,9 +266,9 @@ internal sealed class PathText : FormElement
 		obj[7] = new XAttribute(ResourceStrings.LookupString(-337311810), Mirrored.ToString());
 		obj[8] = new XAttribute(ResourceStrings.LookupString(-337311821), Closed.ToString());
 		obj[9] = new XAttribute(ResourceStrings.LookupString(-337311061), Depth.ToString());
-		obj[10] = ((Shear != 0f) ? new XAttribute(ResourceStrings.LookupString(-337311837), Shear.ToString((IFormatProvider)NumberFormats.rfr)) : null);
-		obj[11] = ((Skew != 0f) ? new XAttribute(ResourceStrings.LookupString(-337311849), Skew.ToString((IFormatProvider)NumberFormats.rfr)) : null);
-		obj[12] = ((Scale2 != 1f) ? new XAttribute(ResourceStrings.LookupString(-337311861), Scale2.ToString((IFormatProvider)NumberFormats.rfr)) : null);
+		obj[10] = ((Shear != 0f) ? new XAttribute(ResourceStrings.LookupString(-337311837), Shear.ToString(NumberFormats.Invariant)) : null);
+		obj[11] = ((Skew != 0f) ? new XAttribute(ResourceStrings.LookupString(-337311849), Skew.ToString(NumberFormats.Invariant)) : null);
+		obj[12] = ((Scale2 != 1f) ? new XAttribute(ResourceStrings.LookupString(-337311861), Scale2.ToString(NumberFormats.Invariant)) : null);
 		obj[13] = ((!UsesCharIndices) ? null : new XAttribute(ResourceStrings.LookupString(-337311751), string.Join(ResourceStrings.LookupString(-337327200), CharIndices)));
 		obj[14] = (includeOrder ? new XAttribute(ResourceStrings.LookupString(-337310663), Order.ToString()) : null);
 		obj[15] = new XAttribute(ResourceStrings.LookupString(-337298813), DrawingLoader.ReplacePattern(Text, ResourceStrings.LookupString(-337367599)));
@@ -301,7 +301,7 @@ internal sealed class PathText : FormElement
 		{
 			int.TryParse(element.Attribute(ResourceStrings.LookupString(-337311061)).Value, out result);
 		}
-		PathText pathText = new PathText(Vector2D.Parse(element.Attribute(ResourceStrings.LookupString(-337323574)).Value), float.Parse(element.Attribute(ResourceStrings.LookupString(-337311990)).Value, NumberFormats.rfr), float.Parse(element.Attribute(ResourceStrings.LookupString(-337311876)).Value, NumberFormats.rfr), alignment, result, element.Attribute(ResourceStrings.LookupString(-337298813)).Value, order, (element.Attribute(ResourceStrings.LookupString(-337311916)) == null) ? string.Empty : element.Attribute(ResourceStrings.LookupString(-337311916)).Value);
+		PathText pathText = new PathText(Vector2D.Parse(element.Attribute(ResourceStrings.LookupString(-337323574)).Value), float.Parse(element.Attribute(ResourceStrings.LookupString(-337311990)).Value, NumberFormats.Invariant), float.Parse(element.Attribute(ResourceStrings.LookupString(-337311876)).Value, NumberFormats.Invariant), alignment, result, element.Attribute(ResourceStrings.LookupString(-337298813)).Value, order, (element.Attribute(ResourceStrings.LookupString(-337311916)) == null) ? string.Empty : element.Attribute(ResourceStrings.LookupString(-337311916)).Value);
 		XAttribute xAttribute = element.Attribute(ResourceStrings.LookupString(-337311925));
 		if (xAttribute != null)
 		{
@@ -331,17 +331,17 @@ internal sealed class PathText : FormElement
 		xAttribute = element.Attribute(ResourceStrings.LookupString(-337311837));
 		if (xAttribute != null)
 		{
-			float.TryParse(xAttribute.Value, NumberStyles.Any, NumberFormats.rfr, out pathText.Shear);
+			float.TryParse(xAttribute.Value, NumberStyles.Any, NumberFormats.Invariant, out pathText.Shear);
 		}
 		xAttribute = element.Attribute(ResourceStrings.LookupString(-337311849));
 		if (xAttribute != null)
 		{
-			float.TryParse(xAttribute.Value, NumberStyles.Any, NumberFormats.rfr, out pathText.Skew);
+			float.TryParse(xAttribute.Value, NumberStyles.Any, NumberFormats.Invariant, out pathText.Skew);
 		}
 		xAttribute = element.Attribute(ResourceStrings.LookupString(-337311861));
 		if (xAttribute != null)
 		{
-			float.TryParse(xAttribute.Value, NumberStyles.Any, NumberFormats.rfr, out pathText.Scale2);
+			float.TryParse(xAttribute.Value, NumberStyles.Any, NumberFormats.Invariant, out pathText.Scale2);
 		}
 		XElement xElement = element.Element(ResourceStrings.LookupString(-337311762));
 		if (xElement != null)

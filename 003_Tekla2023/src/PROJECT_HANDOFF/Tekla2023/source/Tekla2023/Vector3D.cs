@@ -31,10 +31,10 @@ public struct Vector3D {
         return new Vector3D(double.NaN, double.NaN, double.NaN);
     }
     public override string ToString() {
-        return X.ToString(NumberFormats.iyq) + StringTable.GetString(-260688065) + Y.ToString(NumberFormats.iyq) + StringTable.GetString(-260688065) + Z.ToString(NumberFormats.iyq);
+        return X.ToString(NumberFormats.Invariant) + StringTable.GetString(-260688065) + Y.ToString(NumberFormats.Invariant) + StringTable.GetString(-260688065) + Z.ToString(NumberFormats.Invariant);
     }
     public string Format(string format) {
-        return X.ToString(format, NumberFormats.iyq) + StringTable.GetString(-260688065) + Y.ToString(format, NumberFormats.iyq) + StringTable.GetString(-260688065) + Z.ToString(format, NumberFormats.iyq);
+        return X.ToString(format, NumberFormats.Invariant) + StringTable.GetString(-260688065) + Y.ToString(format, NumberFormats.Invariant) + StringTable.GetString(-260688065) + Z.ToString(format, NumberFormats.Invariant);
     }
     public Vector3F ToSingleVector3() {
         return new Vector3F((float) X, (float) Y, (float) Z);
@@ -407,9 +407,9 @@ public struct Vector3D {
         try {
             Vector3D result = default(Vector3D);
             string[] parts = text.Split(Separators);
-            result.X = double.Parse(parts[0], NumberFormats.iyq);
-            result.Y = double.Parse(parts[1], NumberFormats.iyq);
-            result.Z = double.Parse(parts[2], NumberFormats.iyq);
+            result.X = double.Parse(parts[0], NumberFormats.Invariant);
+            result.Y = double.Parse(parts[1], NumberFormats.Invariant);
+            result.Z = double.Parse(parts[2], NumberFormats.Invariant);
             return result;
         } catch {
         }

@@ -14,10 +14,10 @@ public sealed class BoundingBox : ICloneable, IEquatable<BoundingBox>
 	public BoundingBox(string text)
 	{
 		string[] array = text.Split(new char[2] { ' ', ',' });
-		Min.X = double.Parse(array[0], NumberFormats.iyq);
-		Min.Y = double.Parse(array[1], NumberFormats.iyq);
-		Max.X = double.Parse(array[2], NumberFormats.iyq);
-		Max.Y = double.Parse(array[3], NumberFormats.iyq);
+		Min.X = double.Parse(array[0], NumberFormats.Invariant);
+		Min.Y = double.Parse(array[1], NumberFormats.Invariant);
+		Max.X = double.Parse(array[2], NumberFormats.Invariant);
+		Max.Y = double.Parse(array[3], NumberFormats.Invariant);
 	}
 
 	public BoundingBox(Point2D min, Point2D max)
@@ -81,12 +81,12 @@ public sealed class BoundingBox : ICloneable, IEquatable<BoundingBox>
 
 	public override string ToString()
 	{
-		return Min.X.ToString(StringTable.GetString(-260635546), NumberFormats.iyq) + StringTable.GetString(-260648626) + Min.Y.ToString(StringTable.GetString(-260635546), NumberFormats.iyq) + StringTable.GetString(-260648626) + Max.X.ToString(StringTable.GetString(-260635546), NumberFormats.iyq) + StringTable.GetString(-260648626) + Max.Y.ToString(StringTable.GetString(-260635546), NumberFormats.iyq);
+		return Min.X.ToString(StringTable.GetString(-260635546), NumberFormats.Invariant) + StringTable.GetString(-260648626) + Min.Y.ToString(StringTable.GetString(-260635546), NumberFormats.Invariant) + StringTable.GetString(-260648626) + Max.X.ToString(StringTable.GetString(-260635546), NumberFormats.Invariant) + StringTable.GetString(-260648626) + Max.Y.ToString(StringTable.GetString(-260635546), NumberFormats.Invariant);
 	}
 
 	public string ToPreciseString()
 	{
-		return Min.X.ToString(StringTable.GetString(-260625207), NumberFormats.iyq) + StringTable.GetString(-260648626) + Min.Y.ToString(StringTable.GetString(-260625207), NumberFormats.iyq) + StringTable.GetString(-260648626) + Max.X.ToString(StringTable.GetString(-260625207), NumberFormats.iyq) + StringTable.GetString(-260648626) + Max.Y.ToString(StringTable.GetString(-260625207), NumberFormats.iyq);
+		return Min.X.ToString(StringTable.GetString(-260625207), NumberFormats.Invariant) + StringTable.GetString(-260648626) + Min.Y.ToString(StringTable.GetString(-260625207), NumberFormats.Invariant) + StringTable.GetString(-260648626) + Max.X.ToString(StringTable.GetString(-260625207), NumberFormats.Invariant) + StringTable.GetString(-260648626) + Max.Y.ToString(StringTable.GetString(-260625207), NumberFormats.Invariant);
 	}
 
 	public void Extend(BoundingBox other)
