@@ -32,7 +32,7 @@ internal sealed class Pair<TFirst, TSecond> {
     [System.Diagnostics.DebuggerHidden]
     public override bool Equals(object obj) {
         Pair<TFirst, TSecond> other = obj as Pair<TFirst, TSecond>;
-        if ((object)this == (object)other)
+        if (this == other)
             return true;
         if (other != null && EqualityComparer<TFirst>.Default.Equals(first, other.first))
             return EqualityComparer<TSecond>.Default.Equals(second, other.second);
@@ -50,7 +50,7 @@ internal sealed class Pair<TFirst, TSecond> {
     public override string ToString() {
         string firstText = first != null ? first.ToString() : null;
         string secondText = second != null ? second.ToString() : null;
-        return string.Format((IFormatProvider)null, ResourceStrings.LookupString(-337367752), new object[] { firstText, secondText });
+        return string.Format(null, ResourceStrings.LookupString(-337367752), new object[] { firstText, secondText });
     }
 }
 

@@ -24,7 +24,7 @@ namespace App.Wizard
 			Closing += OnClosing;
 			WindowHelper.SetBackgroundResource(this, ResourceStrings.GetString(1300047245));
 			base.Icon = ImageLoader.Load(ResourceStrings.GetString(1300047346));
-			RootGrid.Children.Add((UIElement)previewImage);
+			RootGrid.Children.Add(previewImage);
 		}
 
 		public virtual void OnClosing(object sender, EventArgs e)
@@ -35,7 +35,7 @@ namespace App.Wizard
 
 		public virtual void SetPreviewImage(string url)
 		{
-			Dispatcher.Invoke((Action)delegate
+			Dispatcher.Invoke(delegate
 			{
 				previewImage.Source = new Uri(url);
 			});
@@ -46,7 +46,7 @@ namespace App.Wizard
 			string source = JoinWithSeparator(new string[3] { authUrl, redirectProtocol, redirectUri });
 			if (previewImage != null)
 			{
-				Dispatcher.Invoke((Action)delegate
+				Dispatcher.Invoke(delegate
 				{
 					previewImage.Source = new Uri(source);
 				});
@@ -61,9 +61,9 @@ namespace App.Wizard
 		
 		public void Dispose()
 		{
-			if (RootGrid.Children.Contains((UIElement)previewImage))
+			if (RootGrid.Children.Contains(previewImage))
 			{
-				RootGrid.Children.Remove((UIElement)previewImage);
+				RootGrid.Children.Remove(previewImage);
 			}
 		}
 	}

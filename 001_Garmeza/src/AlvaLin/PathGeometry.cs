@@ -163,7 +163,7 @@ internal sealed partial class PathGeometry
 				{
 					contour.AddContours(Paths, FillColor.HasValue || (!FillColor.HasValue && !StrokeColor.HasValue), StrokeColor.HasValue);
 				}
-				elements.Add((FormElement)contour);
+				elements.Add(contour);
 			}
 		}
 
@@ -374,7 +374,7 @@ internal sealed partial class PathGeometry
 			offset.X = 0.0 - (cos * x + sin * y);
 			offset.Y = 0.0 - (cos * y - sin * x);
 			int direction = Math.Sign(end - angle);
-			double step = 0.15 * (double)direction;
+			double step = 0.15 * direction;
 			if (direction == 0)
 			{
 				if (!connected)
@@ -412,7 +412,7 @@ internal sealed partial class PathGeometry
 				start = endAngle;
 				end = startAngle;
 			}
-			elements.Add((FormElement)new Arc(center, rotation, radiusX, radiusY, start, end, styleIndex, layerIndex));
+			elements.Add(new Arc(center, rotation, radiusX, radiusY, start, end, styleIndex, layerIndex));
 		}
 	}
 
@@ -556,7 +556,7 @@ internal sealed partial class PathGeometry
 			pathText.Closed = Closed;
 			pathText.Scale2 = Scale;
 			pathText.Paths = ClipPaths;
-			elements.Add((FormElement)pathText);
+			elements.Add(pathText);
 		}
 	}
 }

@@ -159,7 +159,7 @@ public abstract class FilePropertyHandler
 
         foreach (FilePropertyHandler other in plugin.GetUploadState2().FindHandlers(new Predicate<FilePropertyHandler>(IsRegistered)))
         {
-            if ((object)other == (object)this) continue;
+            if (other == this) continue;
 
             Logger.LogTrace(GetDisplayName() + ResourceStrings.LookupString(-337315133) + other.GetDisplayName() + ResourceStrings.LookupString(-337316563) + file.NativeCadName, null);
 

@@ -60,7 +60,7 @@ internal static partial class MeshTopology
 			edge.Origin = target;
 			edge = edge.NextOrigin;
 		}
-		while ((object)edge != (object)start);
+		while (edge != start);
 		Vertex prev = vertex.PrevVertex;
 		Vertex next = vertex.NextVertex;
 		next.PrevVertex = prev;
@@ -77,7 +77,7 @@ internal static partial class MeshTopology
 			edge.Face = target;
 			edge = edge.NextFace;
 		}
-		while ((object)edge != (object)start);
+		while (edge != start);
 		Face2 prev = face.PrevFace;
 		Face2 next = face.NextFace;
 		next.PrevFace = prev;
@@ -94,7 +94,7 @@ internal static partial class MeshTopology
 			result += (first.Origin.X - first.GetOriginOfMate().X) * (first.Origin.Y + first.GetOriginOfMate().Y);
 			first = first.NextFace;
 		}
-		while ((object)first != (object)face.FirstEdge);
+		while (first != face.FirstEdge);
 		return result;
 	}
 
@@ -123,7 +123,7 @@ internal static partial class MeshTopology
 				count++;
 				edge = edge.NextFace;
 			}
-			while ((object)edge != (object)FirstEdge);
+			while (edge != FirstEdge);
 			return count;
 		}
 
@@ -245,7 +245,7 @@ internal static partial class MeshTopology
 
 		internal static void AlignToEdge(ref HalfEdge edge)
 		{
-			if ((object)edge == (object)edge.Pair.Second)
+			if (edge == edge.Pair.Second)
 			{
 				edge = edge.Mate;
 			}

@@ -182,7 +182,7 @@ internal sealed class RenderWriter
             File.WriteAllBytes(path, value);
             List<string> list = new string(Enumerable.Aggregate(forms.Select((PathText form) => form.Text), string.Empty, (string joined, string part) => joined + part).Distinct().ToArray()).Select((char c) => string.Format(ResourceStrings.LookupString(-337285572), Convert.ToUInt16(c))).ToList();
             FontFace face = (FontFace)(object)fontLoader.LoadFace(value, FontLoadFlags.Default);
-            fontReaders[StaticConfig.TertiaryKey] = (IBinaryReader)face;
+            fontReaders[StaticConfig.TertiaryKey] = face;
             fontIndices[StaticConfig.TertiaryKey] = StaticConfig.BatchSize;
             writer.Stash().Append4(ResourceStrings.LookupString(-337309703)).Append5(StaticConfig.BatchSize).Append10(false).Append5(0).Append4(path).Append4(StaticConfig.SecondaryKey).Append10(false).Append10(false).Append10(false).Append12(list).InsertLine(lineIndex).Restore();
             lineIndex++;

@@ -9,7 +9,7 @@ internal static class BoxCornerExtractor
     {
         var planes = list;
         if (planes.Count != 3) {
-            throw new Exception(string.Format(ResourceStrings.LookupString(-337364535), (object) planes.Count));
+            throw new Exception(string.Format(ResourceStrings.LookupString(-337364535), planes.Count));
         }
         Vector3D p;
         if (!BoxCornerExtractor.TryIntersect(planes[0], planes[1], planes[2], out p)) {
@@ -44,7 +44,7 @@ internal static class BoxCornerExtractor
         BoxCommentLocationModelClippingPlane plane2 = commentLocationModelClippingPlaneList.Where<BoxCommentLocationModelClippingPlane>((Func<BoxCommentLocationModelClippingPlane, bool>) (added => added != plane1)).LastOrDefault<BoxCommentLocationModelClippingPlane>((Func<BoxCommentLocationModelClippingPlane, bool>) (added => Rotation.AreParallel(added.Direction, plane1.Direction, 0.001)));
         if (plane2 == null)
         {
-          Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337364919), (object) plane1.Location, (object) plane1.Direction), (Exception) null);
+          Logger.LogDebug(string.Format(ResourceStrings.LookupString(-337364919), plane1.Location, plane1.Direction), null);
           return false;
         }
         if (!source.Any<(int index, int addition)>((Func<(int index, int addition), bool>) (tuple =>
@@ -61,7 +61,7 @@ internal static class BoxCornerExtractor
       }
       if (source.Count != 3)
       {
-        Logger.LogError(string.Format(ResourceStrings.LookupString(-337364744), (object) source.Count), (Exception) null);
+        Logger.LogError(string.Format(ResourceStrings.LookupString(-337364744), source.Count), null);
         return false;
       }
       foreach (List<int> source1 in new List<List<int>>()
@@ -124,13 +124,13 @@ internal static class BoxCornerExtractor
         }
         for (int index1 = 0; index1 < planeList.Count; ++index1)
         {
-          List<Plane> list = new List<Plane>((IEnumerable<Plane>) planeList);
+          List<Plane> list = new List<Plane>(planeList);
           list.Remove(planeList[index1]);
           foreach (Plane plane in list)
           {
             if (!Rotation.IsRightAngle(planeList[index1].GetDirection(), plane.GetDirection(), 0.001))
             {
-              Logger.LogError(ResourceStrings.LookupString(-337364162), (Exception) null);
+              Logger.LogError(ResourceStrings.LookupString(-337364162), null);
               return false;
             }
           }

@@ -518,9 +518,9 @@ internal sealed partial class DataBlockWriter
 		if (blocks.GetBlock(blockIndex).GetPosition() > 700000000L && blocks.GetBlock(blockIndex).writer.BaseStream is MemoryStream memoryStream2)
 		{
 			memoryStream = memoryStream2;
-			if (memoryStream.Length + (long)itemSize * (long)count > memoryStream.Capacity)
+			if (memoryStream.Length + itemSize * (long)count > memoryStream.Capacity)
 			{
-				int num = Math.Max(memoryStream.Capacity, (int)Math.Min(2147483591L, (memoryStream.Length + (long)itemSize * (long)count) * 11 / 10));
+				int num = Math.Max(memoryStream.Capacity, (int)Math.Min(2147483591L, (memoryStream.Length + itemSize * (long)count) * 11 / 10));
 				memoryStream.Capacity = num;
 			}
 		}

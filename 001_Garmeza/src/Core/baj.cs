@@ -120,7 +120,7 @@ internal sealed class Segment : FormElement
             int.TryParse(element.Attribute(ResourceStrings.LookupString(-337311061)).Value, out result);
         }
         var objectShort = new Segment(Vector2D.Parse(element.Attribute(ResourceStrings.LookupString(-337302555)).Value), Vector2D.Parse(element.Attribute(ResourceStrings.LookupString(-337302567)).Value), result, index);
-        objectShort.Revision = element.Attribute(ResourceStrings.LookupString(-337311075)) != null ? (uint?)uint.Parse(element.Attribute(ResourceStrings.LookupString(-337311075)).Value) : null;
+        objectShort.Revision = element.Attribute(ResourceStrings.LookupString(-337311075)) != null ? uint.Parse(element.Attribute(ResourceStrings.LookupString(-337311075)).Value) : null;
         return objectShort;
     }
 }

@@ -41,9 +41,7 @@ internal sealed class ModelObjectValidator : AbstractValidator<Tekla.Structures.
                                                                         Tekla
                                                                             .Structures.Model.ModelObject,
                                                                         Tekla.Structures.Model.ModelObject>>(
-                                                                (System.Linq.Expressions.Expression)
                                                                 parameterExpression,
-                                                                (System.Linq.Expressions.ParameterExpression[])
                                                                 new System.Linq.Expressions.
                                                                     ParameterExpression[]
                                                                     {
@@ -87,9 +85,7 @@ internal sealed class ModelObjectValidator : AbstractValidator<Tekla.Structures.
                                                                         Tekla
                                                                             .Structures.Model.ModelObject,
                                                                         Tekla.Structures.Model.ModelObject>>(
-                                                                (System.Linq.Expressions.Expression)
                                                                 parameterExpression2,
-                                                                (System.Linq.Expressions.ParameterExpression[])
                                                                 new System.Linq.Expressions.
                                                                     ParameterExpression[]
                                                                     {
@@ -116,7 +112,7 @@ internal sealed class ModelObjectValidator : AbstractValidator<Tekla.Structures.
     {
         return System.Linq.Enumerable
             .Any(PluginWeb_ValidClasses,
-                (System.Func<System.Type, bool>)((System.Type type) => type.IsAssignableFrom(p.GetType())));
+                (System.Type type) => type.IsAssignableFrom(p.GetType()));
     }
 
     private static bool PluginWeb_HasValidGuid(Tekla.Structures.Model.ModelObject p)

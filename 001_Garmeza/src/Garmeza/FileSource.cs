@@ -24,7 +24,7 @@ internal abstract class FileSource : ModelNode
   {
     XElement element = base.ToXElement();
     element.SetAttributeValue(ResourceStrings.LookupString(-337338190), (object) this.FilePath);
-    element.SetAttributeValue(ResourceStrings.LookupString(-337338203), (object) this.ComputeFileHash(this.FilePath));
+    element.SetAttributeValue(ResourceStrings.LookupString(-337338203), this.ComputeFileHash(this.FilePath));
     return element;
   }
 
@@ -35,9 +35,9 @@ internal abstract class FileSource : ModelNode
       FileStream fileStream = File.OpenRead(path);
       try
       {
-        md5.ComputeHash((Stream) fileStream);
+        md5.ComputeHash(fileStream);
         md5.TransformFinalBlock(FileSource.HashSalt, 0, FileSource.HashSalt.Length);
-        return HashHelper2.ToHex(md5.ComputeHash((Stream) fileStream));
+        return HashHelper2.ToHex(md5.ComputeHash(fileStream));
       }
       finally
       {

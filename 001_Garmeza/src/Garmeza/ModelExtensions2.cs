@@ -7,7 +7,7 @@ internal static class ModelExtensions2
   internal static ModelRecord ToBuildingModel(this BoundedItem item)
   {
     if (item == null)
-      return (ModelRecord) null;
+      return null;
     return new ModelRecord()
     {
       Name = item.Name,

@@ -40,7 +40,7 @@ internal sealed class Pair3<T0, T1>
 	public override bool Equals(object obj)
 	{
 		Pair3<T0, T1> other = obj as Pair3<T0, T1>;
-		if ((object)this == other)
+		if (this == other)
 		{
 			return true;
 		}

@@ -189,7 +189,7 @@ internal partial class XElementSerializer
 			List<LongId> ids = string.IsNullOrWhiteSpace(text)
 				? new List<LongId>()
 				: text.Split(' ').Select(s => parser != null ? (LongId)parser.Invoke(null, new object[] { s }) : (LongId)long.Parse(s, CultureInfo.InvariantCulture)).ToList();
-			return type.IsArray ? (object)ids.ToArray() : ids;
+			return type.IsArray ? ids.ToArray() : ids;
 		}
 		catch (Exception ex) when (ex is FormatException || ex is TargetInvocationException)
 		{

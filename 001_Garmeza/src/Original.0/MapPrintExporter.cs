@@ -29,8 +29,8 @@ internal static class MapPrintExporter
         writer.RegisterFonts(scene.Parts);
         MovableItem page = new MovableItem();
         page.SetTransform(AffineMatrix.CreateTranslation(scene.Layout.GetLayout().Left, scene.Layout.GetLayout().Top));
-        page.SetPosition(new Vector2D((double)scene.Layout.GetLayout().Left, (double)scene.Layout.GetLayout().Top));
-        page.SetAnchor(new Vector2D((double)scene.Layout.GetLayout().Right, (double)scene.Layout.GetLayout().Bottom));
+        page.SetPosition(new Vector2D(scene.Layout.GetLayout().Left, scene.Layout.GetLayout().Top));
+        page.SetAnchor(new Vector2D(scene.Layout.GetLayout().Right, scene.Layout.GetLayout().Bottom));
         page.SetDepthOrder(0);
         writer.BeginPage(page);
         try

@@ -62,7 +62,7 @@ internal sealed class CsvWriter : CharPair, IDisposable
             }
             else
             {
-                writer.Write(quotedFormat, (object)field.Replace(quote, escapedQuote));
+                writer.Write(quotedFormat, field.Replace(quote, escapedQuote));
             }
         }
         writer.WriteLine();

@@ -209,7 +209,7 @@ internal sealed class PolygonTriangulator
 				indices.Add(node.Parent.Parent.Index);
 				node.Parent = node.Parent.Parent;
 			}
-			if ((object)node.Parent.Parent == node)
+			if (node.Parent.Parent == node)
 			{
 				break;
 			}

@@ -5,7 +5,7 @@ internal static class LevelInfoMapper
 {
     public static BuildingApiClient.LevelInfo ToLevelInfo(this ItemData item)
     {
-        return item == null ? (BuildingApiClient.LevelInfo)null : new BuildingApiClient.LevelInfo()
+        return item == null ? null : new BuildingApiClient.LevelInfo()
         {
             ExternalID = item.GetTitle(),
             Name = item.Name,

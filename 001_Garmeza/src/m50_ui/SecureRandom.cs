@@ -42,6 +42,6 @@ internal static class SecureRandom
 	{
 		byte[] array = new byte[8];
 		SecureRandom.generator.GetBytes(array);
-		return 1.1102230246251565E-16 * (double)(BitConverter.ToUInt64(array, 0) / 2048UL);
+		return 1.1102230246251565E-16 * (BitConverter.ToUInt64(array, 0) / 2048UL);
 	}
 }

@@ -531,7 +531,7 @@ namespace App.Wizard
                     previous = current;
                     System.EventHandler combined = (System.EventHandler)System.Delegate.Combine(previous, x);
                     current = System.Threading.Interlocked.CompareExchange(ref this._readyHandlers, combined, previous);
-                } while ((object)current != (object)previous);
+                } while (current != (object)previous);
             }
 
             public void RemoveReadyHandler(System.EventHandler x)
@@ -543,7 +543,7 @@ namespace App.Wizard
                     previous = current;
                     System.EventHandler combined = (System.EventHandler)System.Delegate.Remove(previous, x);
                     current = System.Threading.Interlocked.CompareExchange(ref this._readyHandlers, combined, previous);
-                } while ((object)current != (object)previous);
+                } while (current != (object)previous);
             }
 
             public void AddStateHandler(System.EventHandler x)
@@ -555,7 +555,7 @@ namespace App.Wizard
                     previous = current;
                     System.EventHandler combined = (System.EventHandler)System.Delegate.Combine(previous, x);
                     current = System.Threading.Interlocked.CompareExchange(ref this._stateHandlers, combined, previous);
-                } while ((object)current != (object)previous);
+                } while (current != (object)previous);
             }
 
             public void RemoveStateHandler(System.EventHandler x)
@@ -567,7 +567,7 @@ namespace App.Wizard
                     previous = current;
                     System.EventHandler combined = (System.EventHandler)System.Delegate.Remove(previous, x);
                     current = System.Threading.Interlocked.CompareExchange(ref this._stateHandlers, combined, previous);
-                } while ((object)current != (object)previous);
+                } while (current != (object)previous);
             }
             internal void LoadFiles(object x)
             {

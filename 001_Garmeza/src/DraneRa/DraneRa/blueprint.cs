@@ -46,7 +46,7 @@ internal class DrawingLoader {
 					if (blob != null) {
 						FontFace face = (FontFace) fontLoader.LoadFace(blob.Data, FontLoadFlags.Default);
 						if (face != null) {
-							fonts[blob.Name] = (IBinaryReader) face;
+							fonts[blob.Name] = face;
 						}
 					}
 					else {
@@ -552,7 +552,7 @@ internal class DrawingLoader {
 			double.Parse(tokens[7], NumberFormats.Invariant),
 			int.Parse(tokens[8]),
 			int.Parse(tokens[9]),
-			tokens.Length > 10 ? uint.Parse(tokens[10]) : (uint?) null);
+			tokens.Length > 10 ? uint.Parse(tokens[10]) : null);
 	}
 
 	private static void ReadArc(string[] tokens, List<FormElement> entities, Vector2D min, Vector2D max, bool collectEndpoints, Dictionary<Vector2D, int> endpoints) {

@@ -79,7 +79,7 @@ public abstract partial class ExportWorkflowBase<T0> where T0 : PluginDocument
         T0 document = uploadPlugin.CreateAndPopulate<T0>(out MessageCatalog.FormattedMessage message);
         if (!document.IsEnabled())
         {
-            return ExportResult.CreateWithFileAndMessage(ExportStatus.FAILED, message.IsEmpty() ? (MessageCatalog.IMessage)MessageCatalog.UploadFailedMessage : message, false, string.Empty);
+            return ExportResult.CreateWithFileAndMessage(ExportStatus.FAILED, message.IsEmpty() ? MessageCatalog.UploadFailedMessage : message, false, string.Empty);
         }
 
         ApplyDrawingMappings(document);

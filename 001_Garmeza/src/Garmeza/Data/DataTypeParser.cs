@@ -41,6 +41,6 @@ public static class DataTypeParser
             return (Tekla.Structures.Dialog.dotdiaUnitTypes_e)10;
         }
 
-        return (Tekla.Structures.Dialog.dotdiaUnitTypes_e)0;
+        return 0;
     }
 }

@@ -26,9 +26,9 @@ internal struct SphereBounds
         Vector3D b = box.Max;
         double num1 = this.Radius * this.Radius;
         var pow = Pow2;
-        if ((double) point1.X < (double) a.X) num1 -= pow(point1.X - a.X); else if ((double) point1.X > (double) b.X) num1 -= pow(point1.X - b.X);
-        if ((double) point1.Y < (double) a.Y) num1 -= pow(point1.Y - a.Y); else if ((double) point1.Y > (double) b.Y) num1 -= pow(point1.Y - b.Y);
-        if ((double) point1.Z < (double) a.Z) num1 -= pow(point1.Z - a.Z); else if ((double) point1.Z > (double) b.Z) num1 -= pow(point1.Z - b.Z);
+        if (point1.X < a.X) num1 -= pow(point1.X - a.X); else if (point1.X > b.X) num1 -= pow(point1.X - b.X);
+        if (point1.Y < a.Y) num1 -= pow(point1.Y - a.Y); else if (point1.Y > b.Y) num1 -= pow(point1.Y - b.Y);
+        if (point1.Z < a.Z) num1 -= pow(point1.Z - a.Z); else if (point1.Z > b.Z) num1 -= pow(point1.Z - b.Z);
         return num1 > 0.0;
     }
 }

@@ -13,7 +13,7 @@ internal static class ThreadingHelper {
     public static void ReleaseGate() {
         InvokeOnContext(() => {
             gate.ReleaseMutex();
-        }, (object)null);
+        }, null);
     }
 
     public static void InvokeOnContext(System.Action action, object state) {

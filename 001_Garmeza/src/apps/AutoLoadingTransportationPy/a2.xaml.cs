@@ -64,7 +64,7 @@ namespace App
                 return;
             }
 
-            Logger.LogWarning(string.Format(ResourceStrings.LookupString(-337355778), (object)sender), e.Exception);
+            Logger.LogWarning(string.Format(ResourceStrings.LookupString(-337355778), sender), e.Exception);
         }
 
         public void OnClosingConfirm(object sender, CancelEventArgs e)
@@ -293,7 +293,7 @@ namespace App
             {
                 if (!HandleValidator.IsValidHandle(handle))
                 {
-                    Logger.LogWarning(string.Format(ResourceStrings.LookupString(-337356194), (object)this), null);
+                    Logger.LogWarning(string.Format(ResourceStrings.LookupString(-337356194), this), null);
                     return;
                 }
 

@@ -108,7 +108,7 @@ CodeType = input.CodeType
 });
 }
 }
-return client.CreateSession(identity, encodedInputs, nonce, (string)null, clientName).Value;
+return client.CreateSession(identity, encodedInputs, nonce, null, clientName).Value;
 }
 catch (System.Exception ex)
 {
@@ -156,7 +156,7 @@ NordeBex.ClientLib.UserService.UserAuthenticationInput codeInput = new NordeBex.
 codeInput.CodeType = codeType;
 codeInput.Code = code;
 inputs[1] = codeInput;
-return LoginWithInputs(login, (System.Collections.Generic.IList<NordeBex.ClientLib.UserService.UserAuthenticationInput>)inputs);
+return LoginWithInputs(login, inputs);
 }
 public static NordeBex.ClientLib.UserService.UserSession LoginWithInputArray(NordeBex.ClientLib.UserService.UserIdentity identity, string clientName, NordeBex.ClientLib.UserService.UserAuthenticationInput[] inputs)
 {
@@ -201,7 +201,7 @@ private static AuthFacade.PasswordHashResult ComputePasswordHash(AuxItem client,
 {
 login = login.Trim();
 string user = login;
-string otherUser = (string)null;
+string otherUser = null;
 int separator = login.IndexOf(':');
 if (separator < 0)
 {
@@ -224,7 +224,7 @@ else
 NordeBex.ClientLib.UserService.ResponseSalt otherSalt = client.GetSalt(otherUser);
 if (otherSalt.Result != 0)
 {
-throw new AuthFacade.LoginFailedException(otherSalt.Message, (System.Exception)null);
+throw new AuthFacade.LoginFailedException(otherSalt.Message, null);
 }
 hash = ComputeIteratedHash(ComputeIteratedHash(password + otherSalt.Salt, otherSalt.HashCount) + userSalt.Salt, 1);
 combined = user + ResourceStrings.LookupString(-337315907) + otherUser + ResourceStrings.LookupString(-337315907) + hash;

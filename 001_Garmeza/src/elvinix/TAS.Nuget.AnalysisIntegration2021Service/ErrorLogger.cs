@@ -13,7 +13,7 @@ public sealed class ErrorLogger : ILoginDialog
     public ErrorLogger()
     {
         LoginWindow.ErrorLogger = (Action<string, Exception>) ((str, ex) => HandleError(str, ex));
-        LoginWindow.StatusLogger = (Action<string>) (msg => LogError(msg));
+        LoginWindow.StatusLogger = msg => LogError(msg);
         LoginWindow.AddLoginCompletedHandler((EventHandler<MessageEventArgs>) ((ob, er) => ETABSErrorMessage(ob, er)));
         LoginWindow.AddAuthStateChangedHandler((EventHandler<bool>) ((sender, state) =>
         {
@@ -48,7 +48,7 @@ public sealed class ErrorLogger : ILoginDialog
         do
         {
             eventHandler = comparand;
-            EventHandler<MessageEventArgs> value1 = (EventHandler<MessageEventArgs>) Delegate.Combine((Delegate) eventHandler, (Delegate) value);
+            EventHandler<MessageEventArgs> value1 = (EventHandler<MessageEventArgs>) Delegate.Combine(eventHandler, value);
             comparand = Interlocked.CompareExchange<EventHandler<MessageEventArgs>>(ref loginHandler, value1, eventHandler);
         }
         while (comparand != eventHandler);
@@ -61,7 +61,7 @@ public sealed class ErrorLogger : ILoginDialog
         do
         {
             eventHandler = comparand;
-            EventHandler<MessageEventArgs> value1 = (EventHandler<MessageEventArgs>) Delegate.Remove((Delegate) eventHandler, (Delegate) value);
+            EventHandler<MessageEventArgs> value1 = (EventHandler<MessageEventArgs>) Delegate.Remove(eventHandler, value);
             comparand = Interlocked.CompareExchange<EventHandler<MessageEventArgs>>(ref loginHandler, value1, eventHandler);
         }
         while (comparand != eventHandler);
@@ -74,7 +74,7 @@ public sealed class ErrorLogger : ILoginDialog
         do
         {
             eventHandler = comparand;
-            EventHandler<bool> value1 = (EventHandler<bool>) Delegate.Combine((Delegate) eventHandler, (Delegate) value);
+            EventHandler<bool> value1 = (EventHandler<bool>) Delegate.Combine(eventHandler, value);
             comparand = Interlocked.CompareExchange<EventHandler<bool>>(ref resultHandler, value1, eventHandler);
         }
         while (comparand != eventHandler);
@@ -87,7 +87,7 @@ public sealed class ErrorLogger : ILoginDialog
         do
         {
             eventHandler = comparand;
-            EventHandler<bool> value1 = (EventHandler<bool>) Delegate.Remove((Delegate) eventHandler, (Delegate) value);
+            EventHandler<bool> value1 = (EventHandler<bool>) Delegate.Remove(eventHandler, value);
             comparand = Interlocked.CompareExchange<EventHandler<bool>>(ref resultHandler, value1, eventHandler);
         }
         while (comparand != eventHandler);

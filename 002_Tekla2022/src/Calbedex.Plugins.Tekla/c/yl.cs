@@ -20,10 +20,10 @@ public T1 Result { get { return _result; } }
 
 [DebuggerHidden]
 public override bool Equals(object obj) {
-Pair4<T0, T1> other = (obj as Pair4<T0, T1>); if ((object) this == (object) other)
+Pair4<T0, T1> other = (obj as Pair4<T0, T1>); if (this == other)
 return true;
 
-if ((object) other != null && EqualityComparer<T0>.Default.Equals(_value, other._value))
+if (other != null && EqualityComparer<T0>.Default.Equals(_value, other._value))
 return EqualityComparer<T1>.Default.Equals(_result, other._result);
 
 return false;

@@ -412,7 +412,7 @@ namespace Wizard
                         latest = lastExportDate.Value;
                         DateTime? newestDrawing = info.Sheets.Count > 0
                             ? info.Sheets.Max(drawing => drawing.UploadedDate)
-                            : (DateTime?)null;
+                            : null;
                         if (newestDrawing.HasValue && newestDrawing.Value > latest)
                         {
                             latest = newestDrawing.Value;

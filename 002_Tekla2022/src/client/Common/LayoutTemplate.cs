@@ -42,8 +42,8 @@ internal struct Point2
     // <summary> 根据另一个点和缩放比例构造 </summary>
     public Point2(Point2 other, double scale)
     {
-        this.X = (long)Math.Round((double)other.X * scale);
-        this.Y = (long)Math.Round((double)other.Y * scale);
+        this.X = (long)Math.Round(other.X * scale);
+        this.Y = (long)Math.Round(other.Y * scale);
     }
 
     // <summary> 根据二维向量和缩放比例构造 </summary>

@@ -88,7 +88,7 @@ namespace App.Wizard
                 get { return list; }
                 set
                 {
-                    if ((object)list == (object)value)
+                    if (list == value)
                         return;
                     list = value;
                     OnPropertyChanged(ResourceStrings.GetString(1300094764));
@@ -105,7 +105,7 @@ namespace App.Wizard
                 get { return folderImage; }
                 set
                 {
-                    if ((object)folderImage == (object)value)
+                    if (folderImage == value)
                         return;
                     folderImage = value;
                     OnPropertyChanged(ResourceStrings.GetString(1300094747));

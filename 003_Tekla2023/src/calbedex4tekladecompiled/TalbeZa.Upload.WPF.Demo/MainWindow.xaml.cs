@@ -12,7 +12,7 @@ internal sealed class ProgressReporter : IWebViewBehaviour
     public LongId? GetProjectId()
     {
         long projectId = PluginProvider.GetProjectId();
-        return projectId == 0L ? (LongId?)null : projectId;
+        return projectId == 0L ? null : projectId;
     }
 
     public void CloseProgram()

@@ -26,6 +26,6 @@ namespace Calbedex.Plugins.Core.Client.Shared
         }
         
         public static long SafeToLong(int i) => i;
-        public static RPC_ID SafeToRpcId(int i) => (RPC_ID)(long)i;
+        public static RPC_ID SafeToRpcId(int i) => (RPC_ID)i;
     }
 }

@@ -164,7 +164,7 @@ namespace Calbedex.Shared.Xml
             if (target == typeof(TimeSpan)) return TimeSpan.Parse(text, CultureInfo.InvariantCulture);
             if (target == typeof(bool)) return text == "1" || string.Equals(text, "true", StringComparison.OrdinalIgnoreCase);
             if (target.IsPrimitive || target == typeof(decimal)) return Convert.ChangeType(text, target, CultureInfo.InvariantCulture);
-            if (target == typeof(object)) return element.HasElements ? (object)element : text;
+            if (target == typeof(object)) return element.HasElements ? element : text;
 
             if (typeof(IDictionary).IsAssignableFrom(target))
             {

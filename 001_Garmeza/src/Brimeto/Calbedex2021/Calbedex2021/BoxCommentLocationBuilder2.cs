@@ -62,8 +62,8 @@ internal sealed class BoxCommentLocationBuilder2
 		boxCommentLocationModel.ColorMappings = ColorMappings;
 		boxCommentLocationModel.PeelingElements = PeelingElements;
 		boxCommentLocationModel.ElementsDefaultHidden = ElementsDefaultHidden;
-		boxCommentLocationModel.BuildingID = BuildingId.HasValue ? (LongId)BuildingId.GetValueOrDefault() : (LongId?)null;
-		boxCommentLocationModel.BuildingBaseID = BuildingBaseId.HasValue ? (LongId)BuildingBaseId.GetValueOrDefault() : (LongId?)null;
+		boxCommentLocationModel.BuildingID = BuildingId.HasValue ? (LongId)BuildingId.GetValueOrDefault() : null;
+		boxCommentLocationModel.BuildingBaseID = BuildingBaseId.HasValue ? (LongId)BuildingBaseId.GetValueOrDefault() : null;
 		return boxCommentLocationModel;
 	}
 }

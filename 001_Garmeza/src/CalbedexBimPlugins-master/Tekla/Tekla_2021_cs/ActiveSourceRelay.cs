@@ -2,7 +2,7 @@
 internal sealed class ActiveSourceRelay : IWebViewControl
 {
   private static readonly ActiveSourceRelay instance = new ActiveSourceRelay();
-  private ILoginDialog loginDialog = (ILoginDialog) new PlaceholderService();
+  private ILoginDialog loginDialog = new PlaceholderService();
   private System.EventHandler<MessageEventArgs> sourceChanged;
   private System.EventHandler<bool> activeChanged;
 
@@ -32,9 +32,9 @@ internal sealed class ActiveSourceRelay : IWebViewControl
     while (true)
     {
       System.EventHandler<MessageEventArgs> comparand = eventHandler;
-      System.EventHandler<MessageEventArgs> source = (System.EventHandler<MessageEventArgs>) System.Delegate.Combine((System.Delegate) comparand, (System.Delegate) handler);
+      System.EventHandler<MessageEventArgs> source = (System.EventHandler<MessageEventArgs>) System.Delegate.Combine(comparand, handler);
       eventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler<MessageEventArgs>>(ref this.sourceChanged, source, comparand);
-      if ((object) eventHandler == (object) comparand)
+      if (eventHandler == (object) comparand)
         break;
     }
   }
@@ -46,9 +46,9 @@ internal sealed class ActiveSourceRelay : IWebViewControl
     while (true)
     {
       System.EventHandler<MessageEventArgs> comparand = eventHandler;
-      System.EventHandler<MessageEventArgs> source = (System.EventHandler<MessageEventArgs>) System.Delegate.Remove((System.Delegate) comparand, (System.Delegate) handler);
+      System.EventHandler<MessageEventArgs> source = (System.EventHandler<MessageEventArgs>) System.Delegate.Remove(comparand, handler);
       eventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler<MessageEventArgs>>(ref this.sourceChanged, source, comparand);
-      if ((object) eventHandler == (object) comparand)
+      if (eventHandler == (object) comparand)
         break;
     }
   }
@@ -60,9 +60,9 @@ internal sealed class ActiveSourceRelay : IWebViewControl
     while (true)
     {
       System.EventHandler<bool> comparand = eventHandler;
-      System.EventHandler<bool> source = (System.EventHandler<bool>) System.Delegate.Combine((System.Delegate) comparand, (System.Delegate) handler);
+      System.EventHandler<bool> source = (System.EventHandler<bool>) System.Delegate.Combine(comparand, handler);
       eventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler<bool>>(ref this.activeChanged, source, comparand);
-      if ((object) eventHandler == (object) comparand)
+      if (eventHandler == (object) comparand)
         break;
     }
   }
@@ -74,9 +74,9 @@ internal sealed class ActiveSourceRelay : IWebViewControl
     while (true)
     {
       System.EventHandler<bool> comparand = eventHandler;
-      System.EventHandler<bool> source = (System.EventHandler<bool>) System.Delegate.Remove((System.Delegate) comparand, (System.Delegate) handler);
+      System.EventHandler<bool> source = (System.EventHandler<bool>) System.Delegate.Remove(comparand, handler);
       eventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler<bool>>(ref this.activeChanged, source, comparand);
-      if ((object) eventHandler == (object) comparand)
+      if (eventHandler == (object) comparand)
         break;
     }
   }
@@ -86,7 +86,7 @@ internal sealed class ActiveSourceRelay : IWebViewControl
     System.EventHandler<MessageEventArgs> sourceChanged = this.sourceChanged;
     if (sourceChanged == null)
       return;
-    sourceChanged((object) sender, args);
+    sourceChanged(sender, args);
   }
 
   private void ForwardActiveChanged(object sender, bool active)
@@ -94,7 +94,7 @@ internal sealed class ActiveSourceRelay : IWebViewControl
     System.EventHandler<bool> activeChanged = this.activeChanged;
     if (activeChanged == null)
       return;
-    activeChanged((object) sender, active);
+    activeChanged(sender, active);
   }
 
   public MessageEventArgs LookupProjectFile(nint ownerHandle)
@@ -102,7 +102,7 @@ internal sealed class ActiveSourceRelay : IWebViewControl
     ActiveSourceRelay.FormatContext context = new ActiveSourceRelay.FormatContext();
     string title = ResourceStrings.LookupString(-337376049);
     context.program = ValidationState.GetProgramType();
-    return this.loginDialog.ShowLogin(title, new System.Func<string, string>(ActiveSourceRelay.ResolveKey), ownerHandle, string.Format(ResourceStrings.LookupString(-337375449), (object) context.program), new System.Func<string, string>(context.FormatPath));
+    return this.loginDialog.ShowLogin(title, new System.Func<string, string>(ActiveSourceRelay.ResolveKey), ownerHandle, string.Format(ResourceStrings.LookupString(-337375449), context.program), new System.Func<string, string>(context.FormatPath));
   }
 
   public void ClearSource() => this.loginDialog.CloseLogin();

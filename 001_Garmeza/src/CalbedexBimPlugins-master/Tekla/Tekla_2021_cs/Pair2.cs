@@ -27,5 +27,5 @@ internal sealed class Pair2<T0, T1>
   public override int GetHashCode() => unchecked((352133983 * -1521134295 + EqualityComparer<T0>.Default.GetHashCode(this.first)) * -1521134295 + EqualityComparer<T1>.Default.GetHashCode(this.second));
 
   [DebuggerHidden]
-  public override string ToString() => string.Format((System.IFormatProvider) null, ResourceStrings.LookupString(-337367709), (object) this.first?.ToString(), (object) this.second?.ToString());
+  public override string ToString() => string.Format(null, ResourceStrings.LookupString(-337367709), this.first?.ToString(), this.second?.ToString());
 }

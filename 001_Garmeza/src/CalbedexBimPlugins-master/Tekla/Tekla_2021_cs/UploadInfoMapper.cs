@@ -6,7 +6,7 @@ internal static class UploadInfoMapper
   public static UploadInfo ToUploadInfo(this Dataset dataset)
   {
     if (dataset == null)
-      return (UploadInfo) null;
+      return null;
     return new UploadInfo()
     {
       UploadSlotGuid = dataset.UploadSlotGuid,

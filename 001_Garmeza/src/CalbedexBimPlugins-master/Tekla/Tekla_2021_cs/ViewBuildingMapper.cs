@@ -6,7 +6,7 @@ internal static class ViewBuildingMapper
   public static TimeRange ToBuildingModel(this ViewBuilding building)
   {
     if (building == null)
-      return (TimeRange) null;
+      return null;
     TimeRange model = new TimeRange();
     model.SetStartTime(building.BuildingID);
     model.SetEndTime(building.BaseID);

@@ -63,7 +63,7 @@ internal sealed class BasepointPluginCommands : IStructureProvider
             {
                 continue;
             }
-            basepoints.Add(new Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Basepoint((IElementInfo)placement));
+            basepoints.Add(new Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Basepoint(placement));
         }
         return basepoints;
     }

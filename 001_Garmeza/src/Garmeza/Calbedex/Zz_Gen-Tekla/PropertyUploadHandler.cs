@@ -56,7 +56,7 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
             return values;
         var currentId = DisciplineHelper.GetStartIndex();
         foreach (string propName in this.plugin.GetUploadSession().GetGateway().GetKeys()) {
-            values.Add(new KeyValueRpc_IdString((LongId)(long)currentId, propName));
+            values.Add(new KeyValueRpc_IdString((LongId)currentId, propName));
             currentId--;
         }
         return values;
@@ -95,12 +95,12 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
                         if (box == null)
                             continue;
                         boxName = box.BoxName;
-                        flag = handler.ProcessFileProperty(this.plugin, file, (object)box.BoxName, ref unsuccessfulReason);
+                        flag = handler.ProcessFileProperty(this.plugin, file, box.BoxName, ref unsuccessfulReason);
                     }
                     else if ((long)key == -987L) {
-                        var matchingFile = System.Linq.Enumerable.FirstOrDefault(this.plugin.GetUploadState2().GetRecords(), (Func<ExportRecord2, bool>)(f => f.GetOwner() == file.NativeFileGuid));
+                        var matchingFile = System.Linq.Enumerable.FirstOrDefault(this.plugin.GetUploadState2().GetRecords(), f => f.GetOwner() == file.NativeFileGuid);
                         boxName = matchingFile?.GetAuthor();
-                        flag = handler.ProcessFileProperty(this.plugin, file, (object)boxName, ref unsuccessfulReason);
+                        flag = handler.ProcessFileProperty(this.plugin, file, boxName, ref unsuccessfulReason);
                     }
                     if (!flag)
                         Logger.LogDebug("Failed to set " + handler.GetDisplayName() + " on file " + file.NativeCadName + " with box name " + boxName + " because: " + unsuccessfulReason, null);
@@ -167,7 +167,7 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
         if (value is DateTime)
             return value;
         DateTime date;
-        return DateTime.TryParse(value as string, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind, out date) ? (object)date : null;
+        return DateTime.TryParse(value as string, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind, out date) ? date : null;
     }
     private HashSet<LongId> GetUnresolvedKeys(ref List<PluginWeb_PropertyChanges> changes, List<IProjectEntry> entries) {
         var unresolved = new HashSet<LongId>();

@@ -14,7 +14,7 @@ internal sealed class ValidatorRegistry2 : EntityValidator2<ProjectSection> {
         public static readonly ValidationRules Instance = new ValidationRules();
 
         internal void ConfigureRules(PolymorphicValidator<ProjectSection, ProjectSection> validator) {
-            validator.Add<ProjectSection>((IValidator<ProjectSection>)new PluginDataValidator(), Array.Empty<string>());
+            validator.Add<ProjectSection>(new PluginDataValidator(), Array.Empty<string>());
         }
         internal string GetErrorTitle(ProjectSection section) {
             return MessageCatalog.ValidationFailedText.ToDisplayText();

@@ -744,14 +744,14 @@ internal abstract partial class RemoteXmlClient
 
         public RequestDescriptor AddSerialized<T>(string name, T value)
         {
-            AttachmentStore.WriteValue(typeof(T), name, (object)value, Element, null);
+            AttachmentStore.WriteValue(typeof(T), name, value, Element, null);
 
             return this;
         }
 
         public RequestDescriptor AddAttribute<T>(string name, T value)
         {
-            Element.SetAttributeValue(name, (object)value.ToString());
+            Element.SetAttributeValue(name, value.ToString());
             return this;
         }
 

@@ -163,7 +163,7 @@ internal abstract class FontLoader
                 }
             }
 
-            if((filetype == DrawingLoader.filetypes.pdf) && (int) type == 0)
+            if((filetype == DrawingLoader.filetypes.pdf) && type == 0)
             {
                 if(subFnt.Mirrored)
                     type |= FontLoadFlags.Bold;
@@ -173,7 +173,7 @@ internal abstract class FontLoader
 
             if(registerManagedFontFormat(subFnt, fontformatID, resource.Data, type, out error))
             {
-                if((int) type != 0)
+                if(type != 0)
                     ModifiedNames.Add(fontformatID);
 
                 return true;

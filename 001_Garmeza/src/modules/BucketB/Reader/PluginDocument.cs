@@ -280,7 +280,7 @@ public class PluginDocument
     {
         this.Summary = session.GetAuthToken();
         this.Context = session.GetSessionOptions();
-        this.SetRevision((long)session.GetSessionStatus().GetModel().Revision);
+        this.SetRevision(session.GetSessionStatus().GetModel().Revision);
         this.SetVisible(session.GetSessionStatus().GetModel().GetOverwriteExisting());
         this.Title = session.GetSessionStatus().GetModel().GetTitle();
         this.Layout = layout;

@@ -181,8 +181,8 @@ internal sealed class PathText : FormElement
 
 	public override void CalculateLayout(BoundingBox2 bounds)
 	{
-		double num = ((LengthOverride != 0f) ? LengthOverride : ((double)(Size * (float)Text.Length) * 0.6));
-		Vector2D start = new Vector2D(0.0 - num, 0.0 - (double)Size * 0.1);
+		double num = ((LengthOverride != 0f) ? LengthOverride : ((double)(Size * Text.Length) * 0.6));
+		Vector2D start = new Vector2D(0.0 - num, 0.0 - Size * 0.1);
 		if (Alignment == AlignmentMode.Left)
 		{
 			start.X = 0.0;
@@ -420,7 +420,7 @@ internal sealed class PathText : FormElement
 			Vector2D advance = new Vector2D(0.0, 0.0);
 			foreach (uint item in list)
 			{
-				advance += transform.TransformDirection(new Vector3D((double)Scale2 * reader.ReadDoubleAt(item), (double)Shear * reader.ReadDoubleAt(item), 0.0)).XY;
+				advance += transform.TransformDirection(new Vector3D(Scale2 * reader.ReadDoubleAt(item), Shear * reader.ReadDoubleAt(item), 0.0)).XY;
 			}
 			if (Alignment == AlignmentMode.Center)
 			{
@@ -434,15 +434,15 @@ internal sealed class PathText : FormElement
 		foreach (uint item2 in list)
 		{
 			transform = AngleMath.CreateTranslation(num2, num3, 0.0) * transform;
-			num2 = (double)Scale2 * reader.ReadDoubleAt(item2);
-			num3 = (double)Shear * reader.ReadDoubleAt(item2);
+			num2 = Scale2 * reader.ReadDoubleAt(item2);
+			num3 = Shear * reader.ReadDoubleAt(item2);
 			List<List<Vector2D>> list2 = reader.ReadGroups(item2);
 			bool flag = false;
 			for (int i = 0; i < list2.Count; i++)
 			{
 				for (int j = 0; j < list2[i].Count; j++)
 				{
-					list2[i][j] = new Vector2D((double)list2[i][j].X * (double)Scale2 + (double)list2[i][j].Y * (double)Skew, (double)list2[i][j].Y + (double)list2[i][j].X * (double)Scale2 * (double)Shear);
+					list2[i][j] = new Vector2D(list2[i][j].X * Scale2 + list2[i][j].Y * Skew, list2[i][j].Y + list2[i][j].X * Scale2 * Shear);
 					flag = true;
 				}
 			}
@@ -500,7 +500,7 @@ internal sealed class PathText : FormElement
 			Vector2D advance = new Vector2D(0.0, 0.0);
 			foreach (uint item in list3)
 			{
-				advance += advanceTransform.TransformDirection(new Vector3D((double)Scale2 * reader.ReadDoubleAt(item), (double)Shear * reader.ReadDoubleAt(item), 0.0)).XY;
+				advance += advanceTransform.TransformDirection(new Vector3D(Scale2 * reader.ReadDoubleAt(item), Shear * reader.ReadDoubleAt(item), 0.0)).XY;
 			}
 			if (Alignment == AlignmentMode.Center)
 			{
@@ -518,15 +518,15 @@ internal sealed class PathText : FormElement
 		for (int k = 0; k < list3.Count; k++)
 		{
 			transform = AngleMath.CreateTranslation(num3, num4, 0.0) * transform;
-			num3 = (double)Scale2 * reader.ReadDoubleAt(list3[k]);
-			num4 = (double)Shear * reader.ReadDoubleAt(list3[k]);
+			num3 = Scale2 * reader.ReadDoubleAt(list3[k]);
+			num4 = Shear * reader.ReadDoubleAt(list3[k]);
 			List<List<Vector2D>> list4 = reader.ReadGroups(list3[k]);
 			for (int l = 0; l < list4.Count; l++)
 			{
 				for (int m = 0; m < list4[l].Count; m++)
 				{
-					list4[l][m] = new Vector2D((double)list4[l][m].X * (double)Scale2 + (double)list4[l][m].Y * (double)Skew, (double)list4[l][m].Y + (double)list4[l][m].X * (double)Scale2 * (double)Shear);
-					list4[l][m] = Position + transform.TransformDirection(new Vector3D((double)list4[l][m].X, (double)list4[l][m].Y, 0.0)).XY;
+					list4[l][m] = new Vector2D(list4[l][m].X * Scale2 + list4[l][m].Y * Skew, list4[l][m].Y + list4[l][m].X * Scale2 * Shear);
+					list4[l][m] = Position + transform.TransformDirection(new Vector3D(list4[l][m].X, list4[l][m].Y, 0.0)).XY;
 				}
 			}
 			bool flag2 = false;

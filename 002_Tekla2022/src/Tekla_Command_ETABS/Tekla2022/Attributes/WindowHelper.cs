@@ -32,7 +32,7 @@ public static class WindowHelper
 
             var methodUsed =
                 typeof(Application).GetMethod(StringPool.GetString(744397884), BindingFlags.Static | BindingFlags.NonPublic);
-            var streamName = (Stream)((PackagePart)methodUsed.Invoke(
+            var streamName = ((PackagePart)methodUsed.Invoke(
                 null, new object[1]
                 {
                     constructedAssetUri

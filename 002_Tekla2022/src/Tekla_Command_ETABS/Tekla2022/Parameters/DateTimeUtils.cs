@@ -13,5 +13,5 @@ internal static class DateTimeUtils
 
     public static DateTime MaxDate(DateTime?[] self) => ((IEnumerable<DateTime?>)self).Max<DateTime?, DateTime>((Func<DateTime?, DateTime>)(x => x.GetValueOrDefault()));
 
-    public static string FormatUtc(DateTime date) => date.ToUniversalTime().ToString(StringPool.GetString(744462526), (IFormatProvider)DateTimeFormatInfo.InvariantInfo);
+    public static string FormatUtc(DateTime date) => date.ToUniversalTime().ToString(StringPool.GetString(744462526), DateTimeFormatInfo.InvariantInfo);
 }

@@ -21,13 +21,13 @@ namespace Calbedex.Plugins.Core.Client.Bim.Mappers
                     Mapped = buildingModel2dUpload.Mapped,
                     Origin = buildingModel2dUpload.Origin is var bu2DOrigin && bu2DOrigin != null
                         ? bu2DOrigin.MapToInternal()
-                        : (Calbedex.Shared.Geometry3D.Double3?)null,
+                        : null,
                     UVec = buildingModel2dUpload.UVec is var bu2DUVec && bu2DUVec != null
                         ? bu2DUVec.MapToInternal()
-                        : (Calbedex.Shared.Geometry3D.Double3?)null,
+                        : null,
                     VVec = buildingModel2dUpload.VVec is var bu2DVVec && bu2DVVec != null
                         ? bu2DVVec.MapToInternal()
-                        : (Calbedex.Shared.Geometry3D.Double3?)null,
+                        : null,
                     OriginalElevation = buildingModel2dUpload.OriginalElevation,
                     Scale = buildingModel2dUpload.Scale,
                 }

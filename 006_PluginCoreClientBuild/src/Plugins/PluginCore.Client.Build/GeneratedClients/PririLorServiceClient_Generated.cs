@@ -42,7 +42,7 @@ namespace Calbedex.Plugins.Core.Client.Build.GeneratedClients
 		{
 			XElement response = SendCommandXml(NewCommand("CreateNewLogEntry")
 				.AddArgumentSimple("message", message));
-			return (RPC_ID)serializer.GetValue(typeof(RPC_ID), "Value", Serializer.GetDBNull(), response, "Response", (IBinaryHandler)null);
+			return (RPC_ID)serializer.GetValue(typeof(RPC_ID), "Value", Serializer.GetDBNull(), response, "Response", null);
 		}
 
 		public void DeleteFiles(List<string> drawingExternalIDs, int buildingModelBaseID)
@@ -62,7 +62,7 @@ namespace Calbedex.Plugins.Core.Client.Build.GeneratedClients
 		public List<PluginProjectSetting> GetAllProjects()
 		{
 			XElement response = SendCommandXml(NewCommand("GetAllProjects"));
-			return (List<PluginProjectSetting>)serializer.GetValue(typeof(List<PluginProjectSetting>), "Value", Serializer.GetDBNull(), response, "Response", (IBinaryHandler)null);
+			return (List<PluginProjectSetting>)serializer.GetValue(typeof(List<PluginProjectSetting>), "Value", Serializer.GetDBNull(), response, "Response", null);
 		}
 
 		public List<CAD_BoxFile> GetBoxFilesForHiddenUpload(List<KeyValueStringString> drawingExtenalAndName, string modelName, int? buildingModelID, int buildingBaseID)
@@ -72,7 +72,7 @@ namespace Calbedex.Plugins.Core.Client.Build.GeneratedClients
 				.AddArgumentSimple("modelName", modelName)
 				.AddArgument<int?>("buildingModelID", buildingModelID)
 				.AddArgumentSimple<int>("buildingBaseID", buildingBaseID));
-			return (List<CAD_BoxFile>)serializer.GetValue(typeof(List<CAD_BoxFile>), "Value", Serializer.GetDBNull(), response, "Response", (IBinaryHandler)null);
+			return (List<CAD_BoxFile>)serializer.GetValue(typeof(List<CAD_BoxFile>), "Value", Serializer.GetDBNull(), response, "Response", null);
 		}
 
 		public CAD_BoxUploadData GetBoxUploadData(List<KeyValueStringString> drawingExtenalAndName, string modelName, int? buildingModelID, int buildingBaseID)
@@ -82,7 +82,7 @@ namespace Calbedex.Plugins.Core.Client.Build.GeneratedClients
 				.AddArgumentSimple("modelName", modelName)
 				.AddArgument<int?>("buildingModelID", buildingModelID)
 				.AddArgumentSimple<int>("buildingBaseID", buildingBaseID));
-			return (CAD_BoxUploadData)serializer.GetValue(typeof(CAD_BoxUploadData), "Value", Serializer.GetDBNull(), response, "Response", (IBinaryHandler)null);
+			return (CAD_BoxUploadData)serializer.GetValue(typeof(CAD_BoxUploadData), "Value", Serializer.GetDBNull(), response, "Response", null);
 		}
 
 		public List<PririLorFile> GetFiles(List<KeyValueStringString> drawingExtenalAndName, bool include3DFile, string modelName, int? buildingModelID, int buildingBaseID)
@@ -93,41 +93,41 @@ namespace Calbedex.Plugins.Core.Client.Build.GeneratedClients
 				.AddArgumentSimple("modelName", modelName)
 				.AddArgument<int?>("buildingModelID", buildingModelID)
 				.AddArgumentSimple<int>("buildingBaseID", buildingBaseID));
-			return (List<PririLorFile>)serializer.GetValue(typeof(List<PririLorFile>), "Value", Serializer.GetDBNull(), response, "Response", (IBinaryHandler)null);
+			return (List<PririLorFile>)serializer.GetValue(typeof(List<PririLorFile>), "Value", Serializer.GetDBNull(), response, "Response", null);
 		}
 
 		public List<PririLorFolder> GetFolders2()
 		{
 			XElement response = SendCommandXml(NewCommand("GetFolders2"));
-			return (List<PririLorFolder>)serializer.GetValue(typeof(List<PririLorFolder>), "Value", Serializer.GetDBNull(), response, "Response", (IBinaryHandler)null);
+			return (List<PririLorFolder>)serializer.GetValue(typeof(List<PririLorFolder>), "Value", Serializer.GetDBNull(), response, "Response", null);
 		}
 
 		public PluginProjectSetting GetInitialProject(string userGuid)
 		{
 			XElement response = SendCommandXml(NewCommand("GetInitialProject")
 				.AddArgumentSimple("userGuid", userGuid));
-			return (PluginProjectSetting)serializer.GetValue(typeof(PluginProjectSetting), "Value", Serializer.GetDBNull(), response, "Response", (IBinaryHandler)null);
+			return (PluginProjectSetting)serializer.GetValue(typeof(PluginProjectSetting), "Value", Serializer.GetDBNull(), response, "Response", null);
 		}
 
 		public KeyValueStringString GetLanguage(string currentLanguageHash)
 		{
 			XElement response = SendCommandXml(NewCommand("GetLanguage")
 				.AddArgumentSimple("currentLanguageHash", currentLanguageHash));
-			return (KeyValueStringString)serializer.GetValue(typeof(KeyValueStringString), "Value", Serializer.GetDBNull(), response, "Response", (IBinaryHandler)null);
+			return (KeyValueStringString)serializer.GetValue(typeof(KeyValueStringString), "Value", Serializer.GetDBNull(), response, "Response", null);
 		}
 
 		public PluginUserData GetPluginUserData(string userGuid)
 		{
 			XElement response = SendCommandXml(NewCommand("GetPluginUserData")
 				.AddArgumentSimple("userGuid", userGuid));
-			return (PluginUserData)serializer.GetValue(typeof(PluginUserData), "Value", Serializer.GetDBNull(), response, "Response", (IBinaryHandler)null);
+			return (PluginUserData)serializer.GetValue(typeof(PluginUserData), "Value", Serializer.GetDBNull(), response, "Response", null);
 		}
 
 		public PluginProjectSetting GetProject(RPC_ID projectID)
 		{
 			XElement response = SendCommandXml(NewCommand("GetProject")
 				.AddArgument<RPC_ID>("projectID", projectID));
-			return (PluginProjectSetting)serializer.GetValue(typeof(PluginProjectSetting), "Value", Serializer.GetDBNull(), response, "Response", (IBinaryHandler)null);
+			return (PluginProjectSetting)serializer.GetValue(typeof(PluginProjectSetting), "Value", Serializer.GetDBNull(), response, "Response", null);
 		}
 
 		public PririLorSettings GetSettingsFromSiteRightID(int adminSiteRightID, int? buildingModelID)
@@ -135,7 +135,7 @@ namespace Calbedex.Plugins.Core.Client.Build.GeneratedClients
 			XElement response = SendCommandXml(NewCommand("GetSettingsFromSiteRightID")
 				.AddArgumentSimple<int>("adminSiteRightID", adminSiteRightID)
 				.AddArgument<int?>("buildingModelID", buildingModelID));
-			return (PririLorSettings)serializer.GetValue(typeof(PririLorSettings), "Value", Serializer.GetDBNull(), response, "Response", (IBinaryHandler)null);
+			return (PririLorSettings)serializer.GetValue(typeof(PririLorSettings), "Value", Serializer.GetDBNull(), response, "Response", null);
 		}
 
 		public PririLorUploadData GetUploadData2(List<KeyValueStringString> drawingExtenalAndName, bool include3DFile, string modelName, int? buildingModelID, int buildingBaseID)
@@ -146,14 +146,14 @@ namespace Calbedex.Plugins.Core.Client.Build.GeneratedClients
 				.AddArgumentSimple("modelName", modelName)
 				.AddArgument<int?>("buildingModelID", buildingModelID)
 				.AddArgumentSimple<int>("buildingBaseID", buildingBaseID));
-			return (PririLorUploadData)serializer.GetValue(typeof(PririLorUploadData), "Value", Serializer.GetDBNull(), response, "Response", (IBinaryHandler)null);
+			return (PririLorUploadData)serializer.GetValue(typeof(PririLorUploadData), "Value", Serializer.GetDBNull(), response, "Response", null);
 		}
 
 		public ValidationResult ValidateFileNamingTemplates(List<ValidateFileNameData> validationData)
 		{
 			XElement response = SendCommandXml(NewCommand("ValidateFileNamingTemplates")
 				.AddArgument<List<ValidateFileNameData>>("validationData", validationData));
-			return (ValidationResult)serializer.GetValue(typeof(ValidationResult), "Value", Serializer.GetDBNull(), response, "Response", (IBinaryHandler)null);
+			return (ValidationResult)serializer.GetValue(typeof(ValidationResult), "Value", Serializer.GetDBNull(), response, "Response", null);
 		}
 
 		public List<string> ValidateFiles(List<PririLorFile> files, List<string> deletedDrawingExternalIDs, int? packageID)
@@ -162,7 +162,7 @@ namespace Calbedex.Plugins.Core.Client.Build.GeneratedClients
 				.AddArgument<List<PririLorFile>>("files", files)
 				.AddArgument<List<string>>("deletedDrawingExternalIDs", deletedDrawingExternalIDs)
 				.AddArgument<int?>("packageID", packageID));
-			return (List<string>)serializer.GetValue(typeof(List<string>), "Value", Serializer.GetDBNull(), response, "Response", (IBinaryHandler)null);
+			return (List<string>)serializer.GetValue(typeof(List<string>), "Value", Serializer.GetDBNull(), response, "Response", null);
 		}
 
 		public ValidationResult ValidateFiles2(List<PririLorFile> files, List<string> deletedDrawingExternalIDs, bool skipWarnings)
@@ -171,7 +171,7 @@ namespace Calbedex.Plugins.Core.Client.Build.GeneratedClients
 				.AddArgument<List<PririLorFile>>("files", files)
 				.AddArgument<List<string>>("deletedDrawingExternalIDs", deletedDrawingExternalIDs)
 				.AddArgumentSimple<bool>("skipWarnings", skipWarnings));
-			return (ValidationResult)serializer.GetValue(typeof(ValidationResult), "Value", Serializer.GetDBNull(), response, "Response", (IBinaryHandler)null);
+			return (ValidationResult)serializer.GetValue(typeof(ValidationResult), "Value", Serializer.GetDBNull(), response, "Response", null);
 		}
 
 		public ValidationResult ValidateFiles3(List<PririLorFile> files, List<string> deletedDrawingExternalIDs, int buildingBaseID, bool skipWarnings)
@@ -181,13 +181,13 @@ namespace Calbedex.Plugins.Core.Client.Build.GeneratedClients
 				.AddArgument<List<string>>("deletedDrawingExternalIDs", deletedDrawingExternalIDs)
 				.AddArgumentSimple<int>("buildingBaseID", buildingBaseID)
 				.AddArgumentSimple<bool>("skipWarnings", skipWarnings));
-			return (ValidationResult)serializer.GetValue(typeof(ValidationResult), "Value", Serializer.GetDBNull(), response, "Response", (IBinaryHandler)null);
+			return (ValidationResult)serializer.GetValue(typeof(ValidationResult), "Value", Serializer.GetDBNull(), response, "Response", null);
 		}
 
 		public bool WriteLatestProjectToDb()
 		{
 			XElement response = SendCommandXml(NewCommand("WriteLatestProjectToDb"));
-			return (bool)serializer.GetValue(typeof(bool), "Value", Serializer.GetDBNull(), response, "Response", (IBinaryHandler)null);
+			return (bool)serializer.GetValue(typeof(bool), "Value", Serializer.GetDBNull(), response, "Response", null);
 		}
 
 		[Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = true)]

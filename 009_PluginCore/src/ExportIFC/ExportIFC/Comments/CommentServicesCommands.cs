@@ -13,7 +13,7 @@ namespace PluginCore.Comments
 
         private readonly ICommentsHost _host;
 
-        internal CommentServiceCommands(PluginCore.Interfaces.ICommentsCommand commands, ICommentsHost host) : base((PluginCore.Shared.Interfaces.IHost)host)
+        internal CommentServiceCommands(PluginCore.Interfaces.ICommentsCommand commands, ICommentsHost host) : base(host)
         {
             this.CommentCommands = commands;
             this._host = host;

@@ -4,7 +4,7 @@ namespace Calbedex.Plugins.Tekla.Upload.Wizard.Components
 {
 	public class BindingProxy : Freezable
 	{
-		public static readonly DependencyProperty DataProperty = DependencyProperty.Register("Data", typeof(object), typeof(BindingProxy), (PropertyMetadata)new UIPropertyMetadata((PropertyChangedCallback)null));
+		public static readonly DependencyProperty DataProperty = DependencyProperty.Register("Data", typeof(object), typeof(BindingProxy), new UIPropertyMetadata(null));
 
 		public object Data
 		{

@@ -11,7 +11,7 @@ internal static class CredentialExtensions
     internal static System.Net.NetworkCredential ToNetworkCredential(this CredentialHandle credential)
     {
       if (credential == null)
-        return (System.Net.NetworkCredential) null;
+        return null;
       string userName = string.Empty;
       string domain = string.Empty;
       string password = credential.Password;

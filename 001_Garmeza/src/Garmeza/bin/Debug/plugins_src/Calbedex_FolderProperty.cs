@@ -310,7 +310,7 @@ internal sealed class BoxFolderPropertyProvider : FilePropertyHandler
         List<PluginWeb_File> changedFiles = new List<PluginWeb_File>();
         var internalDb = activeDatabase.GetUploadState2().GetInternalDb();
         var calbedexFiles = activeDatabase.GetUploadState2().filesMirror
-                                .Select(fileInfo => (fileInfo, Property: (PluginWeb_Property)FindPropertyFor(fileInfo)))
+                                .Select(fileInfo => (fileInfo, Property: FindPropertyFor(fileInfo)))
                                 .Where(tuple => tuple.Property?.IsEditable == true && tuple.Property?.DropdownValue?.Entries != null).ToList();
 
         foreach ((PluginWeb_File file, PluginWeb_Property property) in calbedexFiles)

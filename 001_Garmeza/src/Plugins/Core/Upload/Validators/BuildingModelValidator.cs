@@ -20,7 +20,7 @@ internal sealed class BuildingModelValidator : EntityValidator2<
                                     Func<Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_BuildingModel,
                                         Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_BuildingModel>>((
                                     System.Linq.Expressions.Expression)parameterExpression2,
-                                (System.Linq.Expressions.ParameterExpression[])new System.Linq.Expressions.
+                                new System.Linq.Expressions.
                                     ParameterExpression[] { parameterExpression2 }))),
                 MessageCatalog.FromItems(new MessageCatalog.IMessage[] { MessageCatalog.Error,
                         MessageCatalog.Warning })
@@ -45,7 +45,7 @@ internal sealed class BuildingModelValidator : EntityValidator2<
                                                 LongId>>((
                                             System.Linq.Expressions.Expression)System.Linq.Expressions.Expression
                                             .Property(
-                                            (System.Linq.Expressions.Expression)parameterExpression3,
+                                            parameterExpression3,
                                             typeof(
                                                     Calbedex.Plugins.Core.Upload.RPC.Models.
                                                     PluginWeb_BuildingModel).GetMethod(
@@ -76,7 +76,7 @@ internal sealed class BuildingModelValidator : EntityValidator2<
                                                 string>>((
                                             System.Linq.Expressions.Expression)System.Linq.Expressions.Expression
                                             .Property(
-                                            (System.Linq.Expressions.Expression)parameterExpression4,
+                                            parameterExpression4,
                                             typeof(
                                                     Calbedex.Plugins.Core.Upload.RPC.Models.
                                                     PluginWeb_BuildingModel).GetMethod(

@@ -12,7 +12,7 @@ internal static class UploadDataMapper
             BuildingModelIds = pe.Ids,
             BuildingBaseId = pe.FirstId,
             BaseBuildingModelId = pe.SecondId,
-            RoomLevelMappings = (pe.Items != null ? pe.Items.Select(item => item.ToRoomLevelMapping()).ToList() : (List<FmApiClient.RoomLevelMapping>)null) ?? new List<FmApiClient.RoomLevelMapping>(),
+            RoomLevelMappings = (pe.Items != null ? pe.Items.Select(item => item.ToRoomLevelMapping()).ToList() : null) ?? new List<FmApiClient.RoomLevelMapping>(),
             BIMData = BimConverter.Convert(pe.Source)
         };
         return data;

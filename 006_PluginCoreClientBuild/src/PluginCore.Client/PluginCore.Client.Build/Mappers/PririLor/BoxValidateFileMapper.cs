@@ -12,7 +12,7 @@ namespace Calbedex.Plugins.Core.Client.Build.Mappers
             return new PluginsBoxApi.Entities.BoxValidateFile
                    {
                        Name = boxValidateFile.Name,
-                       BuildingModelId = (long)boxValidateFile.BuildingModelId,
+                       BuildingModelId = boxValidateFile.BuildingModelId,
                        FolderId = boxValidateFile.FolderId,
                        Metadata = boxValidateFile.Metadata?.ConvertAll(BoxFileMetadataValueMapper.MapToBoxDto),
                        ModelFile = boxValidateFile.ModelFile

@@ -51,7 +51,7 @@ internal static class BoxCommentLocationBuilder
         Rectangle? rectangle = HandleValidator.GetInstance().GetWindowBounds(hwnd);
         Rectangle rectangle2 = rectangle.Value;
         rectangle2 = GetClientArea(rectangle2);
-        double aspectRatio = (double)rectangle2.Width / (double)rectangle2.Height;
+        double aspectRatio = rectangle2.Width / (double)rectangle2.Height;
         if (isPerspective)
         {
             boxCommentLocationModel.Camera = new CircleGeometry(cameraLocationModel, aspectRatio, viewCamera.FieldOfView);

@@ -269,7 +269,7 @@ public abstract partial class ExportPipeline<T0> where T0 : PluginDocument
         if (response != null)
         {
             bool hasErrors = !EnumHelpers.IsEmptyOrNullSequence<char>(response.GetMessage());
-            IMessage message = hasErrors ? (IMessage)(FormattedMessage)response.GetMessage() : MessageCatalog.FileValidationFailed;
+            IMessage message = hasErrors ? (FormattedMessage)response.GetMessage() : MessageCatalog.FileValidationFailed;
             if (response.GetSummaries().Any() || hasErrors)
             {
                 foreach (ValidationSummary summary in response.GetSummaries())

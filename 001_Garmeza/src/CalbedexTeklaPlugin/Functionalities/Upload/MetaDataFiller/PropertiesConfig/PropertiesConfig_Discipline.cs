@@ -16,7 +16,7 @@ internal sealed partial class PropertiesConfig_Discipline : FilePropertyHandler
 
     public override string GetDisplayName() => GetDisplayName2();
 
-    public override LongId GetPropertyDefinitionId() => (LongId)(long)fixedDefinitionId;
+    public override LongId GetPropertyDefinitionId() => (LongId)fixedDefinitionId;
 
     public override List<ViewKind> GetAssetTypes() => new List<ViewKind> { ViewKind.Drawing, ViewKind.View };
 

@@ -86,7 +86,7 @@ sealed class SampleSet
 
     public Vector2D Average()
     {
-        return _samples.Select(x => x.GetCentroid()).Aggregate((a, b) => a + b) / (double)_samples.Count();
+        return _samples.Select(x => x.GetCentroid()).Aggregate((a, b) => a + b) / _samples.Count();
     }
 
     public void AddSamples(List<Vector2D> points)

@@ -136,7 +136,7 @@ static class PluginProvider
     /// <summary> The id of the session's selected project, null without a session. </summary>
     public static long? GetSelectedProjectId()
     {
-        return Query(view => view.GetSessionStatus()?.GetModel()?.Revision, (long?)null, nameof(GetSelectedProjectId));
+        return Query(view => view.GetSessionStatus()?.GetModel()?.Revision, null, nameof(GetSelectedProjectId));
     }
 
     /// <summary> Whether the user may edit (upload) in the session's project. </summary>
