@@ -47,7 +47,7 @@ internal enum CadSoftware : int
     Tekla = 4,
 }
 
-// BuildRole: declared in 001_Garmeza/src/im.cs (same values)
+// BuildRole: declared in 001_Garmeza/src/BuildRole.cs (same values)
 
 internal enum ExportErrorCode : int
 {

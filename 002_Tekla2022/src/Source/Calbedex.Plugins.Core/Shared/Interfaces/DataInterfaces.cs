@@ -59,7 +59,7 @@ internal interface IModelConverter
     FileDownloadRequest ConvertGe(ElementInput input);
 }
 
-// IFileUploader: built from 001_Garmeza/src/acm.cs (same interface).
+// IFileUploader: built from 001_Garmeza/src/IFileUploader.cs (same interface).
 
 internal interface IStorageWriter
 {

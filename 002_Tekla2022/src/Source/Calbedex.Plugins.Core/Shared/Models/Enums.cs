@@ -15,7 +15,7 @@ public enum DrawingKind
     Document = 40,
 }
 
-// BuildRole: the same enum is built from 001_Garmeza/src/im.cs.
+// BuildRole: the same enum is built from 001_Garmeza/src/BuildRole.cs.
 
 public enum PropertyType
 {
