@@ -216,7 +216,7 @@ public sealed class QueryOptions
         return totalCount;
     }
 
-    // The project (Take) and the building (Skip) under the names that PluginDocument, boy.cs and UploadHelper read.
+    // The project (Take) and the building (Skip) under the names that PluginDocument, ComparisonReports.cs and UploadHelper read.
     internal long ProjectId => take;
 
     internal long BuildingId => skip;

@@ -4,7 +4,7 @@ using System.Text;
 
 namespace a
 {
-    // The helpers that the drawing step of the App.Wizard export wizard (ver2/dje_mQKMU8...ejd.cs) calls and that the
+    // The helpers that the drawing step of the App.Wizard export wizard (ver2/DrawingStep.cs) calls and that the
     // code base holds nowhere else in the build.
 
     /// <summary>Names of drawings that can't be uploaded.</summary>
