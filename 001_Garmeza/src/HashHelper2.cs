@@ -26,8 +26,7 @@ internal static class HashHelper2
         var joined = new byte[bytes0.Length + bytes.Length];
         bytes0.CopyTo(joined, 0);
         bytes.CopyTo(joined, bytes0.Length);
-        var hash_ = Base64Encoder.GetKey(joined).TrimEnd('=');
-        return hash_;
+        return Base64Encoder.GetKey(joined).TrimEnd('=');
     }
 
     public static string HashIfNeeded(string artf, string uri_path, byte[] hash)

@@ -55,7 +55,6 @@ internal sealed class PluginMatch
 
         var label = SystemHelpers.SanitizeFileName(section.Label);
         var combinations = StringPairs.BuildCombinations(pluginName, label);
-        var result = combinations.Contains(authorName);
-        return result;
+        return combinations.Contains(authorName);
     }
 }

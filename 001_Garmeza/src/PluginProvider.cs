@@ -19,8 +19,7 @@ static class PluginProvider
 
     static IUploadSessionView GetView(string caller)
     {
-        IUploadSessionView result = viewFactory();
-        return result;
+        return viewFactory();
     }
 
     static T Query<T>(Func<IUploadSessionView, T> func, T fallback, string caller)

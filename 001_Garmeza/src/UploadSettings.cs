@@ -182,8 +182,7 @@ using ModelGeneration = Calbedex.Plugins.Core.Upload.Models.ModelGeneration;
                 return false;
             }
 
-            bool retVal = potentialDefinedDictionary.TryGetValue(udaKey, out definedValude);
-            return retVal;
+            return potentialDefinedDictionary.TryGetValue(udaKey, out definedValude);
         }
 
         public virtual string BuildSettingsXml(string folderPath, ComponentInfo component, PluginDocument document)

@@ -63,8 +63,7 @@ internal struct BoundingBox3 {
 	}
 
 	public LongPoint Center () {
-		var center = new LongPoint((MinX + MaxX) / 2, (MinY + MaxY) / 2);
-		return center;
+		return new LongPoint((MinX + MaxX) / 2, (MinY + MaxY) / 2);
 	}
 
 	public bool Contains (LongPoint cp) {

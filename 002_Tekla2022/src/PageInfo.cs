@@ -6,8 +6,7 @@ internal struct PageInfo
 
     public string GetTitle()
     {
-        string result = this.title;
-        return result;
+        return this.title;
     }
 
     public void SetTitle(string value)
@@ -17,8 +16,7 @@ internal struct PageInfo
 
     public string GetPath()
     {
-        string result = this.path;
-        return result;
+        return this.path;
     }
 
     public void SetPath(string value)
@@ -28,8 +26,7 @@ internal struct PageInfo
 
     public AuthenticationKind GetKind()
     {
-        AuthenticationKind result = this.kind;
-        return result;
+        return this.kind;
     }
 
     public void SetKind(AuthenticationKind value)

@@ -18,8 +18,7 @@ internal static class TextHelper
     public static bool HasControlChar(string value)
     {
         char? controlChar;
-        bool flag = TextHelper.TryGetFirstControlChar(value, out controlChar);
-        return flag;
+        return TextHelper.TryGetFirstControlChar(value, out controlChar);
     }
 
     public static string GetBaseName(string value)
@@ -38,7 +37,6 @@ internal static class TextHelper
 
     public static string WithExtension(string value, string extension)
     {
-        string result = Path.ChangeExtension(value, extension);
-        return result;
+        return Path.ChangeExtension(value, extension);
     }
 }

@@ -259,8 +259,7 @@ internal sealed class RenderWriter
         int green = (int)(color.Y * 255.0);
         int blue = (int)(color.Z * 255.0);
         int opacity = (int)(alpha * 255.0);
-        int argb = (red << 16) + (green << 8) + blue + (opacity << 24);
-        return argb;
+        return (red << 16) + (green << 8) + blue + (opacity << 24);
     }
 
     private static Vector3D FromArgb(int color)

@@ -21,15 +21,13 @@ internal sealed class PropertyMap : TypeBinding
     {
         get
         {
-            var rslt = this.TypeName;
-            return rslt;
+            return this.TypeName;
         }
     }
 
     public Boolean IsNullableType()
     {
-        var dmpItem = this.IsGeneric;
-        return dmpItem;
+        return this.IsGeneric;
     }
 
     /// <summary>

@@ -97,8 +97,7 @@ internal sealed class Segment : FormElement
         double y2 = double.Parse(values[4], NumberFormats.Invariant);
         Vector2D end = new Vector2D(x2, y2);
 
-        Segment objectShort = new Segment(start, end, int.Parse(values[5]), int.Parse(values[6]));
-        return objectShort;
+        return new Segment(start, end, int.Parse(values[5]), int.Parse(values[6]));
     }
 
     public override XElement ToXml(bool isChecked, Int32 position = 5)

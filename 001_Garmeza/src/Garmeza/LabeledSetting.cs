@@ -33,8 +33,7 @@ internal sealed class LabeledSetting : ModelNode
     }
     public string GetLabel()
     {
-        var priority = this.label;
-        return priority;
+        return this.label;
     }
     #endregion
 

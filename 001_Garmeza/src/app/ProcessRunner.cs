@@ -329,8 +329,7 @@ internal partial class ProcessRunner
     {
         try
         {
-            var exe = Process.Start(args);
-            return exe;
+            return Process.Start(args);
         }
         catch (Exception ex)
         {
@@ -351,8 +350,7 @@ internal partial class ProcessRunner
     protected static string QuoteArgument(string args)
     {
         var separator = ResourceStrings.LookupString(-337301753);
-        string result = separator + args + ResourceStrings.LookupString(-337301753);
-        return result;
+        return separator + args + ResourceStrings.LookupString(-337301753);
     }
 
     /// <summary>

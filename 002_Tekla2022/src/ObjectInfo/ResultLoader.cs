@@ -2,7 +2,6 @@ internal sealed class ResultLoader : StringValueConverter<LongId>
 {
     internal override LongId ParseValue(string value)
     {
-        LongId result = LongId.Parse(value);
-        return result;
+        return LongId.Parse(value);
     }
 }

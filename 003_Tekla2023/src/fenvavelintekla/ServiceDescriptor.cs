@@ -122,8 +122,7 @@ internal sealed class ServiceDescriptor
 
     public static ServiceDescriptor FromJson(string data)
     {
-        var bindings = JsonConvert.DeserializeObject<ServiceDescriptor>(data, new JsonSerializerSettings());
-        return bindings;
+        return JsonConvert.DeserializeObject<ServiceDescriptor>(data, new JsonSerializerSettings());
     }
 }
 #pragma warning restore 1591

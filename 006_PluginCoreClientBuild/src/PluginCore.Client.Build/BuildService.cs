@@ -199,8 +199,7 @@ namespace Calbedex.Plugins.Core.Client.Build
                 ProjectID = projectId
             };
             var serviceCall = () => _pluginsBoxApi.GetUseNewUploadFlow(requestBody);
-            var result = SendRequestWithRetry(serviceCall).UseNewFlow;
-            return result;
+            return SendRequestWithRetry(serviceCall).UseNewFlow;
         }
 
         public RollbackResponse UncommitInBim(RPC_ID projectId, List<int> buildingModelIds)
@@ -223,8 +222,7 @@ namespace Calbedex.Plugins.Core.Client.Build
                 (int)ex.StatusCode < 500;
 
             var statusCodesToRetry = new List<System.Net.HttpStatusCode> { System.Net.HttpStatusCode.BadGateway, System.Net.HttpStatusCode.GatewayTimeout, System.Net.HttpStatusCode.ServiceUnavailable };
-            var result = ServiceCallWithRetry.WrapCallWithRetry(serviceCall, (e) => e is PluginsBoxApiException ex && statusCodesToRetry.Contains(ex.StatusCode), StopRetryPredicate, retryAttempts);
-            return result;
+            return ServiceCallWithRetry.WrapCallWithRetry(serviceCall, (e) => e is PluginsBoxApiException ex && statusCodesToRetry.Contains(ex.StatusCode), StopRetryPredicate, retryAttempts);
         }
         
         public List<PririLorFile> GetFiles(List<KeyValueStringString> drawingExternalAndName, bool include3DFile, string modelName, int? buildingModelId, int buildingBaseId)

@@ -40,8 +40,7 @@ namespace App.ExportWizard
 
         private string JoinParts(string[] parts) {
             string separator = "/";
-            string joined = string.Join(separator, parts);
-            return joined;
+            return string.Join(separator, parts);
         }
 
         public void Dispose()

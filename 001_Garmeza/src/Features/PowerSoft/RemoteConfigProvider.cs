@@ -87,8 +87,7 @@ internal sealed class RemoteConfigProvider
             return default;
         }
 
-        var effectValue = plugin.GetConfigInt(pluginConfigKey);
-        return effectValue;
+        return plugin.GetConfigInt(pluginConfigKey);
     }
     public static bool GetBool(PluginConfigKey pluginConfigKey)
     {
@@ -98,8 +97,7 @@ internal sealed class RemoteConfigProvider
             return default;
         }
 
-        var effectValue = plugin.GetConfigBool(pluginConfigKey);
-        return effectValue;
+        return plugin.GetConfigBool(pluginConfigKey);
     }
     public static double GetDouble(PluginConfigKey pluginConfigKey)
     {
@@ -109,8 +107,7 @@ internal sealed class RemoteConfigProvider
             return default;
         }
 
-        var effectValue = plugin.GetConfigDouble(pluginConfigKey);
-        return effectValue;
+        return plugin.GetConfigDouble(pluginConfigKey);
     }
 
     public static IReadOnlyList<PluginVersionKey> GetSources()

@@ -41,8 +41,7 @@ internal sealed class TriangleMesh
         {
             volumes.Add(this.TetrahedronVolume(this.Points[this.TriangleIndices[i]], this.Points[this.TriangleIndices[i + 1]], this.Points[this.TriangleIndices[i + 2]]));
         }
-        double result = Math.Abs(volumes.Sum());
-        return result;
+        return Math.Abs(volumes.Sum());
     }
 
     private double TetrahedronVolume(Vector3D a, Vector3D b, Vector3D c)

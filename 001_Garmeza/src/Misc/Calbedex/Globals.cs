@@ -15,8 +15,7 @@ public static class UnitConverter
     {
         if (p1 is not Tekla.Structures.Geometry3d.Point p) { throw new InvalidCastException(); }
 
-        var length = ToInternalPoint(p);
-        return length;
+        return ToInternalPoint(p);
     }
 
     public static Vector3D ToInternalCoordinate(Vector3D cur)

@@ -167,8 +167,7 @@ internal sealed class PropertyConverter : IPropertyConverter
             if (!_NewCustomProperties.TryGetValue(keyValuePair.Key, out string s) ||
                 s != keyValuePair.Value)
             {
-                var toReturn = true;
-                return toReturn;
+                return true;
             }
         }
 

@@ -105,8 +105,7 @@ namespace Calbedex.Plugins.Core.Config
             try
             {
                 var delegatePropExp = propertyExpression.Compile();
-                var value = delegatePropExp.Invoke(_currentConfig);
-                return value;
+                return delegatePropExp.Invoke(_currentConfig);
             }
             catch (Exception e)
             {

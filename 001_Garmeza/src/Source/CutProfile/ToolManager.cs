@@ -87,8 +87,7 @@ internal sealed class ProjectSession : IPluginHost
         {
             return null;
         }
-        var cutProfile = PluginExtensions.ToEvent(shard, profileName, selectedId ?? 0L);
-        return cutProfile;
+        return PluginExtensions.ToEvent(shard, profileName, selectedId ?? 0L);
     }
 
     public string GetHostVersion()

@@ -356,8 +356,7 @@ namespace App
         {
             string delimiter = ResourceStrings.LookupString(-337367521);
             var values = parts;
-            string joined = string.Join(delimiter, values);
-            return joined;
+            return string.Join(delimiter, values);
         }
 
         // --------------------------------------------------------------------------------------

@@ -19,8 +19,7 @@ internal class ShardInfo
     {
         get
         {
-            var value = this.shardId;
-            return value;
+            return this.shardId;
         }
         set => this.shardId = value;
     }
@@ -30,8 +29,7 @@ internal class ShardInfo
     {
         get
         {
-            var value = this.name;
-            return value;
+            return this.name;
         }
         set => this.name = value;
     }
@@ -41,8 +39,7 @@ internal class ShardInfo
     {
         get
         {
-            var value = this.serviceBaseUrl;
-            return value;
+            return this.serviceBaseUrl;
         }
         set => this.serviceBaseUrl = value;
     }
@@ -52,8 +49,7 @@ internal class ShardInfo
     {
         get
         {
-            var value = this.webClientBaseUrl;
-            return value;
+            return this.webClientBaseUrl;
         }
         set => this.webClientBaseUrl = value;
     }
@@ -63,8 +59,7 @@ internal class ShardInfo
     {
         get
         {
-            var value = this.version;
-            return value;
+            return this.version;
         }
         set => this.version = value;
     }
@@ -75,8 +70,7 @@ internal class ShardInfo
     {
         get
         {
-            var value = this.shardType;
-            return value;
+            return this.shardType;
         }
         set => this.shardType = value;
     }
@@ -86,8 +80,7 @@ internal class ShardInfo
     {
         get
         {
-            var value = this.isUnavailable;
-            return value;
+            return this.isUnavailable;
         }
         set => this.isUnavailable = value;
     }
@@ -95,13 +88,11 @@ internal class ShardInfo
     public string ToJson()
     {
         ShardInfo shardInfo = this;
-        string json = JsonConvert.SerializeObject(shardInfo, new JsonSerializerSettings());
-        return json;
+        return JsonConvert.SerializeObject(shardInfo, new JsonSerializerSettings());
     }
 
     public static ShardInfo FromJson(string json)
     {
-        ShardInfo result = JsonConvert.DeserializeObject<ShardInfo>(json, new JsonSerializerSettings());
-        return result;
+        return JsonConvert.DeserializeObject<ShardInfo>(json, new JsonSerializerSettings());
     }
 }

@@ -20,16 +20,14 @@ internal sealed class Vector2
     /// <returns>The dot product value.</returns>
     public double Dot(Vector2 to)
     {
-        double rt = this.X * to.X + this.Y * to.Y;
-        return rt;
+        return this.X * to.X + this.Y * to.Y;
     }
     /// <summary>
     /// The norm value of that vector.
     /// </summary>
     /// <returns>The norm value of that vector.</returns>
     private double Norm() {
-        double rt = System.Math.Sqrt(this.X * X + this.Y * Y);
-        return rt;
+        return System.Math.Sqrt(this.X * X + this.Y * Y);
     }
     /// <summary>
     /// Normalization.

@@ -41,8 +41,7 @@ public static partial class BasePointHelper
 			doc.LoadXml(properties);
 			var list = doc.GetElementsByTagName("PROPERTIES");
 			var attributes = list.Item(0)?.Attributes;
-			var value = attributes!.GetNamedItem("visibility").Value;
-			return value;
+			return attributes!.GetNamedItem("visibility").Value;
 		}
 		catch (Exception)
 		{
@@ -107,8 +106,7 @@ public static partial class BasePointHelper
 			return original;
 		}
 
-		var result = ComputeKeyedHash(original, prefix);
-		return result;
+		return ComputeKeyedHash(original, prefix);
 	}
 
 	public static string ComposeText(string original, string prefix, int userDirectedPrefix)

@@ -289,14 +289,12 @@ internal abstract partial class RemoteXmlClient
         int hash;
         string prefix = ResourceStrings.LookupString(-337283508);
         hash = Guid.NewGuid().GetHashCode();
-        string boundary = prefix + hash.ToString(ResourceStrings.LookupString(-337334290));
-        return boundary;
+        return prefix + hash.ToString(ResourceStrings.LookupString(-337334290));
     }
 
     protected virtual XElement? ExecuteRequest(RequestDescriptor request)
     {
-        XElement? response = ExecuteCore(request, true);
-        return response;
+        return ExecuteCore(request, true);
     }
 
     private XElement ExecuteCore(RequestDescriptor request, bool allowRetry)
@@ -370,8 +368,7 @@ internal abstract partial class RemoteXmlClient
             request.AddAttribute(attributes[index], attributes[index + 1]);
         }
 
-        XElement? response = ExecuteRequest(request);
-        return response;
+        return ExecuteRequest(request);
     }
 
     protected void BeginExecute(RequestDescriptor request, Action<Exception, XElement> onError, Action<XElement> onSuccess)
@@ -883,8 +880,7 @@ internal abstract partial class RemoteXmlClient
             string withType = prefix + ErrorType;
 
             string separator = ResourceStrings.LookupString(-337375690);
-            string text = withType + separator + Message;
-            return text;
+            return withType + separator + Message;
         }
     }
 

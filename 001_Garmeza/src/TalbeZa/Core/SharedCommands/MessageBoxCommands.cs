@@ -35,8 +35,7 @@ namespace TalbeZa.Core.SharedCommands
 
         public MessageBoxComponentInfo GetMessageBoxInfo()
         {
-            var validMessageBoxInfo = MessageBoxInfo ?? throw new Exception("MessageBoxInfo not set in UI code");
-            return validMessageBoxInfo;
+            return MessageBoxInfo ?? throw new Exception("MessageBoxInfo not set in UI code");
         }
 
         public void OnMessageBoxButtonClick(int buttonID)

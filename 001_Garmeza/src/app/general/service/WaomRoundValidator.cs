@@ -78,14 +78,12 @@ internal static partial class ValidationReporter
         try
         {
             // targetObjからPropertyを取得する
-            var result = SystemHelpers.GetPropertyPath(targetObj, invalidPropertyName)?.ToString() ?? string.Empty;
-            return result;
+            return SystemHelpers.GetPropertyPath(targetObj, invalidPropertyName)?.ToString() ?? string.Empty;
         }
         catch
         {
             // 取得できない場合、プロパティ部には空を表示させる
-            var result = string.Empty;
-            return result;
+            return string.Empty;
         }
     }
 

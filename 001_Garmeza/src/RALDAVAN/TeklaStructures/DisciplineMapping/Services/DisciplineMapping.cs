@@ -37,8 +37,7 @@ internal sealed class UploadDataProvider : IStructureProvider
 
 	public PluginWeb_DisciplineSelection GetDisciplineSelection() {
 		var adapterConfig = adapter.GetUploadState2();
-		var disciplineSelection = adapterConfig.Settings.GetExportDiscipline();
-		return disciplineSelection;
+		return adapterConfig.Settings.GetExportDiscipline();
 	}
 
 	public List<PluginWeb_File> GetDrawingFiles() {

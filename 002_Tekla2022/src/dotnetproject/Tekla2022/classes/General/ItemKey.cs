@@ -33,7 +33,6 @@ internal sealed class ItemKey : IEquatable<ItemKey> {
     string   keyName = Name;
     TypeKind keyKind = GetKind();
 
-    int result = (keyName + keyKind.ToString()).GetHashCode();
-    return result;
+    return (keyName + keyKind.ToString()).GetHashCode();
   }
 }

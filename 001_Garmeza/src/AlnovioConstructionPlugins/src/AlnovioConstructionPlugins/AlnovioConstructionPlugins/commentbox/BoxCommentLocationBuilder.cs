@@ -105,8 +105,7 @@ internal static class BoxCommentLocationBuilder
 
     public static Vector ToVector(Vector3D vector)
     {
-        Vector result = new Vector(vector.X, 0.0 - vector.Z, vector.Y);
-        return result;
+        return new Vector(vector.X, 0.0 - vector.Z, vector.Y);
     }
 
     public static Vector3D ToModelDirection(Vector vector, double angle)
