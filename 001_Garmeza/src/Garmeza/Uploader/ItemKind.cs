@@ -1,5 +1,5 @@
 /// <summary>
-/// Phase of the model that an export is for; it orders exports (Garmezaav.ScoreFor).
+/// Phase of the model that an export is for; it orders exports (ScoreCalculator.ScoreFor).
 /// </summary>
 public enum ItemKind
 {
