@@ -23,13 +23,13 @@ namespace App.ExportWizard
         {
             this.content = htp;
             string arg = !string.IsNullOrWhiteSpace(AppInfo.bgd().ToString()) ? AppInfo.bgd().ToString() : string.Empty;
-            string arg2 = !string.IsNullOrWhiteSpace(AppInfo.bgg()) ? (bsw(522407392) + AppInfo.bgg() + bsw(522414191)) : string.Empty;
-            base.Title = bsw(522433730) + arg + bsw(522433749) + arg2 + bsw(522418364) + htz;
+            string arg2 = !string.IsNullOrWhiteSpace(AppInfo.bgg()) ? (GetString(522407392) + AppInfo.bgg() + GetString(522414191)) : string.Empty;
+            base.Title = GetString(522433730) + arg + GetString(522433749) + arg2 + GetString(522418364) + htz;
             base.Height = (double)hti;
             base.Width = (double)htj;
             base.Closing += this.HandleClosing;
-            ComponentInitializer.gqa(this, bsw(522433702));
-            base.Icon = IconCache.bfl(bsw(522433717));
+            ComponentInitializer.gqa(this, GetString(522433702));
+            base.Icon = IconCache.bfl(GetString(522433717));
             this.RootGrid.Children.Add(htp);
         }
 
@@ -67,7 +67,7 @@ namespace App.ExportWizard
 
         protected string JoinParts(string[] hli)
         {
-            return string.Join(bsw(522419628), hli);
+            return string.Join(GetString(522419628), hli);
         }
 
         public void Dispose()
@@ -87,7 +87,7 @@ namespace App.ExportWizard
             if (!hkn)
             {
                 this._contentLoaded = true;
-                Uri resourceLocator = new Uri(bsw(522433669), UriKind.Relative);
+                Uri resourceLocator = new Uri(GetString(522433669), UriKind.Relative);
                 Application.LoadComponent(this, resourceLocator);
             }
         }
@@ -124,7 +124,7 @@ namespace App.ExportWizard
             this.InitializeComponent();
         }
 
-        public static readonly DependencyProperty TextProperty = DependencyProperty.Register(bsw(522400168), typeof(string), typeof(MailtoWindow), new UIPropertyMetadata(string.Empty));
+        public static readonly DependencyProperty TextProperty = DependencyProperty.Register(GetString(522400168), typeof(string), typeof(MailtoWindow), new UIPropertyMetadata(string.Empty));
 
         public string Text
         {
@@ -156,7 +156,7 @@ namespace App.ExportWizard
 
         private void OnCopyClick(object htp, RoutedEventArgs hti)
         {
-            string text = bsw(522400150) + this.Text + bsw(522400101) + DialogService.ccd().ccn();
+            string text = GetString(522400150) + this.Text + GetString(522400101) + DialogService.ccd().ccn();
             Clipboard.SetText(text);
         }
 
@@ -168,7 +168,7 @@ namespace App.ExportWizard
             if (!flag)
             {
                 this._contentLoaded = true;
-                Uri resourceLocator = new Uri(bsw(522399992), UriKind.Relative);
+                Uri resourceLocator = new Uri(GetString(522399992), UriKind.Relative);
                 Application.LoadComponent(this, resourceLocator);
             }
         }
@@ -189,9 +189,9 @@ namespace App.ExportWizard
                 {
                     ((Button)target).Click += delegate (object value, RoutedEventArgs e)
                     {
-                        string s = bsw(522400118) + this.Text + bsw(522400035) + DialogService.ccd().ccn();
+                        string s = GetString(522400118) + this.Text + GetString(522400035) + DialogService.ccd().ccn();
                         string uri = HttpUtility.UrlPathEncode(s);
-                        string s2 = bsw(522400050) + uri;
+                        string s2 = GetString(522400050) + uri;
                         Process.Start(s2);
                     };
                 }
@@ -218,7 +218,7 @@ namespace App.ExportWizard
                     if (!flag)
                     {
                         this.text = value;
-                        this.__n672b189930caa966fefbc369(bsw(522400168));
+                        this.__n672b189930caa966fefbc369(GetString(522400168));
                     }
                 }
             }
@@ -235,7 +235,7 @@ namespace App.ExportWizard
                     if (!flag)
                     {
                         this.mailToVisibility = value;
-                        this.__n672b189930caa966fefbc369(bsw(522400189));
+                        this.__n672b189930caa966fefbc369(GetString(522400189));
                     }
                 }
             }
