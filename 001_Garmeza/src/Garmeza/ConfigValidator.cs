@@ -41,7 +41,9 @@ internal sealed class ModelObjectValidator : AbstractValidator<Tekla.Structures.
                                                                         Tekla
                                                                             .Structures.Model.ModelObject,
                                                                         Tekla.Structures.Model.ModelObject>>(
+                                                                (System.Linq.Expressions.Expression)
                                                                 parameterExpression,
+                                                                (System.Linq.Expressions.ParameterExpression[])
                                                                 new System.Linq.Expressions.
                                                                     ParameterExpression[]
                                                                     {
@@ -85,7 +87,9 @@ internal sealed class ModelObjectValidator : AbstractValidator<Tekla.Structures.
                                                                         Tekla
                                                                             .Structures.Model.ModelObject,
                                                                         Tekla.Structures.Model.ModelObject>>(
+                                                                (System.Linq.Expressions.Expression)
                                                                 parameterExpression2,
+                                                                (System.Linq.Expressions.ParameterExpression[])
                                                                 new System.Linq.Expressions.
                                                                     ParameterExpression[]
                                                                     {
