@@ -9,8 +9,8 @@ namespace PririLorExport
 	{
 		public PluginWindow(string id, int height, int width, string pluginId, int minHeight = 0, int minWidth = 0, bool askConfirmationToClose = false)
 		{
-			string text = string.IsNullOrWhiteSpace(CadProgramProvider.ioa().ToString()) ? string.Empty : CadProgramProvider.ioa().ToString();
-			string str = string.IsNullOrWhiteSpace(CadProgramProvider.iof()) ? string.Empty : (" [" + CadProgramProvider.iof() + "]");
+			string text = string.IsNullOrWhiteSpace(ValidationState.GetProgramType().ToString()) ? string.Empty : ValidationState.GetProgramType().ToString();
+			string str = string.IsNullOrWhiteSpace(ValidationState.GetPluginVersionString()) ? string.Empty : (" [" + ValidationState.GetPluginVersionString() + "]");
 
 			this.contentId = id;
 			base.Title = "Calbedex Cloud - " + text + Localizer.GetString(-587922449) + str + " - " + pluginId;
@@ -21,8 +21,8 @@ namespace PririLorExport
 			this.askConfirmationToClose = askConfirmationToClose;
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.HandleClosing);
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.DisposeOnClose);
-			ComponentInitializer.gji(this, "Views/Window.xaml");
-			base.Icon = ImageLoader.mzk("cyanIcon.ico");
+			WindowHelpers.Initialize(this, "Views/Window.xaml");
+			base.Icon = ImageLoader.Load("cyanIcon.ico");
 
 			this.Closing += delegate(object sender, System.ComponentModel.CancelEventArgs e)
 			{
@@ -97,11 +97,11 @@ namespace PririLorExport
 
 		public void LoadHost(PluginContext service, string content, LaunchOptions windowSettings)
 		{
-			DocumentView view = new DocumentView(service, content, windowSettings.hcc, windowSettings.hcd);
+			DocumentView view = new DocumentView(service, content, windowSettings.ErrorCallback, windowSettings.IsSecure);
 			this.SetHost(view);
-			if (windowSettings.hce != null)
+			if (windowSettings.ServerUri != null)
 			{
-				this.NavigateTo(windowSettings.hce);
+				this.NavigateTo(windowSettings.ServerUri);
 			}
 		}
 
@@ -109,7 +109,7 @@ namespace PririLorExport
 		{
 			this.ClearHost();
 			this.host = webView;
-			if (HostMatcher.knz(webView, "GridMain"))
+			if (Guards.CheckNotNull(webView, "GridMain"))
 			{
 				this.contentGrid.Children.Add(webView);
 			}
@@ -127,7 +127,7 @@ namespace PririLorExport
 			state.owner = this;
 			if (this.host != null)
 			{
-				Dispatch.fhd(new Action(state.qki));
+				ThreadingHelper.RunOnNewThread(new Action(state.InvokeCallback));
 			}
 		}
 
@@ -142,7 +142,7 @@ namespace PririLorExport
 			{
 				return;
 			}
-			this.host.kwa<ServiceCommandsType>(commands);
+			this.host.TryRegisterCommands<ServiceCommandsType>(commands);
 		}
 
 		public void NavigateTo(Uri url)
@@ -155,7 +155,7 @@ namespace PririLorExport
 				base.Dispatcher.Invoke(new Action(updater.SetSourceUri));
 				return;
 			}
-			Logger.ogx(string.Format("The webview is null. So loading shouldn't occur. URL = {0}", updater.sourceUri), null);
+			Logger.LogError(string.Format("The webview is null. So loading shouldn't occur. URL = {0}", updater.sourceUri), null);
 		}
 
 		public void SetFocus()
