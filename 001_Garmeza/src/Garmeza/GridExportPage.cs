@@ -21,11 +21,11 @@ namespace PririLorExport
         /// <summary>
         /// Raised when the choices on the page are confirmed
         /// </summary>
-        public event CompletedHandler dje_qCQ7V43XPRWL74FJSUBEPRJ6HKX_ejd;
+        public event CompletedHandler ApplyRequested;
         /// <summary>
         /// Raised when the export selection changes
         /// </summary>
-        public event EventHandler dje_qU4SEFKAD4QM2MXZWR7K9CZCEZS_ejd;
+        public event EventHandler Refreshed;
         
         public GridExportPage()
         {
@@ -35,13 +35,13 @@ namespace PririLorExport
                     {
                         if (arg.PropertyName == Localizer.GetString(-587961402) | arg.PropertyName == Localizer.GetString(-587961362))
                         {
-                            this.dje_qU4SEFKAD4QM2MXZWR7K9CZCEZS_ejd?.Invoke(sender, arg);
+                            this.Refreshed?.Invoke(sender, arg);
                         }
                     });
             InitializeComponent();
         }
 
-        public void __n392b4b59f98e07725ff4499d()
+        public void OnActivated()
         {
         }
 
@@ -66,7 +66,7 @@ namespace PririLorExport
         /// Enable back button
         /// </summary>
         [System.Runtime.CompilerServices.SpecialName]
-        public bool __n7b1dea422a7dfb68ec75051d()
+        public bool IsSkipped()
         {
             return false;
         }
@@ -80,35 +80,35 @@ namespace PririLorExport
             this.DataContext = viewModel;
         }
 
-        public void __n7a3c736b221789c0ffd4c905()
+        public void OnDeactivated()
         {
             var selectedIndex = GetViewModel().SelectedBasePointIndex;
-            Options.qdo = selectedIndex >= 0 && selectedIndex < (GetViewModel().BasePointObjects?.Count ?? 0) ? GetViewModel().BasePointObjects[selectedIndex]?.Guid : null;
-            Options.qdz = true;
+            Options.OriginName = selectedIndex >= 0 && selectedIndex < (GetViewModel().BasePointObjects?.Count ?? 0) ? GetViewModel().BasePointObjects[selectedIndex]?.Guid : null;
+            Options.KeepOrigin = true;
         }
 
-        public void __n6b6ffa1104a356cb88c54848()
+        public void Proceed()
         {
-            if (this.dje_qCQ7V43XPRWL74FJSUBEPRJ6HKX_ejd != null)
+            if (this.ApplyRequested != null)
             {
-                Options.qcf = GetViewModel().BasicsChecked;
-                Options.qcl = GetViewModel().DrawingsChecked;
-                Options.qdz = true;
+                Options.IsEnabled = GetViewModel().BasicsChecked;
+                Options.IncludeBolts = GetViewModel().DrawingsChecked;
+                Options.KeepOrigin = true;
 
-                if (!Options.qcl)
+                if (!Options.IncludeBolts)
                 {
-                    Options.qcm.Clear();
+                    Options.Entries.Clear();
                 }
 
                 var basePoint = GetViewModel().SelectedBasePointIndex >= 0 && GetViewModel().SelectedBasePointIndex < (GetViewModel().BasePointObjects?.Count ?? 0) ? GetViewModel().BasePointObjects[GetViewModel().SelectedBasePointIndex] : null;
-                GetViewModel().Options.qcc = basePoint?.BasePoint;
+                GetViewModel().Options.BasePoint = basePoint?.BasePoint;
 
-                if (basePoint != null && !string.IsNullOrEmpty(Options.qdo) && basePoint.Guid != Options.qdo)
+                if (basePoint != null && !string.IsNullOrEmpty(Options.OriginName) && basePoint.Guid != Options.OriginName)
                 {
                     // user changes base point. warn user before proceeding
-                    var oldBasePoint = ModelQueries.mcr()
+                    var oldBasePoint = ModelQueries.GetCoordinateSystems()
                         .OfType<BasePoint>()
-                        .FirstOrDefault(obj => obj.Guid.ToString() == Options.qdo);
+                        .FirstOrDefault(obj => obj.Guid.ToString() == Options.OriginName);
 
                     var result = MessageBox.Show(
                         "Document basic data from another base point currently exists. Proceeding could change correlation between models. \n" +
@@ -122,13 +122,13 @@ namespace PririLorExport
                     }
                 }
 
-                this.dje_qCQ7V43XPRWL74FJSUBEPRJ6HKX_ejd.Invoke();
+                this.ApplyRequested.Invoke();
             }
         }
 
-        public void __ncf0ff8972e4d9a7e0ac22ec7()
+        public void BeginLoad()
         {
-            ThreadPool.QueueUserWorkItem(GetViewModel().__ncf0ff8972e4d9a7e0ac22ec7, this.Dispatcher);
+            ThreadPool.QueueUserWorkItem(GetViewModel().LoadInBackground, this.Dispatcher);
         }
 
         /// <summary>
@@ -187,7 +187,7 @@ namespace PririLorExport
                 {
                     if (name == value) return;
                     name = value;
-                    __n373312d15ec56d2fb3ec144f(nameof(Name));
+                    OnPropertyChanged(nameof(Name));
                 }
             }
             string name;
@@ -239,7 +239,7 @@ namespace PririLorExport
                 return same;
             }
 
-            public ObservableList<BasePointItem> BasePointObjects { get => basePointObjects; set { if (AreSameBasePoints(basePointObjects, value)) return; basePointObjects = value; __n373312d15ec56d2fb3ec144f(nameof(BasePointObjects)); } }
+            public ObservableList<BasePointItem> BasePointObjects { get => basePointObjects; set { if (AreSameBasePoints(basePointObjects, value)) return; basePointObjects = value; OnPropertyChanged(nameof(BasePointObjects)); } }
 
             public string BasicsText
             {
@@ -261,28 +261,28 @@ namespace PririLorExport
                 }
             }
 
-            public int SelectedBasePointIndex { get => selectedBasePointIndex; set { if (selectedBasePointIndex == value) return; selectedBasePointIndex = value; __n373312d15ec56d2fb3ec144f(nameof(SelectedBasePointIndex)); } }
-            public bool BasicsChecked { get => basicsChecked; set { if (value != this.basicsChecked) { this.basicsChecked = value; __n373312d15ec56d2fb3ec144f(nameof(BasicsChecked)); } } }
-            public bool BasicsEnabled { get => basicsEnabled; set { if (value != this.basicsEnabled) { this.basicsEnabled = value; __n373312d15ec56d2fb3ec144f(nameof(BasicsEnabled)); } } }
+            public int SelectedBasePointIndex { get => selectedBasePointIndex; set { if (selectedBasePointIndex == value) return; selectedBasePointIndex = value; OnPropertyChanged(nameof(SelectedBasePointIndex)); } }
+            public bool BasicsChecked { get => basicsChecked; set { if (value != this.basicsChecked) { this.basicsChecked = value; OnPropertyChanged(nameof(BasicsChecked)); } } }
+            public bool BasicsEnabled { get => basicsEnabled; set { if (value != this.basicsEnabled) { this.basicsEnabled = value; OnPropertyChanged(nameof(BasicsEnabled)); } } }
             public bool DrawingsChecked
             {
                 get { return this.drawingsChecked && DrawingsEnabled; }
-                set { if (value != this.drawingsChecked) { this.drawingsChecked = value; __n373312d15ec56d2fb3ec144f(nameof(DrawingsChecked)); } }
+                set { if (value != this.drawingsChecked) { this.drawingsChecked = value; OnPropertyChanged(nameof(DrawingsChecked)); } }
             }
-            public bool DeleteEnabled { get => deleteEnabled; set { if (value != this.deleteEnabled) { this.deleteEnabled = value; __n373312d15ec56d2fb3ec144f(nameof(DeleteEnabled)); } } }
-            public bool DrawingsEnabled { get => drawingsEnabled; set { if (value != this.drawingsEnabled) { this.drawingsEnabled = value; __n373312d15ec56d2fb3ec144f(nameof(DrawingsEnabled)); } } }
+            public bool DeleteEnabled { get => deleteEnabled; set { if (value != this.deleteEnabled) { this.deleteEnabled = value; OnPropertyChanged(nameof(DeleteEnabled)); } } }
+            public bool DrawingsEnabled { get => drawingsEnabled; set { if (value != this.drawingsEnabled) { this.drawingsEnabled = value; OnPropertyChanged(nameof(DrawingsEnabled)); } } }
             public bool NextEnabled { get => BasicsChecked || DrawingsChecked; }
-            public List<Tekla.Structures.Model.Grid> GridElements { get => gridElements; set { if (gridElements == value) { return; } gridElements = value; __n373312d15ec56d2fb3ec144f(nameof(GridElements)); } }
-            public int SelectedGridIndex { get => selectedGridIndex; set { if (selectedGridIndex == value) { return; } selectedGridIndex = value; __n373312d15ec56d2fb3ec144f(nameof(SelectedGridIndex)); } }
+            public List<Tekla.Structures.Model.Grid> GridElements { get => gridElements; set { if (gridElements == value) { return; } gridElements = value; OnPropertyChanged(nameof(GridElements)); } }
+            public int SelectedGridIndex { get => selectedGridIndex; set { if (selectedGridIndex == value) { return; } selectedGridIndex = value; OnPropertyChanged(nameof(SelectedGridIndex)); } }
 
-            internal override void __ncf0ff8972e4d9a7e0ac22ec7(object state)
+            internal override void LoadInBackground(object state)
             {
                 var basicsGood = false;
-                DrawingsEnabled = Options.qed();
-                var service = Options.qea();
+                DrawingsEnabled = Options.HasDrawings();
+                var service = Options.CreateIdentity();
                 try
                 {
-                    var changes = service.__n0d528b98ebfe57d931d80024(Options.qdi, Options.qdk);
+                    var changes = service.GetDrawingExportSettings(Options.DrawingCounter, Options.PartCounter);
                     this.lastSyncTime = changes.jdg()?.bwm()?.kij();
 
                     if (lastSyncTime.HasValue)
@@ -301,17 +301,17 @@ namespace PririLorExport
                 }
                 catch (Exception ex)
                 {
-                    Logger.ogx(Localizer.GetString(-587889053), ex);
+                    Logger.LogError(Localizer.GetString(-587889053), ex);
                 }
 
-                var modelPathName = Options.qcb;
+                var modelPathName = Options.ProjectName;
 
-                BasicsEnabled = Options.qcu == modelPathName && lastSyncTime.HasValue;
+                BasicsEnabled = Options.Author == modelPathName && lastSyncTime.HasValue;
                 BasicsChecked = BasicsChecked || !BasicsEnabled || !basicsGood;
 
                 var bp = new List<BasePointItem>();
 
-                foreach (BasePoint basePoint in ModelQueries.mcr().OfType<BasePoint>())
+                foreach (BasePoint basePoint in ModelQueries.GetCoordinateSystems().OfType<BasePoint>())
                 {
                     var item = new BasePointItem(basePoint);
                     item.Name = basePoint.Name;
@@ -319,14 +319,14 @@ namespace PririLorExport
                     bp.Add(entry);
                 }
 
-                int storedIndex = bp.FindIndex(candidate => Options.qdo == candidate?.Guid);
+                int storedIndex = bp.FindIndex(candidate => Options.OriginName == candidate?.Guid);
                 SelectedBasePointIndex = storedIndex >= 0 ? storedIndex : 0;
 
                 BasePointObjects = new ObservableList<BasePointItem>(bp);
 
                 for (int i = 0; storedIndex < 0 && i < bp.Count; i++)
                 {
-                    if (Options.qdo == bp[i]?.Guid)
+                    if (Options.OriginName == bp[i]?.Guid)
                     {
                         SelectedBasePointIndex = i;
                         break;
@@ -341,12 +341,12 @@ namespace PririLorExport
                         SelectedBasePointIndex = bp.Count - 1;
                     }
                 }
-                __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587961765));
+                OnPropertyChanged(Localizer.GetString(-587961765));
             }
 
             HashSet<GridRecord> ReadGridRecords(ExportOptions options)
             {
-                var modelPath = options.qca.GetInfo().ModelPath;
+                var modelPath = options.Model.GetInfo().ModelPath;
                 var folder = System.IO.Path.Combine(modelPath, $"testdata{System.IO.Path.DirectorySeparatorChar}madori");
                 var filter = new { Extensions = Localizer.GetString(-587961750) };
 

@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Threading;
 using Calbedex.Plugins.Core.RPC;
-using ItemOperation = PririLorExport.ExportOptions.ExportItem.dje_qNB5GTQZUCNXHB83TSQAPUEMFN78T948KAWKW59AXMKVNXUMWXWFQ_ejd;
 
 namespace PririLorExport
 {
@@ -81,10 +80,10 @@ namespace PririLorExport
 
         private bool IsSkippable()
         {
-            if (GetViewModel().Options.qcv != null && GetViewModel().Options.qcv.HasBoxPage)
+            if (GetViewModel().Options.CadSettings != null && GetViewModel().Options.CadSettings.HasBoxPage)
             {
-                var list = GetViewModel().Options.qcm;
-                return !list.Any(item => item.qfd != ItemOperation.Delete) && !GetViewModel().Options.qcf;
+                var list = GetViewModel().Options.Entries;
+                return !list.Any(item => item.Change != ExportOptions.ExportItem.ChangeKind.Delete) && !GetViewModel().Options.IsEnabled;
             }
 
             return true;
@@ -106,11 +105,11 @@ namespace PririLorExport
                 {
                     if (!Validate(files))
                         return;
-                    deletedNames = GetViewModel().Options.qcm
-                        .Where(item => item.qfd == ItemOperation.Delete)
-                        .Select(item => item.qfg)
+                    deletedNames = GetViewModel().Options.Entries
+                        .Where(item => item.Change == ExportOptions.ExportItem.ChangeKind.Delete)
+                        .Select(item => item.Guid)
                         .ToList();
-                    validation = GetViewModel().Client.cpa(files, deletedNames, Options.qdj, false);
+                    validation = GetViewModel().Client.cpa(files, deletedNames, Options.ViewCounter, false);
                     if (validation != null)
                     {
                         List<string> errors = validation.errors;
@@ -138,7 +137,7 @@ namespace PririLorExport
                 }
                 catch (Exception ex)
                 {
-                    Logger.ogx(Localizer.GetString(-587959414) + ex.Message, ex);
+                    Logger.LogError(Localizer.GetString(-587959414) + ex.Message, ex);
                     if (ex is UploadClient.ServiceException)
                     {
                         MessageBox.Show(ex.Message);
@@ -169,7 +168,7 @@ namespace PririLorExport
                 }
 
                 Options.qde.Clear();
-                GetViewModel().Options.qcw = files;
+                GetViewModel().Options.Files = files;
                 GetViewModel().Options.qcz = null;
                 GetViewModel().Options.qdb = GetViewModel().LogMessage;
                 long? packageId = GetViewModel().SelectedPackage?.Id;
@@ -208,7 +207,7 @@ namespace PririLorExport
 
             if (files.Any(IsModelExtensionNotAllowed))
             {
-                MessageBox.Show(GetViewModel().Options.qcv.AllowedModelExtension.Count == 1 ? (Localizer.GetString(-587959996) + GetViewModel().Options.qcv.AllowedModelExtension.Single()) : (Localizer.GetString(-587960051) + string.Join(Localizer.GetString(-587900663), GetViewModel().Options.qcv.AllowedModelExtension)));
+                MessageBox.Show(GetViewModel().Options.CadSettings.AllowedModelExtension.Count == 1 ? (Localizer.GetString(-587959996) + GetViewModel().Options.CadSettings.AllowedModelExtension.Single()) : (Localizer.GetString(-587960051) + string.Join(Localizer.GetString(-587900663), GetViewModel().Options.CadSettings.AllowedModelExtension)));
                 return false;
             }
 
@@ -216,10 +215,10 @@ namespace PririLorExport
             {
                 var filter = new DrawingFileFilter();
                 filter.File = dwg;
-                return !filter.File.ModelFile && !GetViewModel().Options.qcv.AllowedDrawingExtension.Any(filter.EndsWith);
+                return !filter.File.ModelFile && !GetViewModel().Options.CadSettings.AllowedDrawingExtension.Any(filter.EndsWith);
             }))
             {
-                MessageBox.Show(GetViewModel().Options.qcv.AllowedDrawingExtension.Count() == 1 ? (Localizer.GetString(-587959890) + GetViewModel().Options.qcv.AllowedDrawingExtension.Single()) : (Localizer.GetString(-587959948) + string.Join(Localizer.GetString(-587900663), GetViewModel().Options.qcv.AllowedDrawingExtension)));
+                MessageBox.Show(GetViewModel().Options.CadSettings.AllowedDrawingExtension.Count() == 1 ? (Localizer.GetString(-587959890) + GetViewModel().Options.CadSettings.AllowedDrawingExtension.Single()) : (Localizer.GetString(-587959948) + string.Join(Localizer.GetString(-587900663), GetViewModel().Options.CadSettings.AllowedDrawingExtension)));
                 return false;
             }
 
@@ -232,7 +231,7 @@ namespace PririLorExport
 
         public void Load()
         {
-            string name = ModelQueries.mcs(GetViewModel().Options.qca);
+            string name = ModelQueries.mcs(GetViewModel().Options.Model);
             GetViewModel().TeklaFileName = Options.qcg ? name : name + Localizer.GetString(-587959847);
             GetViewModel().List = null;
             listLoaded = false;
@@ -295,12 +294,12 @@ namespace PririLorExport
         {
             var filter = new ModelFileFilter();
             filter.File = file;
-            return filter.File.ModelFile && !GetViewModel().Options.qcv.AllowedModelExtension.Any(filter.EndsWith);
+            return filter.File.ModelFile && !GetViewModel().Options.CadSettings.AllowedModelExtension.Any(filter.EndsWith);
         }
 
         private bool IsExtensionOnly(PririLorFile file)
         {
-            return GetViewModel().Options.qcv.AllowedDrawingExtension.Contains(file.Name) || GetViewModel().Options.qcv.AllowedModelExtension.Contains(file.Name);
+            return GetViewModel().Options.CadSettings.AllowedDrawingExtension.Contains(file.Name) || GetViewModel().Options.CadSettings.AllowedModelExtension.Contains(file.Name);
         }
 
         private sealed class ModelFileFilter
@@ -356,18 +355,18 @@ namespace PririLorExport
                 callbacks.ViewModel = this;
                 RunOnDispatcher((Dispatcher)state, new Action(callbacks.ClearList));
                 NextEnabled = false;
-                Client = new UploadClient(Options.qcr, Options.qcv.ProjectID, Options.qcs);
+                Client = new UploadClient(Options.qcr, Options.CadSettings.ProjectID, Options.qcs);
                 callbacks.Items = new List<FileUploadItem>();
                 List<KeyValueStringString> list = new List<KeyValueStringString>();
                 ExportValues.Clear();
-                foreach (var item in Options.qcm)
+                foreach (var item in Options.Entries)
                 {
-                    ExportValues.Add(item.qfg, item.qff);
-                    if (item.qfd != ItemOperation.Add && item.qfd != ItemOperation.Update)
+                    ExportValues.Add(item.Guid, item.qff);
+                    if (item.Change != ExportOptions.ExportItem.ChangeKind.Add && item.Change != ExportOptions.ExportItem.ChangeKind.Update)
                         continue;
                     list.Add(new KeyValueStringString()
                     {
-                        Key = item.qfg,
+                        Key = item.Guid,
                         Value = ModelQueries.mcq(item.Name, item.qfh, Options.qdt)
                     });
                 }
@@ -375,8 +374,8 @@ namespace PririLorExport
                 bool succeeded = true;
                 try
                 {
-                    int? limit = Options.qdk != 0 ? new int?(Options.qdk) : null;
-                    PririLorUploadData upLoad = Client.cow(list, Options.qcf, TeklaFileName, limit, Options.qdj);
+                    int? limit = Options.PartCounter != 0 ? new int?(Options.PartCounter) : null;
+                    PririLorUploadData upLoad = Client.cow(list, Options.IsEnabled, TeklaFileName, limit, Options.ViewCounter);
                     Folders = upLoad.Folders;
                     Columns = upLoad.Columns;
                     foreach (var file in upLoad.Files)
@@ -442,8 +441,8 @@ namespace PririLorExport
                     }).ToList();
 
                     PackagesRequired = upLoad.PackageRequired;
-                    ShowUploadLogTextBox = Options.qcv.ShowUploadLogTextBox;
-                    ShowPackages = Options.qcv.ShowPackages;
+                    ShowUploadLogTextBox = Options.CadSettings.ShowUploadLogTextBox;
+                    ShowPackages = Options.CadSettings.ShowPackages;
                     FileProperties = upLoad.Files.First().Properties;
                     AnyExistingVersion = upLoad.Files.Any(file => !string.IsNullOrWhiteSpace(file.Version));
                     StatusColumnVisible = upLoad.ShowStatusColumn;

@@ -245,8 +245,8 @@ namespace PririLorExport
                     if (addTb == value)
                         return;
                     addTb = value;
-                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587958532));
-                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587959032));
+                    OnPropertyChanged(Localizer.GetString(-587958532));
+                    OnPropertyChanged(Localizer.GetString(-587959032));
                 }
             }
 
@@ -261,8 +261,8 @@ namespace PririLorExport
                     if (updateTb == value)
                         return;
                     updateTb = value;
-                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587959009));
-                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587959000));
+                    OnPropertyChanged(Localizer.GetString(-587959009));
+                    OnPropertyChanged(Localizer.GetString(-587959000));
                 }
             }
 
@@ -277,8 +277,8 @@ namespace PririLorExport
                     if (deleteTb == value)
                         return;
                     deleteTb = value;
-                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587958980));
-                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587958963));
+                    OnPropertyChanged(Localizer.GetString(-587958980));
+                    OnPropertyChanged(Localizer.GetString(-587958963));
                 }
             }
 
@@ -302,19 +302,19 @@ namespace PririLorExport
                     AddTb.Inlines.Clear();
                     UpdateTb.Inlines.Clear();
                     DeleteTb.Inlines.Clear();
-                    bool flag = Options.qcv != null && Options.qcv.HasBoxPage && Enumerable.Any(Options.qcw);
+                    bool flag = Options.CadSettings != null && Options.CadSettings.HasBoxPage && Enumerable.Any(Options.Files);
                     Dictionary<string, string> paths = new Dictionary<string, string>();
                     if (flag)
                     {
-                        paths = Options.qcw.ToDictionary((PririLorFile t) => t.ExternalID, (PririLorFile t) => t.Path + Localizer.GetString(-587897138) + t.Name);
+                        paths = Options.Files.ToDictionary((PririLorFile t) => t.ExternalID, (PririLorFile t) => t.Path + Localizer.GetString(-587897138) + t.Name);
                     }
-                    if (Options.qcf)
+                    if (Options.IsEnabled)
                     {
-                        var dipResult = BoxPaths.dip(Options);
+                        var dipResult = BoxPaths.GetBoxesText(Options);
                         var serverFilesPath = (flag && paths.ContainsKey(string.Empty)) ? (Localizer.GetString(-587958943) + paths[string.Empty]) : string.Empty;
-                        if (Options.qch != null)
+                        if (Options.ImageId != null)
                         {
-                            var contextPdfs = ModelQueries.mcl(Options.qca, Options.qch)?.Name;
+                            var contextPdfs = ModelQueries.FindViewById(Options.Model, Options.ImageId)?.Name;
                             AppendText(dipResult != null ? UpdateTb : AddTb, Localizer.GetString(-587958932), addLinebreak: true, bold: true);
                             AppendText(dipResult != null ? UpdateTb : AddTb, contextPdfs + serverFilesPath, addLinebreak: true, bold: false);
                         }
@@ -328,11 +328,11 @@ namespace PririLorExport
                         }
                     }
                     StringBuilder stringBuilder = new StringBuilder();
-                    foreach (ExportOptions.ExportEntry item in Options.qcp)
+                    foreach (ExportOptions.ExportEntry item in Options.Levels)
                     {
-                        if (item.qep == null)
+                        if (item.LevelCode == null)
                         {
-                            stringBuilder.Append(item.qeq + Localizer.GetString(-587900663));
+                            stringBuilder.Append(item.LevelNumber + Localizer.GetString(-587900663));
                         }
                     }
                     if (stringBuilder.Length > 0)
@@ -344,18 +344,18 @@ namespace PririLorExport
                     StringBuilder add = new StringBuilder();
                     StringBuilder update = new StringBuilder();
                     StringBuilder delete = new StringBuilder();
-                    foreach (ExportOptions.ExportItem item2 in Options.qcm)
+                    foreach (ExportOptions.ExportItem item2 in Options.Entries)
                     {
-                        string text = (flag && paths.ContainsKey(item2.qfg)) ? (item2.Name + Localizer.GetString(-587958943) + paths[item2.qfg] + Localizer.GetString(-587958883)) : (item2.Name + Localizer.GetString(-587900663));
-                        switch (item2.qfd)
+                        string text = (flag && paths.ContainsKey(item2.Guid)) ? (item2.Name + Localizer.GetString(-587958943) + paths[item2.Guid] + Localizer.GetString(-587958883)) : (item2.Name + Localizer.GetString(-587900663));
+                        switch (item2.Change)
                         {
-                            case ExportOptions.ExportItem.dje_qNB5GTQZUCNXHB83TSQAPUEMFN78T948KAWKW59AXMKVNXUMWXWFQ_ejd.New:
+                            case ExportOptions.ExportItem.ChangeKind.New:
                                 add.Append(text);
                                 break;
-                            case ExportOptions.ExportItem.dje_qNB5GTQZUCNXHB83TSQAPUEMFN78T948KAWKW59AXMKVNXUMWXWFQ_ejd.Update:
+                            case ExportOptions.ExportItem.ChangeKind.Update:
                                 update.Append(text);
                                 break;
-                            case ExportOptions.ExportItem.dje_qNB5GTQZUCNXHB83TSQAPUEMFN78T948KAWKW59AXMKVNXUMWXWFQ_ejd.Delete:
+                            case ExportOptions.ExportItem.ChangeKind.Delete:
                                 delete.Append(text);
                                 break;
                         }
@@ -376,9 +376,9 @@ namespace PririLorExport
                         AppendText(DeleteTb, delete.ToString(0, delete.Length - 2), addLinebreak: true, bold: false);
                     }
                 });
-                __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587959032));
-                __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587958963));
-                __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587959000));
+                OnPropertyChanged(Localizer.GetString(-587959032));
+                OnPropertyChanged(Localizer.GetString(-587958963));
+                OnPropertyChanged(Localizer.GetString(-587959000));
             }
 
             private void AppendText(TextBlock tb, string text, bool addLinebreak, bool bold)

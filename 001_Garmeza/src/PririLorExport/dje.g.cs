@@ -22,7 +22,7 @@ namespace PririLorExport
     {
         public event CompletedHandler OptionsChanged;
 
-        public event EventHandler dje_qU4SEFKAD4QM2MXZWR7K9CZCEZS_ejd;
+        public event EventHandler Refreshed;
 
         public ExportPage()
         {
@@ -69,7 +69,7 @@ namespace PririLorExport
 
         public bool IsExportBlocked()
         {
-            return !GetViewModel().Options.qcf;
+            return !GetViewModel().Options.IsEnabled;
         }
 
         private void Combo_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -79,7 +79,7 @@ namespace PririLorExport
 
         private void Next_Enabled(object sender, EventArgs e)
         {
-            dje_qU4SEFKAD4QM2MXZWR7K9CZCEZS_ejd?.Invoke(sender, e);
+            Refreshed?.Invoke(sender, e);
         }
 
         public void NoOp()
@@ -95,7 +95,7 @@ namespace PririLorExport
             Options.qcj = GetViewModel().ExportElements;
             Options.qck = GetViewModel().LinkWarningVisible;
 
-            Options.qch = GetViewModel().CurrentView?.Identifier.ID;
+            Options.ImageId = GetViewModel().CurrentView?.Identifier.ID;
             Options.qcj = GetViewModel().ExportElements;
             Options.qci = GetViewModel().CurrentView?.Name;
 
@@ -142,8 +142,8 @@ namespace PririLorExport
 
                         elementCount = value;
 
-                        __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587957071));
-                        __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587860542));
+                        OnPropertyChanged(Localizer.GetString(-587957071));
+                        OnPropertyChanged(Localizer.GetString(-587860542));
                     }
                 }
 
@@ -208,7 +208,7 @@ namespace PririLorExport
 
                     list = value;
 
-                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587961319));
+                    OnPropertyChanged(Localizer.GetString(-587961319));
                 }
             }
 
@@ -267,7 +267,7 @@ namespace PririLorExport
 
                     linkWarningVisible = value;
 
-                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587957036));
+                    OnPropertyChanged(Localizer.GetString(-587957036));
                 }
             }
 
@@ -284,7 +284,7 @@ namespace PririLorExport
 
                     noSelectedObjectsVisible = value;
 
-                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587957005));
+                    OnPropertyChanged(Localizer.GetString(-587957005));
                 }
             }
 
@@ -301,7 +301,7 @@ namespace PririLorExport
 
                     selectedIndex = value;
 
-                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587957492));
+                    OnPropertyChanged(Localizer.GetString(-587957492));
 
                     if (selectedIndex < 2)
                         NextEnabled = true;
@@ -321,7 +321,7 @@ namespace PririLorExport
 
                     nextEnabled = value;
 
-                    __n373312d15ec56d2fb3ec144f(Localizer.GetString(-587961910));
+                    OnPropertyChanged(Localizer.GetString(-587961910));
 
                     asyncOperation.Post(delegate (object obj)
                     {
@@ -341,7 +341,7 @@ namespace PririLorExport
                 SelectedIndex = 1;
                 NextEnabled = false;
 
-                IEnumerable<Tekla.Structures.Model.UI.View> views = ModelQueries.mcm(Options.qca);
+                IEnumerable<Tekla.Structures.Model.UI.View> views = ModelQueries.mcm(Options.Model);
                 IntPtr handle = ModelQueries.mct();
                 string viewName = AppServices.hjm().hjs(handle);
 
@@ -349,7 +349,7 @@ namespace PririLorExport
 
                 ModelObjectEnumerator.AutoFetch = false;
 
-                bool hasReferenceModels = Options.qca.GetModelObjectSelector()
+                bool hasReferenceModels = Options.Model.GetModelObjectSelector()
                     .GetAllObjectsWithType(new[] { typeof(ReferenceModelObject), typeof(ReferenceModel) })
                     .GetSize() > 0;
 

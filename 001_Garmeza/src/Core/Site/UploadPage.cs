@@ -114,7 +114,7 @@ namespace PririLorExport
                     if (this.sites == value)
                         return;
                     this.sites = value;
-                    this.__n373312d15ec56d2fb3ec144f("Sites");
+                    this.OnPropertyChanged("Sites");
                     return;
                 }
             }
@@ -131,7 +131,7 @@ namespace PririLorExport
                     if (this.accountRestrictions == value)
                         return;
                     this.accountRestrictions = value;
-                    this.__n373312d15ec56d2fb3ec144f("AccountRestrictions");
+                    this.OnPropertyChanged("AccountRestrictions");
                     return;
                 }
             }
@@ -148,7 +148,7 @@ namespace PririLorExport
                     if (this.buildings == value)
                         return;
                     this.buildings = value;
-                    this.__n373312d15ec56d2fb3ec144f("Buildings");
+                    this.OnPropertyChanged("Buildings");
                     return;
                 }
             }
@@ -165,7 +165,7 @@ namespace PririLorExport
                     if (this.buildingModels == value)
                         return;
                     this.buildingModels = value;
-                    this.__n373312d15ec56d2fb3ec144f("BuildingModels");
+                    this.OnPropertyChanged("BuildingModels");
                     return;
                 }
             }
@@ -182,7 +182,7 @@ namespace PririLorExport
                     if (this.sitesEnabled == value)
                         return;
                     this.sitesEnabled = value;
-                    this.__n373312d15ec56d2fb3ec144f("SitesEnabled");
+                    this.OnPropertyChanged("SitesEnabled");
                     return;
                 }
             }
@@ -199,7 +199,7 @@ namespace PririLorExport
                     if (this.buildingsEnabled == value)
                         return;
                     this.buildingsEnabled = value;
-                    this.__n373312d15ec56d2fb3ec144f("BuildingsEnabled");
+                    this.OnPropertyChanged("BuildingsEnabled");
                     return;
                 }
             }
@@ -216,7 +216,7 @@ namespace PririLorExport
                     if (this.buildingModelsEnabled == value)
                         return;
                     this.buildingModelsEnabled = value;
-                    this.__n373312d15ec56d2fb3ec144f("BuildingModelsEnabled");
+                    this.OnPropertyChanged("BuildingModelsEnabled");
                     return;
                 }
             }
@@ -233,7 +233,7 @@ namespace PririLorExport
                     if (this.exportSettings == value)
                         return;
                     this.exportSettings = value;
-                    this.__n373312d15ec56d2fb3ec144f("ExportSettings");
+                    this.OnPropertyChanged("ExportSettings");
                     return;
                 }
             }
@@ -250,8 +250,8 @@ namespace PririLorExport
                     if (this.nextEnabled == value)
                         return;
                     this.nextEnabled = value;
-                    this.__n373312d15ec56d2fb3ec144f("NextEnabled");
-                    this.__n373312d15ec56d2fb3ec144f("VerifyEnabled");
+                    this.OnPropertyChanged("NextEnabled");
+                    this.OnPropertyChanged("VerifyEnabled");
                     this.asyncOperation.Post(this.RaiseChanged, null);
                     return;
                 }
@@ -269,7 +269,7 @@ namespace PririLorExport
                     if (this.selectedSite == value)
                         return;
                     this.selectedSite = value;
-                    this.__n373312d15ec56d2fb3ec144f("SelectedSite");
+                    this.OnPropertyChanged("SelectedSite");
                     return;
                 }
             }
@@ -286,7 +286,7 @@ namespace PririLorExport
                     if (this.selectedBuilding == value)
                         return;
                     this.selectedBuilding = value;
-                    this.__n373312d15ec56d2fb3ec144f("SelectedBuilding");
+                    this.OnPropertyChanged("SelectedBuilding");
                     return;
                 }
             }
@@ -303,8 +303,8 @@ namespace PririLorExport
                     if (this.selectedModelItem == value)
                         return;
                     this.selectedModelItem = value;
-                    this.__n373312d15ec56d2fb3ec144f("SelectedModelItem");
-                    this.__n373312d15ec56d2fb3ec144f("SelectedModel");
+                    this.OnPropertyChanged("SelectedModelItem");
+                    this.OnPropertyChanged("SelectedModel");
                     return;
                 }
             }
@@ -321,7 +321,7 @@ namespace PririLorExport
                     if (this.message == value)
                         return;
                     this.message = value;
-                    this.__n373312d15ec56d2fb3ec144f("Message");
+                    this.OnPropertyChanged("Message");
                     return;
                 }
             }
@@ -329,9 +329,9 @@ namespace PririLorExport
             internal override void LoadSitesWorker(object state)
             {
                 global::ExportResult settings = null;
-                this.ProjectName = this.Options.qcb;
-                this.ProjectKey = global::PririLorExport.ModelQueries.mcs(this.Options.qca);
-                global::PririLorExport.PreviewRequest api = this.Options.qea();
+                this.ProjectName = this.Options.ProjectName;
+                this.ProjectKey = global::PririLorExport.ModelQueries.mcs(this.Options.Model);
+                global::PririLorExport.PreviewRequest api = this.Options.CreateIdentity();
                 try
                 {
                     try
@@ -417,7 +417,7 @@ namespace PririLorExport
                 if (!(this.SelectedSite is global::Site))
                     return;
                 global::Site site = (global::Site) this.SelectedSite;
-                global::PririLorExport.PreviewRequest api = this.Options.qea();
+                global::PririLorExport.PreviewRequest api = this.Options.CreateIdentity();
                 global::ExportResult settings = null;
                 try
                 {
@@ -477,7 +477,7 @@ namespace PririLorExport
                 global::Site site = this.SelectedSite as global::Site;
                 if (site == null)
                     return;
-                global::PririLorExport.PreviewRequest api = this.Options.qea();
+                global::PririLorExport.PreviewRequest api = this.Options.CreateIdentity();
                 global::System.Collections.Generic.List<global::Building> found;
                 try
                 {
@@ -530,7 +530,7 @@ namespace PririLorExport
             internal void RefreshExportSettings(
                 object state
             ) {
-                global::PririLorExport.PreviewRequest api = this.Options.qea();
+                global::PririLorExport.PreviewRequest api = this.Options.CreateIdentity();
                 this.NextEnabled = this.SelectedModelItem is global::ModelItem2;
                 global::ChangeInfo modelRef = this.NextEnabled ? ((global::ModelItem2) this.SelectedModelItem).GetModelRef() : (global::ChangeInfo) null;
                 global::Site site = this.SelectedSite as global::Site;
@@ -570,7 +570,7 @@ namespace PririLorExport
                 global::Building building
             ) {
                 global::System.Collections.Generic.List<global::ChangeInfo> changes;
-                global::PririLorExport.PreviewRequest api = this.Options.qea();
+                global::PririLorExport.PreviewRequest api = this.Options.CreateIdentity();
                 try
                 {
                     changes = global::System.Linq.Enumerable.ToList<global::ChangeInfo>(global::System.Linq.Enumerable.Cast<global::ChangeInfo>((global::System.Collections.IEnumerable) api.__n98c4019bd79ed0cf3652ec52(building.iah())));
@@ -853,7 +853,7 @@ namespace PririLorExport
                     global::System.Windows.MessageBox.Show("Upload modeldata er med en anden bruger end den\u00A0aktive");
                     return;
                 }
-                global::PririLorExport.PreviewRequest api = this.GetViewModel().Options.qea();
+                global::PririLorExport.PreviewRequest api = this.GetViewModel().Options.CreateIdentity();
                 global::DialogInfo dialogInfo;
                 if (this.GetViewModel().Options.qcq)
                 {
@@ -868,8 +868,8 @@ namespace PririLorExport
                     dialogInfo = api.__n2546f1761e1f19a2e89cff91(siteId, buildingId, new int?(modelId), this.GetViewModel().ProjectName, this.GetViewModel().ProjectKey);
                 if (dialogInfo == null)
                 {
-                    global::PririLorExport.Logger.DialogHandle handle = global::PririLorExport.Logger.ogx("Der skete tilsyneladende en fejl ved hentning af indstillinger", null);
-                    global::PririLorExport.Logger.ohi(handle, (string) null);
+                    global::PririLorExport.Logger.DialogHandle handle = global::PririLorExport.Logger.LogError("Der skete tilsyneladende en fejl ved hentning af indstillinger", null);
+                    global::PririLorExport.Logger.ShowError(handle, (string) null);
                     return;
                 }
                 string uploadName = dialogInfo.cil();
@@ -878,24 +878,24 @@ namespace PririLorExport
                 string uploadId = uploadName;
                 if (uploadName == null)
                     uploadId = global::System.Guid.NewGuid().ToString();
-                global::ModelChangeSet changeSet = api.__n0d528b98ebfe57d931d80024(buildingId, new int?(modelId));
+                global::ModelChangeSet changeSet = api.GetDrawingExportSettings(buildingId, new int?(modelId));
                 if (changeSet.jdg()?.bwm()?.kif() != null)
-                    this.Options.qen(changeSet.jdg().bwm().kif());
+                    this.Options.LoadFromXml(changeSet.jdg().bwm().kif());
                 if (dialogInfo.cin())
                 {
                     global::System.Windows.MessageBoxResult answer = global::System.Windows.MessageBox.Show(dialogInfo.cip(), dialogInfo.Title, global::System.Windows.MessageBoxButton.YesNo);
                     if (answer == global::System.Windows.MessageBoxResult.No)
                         return;
                 }
-                this.Options.qdg = siteId;
-                this.Options.qdm = siteKey;
-                this.Options.qdh = siteNumber;
-                this.Options.qdi = buildingId;
-                this.Options.qdj = folderId;
-                this.Options.qdk = modelId;
+                this.Options.PageCount = siteId;
+                this.Options.Description = siteKey;
+                this.Options.ViewCount = siteNumber;
+                this.Options.DrawingCounter = buildingId;
+                this.Options.ViewCounter = folderId;
+                this.Options.PartCounter = modelId;
                 this.Options.qct = uploadName;
-                this.Options.qcu = owner;
-                this.Options.qce = modelItem.GetFileName();
+                this.Options.Author = owner;
+                this.Options.ExportFolder = modelItem.GetFileName();
                 if (global::Session.cve != null)
                 {
                     try
@@ -914,7 +914,7 @@ namespace PririLorExport
                     try
                     {
                         global::PririLorExport.UploadClient client = new global::PririLorExport.UploadClient(this.Options.qcr, 0L, this.Options.qcs);
-                        this.Options.qcv = client.cov(siteNumber, new int?(modelId));
+                        this.Options.CadSettings = client.cov(siteNumber, new int?(modelId));
                     }
                     catch (global::System.Exception ex)
                     {
@@ -965,7 +965,7 @@ namespace PririLorExport
         {
             this.GetViewModel().BuildingModels = new global::System.Collections.Generic.List<global::ModelItem2>();
             this.GetViewModel().BuildingModelsEnabled = false;
-            this.Options.qdz = false;
+            this.Options.KeepOrigin = false;
             this.GetViewModel().NextEnabled = false;
             global::System.Threading.ThreadPool.QueueUserWorkItem(new global::System.Threading.WaitCallback(this.GetViewModel().LoadBuildingModels));
         }
