@@ -79,8 +79,8 @@ internal sealed class PathText : FormElement
 			Paths = new List<List<Vector2D>>();
 			foreach (List<Vector2D> item in paths)
 			{
-				List<Vector2D> item2 = item;
-				Paths.Add(new List<Vector2D>(item2));
+				List<Vector2D> path = item;
+				Paths.Add(new List<Vector2D>(path));
 			}
 			PathOrder = pathOrder;
 		}
@@ -181,8 +181,8 @@ internal sealed class PathText : FormElement
 
 	public override void CalculateLayout(BoundingBox2 bounds)
 	{
-		double num = ((LengthOverride != 0f) ? LengthOverride : ((double)(Size * Text.Length) * 0.6));
-		Vector2D start = new Vector2D(0.0 - num, 0.0 - Size * 0.1);
+		double width = ((LengthOverride != 0f) ? LengthOverride : ((double)(Size * Text.Length) * 0.6));
+		Vector2D start = new Vector2D(0.0 - width, 0.0 - Size * 0.1);
 		if (Alignment == AlignmentMode.Left)
 		{
 			start.X = 0.0;
@@ -192,7 +192,7 @@ internal sealed class PathText : FormElement
 			start.X *= 0.5;
 		}
 		start.Rotate(Rotation);
-		Vector2D extent = new Vector2D(num, Size);
+		Vector2D extent = new Vector2D(width, Size);
 		extent.Rotate(Rotation);
 		bounds.Include(Position + start);
 		bounds.Include(Position + start + extent);
@@ -205,42 +205,42 @@ internal sealed class PathText : FormElement
 
 	public static PathText FromRecord(string[] fields, string line, string label, bool extended)
 	{
-		int num = line.IndexOf(ResourceStrings.LookupString(-337315907)) + 1;
-		int num2 = ((int.Parse(fields[5]) != 0) ? 1 : 0) - 1;
-		bool flag = false;
+		int textStart = line.IndexOf(ResourceStrings.LookupString(-337315907)) + 1;
+		int alignmentValue = ((int.Parse(fields[5]) != 0) ? 1 : 0) - 1;
+		bool usesCharIndices = false;
 		bool outlined = false;
-		List<int> list = new List<int>();
+		List<int> charIndices = new List<int>();
 		float scale = 1f;
 		float shear = 0f;
 		float skew = 0f;
-		string obj;
+		string decodedText;
 		if (extended)
 		{
 			outlined = Convert.ToBoolean(int.Parse(fields[11]));
 			scale = float.Parse(fields[12], NumberFormats.Invariant);
 			shear = float.Parse(fields[13], NumberFormats.Invariant);
 			skew = float.Parse(fields[14], NumberFormats.Invariant);
-			int num3 = int.Parse(fields[16]);
-			flag = true;
-			int num4 = 17;
-			obj = DecodeEscapes(line.Substring(num), ResourceStrings.LookupString(-337311081));
-			for (int i = num4; i < num3 + num4; i++)
+			int charIndexCount = int.Parse(fields[16]);
+			usesCharIndices = true;
+			int firstCharIndexField = 17;
+			decodedText = DecodeEscapes(line.Substring(textStart), ResourceStrings.LookupString(-337311081));
+			for (int i = firstCharIndexField; i < charIndexCount + firstCharIndexField; i++)
 			{
-				list.Add(int.Parse(fields[i]));
+				charIndices.Add(int.Parse(fields[i]));
 			}
 		}
 		else
 		{
-			obj = NormalizeText(line.Substring(num), ResourceStrings.LookupString(-337311983));
+			decodedText = NormalizeText(line.Substring(textStart), ResourceStrings.LookupString(-337311983));
 		}
-		return new PathText(new Vector2D(double.Parse(fields[1], NumberFormats.Invariant), double.Parse(fields[2], NumberFormats.Invariant)), float.Parse(fields[3], NumberFormats.Invariant), float.Parse(fields[4], NumberFormats.Invariant), (PathText.AlignmentMode)num2, int.Parse(fields[6]), obj, int.Parse(fields[7]), label, Convert.ToBoolean(int.Parse(fields[9])), Convert.ToBoolean(int.Parse(fields[10])), flag, outlined, scale, shear, skew, list);
+		return new PathText(new Vector2D(double.Parse(fields[1], NumberFormats.Invariant), double.Parse(fields[2], NumberFormats.Invariant)), float.Parse(fields[3], NumberFormats.Invariant), float.Parse(fields[4], NumberFormats.Invariant), (PathText.AlignmentMode)alignmentValue, int.Parse(fields[6]), decodedText, int.Parse(fields[7]), label, Convert.ToBoolean(int.Parse(fields[9])), Convert.ToBoolean(int.Parse(fields[10])), usesCharIndices, outlined, scale, shear, skew, charIndices);
 	}
 
 	public override XElement ToXml(bool includeOrder, int precision = 5)
 	{
 		string format = BuildIndent(precision);
 		XName name = ResourceStrings.LookupString(-337311245);
-		object[] obj = new object[16]
+		object[] attributes = new object[16]
 		{
 			new XAttribute(ResourceStrings.LookupString(-337323574), Position.ToString3(format)),
 			new XAttribute(ResourceStrings.LookupString(-337311990), Rotation.ToString(NumberFormats.Invariant)),
@@ -259,28 +259,28 @@ internal sealed class PathText : FormElement
 			null,
 			null
 		};
-		obj[3] = new XAttribute(ResourceStrings.LookupString(-337311888), ((int)Alignment).ToString());
-		obj[4] = new XAttribute(ResourceStrings.LookupString(-337311904), (Alignment == AlignmentMode.Center).ToString());
-		obj[5] = new XAttribute(ResourceStrings.LookupString(-337311916), (Label == null) ? string.Empty : DrawingLoader.ReplacePattern(Label, ResourceStrings.LookupString(-337352864)));
-		obj[6] = new XAttribute(ResourceStrings.LookupString(-337311925), Reversed.ToString());
-		obj[7] = new XAttribute(ResourceStrings.LookupString(-337311810), Mirrored.ToString());
-		obj[8] = new XAttribute(ResourceStrings.LookupString(-337311821), Closed.ToString());
-		obj[9] = new XAttribute(ResourceStrings.LookupString(-337311061), Depth.ToString());
-		obj[10] = ((Shear != 0f) ? new XAttribute(ResourceStrings.LookupString(-337311837), Shear.ToString(NumberFormats.Invariant)) : null);
-		obj[11] = ((Skew != 0f) ? new XAttribute(ResourceStrings.LookupString(-337311849), Skew.ToString(NumberFormats.Invariant)) : null);
-		obj[12] = ((Scale2 != 1f) ? new XAttribute(ResourceStrings.LookupString(-337311861), Scale2.ToString(NumberFormats.Invariant)) : null);
-		obj[13] = ((!UsesCharIndices) ? null : new XAttribute(ResourceStrings.LookupString(-337311751), string.Join(ResourceStrings.LookupString(-337327200), CharIndices)));
-		obj[14] = (includeOrder ? new XAttribute(ResourceStrings.LookupString(-337310663), Order.ToString()) : null);
-		obj[15] = new XAttribute(ResourceStrings.LookupString(-337298813), DrawingLoader.ReplacePattern(Text, ResourceStrings.LookupString(-337367599)));
-		XElement xElement = new XElement(name, obj);
+		attributes[3] = new XAttribute(ResourceStrings.LookupString(-337311888), ((int)Alignment).ToString());
+		attributes[4] = new XAttribute(ResourceStrings.LookupString(-337311904), (Alignment == AlignmentMode.Center).ToString());
+		attributes[5] = new XAttribute(ResourceStrings.LookupString(-337311916), (Label == null) ? string.Empty : DrawingLoader.ReplacePattern(Label, ResourceStrings.LookupString(-337352864)));
+		attributes[6] = new XAttribute(ResourceStrings.LookupString(-337311925), Reversed.ToString());
+		attributes[7] = new XAttribute(ResourceStrings.LookupString(-337311810), Mirrored.ToString());
+		attributes[8] = new XAttribute(ResourceStrings.LookupString(-337311821), Closed.ToString());
+		attributes[9] = new XAttribute(ResourceStrings.LookupString(-337311061), Depth.ToString());
+		attributes[10] = ((Shear != 0f) ? new XAttribute(ResourceStrings.LookupString(-337311837), Shear.ToString(NumberFormats.Invariant)) : null);
+		attributes[11] = ((Skew != 0f) ? new XAttribute(ResourceStrings.LookupString(-337311849), Skew.ToString(NumberFormats.Invariant)) : null);
+		attributes[12] = ((Scale2 != 1f) ? new XAttribute(ResourceStrings.LookupString(-337311861), Scale2.ToString(NumberFormats.Invariant)) : null);
+		attributes[13] = ((!UsesCharIndices) ? null : new XAttribute(ResourceStrings.LookupString(-337311751), string.Join(ResourceStrings.LookupString(-337327200), CharIndices)));
+		attributes[14] = (includeOrder ? new XAttribute(ResourceStrings.LookupString(-337310663), Order.ToString()) : null);
+		attributes[15] = new XAttribute(ResourceStrings.LookupString(-337298813), DrawingLoader.ReplacePattern(Text, ResourceStrings.LookupString(-337367599)));
+		XElement xElement = new XElement(name, attributes);
 		if (Paths != null)
 		{
-			XElement xElement2 = new XElement(ResourceStrings.LookupString(-337311762), new XAttribute(ResourceStrings.LookupString(-337311779), Paths.PathOrder));
+			XElement pathsElement = new XElement(ResourceStrings.LookupString(-337311762), new XAttribute(ResourceStrings.LookupString(-337311779), Paths.PathOrder));
 			for (int i = 0; i < Paths.Paths.Count; i++)
 			{
-				xElement2.Add(new XElement(ResourceStrings.LookupString(-337311793), new XAttribute(ResourceStrings.LookupString(-337338190), JoinAssemblies(Paths.Paths[i], precision))));
+				pathsElement.Add(new XElement(ResourceStrings.LookupString(-337311793), new XAttribute(ResourceStrings.LookupString(-337338190), JoinAssemblies(Paths.Paths[i], precision))));
 			}
-			xElement.Add(xElement2);
+			xElement.Add(pathsElement);
 		}
 		return xElement;
 	}
@@ -296,12 +296,12 @@ internal sealed class PathText : FormElement
 		{
 			alignment = (bool.Parse(element.Attribute(ResourceStrings.LookupString(-337311904)).Value) ? AlignmentMode.Left : AlignmentMode.Center);
 		}
-		int result = 0;
+		int depth = 0;
 		if (element.Attribute(ResourceStrings.LookupString(-337311061)) != null)
 		{
-			int.TryParse(element.Attribute(ResourceStrings.LookupString(-337311061)).Value, out result);
+			int.TryParse(element.Attribute(ResourceStrings.LookupString(-337311061)).Value, out depth);
 		}
-		PathText pathText = new PathText(Vector2D.Parse(element.Attribute(ResourceStrings.LookupString(-337323574)).Value), float.Parse(element.Attribute(ResourceStrings.LookupString(-337311990)).Value, NumberFormats.Invariant), float.Parse(element.Attribute(ResourceStrings.LookupString(-337311876)).Value, NumberFormats.Invariant), alignment, result, element.Attribute(ResourceStrings.LookupString(-337298813)).Value, order, (element.Attribute(ResourceStrings.LookupString(-337311916)) == null) ? string.Empty : element.Attribute(ResourceStrings.LookupString(-337311916)).Value);
+		PathText pathText = new PathText(Vector2D.Parse(element.Attribute(ResourceStrings.LookupString(-337323574)).Value), float.Parse(element.Attribute(ResourceStrings.LookupString(-337311990)).Value, NumberFormats.Invariant), float.Parse(element.Attribute(ResourceStrings.LookupString(-337311876)).Value, NumberFormats.Invariant), alignment, depth, element.Attribute(ResourceStrings.LookupString(-337298813)).Value, order, (element.Attribute(ResourceStrings.LookupString(-337311916)) == null) ? string.Empty : element.Attribute(ResourceStrings.LookupString(-337311916)).Value);
 		XAttribute xAttribute = element.Attribute(ResourceStrings.LookupString(-337311925));
 		if (xAttribute != null)
 		{
@@ -322,10 +322,10 @@ internal sealed class PathText : FormElement
 		{
 			pathText.UsesCharIndices = true;
 			pathText.CharIndices = new List<int>();
-			string[] array = xAttribute.Value.Split(',');
-			for (int i = 0; i < array.Length; i++)
+			string[] charIndexTexts = xAttribute.Value.Split(',');
+			for (int i = 0; i < charIndexTexts.Length; i++)
 			{
-				pathText.CharIndices.Add(int.Parse(array[i]));
+				pathText.CharIndices.Add(int.Parse(charIndexTexts[i]));
 			}
 		}
 		xAttribute = element.Attribute(ResourceStrings.LookupString(-337311837));
@@ -347,26 +347,26 @@ internal sealed class PathText : FormElement
 		if (xElement != null)
 		{
 			int pathOrder = int.Parse(xElement.Attribute(ResourceStrings.LookupString(-337311779)).Value);
-			List<List<Vector2D>> list = new List<List<Vector2D>>();
-			foreach (XElement item in xElement.Elements(ResourceStrings.LookupString(-337311793)))
+			List<List<Vector2D>> readPaths = new List<List<Vector2D>>();
+			foreach (XElement pathElement in xElement.Elements(ResourceStrings.LookupString(-337311793)))
 			{
-				string[] array2 = item.Attribute(ResourceStrings.LookupString(-337338190)).Value.Split(new char[1] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-				list.Add(array2.Select(new Func<string, Vector2D>(Vector2D.Parse)).ToList());
+				string[] pointTexts = pathElement.Attribute(ResourceStrings.LookupString(-337338190)).Value.Split(new char[1] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+				readPaths.Add(pointTexts.Select(new Func<string, Vector2D>(Vector2D.Parse)).ToList());
 			}
-			pathText.Paths = new PathText.PathSet(list, pathOrder);
+			pathText.Paths = new PathText.PathSet(readPaths, pathOrder);
 		}
 		return pathText;
 	}
 
 	private static string StripTag(string text, string tag)
 	{
-		int num = text.IndexOf(ResourceStrings.LookupString(-337368036) + tag);
-		if (num >= 0)
+		int tagStart = text.IndexOf(ResourceStrings.LookupString(-337368036) + tag);
+		if (tagStart >= 0)
 		{
-			int num2 = text.IndexOf(ResourceStrings.LookupString(-337320316), num);
-			if (num2 >= 0)
+			int tagEnd = text.IndexOf(ResourceStrings.LookupString(-337320316), tagStart);
+			if (tagEnd >= 0)
 			{
-				return text.Substring(0, num) + text.Substring(num2 + 1);
+				return text.Substring(0, tagStart) + text.Substring(tagEnd + 1);
 			}
 		}
 		return text;
@@ -409,18 +409,18 @@ internal sealed class PathText : FormElement
 			return null;
 		}
 		BoundingBox2 bounds = new BoundingBox2();
-		float num = Size * 1.15f;
-		double num2 = 0.0;
-		double num3 = 0.0;
-		AngleMath transform = (rotate ? (AngleMath.CreateRotationZ(Rotation) * AngleMath.CreateScale(num, num, num)) : AngleMath.CreateScale(num, num, num));
+		float fontScale = Size * 1.15f;
+		double advanceX = 0.0;
+		double advanceY = 0.0;
+		AngleMath transform = (rotate ? (AngleMath.CreateRotationZ(Rotation) * AngleMath.CreateScale(fontScale, fontScale, fontScale)) : AngleMath.CreateScale(fontScale, fontScale, fontScale));
 		FontFace face = (FontFace)reader;
-		List<uint> list = ((!UsesCharIndices) ? Text.Select((char c) => ResolveGlyph(face, c, useFallback)).ToList() : CharIndices.Select((int index) => (uint)index).ToList());
+		List<uint> glyphIndices = ((!UsesCharIndices) ? Text.Select((char c) => ResolveGlyph(face, c, useFallback)).ToList() : CharIndices.Select((int index) => (uint)index).ToList());
 		if (Alignment != AlignmentMode.Left)
 		{
 			Vector2D advance = new Vector2D(0.0, 0.0);
-			foreach (uint item in list)
+			foreach (uint glyphIndex in glyphIndices)
 			{
-				advance += transform.TransformDirection(new Vector3D(Scale2 * reader.ReadDoubleAt(item), Shear * reader.ReadDoubleAt(item), 0.0)).XY;
+				advance += transform.TransformDirection(new Vector3D(Scale2 * reader.ReadDoubleAt(glyphIndex), Shear * reader.ReadDoubleAt(glyphIndex), 0.0)).XY;
 			}
 			if (Alignment == AlignmentMode.Center)
 			{
@@ -431,31 +431,31 @@ internal sealed class PathText : FormElement
 				transform *= AngleMath.CreateTranslation(0.0 - advance.X, 0.0 - advance.Y, 0.0);
 			}
 		}
-		foreach (uint item2 in list)
+		foreach (uint glyphIndex in glyphIndices)
 		{
-			transform = AngleMath.CreateTranslation(num2, num3, 0.0) * transform;
-			num2 = Scale2 * reader.ReadDoubleAt(item2);
-			num3 = Shear * reader.ReadDoubleAt(item2);
-			List<List<Vector2D>> list2 = reader.ReadGroups(item2);
-			bool flag = false;
-			for (int i = 0; i < list2.Count; i++)
+			transform = AngleMath.CreateTranslation(advanceX, advanceY, 0.0) * transform;
+			advanceX = Scale2 * reader.ReadDoubleAt(glyphIndex);
+			advanceY = Shear * reader.ReadDoubleAt(glyphIndex);
+			List<List<Vector2D>> outlines = reader.ReadGroups(glyphIndex);
+			bool hasPoints = false;
+			for (int i = 0; i < outlines.Count; i++)
 			{
-				for (int j = 0; j < list2[i].Count; j++)
+				for (int j = 0; j < outlines[i].Count; j++)
 				{
-					list2[i][j] = new Vector2D(list2[i][j].X * Scale2 + list2[i][j].Y * Skew, list2[i][j].Y + list2[i][j].X * Scale2 * Shear);
-					flag = true;
+					outlines[i][j] = new Vector2D(outlines[i][j].X * Scale2 + outlines[i][j].Y * Skew, outlines[i][j].Y + outlines[i][j].X * Scale2 * Shear);
+					hasPoints = true;
 				}
 			}
-			BoundingBox2 glyphBounds = (useEntryBounds ? reader.ReadEntry(item2) : new BoundingBox2());
-			if (!flag && !useEntryBounds)
+			BoundingBox2 glyphBounds = (useEntryBounds ? reader.ReadEntry(glyphIndex) : new BoundingBox2());
+			if (!hasPoints && !useEntryBounds)
 			{
-				glyphBounds.Include(reader.ReadEntry(item2).Min);
+				glyphBounds.Include(reader.ReadEntry(glyphIndex).Min);
 			}
-			foreach (List<Vector2D> item3 in list2)
+			foreach (List<Vector2D> outline in outlines)
 			{
-				foreach (Vector2D item4 in item3)
+				foreach (Vector2D point in outline)
 				{
-					glyphBounds.Include(item4);
+					glyphBounds.Include(point);
 				}
 			}
 			IncludeTransformed(transform, glyphBounds, bounds);
@@ -476,31 +476,31 @@ internal sealed class PathText : FormElement
 			BoundingBox2 bounds = BuildGeometry(reader, rotate: true, useEntryBounds: false, useFallback: false);
 			SetLayout(bounds);
 		}
-		List<Vector2D> list = layout.GetCorners();
-		list.Add(list[0]);
-		int num = PolygonMath.ClassifyPolygons(list, boundary, mode);
-		if (num == 1)
+		List<Vector2D> corners = layout.GetCorners();
+		corners.Add(corners[0]);
+		int classification = PolygonMath.ClassifyPolygons(corners, boundary, mode);
+		if (classification == 1)
 		{
 			Paths = null;
 			return new List<PathText> { this };
 		}
-		if (num == -1)
+		if (classification == -1)
 		{
 			return new List<PathText>();
 		}
-		List<PathText> list2 = new List<PathText>();
-		float num2 = Size * 1.15f;
+		List<PathText> pieces = new List<PathText>();
+		float fontScale = Size * 1.15f;
 		Vector2D offset = new Vector2D(0.0, 0.0);
-		AngleMath transform = AngleMath.CreateRotationZ(Rotation) * AngleMath.CreateScale(num2, num2, num2);
-		AngleMath advanceTransform = AngleMath.CreateRotationZ(Rotation) * AngleMath.CreateScale(num2, num2, num2);
-		bool flag = false;
-		List<uint> list3 = ((!UsesCharIndices) ? Text.Select((char c) => face.GetCharIndex(c)).ToList() : CharIndices.Select((int index) => (uint)index).ToList());
+		AngleMath transform = AngleMath.CreateRotationZ(Rotation) * AngleMath.CreateScale(fontScale, fontScale, fontScale);
+		AngleMath advanceTransform = AngleMath.CreateRotationZ(Rotation) * AngleMath.CreateScale(fontScale, fontScale, fontScale);
+		bool lastWasClipped = false;
+		List<uint> glyphIndices = ((!UsesCharIndices) ? Text.Select((char c) => face.GetCharIndex(c)).ToList() : CharIndices.Select((int index) => (uint)index).ToList());
 		if (Alignment != AlignmentMode.Left)
 		{
 			Vector2D advance = new Vector2D(0.0, 0.0);
-			foreach (uint item in list3)
+			foreach (uint glyphIndex in glyphIndices)
 			{
-				advance += advanceTransform.TransformDirection(new Vector3D(Scale2 * reader.ReadDoubleAt(item), Shear * reader.ReadDoubleAt(item), 0.0)).XY;
+				advance += advanceTransform.TransformDirection(new Vector3D(Scale2 * reader.ReadDoubleAt(glyphIndex), Shear * reader.ReadDoubleAt(glyphIndex), 0.0)).XY;
 			}
 			if (Alignment == AlignmentMode.Center)
 			{
@@ -513,110 +513,110 @@ internal sealed class PathText : FormElement
 				Alignment = AlignmentMode.Left;
 			}
 		}
-		double num3 = 0.0;
-		double num4 = 0.0;
-		for (int k = 0; k < list3.Count; k++)
+		double advanceX = 0.0;
+		double advanceY = 0.0;
+		for (int k = 0; k < glyphIndices.Count; k++)
 		{
-			transform = AngleMath.CreateTranslation(num3, num4, 0.0) * transform;
-			num3 = Scale2 * reader.ReadDoubleAt(list3[k]);
-			num4 = Shear * reader.ReadDoubleAt(list3[k]);
-			List<List<Vector2D>> list4 = reader.ReadGroups(list3[k]);
-			for (int l = 0; l < list4.Count; l++)
+			transform = AngleMath.CreateTranslation(advanceX, advanceY, 0.0) * transform;
+			advanceX = Scale2 * reader.ReadDoubleAt(glyphIndices[k]);
+			advanceY = Shear * reader.ReadDoubleAt(glyphIndices[k]);
+			List<List<Vector2D>> outlines = reader.ReadGroups(glyphIndices[k]);
+			for (int l = 0; l < outlines.Count; l++)
 			{
-				for (int m = 0; m < list4[l].Count; m++)
+				for (int m = 0; m < outlines[l].Count; m++)
 				{
-					list4[l][m] = new Vector2D(list4[l][m].X * Scale2 + list4[l][m].Y * Skew, list4[l][m].Y + list4[l][m].X * Scale2 * Shear);
-					list4[l][m] = Position + transform.TransformDirection(new Vector3D(list4[l][m].X, list4[l][m].Y, 0.0)).XY;
+					outlines[l][m] = new Vector2D(outlines[l][m].X * Scale2 + outlines[l][m].Y * Skew, outlines[l][m].Y + outlines[l][m].X * Scale2 * Shear);
+					outlines[l][m] = Position + transform.TransformDirection(new Vector3D(outlines[l][m].X, outlines[l][m].Y, 0.0)).XY;
 				}
 			}
-			bool flag2 = false;
-			bool flag3 = false;
-			bool flag4 = false;
-			foreach (List<Vector2D> item2 in list4)
+			bool crossesBoundary = false;
+			bool hasOutside = false;
+			bool hasInside = false;
+			foreach (List<Vector2D> outline in outlines)
 			{
-				int num5 = PolygonMath.ClassifyPolygons(item2, boundary, mode);
-				if (num5 == -1)
+				int outlineClass = PolygonMath.ClassifyPolygons(outline, boundary, mode);
+				if (outlineClass == -1)
 				{
-					flag3 = true;
+					hasOutside = true;
 				}
-				else if (num5 == 1)
+				else if (outlineClass == 1)
 				{
-					flag4 = true;
+					hasInside = true;
 				}
-				if (num5 == 0 || (flag4 && flag3))
+				if (outlineClass == 0 || (hasInside && hasOutside))
 				{
-					flag2 = true;
+					crossesBoundary = true;
 					break;
 				}
 			}
-			if (!flag2 && flag3 && !flag4)
+			if (!crossesBoundary && hasOutside && !hasInside)
 			{
-				offset += advanceTransform.TransformDirection(new Vector3D(num3, num4, 0.0)).XY;
+				offset += advanceTransform.TransformDirection(new Vector3D(advanceX, advanceY, 0.0)).XY;
 				continue;
 			}
-			if (!flag2)
+			if (!crossesBoundary)
 			{
-				if (flag || list2.Count <= 0)
+				if (lastWasClipped || pieces.Count <= 0)
 				{
-					list2.Add(new PathText(Position + offset, Rotation, Size, Alignment, Depth, string.Empty, Order, Label, Reversed, Mirrored, UsesCharIndices, Outlined, Scale2, Shear, Skew, new List<int>())
+					pieces.Add(new PathText(Position + offset, Rotation, Size, Alignment, Depth, string.Empty, Order, Label, Reversed, Mirrored, UsesCharIndices, Outlined, Scale2, Shear, Skew, new List<int>())
 					{
 						Closed = Closed
 					});
 				}
-				flag = false;
-				list2[list2.Count - 1].Text = list2[list2.Count - 1].Text + Text[k];
+				lastWasClipped = false;
+				pieces[pieces.Count - 1].Text = pieces[pieces.Count - 1].Text + Text[k];
 				if (CharIndices != null && CharIndices.Count > 0)
 				{
-					list2[list2.Count - 1].CharIndices.Add((int)list3[k]);
+					pieces[pieces.Count - 1].CharIndices.Add((int)glyphIndices[k]);
 				}
-				list2[list2.Count - 1].Paths = null;
-				offset += advanceTransform.TransformDirection(new Vector3D(num3, num4, 0.0)).XY;
+				pieces[pieces.Count - 1].Paths = null;
+				offset += advanceTransform.TransformDirection(new Vector3D(advanceX, advanceY, 0.0)).XY;
 				continue;
 			}
-			flag = true;
+			lastWasClipped = true;
 			PathText piece = new PathText(Position + offset, Rotation, Size, Alignment, Depth, string.Empty, Order, Label, Reversed, Mirrored, UsesCharIndices, Outlined, Scale2, Shear, Skew, new List<int>())
 			{
 				Closed = Closed
 			};
-			list2.Add(piece);
-			list2[list2.Count - 1].Text = list2[list2.Count - 1].Text + Text[k];
+			pieces.Add(piece);
+			pieces[pieces.Count - 1].Text = pieces[pieces.Count - 1].Text + Text[k];
 			if (CharIndices != null && CharIndices.Count > 0)
 			{
-				list2[list2.Count - 1].CharIndices.Add((int)list3[k]);
+				pieces[pieces.Count - 1].CharIndices.Add((int)glyphIndices[k]);
 			}
-			PatternMapper glyphMapper = new PatternMapper(list4);
+			PatternMapper glyphMapper = new PatternMapper(outlines);
 			PatternMapper boundaryMapper = new PatternMapper(boundary);
-			List<List<Vector2D>> list5 = boundaryMapper.Intersect(glyphMapper, mode, false, flags).ToPaths();
+			List<List<Vector2D>> clippedOutlines = boundaryMapper.Intersect(glyphMapper, mode, false, flags).ToPaths();
 			AngleMath inverse = AngleMath.Invert(transform);
-			for (int n = 0; n < list5.Count; n++)
+			for (int n = 0; n < clippedOutlines.Count; n++)
 			{
-				for (int num6 = 0; num6 < list5[n].Count; num6++)
+				for (int pointIndex = 0; pointIndex < clippedOutlines[n].Count; pointIndex++)
 				{
-					list5[n][num6] = inverse.TransformDirection(new Vector3D(list5[n][num6].X - Position.X, list5[n][num6].Y - Position.Y, 0.0)).XY;
-					double num7 = Scale2 - Scale2 * Shear * Skew;
-					double num8 = (list5[n][num6].X - list5[n][num6].Y * Skew) / num7;
-					double num9 = list5[n][num6].Y - num8 * Scale2 * Shear;
-					list5[n][num6] = new Vector2D(num8, num9);
+					clippedOutlines[n][pointIndex] = inverse.TransformDirection(new Vector3D(clippedOutlines[n][pointIndex].X - Position.X, clippedOutlines[n][pointIndex].Y - Position.Y, 0.0)).XY;
+					double determinant = Scale2 - Scale2 * Shear * Skew;
+					double unskewedX = (clippedOutlines[n][pointIndex].X - clippedOutlines[n][pointIndex].Y * Skew) / determinant;
+					double unskewedY = clippedOutlines[n][pointIndex].Y - unskewedX * Scale2 * Shear;
+					clippedOutlines[n][pointIndex] = new Vector2D(unskewedX, unskewedY);
 				}
 			}
-			string text = ((list5.Count > 0) ? Base64Encoder.GetKey(FormatPathData(list5)) : ResourceStrings.LookupString(-337312082));
-			piece.Layout = new OutlineData(list5, text);
+			string pathData = ((clippedOutlines.Count > 0) ? Base64Encoder.GetKey(FormatPathData(clippedOutlines)) : ResourceStrings.LookupString(-337312082));
+			piece.Layout = new OutlineData(clippedOutlines, pathData);
 			piece.Paths = Paths;
-			offset += advanceTransform.TransformDirection(new Vector3D(num3, num4, 0.0)).XY;
+			offset += advanceTransform.TransformDirection(new Vector3D(advanceX, advanceY, 0.0)).XY;
 		}
-		return list2;
+		return pieces;
 	}
 
 	public static string FormatPathData(List<List<Vector2D>> outlines)
 	{
 		StringBuilder stringBuilder = new StringBuilder();
-		foreach (List<Vector2D> item in outlines)
+		foreach (List<Vector2D> outline in outlines)
 		{
-			foreach (Vector2D item2 in item)
+			foreach (Vector2D point in outline)
 			{
-				stringBuilder.Append(item2.X.ToString(ResourceStrings.LookupString(-337312100), CultureInfo.InvariantCulture));
+				stringBuilder.Append(point.X.ToString(ResourceStrings.LookupString(-337312100), CultureInfo.InvariantCulture));
 				stringBuilder.Append(ResourceStrings.LookupString(-337327200));
-				stringBuilder.Append(item2.Y.ToString(ResourceStrings.LookupString(-337312100), CultureInfo.InvariantCulture));
+				stringBuilder.Append(point.Y.ToString(ResourceStrings.LookupString(-337312100), CultureInfo.InvariantCulture));
 				stringBuilder.Append(ResourceStrings.LookupString(-337320316));
 			}
 			stringBuilder.Append(ResourceStrings.LookupString(-337300863));
@@ -626,12 +626,12 @@ internal sealed class PathText : FormElement
 
 	private uint ResolveGlyph(FontFace face, char character, bool useFallback)
 	{
-		uint num = face.GetCharIndex(character);
+		uint glyphIndex = face.GetCharIndex(character);
 		if (!useFallback)
 		{
-			return num;
+			return glyphIndex;
 		}
-		if (num == 0 && !face.ignoreKerning)
+		if (glyphIndex == 0 && !face.ignoreKerning)
 		{
 			for (int i = 0; i < face.GetCharmapCount(); i++)
 			{
@@ -642,18 +642,18 @@ internal sealed class PathText : FormElement
 				catch (Exception)
 				{
 				}
-				num = face.GetCharIndex(character);
-				if (num != 0)
+				glyphIndex = face.GetCharIndex(character);
+				if (glyphIndex != 0)
 				{
 					break;
 				}
 			}
-			if (num == 0)
+			if (glyphIndex == 0)
 			{
 				face.ignoreKerning = true;
 			}
 		}
-		return num;
+		return glyphIndex;
 	}
 
 	private void IncludeTransformed(AngleMath transform, BoundingBox2 source, BoundingBox2 target)
