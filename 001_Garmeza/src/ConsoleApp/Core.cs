@@ -62,7 +62,7 @@ internal static class PluginFileMapper2
 
 	public static List<WebFileRecord> BuildFileEntries(List<PluginWeb_File> files, List<ProjectSection> sections, FileRegistry registry, bool withProperties)
 	{
-		List<WebFileRecord> list = new List<WebFileRecord>();
+		List<WebFileRecord> fileEntries = new List<WebFileRecord>();
 		foreach (PluginWeb_File pluginWeb_File in files)
 		{
 			EntryMatch entryMatch = new EntryMatch();
@@ -77,24 +77,24 @@ internal static class PluginFileMapper2
 				if (!string.IsNullOrEmpty(folderMatch.folderId))
 				{
 					entryMatch.entry.SetFolderId(folderMatch.folderId);
-					int.TryParse(section.GetItems().Find(folderMatch.MatchesFolder)?.GetPayload(), out var result);
-					entryMatch.entry.SetSortOrder(result);
+					int.TryParse(section.GetItems().Find(folderMatch.MatchesFolder)?.GetPayload(), out var sortOrder);
+					entryMatch.entry.SetSortOrder(sortOrder);
 				}
 			}
 			string reference = pluginWeb_File.GetPropertyIfExists((LongId)(-987L))?.TextValue ?? pluginWeb_File.Title;
 			entryMatch.entry.SetTitle(SystemHelpers.StripSuffix(reference.Trim()));
 			string drawingNumber = SystemHelpers.ReplaceSuffix(pluginWeb_File.GetPropertyIfExists((LongId)(-991L))?.TextValue ?? pluginWeb_File.FileName, ResourceStrings.LookupString(-337330527));
 			entryMatch.entry.SetLabel(drawingNumber);
-			PropertyDraft value = (withProperties ? CreatePropertyDraft(pluginWeb_File, entryMatch.entry) : null);
-			entryMatch.entry.SetDraft(value);
-			list.Add(entryMatch.entry);
+			PropertyDraft propertyDraft = (withProperties ? CreatePropertyDraft(pluginWeb_File, entryMatch.entry) : null);
+			entryMatch.entry.SetDraft(propertyDraft);
+			fileEntries.Add(entryMatch.entry);
 		}
-		return list;
+		return fileEntries;
 	}
 
 	public static List<IfcUploadFile> BuildRecordEntries(List<PluginWeb_File> files, List<ReportSection> sections, List<Layer> layers, bool selected, bool withProperties)
 	{
-		List<IfcUploadFile> list = new List<IfcUploadFile>();
+		List<IfcUploadFile> uploadFiles = new List<IfcUploadFile>();
 		foreach (PluginWeb_File pluginWeb_File in files)
 		{
 			CollectionMatch collectionMatch = new CollectionMatch();
@@ -108,21 +108,21 @@ internal static class PluginFileMapper2
 			Layer layer = ((layers != null) ? layers.Find(collectionMatch.MatchesCollection) : null);
 			if (layer != null)
 			{
-				if (!int.TryParse(layer.GetNumber(), out var result))
+				if (!int.TryParse(layer.GetNumber(), out var sortOrder))
 				{
 					Logger.LogWarning(ResourceStrings.LookupString(-337331906), null);
 				}
-				uploadFile.SetSortOrder(result);
+				uploadFile.SetSortOrder(sortOrder);
 			}
 			uploadFile.SetTitle(string.Empty);
 			string drawingNumber = SystemHelpers.ReplaceSuffix(pluginWeb_File.GetPropertyIfExists((LongId)(-991L))?.TextValue ?? pluginWeb_File.FileName, ResourceStrings.LookupString(-337335321));
 			uploadFile.SetLabel(drawingNumber);
-			PropertyDraft value = (withProperties ? CreatePropertyDraft(pluginWeb_File, uploadFile) : null);
-			uploadFile.SetDraft(value);
-			list.Add(uploadFile);
+			PropertyDraft propertyDraft = (withProperties ? CreatePropertyDraft(pluginWeb_File, uploadFile) : null);
+			uploadFile.SetDraft(propertyDraft);
+			uploadFiles.Add(uploadFile);
 			uploadFile.SetSelected(selected);
 		}
-		return list;
+		return uploadFiles;
 	}
 
 	private static PropertyDraft CreatePropertyDraft(PluginWeb_File file, ComponentInfo component)
@@ -131,11 +131,11 @@ internal static class PluginFileMapper2
 		LongId? maxValue = default(LongId?);
 		if (!string.IsNullOrEmpty(idText))
 		{
-			LongId result;
-			bool parsed = LongId.TryParse(idText, out result);
+			LongId parsedId;
+			bool parsed = LongId.TryParse(idText, out parsedId);
 			if (parsed)
 			{
-				maxValue = result;
+				maxValue = parsedId;
 			}
 		}
 		PropertyDraft draft = new PropertyDraft
@@ -246,13 +246,13 @@ internal abstract class EntityValidator2<T> : AbstractValidator<T>
 	{
 		if (context == null || context.InstanceToValidate == null)
 		{
-			ValidationResult obj = new ValidationResult();
-			ValidationFailure item = new ValidationFailure
+			ValidationResult failedResult = new ValidationResult();
+			ValidationFailure failure = new ValidationFailure
 			{
 				ErrorMessage = string.Format(ResourceStrings.LookupString(-337323620), this)
 			};
-			obj.Errors.Add(item);
-			return obj;
+			failedResult.Errors.Add(failure);
+			return failedResult;
 		}
 		ValidationResult validationResult = base.Validate(context);
 		if (!validationResult.IsValid && !context.IsChildContext)
@@ -294,11 +294,11 @@ internal sealed partial class DataBlockWriter
 
 		public DataBlockCollection(List<BlockWriterKind> kinds)
 		{
-			foreach (BlockWriterKind item in kinds)
+			foreach (BlockWriterKind blockKind in kinds)
 			{
 				blocks.Add(new DataBlock
 				{
-					kind = item,
+					kind = blockKind,
 					writer = new BinaryWriter(new MemoryStream())
 				});
 			}
@@ -340,27 +340,27 @@ internal sealed partial class DataBlockWriter
 
 		public void Dispose()
 		{
-			foreach (DataBlock item in blocks)
+			foreach (DataBlock block in blocks)
 			{
-				item.Close();
+				block.Close();
 			}
 			blocks.Clear();
 		}
 
 		public int FindBlockIndex(BlockWriterKind kind)
 		{
-			for (int num = blocks.Count - 1; num >= 0; num--)
+			for (int index = blocks.Count - 1; index >= 0; index--)
 			{
-				if (blocks[num].kind == kind)
+				if (blocks[index].kind == kind)
 				{
-					return num;
+					return index;
 				}
 			}
-			for (int num2 = blocks.Count - 1; num2 >= 0; num2--)
+			for (int index = blocks.Count - 1; index >= 0; index--)
 			{
-				if (blocks[num2].kind == BlockWriterKind.kd_null_writer)
+				if (blocks[index].kind == BlockWriterKind.kd_null_writer)
 				{
-					return num2;
+					return index;
 				}
 			}
 			return blocks.Count - 1;
@@ -368,18 +368,18 @@ internal sealed partial class DataBlockWriter
 
 		public int AllocateBlock(int size, BlockWriterKind kind)
 		{
-			int num = FindBlockIndex(kind);
-			if (blocks[num].GetLength() + size > 700000000)
+			int blockIndex = FindBlockIndex(kind);
+			if (blocks[blockIndex].GetLength() + size > 700000000)
 			{
 				DataBlock block = new DataBlock
 				{
 					writer = new BinaryWriter(new MemoryStream()),
-					kind = blocks[num].kind
+					kind = blocks[blockIndex].kind
 				};
 				blocks.Add(block);
 				return blocks.Count - 1;
 			}
-			return num;
+			return blockIndex;
 		}
 	}
 
@@ -407,105 +407,105 @@ internal sealed partial class DataBlockWriter
 			blocks.GetBlock(i).writer.Flush();
 			if (blocks.GetBlock(i).kind == BlockWriterKind.kdpos_writer)
 			{
-				int num = blocks.GetBlock(i).GetLength();
+				int length = blocks.GetBlock(i).GetLength();
 				byte[] buffer = ((MemoryStream)blocks.GetBlock(i).writer.BaseStream).GetBuffer();
 				writer.WriteAttributeString(ResourceStrings.LookupString(-337310294), ResourceStrings.LookupString(-337302338));
-				byte[] array = new byte[num];
-				Buffer.BlockCopy(buffer, 0, array, 0, num);
-				for (int j = 0; j < num; j += 4)
+				byte[] copy = new byte[length];
+				Buffer.BlockCopy(buffer, 0, copy, 0, length);
+				for (int j = 0; j < length; j += 4)
 				{
-					buffer[j / 4 + 0] = array[j];
-					buffer[j / 4 + num / 4] = array[j + 1];
-					buffer[j / 4 + num / 4 * 2] = array[j + 2];
-					buffer[j / 4 + num / 4 * 3] = array[j + 3];
+					buffer[j / 4 + 0] = copy[j];
+					buffer[j / 4 + length / 4] = copy[j + 1];
+					buffer[j / 4 + length / 4 * 2] = copy[j + 2];
+					buffer[j / 4 + length / 4 * 3] = copy[j + 3];
 				}
 				writer.WriteAttributeString(ResourceStrings.LookupString(-337310314), ResourceStrings.LookupString(-337302338));
-				for (int num2 = num - 1; num2 > 0; num2--)
+				for (int index = length - 1; index > 0; index--)
 				{
-					buffer[num2] -= buffer[num2 - 1];
+					buffer[index] -= buffer[index - 1];
 				}
 			}
 			else if (blocks.GetBlock(i).kind == BlockWriterKind.kdpos_delta_writer)
 			{
-				int num3 = blocks.GetBlock(i).GetLength();
-				byte[] buffer2 = ((MemoryStream)blocks.GetBlock(i).writer.BaseStream).GetBuffer();
+				int length = blocks.GetBlock(i).GetLength();
+				byte[] buffer = ((MemoryStream)blocks.GetBlock(i).writer.BaseStream).GetBuffer();
 				writer.WriteAttributeString(ResourceStrings.LookupString(-337310325), ResourceStrings.LookupString(-337302338));
-				byte[] array2 = new byte[num3];
-				Buffer.BlockCopy(buffer2, 0, array2, 0, num3);
-				for (int k = 0; k < num3; k += 8)
+				byte[] copy = new byte[length];
+				Buffer.BlockCopy(buffer, 0, copy, 0, length);
+				for (int k = 0; k < length; k += 8)
 				{
-					buffer2[k / 8 + 0] = array2[k];
-					buffer2[k / 8 + num3 / 8] = array2[k + 1];
-					buffer2[k / 8 + num3 / 8 * 2] = array2[k + 2];
-					buffer2[k / 8 + num3 / 8 * 3] = array2[k + 3];
-					buffer2[k / 8 + num3 / 8 * 4] = array2[k + 4];
-					buffer2[k / 8 + num3 / 8 * 5] = array2[k + 5];
-					buffer2[k / 8 + num3 / 8 * 6] = array2[k + 6];
-					buffer2[k / 8 + num3 / 8 * 7] = array2[k + 7];
+					buffer[k / 8 + 0] = copy[k];
+					buffer[k / 8 + length / 8] = copy[k + 1];
+					buffer[k / 8 + length / 8 * 2] = copy[k + 2];
+					buffer[k / 8 + length / 8 * 3] = copy[k + 3];
+					buffer[k / 8 + length / 8 * 4] = copy[k + 4];
+					buffer[k / 8 + length / 8 * 5] = copy[k + 5];
+					buffer[k / 8 + length / 8 * 6] = copy[k + 6];
+					buffer[k / 8 + length / 8 * 7] = copy[k + 7];
 				}
 				writer.WriteAttributeString(ResourceStrings.LookupString(-337310314), ResourceStrings.LookupString(-337302338));
-				for (int num4 = num3 - 1; num4 > 0; num4--)
+				for (int index = length - 1; index > 0; index--)
 				{
-					buffer2[num4] -= buffer2[num4 - 1];
+					buffer[index] -= buffer[index - 1];
 				}
 			}
 			else if (blocks.GetBlock(i).kind == BlockWriterKind.kdint_colored_writer || blocks.GetBlock(i).kind == BlockWriterKind.kdu16_colored_writer || blocks.GetBlock(i).kind == BlockWriterKind.kdint_writer)
 			{
-				int num5 = blocks.GetBlock(i).GetLength() / 2;
+				int shortCount = blocks.GetBlock(i).GetLength() / 2;
 				BufferView view = new BufferView();
 				view.bytes = ((MemoryStream)blocks.GetBlock(i).writer.BaseStream).GetBuffer();
-				short[] array3 = view.shorts;
+				short[] shortData = view.shorts;
 				if (blocks.GetBlock(i).kind == BlockWriterKind.kdu16_colored_writer)
 				{
 					writer.WriteAttributeString(ResourceStrings.LookupString(-337302447), ResourceStrings.LookupString(-337302338));
-					short[] array4 = new short[num5];
-					Buffer.BlockCopy(array3, 0, array4, 0, num5 * 2);
-					for (int l = 0; l < num5; l += 4)
+					short[] copy = new short[shortCount];
+					Buffer.BlockCopy(shortData, 0, copy, 0, shortCount * 2);
+					for (int l = 0; l < shortCount; l += 4)
 					{
-						array3[l / 4 + 0] = array4[l];
-						array3[l / 4 + num5 / 4] = array4[l + 1];
-						array3[l / 4 + num5 / 4 * 2] = array4[l + 2];
-						array3[l / 4 + num5 / 4 * 3] = array4[l + 3];
+						shortData[l / 4 + 0] = copy[l];
+						shortData[l / 4 + shortCount / 4] = copy[l + 1];
+						shortData[l / 4 + shortCount / 4 * 2] = copy[l + 2];
+						shortData[l / 4 + shortCount / 4 * 3] = copy[l + 3];
 					}
 				}
 				else if (blocks.GetBlock(i).kind == BlockWriterKind.kdint_writer)
 				{
 					writer.WriteAttributeString(ResourceStrings.LookupString(-337310217), ResourceStrings.LookupString(-337302338));
-					short[] array5 = new short[num5];
-					Buffer.BlockCopy(array3, 0, array5, 0, num5 * 2);
-					for (int m = 0; m < num5; m += 3)
+					short[] copy = new short[shortCount];
+					Buffer.BlockCopy(shortData, 0, copy, 0, shortCount * 2);
+					for (int m = 0; m < shortCount; m += 3)
 					{
-						array3[m / 3 + 0] = array5[m];
-						array3[m / 3 + num5 / 3] = array5[m + 1];
-						array3[m / 3 + num5 / 3 * 2] = array5[m + 2];
+						shortData[m / 3 + 0] = copy[m];
+						shortData[m / 3 + shortCount / 3] = copy[m + 1];
+						shortData[m / 3 + shortCount / 3 * 2] = copy[m + 2];
 					}
 				}
 				writer.WriteAttributeString(ResourceStrings.LookupString(-337302351), ResourceStrings.LookupString(-337302338));
-				for (int num6 = num5 - 1; num6 > 0; num6--)
+				for (int index = shortCount - 1; index > 0; index--)
 				{
-					array3[num6] -= array3[num6 - 1];
+					shortData[index] -= shortData[index - 1];
 				}
 			}
 			else if (blocks.GetBlock(i).kind == BlockWriterKind.kducolored_writer)
 			{
-				int num7 = blocks.GetBlock(i).GetLength();
-				byte[] buffer3 = ((MemoryStream)blocks.GetBlock(i).writer.BaseStream).GetBuffer();
+				int length = blocks.GetBlock(i).GetLength();
+				byte[] buffer = ((MemoryStream)blocks.GetBlock(i).writer.BaseStream).GetBuffer();
 				writer.WriteAttributeString(ResourceStrings.LookupString(-337310314), ResourceStrings.LookupString(-337302338));
-				for (int num8 = num7 - 1; num8 > 0; num8--)
+				for (int index = length - 1; index > 0; index--)
 				{
-					buffer3[num8] -= buffer3[num8 - 1];
+					buffer[index] -= buffer[index - 1];
 				}
 			}
 			else if (blocks.GetBlock(i).kind == BlockWriterKind.kdint_three_delta_writer)
 			{
-				int num9 = blocks.GetBlock(i).GetLength() / 4;
-				BufferView view2 = new BufferView();
-				view2.bytes = ((MemoryStream)blocks.GetBlock(i).writer.BaseStream).GetBuffer();
-				int[] ints = view2.ints;
+				int intCount = blocks.GetBlock(i).GetLength() / 4;
+				BufferView view = new BufferView();
+				view.bytes = ((MemoryStream)blocks.GetBlock(i).writer.BaseStream).GetBuffer();
+				int[] ints = view.ints;
 				writer.WriteAttributeString(ResourceStrings.LookupString(-337302361), ResourceStrings.LookupString(-337302338));
-				for (int num10 = num9 - 1; num10 > 0; num10--)
+				for (int index = intCount - 1; index > 0; index--)
 				{
-					ints[num10] -= ints[num10 - 1];
+					ints[index] -= ints[index - 1];
 				}
 			}
 			writer.WriteEndElement();
@@ -515,20 +515,20 @@ internal sealed partial class DataBlockWriter
 	public static string WriteBlockHeader(XmlWriter writer, DataBlockCollection blocks, int count, string type, int blockIndex, int itemSize)
 	{
 		MemoryStream memoryStream = null;
-		if (blocks.GetBlock(blockIndex).GetPosition() > 700000000L && blocks.GetBlock(blockIndex).writer.BaseStream is MemoryStream memoryStream2)
+		if (blocks.GetBlock(blockIndex).GetPosition() > 700000000L && blocks.GetBlock(blockIndex).writer.BaseStream is MemoryStream stream)
 		{
-			memoryStream = memoryStream2;
+			memoryStream = stream;
 			if (memoryStream.Length + itemSize * (long)count > memoryStream.Capacity)
 			{
-				int num = Math.Max(memoryStream.Capacity, (int)Math.Min(2147483591L, (memoryStream.Length + itemSize * (long)count) * 11 / 10));
-				memoryStream.Capacity = num;
+				int capacity = Math.Max(memoryStream.Capacity, (int)Math.Min(2147483591L, (memoryStream.Length + itemSize * (long)count) * 11 / 10));
+				memoryStream.Capacity = capacity;
 			}
 		}
-		string text = ((blockIndex <= 0) ? blocks.GetBlock(blockIndex).GetPosition().ToString() : (blockIndex.ToString() + ResourceStrings.LookupString(-337315907) + blocks.GetBlock(blockIndex).GetPosition()));
-		writer.WriteAttributeString(ResourceStrings.LookupString(-337369434), text);
+		string offsetText = ((blockIndex <= 0) ? blocks.GetBlock(blockIndex).GetPosition().ToString() : (blockIndex.ToString() + ResourceStrings.LookupString(-337315907) + blocks.GetBlock(blockIndex).GetPosition()));
+		writer.WriteAttributeString(ResourceStrings.LookupString(-337369434), offsetText);
 		writer.WriteAttributeString(ResourceStrings.LookupString(-337302172), count.ToString());
 		writer.WriteAttributeString(ResourceStrings.LookupString(-337302182), type);
-		return text;
+		return offsetText;
 	}
 
 	public static string WriteIntArray(XmlWriter writer, DataBlockCollection blocks, bool shortValues, int[] values, bool skipFourth, bool unsigned)
@@ -538,7 +538,7 @@ internal sealed partial class DataBlockWriter
 		BlockWriterKind kind = (shortValues ? BlockWriterKind.kdint_colored_writer : BlockWriterKind.kdint_three_delta_writer);
 		int size = (shortValues ? (count * 2) : (count * 4));
 		int blockIndex = blocks.AllocateBlock(size, kind);
-		string result = WriteBlockHeader(writer, blocks, count, typeName, blockIndex, 12);
+		string offsetText = WriteBlockHeader(writer, blocks, count, typeName, blockIndex, 12);
 		for (int i = 0; i < values.Length; i++)
 		{
 			if (skipFourth && (i & 3) == 3)
@@ -565,7 +565,7 @@ internal sealed partial class DataBlockWriter
 				blocks.GetBlock(blockIndex).writer.Write(values[i]);
 			}
 		}
-		return result;
+		return offsetText;
 	}
 
 	public static string FormatPoint(Vector2D point)
@@ -580,7 +580,7 @@ internal sealed partial class DataBlockWriter
 
 	public static string FormatTriplet(Vector32 vector, string format)
 	{
-		string[] array = new string[5]
+		string[] parts = new string[5]
 		{
 			vector.X.ToString(format, invariantNumberFormat),
 			ResourceStrings.LookupString(-337367599),
@@ -588,10 +588,10 @@ internal sealed partial class DataBlockWriter
 			null,
 			null
 		};
-		array[2] = vector.Y.ToString(format, invariantNumberFormat);
-		array[3] = ResourceStrings.LookupString(-337367599);
-		array[4] = vector.Z.ToString(format, invariantNumberFormat);
-		return string.Concat(array);
+		parts[2] = vector.Y.ToString(format, invariantNumberFormat);
+		parts[3] = ResourceStrings.LookupString(-337367599);
+		parts[4] = vector.Z.ToString(format, invariantNumberFormat);
+		return string.Concat(parts);
 	}
 
 	public static string GetAttributeValue(XmlNode node, string name)
@@ -605,18 +605,18 @@ internal sealed partial class DataBlockWriter
 
 	public static int GetIntAttribute(XmlNode node, string name)
 	{
-		if (int.TryParse(GetAttributeValue(node, name), NumberStyles.Integer, NumberFormats.Invariant, out var result))
+		if (int.TryParse(GetAttributeValue(node, name), NumberStyles.Integer, NumberFormats.Invariant, out var parsed))
 		{
-			return result;
+			return parsed;
 		}
 		return 0;
 	}
 
 	public static bool GetBoolAttribute(XmlNode node, string name)
 	{
-		if (bool.TryParse(GetAttributeValue(node, name), out var result))
+		if (bool.TryParse(GetAttributeValue(node, name), out var parsed))
 		{
-			return result;
+			return parsed;
 		}
 		return false;
 	}
