@@ -36,8 +36,8 @@ internal static class MapPrintExporter
         try
         {
             MapPrintExporter.PrepareTexts(options, scene);
-            Dictionary<int, bool> dictionary = MapPrintExporter.BuildVisibility(options, scene);
-            MapPrintExporter.RenderAll(writer, scene, dictionary, options.IsEnabled);
+            Dictionary<int, bool> visibility = MapPrintExporter.BuildVisibility(options, scene);
+            MapPrintExporter.RenderAll(writer, scene, visibility, options.IsEnabled);
         }
         catch (AggregateException)
         {
@@ -76,24 +76,24 @@ internal static class MapPrintExporter
         while (result.GetRotation() != 0)
         {
             result = result.CreateRotatedCopy();
-            float num = result.Left;
+            float swap = result.Left;
             result.Left = result.Top;
-            result.Top = num;
-            num = result.Right;
+            result.Top = swap;
+            swap = result.Right;
             result.Right = result.Bottom;
-            result.Bottom = num;
+            result.Bottom = swap;
         }
         return result;
     }
 
     private static Dictionary<int, bool> BuildVisibility(ExportOptions options, SceneState scene)
     {
-        Dictionary<int, bool> dictionary = new Dictionary<int, bool>();
-        foreach (DrawingLoader.Layer layer in scene.Connections.Where((DrawingLoader.Layer item) => item != null && !dictionary.ContainsKey(item.Index)))
+        Dictionary<int, bool> visibility = new Dictionary<int, bool>();
+        foreach (DrawingLoader.Layer layer in scene.Connections.Where((DrawingLoader.Layer item) => item != null && !visibility.ContainsKey(item.Index)))
         {
-            dictionary.Add(layer.Index, options.GetNameFilter()(layer.Name, layer.IsOn));
+            visibility.Add(layer.Index, options.GetNameFilter()(layer.Name, layer.IsOn));
         }
-        return dictionary;
+        return visibility;
     }
 
     private static void RenderAll(RenderWriter writer, SceneState scene, Dictionary<int, bool> visibility, bool flag)
@@ -208,33 +208,33 @@ internal static class MapPrintExporter
             {
                 throw new ExportProcessException(ResourceStrings.LookupString(-337271560));
             }
-            double num;
-            double num2;
+            double pageWidth;
+            double pageHeight;
             if (options.GetPaperSize() == Alignment2.Fixed)
             {
-                num = display.GetLayout().Width();
-                num2 = display.GetLayout().Height();
+                pageWidth = display.GetLayout().Width();
+                pageHeight = display.GetLayout().Height();
             }
             else
             {
-                num = UnitMath.MetersToPoints(display.GetStyle().Size().X);
-                num2 = UnitMath.MetersToPoints(display.GetStyle().Size().Y);
+                pageWidth = UnitMath.MetersToPoints(display.GetStyle().Size().X);
+                pageHeight = UnitMath.MetersToPoints(display.GetStyle().Size().Y);
             }
 
-            double num3 = num / display.GetStyle().Size().X;
-            double num4 = num2 / display.GetStyle().Size().Y;
+            double scaleX = pageWidth / display.GetStyle().Size().X;
+            double scaleY = pageHeight / display.GetStyle().Size().Y;
 
-            double num5 = options.GetPageFitMode() switch
+            double pageScale = options.GetPageFitMode() switch
             {
-                ScaleMode.Letterbox => Math.Min(num3, num4),
-                ScaleMode.Fill => Math.Max(num3, num4),
+                ScaleMode.Letterbox => Math.Min(scaleX, scaleY),
+                ScaleMode.Fill => Math.Max(scaleX, scaleY),
                 ScaleMode.Fixed => 1d / options.GetZoom() * UnitMath.MmToPoints(1f),
                 _ => throw new ArgumentOutOfRangeException(string.Format(ResourceStrings.LookupString(-337271612), options.GetPageFitMode())),
             };
 
-            num5 /= display.GetLevel();
+            pageScale /= display.GetLevel();
 
-            return num5;
+            return pageScale;
         }
     }
 
@@ -242,38 +242,38 @@ internal static class MapPrintExporter
     {
         DisplayOptions display = new DisplayOptions();
         display.SetStyle(DrawingLoader.CombineEntities(scene.Parts, false, false, new FontFaceLoader()));
-        DisplayOptions display2 = display;
+        DisplayOptions effectiveDisplay = display;
         if (options.IsDefinitionDirty)
         {
-            display2 = MapPrintExporter.ApplyDefinition(options, display2);
+            effectiveDisplay = MapPrintExporter.ApplyDefinition(options, effectiveDisplay);
         }
 
-        if (display2.GetLayout() == null)
+        if (effectiveDisplay.GetLayout() == null)
         {
-            DisplayOptions display3 = display2;
-            display3.SetLayout(MapPrintExporter.GetPaperRect(display2.GetUnits().GetValueOrDefault()));
-            if (display2.GetLayout().Width() >= display2.GetLayout().Height())
+            DisplayOptions display3 = effectiveDisplay;
+            display3.SetLayout(MapPrintExporter.GetPaperRect(effectiveDisplay.GetUnits().GetValueOrDefault()));
+            if (effectiveDisplay.GetLayout().Width() >= effectiveDisplay.GetLayout().Height())
             {
-                display2.SetLayout(display2.GetLayout().CreateRotatedCopy());
+                effectiveDisplay.SetLayout(effectiveDisplay.GetLayout().CreateRotatedCopy());
             }
         }
 
-        double num = UnitMath.ScaledPointsToMm(display2.GetLayout().Width() * display2.GetLevel());
-        double num2 = UnitMath.ScaledPointsToMm(display2.GetLayout().Height() * display2.GetLevel());
-        if (num * num2 < 0.01)
+        double pageWidth = UnitMath.ScaledPointsToMm(effectiveDisplay.GetLayout().Width() * effectiveDisplay.GetLevel());
+        double pageHeight = UnitMath.ScaledPointsToMm(effectiveDisplay.GetLayout().Height() * effectiveDisplay.GetLevel());
+        if (pageWidth * pageHeight < 0.01)
         {
-            return display2;
+            return effectiveDisplay;
         }
-        if (!display2.GetUnits().HasValue)
+        if (!effectiveDisplay.GetUnits().HasValue)
         {
-            display2.SetUnits(new ExportTimestamp?(MapPrintExporter.GetPageSize(num * 1000.0, num2 * 1000.0)));
-            if (display2.GetUnits().GetValueOrDefault() == ExportTimestamp.Custom)
+            effectiveDisplay.SetUnits(new ExportTimestamp?(MapPrintExporter.GetPageSize(pageWidth * 1000.0, pageHeight * 1000.0)));
+            if (effectiveDisplay.GetUnits().GetValueOrDefault() == ExportTimestamp.Custom)
             {
-                display2.SetUnits(new ExportTimestamp?(ExportTimestamp.A4));
+                effectiveDisplay.SetUnits(new ExportTimestamp?(ExportTimestamp.A4));
                 options.SetPaperSize(Alignment2.Fixed);
             }
         }
-        return display2;
+        return effectiveDisplay;
     }
 
     private static DisplayOptions ApplyDefinition(ExportOptions options, DisplayOptions display)
@@ -302,10 +302,10 @@ internal static class MapPrintExporter
         float width = display.GetLayout().Width();
         float height = display.GetLayout().Height();
         display.SetLevel(options.GetRepeatCount());
-        float num = Math.Max(width, height);
-        if (num / display.GetLevel() > 14400f)
+        float longestSide = Math.Max(width, height);
+        if (longestSide / display.GetLevel() > 14400f)
         {
-            display.SetLevel(display.GetLevel() * (int)Math.Ceiling((double)(num / 14400f)));
+            display.SetLevel(display.GetLevel() * (int)Math.Ceiling((double)(longestSide / 14400f)));
         }
         display.SetLayout(new PaperSize(display.GetLayout().Left / display.GetLevel(), display.GetLayout().Top / display.GetLevel(), display.GetLayout().Right / display.GetLevel(), display.GetLayout().Bottom / display.GetLevel()));
         display.SetScale(new Vector2D(UnitMath.MetersToPoints(options.GetDefinition().Size().X / display.GetLevel()), UnitMath.MetersToPoints(options.GetDefinition().Size().Y / display.GetLevel())));
@@ -329,33 +329,33 @@ internal static class MapPrintExporter
     private static DisplayOptions ClipToDefinition(DisplayOptions display, ExportOptions options)
     {
         DisplayOptions result = (DisplayOptions)display.Clone();
-        double num;
-        double num2;
+        double minX;
+        double maxX;
         if (options.GetDefinition().Size().X >= display.GetStyle().Size().X)
         {
-            num = options.GetDefinition().Min.X;
-            num2 = options.GetDefinition().Max.X;
+            minX = options.GetDefinition().Min.X;
+            maxX = options.GetDefinition().Max.X;
         }
         else
         {
-            num = display.GetStyle().Min.X;
-            num2 = display.GetStyle().Max.X;
+            minX = display.GetStyle().Min.X;
+            maxX = display.GetStyle().Max.X;
             result.SetVisible(true);
         }
-        double num3;
-        double num4;
+        double minY;
+        double maxY;
         if (options.GetDefinition().Size().Y >= display.GetStyle().Size().Y)
         {
-            num3 = options.GetDefinition().Min.Y;
-            num4 = options.GetDefinition().Max.Y;
+            minY = options.GetDefinition().Min.Y;
+            maxY = options.GetDefinition().Max.Y;
         }
         else
         {
-            num3 = display.GetStyle().Min.Y;
-            num4 = display.GetStyle().Max.Y;
+            minY = display.GetStyle().Min.Y;
+            maxY = display.GetStyle().Max.Y;
             result.SetVisible(true);
         }
-        result.SetLayout(new PaperSize((float)UnitMath.MetersToPoints(num), (float)UnitMath.MetersToPoints(num3), (float)UnitMath.MetersToPoints(num2), (float)UnitMath.MetersToPoints(num4)));
+        result.SetLayout(new PaperSize((float)UnitMath.MetersToPoints(minX), (float)UnitMath.MetersToPoints(minY), (float)UnitMath.MetersToPoints(maxX), (float)UnitMath.MetersToPoints(maxY)));
         return result;
     }
 
@@ -363,10 +363,10 @@ internal static class MapPrintExporter
     {
         if (width > height)
         {
-            double num = height;
-            double num2 = width;
-            height = num2;
-            width = num;
+            double shorter = height;
+            double longer = width;
+            height = longer;
+            width = shorter;
         }
         if (width < 27.0 && height < 38.0)
         {
