@@ -339,33 +339,33 @@ namespace App.Wizard
 					{
 					}
 					ExportSettings = exportSettings;
-					List<object> list = new List<object>();
-					ViewSite[] array;
+					List<object> siteItems = new List<object>();
+					ViewSite[] viewSites;
 					try
 					{
-						array = mappingService.GetSites().ToArray();
-						if (array.Length > 1)
+						viewSites = mappingService.GetSites().ToArray();
+						if (viewSites.Length > 1)
 						{
-							list.Add(new HeaderItem<string>(""));
+							siteItems.Add(new HeaderItem<string>(""));
 						}
-						else if (array.Length == 0)
+						else if (viewSites.Length == 0)
 						{
-							list.Add(new HeaderItem<string>(""));
+							siteItems.Add(new HeaderItem<string>(""));
 						}
-						list.AddRange(array);
+						siteItems.AddRange(viewSites);
 					}
 					catch (Exception)
 					{
-						list.Add(new HeaderItem<string>(""));
+						siteItems.Add(new HeaderItem<string>(""));
 					}
-					object selectedSite = list[0];
+					object selectedSite = siteItems[0];
 					if (exportSettings != null && exportSettings.SelectedSiteID != 0)
 					{
-						foreach (object item in list)
+						foreach (object siteItem in siteItems)
 						{
-							if (item is ViewSite)
+							if (siteItem is ViewSite)
 							{
-								ViewSite viewSite = item as ViewSite;
+								ViewSite viewSite = siteItem as ViewSite;
 								if (viewSite.ID == exportSettings.SelectedSiteID)
 								{
 									selectedSite = viewSite;
@@ -374,31 +374,31 @@ namespace App.Wizard
 							}
 						}
 					}
-					foreach (object item2 in list)
+					foreach (object siteItem in siteItems)
 					{
-						if (!(item2 is ViewSite viewSite2))
+						if (!(siteItem is ViewSite site))
 						{
 							continue;
 						}
 						StringBuilder stringBuilder = new StringBuilder();
-						ViewSiteApplicationTypeEnum[] array2 = viewSite2.Applications.Distinct().ToArray();
-						foreach (ViewSiteApplicationTypeEnum viewSiteApplicationTypeEnum in array2)
+						ViewSiteApplicationTypeEnum[] applications = site.Applications.Distinct().ToArray();
+						foreach (ViewSiteApplicationTypeEnum viewSiteApplicationTypeEnum in applications)
 						{
 							if (stringBuilder.Length > 0)
 							{
 								stringBuilder.Append("/");
 							}
-							string value = viewSiteApplicationTypeEnum.ToString().Replace("MultipoleGroundingSystem", "MPGS").Replace("LightingProtection", "LightPro")
+							string applicationName = viewSiteApplicationTypeEnum.ToString().Replace("MultipoleGroundingSystem", "MPGS").Replace("LightingProtection", "LightPro")
 								.Replace("LightningProtection", "LightPro");
-							stringBuilder.Append(value);
+							stringBuilder.Append(applicationName);
 						}
 						if (stringBuilder.Length > 0)
 						{
-							viewSite2.Name = stringBuilder.ToString() + ": " + viewSite2.Name;
+							site.Name = stringBuilder.ToString() + ": " + site.Name;
 						}
 					}
 					SelectedSite = selectedSite;
-					Sites = list;
+					Sites = siteItems;
 					if (exportSettings != null)
 					{
 						AccountRestrictions = exportSettings.ModelConflictMessage;
@@ -432,40 +432,40 @@ namespace App.Wizard
 				{
 					AccountRestrictions = ExportSettings.ModelConflictMessage;
 				}
-				ViewBuilding[] array;
+				ViewBuilding[] viewBuildings;
 				try
 				{
-					array = mappingService.GetBuildings(viewSite.ID).ToArray();
+					viewBuildings = mappingService.GetBuildings(viewSite.ID).ToArray();
 				}
 				catch
 				{
-					array = null;
+					viewBuildings = null;
 				}
-				List<object> list = new List<object>();
-				if (array == null)
+				List<object> buildingItems = new List<object>();
+				if (viewBuildings == null)
 				{
-					list.Add(new HeaderItem<string>(""));
+					buildingItems.Add(new HeaderItem<string>(""));
 				}
 				else
 				{
-					if (array.Length > 1)
+					if (viewBuildings.Length > 1)
 					{
-						list.Add(new HeaderItem<string>(""));
+						buildingItems.Add(new HeaderItem<string>(""));
 					}
-					else if (array.Length == 0)
+					else if (viewBuildings.Length == 0)
 					{
-						list.Add(new HeaderItem<string>(""));
+						buildingItems.Add(new HeaderItem<string>(""));
 					}
-					list.AddRange(array);
+					buildingItems.AddRange(viewBuildings);
 				}
-				object selectedBuilding = list[0];
+				object selectedBuilding = buildingItems[0];
 				if (exportSettings != null && exportSettings.SelectedBuildingID != 0)
 				{
-					foreach (object item in list)
+					foreach (object buildingItem in buildingItems)
 					{
-						if (item is ViewBuilding)
+						if (buildingItem is ViewBuilding)
 						{
-							ViewBuilding viewBuilding = item as ViewBuilding;
+							ViewBuilding viewBuilding = buildingItem as ViewBuilding;
 							if (viewBuilding.BuildingID == exportSettings.SelectedBuildingID)
 							{
 								selectedBuilding = viewBuilding;
@@ -475,7 +475,7 @@ namespace App.Wizard
 					}
 				}
 				SelectedBuilding = selectedBuilding;
-				Buildings = list;
+				Buildings = buildingItems;
 				BuildingsEnabled = true;
 			}
 
@@ -503,20 +503,20 @@ namespace App.Wizard
 
 			internal static void NormalizeFileName(BuildingModelItem item, bool stripSuffix)
 			{
-				string text = "_IFC_";
-				if (item.FileName.Contains(text) & stripSuffix)
+				string ifcMarker = "_IFC_";
+				if (item.FileName.Contains(ifcMarker) & stripSuffix)
 				{
-					item.FileName = item.FileName.Substring(0, item.FileName.IndexOf(text));
+					item.FileName = item.FileName.Substring(0, item.FileName.IndexOf(ifcMarker));
 				}
 				if (item.ModelName != "<root>" && item.ModelName != string.Empty)
 				{
-					item.FileName = item.FileName + text + item.ModelName;
+					item.FileName = item.FileName + ifcMarker + item.ModelName;
 				}
 			}
 
 			internal void LoadBuildingModelsAsync(object state)
 			{
-				List<ViewBuildingModel> list = null;
+				List<ViewBuildingModel> viewBuildingModels = null;
 				if (!(this.SelectedBuilding is ViewBuilding))
 				{
 					return;
@@ -525,11 +525,11 @@ namespace App.Wizard
 				MappingService mappingService = Options.CreateIdentity();
 				try
 				{
-					list = mappingService.GetBuildingModels(viewBuilding.BuildingID);
+					viewBuildingModels = mappingService.GetBuildingModels(viewBuilding.BuildingID);
 				}
 				catch
 				{
-					list = null;
+					viewBuildingModels = null;
 				}
 				try
 				{
@@ -538,42 +538,42 @@ namespace App.Wizard
 				catch
 				{
 				}
-				List<object> list2 = new List<object>();
-				object obj = null;
-				if (list == null)
+				List<object> modelItems = new List<object>();
+				object selectedItem = null;
+				if (viewBuildingModels == null)
 				{
-					list2.Add(new HeaderItem<string>(""));
+					modelItems.Add(new HeaderItem<string>(""));
 				}
 				else
 				{
-					List<BuildingModelItem> list3 = new List<BuildingModelItem>();
-					foreach (ViewBuildingModel item in list)
+					List<BuildingModelItem> buildingModelItems = new List<BuildingModelItem>();
+					foreach (ViewBuildingModel modelRecord in viewBuildingModels)
 					{
 						BuildingModelItem modelItem = new BuildingModelItem
 						{
-							BuildingModel = item,
-							FileName = ((item.MainUpload != null) ? item.MainUpload.FileName : null),
-							ModelName = item.Name,
-							IsSurroundings = item.Surroundings
+							BuildingModel = modelRecord,
+							FileName = ((modelRecord.MainUpload != null) ? modelRecord.MainUpload.FileName : null),
+							ModelName = modelRecord.Name,
+							IsSurroundings = modelRecord.Surroundings
 						};
 						if (string.IsNullOrEmpty(modelItem.FileName))
 						{
 							modelItem.FileName = "";
-							if (obj == null)
+							if (selectedItem == null)
 							{
-								obj = modelItem;
+								selectedItem = modelItem;
 							}
 						}
 						NormalizeFileName(modelItem, stripSuffix: false);
-						list3.Add(modelItem);
+						buildingModelItems.Add(modelItem);
 					}
-					if (list3.Count > 0)
+					if (buildingModelItems.Count > 0)
 					{
-						list2.Add(new HeaderItem<string>(""));
+						modelItems.Add(new HeaderItem<string>(""));
 					}
-					if (list3.All((BuildingModelItem existing) => existing.FileName != this.ExportName))
+					if (buildingModelItems.All((BuildingModelItem existing) => existing.FileName != this.ExportName))
 					{
-						list2.Add(new BuildingModelItem
+						modelItems.Add(new BuildingModelItem
 						{
 							FileName = "",
 							ModelName = null,
@@ -581,26 +581,26 @@ namespace App.Wizard
 							BuildingModel = null
 						});
 					}
-					list2.AddRange(list3);
+					modelItems.AddRange(buildingModelItems);
 				}
-				if (obj == null)
+				if (selectedItem == null)
 				{
-					obj = list2[0];
+					selectedItem = modelItems[0];
 				}
 				if (ExportSettings != null && ExportSettings.SelectedModelID != 0)
 				{
-					foreach (object item2 in list2)
+					foreach (object candidate in modelItems)
 					{
-						ViewBuildingModel buildingModel = (item2 as BuildingModelItem)?.BuildingModel;
+						ViewBuildingModel buildingModel = (candidate as BuildingModelItem)?.BuildingModel;
 						if (buildingModel != null && buildingModel.ID == ExportSettings.SelectedModelID)
 						{
-							obj = item2;
+							selectedItem = candidate;
 							break;
 						}
 					}
 				}
-				SelectedModelItem = obj;
-				BuildingModels = list2;
+				SelectedModelItem = selectedItem;
+				BuildingModels = modelItems;
 				BuildingModelsEnabled = true;
 				RefreshExportSettings(null);
 			}
@@ -685,8 +685,8 @@ namespace App.Wizard
 				int baseID = ((ViewBuilding)GetViewModel().SelectedBuilding).BaseID;
 				ExportWizardModel.BuildingModelItem modelItem = (ExportWizardModel.BuildingModelItem)GetViewModel().SelectedModelItem;
 				int selectedModelID = ((modelItem.BuildingModel != null) ? modelItem.BuildingModel.ID : 0);
-				string text = modelItem.BuildingModel?.MainUpload?.ExternalID;
-				if (text != null && text != GetViewModel().ExportKey)
+				string mainUploadExternalId = modelItem.BuildingModel?.MainUpload?.ExternalID;
+				if (mainUploadExternalId != null && mainUploadExternalId != GetViewModel().ExportKey)
 				{
 					MessageBox.Show("You are exporting to a model that is linked to a different F360 file. Continuing will disassociate the previously used Revit file and model, which could cause syncing problems. To prevent this issue, please open the original file and model to upload your changes, or copy the model to associate new Revit files and models to the Exported IFC model.");
 					return;
@@ -704,7 +704,7 @@ namespace App.Wizard
 				{
 					buildingModelExternalId = null;
 				}
-				string text2 = buildingModelExternalId ?? Guid.NewGuid().ToString();
+				string exportExternalId = buildingModelExternalId ?? Guid.NewGuid().ToString();
 				DrawingExportSettings drawingExportSettings = mappingService.GetDrawingExportSettings(buildingID, selectedModelID);
 				if (drawingExportSettings.BuildingModel?.MainUpload?.GeometrySelection != null)
 				{
@@ -725,7 +725,7 @@ namespace App.Wizard
 				Options.ViewCounter = baseID;
 				Options.PartCounter = selectedModelID;
 				Options.Author = buildingModelExternalId;
-				Options.Revision = text;
+				Options.Revision = mainUploadExternalId;
 				Options.ExportFolder = modelItem.ModelName;
 				if (!string.IsNullOrWhiteSpace(Options.ProjectTitle))
 				{
@@ -751,7 +751,7 @@ namespace App.Wizard
 						return;
 					}
 				}
-				Options.Content = text2;
+				Options.Content = exportExternalId;
 				this.Completed();
 			}
 		}
