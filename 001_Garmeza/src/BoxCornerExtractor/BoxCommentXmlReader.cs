@@ -7,28 +7,28 @@ using System.Xml.Linq;
 
 internal sealed class BoxCommentXmlReader
 {
-    private static List<FormElement> ReadElements(List<XElement> list, int num, Func<string, bool> isValidCallback)
+    private static List<FormElement> ReadElements(List<XElement> elements, int layerIndex, Func<string, bool> isValidCallback)
     {
-        List<FormElement> list2 = new List<FormElement>();
-        foreach (XElement xelement in list)
+        List<FormElement> formElements = new List<FormElement>();
+        foreach (XElement xelement in elements)
         {
             if (isValidCallback != null && !isValidCallback(xelement.Name.LocalName))
             {
                 continue;
             }
-            FormElement formElement = FormElement.ParseElement(xelement, num);
+            FormElement formElement = FormElement.ParseElement(xelement, layerIndex);
             if (formElement != null)
             {
-                list2.Add(formElement);
+                formElements.Add(formElement);
             }
         }
-        return list2;
+        return formElements;
     }
 
     internal static void ReadComments(XElement xel, ref DrawingLoader.DrawingDocument document, out DrawingLoader.filetypes filetype, Dictionary<string, string[]> group, Func<string, bool> validate)
     {
-        List<FormElement> list = new List<FormElement>();
-        List<DrawingLoader.Layer> list2 = new List<DrawingLoader.Layer>();
+        List<FormElement> entities = new List<FormElement>();
+        List<DrawingLoader.Layer> layers = new List<DrawingLoader.Layer>();
         filetype = DrawingLoader.filetypes.unknown;
         if (xel == null)
         {
@@ -49,28 +49,28 @@ internal sealed class BoxCommentXmlReader
             {
                 DrawingLoader.Layer layer = new DrawingLoader.Layer
                 {
-                    Index = list2.Count,
+                    Index = layers.Count,
                     Name = element.Attribute(ResourceStrings.LookupString(-337370042)).Value,
                     IsOn = bool.Parse(element.Attribute(ResourceStrings.LookupString(-337310265)).Value)
                 };
-                list2.Add(layer);
-                List<XElement> list3 = element.Descendants().ToList<XElement>();
-                list.AddRange(BoxCommentXmlReader.ReadElements(list3, layer.Index, validate));
+                layers.Add(layer);
+                List<XElement> descendants = element.Descendants().ToList<XElement>();
+                entities.AddRange(BoxCommentXmlReader.ReadElements(descendants, layer.Index, validate));
                 continue;
             }
             if (validate == null || validate(element.Name.LocalName))
             {
                 XAttribute xattribute = element.Attribute(ResourceStrings.LookupString(-337310663));
-                int num = (xattribute == null) ? 0 : int.Parse(xattribute.Value);
-                FormElement formElement = FormElement.ParseElement(element, num);
+                int order = (xattribute == null) ? 0 : int.Parse(xattribute.Value);
+                FormElement formElement = FormElement.ParseElement(element, order);
                 if (formElement != null)
                 {
-                    list.Add(formElement);
+                    entities.Add(formElement);
                 }
             }
         }
-        document.Entities = list;
-        document.Layers = list2;
+        document.Entities = entities;
+        document.Layers = layers;
     }
 
     internal static void ReadComments(string path, ref DrawingLoader.DrawingDocument document, out DrawingLoader.filetypes filetype, Dictionary<string, string[]> group)
@@ -92,21 +92,21 @@ internal sealed class BoxCommentXmlReader
                 text = text.Replace(ResourceStrings.LookupString(-337310705), string.Empty);
             }
             StringBuilder stringBuilder = new StringBuilder();
-            int num = 0;
-            int num2 = text.IndexOf(ResourceStrings.LookupString(-337310596), num, StringComparison.Ordinal);
-            while (num2 != -1)
+            int copyFrom = 0;
+            int markerIndex = text.IndexOf(ResourceStrings.LookupString(-337310596), copyFrom, StringComparison.Ordinal);
+            while (markerIndex != -1)
             {
-                int num3 = num2 + ResourceStrings.LookupString(-337310596).Length;
-                stringBuilder.Append(text, num, num3 - num);
-                int num4 = text.IndexOf(ResourceStrings.LookupString(-337310608), num3, StringComparison.Ordinal);
-                string replacement = text.Substring(num3, num4 - num3).Replace(ResourceStrings.LookupString(-337301753), string.Empty);
+                int valueStart = markerIndex + ResourceStrings.LookupString(-337310596).Length;
+                stringBuilder.Append(text, copyFrom, valueStart - copyFrom);
+                int valueEnd = text.IndexOf(ResourceStrings.LookupString(-337310608), valueStart, StringComparison.Ordinal);
+                string replacement = text.Substring(valueStart, valueEnd - valueStart).Replace(ResourceStrings.LookupString(-337301753), string.Empty);
                 replacement = replacement.Replace(ResourceStrings.LookupString(-337320144), string.Empty);
                 replacement = replacement.Replace(ResourceStrings.LookupString(-337310613), string.Empty);
                 stringBuilder.Append(replacement);
-                num = num4;
-                num2 = text.IndexOf(ResourceStrings.LookupString(-337310596), num, StringComparison.Ordinal);
+                copyFrom = valueEnd;
+                markerIndex = text.IndexOf(ResourceStrings.LookupString(-337310596), copyFrom, StringComparison.Ordinal);
             }
-            stringBuilder.Append(text, num, text.Length - num);
+            stringBuilder.Append(text, copyFrom, text.Length - copyFrom);
             element = XElement.Parse(stringBuilder.ToString());
         }
         BoxCommentXmlReader.ReadComments(element, ref document, out filetype, group, null);
