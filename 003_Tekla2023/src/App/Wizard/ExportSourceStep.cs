@@ -73,20 +73,20 @@ namespace App.Wizard
 
 				internal void BuildItemTree()
 				{
-					List<ExportItem> list = new List<ExportItem>();
-					list.Add(new ExportItem
+					List<ExportItem> exportItems = new List<ExportItem>();
+					exportItems.Add(new ExportItem
 					{
 						Name = ResourceStrings.GetString(1300082003)
 					});
-					list.Add(new ExportItem
+					exportItems.Add(new ExportItem
 					{
 						Name = ResourceStrings.GetString(1300081988)
 					});
-					list.Add(new ExportItem
+					exportItems.Add(new ExportItem
 					{
 						Name = ResourceStrings.GetString(1300082090)
 					});
-					Owner.List = new BindableList<ExportItem>(list);
+					Owner.List = new BindableList<ExportItem>(exportItems);
 					Owner.LinkWarningVisible = HasReferenceModels;
 				}
 			}
@@ -169,10 +169,10 @@ namespace App.Wizard
 				EventHandler eventHandler = nextEnabledChanged;
 				while (true)
 				{
-					EventHandler eventHandler2 = eventHandler;
-					EventHandler value = (EventHandler)Delegate.Combine(eventHandler2, x);
-					eventHandler = Interlocked.CompareExchange(ref nextEnabledChanged, value, eventHandler2);
-					if (eventHandler == eventHandler2)
+					EventHandler previous = eventHandler;
+					EventHandler combined = (EventHandler)Delegate.Combine(previous, x);
+					eventHandler = Interlocked.CompareExchange(ref nextEnabledChanged, combined, previous);
+					if (eventHandler == previous)
 					{
 						break;
 					}
@@ -184,10 +184,10 @@ namespace App.Wizard
 				EventHandler eventHandler = nextEnabledChanged;
 				while (true)
 				{
-					EventHandler eventHandler2 = eventHandler;
-					EventHandler value = (EventHandler)Delegate.Remove(eventHandler2, x);
-					eventHandler = Interlocked.CompareExchange(ref nextEnabledChanged, value, eventHandler2);
-					if (eventHandler == eventHandler2)
+					EventHandler previous = eventHandler;
+					EventHandler remaining = (EventHandler)Delegate.Remove(previous, x);
+					eventHandler = Interlocked.CompareExchange(ref nextEnabledChanged, remaining, previous);
+					if (eventHandler == previous)
 					{
 						break;
 					}
@@ -356,10 +356,10 @@ namespace App.Wizard
 				ChangedHandler handler = optionsChanged;
 				while (true)
 				{
-					ChangedHandler handler2 = handler;
-					ChangedHandler value2 = (ChangedHandler)Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange(ref optionsChanged, value2, handler2);
-					if (handler == handler2)
+					ChangedHandler previous = handler;
+					ChangedHandler combined = (ChangedHandler)Delegate.Combine(previous, value);
+					handler = Interlocked.CompareExchange(ref optionsChanged, combined, previous);
+					if (handler == previous)
 					{
 						break;
 					}
@@ -370,10 +370,10 @@ namespace App.Wizard
 				ChangedHandler handler = optionsChanged;
 				while (true)
 				{
-					ChangedHandler handler2 = handler;
-					ChangedHandler value2 = (ChangedHandler)Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange(ref optionsChanged, value2, handler2);
-					if (handler == handler2)
+					ChangedHandler previous = handler;
+					ChangedHandler remaining = (ChangedHandler)Delegate.Remove(previous, value);
+					handler = Interlocked.CompareExchange(ref optionsChanged, remaining, previous);
+					if (handler == previous)
 					{
 						break;
 					}
@@ -388,10 +388,10 @@ namespace App.Wizard
 				EventHandler eventHandler = stateChanged;
 				while (true)
 				{
-					EventHandler eventHandler2 = eventHandler;
-					EventHandler value2 = (EventHandler)Delegate.Combine(eventHandler2, value);
-					eventHandler = Interlocked.CompareExchange(ref stateChanged, value2, eventHandler2);
-					if (eventHandler == eventHandler2)
+					EventHandler previous = eventHandler;
+					EventHandler combined = (EventHandler)Delegate.Combine(previous, value);
+					eventHandler = Interlocked.CompareExchange(ref stateChanged, combined, previous);
+					if (eventHandler == previous)
 					{
 						break;
 					}
@@ -402,10 +402,10 @@ namespace App.Wizard
 				EventHandler eventHandler = stateChanged;
 				while (true)
 				{
-					EventHandler eventHandler2 = eventHandler;
-					EventHandler value2 = (EventHandler)Delegate.Remove(eventHandler2, value);
-					eventHandler = Interlocked.CompareExchange(ref stateChanged, value2, eventHandler2);
-					if (eventHandler == eventHandler2)
+					EventHandler previous = eventHandler;
+					EventHandler remaining = (EventHandler)Delegate.Remove(previous, value);
+					eventHandler = Interlocked.CompareExchange(ref stateChanged, remaining, previous);
+					if (eventHandler == previous)
 					{
 						break;
 					}
