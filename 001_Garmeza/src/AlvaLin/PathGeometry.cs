@@ -72,24 +72,24 @@ internal sealed partial class PathGeometry
 
 			internal int ComputeOutcode(double x, double y, BoundingBox2 bounds)
 			{
-				int num = 0;
+				int outcode = 0;
 				if (x < bounds.Min.X)
 				{
-					num |= 1;
+					outcode |= 1;
 				}
 				else if (x > bounds.Max.X)
 				{
-					num |= 2;
+					outcode |= 2;
 				}
 				if (y < bounds.Min.Y)
 				{
-					num |= 4;
+					outcode |= 4;
 				}
 				else if (y > bounds.Max.Y)
 				{
-					num |= 8;
+					outcode |= 8;
 				}
-				return num;
+				return outcode;
 			}
 		}
 
@@ -133,29 +133,29 @@ internal sealed partial class PathGeometry
 		{
 			if (Paths.Count > 0)
 			{
-				List<PathGroup> list = new List<PathGroup>();
+				List<PathGroup> groups = new List<PathGroup>();
 				if (StrokeColor.HasValue)
 				{
-					list = GroupOverlappingPaths(Paths);
+					groups = GroupOverlappingPaths(Paths);
 				}
-				int value = StrokeColor.GetValueOrDefault();
+				int lineColor = StrokeColor.GetValueOrDefault();
 				if (FillColor.HasValue)
 				{
 					if (!StrokeColor.HasValue)
 					{
-						value = FillColor.Value;
+						lineColor = FillColor.Value;
 					}
 				}
-				Contour contour = new Contour(FillColor.GetValueOrDefault(), value, StrokeWidth.GetValueOrDefault(), layerIndex, ImageData, false, null);
+				Contour contour = new Contour(FillColor.GetValueOrDefault(), lineColor, StrokeWidth.GetValueOrDefault(), layerIndex, ImageData, false, null);
 				bool? closed = Closed;
 				contour.IsClosed = (closed.HasValue ? closed.GetValueOrDefault() : contour.IsClosed);
 				contour.Holes = ((Holes.Count > 0) ? Holes : contour.Holes);
-				if (list.Count > 0)
+				if (groups.Count > 0)
 				{
 					int index = 0;
-					while (index < list.Count)
+					while (index < groups.Count)
 					{
-						contour.AddContours(list[index].Paths, FillColor.HasValue || (!FillColor.HasValue && !StrokeColor.HasValue), StrokeColor.HasValue);
+						contour.AddContours(groups[index].Paths, FillColor.HasValue || (!FillColor.HasValue && !StrokeColor.HasValue), StrokeColor.HasValue);
 						index++;
 					}
 				}
@@ -169,49 +169,49 @@ internal sealed partial class PathGeometry
 
 		private List<PathGroup> GroupOverlappingPaths(List<List<Vector2D>> paths)
 		{
-			List<BoundingBox2> list = new List<BoundingBox2>();
+			List<BoundingBox2> boxes = new List<BoundingBox2>();
 			for (int i = 0; i < Paths.Count; i++)
 			{
 				BoundingBox2 box = new BoundingBox2();
-				foreach (Vector2D item in Paths[i])
+				foreach (Vector2D point in Paths[i])
 				{
-					box.Include(item);
+					box.Include(point);
 				}
-				list.Add(box);
+				boxes.Add(box);
 			}
-			List<PathGroup> list2 = new List<PathGroup>();
-			for (int j = 0; j < list.Count; j++)
+			List<PathGroup> groups = new List<PathGroup>();
+			for (int j = 0; j < boxes.Count; j++)
 			{
-				bool flag = false;
-				int num = 0;
-				while (num < list2.Count)
+				bool merged = false;
+				int groupIndex = 0;
+				while (groupIndex < groups.Count)
 				{
-					if (list[j].Intersects(list2[num].Bounds))
+					if (boxes[j].Intersects(groups[groupIndex].Bounds))
 					{
-						flag = true;
-						list2[num].Bounds.Include(list[j].Min);
-						list2[num].Bounds.Include(list[j].Max);
-						list2[num].Paths.Add(paths[j]);
+						merged = true;
+						groups[groupIndex].Bounds.Include(boxes[j].Min);
+						groups[groupIndex].Bounds.Include(boxes[j].Max);
+						groups[groupIndex].Paths.Add(paths[j]);
 						break;
 					}
-					num++;
+					groupIndex++;
 				}
-				if (!flag)
+				if (!merged)
 				{
-					list2.Add(new PathGroup(list[j], paths[j]));
+					groups.Add(new PathGroup(boxes[j], paths[j]));
 				}
 			}
-			return list2;
+			return groups;
 		}
 
 		public BoundingBox2 CollectAllPoints()
 		{
 			BoundingBox2 bounds = new BoundingBox2();
-			foreach (List<Vector2D> item in Paths)
+			foreach (List<Vector2D> path in Paths)
 			{
-				foreach (Vector2D item2 in item)
+				foreach (Vector2D point in path)
 				{
-					bounds.Include(item2);
+					bounds.Include(point);
 				}
 			}
 			return bounds;
@@ -219,20 +219,20 @@ internal sealed partial class PathGeometry
 
 		private List<List<Vector2D>> SimplifyPaths(List<List<Vector2D>> paths, List<List<Vector2D>> clipPaths)
 		{
-			double num = 0.002;
+			double offsetDistance = 0.002;
 			if (StrokeWidth.HasValue)
 			{
-				num += (double)StrokeWidth.Value * 0.6;
+				offsetDistance += (double)StrokeWidth.Value * 0.6;
 			}
-			PatternMapper mapper = new PatternMapper(clipPaths).Offset(num, 6, MatchMode.Miter, FillRule.EvenOdd);
-			List<List<Vector2D>> list = new List<List<Vector2D>>();
-			foreach (List<Vector2D> item in paths)
+			PatternMapper mapper = new PatternMapper(clipPaths).Offset(offsetDistance, 6, MatchMode.Miter, FillRule.EvenOdd);
+			List<List<Vector2D>> clippedPaths = new List<List<Vector2D>>();
+			foreach (List<Vector2D> path in paths)
 			{
-				PatternMapper other = new PatternMapper(item);
+				PatternMapper other = new PatternMapper(path);
 				List<List<Vector2D>> clipped = mapper.Intersect(other, 0, true, 6).ToPaths();
-				list.AddRange(clipped);
+				clippedPaths.AddRange(clipped);
 			}
-			return list;
+			return clippedPaths;
 		}
 
 		private List<Vector2D> ClipPathToBounds(List<Vector2D> points, BoundingBox2 bounds)
@@ -246,7 +246,7 @@ internal sealed partial class PathGeometry
 				OutcodeHelper.CachedCompute = func;
 			}
 			Func<double, double, BoundingBox2, int> computeOutcode = func;
-			List<Vector2D> list = new List<Vector2D>();
+			List<Vector2D> clippedPoints = new List<Vector2D>();
 			for (int i = 0; i < points.Count - 1; i++)
 			{
 				Vector2D start = points[i];
@@ -257,12 +257,12 @@ internal sealed partial class PathGeometry
 				double y2 = end.Y;
 				int code1 = computeOutcode(x1, y1, bounds);
 				int code2 = computeOutcode(x2, y2, bounds);
-				bool flag = false;
+				bool accepted = false;
 				while (true)
 				{
 					if ((code1 | code2) == 0)
 					{
-						flag = true;
+						accepted = true;
 						break;
 					}
 					if ((code1 & code2) > 0)
@@ -305,13 +305,13 @@ internal sealed partial class PathGeometry
 						code2 = computeOutcode(x2, y2, bounds);
 					}
 				}
-				if (flag)
+				if (accepted)
 				{
-					list.Add(new Vector2D(x1, y1));
-					list.Add(new Vector2D(x2, y2));
+					clippedPoints.Add(new Vector2D(x1, y1));
+					clippedPoints.Add(new Vector2D(x2, y2));
 				}
 			}
-			return list;
+			return clippedPoints;
 		}
 	}
 
@@ -525,11 +525,11 @@ internal sealed partial class PathGeometry
 			FontData = fontData;
 			FontFaceIndex = fontFaceIndex;
 			ClipTransform = transform;
-			List<List<Vector2D>> list = new List<List<Vector2D>>();
+			List<List<Vector2D>> clipOutlines = new List<List<Vector2D>>();
 			if (transform.Bounds != null)
 			{
 				BoundingBox2 box = new BoundingBox2(new Vector2D(transform.Bounds.Min.X - 1.0, transform.Bounds.Min.Y - 1.0), new Vector2D(transform.Bounds.Max.X + 1.0, transform.Bounds.Max.Y + 1.0));
-				list = new List<List<Vector2D>>
+				clipOutlines = new List<List<Vector2D>>
 				{
 					new List<Vector2D>
 					{
@@ -543,9 +543,9 @@ internal sealed partial class PathGeometry
 			}
 			else if (transform.Paths != null)
 			{
-				list = transform.Paths;
+				clipOutlines = transform.Paths;
 			}
-			ClipPaths = new PathText.PathSet(list, 0);
+			ClipPaths = new PathText.PathSet(clipOutlines, 0);
 		}
 
 		public override void AppendItems(List<FormElement> elements, int styleIndex, int layerIndex)
