@@ -44,8 +44,8 @@ public class GeoLayer : GraphicElement
 	{
 		XElement xelement = base.ToXmlElement(position);
 		xelement.SetAttributeValue(ResourceStrings.LookupString(-337330301), ResourceStrings.LookupString(-337330189));
-		string value = TextSanitizer.Sanitize(Title, ResourceStrings.LookupString(-337367624));
-		xelement.SetAttributeValue(ResourceStrings.LookupString(-337330202), value);
+		string sanitizedTitle = TextSanitizer.Sanitize(Title, ResourceStrings.LookupString(-337367624));
+		xelement.SetAttributeValue(ResourceStrings.LookupString(-337330202), sanitizedTitle);
         foreach (GeoPlacement placement in Items)
 		{
             xelement.Add(placement.ToXml(position));
@@ -96,16 +96,16 @@ public class GeoLayer : GraphicElement
 
         public static GeoPlacement FromXml(XElement element, Vector3D offset)
 		{
-			List<double> list = element.Attribute(ResourceStrings.LookupString(-337330362)).Value.Split(' ').Select((string text) => double.Parse(text, CultureInfo.InvariantCulture)).ToList<double>();
-			Vector2D start = new Vector2D(list[0], list[1]);
-			List<double> list2 = element.Attribute(ResourceStrings.LookupString(-337330248)).Value.Split(' ').Select((string text) => double.Parse(text, CultureInfo.InvariantCulture)).ToList<double>();
-			Vector2D end = new Vector2D(list2[0], list2[1]);
-			List<double> list3 = element.Attribute(ResourceStrings.LookupString(-337337813)).Value.Split(' ').Select((string text) => double.Parse(text, CultureInfo.InvariantCulture)).ToList<double>();
-			Vector3D origin = new Vector3D(list3[0], list3[1], list3[2]) - offset;
-			List<double> list4 = element.Attribute(ResourceStrings.LookupString(-337330254)).Value.Split(' ').Select((string text) => double.Parse(text, CultureInfo.InvariantCulture)).ToList<double>();
-			Vector3D axisU = new Vector3D(list4[0], list4[1], list4[2]);
-			List<double> list5 = element.Attribute(ResourceStrings.LookupString(-337330267)).Value.Split(' ').Select((string text) => double.Parse(text, CultureInfo.InvariantCulture)).ToList<double>();
-			Vector3D axisV = new Vector3D(list5[0], list5[1], list5[2]);
+			List<double> startValues = element.Attribute(ResourceStrings.LookupString(-337330362)).Value.Split(' ').Select((string text) => double.Parse(text, CultureInfo.InvariantCulture)).ToList<double>();
+			Vector2D start = new Vector2D(startValues[0], startValues[1]);
+			List<double> endValues = element.Attribute(ResourceStrings.LookupString(-337330248)).Value.Split(' ').Select((string text) => double.Parse(text, CultureInfo.InvariantCulture)).ToList<double>();
+			Vector2D end = new Vector2D(endValues[0], endValues[1]);
+			List<double> originValues = element.Attribute(ResourceStrings.LookupString(-337337813)).Value.Split(' ').Select((string text) => double.Parse(text, CultureInfo.InvariantCulture)).ToList<double>();
+			Vector3D origin = new Vector3D(originValues[0], originValues[1], originValues[2]) - offset;
+			List<double> axisUValues = element.Attribute(ResourceStrings.LookupString(-337330254)).Value.Split(' ').Select((string text) => double.Parse(text, CultureInfo.InvariantCulture)).ToList<double>();
+			Vector3D axisU = new Vector3D(axisUValues[0], axisUValues[1], axisUValues[2]);
+			List<double> axisVValues = element.Attribute(ResourceStrings.LookupString(-337330267)).Value.Split(' ').Select((string text) => double.Parse(text, CultureInfo.InvariantCulture)).ToList<double>();
+			Vector3D axisV = new Vector3D(axisVValues[0], axisVValues[1], axisVValues[2]);
 			GeoLayer.GeoPlacement placement = new GeoLayer.GeoPlacement();
 			XAttribute xattribute = element.Attribute(ResourceStrings.LookupString(-337331104));
 			placement.Identifier = ((xattribute != null) ? xattribute.Value : null) ?? element.Attribute(ResourceStrings.LookupString(-337337414)).Value;
