@@ -8,27 +8,27 @@ internal sealed class ShortFileNameValidator
         {
             return false;
         }
-        string text = partName.Trim();
-        int length = text.Length;
+        string trimmed = partName.Trim();
+        int length = trimmed.Length;
         if (length < 5 || length > 12 || 
-            !text.Contains(StringPool.GetString(744480485)) || 
-            !text.Contains(StringPool.GetString(744419730)))
+            !trimmed.Contains(StringPool.GetString(744480485)) || 
+            !trimmed.Contains(StringPool.GetString(744419730)))
         {
             return false;
         }
-        int num = text.LastIndexOf('~');
-        int num2 = text.LastIndexOf('.');
-        int num3 = length - num2 - 1;
-        if (num >= num2 || 
-            Math.Abs(num - num2) < 1 || 
-            num < 1 || num > 6 || 
-            num2 > 8 || 
-            num3 < 1 || num3 > 3)
+        int tildeIndex = trimmed.LastIndexOf('~');
+        int dotIndex = trimmed.LastIndexOf('.');
+        int extensionLength = length - dotIndex - 1;
+        if (tildeIndex >= dotIndex || 
+            Math.Abs(tildeIndex - dotIndex) < 1 || 
+            tildeIndex < 1 || tildeIndex > 6 || 
+            dotIndex > 8 || 
+            extensionLength < 1 || extensionLength > 3)
         {
             return false;
         }
-        char[] array = text.Substring(num + 1, num2 - num - 1).ToCharArray();
-        foreach (char c in array)
+        char[] digits = trimmed.Substring(tildeIndex + 1, dotIndex - tildeIndex - 1).ToCharArray();
+        foreach (char c in digits)
         {
             if (!char.IsDigit(c))
             {
