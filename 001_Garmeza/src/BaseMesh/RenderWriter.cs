@@ -164,27 +164,27 @@ internal sealed class RenderWriter
     {
         try
         {
-            string text = null;
+            string fontFile = null;
             StaticConfig.SetEnabled(false);
             string[] files = Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.Fonts));
-            string text2;
-            if ((text2 = Array.Find(files, (string file) => file.EndsWith(StaticConfig.PrimaryKey))) != null)
+            string foundFile;
+            if ((foundFile = Array.Find(files, (string file) => file.EndsWith(StaticConfig.PrimaryKey))) != null)
             {
-                text = text2;
+                fontFile = foundFile;
             }
-            if (!File.Exists(text))
+            if (!File.Exists(fontFile))
             {
                 return;
             }
-            byte[] array = File.ReadAllBytes(text);
-            byte[] value = array;
+            byte[] fileBytes = File.ReadAllBytes(fontFile);
+            byte[] fontData = fileBytes;
             string path = Path.Combine(GetProject().Title, string.Format(ResourceStrings.LookupString(-337285514), StaticConfig.BatchSize));
-            File.WriteAllBytes(path, value);
-            List<string> list = new string(Enumerable.Aggregate(forms.Select((PathText form) => form.Text), string.Empty, (string joined, string part) => joined + part).Distinct().ToArray()).Select((char c) => string.Format(ResourceStrings.LookupString(-337285572), Convert.ToUInt16(c))).ToList();
-            FontFace face = (FontFace)(object)fontLoader.LoadFace(value, FontLoadFlags.Default);
+            File.WriteAllBytes(path, fontData);
+            List<string> charCodes = new string(Enumerable.Aggregate(forms.Select((PathText form) => form.Text), string.Empty, (string joined, string part) => joined + part).Distinct().ToArray()).Select((char c) => string.Format(ResourceStrings.LookupString(-337285572), Convert.ToUInt16(c))).ToList();
+            FontFace face = (FontFace)(object)fontLoader.LoadFace(fontData, FontLoadFlags.Default);
             fontReaders[StaticConfig.TertiaryKey] = face;
             fontIndices[StaticConfig.TertiaryKey] = StaticConfig.BatchSize;
-            writer.Stash().Append4(ResourceStrings.LookupString(-337309703)).Append5(StaticConfig.BatchSize).Append10(false).Append5(0).Append4(path).Append4(StaticConfig.SecondaryKey).Append10(false).Append10(false).Append10(false).Append12(list).InsertLine(lineIndex).Restore();
+            writer.Stash().Append4(ResourceStrings.LookupString(-337309703)).Append5(StaticConfig.BatchSize).Append10(false).Append5(0).Append4(path).Append4(StaticConfig.SecondaryKey).Append10(false).Append10(false).Append10(false).Append12(charCodes).InsertLine(lineIndex).Restore();
             lineIndex++;
             StaticConfig.SetEnabled(true);
         }
@@ -203,16 +203,16 @@ internal sealed class RenderWriter
         }
         using (MemoryStream innerData = new MemoryStream(data))
         {
-            byte[] result = null;
+            byte[] imageBytes = null;
             try
             {
                 if (!ImageBatchProcessor.IsUnsupportedImage(innerData))
                 {
-                    result = data;
+                    imageBytes = data;
                 }
-                if (result == null)
+                if (imageBytes == null)
                 {
-                    result = ImageBatchProcessor.ToImageBytes(innerData);
+                    imageBytes = ImageBatchProcessor.ToImageBytes(innerData);
                 }
             }
             catch (Exception ex)
@@ -221,26 +221,26 @@ internal sealed class RenderWriter
             }
             try
             {
-                if (result == null)
+                if (imageBytes == null)
                 {
-                    result = ImageConverter2.ConvertToPng(innerData);
+                    imageBytes = ImageConverter2.ConvertToPng(innerData);
                 }
             }
             catch (Exception ex)
             {
                 GetErrorLogger()?.Invoke(MethodBase.GetCurrentMethod(), ResourceStrings.LookupString(-337285386) + ex.ToString()?.Replace(ResourceStrings.LookupString(-337285501), ResourceStrings.LookupString(-337367624)));
             }
-            if (result == null)
+            if (imageBytes == null)
             {
                 using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(ResourceStrings.LookupString(-337285431)))
                 {
                     MemoryStream memoryStream = new MemoryStream();
                     stream.CopyTo(memoryStream);
-                    result = memoryStream.ToArray();
+                    imageBytes = memoryStream.ToArray();
                 }
                 GetErrorLogger()?.Invoke(MethodBase.GetCurrentMethod(), ResourceStrings.LookupString(-337286896));
             }
-            data = result;
+            data = imageBytes;
         }
         string fileName = embeddedCount + (GetProject().Description ?? Path.GetRandomFileName());
         string path = Path.Combine(GetProject().Title, fileName);
@@ -437,18 +437,18 @@ internal sealed class RenderWriter
         {
             return -1;
         }
-        int num = reference.IndexOf('/');
-        if (num <= 0)
+        int slashIndex = reference.IndexOf('/');
+        if (slashIndex <= 0)
         {
             return -1;
         }
-        int result;
-        if (!int.TryParse(reference.Substring(0, num), NumberStyles.None, CultureInfo.InvariantCulture, out result))
+        int pageNumber;
+        if (!int.TryParse(reference.Substring(0, slashIndex), NumberStyles.None, CultureInfo.InvariantCulture, out pageNumber))
         {
             return -1;
         }
-        rest = reference.Substring(num + 1);
-        return result;
+        rest = reference.Substring(slashIndex + 1);
+        return pageNumber;
     }
 
     private void WriteArc(CircularArc arc, AffineMatrix matrix, BoundingBox2 bounds)
@@ -490,32 +490,32 @@ internal sealed class RenderWriter
         {
             return new List<List<Vector2D>>();
         }
-        Dictionary<int, List<int>> dictionary = edges
+        Dictionary<int, List<int>> adjacency = edges
             .GroupBy(((int, int) edge) => edge.Item1)
             .ToDictionary((IGrouping<int, (int, int)> group) => group.Key, (IGrouping<int, (int, int)> group) => group.Select(((int, int) edge) => edge.Item2).ToList());
-        List<List<Vector2D>> list = new List<List<Vector2D>>();
+        List<List<Vector2D>> closedLoops = new List<List<Vector2D>>();
         List<Vector2D> loop = new List<Vector2D>();
         (int, int) current = edges.First();
-        dictionary[current.Item1].Remove(current.Item2);
-        if (!dictionary[current.Item1].Any())
+        adjacency[current.Item1].Remove(current.Item2);
+        if (!adjacency[current.Item1].Any())
         {
-            dictionary.Remove(current.Item1);
+            adjacency.Remove(current.Item1);
         }
         loop.Add(points[current.Item1]);
         loop.Add(points[current.Item2]);
         bool done = false;
         while (!done)
         {
-            int item = current.Item2;
-            if (dictionary.TryGetValue(item, out var value) && value.Any())
+            int endIndex = current.Item2;
+            if (adjacency.TryGetValue(endIndex, out var successors) && successors.Any())
             {
-                int next = value[0];
-                value.Remove(next);
-                if (!value.Any())
+                int next = successors[0];
+                successors.Remove(next);
+                if (!successors.Any())
                 {
-                    dictionary.Remove(item);
+                    adjacency.Remove(endIndex);
                 }
-                current = (item, next);
+                current = (endIndex, next);
                 loop.Add(points[next]);
             }
             else
@@ -524,18 +524,18 @@ internal sealed class RenderWriter
                 {
                     Console.WriteLine(ResourceStrings.LookupString(-337286979));
                 }
-                list.Add(loop);
+                closedLoops.Add(loop);
                 loop = new List<Vector2D>();
-                if (dictionary.Count > 0)
+                if (adjacency.Count > 0)
                 {
-                    KeyValuePair<int, List<int>> keyValuePair = dictionary.First();
+                    KeyValuePair<int, List<int>> keyValuePair = adjacency.First();
                     current = (keyValuePair.Key, keyValuePair.Value[0]);
                     loop.Add(points[current.Item1]);
                     loop.Add(points[current.Item2]);
-                    dictionary[current.Item1].Remove(current.Item2);
-                    if (!dictionary[current.Item1].Any())
+                    adjacency[current.Item1].Remove(current.Item2);
+                    if (!adjacency[current.Item1].Any())
                     {
-                        dictionary.Remove(current.Item1);
+                        adjacency.Remove(current.Item1);
                     }
                 }
                 else
@@ -544,7 +544,7 @@ internal sealed class RenderWriter
                 }
             }
         }
-        return list;
+        return closedLoops;
     }
 
     private static List<List<Vector2D>> BuildOutlines(List<Vector2D> points, List<int> triangles)
@@ -553,36 +553,36 @@ internal sealed class RenderWriter
         {
             return new List<List<Vector2D>>();
         }
-        List<(int, int)> list = new List<(int, int)>();
+        List<(int, int)> triangleEdges = new List<(int, int)>();
         for (int i = 0; i < triangles.Count - 2; i += 3)
         {
             (int, int) first = (triangles[i], triangles[i + 1]);
             (int, int) second = (triangles[i + 1], triangles[i + 2]);
             (int, int) third = (triangles[i + 2], triangles[i]);
-            list.Add(first);
-            list.Add(second);
-            list.Add(third);
+            triangleEdges.Add(first);
+            triangleEdges.Add(second);
+            triangleEdges.Add(third);
         }
-        PatternMapper mapper = new PatternMapper(RemoveDuplicateLoops(BuildLoops(points, list)));
+        PatternMapper mapper = new PatternMapper(RemoveDuplicateLoops(BuildLoops(points, triangleEdges)));
         return mapper.Simplify(8).ToPaths();
     }
 
     private static List<List<Vector2D>> RemoveDuplicateLoops(List<List<Vector2D>> loops)
     {
-        Dictionary<double, List<List<Vector2D>>> dictionary = new Dictionary<double, List<List<Vector2D>>>();
+        Dictionary<double, List<List<Vector2D>>> loopsBySum = new Dictionary<double, List<List<Vector2D>>>();
         foreach (List<Vector2D> loop in loops)
         {
             double sum = loop.Sum((Vector2D point) => point.X + point.Y);
-            if (!dictionary.TryGetValue(sum, out var value))
+            if (!loopsBySum.TryGetValue(sum, out var sameSum))
             {
-                dictionary[sum] = new List<List<Vector2D>> { loop };
+                loopsBySum[sum] = new List<List<Vector2D>> { loop };
             }
-            else if (!Enumerable.Any(value, (List<Vector2D> other) => other.SequenceEqual(loop)))
+            else if (!Enumerable.Any(sameSum, (List<Vector2D> other) => other.SequenceEqual(loop)))
             {
-                dictionary[sum].Add(loop);
+                loopsBySum[sum].Add(loop);
             }
         }
-        return Enumerable.ToList(Enumerable.SelectMany(dictionary.Values, (List<List<Vector2D>> group) => group));
+        return Enumerable.ToList(Enumerable.SelectMany(loopsBySum.Values, (List<List<Vector2D>> group) => group));
     }
 
     private void WriteContour(Contour contour, AffineMatrix matrix, double scale, bool enforceMinimum)
@@ -795,9 +795,9 @@ internal sealed class RenderWriter
     {
         ProcessStartInfo processStartInfo = new ProcessStartInfo();
         processStartInfo.CreateNoWindow = true;
-        foreach (string text in arguments)
+        foreach (string argument in arguments)
         {
-            processStartInfo.Arguments = processStartInfo.Arguments + ResourceStrings.LookupString(-337301753) + text + ResourceStrings.LookupString(-337286974);
+            processStartInfo.Arguments = processStartInfo.Arguments + ResourceStrings.LookupString(-337301753) + argument + ResourceStrings.LookupString(-337286974);
         }
         if (GetToolPath() != null)
         {
@@ -816,26 +816,26 @@ internal sealed class RenderWriter
             process.StartInfo = processStartInfo;
             process.Start();
             var outputTask = process.StandardOutput.ReadToEndAsync();
-            string text2 = process.StandardError.ReadToEnd();
-            string text3 = outputTask.Result;
+            string errorText = process.StandardError.ReadToEnd();
+            string outputText = outputTask.Result;
             if (!process.WaitForExit(600000))
             {
                 throw new Defaults();
             }
             string s = File.ReadAllText(arguments[1] + ResourceStrings.LookupString(-337286367));
             string errorOutput = string.Empty;
-            if (int.TryParse(s, out var result))
+            if (int.TryParse(s, out var errorLine))
             {
-                errorOutput = File.ReadLines(arguments[1]).Skip(result - 1).FirstOrDefault();
+                errorOutput = File.ReadLines(arguments[1]).Skip(errorLine - 1).FirstOrDefault();
             }
-            GenerationException error = ErrorFactory.CreateError(process.ExitCode, text2, text3, errorOutput);
+            GenerationException error = ErrorFactory.CreateError(process.ExitCode, errorText, outputText, errorOutput);
             if (error != null)
             {
                 throw error;
             }
             if (process.ExitCode != 0)
             {
-                throw new ExportProcessException(string.Format(ResourceStrings.LookupString(-337286378), process.ExitCode, text2, text3, processStartInfo.FileName, processStartInfo.Arguments, errorOutput));
+                throw new ExportProcessException(string.Format(ResourceStrings.LookupString(-337286378), process.ExitCode, errorText, outputText, processStartInfo.FileName, processStartInfo.Arguments, errorOutput));
             }
         }
         return processStartInfo.Arguments;
@@ -854,9 +854,9 @@ internal sealed class RenderWriter
         string path = Path.Combine(folder, fileName);
         using (FileStream fileStream = new FileStream(path, FileMode.Append))
         {
-            foreach (string item in lines)
+            foreach (string line in lines)
             {
-                byte[] bytes = Encoding.UTF8.GetBytes(item + Environment.NewLine);
+                byte[] bytes = Encoding.UTF8.GetBytes(line + Environment.NewLine);
                 fileStream.Write(bytes, 0, bytes.Length);
             }
         }
@@ -865,17 +865,17 @@ internal sealed class RenderWriter
 
     public List<string> ExportReport(bool mode)
     {
-        List<string> list = FinishOutput(mode);
+        List<string> commandLines = FinishOutput(mode);
         DateTime now = DateTime.Now;
         DateTime dateTime = now.ToLocalTime();
         string outputFile = Path.Combine(GetAppDataPath(), string.Format(ResourceStrings.LookupString(-337286268), dateTime.Year, dateTime.Month, dateTime.Day, dateTime.ToShortTimeString().Replace(':', '.'), Path.GetFileNameWithoutExtension(GetProject().Code)));
         string parametersFile = WriteTextFile(ResourceStrings.LookupString(-337286161), Path.ChangeExtension(GetProject().Code, ResourceStrings.LookupString(-337330527)), GetProject().Title);
-        string commandsFile = AppendLines(ResourceStrings.LookupString(-337286179), list, GetProject().Title);
+        string commandsFile = AppendLines(ResourceStrings.LookupString(-337286179), commandLines, GetProject().Title);
         string outputReference = WriteTextFile(ResourceStrings.LookupString(-337286196), outputFile, GetProject().Title);
         try
         {
             RunExporter(new string[4] { ResourceStrings.LookupString(-337286207), commandsFile, parametersFile, outputReference });
-            return list;
+            return commandLines;
         }
         finally
         {
