@@ -13,12 +13,12 @@ internal sealed class SortKeys
 
         for (int j = 1; j != a_str.Length; j++)
         {
-            bool flag2 = char.IsNumber(a_str[j]);
-            if (IsNumber != flag2)
+            bool charIsNumber = char.IsNumber(a_str[j]);
+            if (IsNumber != charIsNumber)
             {
                 Split_letter_numbers_add(ref stringBuilder, a_str, start, j - 1, IsNumber);
                 start = j;
-                IsNumber = flag2;
+                IsNumber = charIsNumber;
             }
         }
 
@@ -31,23 +31,23 @@ internal sealed class SortKeys
         return stringBuilder.ToString();
     }
 
-    private static void Split_letter_numbers_add(ref System.Text.StringBuilder stringBuilder, string str, int startIndex, int lastIndex, bool number)
+    private static void Split_letter_numbers_add(ref System.Text.StringBuilder stringBuilder, string text, int startIndex, int lastIndex, bool number)
     {
         if (stringBuilder == null)
         {
-            stringBuilder = new System.Text.StringBuilder(str.Length + 10);
+            stringBuilder = new System.Text.StringBuilder(text.Length + 10);
         }
 
-        int num = lastIndex - startIndex + 1;
+        int runLength = lastIndex - startIndex + 1;
         if (number)
         {
-            if (num < 10)
+            if (runLength < 10)
             {
-                stringBuilder.Append(new string('0', 10 - num));
+                stringBuilder.Append(new string('0', 10 - runLength));
             }
         }
 
-        stringBuilder.Append(str.Substring(startIndex, num));
+        stringBuilder.Append(text.Substring(startIndex, runLength));
     }
 
     public static int CombineHash(int[] ints)
@@ -59,13 +59,13 @@ internal sealed class SortKeys
 
         unchecked
         {
-            int num = 17;
-            foreach (int num2 in ints)
+            int hash = 17;
+            foreach (int value in ints)
             {
-                num = num * 23 + num2;
+                hash = hash * 23 + value;
             }
 
-            return num;
+            return hash;
         }
     }
 }
