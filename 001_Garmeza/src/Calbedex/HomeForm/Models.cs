@@ -102,27 +102,27 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
     public void SubscribeCompleted(System.EventHandler value)
     {
         System.EventHandler onExportSuccessEventHandler = onExportSuccessEvent;
-        System.EventHandler eventHandler2;
+        System.EventHandler previous;
         do
         {
-            eventHandler2 = onExportSuccessEventHandler;
-            System.EventHandler value2 = (System.EventHandler)System.Delegate.Combine(eventHandler2, value);
-            onExportSuccessEventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler>(ref onExportSuccessEvent, value2, eventHandler2);
+            previous = onExportSuccessEventHandler;
+            System.EventHandler combined = (System.EventHandler)System.Delegate.Combine(previous, value);
+            onExportSuccessEventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler>(ref onExportSuccessEvent, combined, previous);
         }
-        while ((object)onExportSuccessEventHandler != eventHandler2);
+        while ((object)onExportSuccessEventHandler != previous);
     }
 
     public void UnsubscribeCompleted(System.EventHandler value)
     {
         System.EventHandler onExportSuccessEventHandler = onExportSuccessEvent;
-        System.EventHandler eventHandler2;
+        System.EventHandler previous;
         do
         {
-            eventHandler2 = onExportSuccessEventHandler;
-            System.EventHandler value2 = (System.EventHandler)System.Delegate.Remove(eventHandler2, value);
-            onExportSuccessEventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler>(ref onExportSuccessEvent, value2, eventHandler2);
+            previous = onExportSuccessEventHandler;
+            System.EventHandler remaining = (System.EventHandler)System.Delegate.Remove(previous, value);
+            onExportSuccessEventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler>(ref onExportSuccessEvent, remaining, previous);
         }
-        while ((object)onExportSuccessEventHandler != eventHandler2);
+        while ((object)onExportSuccessEventHandler != previous);
     }
 
     /// <summary>
@@ -877,10 +877,10 @@ public abstract class UploadPluginBase : ComponentHostBase, IUploadController, I
     private List<PluginWeb_Folder> BuildFolders(ILookup<LongId?, ItemModel> foldersByParent, LongId? parentId)
     {
         var result = new List<PluginWeb_Folder>();
-        foreach (var item in foldersByParent[parentId])
+        foreach (var boxFolder in foldersByParent[parentId])
         {
-            var folder = PluginWeb_Folder.CreatePluginFolderFromBoxFolder(item);
-            folder.Children = BuildFolders(foldersByParent, item.GetPrimary());
+            var folder = PluginWeb_Folder.CreatePluginFolderFromBoxFolder(boxFolder);
+            folder.Children = BuildFolders(foldersByParent, boxFolder.GetPrimary());
             result.Add(folder);
         }
         return result;
