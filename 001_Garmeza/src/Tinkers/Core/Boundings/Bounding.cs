@@ -48,23 +48,23 @@ public sealed class BoundingBox2 : ICloneable, IEquatable<BoundingBox2>
 
     public List<Vector2D> GetCorners()
     {
-        var list = new List<Vector2D>();
-        list.Add(Min);
-        list.Add(new Vector2D(Max.X, Min.Y));
-        list.Add(Max);
-        list.Add(new Vector2D(Min.X, Max.Y));
-        return list;
+        var corners = new List<Vector2D>();
+        corners.Add(Min);
+        corners.Add(new Vector2D(Max.X, Min.Y));
+        corners.Add(Max);
+        corners.Add(new Vector2D(Min.X, Max.Y));
+        return corners;
     }
 
     public bool Equals(BoundingBox2 other)
     {
         if (other == null)
             return false;
-        bool num = Math.Abs(other.Min.X - Min.X) < 2.802596928649634E-45;
-        bool flag = Math.Abs(other.Min.Y - Min.Y) < 2.802596928649634E-45;
-        bool flag2 = Math.Abs(other.Max.X - Max.X) < 2.802596928649634E-45;
-        bool flag3 = Math.Abs(other.Max.Y - Max.Y) < 2.802596928649634E-45;
-        return num && flag && flag2 && flag3;
+        bool sameMinX = Math.Abs(other.Min.X - Min.X) < 2.802596928649634E-45;
+        bool sameMinY = Math.Abs(other.Min.Y - Min.Y) < 2.802596928649634E-45;
+        bool sameMaxX = Math.Abs(other.Max.X - Max.X) < 2.802596928649634E-45;
+        bool sameMaxY = Math.Abs(other.Max.Y - Max.Y) < 2.802596928649634E-45;
+        return sameMinX && sameMinY && sameMaxX && sameMaxY;
     }
 
     public bool IsValid()
@@ -126,11 +126,11 @@ public sealed class BoundingBox2 : ICloneable, IEquatable<BoundingBox2>
     {
         foreach (var currentPoint in points)
         {
-            var num = Math.Min(Min.X, currentPoint.X);
+            var minX = Math.Min(Min.X, currentPoint.X);
             Max.X = Math.Max(Max.X, currentPoint.X);
             Min.Y = Math.Min(Min.Y, currentPoint.Y);
             Max.Y = Math.Max(Max.Y, currentPoint.Y);
-            Min.X = num;
+            Min.X = minX;
         }
     }
 
