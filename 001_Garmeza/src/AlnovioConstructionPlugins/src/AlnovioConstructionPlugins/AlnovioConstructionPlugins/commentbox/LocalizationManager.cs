@@ -122,21 +122,21 @@ internal sealed class LocalizationManager
             _dictionary = null;
             return;
         }
-        string text = Provider.GetPairKey(setting);
-        if (Current != null && _currentLanguageID != null && _currentLanguageID.Equals(text) && !overwrite)
+        string languageId = Provider.GetPairKey(setting);
+        if (Current != null && _currentLanguageID != null && _currentLanguageID.Equals(languageId) && !overwrite)
         {
             return;
         }
         Current = setting;
-        _currentLanguageID = text;
+        _currentLanguageID = languageId;
         _dictionary = new Dictionary<string, string>();
-        string[] array = setting.Value.Split(new char[2] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
-        foreach (string line in array)
+        string[] lines = setting.Value.Split(new char[2] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+        foreach (string line in lines)
         {
-            string[] array2 = line.Split('\t');
-            if (array2.Length >= 2)
+            string[] parts = line.Split('\t');
+            if (parts.Length >= 2)
             {
-                _dictionary[array2[0]] = array2[1];
+                _dictionary[parts[0]] = parts[1];
             }
         }
     }
