@@ -16,9 +16,9 @@ namespace App.Wizard
 			this.previewImage = previewImage;
 			InitializeComponent();
 			CADServiceCommandsCADProgramEnum cADProgram = CadProgramProvider.GetCadProgram();
-			string text = (string.IsNullOrWhiteSpace(cADProgram.ToString()) ? string.Empty : CadProgramProvider.GetCadProgram().ToString());
-			string text2 = (string.IsNullOrWhiteSpace(CadProgramProvider.GetLocation()) ? string.Empty : string.Concat(" - (", CadProgramProvider.GetLocation(), ")"));
-			base.Title = "DRALATIA Management - " + text + " : " + text2 + " - " + title;
+			string programName = (string.IsNullOrWhiteSpace(cADProgram.ToString()) ? string.Empty : CadProgramProvider.GetCadProgram().ToString());
+			string locationSuffix = (string.IsNullOrWhiteSpace(CadProgramProvider.GetLocation()) ? string.Empty : string.Concat(" - (", CadProgramProvider.GetLocation(), ")"));
+			base.Title = "DRALATIA Management - " + programName + " : " + locationSuffix + " - " + title;
 			base.Height = height;
 			base.Width = width;
 			Closing += OnClosing;
