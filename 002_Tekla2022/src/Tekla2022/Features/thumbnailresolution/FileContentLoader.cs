@@ -15,9 +15,9 @@ internal static class FileContentLoader
             }
             else
             {
-                string text = File.ReadAllText(path).Replace(StringPool.GetString(744402684), string.Empty).Replace(StringPool.GetString(744402705), string.Empty);
-                string text2 = StringPool.GetString(744402741) + text + StringPool.GetString(744402726);
-                result = text2;
+                string cleaned = File.ReadAllText(path).Replace(StringPool.GetString(744402684), string.Empty).Replace(StringPool.GetString(744402705), string.Empty);
+                string wrapped = StringPool.GetString(744402741) + cleaned + StringPool.GetString(744402726);
+                result = wrapped;
             }
         }
         catch (Exception ex)
