@@ -14,19 +14,19 @@ public static class SolidConversion
     {
         ModelObject item;
         var returnValue = new List<ISolid>();
-        foreach (var item1 in input)
+        foreach (var inputObject in input)
         {
-            item = item1;
+            item = inputObject;
             switch (item)
             {
                 case Part part:
                     returnValue.Add(part.GetSolid());
                     break;
-                case PourObject obj:
-                    returnValue.Add(obj.GetSolid());
+                case PourObject pour:
+                    returnValue.Add(pour.GetSolid());
                     break;
-                case BoltArray array:
-                    returnValue.Add(array.GetSolid());
+                case BoltArray boltArray:
+                    returnValue.Add(boltArray.GetSolid());
                     break;
                 case Reinforcement reinforcement:
                     returnValue.Add(reinforcement.GetSolid());
