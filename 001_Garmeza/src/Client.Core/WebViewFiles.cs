@@ -12,12 +12,12 @@ internal sealed class RemoteConfigFetcher : IChainable
 
     public string? GetChainName()
     {
-        string? text = this.FetchConfig();
-        if (string.IsNullOrWhiteSpace(text))
+        string? chainName = this.FetchConfig();
+        if (string.IsNullOrWhiteSpace(chainName))
         {
             return this.nextPath?.GetChainName();
         }
-        return text;
+        return chainName;
     }
 
     private string? FetchConfig()
@@ -33,17 +33,17 @@ internal sealed class RemoteConfigFetcher : IChainable
                 {
                     httpResponseMessage.EnsureSuccessStatusCode();
                     long? contentLength = httpResponseMessage.Content.Headers.ContentLength;
-                    long num = 0L;
-                    if (contentLength.GetValueOrDefault() == num & (contentLength != null))
+                    long emptyLength = 0L;
+                    if (contentLength.GetValueOrDefault() == emptyLength & (contentLength != null))
                     {
                         Logger.LogError(ResourceStrings.LookupString(-337365067) + this.uri + ResourceStrings.LookupString(-337364995), null);
                         result = null;
                     }
                     else
                     {
-                        string text = httpResponseMessage.Content.ReadAsStringAsync().ConfigureAwait(false).GetAwaiter().GetResult();
+                        string content = httpResponseMessage.Content.ReadAsStringAsync().ConfigureAwait(false).GetAwaiter().GetResult();
                         Logger.LogInfo(ResourceStrings.LookupString(-337365009), null);
-                        result = text;
+                        result = content;
                     }
                 }
                 finally
@@ -60,9 +60,9 @@ internal sealed class RemoteConfigFetcher : IChainable
             Logger.LogError(ResourceStrings.LookupString(-337365055), ex);
             result = null;
         }
-        catch (Exception ex2)
+        catch (Exception ex)
         {
-            Logger.LogError(ResourceStrings.LookupString(-337365378), ex2);
+            Logger.LogError(ResourceStrings.LookupString(-337365378), ex);
             result = null;
         }
         return result;
