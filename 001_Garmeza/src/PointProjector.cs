@@ -12,25 +12,25 @@ internal sealed class PointProjector
         {
             return new List<Vector3D>();
         }
-        double[] array = points.SelectMany((Vector2D p) => new double[2] { p.Y, p.X }).ToArray();
-        double[] array2 = geoCore(array, ComputeMode, drawing.Units);
-        int valuesPerPoint = array2.Length / points.Count;
-        List<Vector2D> list = array2.Select((double val, int i) => new { val, i })
+        double[] inputCoordinates = points.SelectMany((Vector2D p) => new double[2] { p.Y, p.X }).ToArray();
+        double[] outputCoordinates = geoCore(inputCoordinates, ComputeMode, drawing.Units);
+        int valuesPerPoint = outputCoordinates.Length / points.Count;
+        List<Vector2D> planePoints = outputCoordinates.Select((double val, int i) => new { val, i })
             .GroupBy(item => item.i / valuesPerPoint)
             .Select(group => new Vector2D(group.ElementAtOrDefault(0)?.val ?? 0.0, group.ElementAtOrDefault(1)?.val ?? 0.0))
             .ToList();
-        List<Vector3D> list2 = new List<Vector3D>();
-        for (int i = 0; i < list.Count; i++)
+        List<Vector3D> modelPoints = new List<Vector3D>();
+        for (int i = 0; i < planePoints.Count; i++)
         {
-            Vector2D shifted = list[i];
+            Vector2D shifted = planePoints[i];
             shifted = GetGridShift(drawing.Kind, new Vector2D(points[i].Y, points[i].X)) + shifted;
             Vector2D @base = (shifted + new Vector2D(drawing.Dimensions?.Threshold ?? 0.0, drawing.Dimensions?.Tolerance ?? 0.0)) * (drawing.Dimensions?.Limit ?? 1.0);
             Vector2D c = RotateForward(drawing, @base);
             Vector2D scaled = ApplyAxisSwap(drawing, c) * drawing.Factor;
             double height = ((heightList != null && i < heightList.Count) ? (heightList[i] ?? 0.0) : 0.0);
-            list2.Add(new Vector3D(scaled.X, height, 0.0 - scaled.Y));
+            modelPoints.Add(new Vector3D(scaled.X, height, 0.0 - scaled.Y));
         }
-        return list2;
+        return modelPoints;
     }
 
     public static List<Vector2D> UnprojectPoints(ImportedMeasure drawing, List<Vector3D> points, Func<double[], string, string, double[]> geoCore)
@@ -39,20 +39,20 @@ internal sealed class PointProjector
         {
             return new List<Vector2D>();
         }
-        List<Vector2D> list = new List<Vector2D>();
+        List<Vector2D> localPoints = new List<Vector2D>();
         for (int i = 0; i < points.Count; i++)
         {
             Vector2D swapped = ApplyAxisSwap(drawing, new Vector2D(points[i].X, 0.0 - points[i].Z) * (1.0 / drawing.Factor));
             Vector2D local = RotateBack(drawing, swapped) * (1.0 / (drawing.Dimensions?.Limit ?? 1.0)) - new Vector2D(drawing.Dimensions?.Threshold ?? 0.0, drawing.Dimensions?.Tolerance ?? 0.0);
             Vector2D shift = GetGridShift(drawing.Kind, local, false);
-            Vector2D item = local - shift;
-            list.Add(item);
+            Vector2D corrected = local - shift;
+            localPoints.Add(corrected);
         }
-        double[] ny = list.SelectMany((Vector2D p) => new double[2] { p.X, p.Y }).ToArray();
-        double[] points2 = geoCore(ny, drawing.Units, ComputeMode);
-        SwapPairs(points2);
-        int valuesPerPoint = points2.Length / list.Count;
-        return points2.Select((double val, int i) => new { val, i })
+        double[] localCoordinates = localPoints.SelectMany((Vector2D p) => new double[2] { p.X, p.Y }).ToArray();
+        double[] geoCoordinates = geoCore(localCoordinates, drawing.Units, ComputeMode);
+        SwapPairs(geoCoordinates);
+        int valuesPerPoint = geoCoordinates.Length / localPoints.Count;
+        return geoCoordinates.Select((double val, int i) => new { val, i })
             .GroupBy(item => item.i / valuesPerPoint)
             .Select(group => new Vector2D(group.ElementAtOrDefault(0)?.val ?? 0.0, group.ElementAtOrDefault(1)?.val ?? 0.0))
             .ToList();
@@ -62,9 +62,9 @@ internal sealed class PointProjector
     {
         for (int i = 0; i < list.Length - 1; i += 2)
         {
-            double num = list[i];
+            double temp = list[i];
             list[i] = list[i + 1];
-            list[i + 1] = num;
+            list[i + 1] = temp;
         }
     }
 
@@ -74,8 +74,8 @@ internal sealed class PointProjector
         Vector2D local = RotateBack(drawing, swapped) * (1.0 / (drawing.Dimensions?.Limit ?? 1.0)) - new Vector2D(drawing.Dimensions?.Threshold ?? 0.0, drawing.Dimensions?.Tolerance ?? 0.0);
         Vector2D shift = GetGridShift(drawing.Kind, local, false);
         Vector2D corrected = local - shift;
-        double[] array = geoCore(new double[2] { corrected.X, corrected.Y }, drawing.Units, ComputeMode);
-        return new Vector2D(array[1], array[0]);
+        double[] geoCoordinates = geoCore(new double[2] { corrected.X, corrected.Y }, drawing.Units, ComputeMode);
+        return new Vector2D(geoCoordinates[1], geoCoordinates[0]);
     }
 
     private static Vector2D RotateForward(ImportedMeasure drawing, Vector2D p)
@@ -125,89 +125,89 @@ internal sealed class PointProjector
 
     private static Vector2D InterpolateShift(double x, double y, GridSample LB, GridSample LT, GridSample RB, GridSample RT)
     {
-        double num = (LB.GridPosition.Y - y) / (LB.GridPosition.Y - LT.GridPosition.Y) * LT.SampleValue.X + (y - LT.GridPosition.Y) / (LB.GridPosition.Y - LT.GridPosition.Y) * LB.SampleValue.X;
-        double num2 = (LB.GridPosition.Y - y) / (LB.GridPosition.Y - LT.GridPosition.Y) * LT.SampleValue.Y + (y - LT.GridPosition.Y) / (LB.GridPosition.Y - LT.GridPosition.Y) * LB.SampleValue.Y;
-        double num3 = (RB.GridPosition.Y - y) / (RB.GridPosition.Y - RT.GridPosition.Y) * RT.SampleValue.X + (y - RT.GridPosition.Y) / (RB.GridPosition.Y - RT.GridPosition.Y) * RB.SampleValue.X;
-        double num4 = (RB.GridPosition.Y - y) / (RB.GridPosition.Y - RT.GridPosition.Y) * RT.SampleValue.Y + (y - RT.GridPosition.Y) / (RB.GridPosition.Y - RT.GridPosition.Y) * RB.SampleValue.Y;
-        double num5 = ((RT.GridPosition.X - x) / (RT.GridPosition.X - LT.GridPosition.X) + (RB.GridPosition.X - x) / (RB.GridPosition.X - LB.GridPosition.X)) / 2.0 * num + ((x - LT.GridPosition.X) / (RT.GridPosition.X - LT.GridPosition.X) + (x - LB.GridPosition.X) / (RB.GridPosition.X - LB.GridPosition.X)) / 2.0 * num3;
-        double num6 = ((RT.GridPosition.X - x) / (RT.GridPosition.X - LT.GridPosition.X) + (RB.GridPosition.X - x) / (RB.GridPosition.X - LB.GridPosition.X)) / 2.0 * num2 + ((x - LT.GridPosition.X) / (RT.GridPosition.X - LT.GridPosition.X) + (x - LB.GridPosition.X) / (RB.GridPosition.X - LB.GridPosition.X)) / 2.0 * num4;
-        return new Vector2D(num5, num6);
+        double leftShiftX = (LB.GridPosition.Y - y) / (LB.GridPosition.Y - LT.GridPosition.Y) * LT.SampleValue.X + (y - LT.GridPosition.Y) / (LB.GridPosition.Y - LT.GridPosition.Y) * LB.SampleValue.X;
+        double leftShiftY = (LB.GridPosition.Y - y) / (LB.GridPosition.Y - LT.GridPosition.Y) * LT.SampleValue.Y + (y - LT.GridPosition.Y) / (LB.GridPosition.Y - LT.GridPosition.Y) * LB.SampleValue.Y;
+        double rightShiftX = (RB.GridPosition.Y - y) / (RB.GridPosition.Y - RT.GridPosition.Y) * RT.SampleValue.X + (y - RT.GridPosition.Y) / (RB.GridPosition.Y - RT.GridPosition.Y) * RB.SampleValue.X;
+        double rightShiftY = (RB.GridPosition.Y - y) / (RB.GridPosition.Y - RT.GridPosition.Y) * RT.SampleValue.Y + (y - RT.GridPosition.Y) / (RB.GridPosition.Y - RT.GridPosition.Y) * RB.SampleValue.Y;
+        double shiftX = ((RT.GridPosition.X - x) / (RT.GridPosition.X - LT.GridPosition.X) + (RB.GridPosition.X - x) / (RB.GridPosition.X - LB.GridPosition.X)) / 2.0 * leftShiftX + ((x - LT.GridPosition.X) / (RT.GridPosition.X - LT.GridPosition.X) + (x - LB.GridPosition.X) / (RB.GridPosition.X - LB.GridPosition.X)) / 2.0 * rightShiftX;
+        double shiftY = ((RT.GridPosition.X - x) / (RT.GridPosition.X - LT.GridPosition.X) + (RB.GridPosition.X - x) / (RB.GridPosition.X - LB.GridPosition.X)) / 2.0 * leftShiftY + ((x - LT.GridPosition.X) / (RT.GridPosition.X - LT.GridPosition.X) + (x - LB.GridPosition.X) / (RB.GridPosition.X - LB.GridPosition.X)) / 2.0 * rightShiftY;
+        return new Vector2D(shiftX, shiftY);
     }
 
     private static GridCellIndices FindGridCell(Batch gridElevations, double x, double y, bool isLocal)
     {
-        double num = 0.0;
-        double num2 = gridElevations.Revision - 1;
-        double num3 = 0.0;
-        double num4 = gridElevations.Version - 1;
-        int num5 = 0;
-        int num6 = 0;
+        double lowCol = 0.0;
+        double highCol = gridElevations.Revision - 1;
+        double lowRow = 0.0;
+        double highRow = gridElevations.Version - 1;
+        int row = 0;
+        int col = 0;
         GridSample sample = default(GridSample);
         GridSample neighbour = default(GridSample);
-        while (num3 < num4)
+        while (lowRow < highRow)
         {
-            num5 = (int)Math.Floor((num3 + num4) / 2.0);
-            sample = GetGridSample(gridElevations, num5, num6, isLocal);
+            row = (int)Math.Floor((lowRow + highRow) / 2.0);
+            sample = GetGridSample(gridElevations, row, col, isLocal);
             if (sample.GridPosition.Y > y)
             {
-                num3 = num5 + 1;
+                lowRow = row + 1;
             }
             else
             {
-                num4 = num5 - 1;
+                highRow = row - 1;
             }
         }
-        num5 = (int)Math.Floor((num3 + num4) / 2.0);
-        while (num < num2)
+        row = (int)Math.Floor((lowRow + highRow) / 2.0);
+        while (lowCol < highCol)
         {
-            num6 = (int)Math.Floor((num + num2) / 2.0);
-            sample = GetGridSample(gridElevations, num5, num6, isLocal);
+            col = (int)Math.Floor((lowCol + highCol) / 2.0);
+            sample = GetGridSample(gridElevations, row, col, isLocal);
             if (sample.GridPosition.X > x)
             {
-                num = num6 + 1;
+                lowCol = col + 1;
             }
             else
             {
-                num2 = num6 - 1;
+                highCol = col - 1;
             }
         }
-        num6 = (int)Math.Floor((num + num2) / 2.0);
+        col = (int)Math.Floor((lowCol + highCol) / 2.0);
         GridCellIndices result = default(GridCellIndices);
-        sample = GetGridSample(gridElevations, num5, num6, isLocal);
-        if (num6 > 0)
+        sample = GetGridSample(gridElevations, row, col, isLocal);
+        if (col > 0)
         {
-            neighbour = GetGridSample(gridElevations, num5, num6 - 1, isLocal);
+            neighbour = GetGridSample(gridElevations, row, col - 1, isLocal);
             if ((sample.GridPosition.X >= x && x >= neighbour.GridPosition.X) || (sample.GridPosition.X <= x && x <= neighbour.GridPosition.X))
             {
-                result.LeftColIndex = num6 - 1;
-                result.RightColIndex = num6;
+                result.LeftColIndex = col - 1;
+                result.RightColIndex = col;
             }
         }
-        if (num6 < gridElevations.Revision - 1)
+        if (col < gridElevations.Revision - 1)
         {
-            neighbour = GetGridSample(gridElevations, num5, num6 + 1, isLocal);
+            neighbour = GetGridSample(gridElevations, row, col + 1, isLocal);
             if ((sample.GridPosition.X >= x && x >= neighbour.GridPosition.X) || (sample.GridPosition.X <= x && x <= neighbour.GridPosition.X))
             {
-                result.LeftColIndex = num6;
-                result.RightColIndex = num6 + 1;
+                result.LeftColIndex = col;
+                result.RightColIndex = col + 1;
             }
         }
-        if (num5 > 0)
+        if (row > 0)
         {
-            neighbour = GetGridSample(gridElevations, num5 - 1, num6, isLocal);
+            neighbour = GetGridSample(gridElevations, row - 1, col, isLocal);
             if ((sample.GridPosition.Y >= y && y >= neighbour.GridPosition.Y) || (sample.GridPosition.Y <= y && y <= neighbour.GridPosition.Y))
             {
-                result.LowerRowIndex = num5 - 1;
-                result.UpperRowIndex = num5;
+                result.LowerRowIndex = row - 1;
+                result.UpperRowIndex = row;
             }
         }
-        if (num5 < gridElevations.Version - 1)
+        if (row < gridElevations.Version - 1)
         {
-            neighbour = GetGridSample(gridElevations, num5 + 1, num6, isLocal);
+            neighbour = GetGridSample(gridElevations, row + 1, col, isLocal);
             if ((sample.GridPosition.Y >= y && y >= neighbour.GridPosition.Y) || (sample.GridPosition.Y <= y && y <= neighbour.GridPosition.Y))
             {
-                result.LowerRowIndex = num5;
-                result.UpperRowIndex = num5 + 1;
+                result.LowerRowIndex = row;
+                result.UpperRowIndex = row + 1;
             }
         }
         Vector2D point = new Vector2D(x, y);
