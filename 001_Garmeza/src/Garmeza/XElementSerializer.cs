@@ -105,8 +105,8 @@ internal partial class XElementSerializer
 		long result = default(long);
 		try
 		{
-			long result2 = long.Parse(GetStringValue(element, name, defaultValue.HasValue ? defaultValue.Value.ToString() : null, required: true));
-			result = result2;
+			long parsed = long.Parse(GetStringValue(element, name, defaultValue.HasValue ? defaultValue.Value.ToString() : null, required: true));
+			result = parsed;
 		}
 		catch (FormatException ex)
 		{
@@ -120,8 +120,8 @@ internal partial class XElementSerializer
 		int result = default(int);
 		try
 		{
-			int result2 = int.Parse(GetStringValue(element, name, defaultValue.HasValue ? defaultValue.Value.ToString() : null, required: true));
-			result = result2;
+			int parsed = int.Parse(GetStringValue(element, name, defaultValue.HasValue ? defaultValue.Value.ToString() : null, required: true));
+			result = parsed;
 		}
 		catch (FormatException ex)
 		{
@@ -135,8 +135,8 @@ internal partial class XElementSerializer
 		long result = default(long);
 		try
 		{
-			long result2 = long.Parse(GetStringValue(element, name, defaultValue.HasValue ? defaultValue.Value.ToString() : null, required: true));
-			result = result2;
+			long parsed = long.Parse(GetStringValue(element, name, defaultValue.HasValue ? defaultValue.Value.ToString() : null, required: true));
+			result = parsed;
 		}
 		catch (FormatException ex)
 		{
@@ -151,18 +151,18 @@ internal partial class XElementSerializer
 		try
 		{
 			string text = GetStringValue(element, name, null, required: true);
-			int num = string.IsNullOrEmpty(text) ? 0 : int.Parse(text);
-			int? result2;
-			if (num > 0)
+			int parsed = string.IsNullOrEmpty(text) ? 0 : int.Parse(text);
+			int? nullableResult;
+			if (parsed > 0)
 			{
-				result = num;
-				result2 = result;
+				result = parsed;
+				nullableResult = result;
 			}
 			else
 			{
-				result2 = null;
+				nullableResult = null;
 			}
-			return result2;
+			return nullableResult;
 		}
 		catch (FormatException ex)
 		{
@@ -175,8 +175,8 @@ internal partial class XElementSerializer
 		uint result = default(uint);
 		try
 		{
-			uint result2 = uint.Parse(GetStringValue(element, name, defaultValue.HasValue ? defaultValue.Value.ToString() : null, required: true));
-			result = result2;
+			uint parsed = uint.Parse(GetStringValue(element, name, defaultValue.HasValue ? defaultValue.Value.ToString() : null, required: true));
+			result = parsed;
 		}
 		catch (FormatException ex)
 		{
@@ -196,12 +196,12 @@ internal partial class XElementSerializer
 		{
 			return null;
 		}
-		long num = ParseLongValue(element, name, null);
-		if (num == 0)
+		long milliseconds = ParseLongValue(element, name, null);
+		if (milliseconds == 0)
 		{
 			return null;
 		}
-		return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(num);
+		return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(milliseconds);
 	}
 
 	public DateTime GetRequiredDateTime(XElement element, string name)
@@ -219,8 +219,8 @@ internal partial class XElementSerializer
 		double result = default(double);
 		try
 		{
-			double result2 = double.Parse(GetStringValue(element, name, defaultValue.HasValue ? defaultValue.Value.ToString(CultureInfo.InvariantCulture) : null, required: true), CultureInfo.InvariantCulture);
-			result = result2;
+			double parsed = double.Parse(GetStringValue(element, name, defaultValue.HasValue ? defaultValue.Value.ToString(CultureInfo.InvariantCulture) : null, required: true), CultureInfo.InvariantCulture);
+			result = parsed;
 		}
 		catch (FormatException ex)
 		{
@@ -239,18 +239,18 @@ internal partial class XElementSerializer
 			{
 				return null;
 			}
-			double num = double.Parse(text, CultureInfo.InvariantCulture);
-			double? result2;
-			if (!double.IsNaN(num))
+			double parsed = double.Parse(text, CultureInfo.InvariantCulture);
+			double? nullableResult;
+			if (!double.IsNaN(parsed))
 			{
-				result = num;
-				result2 = result;
+				result = parsed;
+				nullableResult = result;
 			}
 			else
 			{
-				result2 = null;
+				nullableResult = null;
 			}
-			return result2;
+			return nullableResult;
 		}
 		catch (FormatException ex)
 		{
@@ -327,12 +327,12 @@ internal partial class XElementSerializer
 		{
 			return defaultValue;
 		}
-		byte[] array = ReadBytes(element, name, null);
-		if (array == null)
+		byte[] bytes = ReadBytes(element, name, null);
+		if (bytes == null)
 		{
 			return defaultValue;
 		}
-		return new MemoryStream(array);
+		return new MemoryStream(bytes);
 	}
 
 	private T ParseValue<T>(XElement element, string name, Func<string, T> parser)
@@ -403,36 +403,36 @@ internal partial class XElementSerializer
 		{
 			return null;
 		}
-		object obj = (type.IsArray ? CreateInstance(type, new object[] { xElement.Elements().Count() }) : CreateInstance(type, new object[0]));
-		if (obj == null)
+		object instance = (type.IsArray ? CreateInstance(type, new object[] { xElement.Elements().Count() }) : CreateInstance(type, new object[0]));
+		if (instance == null)
 		{
 			throw new InvalidValueException(ResourceStrings.LookupString(-337286016) + type.ToString() + ResourceStrings.LookupString(-337318070) + ownerName);
 		}
 		if (type.IsArray)
 		{
 			Type elementType = type.GetElementType();
-			IList list = (IList)obj;
-			int num = 0;
+			IList arrayItems = (IList)instance;
+			int index = 0;
 			foreach (object item in ReadItems(xElement.Elements(), elementType, name, resources))
 			{
-				list[num] = item;
-				num++;
+				arrayItems[index] = item;
+				index++;
 			}
 		}
 		else if (TypeExtensions.IsGenericType(type) && type.GetGenericTypeDefinition() == typeof(List<>))
 		{
 			Type argType = TypeExtensions.GetFirstGenericArgument(type);
-			IList list2 = (IList)obj;
-			foreach (object item2 in ReadItems(xElement.Elements(), argType, name, resources))
+			IList listItems = (IList)instance;
+			foreach (object item in ReadItems(xElement.Elements(), argType, name, resources))
 			{
-				list2.Add(item2);
+				listItems.Add(item);
 			}
 		}
 		else
 		{
-			Populate(xElement, obj, type, resources);
+			Populate(xElement, instance, type, resources);
 		}
-		return obj;
+		return instance;
 	}
 
 	private IEnumerable<object> ReadItems(IEnumerable<XElement> elements, Type elementType, string ownerName, IResourceReader resources)
@@ -441,9 +441,9 @@ internal partial class XElementSerializer
 		{
 			if (!elementType.IsValueType && elementType != typeof(string))
 			{
-				object obj = CreateInstance(elementType, new object[0]);
-				Populate(element, obj, elementType, resources);
-				yield return obj;
+				object instance = CreateInstance(elementType, new object[0]);
+				Populate(element, instance, elementType, resources);
+				yield return instance;
 				continue;
 			}
 			yield return ReadValue(elementType, ResourceStrings.LookupString(-337368825), XElementSerializer.GetDbNull(), element, ownerName, resources);
@@ -454,28 +454,28 @@ internal partial class XElementSerializer
 	{
 		if (text.IndexOf(ResourceStrings.LookupString(-337315907)) > 0)
 		{
-			string[] array = text.Split(':');
-			if (Enum.IsDefined(type, array[1]))
+			string[] parts = text.Split(':');
+			if (Enum.IsDefined(type, parts[1]))
 			{
-				return Enum.Parse(type, array[1], ignoreCase: true);
+				return Enum.Parse(type, parts[1], ignoreCase: true);
 			}
-			return Enum.ToObject(type, int.Parse(array[0]));
+			return Enum.ToObject(type, int.Parse(parts[0]));
 		}
 		return Enum.Parse(type, text, ignoreCase: true);
 	}
 
 	protected object GetDataMemberValue(MemberInfo member, object target)
 	{
-		object obj = GetDbNull();
+		object defaultValue = GetDbNull();
 		object[] customAttributes = member.GetCustomAttributes(typeof(DataMemberAttribute), inherit: true);
-		foreach (object obj2 in customAttributes)
+		foreach (object attribute in customAttributes)
 		{
-			if (!((DataMemberAttribute)obj2).IsRequired)
+			if (!((DataMemberAttribute)attribute).IsRequired)
 			{
-				obj = ((!(member is FieldInfo)) ? ((PropertyInfo)member).GetValue(target, null) : ((FieldInfo)member).GetValue(target));
+				defaultValue = ((!(member is FieldInfo)) ? ((PropertyInfo)member).GetValue(target, null) : ((FieldInfo)member).GetValue(target));
 			}
 		}
-		return obj;
+		return defaultValue;
 	}
 
 	public void Populate(XElement element, object target, IResourceReader resources)
@@ -492,8 +492,8 @@ internal partial class XElementSerializer
 				field.SetValue(target, ReadValue(field.FieldType, field.Name, GetDataMemberValue(field, target), element, type.ToString(), resources));
 			}
 		}
-		PropertyInfo[] array = TypeExtensions.GetPublicProperties(type).ToArray();
-		foreach (PropertyInfo propertyInfo in array)
+		PropertyInfo[] properties = TypeExtensions.GetPublicProperties(type).ToArray();
+		foreach (PropertyInfo propertyInfo in properties)
 		{
 			if (propertyInfo.CanWrite && propertyInfo.CanRead && !(propertyInfo.PropertyType.FullName == ResourceStrings.LookupString(-337285911)))
 			{
@@ -524,8 +524,8 @@ internal partial class XElementSerializer
 			CheckCharacters = false
 		}))
 		{
-			XElement result2 = XElement.Load(reader);
-			result = result2;
+			XElement loaded = XElement.Load(reader);
+			result = loaded;
 		}
 		return result;
 	}
@@ -551,9 +551,9 @@ internal partial class XElementSerializer
 		{
 			if (!TypeExtensions.IsClassType(elementType) || elementType == typeof(string) || elementType == typeof(DateTime) || elementType == typeof(DateTimeOffset))
 			{
-				XElement xElement4 = new XElement(ResourceStrings.LookupString(-337285328));
-				parent.Add(xElement4);
-				WriteValue(elementType, ResourceStrings.LookupString(-337368825), item, xElement4, ownerType);
+				XElement itemElement = new XElement(ResourceStrings.LookupString(-337285328));
+				parent.Add(itemElement);
+				WriteValue(elementType, ResourceStrings.LookupString(-337368825), item, itemElement, ownerType);
 			}
 			else
 			{
@@ -619,7 +619,7 @@ internal partial class XElementSerializer
 			}
 			if (TypeExtensions.IsClassType(type))
 			{
-				bool flag = false;
+				bool writtenAsAttribute = false;
 				if (compactArrays)
 				{
 					if (type.IsArray || (TypeExtensions.IsGenericType(type) && type.GetGenericTypeDefinition() == typeof(List<>)))
@@ -644,12 +644,12 @@ internal partial class XElementSerializer
 						}
 						if (text != null)
 						{
-							flag = true;
+							writtenAsAttribute = true;
 							parent.SetAttributeValue(name, text);
 						}
 					}
 				}
-				if (!flag)
+				if (!writtenAsAttribute)
 				{
 					parent.Add(ToElement(value, name));
 				}
@@ -680,24 +680,24 @@ internal partial class XElementSerializer
 		}
 		else
 		{
-			bool flag = false;
-			PropertyInfo[] array = TypeExtensions.GetPublicProperties(value.GetType()).ToArray();
-			foreach (PropertyInfo propertyInfo in array)
+			bool anyWritten = false;
+			PropertyInfo[] properties = TypeExtensions.GetPublicProperties(value.GetType()).ToArray();
+			foreach (PropertyInfo propertyInfo in properties)
 			{
 				if (propertyInfo.CanRead && WriteValue(propertyInfo.PropertyType, propertyInfo.Name, propertyInfo.GetValue(value, null), element, value.GetType()))
 				{
-					flag = true;
+					anyWritten = true;
 				}
 			}
-			FieldInfo[] array2 = TypeExtensions.GetPublicFields(value.GetType()).ToArray();
-			foreach (FieldInfo fieldInfo in array2)
+			FieldInfo[] fields = TypeExtensions.GetPublicFields(value.GetType()).ToArray();
+			foreach (FieldInfo fieldInfo in fields)
 			{
 				if (WriteValue(fieldInfo.FieldType, fieldInfo.Name, fieldInfo.GetValue(value), element, value.GetType()))
 				{
-					flag = true;
+					anyWritten = true;
 				}
 			}
-			if (!flag)
+			if (!anyWritten)
 			{
 				throw new Exception(ResourceStrings.LookupString(-337285260) + value.GetType().ToString());
 			}
