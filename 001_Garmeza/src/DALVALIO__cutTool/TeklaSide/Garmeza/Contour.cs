@@ -108,21 +108,21 @@ internal sealed partial class Contour : FormElement
 		string format = BuildIndent(precision);
 
 		XName xname = ResourceStrings.LookupString(-337310878);
-		object[] array = new object[11];
-		array[0] = new XAttribute(ResourceStrings.LookupString(-337311061), this.Depth.ToString());
-		array[1] = new XAttribute(ResourceStrings.LookupString(-337312297), this.EndDepth.ToString());
-		array[2] = new XAttribute(ResourceStrings.LookupString(-337312315), this.Thickness.ToString(format, CultureInfo.InvariantCulture));
-		array[3] = new XAttribute(ResourceStrings.LookupString(-337312715), JoinAssemblies(this.Points, precision));
-		array[4] = new XAttribute(ResourceStrings.LookupString(-337312732), JoinItems(this.Triangles));
-		array[5] = new XAttribute(ResourceStrings.LookupString(-337312748), JoinItems(this.Edges));
-		array[6] = includeOrder ? new XAttribute(ResourceStrings.LookupString(-337310663), this.Order.ToString()) : null;
-		array[7] = this.IsClosed ? null : new XAttribute(ResourceStrings.LookupString(-337312760), 0);
-		array[8] = (int)this.Kind != 0 ? new XAttribute(ResourceStrings.LookupString(-337312642), (int)this.Kind) : null;
-		array[9] = this.IsLocked ? new XAttribute(ResourceStrings.LookupString(-337312659), this.IsLocked.ToString()) : null;
-		array[10] = this.Revision.HasValue
+		object[] attributes = new object[11];
+		attributes[0] = new XAttribute(ResourceStrings.LookupString(-337311061), this.Depth.ToString());
+		attributes[1] = new XAttribute(ResourceStrings.LookupString(-337312297), this.EndDepth.ToString());
+		attributes[2] = new XAttribute(ResourceStrings.LookupString(-337312315), this.Thickness.ToString(format, CultureInfo.InvariantCulture));
+		attributes[3] = new XAttribute(ResourceStrings.LookupString(-337312715), JoinAssemblies(this.Points, precision));
+		attributes[4] = new XAttribute(ResourceStrings.LookupString(-337312732), JoinItems(this.Triangles));
+		attributes[5] = new XAttribute(ResourceStrings.LookupString(-337312748), JoinItems(this.Edges));
+		attributes[6] = includeOrder ? new XAttribute(ResourceStrings.LookupString(-337310663), this.Order.ToString()) : null;
+		attributes[7] = this.IsClosed ? null : new XAttribute(ResourceStrings.LookupString(-337312760), 0);
+		attributes[8] = (int)this.Kind != 0 ? new XAttribute(ResourceStrings.LookupString(-337312642), (int)this.Kind) : null;
+		attributes[9] = this.IsLocked ? new XAttribute(ResourceStrings.LookupString(-337312659), this.IsLocked.ToString()) : null;
+		attributes[10] = this.Revision.HasValue
 			? new XAttribute(ResourceStrings.LookupString(-337311075), this.Revision.Value.ToString())
 			: null;
-		XElement result = new XElement(xname, array);
+		XElement result = new XElement(xname, attributes);
 
 		if (this.EmbeddedData != null)
 		{
@@ -192,40 +192,40 @@ internal sealed partial class Contour : FormElement
 			result.Depth |= -16777216;
 			result.EndDepth |= -16777216;
 		}
-		int num = 5;
-		int num2 = 6;
-		int num3 = int.Parse(list[num]);
-		int num4 = int.Parse(list[num2]);
-		for (int i = 0; i < num3; i++)
+		int pointCountIndex = 5;
+		int indexCountIndex = 6;
+		int pointCount = int.Parse(list[pointCountIndex]);
+		int indexCount = int.Parse(list[indexCountIndex]);
+		for (int i = 0; i < pointCount; i++)
 		{
-			result.Points.Add(new Vector2D(double.Parse(list[num + 2 + i * 2], NumberFormats.Invariant), double.Parse(list[num + 3 + i * 2], NumberFormats.Invariant)));
+			result.Points.Add(new Vector2D(double.Parse(list[pointCountIndex + 2 + i * 2], NumberFormats.Invariant), double.Parse(list[pointCountIndex + 3 + i * 2], NumberFormats.Invariant)));
 		}
-		int num5 = 0;
-		int num6 = num2 + 1 + num3 * 2;
-		List<List<Vector2D>> list2 = new List<List<Vector2D>>();
-		list2.Add(new List<Vector2D>());
-		while (num4 > num5)
+		int position = 0;
+		int indexStart = indexCountIndex + 1 + pointCount * 2;
+		List<List<Vector2D>> rings = new List<List<Vector2D>>();
+		rings.Add(new List<Vector2D>());
+		while (indexCount > position)
 		{
-			int num7 = int.Parse(list[num6 + num5++]);
-			num7 = Math.Abs(num7);
-			if (num7 == 3)
+			int faceSize = int.Parse(list[indexStart + position++]);
+			faceSize = Math.Abs(faceSize);
+			if (faceSize == 3)
 			{
-				result.Triangles.Add(int.Parse(list[num6 + num5++]));
-				result.Triangles.Add(int.Parse(list[num6 + num5++]));
-				result.Triangles.Add(int.Parse(list[num6 + num5++]));
+				result.Triangles.Add(int.Parse(list[indexStart + position++]));
+				result.Triangles.Add(int.Parse(list[indexStart + position++]));
+				result.Triangles.Add(int.Parse(list[indexStart + position++]));
 			}
 			else
 			{
-				list2[0].Clear();
-				int[] array = new int[num7];
-				for (int j = 0; j < num7; j++)
+				rings[0].Clear();
+				int[] faceIndices = new int[faceSize];
+				for (int j = 0; j < faceSize; j++)
 				{
-					array[j] = int.Parse(list[num6 + num5++]);
-					list2[0].Add(result.Points[array[j]]);
+					faceIndices[j] = int.Parse(list[indexStart + position++]);
+					rings[0].Add(result.Points[faceIndices[j]]);
 				}
-				foreach (int item in VertexIndexer.ComputeIndices(list2, default(ComparisonOp)))
+				foreach (int item in VertexIndexer.ComputeIndices(rings, default(ComparisonOp)))
 				{
-					result.Triangles.Add(array[item]);
+					result.Triangles.Add(faceIndices[item]);
 				}
 			}
 		}
@@ -250,8 +250,8 @@ internal sealed partial class Contour : FormElement
 		}
 		if (addLinks)
 		{
-			int[] array = new PolygonTriangulator().Triangulate(points.ToArray(), false);
-			foreach (int item in array)
+			int[] triangleIndices = new PolygonTriangulator().Triangulate(points.ToArray(), false);
+			foreach (int item in triangleIndices)
 			{
 				this.Triangles.Add(item + count);
 			}
@@ -264,14 +264,14 @@ internal sealed partial class Contour : FormElement
 		{
 			return;
 		}
-		foreach (List<Vector2D> list in contours)
+		foreach (List<Vector2D> contour in contours)
 		{
 			int i = 1;
-			while (i < list.Count)
+			while (i < contour.Count)
 			{
-				if (list[i - 1] == list[i])
+				if (contour[i - 1] == contour[i])
 				{
-					list.RemoveAt(i);
+					contour.RemoveAt(i);
 				}
 				else
 				{
@@ -286,26 +286,26 @@ internal sealed partial class Contour : FormElement
 						select contour).ToList<List<Vector2D>>();
 		}
 		int offset = this.Points.Count;
-		foreach (List<Vector2D> list2 in contours)
+		foreach (List<Vector2D> contour in contours)
 		{
 			if (addCloseLines)
 			{
-				for (int j = 0; j < list2.Count - 1; j++)
+				for (int j = 0; j < contour.Count - 1; j++)
 				{
 					this.Edges.Add(this.Points.Count + j);
 					this.Edges.Add(this.Points.Count + j + 1);
 				}
 			}
-			this.Points.AddRange(list2);
+			this.Points.AddRange(contour);
 		}
 		if (addLinks)
 		{
-			int[] array = VertexIndexer.ComputeIndices(contours, default(ComparisonOp));
+			int[] triangleIndices = VertexIndexer.ComputeIndices(contours, default(ComparisonOp));
 			if (offset > 0)
 			{
-				array = Array.ConvertAll(array, item => item + offset);
+				triangleIndices = Array.ConvertAll(triangleIndices, item => item + offset);
 			}
-			this.Triangles.AddRange(array);
+			this.Triangles.AddRange(triangleIndices);
 		}
 	}
 
