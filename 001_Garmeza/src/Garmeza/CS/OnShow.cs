@@ -65,10 +65,10 @@ internal sealed class TextSanitizer
 
 	public static bool IsSafe(string value)
 	{
-		KeyValuePair<string, string>[] array = replacements;
-		for (int i = 0; i < array.Length; i++)
+		KeyValuePair<string, string>[] pairs = replacements;
+		for (int i = 0; i < pairs.Length; i++)
 		{
-			KeyValuePair<string, string> keyValuePair = array[i];
+			KeyValuePair<string, string> keyValuePair = pairs[i];
 			if (value.Contains(keyValuePair.Key))
 			{
 				return false;
@@ -83,16 +83,16 @@ internal sealed class TextSanitizer
 		{
 			return value;
 		}
-		KeyValuePair<string, string>[] array = replacements;
-		for (int i = 0; i < array.Length; i++)
+		KeyValuePair<string, string>[] pairs = replacements;
+		for (int i = 0; i < pairs.Length; i++)
 		{
-			KeyValuePair<string, string> keyValuePair = array[i];
-			string value2 = keyValuePair.Value;
-			if (suffix != null && value2 == "")
+			KeyValuePair<string, string> keyValuePair = pairs[i];
+			string replacement = keyValuePair.Value;
+			if (suffix != null && replacement == "")
 			{
-				value2 = suffix;
+				replacement = suffix;
 			}
-			value = value.Replace(keyValuePair.Key, value2);
+			value = value.Replace(keyValuePair.Key, replacement);
 		}
 		return Regex.Replace(value, "\\s", "");
 	}
@@ -255,97 +255,97 @@ internal sealed class BezierCurve : FormElement
 
 	private List<double> SolveQuadratic(double a, double b, double c)
 	{
-		double num = Math.Abs(a);
-		if (num == 0.0 || Math.Abs(b) < num)
+		double scale = Math.Abs(a);
+		if (scale == 0.0 || Math.Abs(b) < scale)
 		{
-			num = Math.Abs(b);
+			scale = Math.Abs(b);
 		}
-		if (num == 0.0 || Math.Abs(c) < num)
+		if (scale == 0.0 || Math.Abs(c) < scale)
 		{
-			num = Math.Abs(c);
+			scale = Math.Abs(c);
 		}
-		if (num < 1E-15)
+		if (scale < 1E-15)
 		{
 			return new List<double>();
 		}
-		a /= num;
+		a /= scale;
 		if (Math.Abs(a) < 1E-10)
 		{
 			a = 0.0;
 		}
-		b /= num;
+		b /= scale;
 		if (Math.Abs(b) < 1E-10)
 		{
 			b = 0.0;
 		}
-		c /= num;
+		c /= scale;
 		if (Math.Abs(c) < 1E-10)
 		{
 			c = 0.0;
 		}
-		List<double> list = new List<double>();
+		List<double> roots = new List<double>();
 		if (a == 0.0)
 		{
 			if (b == 0.0)
 			{
-				return list;
+				return roots;
 			}
-			list.Add(0.0 - c / b);
-			return list;
+			roots.Add(0.0 - c / b);
+			return roots;
 		}
-		double num2 = b * b - 4.0 * a * c;
-		if (Math.Abs(num2) < 1E-10)
+		double discriminant = b * b - 4.0 * a * c;
+		if (Math.Abs(discriminant) < 1E-10)
 		{
-			num2 = 0.0;
+			discriminant = 0.0;
 		}
-		if (num2 < 0.0)
+		if (discriminant < 0.0)
 		{
-			return list;
+			return roots;
 		}
-		list.Add((0.0 - b + Math.Sqrt(num2)) / (2.0 * a));
-		if (num2 > 0.0)
+		roots.Add((0.0 - b + Math.Sqrt(discriminant)) / (2.0 * a));
+		if (discriminant > 0.0)
 		{
-			list.Add((0.0 - b - Math.Sqrt(num2)) / (2.0 * a));
+			roots.Add((0.0 - b - Math.Sqrt(discriminant)) / (2.0 * a));
 		}
-		return list;
+		return roots;
 	}
 
 	public override void CalculateLayout(BoundingBox2 box)
 	{
 		box.Include(EvaluateBezier(0.0));
 		box.Include(EvaluateBezier(1.0));
-		Vector2D vector = Controls[0] * -3.0 + Controls[1] * 9.0 - Controls[2] * 9.0 + Controls[3] * 3.0;
-		Vector2D obj = Controls[0] * 6.0 - Controls[1] * 12.0 + Controls[2] * 6.0;
-		Vector2D vector2 = Controls[1] * 3.0 - Controls[0] * 3.0;
-		foreach (double item in SolveQuadratic(vector.X, obj.X, vector2.X))
+		Vector2D quadraticCoeff = Controls[0] * -3.0 + Controls[1] * 9.0 - Controls[2] * 9.0 + Controls[3] * 3.0;
+		Vector2D linearCoeff = Controls[0] * 6.0 - Controls[1] * 12.0 + Controls[2] * 6.0;
+		Vector2D constantCoeff = Controls[1] * 3.0 - Controls[0] * 3.0;
+		foreach (double root in SolveQuadratic(quadraticCoeff.X, linearCoeff.X, constantCoeff.X))
 		{
-			if (item > 0.0 && item < 1.0)
+			if (root > 0.0 && root < 1.0)
 			{
-				box.Include(EvaluateBezier(item));
+				box.Include(EvaluateBezier(root));
 			}
 		}
-		foreach (double item2 in SolveQuadratic(vector.Y, obj.Y, vector2.Y))
+		foreach (double root in SolveQuadratic(quadraticCoeff.Y, linearCoeff.Y, constantCoeff.Y))
 		{
-			if (item2 > 0.0 && item2 < 1.0)
+			if (root > 0.0 && root < 1.0)
 			{
-				box.Include(EvaluateBezier(item2));
+				box.Include(EvaluateBezier(root));
 			}
 		}
 	}
 
 	public override XElement ToXml(bool num_div, int decimal_places = 5)
 	{
-		string text = FormElement.BuildIndent(decimal_places);
-		return new XElement("Data", new XAttribute("P1", Controls[0].ToString3(text)), new XAttribute("P2", Controls[1].ToString3(text)), new XAttribute("P3", Controls[2].ToString3(text)), new XAttribute("P4", Controls[3].ToString3(text)), new XAttribute("i", Depth.ToString()), new XAttribute("Length", Weight), num_div ? new XAttribute("num_div", Order.ToString()) : null);
+		string format = FormElement.BuildIndent(decimal_places);
+		return new XElement("Data", new XAttribute("P1", Controls[0].ToString3(format)), new XAttribute("P2", Controls[1].ToString3(format)), new XAttribute("P3", Controls[2].ToString3(format)), new XAttribute("P4", Controls[3].ToString3(format)), new XAttribute("i", Depth.ToString()), new XAttribute("Length", Weight), num_div ? new XAttribute("num_div", Order.ToString()) : null);
 	}
 
 	public override void CollectItems(ref List<Vector2D> verts, ref List<int> faces, BoundingBox2 box)
 	{
-		double num = 0.02;
-		for (double num2 = 0.0; num2 < 1.0 - num / 2.0; num2 += num)
+		double step = 0.02;
+		for (double t = 0.0; t < 1.0 - step / 2.0; t += step)
 		{
-			verts.Add(EvaluateBezier(num2));
-			verts.Add(EvaluateBezier(num2 + num));
+			verts.Add(EvaluateBezier(t));
+			verts.Add(EvaluateBezier(t + step));
 			faces.Add(Depth);
 			faces.Add(Depth);
 		}
@@ -353,12 +353,12 @@ internal sealed class BezierCurve : FormElement
 
 	internal static BezierCurve FromXElement(XElement d, int num_div)
 	{
-		int result = 0;
+		int depth = 0;
 		if (d.Attribute("i") != null)
 		{
-			int.TryParse(d.Attribute("i").Value, out result);
+			int.TryParse(d.Attribute("i").Value, out depth);
 		}
-		return new BezierCurve(Vector2D.Parse(d.Attribute("P1").Value), Vector2D.Parse(d.Attribute("P2").Value), Vector2D.Parse(d.Attribute("P3").Value), Vector2D.Parse(d.Attribute("P4").Value), result, num_div, double.Parse(d.Attribute("Length").Value, NumberFormatInfo.InvariantInfo));
+		return new BezierCurve(Vector2D.Parse(d.Attribute("P1").Value), Vector2D.Parse(d.Attribute("P2").Value), Vector2D.Parse(d.Attribute("P3").Value), Vector2D.Parse(d.Attribute("P4").Value), depth, num_div, double.Parse(d.Attribute("Length").Value, NumberFormatInfo.InvariantInfo));
 	}
 
 	public static BezierCurve FromStrings(string[] str)
@@ -366,11 +366,11 @@ internal sealed class BezierCurve : FormElement
 		int i = int.Parse(str[9]);
 		int num_div = int.Parse(str[10]);
 		double length = double.Parse(str[11], NumberFormatInfo.InvariantInfo);
-		Vector2D point = new Vector2D(double.Parse(str[1], NumberFormatInfo.InvariantInfo), double.Parse(str[2], NumberFormatInfo.InvariantInfo));
+		Vector2D startPoint = new Vector2D(double.Parse(str[1], NumberFormatInfo.InvariantInfo), double.Parse(str[2], NumberFormatInfo.InvariantInfo));
 		Vector2D pointOnArc = new Vector2D(double.Parse(str[3], NumberFormatInfo.InvariantInfo), double.Parse(str[4], NumberFormatInfo.InvariantInfo));
 		Vector2D pointOnArc2 = new Vector2D(double.Parse(str[5], NumberFormatInfo.InvariantInfo), double.Parse(str[6], NumberFormatInfo.InvariantInfo));
-		Vector2D point2 = new Vector2D(double.Parse(str[7], NumberFormatInfo.InvariantInfo), double.Parse(str[8], NumberFormatInfo.InvariantInfo));
-		return new BezierCurve(point, pointOnArc, pointOnArc2, point2, i, num_div, length);
+		Vector2D endPoint = new Vector2D(double.Parse(str[7], NumberFormatInfo.InvariantInfo), double.Parse(str[8], NumberFormatInfo.InvariantInfo));
+		return new BezierCurve(startPoint, pointOnArc, pointOnArc2, endPoint, i, num_div, length);
 	}
 
 	public override string ToString()
