@@ -26,10 +26,10 @@ internal sealed class UrlHelper
             Uri uri;
             if (Uri.TryCreate(input, UriKind.Absolute, out uri))
             {
-                Uri uri2;
-                if (UrlHelper.TryNormalize(uri, out uri2))
+                Uri normalized;
+                if (UrlHelper.TryNormalize(uri, out normalized))
                 {
-                    return uri2.ToString();
+                    return normalized.ToString();
                 }
             }
             result = input;
@@ -39,7 +39,7 @@ internal sealed class UrlHelper
 
     public static Uri NormalizeUrl(Uri url)
     {
-        Uri uri;
+        Uri normalized;
         Uri result;
         if (url == null)
         {
@@ -47,8 +47,8 @@ internal sealed class UrlHelper
         }
         else
         {
-            UrlHelper.TryNormalize(url, out uri);
-            result = uri;
+            UrlHelper.TryNormalize(url, out normalized);
+            result = normalized;
         }
         return result;
     }
@@ -56,70 +56,70 @@ internal sealed class UrlHelper
     private static bool TryNormalize(Uri url, out Uri result)
     {
         result = url;
-        bool result2;
+        bool succeeded;
         if (url == null)
         {
-            result2 = false;
+            succeeded = false;
         }
         else if (url.Scheme != Uri.UriSchemeHttps && url.Scheme != Uri.UriSchemeHttp)
         {
-            result2 = false;
+            succeeded = false;
         }
         else
         {
-            string text = url.ToString();
+            string urlText = url.ToString();
             if (Uri.CheckHostName(url.Host) != UriHostNameType.Dns)
             {
-                result2 = false;
+                succeeded = false;
             }
             else if (!url.Host.Contains("."))
             {
-                result2 = false;
+                succeeded = false;
             }
-            else if (text.ToLower().EndsWith(".local"))
+            else if (urlText.ToLower().EndsWith(".local"))
             {
-                result2 = false;
+                succeeded = false;
             }
             else
             {
-                string text2 = text;
-                if (text.IndexOf("me.calbedex.com") != -1)
+                string normalizedUrl = urlText;
+                if (urlText.IndexOf("me.calbedex.com") != -1)
                 {
-                    text2 = text.Replace("me.calbedex.com", "calbedex.com");
+                    normalizedUrl = urlText.Replace("me.calbedex.com", "calbedex.com");
                     if (url.Scheme == Uri.UriSchemeHttp)
                     {
-                        UrlHelper.LogSink(MethodBase.GetCurrentMethod(), "URL \"" + text + "\" -> text2 \"" + text2 + "\" (http://calbedex extension - http-extension):");
+                        UrlHelper.LogSink(MethodBase.GetCurrentMethod(), "URL \"" + urlText + "\" -> text2 \"" + normalizedUrl + "\" (http://calbedex extension - http-extension):");
                     }
                 }
-                else if (text.IndexOf("eu.calbedex.com") != -1)
+                else if (urlText.IndexOf("eu.calbedex.com") != -1)
                 {
-                    text2 = text.Replace("eu.calbedex.com", "calbedex.com");
+                    normalizedUrl = urlText.Replace("eu.calbedex.com", "calbedex.com");
                     if (url.Scheme == Uri.UriSchemeHttp)
                     {
-                        UrlHelper.LogSink(MethodBase.GetCurrentMethod(), "URL \"" + text + "\" -> text2 \"" + text2 + "\" (http://calbedex extension - http-extension):");
+                        UrlHelper.LogSink(MethodBase.GetCurrentMethod(), "URL \"" + urlText + "\" -> text2 \"" + normalizedUrl + "\" (http://calbedex extension - http-extension):");
                     }
                 }
                 else if (url.Host.Contains("-"))
                 {
-                    string[] array = url.Host.Split(new string[]
+                    string[] hostParts = url.Host.Split(new string[]
                     {
                         "-"
                     }, StringSplitOptions.None);
-                    if (array[0].Contains("."))
+                    if (hostParts[0].Contains("."))
                     {
-                        UrlHelper.LogSink(MethodBase.GetCurrentMethod(), "URL \"" + text + "\" -> Hostname with domain-prefix: Do not yet know what to do with this (domain-extension)");
+                        UrlHelper.LogSink(MethodBase.GetCurrentMethod(), "URL \"" + urlText + "\" -> Hostname with domain-prefix: Do not yet know what to do with this (domain-extension)");
                     }
                 }
                 if (url.Scheme == Uri.UriSchemeHttp)
                 {
-                    UrlHelper.LogSink(MethodBase.GetCurrentMethod(), "URL \"" + text + "\" -> text2 \"" + text2 + "\" (http-->https-extension):");
-                    text2 = "https://" + text2.Substring("http://".Length);
+                    UrlHelper.LogSink(MethodBase.GetCurrentMethod(), "URL \"" + urlText + "\" -> text2 \"" + normalizedUrl + "\" (http-->https-extension):");
+                    normalizedUrl = "https://" + normalizedUrl.Substring("http://".Length);
                 }
-                result = new Uri(text2);
-                result2 = true;
+                result = new Uri(normalizedUrl);
+                succeeded = true;
             }
         }
-        return result2;
+        return succeeded;
     }
 
     public static string EncodeQueryValue(string value)
@@ -139,11 +139,11 @@ internal sealed class UrlHelper
 
     public static string EscapeLastPathSegment(string endpointUri)
     {
-        string[] array = endpointUri.Split(new char[]
+        string[] segments = endpointUri.Split(new char[]
         {
             '/'
         });
-        array[array.Length - 1] = Uri.EscapeDataString(array[array.Length - 1]);
-        return string.Join("/", array);
+        segments[segments.Length - 1] = Uri.EscapeDataString(segments[segments.Length - 1]);
+        return string.Join("/", segments);
     }
 }
