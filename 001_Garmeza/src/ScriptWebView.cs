@@ -60,80 +60,80 @@ public sealed class ScriptWebView : WebView2
 
     public void AddNavigationCompletedHandler(EventHandler value)
     {
-        EventHandler eventHandler = this.navigationCompletedHandler;
-        EventHandler eventHandler2;
+        EventHandler current = this.navigationCompletedHandler;
+        EventHandler original;
         do
         {
-            eventHandler2 = eventHandler;
-            EventHandler value2 = (EventHandler)Delegate.Combine(eventHandler2, value);
-            eventHandler = System.Threading.Interlocked.CompareExchange(ref this.navigationCompletedHandler, value2, eventHandler2);
+            original = current;
+            EventHandler updated = (EventHandler)Delegate.Combine(original, value);
+            current = System.Threading.Interlocked.CompareExchange(ref this.navigationCompletedHandler, updated, original);
         }
-        while (eventHandler != eventHandler2);
+        while (current != original);
     }
 
     public void RemoveNavigationCompletedHandler(EventHandler value)
     {
-        EventHandler eventHandler = this.navigationCompletedHandler;
-        EventHandler eventHandler2;
+        EventHandler current = this.navigationCompletedHandler;
+        EventHandler original;
         do
         {
-            eventHandler2 = eventHandler;
-            EventHandler value2 = (EventHandler)Delegate.Remove(eventHandler2, value);
-            eventHandler = System.Threading.Interlocked.CompareExchange(ref this.navigationCompletedHandler, value2, eventHandler2);
+            original = current;
+            EventHandler updated = (EventHandler)Delegate.Remove(original, value);
+            current = System.Threading.Interlocked.CompareExchange(ref this.navigationCompletedHandler, updated, original);
         }
-        while (eventHandler != eventHandler2);
+        while (current != original);
     }
 
     public void AddCloseRequestedHandler(EventHandler value)
     {
-        EventHandler eventHandler = this.closeRequestedHandler;
-        EventHandler eventHandler2;
+        EventHandler current = this.closeRequestedHandler;
+        EventHandler original;
         do
         {
-            eventHandler2 = eventHandler;
-            EventHandler value2 = (EventHandler)Delegate.Combine(eventHandler2, value);
-            eventHandler = System.Threading.Interlocked.CompareExchange(ref this.closeRequestedHandler, value2, eventHandler2);
+            original = current;
+            EventHandler updated = (EventHandler)Delegate.Combine(original, value);
+            current = System.Threading.Interlocked.CompareExchange(ref this.closeRequestedHandler, updated, original);
         }
-        while (eventHandler != eventHandler2);
+        while (current != original);
     }
 
     public void RemoveCloseRequestedHandler(EventHandler value)
     {
-        EventHandler eventHandler = this.closeRequestedHandler;
-        EventHandler eventHandler2;
+        EventHandler current = this.closeRequestedHandler;
+        EventHandler original;
         do
         {
-            eventHandler2 = eventHandler;
-            EventHandler value2 = (EventHandler)Delegate.Remove(eventHandler2, value);
-            eventHandler = System.Threading.Interlocked.CompareExchange(ref this.closeRequestedHandler, value2, eventHandler2);
+            original = current;
+            EventHandler updated = (EventHandler)Delegate.Remove(original, value);
+            current = System.Threading.Interlocked.CompareExchange(ref this.closeRequestedHandler, updated, original);
         }
-        while (eventHandler != eventHandler2);
+        while (current != original);
     }
 
     public void AddLoadProgressHandler(EventHandler<double> value)
     {
-        EventHandler<double> eventHandler = this.loadProgressHandler;
-        EventHandler<double> eventHandler2;
+        EventHandler<double> current = this.loadProgressHandler;
+        EventHandler<double> original;
         do
         {
-            eventHandler2 = eventHandler;
-            EventHandler<double> value2 = (EventHandler<double>)Delegate.Combine(eventHandler2, value);
-            eventHandler = System.Threading.Interlocked.CompareExchange(ref this.loadProgressHandler, value2, eventHandler2);
+            original = current;
+            EventHandler<double> updated = (EventHandler<double>)Delegate.Combine(original, value);
+            current = System.Threading.Interlocked.CompareExchange(ref this.loadProgressHandler, updated, original);
         }
-        while (eventHandler != eventHandler2);
+        while (current != original);
     }
 
     public void RemoveLoadProgressHandler(EventHandler<double> value)
     {
-        EventHandler<double> eventHandler = this.loadProgressHandler;
-        EventHandler<double> eventHandler2;
+        EventHandler<double> current = this.loadProgressHandler;
+        EventHandler<double> original;
         do
         {
-            eventHandler2 = eventHandler;
-            EventHandler<double> value2 = (EventHandler<double>)Delegate.Remove(eventHandler2, value);
-            eventHandler = System.Threading.Interlocked.CompareExchange(ref this.loadProgressHandler, value2, eventHandler2);
+            original = current;
+            EventHandler<double> updated = (EventHandler<double>)Delegate.Remove(original, value);
+            current = System.Threading.Interlocked.CompareExchange(ref this.loadProgressHandler, updated, original);
         }
-        while (eventHandler != eventHandler2);
+        while (current != original);
     }
 
     private void InitializePluginCancellation()
