@@ -252,13 +252,13 @@ internal struct Matrix3x3
 	/// </summary>
 	public Float2 TransformPoint(Vector2D point)
 	{
-		double num3 = elements[0] * point.X + elements[3] * point.Y + elements[6];
-		double num2 = elements[1] * point.X + elements[4] * point.Y + elements[7];
-		double num = 1 / (elements[2] * point.X + elements[5] * point.Y + elements[8]);
+		double x = elements[0] * point.X + elements[3] * point.Y + elements[6];
+		double y = elements[1] * point.X + elements[4] * point.Y + elements[7];
+		double inverseW = 1 / (elements[2] * point.X + elements[5] * point.Y + elements[8]);
 		return new Float2
 		{
-			X = (float)(num3 * num),
-			Y = (float)(num2 * num)
+			X = (float)(x * inverseW),
+			Y = (float)(y * inverseW)
 		};
 	}
 
@@ -267,13 +267,13 @@ internal struct Matrix3x3
 	/// </summary>
 	public Float2 TransformPoint(Float2 point)
 	{
-		float num3 = elements[0] * point.X + elements[3] * point.Y + elements[6];
-		float num2 = elements[1] * point.X + elements[4] * point.Y + elements[7];
-		float num = 1 / (elements[2] * point.X + elements[5] * point.Y + elements[8]);
+		float x = elements[0] * point.X + elements[3] * point.Y + elements[6];
+		float y = elements[1] * point.X + elements[4] * point.Y + elements[7];
+		float inverseW = 1 / (elements[2] * point.X + elements[5] * point.Y + elements[8]);
 		return new Float2
 		{
-			X = num3 * num,
-			Y = num2 * num
+			X = x * inverseW,
+			Y = y * inverseW
 		};
 	}
 
