@@ -12,7 +12,7 @@ public sealed class ErrorLogger : ILoginDialog
 
     public ErrorLogger()
     {
-        LoginWindow.ErrorLogger = (Action<string, Exception>) ((str, ex) => HandleError(str, ex));
+        LoginWindow.ErrorLogger = (Action<string, Exception>) ((message, ex) => HandleError(message, ex));
         LoginWindow.StatusLogger = msg => LogError(msg);
         LoginWindow.AddLoginCompletedHandler((EventHandler<MessageEventArgs>) ((ob, er) => ETABSErrorMessage(ob, er)));
         LoginWindow.AddAuthStateChangedHandler((EventHandler<bool>) ((sender, state) =>
@@ -34,63 +34,63 @@ public sealed class ErrorLogger : ILoginDialog
             Logger.LogError(message, Ex);
     }
 
-    private static void HandleError(string str, Exception ex)
+    private static void HandleError(string message, Exception ex)
     {
         if (ex.InnerException != null)
             HandleError(ex.Message, ex.InnerException);
-        LogException(str, ex);
+        LogException(message, ex);
     }
 
     public void AddLoginHandler(EventHandler<MessageEventArgs> value)
     {
-        EventHandler<MessageEventArgs> eventHandler;
+        EventHandler<MessageEventArgs> original;
         EventHandler<MessageEventArgs> comparand = loginHandler;
         do
         {
-            eventHandler = comparand;
-            EventHandler<MessageEventArgs> value1 = (EventHandler<MessageEventArgs>) Delegate.Combine(eventHandler, value);
-            comparand = Interlocked.CompareExchange<EventHandler<MessageEventArgs>>(ref loginHandler, value1, eventHandler);
+            original = comparand;
+            EventHandler<MessageEventArgs> updated = (EventHandler<MessageEventArgs>) Delegate.Combine(original, value);
+            comparand = Interlocked.CompareExchange<EventHandler<MessageEventArgs>>(ref loginHandler, updated, original);
         }
-        while (comparand != eventHandler);
+        while (comparand != original);
     }
 
     public void RemoveLoginHandler(EventHandler<MessageEventArgs> value)
     {
-        EventHandler<MessageEventArgs> eventHandler;
+        EventHandler<MessageEventArgs> original;
         EventHandler<MessageEventArgs> comparand = loginHandler;
         do
         {
-            eventHandler = comparand;
-            EventHandler<MessageEventArgs> value1 = (EventHandler<MessageEventArgs>) Delegate.Remove(eventHandler, value);
-            comparand = Interlocked.CompareExchange<EventHandler<MessageEventArgs>>(ref loginHandler, value1, eventHandler);
+            original = comparand;
+            EventHandler<MessageEventArgs> updated = (EventHandler<MessageEventArgs>) Delegate.Remove(original, value);
+            comparand = Interlocked.CompareExchange<EventHandler<MessageEventArgs>>(ref loginHandler, updated, original);
         }
-        while (comparand != eventHandler);
+        while (comparand != original);
     }
 
     public void AddResultHandler(EventHandler<bool> value)
     {
-        EventHandler<bool> eventHandler;
+        EventHandler<bool> original;
         EventHandler<bool> comparand = resultHandler;
         do
         {
-            eventHandler = comparand;
-            EventHandler<bool> value1 = (EventHandler<bool>) Delegate.Combine(eventHandler, value);
-            comparand = Interlocked.CompareExchange<EventHandler<bool>>(ref resultHandler, value1, eventHandler);
+            original = comparand;
+            EventHandler<bool> updated = (EventHandler<bool>) Delegate.Combine(original, value);
+            comparand = Interlocked.CompareExchange<EventHandler<bool>>(ref resultHandler, updated, original);
         }
-        while (comparand != eventHandler);
+        while (comparand != original);
     }
 
     public void RemoveResultHandler(EventHandler<bool> value)
     {
-        EventHandler<bool> eventHandler;
+        EventHandler<bool> original;
         EventHandler<bool> comparand = resultHandler;
         do
         {
-            eventHandler = comparand;
-            EventHandler<bool> value1 = (EventHandler<bool>) Delegate.Remove(eventHandler, value);
-            comparand = Interlocked.CompareExchange<EventHandler<bool>>(ref resultHandler, value1, eventHandler);
+            original = comparand;
+            EventHandler<bool> updated = (EventHandler<bool>) Delegate.Remove(original, value);
+            comparand = Interlocked.CompareExchange<EventHandler<bool>>(ref resultHandler, updated, original);
         }
-        while (comparand != eventHandler);
+        while (comparand != original);
     }
 
     private void ETABSErrorMessage(object ob, MessageEventArgs er)
