@@ -26,8 +26,8 @@ public abstract class CommentsPluginBase : ComponentHostBase
 
 	public static string ResolveSessionKey()
 	{
-		object obj = sessionKeyLock;
-		lock (obj)
+		object lockObject = sessionKeyLock;
+		lock (lockObject)
 		{
 			return SessionKeyProvider?.Invoke();
 		}
@@ -35,20 +35,20 @@ public abstract class CommentsPluginBase : ComponentHostBase
 
 	protected sealed override ExportContext CreateContext()
 	{
-		List<ServiceCommands> list = new List<ServiceCommands>();
-		IWebViewHost2 view = CreateRouteTable(ref list);
-		list.Add(new WebViewSharedCommands
+		List<ServiceCommands> commands = new List<ServiceCommands>();
+		IWebViewHost2 view = CreateRouteTable(ref commands);
+		commands.Add(new WebViewSharedCommands
 		{
 			WebViewSharedCommandsBehaviour = new ValueNotifier()
 		});
-		list.Add(new SessionCommands());
+		commands.Add(new SessionCommands());
 		ICommentTarget commentService = CreateCommentService();
 		commentCommands = new CommentServiceCommands(commentService, this);
-		list.Add(commentCommands);
+		commands.Add(commentCommands);
 		return new ExportContext
 		{
 			View = view,
-			Services = list
+			Services = commands
 		};
 	}
 
@@ -122,24 +122,24 @@ public abstract class CommentsPluginBase : ComponentHostBase
 	{
 		LongId? projectId = GetOptions().Revision;
 		LongId value = projectId.Value;
-		ImportOptions obj = new ImportOptions();
-		obj.SetName(ResourceStrings.LookupString(-337362985));
-		obj.SetScale(0.75);
-		obj.SetWeight(0.75);
-		obj.SetIsEnabled(true);
-		string text = GetDisplayName() + ResourceStrings.LookupString(-337363007);
-		obj.SetCode(new Uri(text + ResourceStrings.LookupString(-337367521) + value.ToString() + ResourceStrings.LookupString(-337363409) + reportId.ToString()).ToString());
-		List<ServiceCommands> list = new List<ServiceCommands>();
-		WebViewSharedCommands item = new WebViewSharedCommands
+		ImportOptions options = new ImportOptions();
+		options.SetName(ResourceStrings.LookupString(-337362985));
+		options.SetScale(0.75);
+		options.SetWeight(0.75);
+		options.SetIsEnabled(true);
+		string baseUrl = GetDisplayName() + ResourceStrings.LookupString(-337363007);
+		options.SetCode(new Uri(baseUrl + ResourceStrings.LookupString(-337367521) + value.ToString() + ResourceStrings.LookupString(-337363409) + reportId.ToString()).ToString());
+		List<ServiceCommands> commands = new List<ServiceCommands>();
+		WebViewSharedCommands sharedCommands = new WebViewSharedCommands
 		{
 			WebViewSharedCommandsBehaviour = new ValueNotifier()
 		};
-		list.Add(item);
-		list.Add(new SessionCommands());
-		obj.SetItems(list);
+		commands.Add(sharedCommands);
+		commands.Add(new SessionCommands());
+		options.SetItems(commands);
 		ThreadingHelper.InvokeOnContext(delegate()
 		{
-			IWebViewHost2 view = GetContext().RegisterPlugin(obj);
+			IWebViewHost2 view = GetContext().RegisterPlugin(options);
 			GetContext().LaunchPlugin(view);
 		}, null);
 	}
@@ -149,25 +149,25 @@ public abstract class CommentsPluginBase : ComponentHostBase
 		Logger.LogDebug(ResourceStrings.LookupString(-337363434) + ResolveSessionKey(), null);
 		LongId? projectId = GetOptions().Revision;
 		LongId value = projectId.Value;
-		ImportOptions obj2 = new ImportOptions();
-		obj2.SetName(ResourceStrings.LookupString(-337363349));
-		obj2.SetScale(0.75);
-		obj2.SetWeight(0.75);
-		obj2.SetIsEnabled(true);
-		string text = GetDisplayName() + ResourceStrings.LookupString(-337363007);
-		obj2.SetCode(new Uri(text + ResourceStrings.LookupString(-337367521) + value.ToString() + ResourceStrings.LookupString(-337363372)).ToString());
-		List<ServiceCommands> list = new List<ServiceCommands>();
-		WebViewSharedCommands item = new WebViewSharedCommands
+		ImportOptions options = new ImportOptions();
+		options.SetName(ResourceStrings.LookupString(-337363349));
+		options.SetScale(0.75);
+		options.SetWeight(0.75);
+		options.SetIsEnabled(true);
+		string baseUrl = GetDisplayName() + ResourceStrings.LookupString(-337363007);
+		options.SetCode(new Uri(baseUrl + ResourceStrings.LookupString(-337367521) + value.ToString() + ResourceStrings.LookupString(-337363372)).ToString());
+		List<ServiceCommands> commands = new List<ServiceCommands>();
+		WebViewSharedCommands sharedCommands = new WebViewSharedCommands
 		{
 			WebViewSharedCommandsBehaviour = new ValueNotifier()
 		};
-		list.Add(item);
-		list.Add(new SessionCommands());
-		list.Add(commentCommands);
-		obj2.SetItems(list);
+		commands.Add(sharedCommands);
+		commands.Add(new SessionCommands());
+		commands.Add(commentCommands);
+		options.SetItems(commands);
 		ThreadingHelper.InvokeOnContext(delegate()
 		{
-			IWebViewHost2 view = GetContext().RegisterPlugin(obj2);
+			IWebViewHost2 view = GetContext().RegisterPlugin(options);
 			GetContext().ApplyToPlugin(view, delegate(CommentClientService client)
 			{
 				client.ReloadPage();
