@@ -25,8 +25,8 @@ internal sealed class Template
 		}
 		else
 		{
-			string text = template.ToString();
-			result = ((text != null) ? text : String.Empty);
+			string serialized = template.ToString();
+			result = ((serialized != null) ? serialized : String.Empty);
 		}
 		return result;
 	}
@@ -48,21 +48,21 @@ internal sealed class Template
 		{
 			Text = text
 		};
-		int num = 0;
-		foreach (object obj in values.ToArray())
+		int index = 0;
+		foreach (object value in values.ToArray())
 		{
-			if (obj is DateTime)
+			if (value is DateTime)
 			{
-				DateTime dt = (DateTime)obj;
-				DateTime dt2 = new DateTime(dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second);
-				values[num] = dt2;
-				template.Values.Add(num, dt2);
+				DateTime dt = (DateTime)value;
+				DateTime truncated = new DateTime(dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second);
+				values[index] = truncated;
+				template.Values.Add(index, truncated);
 			}
 			else
 			{
-				template.Values.Add(num, obj);
+				template.Values.Add(index, value);
 			}
-			num++;
+			index++;
 		}
 
 		string serialized = template;
@@ -77,12 +77,12 @@ internal sealed class Template
 		}
 		foreach (KeyValuePair<int, object> keyValuePair in b.Values)
 		{
-			object obj2 = values[keyValuePair.Key];
-			if (obj2 is string)
+			object expected = values[keyValuePair.Key];
+			if (expected is string)
 			{
-				obj2 = Template.Escape((string)obj2);
+				expected = Template.Escape((string)expected);
 			}
-			if (!obj2.Equals(keyValuePair.Value))
+			if (!expected.Equals(keyValuePair.Value))
 			{
 				throw new ArgumentException("Packet generator error: " + serialized);
 			}
@@ -99,17 +99,17 @@ internal sealed class Template
 				Text = source
 			};
 		}
-		string[] array = source.Split(new char[]
+		string[] splitLines = source.Split(new char[]
 		{
 			'\n'
 		});
 		string text = null;
 		Dictionary<int, object> dictionary = new Dictionary<int, object>();
-		string[] array2 = array;
-		int num = 0;
-		while (num < array2.Length)
+		string[] lines = splitLines;
+		int lineIndex = 0;
+		while (lineIndex < lines.Length)
 		{
-			KeyValuePair<string, object>? keyValuePair = Template.ParseLine(array2[num]);
+			KeyValuePair<string, object>? keyValuePair = Template.ParseLine(lines[lineIndex]);
 			if (!keyValuePair.HasValue)
 			{
 				return new Template
@@ -137,7 +137,7 @@ internal sealed class Template
 					dictionary.Add(key, value);
 				}
 			}
-			num++;
+			lineIndex++;
 		}
 
 		if (string.IsNullOrWhiteSpace(text))
@@ -203,18 +203,18 @@ internal sealed class Template
 
 	private static KeyValuePair<string, object>? ParseLine(string line)
 	{
-		int num = line.IndexOf(":");
-		if (num <= 0)
+		int colonIndex = line.IndexOf(":");
+		if (colonIndex <= 0)
 		{
 			return null;
 		}
-		string key = line.Substring(0, num);
-		object obj = Template.ParseValue(line.Substring(num + 1));
-		if (obj == null)
+		string key = line.Substring(0, colonIndex);
+		object value = Template.ParseValue(line.Substring(colonIndex + 1));
+		if (value == null)
 		{
 			return null;
 		}
-		return new KeyValuePair<string, object>?(new KeyValuePair<string, object>(key, obj));
+		return new KeyValuePair<string, object>?(new KeyValuePair<string, object>(key, value));
 	}
 
 	private static object ParseValue(string value)
@@ -258,14 +258,14 @@ internal sealed class Template
 
 	private static string Quote(DateTime value)
 	{
-		string str = value.ToString("dd.MM.yyyy_HH:mm:ss");
-		return "`" + str + "^";
+		string formatted = value.ToString("dd.MM.yyyy_HH:mm:ss");
+		return "`" + formatted + "^";
 	}
 
 	private static string Quote(string value)
 	{
-		string str = Template.Escape(value);
-		return "\"" + str.ToString() + "\"";
+		string escaped = Template.Escape(value);
+		return "\"" + escaped.ToString() + "\"";
 	}
 
 	private static string Escape(string value)
