@@ -73,10 +73,10 @@ internal sealed class ProjectSession : IPluginHost
 
     public string GetHostName()
     {
-        string text = ResourceStrings.LookupString(-337351065);
-        var text2 = currentShard?.Name;
-        var text3 = ResourceStrings.LookupString(-337367599);
-        return $"{text}{text2}{text3}{currentShard?.Version}";
+        string prefix = ResourceStrings.LookupString(-337351065);
+        var shardName = currentShard?.Name;
+        var separator = ResourceStrings.LookupString(-337367599);
+        return $"{prefix}{shardName}{separator}{currentShard?.Version}";
     }
 
     public IProjectRepository GetHostContext()
@@ -102,7 +102,7 @@ internal sealed class ProjectSession : IPluginHost
 
     public List<KeyValuePair<string, IPluginItem>> GetHostItems(out bool successfulUpdate)
     {
-        var list = new List<KeyValuePair<string, IPluginItem>>();
+        var hostItems = new List<KeyValuePair<string, IPluginItem>>();
         successfulUpdate = false;
         ShardInfo shard = null;
         foreach (var item in shards)
@@ -111,10 +111,10 @@ internal sealed class ProjectSession : IPluginHost
             try
             {
                 var sequence = PluginExtensions.ToEvent(shard, profileName, 0L).GetItems();
-                foreach (var current2 in sequence)
+                foreach (var pluginItem in sequence)
                 {
-                    var kp = new KeyValuePair<string, IPluginItem>(shard.ShardId, current2);
-                    list.Add(kp);
+                    var kp = new KeyValuePair<string, IPluginItem>(shard.ShardId, pluginItem);
+                    hostItems.Add(kp);
                 }
                 successfulUpdate = true;
             }
@@ -123,7 +123,7 @@ internal sealed class ProjectSession : IPluginHost
                 Logger.LogError(ResourceStrings.LookupString(-337351091) + shard.Name, ex);
             }
         }
-        return list;
+        return hostItems;
     }
 
     public void SelectById(long id)
@@ -160,7 +160,7 @@ internal sealed class ProjectSession : IPluginHost
 
     private void SelectLatestShard()
     {
-        var list = new List<KeyValuePair<string, Snapshot>>();
+        var snapshots = new List<KeyValuePair<string, Snapshot>>();
         ShardInfo shard = null;
         foreach (var item in shards)
         {
@@ -179,21 +179,21 @@ internal sealed class ProjectSession : IPluginHost
                 {
                     logItem.SetTimestamp(default(DateTime));
                 }
-                list.Add(new KeyValuePair<string, Snapshot>(shard.ShardId, logItem));
+                snapshots.Add(new KeyValuePair<string, Snapshot>(shard.ShardId, logItem));
             }
             catch (RemoteXmlClient.RemoteClientException ex)
             {
                 Logger.LogError(ResourceStrings.LookupString(-337352445) + shard.Name + ResourceStrings.LookupString(-337352351), ex);
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                Logger.LogError(ResourceStrings.LookupString(-337352445) + shard.Name + ResourceStrings.LookupString(-337352351), ex2);
+                Logger.LogError(ResourceStrings.LookupString(-337352445) + shard.Name + ResourceStrings.LookupString(-337352351), ex);
             }
         }
-        list.Sort((KeyValuePair<string, Snapshot> x, KeyValuePair<string, Snapshot> y) => y.Value.GetTimestamp().Value.CompareTo(x.Value.GetTimestamp().Value));
-        if (list.Count > 0)
+        snapshots.Sort((KeyValuePair<string, Snapshot> x, KeyValuePair<string, Snapshot> y) => y.Value.GetTimestamp().Value.CompareTo(x.Value.GetTimestamp().Value));
+        if (snapshots.Count > 0)
         {
-            var contactRecordFilterInfo = shards.First((ShardInfo o) => o.ShardId == list[0].Key);
+            var contactRecordFilterInfo = shards.First((ShardInfo o) => o.ShardId == snapshots[0].Key);
             Logger.LogDebug(ResourceStrings.LookupString(-337352268) + contactRecordFilterInfo.Name, null);
             SetCurrentShard(contactRecordFilterInfo);
         }
