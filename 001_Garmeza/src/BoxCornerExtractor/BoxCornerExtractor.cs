@@ -49,13 +49,13 @@ internal static class BoxCornerExtractor
         }
         if (!source.Any<(int index, int addition)>((Func<(int index, int addition), bool>) (tuple =>
         {
-          int num1 = tuple.index;
-          int index2 = index1;
-          if (num1 == index2)
+          int recordedIndex = tuple.index;
+          int currentIndex = index1;
+          if (recordedIndex == currentIndex)
             return true;
-          int num2 = tuple.index;
-          int num3 = commentLocationModelClippingPlaneList.IndexOf(plane2);
-          return num2 == num3;
+          int recordedIndexForOpposite = tuple.index;
+          int oppositeIndex = commentLocationModelClippingPlaneList.IndexOf(plane2);
+          return recordedIndexForOpposite == oppositeIndex;
         })))
           source.Add(new ValueTuple<int, int>(index1, commentLocationModelClippingPlaneList.IndexOf(plane2)));
       }
@@ -64,7 +64,7 @@ internal static class BoxCornerExtractor
         Logger.LogError(string.Format(ResourceStrings.LookupString(-337364744), source.Count), null);
         return false;
       }
-      foreach (List<int> source1 in new List<List<int>>()
+      foreach (List<int> cornerPlaneIndices in new List<List<int>>()
       {
         new List<int>()
         {
@@ -117,16 +117,16 @@ internal static class BoxCornerExtractor
       })
       {
         List<Plane> planeList = new List<Plane>();
-        foreach (int index in source1)
+        foreach (int index in cornerPlaneIndices)
         {
           Plane plane = Rotation.ComputeAngleAxis(commentLocationModelClippingPlaneList[index].Direction, commentLocationModelClippingPlaneList[index].Location);
           planeList.Add(plane);
         }
         for (int index1 = 0; index1 < planeList.Count; ++index1)
         {
-          List<Plane> list = new List<Plane>(planeList);
-          list.Remove(planeList[index1]);
-          foreach (Plane plane in list)
+          List<Plane> otherPlanes = new List<Plane>(planeList);
+          otherPlanes.Remove(planeList[index1]);
+          foreach (Plane plane in otherPlanes)
           {
             if (!Rotation.IsRightAngle(planeList[index1].GetDirection(), plane.GetDirection(), 0.001))
             {
