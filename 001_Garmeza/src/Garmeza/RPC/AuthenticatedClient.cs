@@ -55,8 +55,8 @@ internal sealed partial class JsonApiClient : ApiClientBase2
             {
                 using (var streamReader = new System.IO.StreamReader(webResponse.GetResponseStream()))
                 {
-                    var value = streamReader.ReadToEnd();
-                    var result2 = PluginWeb_GetResponseHeaders(webResponse.Headers);
+                    var responseBody = streamReader.ReadToEnd();
+                    var responseHeaders = PluginWeb_GetResponseHeaders(webResponse.Headers);
                     var statusCode = (int)webResponse.StatusCode;
                     switch (statusCode)
                     {
@@ -64,15 +64,15 @@ internal sealed partial class JsonApiClient : ApiClientBase2
                         case 404:
                         case 429:
                             {
-                                var value2 = Newtonsoft.Json.JsonConvert.DeserializeObject<ProblemDetails>(
-                                    value, GetJsonSettings());
+                                var problemDetails = Newtonsoft.Json.JsonConvert.DeserializeObject<ProblemDetails>(
+                                    responseBody, GetJsonSettings());
                                 throw new TypedApiException<ProblemDetails>(
-                                    ResourceStrings.LookupString(-337367456), statusCode, value, result2, value2, null);
+                                    ResourceStrings.LookupString(-337367456), statusCode, responseBody, responseHeaders, problemDetails, null);
                             }
                     }
 
                     throw new ApiException(
-                        string.Format(ResourceStrings.LookupString(-337367364), statusCode), statusCode, value, result2, null);
+                        string.Format(ResourceStrings.LookupString(-337367364), statusCode), statusCode, responseBody, responseHeaders, null);
                 }
             }
         }
