@@ -11,27 +11,27 @@ internal sealed class BuildIdValidator
 		}
 		else
 		{
-			string text = value.Trim();
-			int length = text.Length;
-			if (length < 5 || length > 12 || !text.Contains("~") || !text.Contains("."))
+			string trimmed = value.Trim();
+			int length = trimmed.Length;
+			if (length < 5 || length > 12 || !trimmed.Contains("~") || !trimmed.Contains("."))
 			{
 				result = false;
 			}
 			else
 			{
-				int num = text.LastIndexOf('~');
-				int num2 = text.LastIndexOf('.');
-				int num3 = length - num2 - 1;
-				if (num >= num2 || Math.Abs(num - num2) < 1 || num < 1 || num > 6 || num2 > 8 || num3 < 1 || num3 > 3)
+				int tildeIndex = trimmed.LastIndexOf('~');
+				int dotIndex = trimmed.LastIndexOf('.');
+				int suffixLength = length - dotIndex - 1;
+				if (tildeIndex >= dotIndex || Math.Abs(tildeIndex - dotIndex) < 1 || tildeIndex < 1 || tildeIndex > 6 || dotIndex > 8 || suffixLength < 1 || suffixLength > 3)
 				{
 					result = false;
 				}
 				else
 				{
-					foreach (char c in text.Substring(num + 1, num2 - num - 1).ToCharArray())
+					foreach (char c in trimmed.Substring(tildeIndex + 1, dotIndex - tildeIndex - 1).ToCharArray())
 					{
-						bool flag = !char.IsDigit(c);
-						if (flag)
+						bool notDigit = !char.IsDigit(c);
+						if (notDigit)
 						{
 							return false;
 						}
