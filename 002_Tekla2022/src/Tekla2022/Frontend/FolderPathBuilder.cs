@@ -12,9 +12,9 @@ internal static class FolderPathBuilder
             return string.Empty;
         }
         PluginWeb_Folder pluginWeb_Folder = FolderPathBuilder.FindFolder(folders.Single<PluginWeb_Folder>(), folderId.Value);
-        bool flag = pluginWeb_Folder == null;
+        bool folderMissing = pluginWeb_Folder == null;
         string result;
-        if (flag)
+        if (folderMissing)
         {
             Logger.LogFatal(string.Format(StringPool.GetString(744379388), folderId), null);
             result = string.Empty;
@@ -33,31 +33,31 @@ internal static class FolderPathBuilder
     }
     private static List<string> CollectPathNames(PluginWeb_Folder folder, IEnumerable<PluginWeb_Folder> folders)
     {
-        List<string> list = new List<string>();
-        list.Add(folder.Name);
-        bool flag = !folder.ParentID.HasValue;
+        List<string> names = new List<string>();
+        names.Add(folder.Name);
+        bool isRoot = !folder.ParentID.HasValue;
         List<string> result;
-        if (flag)
+        if (isRoot)
         {
-            result = list;
+            result = names;
         }
         else
         {
             PluginWeb_Folder root = folders.Single<PluginWeb_Folder>();
             LongId? parentID = folder.ParentID;
-            LongId value = parentID.Value;
-            PluginWeb_Folder parent = FolderPathBuilder.FindFolder(root, value);
-            list.AddRange(FolderPathBuilder.CollectPathNames(parent, folders));
-            result = list;
+            LongId parentFolderId = parentID.Value;
+            PluginWeb_Folder parent = FolderPathBuilder.FindFolder(root, parentFolderId);
+            names.AddRange(FolderPathBuilder.CollectPathNames(parent, folders));
+            result = names;
         }
         return result;
     }
     public static PluginWeb_Folder FindFolder(PluginWeb_Folder folder, LongId folderId)
     {
         PluginWeb_Folder notFound = null;
-        bool flag = (long)folder.ID == (long)folderId;
+        bool isMatch = (long)folder.ID == (long)folderId;
         PluginWeb_Folder result;
-        if (flag)
+        if (isMatch)
         {
             result = folder;
         }
@@ -66,8 +66,8 @@ internal static class FolderPathBuilder
             foreach (PluginWeb_Folder child in folder.Children)
             {
                 PluginWeb_Folder match = FolderPathBuilder.FindFolder(child, folderId);
-                bool flag2 = match != null;
-                if (flag2)
+                bool found = match != null;
+                if (found)
                 {
                     result = match;
                     return result;
