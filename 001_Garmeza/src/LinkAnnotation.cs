@@ -48,11 +48,11 @@ internal sealed class LinkAnnotation : FormElement
     public static LinkAnnotation FromRecord(string str_line, string[] entries)
     {
         int pos1 = str_line.IndexOf(ResourceStrings.LookupString(-337315907)) + 1;
-        var text2 = PathText.DecodeEscapes(str_line.Substring(pos1), ResourceStrings.LookupString(-337311081));
+        var linkText = PathText.DecodeEscapes(str_line.Substring(pos1), ResourceStrings.LookupString(-337311081));
         var type = (LinkType) Enum.Parse(typeof(LinkType), entries[5]);
         if (type == LinkType.GoTo)
         {
-            if (string.IsNullOrEmpty(text2))
+            if (string.IsNullOrEmpty(linkText))
             {
                 type = LinkType.Unsupported;
             }
@@ -61,7 +61,7 @@ internal sealed class LinkAnnotation : FormElement
             new Vector2D(double.Parse(entries[1], NumberFormats.Invariant), double.Parse(entries[2], NumberFormats.Invariant)),
             double.Parse(entries[3], NumberFormats.Invariant), double.Parse(entries[4], NumberFormats.Invariant),
             type,
-            text2);
+            linkText);
     }
 
     public override void AddAssembly(Vector2D mtx)
