@@ -33,8 +33,8 @@ namespace Calbedex.Plugins.Core_v2.View.Extensions
                         return new GridLength(starValue, GridUnitType.Star);
                     }
                     //Any number values
-                    var value2 = double.Parse(gridLengthParameterString, CultureInfo.InvariantCulture);
-                    return new GridLength(value2);
+                    var pixelValue = double.Parse(gridLengthParameterString, CultureInfo.InvariantCulture);
+                    return new GridLength(pixelValue);
             }
         }
 
