@@ -89,7 +89,7 @@ internal sealed class CadTitlePropertyHandler : FilePropertyHandler
 
     public override void ProcessFiles(UploadPluginBase plugin, System.Collections.Generic.List<Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_File> files)
     {
-        System.Collections.Generic.List<Calbedex.Plugins.Core.Client.Shared.Models.KeyValueStringString> list = DisciplineHelper.GetUidFileNameList(plugin, GetPropertyDefinitionId(), files);
+        System.Collections.Generic.List<Calbedex.Plugins.Core.Client.Shared.Models.KeyValueStringString> uidFileNames = DisciplineHelper.GetUidFileNameList(plugin, GetPropertyDefinitionId(), files);
         using (System.Collections.Generic.List<Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_File>.Enumerator enumerator = files.GetEnumerator())
         {
             while (enumerator.MoveNext())
@@ -103,20 +103,20 @@ internal sealed class CadTitlePropertyHandler : FilePropertyHandler
 
                 try
                 {
-                    Calbedex.Plugins.Core.Client.Shared.Models.KeyValueStringString keyValueStringString = list.Find(delegate(Calbedex.Plugins.Core.Client.Shared.Models.KeyValueStringString keyMatch)
+                    Calbedex.Plugins.Core.Client.Shared.Models.KeyValueStringString keyValueStringString = uidFileNames.Find(delegate(Calbedex.Plugins.Core.Client.Shared.Models.KeyValueStringString keyMatch)
                     {
                         return keyMatch.Key == file.NativeFileGuid;
                     });
                     if (keyValueStringString != null && !string.IsNullOrEmpty(keyValueStringString.Key) && !string.IsNullOrEmpty(keyValueStringString.Value) && file.IsDrawing())
                     {
-                        string text = SystemHelpers.StripSuffix(keyValueStringString.Value);
-                        pluginWeb_Property.TextValue = text;
-                        file.Title = text;
+                        string title = SystemHelpers.StripSuffix(keyValueStringString.Value);
+                        pluginWeb_Property.TextValue = title;
+                        file.Title = title;
                     }
                     else
                     {
-                        string text2 = SystemHelpers.StripSuffix(file.Title);
-                        pluginWeb_Property.TextValue = text2;
+                        string title = SystemHelpers.StripSuffix(file.Title);
+                        pluginWeb_Property.TextValue = title;
                     }
                 }
                 catch (System.Exception exception)
@@ -134,21 +134,21 @@ internal sealed class CadTitlePropertyHandler : FilePropertyHandler
             return true;
         }
 
-        string text = System.Convert.ToString(id);
+        string title = System.Convert.ToString(id);
         Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Property pluginWeb_Property = FindPropertyFor(pluginWeb_File);
         if (pluginWeb_Property == null)
         {
             return false;
         }
 
-        if (string.IsNullOrEmpty(text))
+        if (string.IsNullOrEmpty(title))
         {
             InitializeProperty(pluginWeb_File, pluginWeb_Property);
             return true;
         }
 
-        pluginWeb_File.Title = text;
-        pluginWeb_Property.TextValue = text;
+        pluginWeb_File.Title = title;
+        pluginWeb_Property.TextValue = title;
         return true;
     }
 
@@ -159,9 +159,9 @@ internal sealed class CadTitlePropertyHandler : FilePropertyHandler
             return;
         }
 
-        string text = SystemHelpers.StripSuffix(pluginWeb_File.NativeCadName);
-        pluginWeb_File.Title = text;
-        pluginWeb_Property.TextValue = text;
+        string title = SystemHelpers.StripSuffix(pluginWeb_File.NativeCadName);
+        pluginWeb_File.Title = title;
+        pluginWeb_Property.TextValue = title;
     }
 
     public override string GetFileValue(Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_File pluginWeb_File)
