@@ -75,8 +75,8 @@ internal sealed class FileCache : ILogSink {
             }
         } catch (Exception ex) when (ex is RemoteXmlClient.ClientException || ex is RemoteXmlClient.ValidationException2) {
             OnError(ResourceStrings.LookupString(-337269412), ex);
-        } catch (Exception ex2) {
-            OnError(ResourceStrings.LookupString(-337269326), ex2);
+        } catch (Exception ex) {
+            OnError(ResourceStrings.LookupString(-337269326), ex);
         }
         return omInfo;
     }
