@@ -229,9 +229,9 @@ public static partial class TeklaAttributeExporter
 
         string utLabel = LookupUnitSetting(ss, key);
         string converted = Convert.ChangeType(inValue, Type.GetTypeCode(inValue.GetType())).ToString();
-        using (var item1 = new UploadAttribute(key, dT, utLabel, converted))
+        using (var uploadAttribute = new UploadAttribute(key, dT, utLabel, converted))
         {
-            ret.Add(item1.ToXElement(true));
+            ret.Add(uploadAttribute.ToXElement(true));
         }
     }
 
@@ -344,8 +344,8 @@ public static partial class TeklaAttributeExporter
 
     private static string getRebarStandard(NumberingSeries series)
     {
-        string str = ResourceStrings.LookupString(-337337367);
-        return string.Format(str, series.Prefix, series.StartNumber);
+        string format = ResourceStrings.LookupString(-337337367);
+        return string.Format(format, series.Prefix, series.StartNumber);
     }
 
     private static string getRebarStandard(string prefix, int startNum)
