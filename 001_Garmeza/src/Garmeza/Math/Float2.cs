@@ -281,33 +281,33 @@ public struct Float2
 	public void Normalize()
 	{
 		float length = this.Length();
-		float num = (length == 0f) ? 0f : (1f / length);
-		this.X *= num;
-		this.Y *= num;
+		float inverseLength = (length == 0f) ? 0f : (1f / length);
+		this.X *= inverseLength;
+		this.Y *= inverseLength;
 	}
 
 	public static float SignedAngle(Float2 vertex1, Float2 vertex2, Float2 vertex3)
 	{
 		Float2 a = Float2.Normalized(vertex2 - vertex1);
 		Float2 b = Float2.Normalized(vertex3 - vertex2);
-		float num = (float)Math.Acos(Math.Min(Math.Max((double)a.Dot(b), -1.0), 1.0));
+		float unsignedAngle = (float)Math.Acos(Math.Min(Math.Max((double)a.Dot(b), -1.0), 1.0));
 		if (Float2.Cross(a, b) < 0f)
 		{
-			return -num;
+			return -unsignedAngle;
 		}
 
-		return num;
+		return unsignedAngle;
 	}
 
 	public static Float2 Parse(string aValue)
 	{
 		try
 		{
-			int num = aValue.IndexOf(' ');
-			if (num != -1)
+			int spaceIndex = aValue.IndexOf(' ');
+			if (spaceIndex != -1)
 			{
-				float aX = float.Parse(aValue.Substring(0, num), NumberFormats.Culture);
-				float aY = float.Parse(aValue.Substring(num + 1, aValue.Length - (num + 1)), NumberFormats.Culture);
+				float aX = float.Parse(aValue.Substring(0, spaceIndex), NumberFormats.Culture);
+				float aY = float.Parse(aValue.Substring(spaceIndex + 1, aValue.Length - (spaceIndex + 1)), NumberFormats.Culture);
 				return new Float2(aX, aY);
 			}
 		}
