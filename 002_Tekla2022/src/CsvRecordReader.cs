@@ -47,7 +47,7 @@ internal sealed class CsvRecordReader : CharBuffer, IDisposable
             }
             break;
         }
-        int num = 0;
+        int fieldIndex = 0;
         for (; ; )
         {
             string text;
@@ -59,15 +59,15 @@ internal sealed class CsvRecordReader : CharBuffer, IDisposable
             {
                 text = this.ReadField();
             }
-            if (num < record.Count)
+            if (fieldIndex < record.Count)
             {
-                record[num] = text;
+                record[fieldIndex] = text;
             }
             else
             {
                 record.Add(text);
             }
-            num++;
+            fieldIndex++;
             if (this.line == null)
             {
                 break;
@@ -78,9 +78,9 @@ internal sealed class CsvRecordReader : CharBuffer, IDisposable
             }
             this.position++;
         }
-        if (num < record.Count)
+        if (fieldIndex < record.Count)
         {
-            record.RemoveRange(num, record.Count - num);
+            record.RemoveRange(fieldIndex, record.Count - fieldIndex);
         }
         return true;
     }
@@ -103,8 +103,8 @@ internal sealed class CsvRecordReader : CharBuffer, IDisposable
             }
             if (this.line[this.position] == this.Second())
             {
-                int num = this.position + 1;
-                if (num >= this.line.Length || this.line[num] != this.Second())
+                int nextPosition = this.position + 1;
+                if (nextPosition >= this.line.Length || this.line[nextPosition] != this.Second())
                 {
                     break;
                 }

@@ -85,16 +85,16 @@ internal struct Vec3
 
     public static int LargestAxis(ref Vec3 vector)
     {
-        int num = 0;
+        int axis = 0;
         if (System.Math.Abs(vector.Y) > System.Math.Abs(vector.X))
         {
-            num = 1;
+            axis = 1;
         }
-        if (System.Math.Abs(vector.Z) > System.Math.Abs((num != 0) ? vector.Y : vector.X))
+        if (System.Math.Abs(vector.Z) > System.Math.Abs((axis != 0) ? vector.Y : vector.X))
         {
-            num = 2;
+            axis = 2;
         }
-        return num;
+        return axis;
     }
 
     public override string ToString()

@@ -24,15 +24,15 @@ internal static class StringExtensions
         else
         {
             System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
-            bool flag = true;
-            string array = str;
-            for (int i = 0; i < array.Length; i++)
+            bool atWordStart = true;
+            string chars = str;
+            for (int i = 0; i < chars.Length; i++)
             {
-                char c = array[i];
-                if (flag && char.IsLetter(c))
+                char c = chars[i];
+                if (atWordStart && char.IsLetter(c))
                 {
                     stringBuilder.Append(char.ToUpper(c));
-                    flag = false;
+                    atWordStart = false;
                 }
                 else
                 {
@@ -40,7 +40,7 @@ internal static class StringExtensions
                 }
                 if (char.IsWhiteSpace(c))
                 {
-                    flag = true;
+                    atWordStart = true;
                 }
             }
             result = stringBuilder.ToString();
