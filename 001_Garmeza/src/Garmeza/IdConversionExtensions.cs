@@ -24,22 +24,22 @@ internal static class IdConversionExtensions
 
     public static long[] ToLongArray(this LongId[] ids)
     {
-        long[] array = new long[ids.Length];
+        long[] values = new long[ids.Length];
         for (int i = 0; i < ids.Length; i++)
         {
-            array[i] = ids[i].GetValue();
+            values[i] = ids[i].GetValue();
         }
-        return array;
+        return values;
     }
 
     public static long?[] ToNullableLongArray(this LongId?[] ids)
     {
-        long?[] array = new long?[ids.Length];
+        long?[] values = new long?[ids.Length];
         for (int i = 0; i < ids.Length; i++)
         {
-            array[i] = ids[i].HasValue ? new long?(ids[i].GetValueOrDefault().GetValue()) : null;
+            values[i] = ids[i].HasValue ? new long?(ids[i].GetValueOrDefault().GetValue()) : null;
         }
-        return array;
+        return values;
     }
 
     public static IEnumerable<long> ToLongSequence(this IEnumerable<LongId> ids)

@@ -17,8 +17,8 @@ namespace App.ExportWizard
 			}
 			set
 			{
-				bool flag = invert == value;
-				if (!flag)
+				bool unchanged = invert == value;
+				if (!unchanged)
 				{
 					invert = value;
 				}
@@ -31,8 +31,8 @@ namespace App.ExportWizard
 			{
 				return null;
 			}
-			bool flag = Invert;
-			if (flag)
+			bool shouldInvert = Invert;
+			if (shouldInvert)
 			{
 				value = !(bool)value;
 			}

@@ -259,14 +259,14 @@ public static class IconCache
 		{
 			BitmapDecoder bitmapDecoder = null;
 			Stream stream = EmbeddedResourceLoader.OpenEmbeddedResource(icon);
-			object obj;
+			object decoder;
 			if (icon.ToLower().EndsWith(".png"))
 			{
-				obj = new PngBitmapDecoder(stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
+				decoder = new PngBitmapDecoder(stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
 			}
 			else if (icon.ToLower().EndsWith(".gif"))
 			{
-				obj = new GifBitmapDecoder(stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
+				decoder = new GifBitmapDecoder(stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
 			}
 			else
 			{
@@ -274,9 +274,9 @@ public static class IconCache
 				{
 					throw new ArgumentException("Unknown Image type");
 				}
-				obj = new IconBitmapDecoder(stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
+				decoder = new IconBitmapDecoder(stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
 			}
-			bitmapDecoder = (BitmapDecoder)obj;
+			bitmapDecoder = (BitmapDecoder)decoder;
 			return bitmapDecoder.Frames[0];
 		}
 		catch (Exception ex)
