@@ -155,11 +155,11 @@ internal sealed partial class ApiClient : ITransformClient
         }
         else if (value.GetType().IsArray)
         {
-            Array array = (Array)value;
-            string[] valueTextArray = new string[array.Length];
-            for (int i = 0; i < array.Length; i++)
+            Array values = (Array)value;
+            string[] valueTextArray = new string[values.Length];
+            for (int i = 0; i < values.Length; i++)
             {
-                valueTextArray[i] = ConvertToString(array.GetValue(i), cultureInfo);
+                valueTextArray[i] = ConvertToString(values.GetValue(i), cultureInfo);
             }
             return string.Join(ResourceStrings.LookupString(-337327200), valueTextArray);
         }

@@ -51,8 +51,8 @@ internal sealed class LayoutSettings
             error = true;
             return;
         }
-        int num = int.Parse(xelement.Attribute("version").Value);
-        if (num >= 2)
+        int formatVersion = int.Parse(xelement.Attribute("version").Value);
+        if (formatVersion >= 2)
         {
             this.SetOriginX(LayoutSettings.ParseDoubleAttribute(xelement.Attribute("boundingBoxWidth")?.Value));
             this.SetOriginY(LayoutSettings.ParseDoubleAttribute(xelement.Attribute("boundingBoxLength")?.Value));
@@ -68,14 +68,14 @@ internal sealed class LayoutSettings
             this.SetRotation(0d);
             this.SetKind(default(ElementKind));
         }
-        if (num >= 3)
+        if (formatVersion >= 3)
         {
             this.SetOpacity(LayoutSettings.ParseDoubleAttribute(xelement.Attribute("translationScaleFactorXInMeters")?.Value));
             this.SetIsEnabled(LayoutSettings.ParseBoolAttribute(xelement.Attribute("translationScaleFactorYInMeters")?.Value));
             this.SetRotation(LayoutSettings.ParseDoubleAttribute(xelement.Attribute("translationOffset")?.Value));
             this.SetKind((ElementKind)LayoutSettings.ParseIntAttribute(xelement.Attribute("translationRelativeToFloor")?.Value));
         }
-        if (num >= 4)
+        if (formatVersion >= 4)
         {
             this.SetTimestamp(LayoutSettings.ParseLongAttribute(xelement.Attribute("translationFloor")?.Value));
         }
