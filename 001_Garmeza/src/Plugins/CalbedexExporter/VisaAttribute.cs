@@ -93,9 +93,9 @@ internal sealed partial class ModelPropertyHandler : FilePropertyHandler
     {
         if (EnumHelpers.IsEmptyOrNullSequence(GetItems()))
         {
-            SetItems(System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(plugin.GetUploadState().GetLinks(), delegate(PluginData2 obj)
+            SetItems(System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(plugin.GetUploadState().GetLinks(), delegate(PluginData2 link)
             {
-                EntryCopy result = new EntryCopy(obj);
+                EntryCopy result = new EntryCopy(link);
                 return result;
             })));
         }

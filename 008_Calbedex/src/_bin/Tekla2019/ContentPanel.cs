@@ -24,8 +24,8 @@ namespace TeklaStructuresPlugin {
 		/// Remove all children from the user control.
 		/// </summary>
 		public void ClearContent() {
-			foreach(object obj in this.contentGrid.Children) {
-				IDisposable disposable = obj as IDisposable;
+			foreach(object child in this.contentGrid.Children) {
+				IDisposable disposable = child as IDisposable;
 				if (disposable == null) continue;
 					disposable.Dispose();
 			}			

@@ -16,14 +16,14 @@ internal static class BoxCommentLocationBuilder
         Logger.LogTrace("Desktop hwnd=0x" + HandleValidator.GetInstance().FormatHandle(desktopWindow), null);
         Image image = CaptureWindow(desktopWindow) ?? CaptureScreen(desktopWindow);
         ImageConverter imageConverter = new ImageConverter();
-        byte[] array = (image != null) ? imageConverter.ConvertTo(image, typeof(byte[])) as byte[] : null;
+        byte[] imageBytes = (image != null) ? imageConverter.ConvertTo(image, typeof(byte[])) as byte[] : null;
         image?.Dispose();
-        string arg = ((array != null) ? Convert.ToBase64String(array) : null);
+        string arg = ((imageBytes != null) ? Convert.ToBase64String(imageBytes) : null);
         string text = "data:image/png;base64,";
         string fullFilePath = text + arg;
         PostLocationImage locationImage = new PostLocationImage
         {
-            Data = array,
+            Data = imageBytes,
             FileName = "screenshot.jpg",
             Type = Calbedex.Plugins.Core.RPC.LocationImageTypeEnum.Location3D
         };
