@@ -12,9 +12,9 @@ internal sealed class StatusHolder : Plugin_AbstractData
     }
     public bool HasTerminalStatus()
     {
-        bool flag = this.GetStatus() == StatusKind.Completed;
+        bool isCompleted = this.GetStatus() == StatusKind.Completed;
         bool result;
-        if (flag)
+        if (isCompleted)
         {
             result = true;
         }

@@ -22,12 +22,12 @@ internal sealed class MessageBoxHelper
         view.AddViewChangedHandler(OnViewClosed);
     }
 
-    private static void OnContextChanged(object obj, ContextEventArgs eventArgs)
+    private static void OnContextChanged(object sender, ContextEventArgs eventArgs)
     {
         registerTranslator(eventArgs.GetIdToken());
     }
 
-    private static void OnViewClosed(object obj, EventArgs eventArgs)
+    private static void OnViewClosed(object sender, EventArgs eventArgs)
     {
         closeHost();
     }

@@ -88,7 +88,7 @@ internal sealed class ConnectionWatcher : ComponentHostBase
     {
     }
 
-    private void OnRootClosed(object obj, EventArgs eventArgs)
+    private void OnRootClosed(object sender, EventArgs eventArgs)
     {
         Logger.LogDebug(ResourceStrings.LookupString(-337353147), null);
         if (GetRootElement() != null)
