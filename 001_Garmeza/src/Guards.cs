@@ -2,8 +2,8 @@ internal static partial class Guards
 {
 	public static bool WarnUnlessTrue(bool value, string messageIfBad)
 	{
-		bool flag = !value;
-		if (flag)
+		bool isFalse = !value;
+		if (isFalse)
 		{
 			Logger.LogDebug("Expected condition to be true: " + messageIfBad + ResourceStrings.LookupString(-337366086), null);
 		}
@@ -12,12 +12,12 @@ internal static partial class Guards
 
 	public static bool CheckNotNull(object value, string messageIfBad)
 	{
-		bool flag = value == null;
-		if (flag)
+		bool isNull = value == null;
+		if (isNull)
 		{
 			Logger.LogDebug("Expected not to be null: " + messageIfBad + ResourceStrings.LookupString(-337366086), null);
 		}
-		return !flag;
+		return !isNull;
 	}
 
 	public static bool AlwaysValid(bool value, string messageIfBad)
@@ -27,8 +27,8 @@ internal static partial class Guards
 
 	public static bool ThrowUnlessTrue(bool value, string messageIfBad)
 	{
-		bool flag = !value;
-		if (flag)
+		bool isFalse = !value;
+		if (isFalse)
 		{
 			throw new Guards.GuardException("Expected condition to be true: " + messageIfBad);
 		}

@@ -15,32 +15,32 @@ public static class SolidExtractor
 
 	public static List<ISolid> ExtractSolids(IEnumerable<ModelObject> source)
 	{
-		ModelObject obj = default(ModelObject);
+		ModelObject modelObject = default(ModelObject);
 		List<ISolid> list = new List<ISolid>();
 		foreach (ModelObject item in source)
 		{
-			obj = item;
-			if (obj is Part part)
+			modelObject = item;
+			if (modelObject is Part part)
 			{
 				list.Add(part.GetSolid());
 				continue;
 			}
-			if (obj is PourObject pourObject)
+			if (modelObject is PourObject pourObject)
 			{
 				list.Add(pourObject.GetSolid());
 				continue;
 			}
-			if (obj is BoltArray boltArray)
+			if (modelObject is BoltArray boltArray)
 			{
 				list.Add(boltArray.GetSolid());
 				continue;
 			}
-			if (obj is Reinforcement reinforcement)
+			if (modelObject is Reinforcement reinforcement)
 			{
 				list.Add(reinforcement.GetSolid());
 				continue;
 			}
-			if (obj is BaseWeld baseWeld)
+			if (modelObject is BaseWeld baseWeld)
 			{
 				list.Add(baseWeld.GetSolid());
 				continue;

@@ -79,16 +79,16 @@ internal struct Vector3
 	}
 	public static int LargestAxis(ref Vector3 vector)
 	{
-		int num = 0;
+		int axis = 0;
 		if (Math.Abs(vector.Y) > Math.Abs(vector.X))
 		{
-			num = 1;
+			axis = 1;
 		}
-		if (Math.Abs(vector.Z) > Math.Abs((num == 0) ? vector.X : vector.Y))
+		if (Math.Abs(vector.Z) > Math.Abs((axis == 0) ? vector.X : vector.Y))
 		{
-			num = 2;
+			axis = 2;
 		}
-		return num;
+		return axis;
 	}
 	public override string ToString()
 	{

@@ -24,13 +24,13 @@ internal sealed class ValueEqualityDictionary<T> : Dictionary<string, T>
 
         public int GetHashCode(ValueEqualityDictionary<T> obj)
         {
-            int num = 17;
+            int hash = 17;
             foreach (string item in obj.Keys.OrderBy((string k) => k))
             {
-                num = num * 31 + item.ToLowerInvariant().GetHashCode();
-                num = num * 31 + obj[item].GetHashCode();
+                hash = hash * 31 + item.ToLowerInvariant().GetHashCode();
+                hash = hash * 31 + obj[item].GetHashCode();
             }
-            return num;
+            return hash;
         }
     }
 }
