@@ -26,8 +26,8 @@ internal static class TextHelper
         string text = value;
         if (Path.HasExtension(value))
         {
-            int num = value.LastIndexOf('.');
-            if (value.Length <= num || value[num + 1] != ' ')
+            int dotIndex = value.LastIndexOf('.');
+            if (value.Length <= dotIndex || value[dotIndex + 1] != ' ')
             {
                 text = Path.GetFileNameWithoutExtension(value);
             }

@@ -64,9 +64,9 @@ internal sealed class Pair3<T0, T1>
 	{
 		IFormatProvider formatProvider = null;
 		string format = ResourceStrings.LookupString(-337293100);
-		object[] array = new object[2];
-		array[0] = (value != null) ? value.ToString() : null;
-		array[1] = (result != null) ? result.ToString() : null;
-		return string.Format(formatProvider, format, array);
+		object[] formatArgs = new object[2];
+		formatArgs[0] = (value != null) ? value.ToString() : null;
+		formatArgs[1] = (result != null) ? result.ToString() : null;
+		return string.Format(formatProvider, format, formatArgs);
 	}
 }

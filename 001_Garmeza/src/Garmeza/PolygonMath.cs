@@ -436,7 +436,7 @@ internal sealed class PolygonMath
     // https://ja.wikiversity.org/wiki/%E5%A4%9A%E9%9D%A2%E4%BD%93%E3%81%AE%E5%86%85%E5%A4%96%E5%88%A4%E5%AE%9A
     public static bool IsPointInPolygonCrossing(Vector2D q, List<Vector2D> poly)
     {
-        int num = 0;
+        int crossings = 0;
         for (int i = 1; i <= poly.Count; i++)
         {
             // 区間なので、Q[i-1]とQ[i]を使用（一番最後はQ[最初]を使うと一周出来る）
@@ -446,7 +446,7 @@ internal sealed class PolygonMath
                 // 辺の両端が点より右にある場合
                 if ((poly[i - 1].X > q.X) && (poly[i % poly.Count].X > q.X))
                 {
-                    ++num;
+                    ++crossings;
                     continue;
                 }
                 // 辺が点のX座標もまたぐ場合は交点で判定
@@ -457,12 +457,12 @@ internal sealed class PolygonMath
                     // 交点が点より右にある場合
                     if (v1.X > q.X)
                     {
-                        ++num;
+                        ++crossings;
                     }
                 }
             }
         }
-        if (num % 2 != 0)
+        if (crossings % 2 != 0)
         {
             return true;
         }

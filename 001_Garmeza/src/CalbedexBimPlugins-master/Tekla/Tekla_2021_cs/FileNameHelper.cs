@@ -26,8 +26,8 @@ internal static class FileNameHelper
     string path = fileName;
     if (System.IO.Path.HasExtension(fileName))
     {
-      int num = fileName.LastIndexOf('.');
-      if (fileName.Length <= num || fileName[num + 1] != ' ')
+      int dotIndex = fileName.LastIndexOf('.');
+      if (fileName.Length <= dotIndex || fileName[dotIndex + 1] != ' ')
         path = System.IO.Path.GetFileNameWithoutExtension(fileName);
     }
     return path;
