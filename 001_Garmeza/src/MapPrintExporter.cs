@@ -96,7 +96,7 @@ internal static class MapPrintExporter
         return visibility;
     }
 
-    private static void RenderAll(RenderWriter writer, SceneState scene, Dictionary<int, bool> visibility, bool flag)
+    private static void RenderAll(RenderWriter writer, SceneState scene, Dictionary<int, bool> visibility, bool enforceMinimum)
     {
         try
         {
@@ -106,7 +106,7 @@ internal static class MapPrintExporter
             AffineMatrix transform = scene.Owner;
             double scale = scene.Scale;
             List<DrawingLoader.Layer> layers = scene.Connections;
-            bool renderFlag = flag;
+            bool renderFlag = enforceMinimum;
             MapPrintExporter.RenderItems(renderWriter, elements, dictionary, transform, scale, layers, renderFlag);
         }
         catch (FreeTypeException freeTypeException)
@@ -121,7 +121,7 @@ internal static class MapPrintExporter
                 AffineMatrix transform = scene.Owner;
                 double scale = scene.Scale;
                 List<DrawingLoader.Layer> layers = scene.Connections;
-                bool renderFlag = flag;
+                bool renderFlag = enforceMinimum;
                 MapPrintExporter.RenderItems(renderWriter, elements, dictionary, transform, scale, layers, renderFlag);
 
                 return;
@@ -130,7 +130,7 @@ internal static class MapPrintExporter
         }
     }
 
-    private static void RenderItems(RenderWriter writer, List<FormElement> elements, Dictionary<int, bool> visibility, AffineMatrix transform, double scale, List<DrawingLoader.Layer> layers, bool flag)
+    private static void RenderItems(RenderWriter writer, List<FormElement> elements, Dictionary<int, bool> visibility, AffineMatrix transform, double scale, List<DrawingLoader.Layer> layers, bool enforceMinimum)
     {
         foreach (FormElement element in elements)
         {
@@ -139,7 +139,7 @@ internal static class MapPrintExporter
             {
                 if (!excluded)
                 {
-                    writer.RenderItem(element, transform, scale, layers, null, flag);
+                    writer.RenderItem(element, transform, scale, layers, null, enforceMinimum);
                 }
             }
         }

@@ -147,10 +147,10 @@ internal sealed class TreeItemBuilder
     private TreeItemBuilder UpdateSelectedCountLabel()
     {
         List<PluginWeb_TreeItem> children = this.item.Children;
-        int num = children.Count(child => child.IsSelected);
-        if (num > 0)
+        int selectedCount = children.Count(child => child.IsSelected);
+        if (selectedCount > 0)
         {
-            this.item.RightSideLabel = num.ToString();
+            this.item.RightSideLabel = selectedCount.ToString();
         }
         return this;
     }
@@ -163,8 +163,8 @@ internal sealed class TreeItemBuilder
 
     private TreeItemBuilder UpdateIsIndeterminate()
     {
-        int num = this.CountSelectedChildren();
-        this.item.IsIndeterminate = (num > 0 && num < this.item.FileCount);
+        int selectedCount = this.CountSelectedChildren();
+        this.item.IsIndeterminate = (selectedCount > 0 && selectedCount < this.item.FileCount);
         return this;
     }
 

@@ -89,20 +89,20 @@ internal sealed class PropertyUploadHandler : IStructureProvider {
                 foreach (var file in this.plugin.GetUploadState2().Files) {
                     string boxName = string.Empty;
                     string unsuccessfulReason = string.Empty;
-                    bool flag = false;
+                    bool succeeded = false;
                     if ((long)key == -991L) {
                         var box = file.BoxData;
                         if (box == null)
                             continue;
                         boxName = box.BoxName;
-                        flag = handler.ProcessFileProperty(this.plugin, file, box.BoxName, ref unsuccessfulReason);
+                        succeeded = handler.ProcessFileProperty(this.plugin, file, box.BoxName, ref unsuccessfulReason);
                     }
                     else if ((long)key == -987L) {
                         var matchingFile = System.Linq.Enumerable.FirstOrDefault(this.plugin.GetUploadState2().GetRecords(), f => f.GetOwner() == file.NativeFileGuid);
                         boxName = matchingFile?.GetAuthor();
-                        flag = handler.ProcessFileProperty(this.plugin, file, boxName, ref unsuccessfulReason);
+                        succeeded = handler.ProcessFileProperty(this.plugin, file, boxName, ref unsuccessfulReason);
                     }
-                    if (!flag)
+                    if (!succeeded)
                         Logger.LogDebug("Failed to set " + handler.GetDisplayName() + " on file " + file.NativeCadName + " with box name " + boxName + " because: " + unsuccessfulReason, null);
                 }
             }
