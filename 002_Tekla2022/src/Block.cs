@@ -38,10 +38,10 @@ internal sealed class Block {
 		created.Text = text;
 		Block block = created;
 		int index = 0;
-		object[] array = values.ToArray<object>();
-		for (int i = 0; i < array.Length; i++) {
+		object[] valuesCopy = values.ToArray<object>();
+		for (int i = 0; i < valuesCopy.Length; i++) {
 			object value;
-			if ((value = array[i]) is DateTime) {
+			if ((value = valuesCopy[i]) is DateTime) {
 				DateTime date = (DateTime)value;
 				DateTime truncated = new DateTime(date.Year, date.Month, date.Day, date.Hour, date.Minute, date.Second);
 				values[index] = truncated;

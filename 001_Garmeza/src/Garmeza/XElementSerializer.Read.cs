@@ -55,12 +55,12 @@ internal partial class XElementSerializer
 
 		if (type != typeof(string) && (type.IsArray || (TypeExtensions.IsClassType(type) && FindParser(type) == null)))
 		{
-			object obj = ReadObject(type, name, element, ownerName, !required, resources);
-			if (obj == null && !required && element.Element(name) == null)
+			object childObject = ReadObject(type, name, element, ownerName, !required, resources);
+			if (childObject == null && !required && element.Element(name) == null)
 			{
 				return defaultValue;
 			}
-			return ConvertValue(type, obj);
+			return ConvertValue(type, childObject);
 		}
 
 		XAttribute attribute = element.Attribute(name);

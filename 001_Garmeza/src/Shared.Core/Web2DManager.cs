@@ -184,8 +184,8 @@ public sealed class PluginRegistry : IWebViewHost, IDisposable
         {
             return false;
         }
-        bool flag = plugin2.IsReady();
-        return flag & this.pluginStack.Contains(plugin);
+        bool isReady = plugin2.IsReady();
+        return isReady & this.pluginStack.Contains(plugin);
     }
 
     private void DisposeAll()

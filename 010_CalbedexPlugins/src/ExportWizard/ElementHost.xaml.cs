@@ -20,9 +20,9 @@ namespace ExportWizard
 
         public void ClearElements()
         {
-            foreach (object obj in this.contentGrid.Children)
+            foreach (object child in this.contentGrid.Children)
             {
-                IDisposable disposable = obj as IDisposable;
+                IDisposable disposable = child as IDisposable;
                 if (disposable != null)
                 {
                     disposable.Dispose();

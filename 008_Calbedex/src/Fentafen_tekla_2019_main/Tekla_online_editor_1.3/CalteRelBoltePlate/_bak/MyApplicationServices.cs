@@ -39,8 +39,8 @@ namespace a
                 {
                     value = !(bool)value;
                 }
-                bool flag = (bool)value;
-                if (flag)
+                bool isVisible = (bool)value;
+                if (isVisible)
                 {
 
                     return Visibility.Visible;
