@@ -283,7 +283,7 @@ namespace PririLorExport
                 try
                 {
                     var changes = service.GetDrawingExportSettings(Options.DrawingCounter, Options.PartCounter);
-                    this.lastSyncTime = changes.jdg()?.bwm()?.kij();
+                    this.lastSyncTime = changes.GetBuildingModel()?.GetMainUpload()?.GetUploadedDate();
 
                     if (lastSyncTime.HasValue)
                     {

@@ -336,7 +336,7 @@ namespace PririLorExport
                 {
                     try
                     {
-                        settings = api.__n30726ceac4477e7a53d26c24(0, this.ProjectName, this.ProjectKey, 0);
+                        settings = api.GetExportSettings(0, this.ProjectName, this.ProjectKey, 0);
                     }
                     catch (global::System.Exception)
                     {
@@ -346,7 +346,7 @@ namespace PririLorExport
                     global::System.Collections.Generic.List<global::Site> siteList;
                     try
                     {
-                        siteList = api.__nb2ff43c37ffd031877f99cb9();
+                        siteList = api.GetSites();
                         if (siteList.Count > 1)
                             items.Add(new bat<string>("V\u00E6lg placering"));
                         else if (siteList.Count == 0)
@@ -358,14 +358,14 @@ namespace PririLorExport
                         items.Add(new bat<string>("Fejl ved hentning af placeringer"));
                     }
                     object selected = items[0];
-                    if (settings != null && settings.bvn() != 0)
+                    if (settings != null && settings.GetSelectedSiteID() != 0)
                     {
                         foreach (object item in items)
                         {
                             if (item is global::Site)
                             {
                                 global::Site site = item as global::Site;
-                                if (site.rtr == settings.bvn())
+                                if (site.ID == settings.GetSelectedSiteID())
                                 {
                                     selected = site;
                                     break;
@@ -379,7 +379,7 @@ namespace PririLorExport
                         if (site != null)
                         {
                             global::System.Text.StringBuilder tags = new global::System.Text.StringBuilder();
-                            foreach (string flagName in global::System.Linq.Enumerable.Distinct<string>(global::System.Linq.Enumerable.Select<global::SiteFlag, string>((global::System.Collections.Generic.IEnumerable<global::SiteFlag>) site.rts, flag => global::EnumHelper.jdr(flag))))
+                            foreach (string flagName in global::System.Linq.Enumerable.Distinct<string>(global::System.Linq.Enumerable.Select<global::SiteFlag, string>((global::System.Collections.Generic.IEnumerable<global::SiteFlag>) site.Applications, flag => global::EnumHelper.GetDescription(flag))))
                             {
                                 if (tags.Length > 0)
                                     tags.Append(" ");
@@ -393,11 +393,11 @@ namespace PririLorExport
                     this.SelectedSite = selected;
                     this.Sites = items;
                     if (settings != null)
-                        this.AccountRestrictions = settings.bvx();
+                        this.AccountRestrictions = settings.GetModelConflictMessage();
                 }
                 catch (global::System.Exception ex)
                 {
-                    global::ErrorReporter.ffj(ex, api);
+                    global::ErrorReporter.Report(ex, api);
                 }
                 this.SitesEnabled = true;
             }
@@ -421,18 +421,18 @@ namespace PririLorExport
                 global::ExportResult settings = null;
                 try
                 {
-                    settings = api.__n30726ceac4477e7a53d26c24(site.rtr, this.ProjectName, this.ProjectKey, 0);
+                    settings = api.GetExportSettings(site.ID, this.ProjectName, this.ProjectKey, 0);
                 }
                 catch
                 {
                 }
                 this.ExportSettings = settings;
                 if (this.ExportSettings != null)
-                    this.AccountRestrictions = this.ExportSettings.bvx();
+                    this.AccountRestrictions = this.ExportSettings.GetModelConflictMessage();
                 global::Building[] found;
                 try
                 {
-                    found = global::System.Linq.Enumerable.ToArray<global::Building>(api.__nd3b25d58ea548affe21bd148(site.rtr));
+                    found = global::System.Linq.Enumerable.ToArray<global::Building>(api.GetBuildings(site.ID));
                 }
                 catch
                 {
@@ -456,11 +456,11 @@ namespace PririLorExport
                     items.AddRange((global::System.Collections.Generic.IEnumerable<global::Building>) found);
                 }
                 object selected = items[0];
-                if (settings != null && settings.bvp() != 0)
+                if (settings != null && settings.GetSelectedBuildingID() != 0)
                 {
                     foreach (global::Building building in items)
                     {
-                        if (building != null && building.iah() == settings.bvp())
+                        if (building != null && building.GetBuildingID() == settings.GetSelectedBuildingID())
                         {
                             selected = building;
                             break;
@@ -481,7 +481,7 @@ namespace PririLorExport
                 global::System.Collections.Generic.List<global::Building> found;
                 try
                 {
-                    found = global::System.Linq.Enumerable.ToList<global::Building>((global::System.Collections.Generic.IEnumerable<global::Building>) api.__nd3b25d58ea548affe21bd148(site.rtr));
+                    found = global::System.Linq.Enumerable.ToList<global::Building>((global::System.Collections.Generic.IEnumerable<global::Building>) api.GetBuildings(site.ID));
                 }
                 catch
                 {
@@ -519,7 +519,7 @@ namespace PririLorExport
                         break;
                 }
                 this.SelectedBuilding = (object) null;
-                global::System.Collections.Generic.List<global::Building> matches = api.__n5573b08fd311e313055b9752(site.rtr, this.ProjectName);
+                global::System.Collections.Generic.List<global::Building> matches = api.GetBuildingsForProject(site.ID, this.ProjectName);
                 if (matches?.Count == 1)
                     this.SelectedBuilding = (object) global::System.Linq.Enumerable.FirstOrDefault<global::Building>((global::System.Collections.Generic.IEnumerable<global::Building>) matches);
                 this.SelectedBuilding = this.SelectedBuilding ?? items[0];
@@ -537,7 +537,7 @@ namespace PririLorExport
                 global::ExportResult settings = (global::ExportResult) null;
                 try
                 {
-                    settings = api.__n30726ceac4477e7a53d26c24(site?.rtr ?? 0, this.ProjectName, this.ProjectKey, modelRef?.__n0aef3ce98e13c0285b2b8b1d() ?? 0);
+                    settings = api.GetExportSettings(site?.ID ?? 0, this.ProjectName, this.ProjectKey, modelRef?.GetID() ?? 0);
                 }
                 catch
                 {
@@ -545,14 +545,14 @@ namespace PririLorExport
                 }
                 this.ExportSettings = settings;
                 if (settings != null)
-                    this.AccountRestrictions = settings.bvx();
+                    this.AccountRestrictions = settings.GetModelConflictMessage();
             }
 
             internal void LoadBuildingModels(object state)
             {
                 if (this.SelectedBuilding is global::Building building)
                 {
-                    if (building.iaj() == 0)
+                    if (building.GetBaseID() == 0)
                         return;
                     if (this.Options.qcq)
                         return;
@@ -573,7 +573,7 @@ namespace PririLorExport
                 global::PririLorExport.PreviewRequest api = this.Options.CreateIdentity();
                 try
                 {
-                    changes = global::System.Linq.Enumerable.ToList<global::ChangeInfo>(global::System.Linq.Enumerable.Cast<global::ChangeInfo>((global::System.Collections.IEnumerable) api.__n98c4019bd79ed0cf3652ec52(building.iah())));
+                    changes = global::System.Linq.Enumerable.ToList<global::ChangeInfo>(global::System.Linq.Enumerable.Cast<global::ChangeInfo>((global::System.Collections.IEnumerable) api.GetBuildingModels(building.GetBuildingID())));
                 }
                 catch
                 {
@@ -581,7 +581,7 @@ namespace PririLorExport
                 }
                 try
                 {
-                    this.Options.qeh(api.__nf2f14b243f86f3fa503044b3(building.iah(), new int?()).bss());
+                    this.Options.SetIncludeDimensions(api.GetSiteRestrictions(building.GetBuildingID(), new int?()).GetLevelsAllowed());
                 }
                 catch
                 {
@@ -601,7 +601,7 @@ namespace PririLorExport
                     {
                         global::PririLorExport.UploadPage.UploadViewModel.RemoteModelItem item = new global::PririLorExport.UploadPage.UploadViewModel.RemoteModelItem() {
                             ModelRef = change,
-                            FileName = change.bwm()?.FileName,
+                            FileName = change.GetMainUpload()?.FileName,
                             Label = change.Name,
                             IsLocked = change.bwk()
                         };
@@ -626,7 +626,7 @@ namespace PririLorExport
                         });
                     items.AddRange((global::System.Collections.Generic.IEnumerable<global::ModelItem2>) remoteItems);
                 }
-                selected = global::System.Linq.Enumerable.FirstOrDefault<global::ModelItem2>((global::System.Collections.Generic.IEnumerable<global::ModelItem2>) items, key => key.HasKey() && key.GetKey() == this.ExportSettings?.bvt().ToString()) ?? items[0];
+                selected = global::System.Linq.Enumerable.FirstOrDefault<global::ModelItem2>((global::System.Collections.Generic.IEnumerable<global::ModelItem2>) items, key => key.HasKey() && key.GetKey() == this.ExportSettings?.GetSelectedModelID().ToString()) ?? items[0];
                 return (items, selected);
             }
 
@@ -743,7 +743,7 @@ namespace PririLorExport
                 {
                     if (this.ModelRef == null)
                         return (string) null;
-                    return this.ModelRef.__n0aef3ce98e13c0285b2b8b1d().ToString();
+                    return this.ModelRef.GetID().ToString();
                 }
 
                 public global::ChangeInfo GetModelRef()
@@ -760,7 +760,7 @@ namespace PririLorExport
                     global::ModelItem2 other
                 ) {
                     if (other != null)
-                        return other.GetKey() == this.ModelRef?.__n0aef3ce98e13c0285b2b8b1d().ToString();
+                        return other.GetKey() == this.ModelRef?.GetID().ToString();
                     return false;
                 }
             }
@@ -838,16 +838,16 @@ namespace PririLorExport
         {
             if (this.Ready != null)
             {
-                int siteId = ((global::Site) this.GetViewModel().SelectedSite).rtr;
-                string siteKey = ((global::Site) this.GetViewModel().SelectedSite).rtu;
-                int siteNumber = ((global::Site) this.GetViewModel().SelectedSite).rtt;
-                int buildingId = ((global::Building) this.GetViewModel().SelectedBuilding).iah();
-                int folderId = ((global::Building) this.GetViewModel().SelectedBuilding).iaj();
+                int siteId = ((global::Site) this.GetViewModel().SelectedSite).ID;
+                string siteKey = ((global::Site) this.GetViewModel().SelectedSite).ProxyUrl;
+                int siteNumber = ((global::Site) this.GetViewModel().SelectedSite).AdminSiteRightsID;
+                int buildingId = ((global::Building) this.GetViewModel().SelectedBuilding).GetBuildingID();
+                int folderId = ((global::Building) this.GetViewModel().SelectedBuilding).GetBaseID();
                 global::ModelItem2 modelItem = (global::ModelItem2) this.GetViewModel().SelectedModelItem;
                 global::ChangeInfo modelRef = modelItem.GetModelRef();
-                int modelId = modelRef == null ? 0 : modelRef.__n0aef3ce98e13c0285b2b8b1d();
+                int modelId = modelRef == null ? 0 : modelRef.GetID();
                 global::ChangeInfo ownerRef = modelItem.GetModelRef();
-                string owner = (ownerRef != null ? ownerRef.bwm()?.kid() : (string) null) ;
+                string owner = (ownerRef != null ? ownerRef.GetMainUpload()?.GetExternalID() : (string) null) ;
                 if (owner != null && owner != this.GetViewModel().ProjectName)
                 {
                     global::System.Windows.MessageBox.Show("Upload modeldata er med en anden bruger end den\u00A0aktive");
@@ -858,32 +858,32 @@ namespace PririLorExport
                 if (this.GetViewModel().Options.qcq)
                 {
                     global::DialogInfo emptyInfo = new global::DialogInfo();
-                    emptyInfo.cim(string.Empty);
-                    emptyInfo.cio(false);
-                    emptyInfo.ciq(string.Empty);
+                    emptyInfo.SetBuildingModelExternalId(string.Empty);
+                    emptyInfo.SetShowMsgBox(false);
+                    emptyInfo.SetDisplayMessage(string.Empty);
                     emptyInfo.Title = string.Empty;
                     dialogInfo = emptyInfo;
                 }
                 else
-                    dialogInfo = api.__n2546f1761e1f19a2e89cff91(siteId, buildingId, new int?(modelId), this.GetViewModel().ProjectName, this.GetViewModel().ProjectKey);
+                    dialogInfo = api.GetBuildingModelSelection(siteId, buildingId, new int?(modelId), this.GetViewModel().ProjectName, this.GetViewModel().ProjectKey);
                 if (dialogInfo == null)
                 {
                     global::PririLorExport.Logger.DialogHandle handle = global::PririLorExport.Logger.LogError("Der skete tilsyneladende en fejl ved hentning af indstillinger", null);
                     global::PririLorExport.Logger.ShowError(handle, (string) null);
                     return;
                 }
-                string uploadName = dialogInfo.cil();
+                string uploadName = dialogInfo.GetBuildingModelExternalId();
                 if (uploadName != null && uploadName.Trim() == string.Empty)
                     uploadName = null;
                 string uploadId = uploadName;
                 if (uploadName == null)
                     uploadId = global::System.Guid.NewGuid().ToString();
                 global::ModelChangeSet changeSet = api.GetDrawingExportSettings(buildingId, new int?(modelId));
-                if (changeSet.jdg()?.bwm()?.kif() != null)
-                    this.Options.LoadFromXml(changeSet.jdg().bwm().kif());
-                if (dialogInfo.cin())
+                if (changeSet.GetBuildingModel()?.GetMainUpload()?.GetGeometrySelection() != null)
+                    this.Options.LoadFromXml(changeSet.GetBuildingModel().GetMainUpload().GetGeometrySelection());
+                if (dialogInfo.GetShowMsgBox())
                 {
-                    global::System.Windows.MessageBoxResult answer = global::System.Windows.MessageBox.Show(dialogInfo.cip(), dialogInfo.Title, global::System.Windows.MessageBoxButton.YesNo);
+                    global::System.Windows.MessageBoxResult answer = global::System.Windows.MessageBox.Show(dialogInfo.GetDisplayMessage(), dialogInfo.Title, global::System.Windows.MessageBoxButton.YesNo);
                     if (answer == global::System.Windows.MessageBoxResult.No)
                         return;
                 }
@@ -914,7 +914,7 @@ namespace PririLorExport
                     try
                     {
                         global::PririLorExport.UploadClient client = new global::PririLorExport.UploadClient(this.Options.qcr, 0L, this.Options.qcs);
-                        this.Options.CadSettings = client.cov(siteNumber, new int?(modelId));
+                        this.Options.CadSettings = client.GetSettingsFromSiteRightID(siteNumber, new int?(modelId));
                     }
                     catch (global::System.Exception ex)
                     {
