@@ -109,13 +109,13 @@ namespace PririLorExport
                         .Where(item => item.Change == ExportOptions.ExportItem.ChangeKind.Delete)
                         .Select(item => item.Guid)
                         .ToList();
-                    validation = GetViewModel().Client.cpa(files, deletedNames, Options.ViewCounter, false);
+                    validation = GetViewModel().Client.ValidateFiles3(files, deletedNames, Options.ViewCounter, false);
                     if (validation != null)
                     {
                         List<string> errors = validation.errors;
                         if (errors != null && errors.Any())
                         {
-                            if (!Options.qck)
+                            if (!Options.IncludeParts)
                             {
                                 MessageBox.Show(string.Join(Localizer.GetString(-587897294), errors));
                                 return;
@@ -167,12 +167,12 @@ namespace PririLorExport
                     }
                 }
 
-                Options.qde.Clear();
+                Options.UserFields.Clear();
                 GetViewModel().Options.Files = files;
-                GetViewModel().Options.qcz = null;
-                GetViewModel().Options.qdb = GetViewModel().LogMessage;
+                GetViewModel().Options.PageNumber = null;
+                GetViewModel().Options.OutputFolder = GetViewModel().LogMessage;
                 long? packageId = GetViewModel().SelectedPackage?.Id;
-                GetViewModel().Options.qda = packageId.HasValue ? new Identifier?((Identifier)packageId.GetValueOrDefault()) : null;
+                GetViewModel().Options.SheetNumber = packageId.HasValue ? new Identifier?((Identifier)packageId.GetValueOrDefault()) : null;
                 Completed?.Invoke();
             }
         }
@@ -232,7 +232,7 @@ namespace PririLorExport
         public void Load()
         {
             string name = ModelQueries.mcs(GetViewModel().Options.Model);
-            GetViewModel().TeklaFileName = Options.qcg ? name : name + Localizer.GetString(-587959847);
+            GetViewModel().TeklaFileName = Options.IsAutoNaming ? name : name + Localizer.GetString(-587959847);
             GetViewModel().List = null;
             listLoaded = false;
             ThreadPool.QueueUserWorkItem(GetViewModel().Load, Dispatcher);
@@ -263,9 +263,9 @@ namespace PririLorExport
             {
                 foreach (var comboBox in attributeComboBoxes)
                 {
-                    if (Options.qdd.ContainsKey(comboBox.Name))
+                    if (Options.ParsedAttributes.ContainsKey(comboBox.Name))
                     {
-                        int index = comboBox.Items.IndexOf(Options.qdd[comboBox.Name]);
+                        int index = comboBox.Items.IndexOf(Options.ParsedAttributes[comboBox.Name]);
                         comboBox.SelectedIndex = ((index != -1) ? index : 0);
                         continue;
                     }
@@ -361,13 +361,13 @@ namespace PririLorExport
                 ExportValues.Clear();
                 foreach (var item in Options.Entries)
                 {
-                    ExportValues.Add(item.Guid, item.qff);
+                    ExportValues.Add(item.Guid, item.EntryType);
                     if (item.Change != ExportOptions.ExportItem.ChangeKind.Add && item.Change != ExportOptions.ExportItem.ChangeKind.Update)
                         continue;
                     list.Add(new KeyValueStringString()
                     {
                         Key = item.Guid,
-                        Value = ModelQueries.mcq(item.Name, item.qfh, Options.qdt)
+                        Value = ModelQueries.ComposeText(item.Name, item.Code, Options.Version)
                     });
                 }
                 var titles = list.ToDictionary(pair => pair.Key, pair => pair.Value);
@@ -375,7 +375,7 @@ namespace PririLorExport
                 try
                 {
                     int? limit = Options.PartCounter != 0 ? new int?(Options.PartCounter) : null;
-                    PririLorUploadData upLoad = Client.cow(list, Options.IsEnabled, TeklaFileName, limit, Options.ViewCounter);
+                    PririLorUploadData upLoad = Client.GetUploadData2(list, Options.IsEnabled, TeklaFileName, limit, Options.ViewCounter);
                     Folders = upLoad.Folders;
                     Columns = upLoad.Columns;
                     foreach (var file in upLoad.Files)

@@ -91,13 +91,13 @@ namespace PririLorExport
             if (OptionsChanged == null)
                 return;
 
-            Options.qcg = GetViewModel().SelectedIndex > 0;
-            Options.qcj = GetViewModel().ExportElements;
-            Options.qck = GetViewModel().LinkWarningVisible;
+            Options.IsAutoNaming = GetViewModel().SelectedIndex > 0;
+            Options.SelectedObjects = GetViewModel().ExportElements;
+            Options.IncludeParts = GetViewModel().LinkWarningVisible;
 
             Options.ImageId = GetViewModel().CurrentView?.Identifier.ID;
-            Options.qcj = GetViewModel().ExportElements;
-            Options.qci = GetViewModel().CurrentView?.Name;
+            Options.SelectedObjects = GetViewModel().ExportElements;
+            Options.ImageName = GetViewModel().CurrentView?.Name;
 
             OptionsChanged.Invoke();
         }
