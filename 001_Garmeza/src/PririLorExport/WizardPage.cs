@@ -297,7 +297,7 @@ namespace PririLorExport
             internal override void OnDispatcherReady(object state)
             {
                 Dispatcher dispatcher = (Dispatcher)state;
-                __nf766d15a3464d1c9ca4d37b7(dispatcher, (Action)delegate
+                RunOnDispatcher(dispatcher, (Action)delegate
                 {
                     AddTb.Inlines.Clear();
                     UpdateTb.Inlines.Clear();

@@ -74,7 +74,7 @@ namespace PririLorExport
 
         private void Combo_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            ThreadPool.QueueUserWorkItem(new WaitCallback(GetViewModel().rav), Dispatcher);
+            ThreadPool.QueueUserWorkItem(new WaitCallback(GetViewModel().UpdateSelection), Dispatcher);
         }
 
         private void Next_Enabled(object sender, EventArgs e)
@@ -114,7 +114,7 @@ namespace PririLorExport
 
         public void LoadViews()
         {
-            GetViewModel().rav(null);
+            GetViewModel().UpdateSelection(null);
         }
 
         public void StopWatching()
@@ -360,7 +360,7 @@ namespace PririLorExport
 
                 uiDispatcher = uiDispatcher ?? Dispatcher;
 
-                base.__nf766d15a3464d1c9ca4d37b7(Dispatcher, () =>
+                base.RunOnDispatcher(Dispatcher, () =>
                 {
                     List<ExportItem> items = new List<ExportItem>();
                     items.Add(new ExportItem() { Name = Localizer.GetString(-587957129) });
@@ -389,7 +389,7 @@ namespace PririLorExport
 
             public void OnSelectionChange()
             {
-                ThreadPool.QueueUserWorkItem(new WaitCallback(rav), uiDispatcher);
+                ThreadPool.QueueUserWorkItem(new WaitCallback(UpdateSelection), uiDispatcher);
 
                 if (AppServices.hjb() != dje_q53PEJCGXYJSNS9AQTYRJEGW9F3DYLA5SGE8MY2MQ9GXR5AVPXRNU9FKSM962C8ESSW2BECUDFMAHCA2A5YBQJET8U8GA36BM4WWGF92_ejd.GetWindowHandle())
                     AppServices.hjm().hjo(dje_q53PEJCGXYJSNS9AQTYRJEGW9F3DYLA5SGE8MY2MQ9GXR5AVPXRNU9FKSM962C8ESSW2BECUDFMAHCA2A5YBQJET8U8GA36BM4WWGF92_ejd.GetWindowHandle());
