@@ -15,9 +15,9 @@ namespace a
 {
     public sealed partial class dje_qA35CMJP5GGUHDA4TAB6LDUMT6YW7Y7U3UERAY2TJ57KYETPLFZX6CMN8P5SGAJGEH8YGC9BQ8T84X7PKVLEL6375XAVEHN7YKAKSJYQ_ejd : UserControl, lx, bp, System.Windows.Markup.IComponentConnector
     {
-        public sealed partial class aqo : gx, bp
+        public sealed partial class ExportViewModel : gx, bp
         {
-            public sealed class aqq : yr
+            public sealed class ExportItem : yr
             {
                 private int elementCount;
 
@@ -38,8 +38,8 @@ namespace a
                         }
 
                         this.elementCount = value;
-                        this.__n3f3f8fb8446bca92598e7400(StringTable.GetString(1609457730));
-                        this.__n3f3f8fb8446bca92598e7400(StringTable.GetString(1609433734));
+                        this.OnPropertyChanged(StringTable.GetString(1609457730));
+                        this.OnPropertyChanged(StringTable.GetString(1609433734));
                     }
                 }
 
@@ -66,7 +66,7 @@ namespace a
             {
                 public string windowTitle;
 
-                public dje_qA35CMJP5GGUHDA4TAB6LDUMT6YW7Y7U3UERAY2TJ57KYETPLFZX6CMN8P5SGAJGEH8YGC9BQ8T84X7PKVLEL6375XAVEHN7YKAKSJYQ_ejd.aqo owner;
+                public dje_qA35CMJP5GGUHDA4TAB6LDUMT6YW7Y7U3UERAY2TJ57KYETPLFZX6CMN8P5SGAJGEH8YGC9BQ8T84X7PKVLEL6375XAVEHN7YKAKSJYQ_ejd.ExportViewModel owner;
 
                 public bool hasReferenceModels;
 
@@ -77,18 +77,18 @@ namespace a
 
                 internal void ApplyList()
                 {
-                    List<aqq> all = new List<aqq>()
+                    List<ExportItem> all = new List<ExportItem>()
                     {
-                        new aqq() { Name = StringTable.GetString(1609457668) },
-                        new aqq() { Name = StringTable.GetString(1609457769) },
-                        new aqq() { Name = StringTable.GetString(1609457755) }
+                        new ExportItem() { Name = StringTable.GetString(1609457668) },
+                        new ExportItem() { Name = StringTable.GetString(1609457769) },
+                        new ExportItem() { Name = StringTable.GetString(1609457755) }
                     };
-                    this.owner.List = new abw<dje_qA35CMJP5GGUHDA4TAB6LDUMT6YW7Y7U3UERAY2TJ57KYETPLFZX6CMN8P5SGAJGEH8YGC9BQ8T84X7PKVLEL6375XAVEHN7YKAKSJYQ_ejd.aqo.aqq>(all);
+                    this.owner.List = new abw<dje_qA35CMJP5GGUHDA4TAB6LDUMT6YW7Y7U3UERAY2TJ57KYETPLFZX6CMN8P5SGAJGEH8YGC9BQ8T84X7PKVLEL6375XAVEHN7YKAKSJYQ_ejd.ExportViewModel.ExportItem>(all);
                     this.owner.LinkWarningVisible = this.hasReferenceModels;
                 }
             }
 
-            private abw<aqq> list;
+            private abw<ExportItem> list;
 
             private bool nextEnabled;
 
@@ -102,13 +102,13 @@ namespace a
 
             private System.Windows.Threading.Dispatcher dispatcher;
 
-            public bool kkg;
+            public bool SelectionTracking;
 
             private dje_qANXPFJXGTRRMZAMG9ZLSBTLB8W4RQGHWJKCH46BM8KRRQ9X3LZPGJUVVGC45QEHJD759YKC78JGN9AHPKDGCUUFDTT6N526VPEPUAMQ_ejd options;
 
             private List<ModelObject> exportElements;
 
-            public View kkk;
+            public View SelectedView;
 
             private static Tekla.Structures.Model.Events events = new Tekla.Structures.Model.Events();
 
@@ -125,7 +125,7 @@ namespace a
                 }
             }
 
-            public abw<aqq> List
+            public abw<ExportItem> List
             {
                 get
                 {
@@ -140,7 +140,7 @@ namespace a
                     }
 
                     this.list = value;
-                    this.__n3f3f8fb8446bca92598e7400(StringTable.GetString(1609438673));
+                    this.OnPropertyChanged(StringTable.GetString(1609438673));
                 }
             }
 
@@ -159,7 +159,7 @@ namespace a
 
             private EventHandler updatedHandler;
 
-            public void kkl(EventHandler value)
+            public void AddNextEnabledHandler(EventHandler value)
             {
                 System.EventHandler eventHandler = this.updatedHandler;
                 System.EventHandler eventHandler2;
@@ -172,7 +172,7 @@ namespace a
                 while ((object)eventHandler != eventHandler2);
             }
 
-            public void kkm(EventHandler value)
+            public void RemoveNextEnabledHandler(EventHandler value)
             {
                 System.EventHandler eventHandler = this.updatedHandler;
                 System.EventHandler eventHandler2;
@@ -197,7 +197,7 @@ namespace a
                     if (value != this.linkWarningVisible)
                     {
                         this.linkWarningVisible = value;
-                        this.__n3f3f8fb8446bca92598e7400(StringTable.GetString(1609457831));
+                        this.OnPropertyChanged(StringTable.GetString(1609457831));
                     }
                 }
             }
@@ -217,7 +217,7 @@ namespace a
                     }
 
                     this.noSelectedObjectsVisible = value;
-                    this.__n3f3f8fb8446bca92598e7400(StringTable.GetString(1609457792));
+                    this.OnPropertyChanged(StringTable.GetString(1609457792));
                 }
             }
 
@@ -236,7 +236,7 @@ namespace a
                     }
 
                     this.selectedIndex = value;
-                    this.__n3f3f8fb8446bca92598e7400(StringTable.GetString(1609457903));
+                    this.OnPropertyChanged(StringTable.GetString(1609457903));
                     if (this.selectedIndex < 2)
                     {
                         this.NextEnabled = true;
@@ -259,15 +259,15 @@ namespace a
                     }
 
                     this.nextEnabled = value;
-                    this.__n3f3f8fb8446bca92598e7400(StringTable.GetString(1609440795));
+                    this.OnPropertyChanged(StringTable.GetString(1609440795));
                     this.asyncOperation.Post(this.RaiseUpdated, (object)null);
                 }
             }
 
-            internal override void __n84392261bf098cf77336d82a(object x)
+            internal override void Load(object x)
             {
                 System.Windows.Threading.Dispatcher dispatcher;
-                aqo.LoadContext context = new aqo.LoadContext();
+                ExportViewModel.LoadContext context = new ExportViewModel.LoadContext();
                 context.owner = this;
                 if ((dispatcher = (x as System.Windows.Threading.Dispatcher)) == null)
                 {
@@ -276,12 +276,12 @@ namespace a
 
                 this.SelectedIndex = 1;
                 this.NextEnabled = false;
-                IEnumerable<View> views = nw.dvq(Options.kkz);
-                IntPtr handle = nw.dvx();
-                context.windowTitle = qn.ejy().eke(handle);
-                this.kkk = ((views != null) ? System.Linq.Enumerable.FirstOrDefault(views, new Func<View, bool>(context.MatchesView)) : null);
+                IEnumerable<View> views = nw.GetViews(Options.Model);
+                IntPtr handle = nw.GetTopLevelHandle();
+                context.windowTitle = qn.GetInstance().GetWindowTitle(handle);
+                this.SelectedView = ((views != null) ? System.Linq.Enumerable.FirstOrDefault(views, new Func<View, bool>(context.MatchesView)) : null);
                 ModelObjectEnumerator.AutoFetch = false;
-                context.hasReferenceModels = Options.kkz.GetModelObjectSelector().GetAllObjectsWithType(new Type[]
+                context.hasReferenceModels = Options.Model.GetModelObjectSelector().GetAllObjectsWithType(new Type[]
                 {
                     typeof(ReferenceModelObject),
                     typeof(ReferenceModel)
@@ -289,29 +289,29 @@ namespace a
                 this.NextEnabled = true;
                 ModelObjectEnumerator.AutoFetch = true;
                 this.dispatcher = (this.dispatcher ?? dispatcher);
-                base.__n33d15887c2caecd74870aaf9(dispatcher, new Action(context.ApplyList));
+                base.RunOnDispatcher(dispatcher, new Action(context.ApplyList));
             }
 
-            public void kkn()
+            public void StartTracking()
             {
-                this.kkg = true;
-                events.SelectionChange += this.kkp;
+                this.SelectionTracking = true;
+                events.SelectionChange += this.OnSelectionChange;
                 events.Register();
             }
 
-            public void kko()
+            public void StopTracking()
             {
-                this.kkg = false;
-                events.SelectionChange -= this.kkp;
+                this.SelectionTracking = false;
+                events.SelectionChange -= this.OnSelectionChange;
                 events.UnRegister();
             }
 
-            public void kkp()
+            public void OnSelectionChange()
             {
-                System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(this.kkq), this.dispatcher);
-                if (qn.ejn() != dje_qGZNJLWPDDWMGTLNXQSPL2JC9Q4RCEA2DVU9R3LDFL2AZYJXGV7HBZJ4WFBHV2TT46DNPGUB9E545TGRKBBS5SFQWGNSQTHBL5H6VM3Z_ejd.krb())
+                System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(this.UpdateSelection), this.dispatcher);
+                if (qn.GetCurrentWindowHandle() != dje_qGZNJLWPDDWMGTLNXQSPL2JC9Q4RCEA2DVU9R3LDFL2AZYJXGV7HBZJ4WFBHV2TT46DNPGUB9E545TGRKBBS5SFQWGNSQTHBL5H6VM3Z_ejd.GetWindowHandle())
                 {
-                    qn.ejy().eka(dje_qGZNJLWPDDWMGTLNXQSPL2JC9Q4RCEA2DVU9R3LDFL2AZYJXGV7HBZJ4WFBHV2TT46DNPGUB9E545TGRKBBS5SFQWGNSQTHBL5H6VM3Z_ejd.krb());
+                    qn.GetInstance().ActivateWindow(dje_qGZNJLWPDDWMGTLNXQSPL2JC9Q4RCEA2DVU9R3LDFL2AZYJXGV7HBZJ4WFBHV2TT46DNPGUB9E545TGRKBBS5SFQWGNSQTHBL5H6VM3Z_ejd.GetWindowHandle());
                 }
             }
 
@@ -332,8 +332,8 @@ namespace a
             this.InitializeComponent();
             if (!DesignerProperties.GetIsInDesignMode(this))
             {
-                this.kju(new dje_qA35CMJP5GGUHDA4TAB6LDUMT6YW7Y7U3UERAY2TJ57KYETPLFZX6CMN8P5SGAJGEH8YGC9BQ8T84X7PKVLEL6375XAVEHN7YKAKSJYQ_ejd.aqo());
-                this.kjt().kkl(new System.EventHandler((sender, e) =>
+                this.SetViewModel(new dje_qA35CMJP5GGUHDA4TAB6LDUMT6YW7Y7U3UERAY2TJ57KYETPLFZX6CMN8P5SGAJGEH8YGC9BQ8T84X7PKVLEL6375XAVEHN7YKAKSJYQ_ejd.ExportViewModel());
+                this.GetViewModel().AddNextEnabledHandler(new System.EventHandler((sender, e) =>
                 {
                     System.EventHandler eventHandler = this.changedHandler;
                     if (eventHandler == null)
@@ -350,7 +350,7 @@ namespace a
 
         private System.EventHandler changedHandler;
 
-        public event cz dje_qSBCKEPDVG2LPXLMGX4QFUNRAFA_ejd
+        public event cz Completed
         {
             add
             {
@@ -379,7 +379,7 @@ namespace a
             }
         }
 
-        public event EventHandler dje_qLFKHQWTEGVXH7KDF3BLAC7ZWES_ejd
+        public event EventHandler NextEnabledChanged
         {
             add
             {
@@ -407,12 +407,12 @@ namespace a
             }
         }
 
-        public dje_qA35CMJP5GGUHDA4TAB6LDUMT6YW7Y7U3UERAY2TJ57KYETPLFZX6CMN8P5SGAJGEH8YGC9BQ8T84X7PKVLEL6375XAVEHN7YKAKSJYQ_ejd.aqo kjt()
+        public dje_qA35CMJP5GGUHDA4TAB6LDUMT6YW7Y7U3UERAY2TJ57KYETPLFZX6CMN8P5SGAJGEH8YGC9BQ8T84X7PKVLEL6375XAVEHN7YKAKSJYQ_ejd.ExportViewModel GetViewModel()
         {
-            return (dje_qA35CMJP5GGUHDA4TAB6LDUMT6YW7Y7U3UERAY2TJ57KYETPLFZX6CMN8P5SGAJGEH8YGC9BQ8T84X7PKVLEL6375XAVEHN7YKAKSJYQ_ejd.aqo)base.DataContext;
+            return (dje_qA35CMJP5GGUHDA4TAB6LDUMT6YW7Y7U3UERAY2TJ57KYETPLFZX6CMN8P5SGAJGEH8YGC9BQ8T84X7PKVLEL6375XAVEHN7YKAKSJYQ_ejd.ExportViewModel)base.DataContext;
         }
 
-        public void kju(dje_qA35CMJP5GGUHDA4TAB6LDUMT6YW7Y7U3UERAY2TJ57KYETPLFZX6CMN8P5SGAJGEH8YGC9BQ8T84X7PKVLEL6375XAVEHN7YKAKSJYQ_ejd.aqo x)
+        public void SetViewModel(dje_qA35CMJP5GGUHDA4TAB6LDUMT6YW7Y7U3UERAY2TJ57KYETPLFZX6CMN8P5SGAJGEH8YGC9BQ8T84X7PKVLEL6375XAVEHN7YKAKSJYQ_ejd.ExportViewModel x)
         {
             base.DataContext = x;
         }
@@ -421,12 +421,12 @@ namespace a
         {
             get
             {
-                return this.kjt().Options;
+                return this.GetViewModel().Options;
             }
 
             set
             {
-                this.kjt().Options = value;
+                this.GetViewModel().Options = value;
             }
         }
 
@@ -442,57 +442,57 @@ namespace a
         {
             get
             {
-                return this.kjt().NextEnabled;
+                return this.GetViewModel().NextEnabled;
             }
         }
 
-        public bool __n31be6a7152f8772069eabce8()
+        public bool IsSkipped()
         {
-            return !this.kjt().Options.kle;
+            return !this.GetViewModel().Options.IsEnabled;
         }
 
         private void OnScopeSelectionChanged(object x, SelectionChangedEventArgs y)
         {
-            System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(this.kjt().kkq), this.Dispatcher);
+            System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(this.GetViewModel().UpdateSelection), this.Dispatcher);
         }
 
         public void __n338cbb87d86a1d311a84ba11()
         {
         }
 
-        public void __n43e0c75f087e456a6d0b1555()
+        public void Proceed()
         {
             if (this.nextHandler != null)
             {
-                this.Options.klf = (this.kjt().SelectedIndex > 0);
-                this.Options.kli = this.kjt().ExportElements;
-                dje_qANXPFJXGTRRMZAMG9ZLSBTLB8W4RQGHWJKCH46BM8KRRQ9X3LZPGJUVVGC45QEHJD759YKC78JGN9AHPKDGCUUFDTT6N526VPEPUAMQ_ejd options = this.kjt().Options;
-                int? viewId = (this.kjt().kkk != null) ? new int?(this.kjt().kkk.Identifier.ID) : null;
-                options.klg = viewId;
-                this.Options.klh = ((this.kjt().kkk != null) ? this.kjt().kkk.Name : null);
+                this.Options.IsAutoNaming = (this.GetViewModel().SelectedIndex > 0);
+                this.Options.SelectedObjects = this.GetViewModel().ExportElements;
+                dje_qANXPFJXGTRRMZAMG9ZLSBTLB8W4RQGHWJKCH46BM8KRRQ9X3LZPGJUVVGC45QEHJD759YKC78JGN9AHPKDGCUUFDTT6N526VPEPUAMQ_ejd options = this.GetViewModel().Options;
+                int? viewId = (this.GetViewModel().SelectedView != null) ? new int?(this.GetViewModel().SelectedView.Identifier.ID) : null;
+                options.ImageId = viewId;
+                this.Options.ImageName = ((this.GetViewModel().SelectedView != null) ? this.GetViewModel().SelectedView.Name : null);
                 this.nextHandler();
             }
         }
 
-        public void __n84392261bf098cf77336d82a()
+        public void BeginLoad()
         {
-            if (!this.kjt().kkg)
+            if (!this.GetViewModel().SelectionTracking)
             {
-                this.kjt().kkn();
+                this.GetViewModel().StartTracking();
             }
 
-            this.kjt().List = null;
-            ThreadPool.QueueUserWorkItem(new WaitCallback(this.kjt().__n84392261bf098cf77336d82a), this.Dispatcher);
+            this.GetViewModel().List = null;
+            ThreadPool.QueueUserWorkItem(new WaitCallback(this.GetViewModel().Load), this.Dispatcher);
         }
 
-        public void __n4fd2905bda18bde615ff8d87()
+        public void OnActivated()
         {
-            this.kjt().kkq((object)null);
+            this.GetViewModel().UpdateSelection((object)null);
         }
 
-        public void kjx()
+        public void OnDeactivated()
         {
-            this.kjt().kko();
+            this.GetViewModel().StopTracking();
         }
 
         [DebuggerNonUserCode]
@@ -509,7 +509,7 @@ namespace a
             System.Windows.Application.LoadComponent(this, resourceLocater);
         }
 
-        internal ComboBox kjr;
+        internal ComboBox ViewComboBox;
 
         private bool contentLoaded;
 
@@ -524,8 +524,8 @@ namespace a
                 return;
             }
 
-            this.kjr = (ComboBox)y;
-            this.kjr.SelectionChanged += new SelectionChangedEventHandler(this.OnScopeSelectionChanged);
+            this.ViewComboBox = (ComboBox)y;
+            this.ViewComboBox.SelectionChanged += new SelectionChangedEventHandler(this.OnScopeSelectionChanged);
         }
     }
 }
