@@ -23,8 +23,8 @@ namespace a
         public dje_q3THD8GL2Q64WDMSAEHH2JCPXDSC6P2HK4A4GGQMZQGDV7LFBCHUZC548ZK7XHVWWLG4L9M46GMTZ33EQHF6HTRPY838G5XEVKPQVX7A_ejd() : base()
         {
             InitializeComponent();
-            kfm(new dje_q3THD8GL2Q64WDMSAEHH2JCPXDSC6P2HK4A4GGQMZQGDV7LFBCHUZC548ZK7XHVWWLG4L9M46GMTZ33EQHF6HTRPY838G5XEVKPQVX7A_ejd.aqd());
-            kfl().kga((object x, System.EventArgs y) =>
+            SetViewModel(new dje_q3THD8GL2Q64WDMSAEHH2JCPXDSC6P2HK4A4GGQMZQGDV7LFBCHUZC548ZK7XHVWWLG4L9M46GMTZ33EQHF6HTRPY838G5XEVKPQVX7A_ejd.LevelMappingViewModel());
+            GetViewModel().AddNextEnabledChangedHandler((object x, System.EventArgs y) =>
             {
                 System.EventHandler handler = this.nextEnabledChanged;
                 if (handler != null)
@@ -34,11 +34,11 @@ namespace a
                 return;
             });
         }
-        public aqd kfl()
+        public LevelMappingViewModel GetViewModel()
         {
-            return (aqd)this.DataContext;
+            return (LevelMappingViewModel)this.DataContext;
         }
-        public void kfm(aqd x)
+        public void SetViewModel(LevelMappingViewModel x)
         {
             this.DataContext = x;
         }
@@ -46,25 +46,25 @@ namespace a
         {
             get
             {
-                return kfl().Options;
+                return GetViewModel().Options;
             }
             set
             {
-                kfl().Options = value;
+                GetViewModel().Options = value;
             }
         }
-        public sealed class aqd : gx, bp
+        public sealed class LevelMappingViewModel : gx, bp
         {
             private bool nextEnabled;
             private abw<aip> list;
             private System.EventHandler nextEnabledChangedHandlers;
             private dje_qANXPFJXGTRRMZAMG9ZLSBTLB8W4RQGHWJKCH46BM8KRRQ9X3LZPGJUVVGC45QEHJD759YKC78JGN9AHPKDGCUUFDTT6N526VPEPUAMQ_ejd options;
             private System.ComponentModel.AsyncOperation asyncOperation = System.ComponentModel.AsyncOperationManager.CreateOperation(null);
-            public aqd() : base()
+            public LevelMappingViewModel() : base()
             {
 
             }
-            public void kga(System.EventHandler x)
+            public void AddNextEnabledChangedHandler(System.EventHandler x)
             {
                 System.EventHandler current = nextEnabledChangedHandlers;
                 System.EventHandler original;
@@ -76,7 +76,7 @@ namespace a
                 }
                 while ((object)current != (object)original);
             }
-            public void kgb(System.EventHandler x)
+            public void RemoveNextEnabledChangedHandler(System.EventHandler x)
             {
                 System.EventHandler current = nextEnabledChangedHandlers;
                 System.EventHandler original;
@@ -99,7 +99,7 @@ namespace a
                     if ((object)list == (object)value)
                         return;
                     list = value;
-                    __n3f3f8fb8446bca92598e7400(StringTable.GetString(1609438673));
+                    OnPropertyChanged(StringTable.GetString(1609438673));
                 }
             }
             public bool NextEnabled
@@ -113,7 +113,7 @@ namespace a
                     if (nextEnabled == value)
                         return;
                     nextEnabled = value;
-                    __n3f3f8fb8446bca92598e7400(StringTable.GetString(1609440795));
+                    OnPropertyChanged(StringTable.GetString(1609440795));
                     asyncOperation.Post((object state) =>
                     {
                         System.EventHandler handlers = nextEnabledChangedHandlers;
@@ -136,7 +136,7 @@ namespace a
                     options = value;
                 }
             }
-            internal override void __n84392261bf098cf77336d82a(object x)
+            internal override void Load(object x)
             {
                 NextEnabled = false;
                 System.Collections.Generic.List<PluginCore.RPC.ViewLevel> levels = new System.Collections.Generic.List<PluginCore.RPC.ViewLevel>();
@@ -144,8 +144,8 @@ namespace a
                 PluginCore.RPC.LevelMapping levelMapping = null;
                 try
                 {
-                    ahg client = Options.kmy();
-                    levelMapping = client.iwd(Options.kmg, Options.kmi);
+                    ahg client = Options.CreateIdentity();
+                    levelMapping = client.GetLevelMapping(Options.DrawingCounter, Options.PartCounter);
                 }
                 catch (System.Exception ex)
                 {
@@ -173,33 +173,33 @@ namespace a
                         calbedexLevels.Add(calbedexLevel);
                     }
                 }
-                byte[] hashKey = Options.kng();
+                byte[] hashKey = Options.GetContentBytes();
                 System.Collections.Generic.Dictionary<string, aip> levelsByKey = new System.Collections.Generic.Dictionary<string, aip>();
-                __n33d15887c2caecd74870aaf9(x as System.Windows.Threading.Dispatcher, () => BuildLevelList(hashKey, levelsByKey, calbedexLevels, elevationMappings, levels));
+                RunOnDispatcher(x as System.Windows.Threading.Dispatcher, () => BuildLevelList(hashKey, levelsByKey, calbedexLevels, elevationMappings, levels));
                 NextEnabled = true;
             }
             private void BuildLevelList(byte[] hashKey, System.Collections.Generic.Dictionary<string, aip> levelsByKey, System.Collections.Generic.List<uw> calbedexLevels, System.Collections.Generic.Dictionary<double, string> elevationMappings, System.Collections.Generic.List<PluginCore.RPC.ViewLevel> levels)
             {
                 System.Collections.Generic.List<Tekla.Structures.Drawing.View> views = new System.Collections.Generic.List<Tekla.Structures.Drawing.View>();
-                views.AddRange(Options.kll.Where((x) => x.koa != null && UploadChecks.iys(x.koa)).Select((x) => x.koa));
+                views.AddRange(Options.Entries.Where((x) => x.View != null && UploadChecks.IsPlanarView(x.View)).Select((x) => x.View));
                 foreach (Tekla.Structures.Drawing.View view in views)
                 {
-                    double elevation = ky.dgd(System.Math.Round(view.ViewCoordinateSystem.Origin.Z, 2));
-                    string key = nw.dvs(elevation, hashKey);
+                    double elevation = ky.ToInternalDistance(System.Math.Round(view.ViewCoordinateSystem.Origin.Z, 2));
+                    string key = nw.ComputeKeyedHash(elevation, hashKey);
                     aip level;
                     if (levelsByKey.TryGetValue(key, out level))
                         continue;
-                    double shiftedElevation = elevation + Options.kmt.Y;
+                    double shiftedElevation = elevation + Options.Options.Y;
                     aip newLevel = new aip();
                     newLevel.Elevation = shiftedElevation;
                     newLevel.CalbedexLevelIndex = -1;
                     newLevel.CalbedexLevelList = new System.Collections.Generic.List<uw>();
                     newLevel.Name = view.Name;
-                    newLevel.gci = key;
+                    newLevel.LevelKey = key;
                     level = newLevel;
                     level.CalbedexLevelList.AddRange(calbedexLevels);
                     level.NewLevelText = level.TeklaLevelName = level.Name + StringTable.GetString(1609458090) + level.Elevation.ToString(StringTable.GetString(1609458083), System.Globalization.CultureInfo.InvariantCulture) + StringTable.GetString(1609458078);
-                    levelsByKey.Add(level.gci, level);
+                    levelsByKey.Add(level.LevelKey, level);
                 }
 
                 foreach (aip level in levelsByKey.Values.OrderBy((x) => x.Elevation))
@@ -254,7 +254,7 @@ namespace a
                 List = new abw<aip>(levelsByKey.Values.OrderBy((x) => x.Elevation).ToList());
             }
         }
-        public event cz dje_qSBCKEPDVG2LPXLMGX4QFUNRAFA_ejd
+        public event cz Completed
         {
             add
             {
@@ -281,7 +281,7 @@ namespace a
                 while ((object)current != (object)original);
             }
         }
-        public event System.EventHandler dje_qLFKHQWTEGVXH7KDF3BLAC7ZWES_ejd
+        public event System.EventHandler NextEnabledChanged
         {
             add
             {
@@ -312,11 +312,11 @@ namespace a
         {
 
         }
-        public void __n43e0c75f087e456a6d0b1555()
+        public void Proceed()
         {
             if (completed != null)
             {
-                System.Collections.Generic.List<aip> unnamedNewLevels = kfl().List.Where(item => item.CalbedexLevelIndex == item.CalbedexLevelList.Count - 1 && string.IsNullOrWhiteSpace(item.NewLevelText)).ToList();
+                System.Collections.Generic.List<aip> unnamedNewLevels = GetViewModel().List.Where(item => item.CalbedexLevelIndex == item.CalbedexLevelList.Count - 1 && string.IsNullOrWhiteSpace(item.NewLevelText)).ToList();
                 if (unnamedNewLevels.Any())
                 {
                     string message = StringTable.GetString(1609458170) + System.Environment.NewLine;
@@ -324,26 +324,26 @@ namespace a
                     MessageBox.Show(message, StringTable.GetString(1609442802), MessageBoxButton.OK);
                     return;
                 }
-                kfl().Options.klo.Clear();
-                foreach (aip item in kfl().List)
+                GetViewModel().Options.Levels.Clear();
+                foreach (aip item in GetViewModel().List)
                 {
-                    kfl().Options.klo.Add(new dje_qANXPFJXGTRRMZAMG9ZLSBTLB8W4RQGHWJKCH46BM8KRRQ9X3LZPGJUVVGC45QEHJD759YKC78JGN9AHPKDGCUUFDTT6N526VPEPUAMQ_ejd.aqt()
+                    GetViewModel().Options.Levels.Add(new dje_qANXPFJXGTRRMZAMG9ZLSBTLB8W4RQGHWJKCH46BM8KRRQ9X3LZPGJUVVGC45QEHJD759YKC78JGN9AHPKDGCUUFDTT6N526VPEPUAMQ_ejd.LevelRecord()
                     {
-                        knt = item.gci,
-                        kny = item.CalbedexLevelIndex >= 0 ? item.CalbedexLevelList[item.CalbedexLevelIndex].Elevation : null,
-                        knu = item.CalbedexLevelIndex >= 0 ? item.CalbedexLevelList[item.CalbedexLevelIndex].ExternalID : null,
-                        knv = item.NewLevelText.Trim()
+                        LevelName = item.LevelKey,
+                        Elevation = item.CalbedexLevelIndex >= 0 ? item.CalbedexLevelList[item.CalbedexLevelIndex].Elevation : null,
+                        LevelCode = item.CalbedexLevelIndex >= 0 ? item.CalbedexLevelList[item.CalbedexLevelIndex].ExternalID : null,
+                        LevelNumber = item.NewLevelText.Trim()
                     });
                 }
                 completed();
             }
         }
-        public void __n84392261bf098cf77336d82a()
+        public void BeginLoad()
         {
-            kfl().List = null;
-            System.Threading.ThreadPool.QueueUserWorkItem(kfl().__n84392261bf098cf77336d82a, Dispatcher);
+            GetViewModel().List = null;
+            System.Threading.ThreadPool.QueueUserWorkItem(GetViewModel().Load, Dispatcher);
         }
-        public void __n4fd2905bda18bde615ff8d87()
+        public void OnActivated()
         {
 
         }
@@ -358,24 +358,24 @@ namespace a
         {
             get
             {
-                return kfl().NextEnabled;
+                return GetViewModel().NextEnabled;
             }
         }
-        public bool __n31be6a7152f8772069eabce8()
+        public bool IsSkipped()
         {
             return CanSkipLevelMapping();
         }
         private bool CanSkipLevelMapping()
         {
-            if (!Options.klk)
+            if (!Options.IncludeBolts)
             {
                 return true;
             }
-            foreach (dje_qANXPFJXGTRRMZAMG9ZLSBTLB8W4RQGHWJKCH46BM8KRRQ9X3LZPGJUVVGC45QEHJD759YKC78JGN9AHPKDGCUUFDTT6N526VPEPUAMQ_ejd.dje_qAV4KFG8REBSFR3JUK9SX6PSP8PX8PSDPQUXVBUS5HZE73P9D5H3A_ejd entry in Options.kll)
+            foreach (dje_qANXPFJXGTRRMZAMG9ZLSBTLB8W4RQGHWJKCH46BM8KRRQ9X3LZPGJUVVGC45QEHJD759YKC78JGN9AHPKDGCUUFDTT6N526VPEPUAMQ_ejd.DrawingEntry entry in Options.Entries)
             {
-                if (entry.koa == null)
+                if (entry.View == null)
                     continue;
-                if (UploadChecks.iys(entry.koa))
+                if (UploadChecks.IsPlanarView(entry.View))
                 {
                     return false;
                 }
