@@ -146,7 +146,7 @@ public abstract class CommentsPluginBase : ComponentHostBase
 
 	public void OpenCommentsPage()
 	{
-		Logger.LogDebug(ResourceStrings.LookupString(-337363434) + ResolveSessionKey(), null);
+		Logger.LogDebug(ResourceStrings.LookupString(-337363434), null);
 		LongId? projectId = GetOptions().Revision;
 		LongId value = projectId.Value;
 		ImportOptions options = new ImportOptions();
