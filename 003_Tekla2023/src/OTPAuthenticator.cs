@@ -150,11 +150,11 @@ internal sealed partial class OtpGenerator : IDisposable
     }
 
     /// <summary>
-    /// Returns a new time based generator with an empty key
+    /// Returns a new time based generator with a random key
     /// </summary>
     public static OtpGenerator CreateDefault()
     {
-        return new OtpGenerator(OtpMode.TOTP, OtpAlgorithm.SHA1, EmptyKey());
+        return new OtpGenerator(OtpMode.TOTP, OtpAlgorithm.SHA1);
     }
 
     /// <summary>

@@ -107,7 +107,7 @@ internal sealed partial class OtpGenerator : IDisposable
 
     public static OtpGenerator CreateDefault()
     {
-        return new OtpGenerator(OtpMode.Totp, OtpAlgorithm.SHA1, EmptyKey());
+        return new OtpGenerator(OtpMode.Totp, OtpAlgorithm.SHA1);
     }
 
     public static byte[] EmptyKey()
