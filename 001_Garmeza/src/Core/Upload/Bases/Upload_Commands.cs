@@ -80,7 +80,7 @@ internal sealed class BasepointPluginCommands : IStructureProvider
         return this.uploadController.GetUploadState().GetAttachments().Find(matcher.MatchesTarget);
     }
 
-    public void RemoveBasepoint(Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Basepoint basepoint)
+    public void SelectBasepoint(Calbedex.Plugins.Core.Upload.RPC.Models.PluginWeb_Basepoint basepoint)
     {
         PluginPlacement? placement = this.FindBasepoint(basepoint);
         if (placement == null)

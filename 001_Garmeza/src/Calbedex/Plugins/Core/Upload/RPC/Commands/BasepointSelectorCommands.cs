@@ -20,7 +20,7 @@ namespace Calbedex.Plugins.Core.Upload.RPC.Commands
 
         public void Commit(PluginWeb_Basepoint obj)
         {
-            _instance.RemoveBasepoint(obj);
+            _instance.SelectBasepoint(obj);
         }
 
         public bool CanCommit(PluginWeb_Basepoint obj)
