@@ -108,7 +108,7 @@ namespace CopyModelMultiFileAndMapUI
             for (; PairedTabControls[index].TheViewModel_Prev(); index++) { continue; }
             SelectedIndex = index;
 
-            CancelPressed?.Invoke(null, null);
+            ItemChanged?.Invoke(null, null);
             if (SelectedIndex >= 0) PairedTabControls[SelectedIndex].TheViewModel_Activated();
         }
 
