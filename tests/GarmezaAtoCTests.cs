@@ -532,5 +532,19 @@ namespace Garmeza.Tests
             Assert.Equal(3.0, bounds.Max.X);
             Assert.Equal(0.0, bounds.Max.Y);
         }
+
+        [Fact]
+        public void CommentBoxRecordIsReadBackFromItsOwnXml()
+        {
+            SegmentRecord box = new DefaultOptionProvider(new SegmentRecord("Box 3", new Vector2D(1.5, 2.5), true, new Vector3D(1, 2, 3), new Vector3D(4, 5, 6), 0));
+
+            SegmentRecord read = SegmentRecord.FromXml(box.ToXml(false, 5));
+
+            Assert.IsType<DefaultOptionProvider>(read);
+            Assert.Equal("Box 3", read.Name);
+            Assert.True(read.IsEnabled);
+            Assert.Equal(2.5, read.Position.Y);
+            Assert.Equal(6.0, read.EndPoint.Z);
+        }
     }
 }

@@ -106,6 +106,7 @@ internal class SegmentRecord : FormElement
         string place = FormElement.BuildIndent(d);
 
         return new System.Xml.Linq.XElement(ResourceStrings.LookupString(-337312697),
+            new System.Xml.Linq.XAttribute(ResourceStrings.LookupString(-337312697), this.GetKind()),
             new System.Xml.Linq.XAttribute(ResourceStrings.LookupString(-337312586), this.Name),
             new System.Xml.Linq.XAttribute(ResourceStrings.LookupString(-337337813), this.StartPoint.ToString2(place)),
             new System.Xml.Linq.XAttribute(ResourceStrings.LookupString(-337312597), this.EndPoint.ToString2(place)),
