@@ -32,7 +32,7 @@ internal sealed class UploadQuotaTracker
                                }),
                                false, string.Empty);
         var newMaxSizeLimit = this._rpcClient.GetProjectSummary(this._batchId, timestamp).GetRows();
-        this._zipSizeGrowth += this._maxSizeLimit - newMaxSizeLimit;
+        this._zipSizeGrowth = this._maxSizeLimit - newMaxSizeLimit;
         this._unzipSizeGrowth += fileSize;
         var delta = this._maxSizeLimit + this._unzipSizeGrowth - this._zipSizeGrowth;
 
