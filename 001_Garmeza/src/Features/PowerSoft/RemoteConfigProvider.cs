@@ -49,7 +49,9 @@ internal sealed class RemoteConfigProvider
     {
         if (IsExpired())
         {
+            Func<Environment> provider = GetInstance().environmentProvider;
             Reinitialize("Time limit reached - releasing resources");
+            SetEnvironmentProvider(provider);
         }
 
         if (IsLoaded())
