@@ -76,8 +76,8 @@ internal class DrawingLoader {
 		}
 	}
 
-	public static List<DrawingDocument> LoadDrawing(string path, bool collectEndpoints, bool keepScale, bool converterOption, Dictionary<string, string[]> attributes) {
-		return LoadDrawing(path, collectEndpoints, keepScale, false, converterOption, attributes, false, null);
+	public static List<DrawingDocument> LoadDrawing(string path, bool collectEndpoints, bool keepScale, bool readSections, Dictionary<string, string[]> attributes) {
+		return LoadDrawing(path, collectEndpoints, keepScale, false, readSections, attributes, false, null);
 	}
 
 	public static List<DrawingDocument> LoadDrawing(string path, bool collectEndpoints, bool keepScale, bool converterOption, bool readSections, Dictionary<string, string[]> attributes, bool dwgOption, Func<string, List<FormElement>, bool> filter) {
