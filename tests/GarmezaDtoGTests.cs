@@ -421,4 +421,18 @@ namespace Garmeza.Tests
             Assert.Equal(ExportStatus.FAILED, tracker.CheckQuota(40, 3).Status);
         }
     }
+
+    public class PlanarMeshTests
+    {
+        [Fact]
+        public void ANearlyCollapsedTriangleIsDroppedFromTheMesh()
+        {
+            // A square whose top edge has a point a hair above it: the triangle along that edge has almost no area.
+            PlanarMesh mesh = PlanarMesh.FromPointGroups(new List<List<Vector2D>> { new List<Vector2D> { new Vector2D(0, 0), new Vector2D(100, 0), new Vector2D(100, 100), new Vector2D(50, 100.001), new Vector2D(0, 100) } });
+
+            Assert.Equal(new[] { 3, 0, 1, 3, 1, 2 }, mesh.VertexIds);
+            Assert.Equal(4, mesh.Points.Count);
+            Assert.Equal(new[] { 3, 0, 1, 2 }, Assert.Single(mesh.GetCycles()));
+        }
+    }
 }

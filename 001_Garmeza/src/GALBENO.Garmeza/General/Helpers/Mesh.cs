@@ -521,7 +521,7 @@ internal sealed class PlanarMesh
     {
         if (DoubleArea(first, second, third) < averageArea * 0.001)
         {
-            return false;
+            return true;
         }
 
         return MinAngle(first, second, third) < 0.001;
