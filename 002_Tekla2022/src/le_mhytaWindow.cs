@@ -291,7 +291,7 @@ internal class Marker : XmlElementBase2
 	public override System.Xml.Linq.XElement ToElement(bool includeLevel, int level = 5)
 	{
 		string spacesByLevel = XmlElementBase2.MakeIndent(level);
-		return new System.Xml.Linq.XElement("Target", new System.Xml.Linq.XAttribute("ClassName", this.Label), new System.Xml.Linq.XAttribute("Point", this.StartPoint.ToFormattedString(spacesByLevel)), new System.Xml.Linq.XAttribute("Direction", this.EndPoint.ToFormattedString(spacesByLevel)), new System.Xml.Linq.XAttribute("InlineComponent", this.Anchor.Format(spacesByLevel)), new System.Xml.Linq.XAttribute("Parameters", this.IsEnabled.ToString()), includeLevel ? new System.Xml.Linq.XAttribute("originalLevel", this.Depth.ToString()) : null);
+		return new System.Xml.Linq.XElement("Target", new System.Xml.Linq.XAttribute("builder", this.GetTypeTag()), new System.Xml.Linq.XAttribute("ClassName", this.Label), new System.Xml.Linq.XAttribute("Point", this.StartPoint.ToFormattedString(spacesByLevel)), new System.Xml.Linq.XAttribute("Direction", this.EndPoint.ToFormattedString(spacesByLevel)), new System.Xml.Linq.XAttribute("InlineComponent", this.Anchor.Format(spacesByLevel)), new System.Xml.Linq.XAttribute("Parameters", this.IsEnabled.ToString()), includeLevel ? new System.Xml.Linq.XAttribute("originalLevel", this.Depth.ToString()) : null);
 	}
 
 	internal static Marker FromXml(System.Xml.Linq.XElement element)
