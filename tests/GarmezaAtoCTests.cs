@@ -538,7 +538,7 @@ namespace Garmeza.Tests
         {
             SegmentRecord box = new DefaultOptionProvider(new SegmentRecord("Box 3", new Vector2D(1.5, 2.5), true, new Vector3D(1, 2, 3), new Vector3D(4, 5, 6), 0));
 
-            SegmentRecord read = SegmentRecord.FromXml(box.ToXml(false, 5));
+            SegmentRecord read = (SegmentRecord)FormElement.ParseElement(box.ToXml(false, 5), 0);
 
             Assert.IsType<DefaultOptionProvider>(read);
             Assert.Equal("Box 3", read.Name);
