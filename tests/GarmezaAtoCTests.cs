@@ -165,7 +165,9 @@ namespace Garmeza.Tests
         public ExportRecord GetExportRecord(string id) => throw new NotSupportedException();
         public IPluginHost Credentials() => throw new NotSupportedException();
         public List<string> GetRowValues(long projectId, RowIndex row) => throw new NotSupportedException();
-        public ViewSettings GetProjectSummary(long projectId, long? id) => new ViewSettings();
+        // The site's limits at each call; the last one stays.
+        public readonly Queue<ViewSettings> Summaries = new Queue<ViewSettings>();
+        public ViewSettings GetProjectSummary(long projectId, long? id) => Summaries.Count > 1 ? Summaries.Dequeue() : Summaries.Count == 1 ? Summaries.Peek() : new ViewSettings();
         public List<ProjectGroup> GetAllProjects() => throw new NotSupportedException();
         public void DeleteProject(string id) => throw new NotSupportedException();
         public void RegisterUpload(string name, long projectId, string value, CaptureType captureType, DateTime date, Bounds3D bounds) => throw new NotSupportedException();

@@ -376,44 +376,21 @@ namespace Garmeza.Tests
 
     public class UploadQuotaTrackerTests
     {
-        // The building service's site limits: a fixed maximum and the used figure it reports at each call.
-        private sealed class QuotaWebApi : IPluginWebApi
+        private static ViewSettings Limits(int used)
         {
-            public readonly Queue<int> Used = new Queue<int>();
-
-            public ViewSettings GetProjectSummary(long projectId, long? id)
-            {
-                ViewSettings limits = new ViewSettings();
-                limits.SetColumns(100);
-                limits.SetRows(Used.Count > 1 ? Used.Dequeue() : Used.Peek());
-                return limits;
-            }
-
-            public List<string> GetRowValues(long projectId, RowIndex row) => throw new NotSupportedException();
-            public ModelCollections GetProjectDetails(long projectId, string value) => throw new NotSupportedException();
-            public List<TimeRange> GetProjectUsers(long projectId) => throw new NotSupportedException();
-            public List<ProjectGroup> GetAllProjects() => throw new NotSupportedException();
-            public void DeleteProject(string id) => throw new NotSupportedException();
-            public void RegisterUpload(string name, long projectId, string value, CaptureType captureType, DateTime date, Bounds3D bounds) => throw new NotSupportedException();
-            public FileRecord GetFileRecord(long projectId, string id) => throw new NotSupportedException();
-            public List<FileRecord> GetFileRecords(long projectId) => throw new NotSupportedException();
-            public List<TimeRange> GetProjectFiles(long projectId, string value) => throw new NotSupportedException();
-            public List<DrawingStyle> GetFilteredFiles(long projectId, List<ItemData> items) => throw new NotSupportedException();
-            public CommentBundle CreateFolder(string name, List<string> values, string value, long projectId, bool flag) => throw new NotSupportedException();
-            public DocumentRecord GetFolder(long projectId, string id) => throw new NotSupportedException();
-            public List<DocumentRecord> GetFolders(long projectId, string value) => throw new NotSupportedException();
-            public TimeInterval UpdateFolder(long projectId, ItemMetadata metadata, string value) => throw new NotSupportedException();
-            public TimeInterval UpdateFolderSettings(long projectId, DisplayOptions2 options) => throw new NotSupportedException();
-            public List<ModelReference> GetModelReferences(long projectId) => throw new NotSupportedException();
+            ViewSettings limits = new ViewSettings();
+            limits.SetColumns(100);
+            limits.SetRows(used);
+            return limits;
         }
 
         [Fact]
         public void AFreedAmountCountsOnceHoweverOftenTheQuotaIsChecked()
         {
             // 50 of 100 used at the start; the site then frees 30 and stays at 20
-            QuotaWebApi service = new QuotaWebApi();
-            service.Used.Enqueue(50);
-            service.Used.Enqueue(20);
+            AtoCWebApi service = new AtoCWebApi();
+            service.Summaries.Enqueue(Limits(50));
+            service.Summaries.Enqueue(Limits(20));
             UploadQuotaTracker tracker = new UploadQuotaTracker(service, 7);
 
             Assert.Null(tracker.CheckQuota(40, 1));
