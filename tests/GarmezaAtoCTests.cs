@@ -549,4 +549,21 @@ namespace Garmeza.Tests
             Assert.Equal(6.0, read.EndPoint.Z);
         }
     }
+
+    public class AtoCCallDispatcherTests
+    {
+        private sealed class EmptyOnNull : IStringConverter<object>
+        {
+            public string ConvertToText(object value) => string.Empty;
+            public object ConvertNullToEmpty(object value) => value ?? string.Empty;
+        }
+
+        [Fact]
+        public void PayloadOfARequestIsItsPartAfterTheMethodName()
+        {
+            CallDispatcher<object, object> dispatcher = new CallDispatcher<object, object>(new object(), new EmptyOnNull());
+
+            Assert.Equal("{\"value\":{\"a\":1}}", dispatcher.ExtractPayload("call@GetInfo@{\"value\":{\"a\":1}}"));
+        }
+    }
 }

@@ -56,7 +56,7 @@ internal sealed class CallDispatcher<T0, T1>
 
     public string ExtractPayload(string encodedData)
     {
-        return encodedData.Split(splitSeparator, 3)[1];
+        return DecodeRequest(encodedData)[2];
     }
 
     public T ReadValue<T>(string encodedData, string memberName)

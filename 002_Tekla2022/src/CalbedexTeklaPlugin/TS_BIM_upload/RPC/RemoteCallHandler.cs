@@ -55,7 +55,7 @@ internal sealed class RemoteCallHandler<TTarget, TKey>
 
     public string ExtractPayload(string message)
     {
-        return message.Split(Separator, 3)[1];
+        return Split(message)[2];
     }
 
     public T ReadProperty<T>(string message, string key)
