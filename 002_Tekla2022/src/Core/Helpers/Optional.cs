@@ -22,12 +22,12 @@ internal struct Optional<T0>
 
   public bool HasValue()
   {
-    return isEmpty;
+    return !isEmpty;
   }
 
   public bool IsEmpty()
   {
-    return !isEmpty;
+    return isEmpty;
   }
 
   public static Optional<T0> Empty()
