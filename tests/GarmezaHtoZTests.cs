@@ -302,4 +302,21 @@ namespace Garmeza.Tests
             }
         }
     }
+
+    public class HtoZPacketTemplateTests
+    {
+        [Fact]
+        public void PacketTemplateIsCreatedAndReadBackWithItsValues()
+        {
+            DateTime sent = new DateTime(2024, 5, 6, 7, 8, 9);
+
+            Template template = Template.Create("Sheet {0} sent {1}", new object[] { "A-101", sent });
+            Template read = Template.Parse(template);
+
+            Assert.True(read.IsValid);
+            Assert.Equal("Sheet {0} sent {1}", read.Text);
+            Assert.Equal("A-101", read.Values[0]);
+            Assert.Equal(sent, read.Values[1]);
+        }
+    }
 }

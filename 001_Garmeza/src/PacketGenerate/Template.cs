@@ -33,8 +33,8 @@ internal sealed class Template
 
 	public override string ToString()
 	{
-		StringBuilder stringBuilder = new StringBuilder("ca3," + Template.Quote(this.Text) + ",");
-		stringBuilder.Append(string.Join(",", from kvp in this.Values
+		StringBuilder stringBuilder = new StringBuilder("ca3:" + Template.Quote(this.Text) + "\n");
+		stringBuilder.Append(string.Join("\n", from kvp in this.Values
 		select kvp.Key.ToString() + ":" + Template.Quote(kvp.Value)));
 		return stringBuilder.ToString().TrimEnd(new char[]
 		{
