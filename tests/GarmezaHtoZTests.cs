@@ -319,4 +319,20 @@ namespace Garmeza.Tests
             Assert.Equal(sent, read.Values[1]);
         }
     }
+
+    public class HtoZOptionalTests
+    {
+        [Fact]
+        public void OptionalOfAResultHoldsTheErrorOnlyWhenTheResultFailed()
+        {
+            Optional2<string> fromOk = Result<int, string>.Ok(5).ToOptional();
+            Optional2<string> fromFail = Result<int, string>.Fail("no model").ToOptional();
+
+            Assert.False(fromOk.HasValue());
+            Assert.True(fromOk.IsEmpty());
+            Assert.True(fromFail.HasValue());
+            Assert.False(fromFail.IsEmpty());
+            Assert.Equal("no model", fromFail.GetValue());
+        }
+    }
 }

@@ -22,12 +22,12 @@ internal readonly struct Optional2<T0>
 
     public bool HasValue()
     {
-        return this.flag;
+        return !this.flag;
     }
 
     public bool IsEmpty()
     {
-        return !this.flag;
+        return this.flag;
     }
 
     public static Optional2<T0> Empty()
