@@ -335,4 +335,27 @@ namespace Garmeza.Tests
             Assert.Equal("no model", fromFail.GetValue());
         }
     }
+
+
+
+    public class HtoZHashHelperTests
+    {
+        [Fact]
+        public void CodesHashedOnSeveralThreadsAtOnceMatchTheCodesHashedOneByOne()
+        {
+            string[] guids = new string[50000];
+            string[] expected = new string[guids.Length];
+            for (int i = 0; i < guids.Length; i++)
+            {
+                guids[i] = "ID-" + i + "-part";
+                expected[i] = HashHelper2.HashIfNeeded(guids[i], "model-guid", null);
+            }
+
+            string[] actual = new string[guids.Length];
+            System.Threading.Tasks.Parallel.For(0, guids.Length, new System.Threading.Tasks.ParallelOptions { MaxDegreeOfParallelism = 8 },
+                i => actual[i] = HashHelper2.HashIfNeeded(guids[i], "model-guid", null));
+
+            Assert.Equal(expected, actual);
+        }
+    }
 }

@@ -14,9 +14,12 @@ internal static class HashHelper2
         var joined = new byte[hash.Length + bytes.Length];
         hash.CopyTo(joined, 0);
         bytes.CopyTo(joined, hash.Length);
-        var hash_ = Convert.ToBase64String(
-                md5.ComputeHash(joined)).TrimEnd('=');
-        return hash_;
+        lock (md5)
+        {
+            var hash_ = Convert.ToBase64String(
+                    md5.ComputeHash(joined)).TrimEnd('=');
+            return hash_;
+        }
     }
 
     public static string ComputeHash(string artf, string hash)

@@ -18,7 +18,10 @@ internal static class HashHelper
         salt.CopyTo(bytes, 0);
         valueBytes.CopyTo(bytes, salt.Length);
 
-        return Convert.ToBase64String(md5.ComputeHash(bytes)).TrimEnd('=');
+        lock (md5)
+        {
+            return Convert.ToBase64String(md5.ComputeHash(bytes)).TrimEnd('=');
+        }
     }
 
     public static string ComputeSaltedHash(string value, string salt)

@@ -94,8 +94,11 @@ public static partial class ModelHelpers2
         identifierSalt.CopyTo(newBytes, 0);
         bytes.CopyTo(newBytes, identifierSalt.Length);
 
-        var hash = Md5.ComputeHash(newBytes);
-        return Convert.ToBase64String(hash).TrimEnd('=');
+        lock (Md5)
+        {
+            var hash = Md5.ComputeHash(newBytes);
+            return Convert.ToBase64String(hash).TrimEnd('=');
+        }
     }
 
     public static string AppendHashWhenTagged(string? value, byte[] identifierSalt)
