@@ -210,7 +210,7 @@ public sealed class ScriptWebView : WebView2
 
         this.CoreWebView2.NavigationCompleted += (sender, args) =>
         {
-            if (args.IsSuccess == false)
+            if (args.IsSuccess)
             {
                 this.navigationCompletedHandler?.Invoke(this, null);
             }
