@@ -564,6 +564,23 @@ namespace Garmeza.Tests
             CallDispatcher<object, object> dispatcher = new CallDispatcher<object, object>(new object(), new EmptyOnNull());
 
             Assert.Equal("{\"value\":{\"a\":1}}", dispatcher.ExtractPayload("call@GetInfo@{\"value\":{\"a\":1}}"));
+
+    public class AtoCTempReaderTests
+    {
+        [Fact]
+        public void ConverterOutputReaderDeletesItsFolderWhenDisposed()
+        {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
+            System.IO.Directory.CreateDirectory(folder);
+            string file = System.IO.Path.Combine(folder, "out.txt");
+            System.IO.File.WriteAllText(file, "A 1");
+
+            using (ProcessRunner.TempDirectoryReader reader = new ProcessRunner.TempDirectoryReader(file))
+            {
+                Assert.Equal("A 1", reader.ReadLine());
+            }
+
+            Assert.False(System.IO.Directory.Exists(folder));
         }
     }
 }

@@ -449,10 +449,10 @@ internal partial class ProcessRunner
         /// <summary>
         /// ストリームを閉じ、ディレクトリを削除する
         /// </summary>
-        public override void Close()
+        protected override void Dispose(bool disposing)
         {
-            var folder = (BaseStream as System.IO.FileStream).Name;
-            base.Close();
+            var folder = (BaseStream as System.IO.FileStream)?.Name;
+            base.Dispose(disposing);
             try
             {
                 var temp = global::System.IO.Path.GetDirectoryName(folder);
@@ -476,10 +476,10 @@ internal partial class ProcessRunner
         /// <summary>
         /// ストリームを閉じ、ファイルを削除する
         /// </summary>
-        public override void Close()
+        protected override void Dispose(bool disposing)
         {
-            var file = (BaseStream as System.IO.FileStream).Name;
-            base.Close();
+            var file = (BaseStream as System.IO.FileStream)?.Name;
+            base.Dispose(disposing);
 
             try
             {
