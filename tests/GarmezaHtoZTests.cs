@@ -356,6 +356,16 @@ namespace Garmeza.Tests
                 i => actual[i] = HashHelper2.HashIfNeeded(guids[i], "model-guid", null));
 
             Assert.Equal(expected, actual);
+
+    public class HtoZBoxSubdivisionTests
+    {
+        [Fact]
+        public void SubdivisionPointsOfABoxAwayFromTheOriginLieOnItsFaceCentres()
+        {
+            List<Vector3D> points = ProcessCleanup.GetSubdivisionPoints(new Vector3D(1, 2, 3), new Vector3D(3, 6, 9));
+
+            Assert.Equal(new[] { "1 4 6", "3 4 6", "2 2 6", "2 6 6", "2 4 3", "2 4 9" },
+                points.ConvertAll(p => p.X + " " + p.Y + " " + p.Z));
         }
     }
 }

@@ -53,12 +53,12 @@ internal sealed class ProcessCleanup
         double halfX = Math.Abs(min.X - max.X) / 2;
         double halfY = Math.Abs(min.Y - max.Y) / 2;
         double halfZ = Math.Abs(min.Z - max.Z) / 2;
-        Vector3D xLow = new Vector3D(center.X - halfX, 0, 0);
-        Vector3D xHigh = new Vector3D(center.X + halfX, 0, 0);
-        Vector3D yLow = new Vector3D(0, center.Y - halfY, 0);
-        Vector3D yHigh = new Vector3D(0, center.Y + halfY, 0);
-        Vector3D zLow = new Vector3D(0, 0, center.Z - halfZ);
-        Vector3D zHigh = new Vector3D(0, 0, center.Z + halfZ);
+        Vector3D xLow = new Vector3D(center.X - halfX, center.Y, center.Z);
+        Vector3D xHigh = new Vector3D(center.X + halfX, center.Y, center.Z);
+        Vector3D yLow = new Vector3D(center.X, center.Y - halfY, center.Z);
+        Vector3D yHigh = new Vector3D(center.X, center.Y + halfY, center.Z);
+        Vector3D zLow = new Vector3D(center.X, center.Y, center.Z - halfZ);
+        Vector3D zHigh = new Vector3D(center.X, center.Y, center.Z + halfZ);
         return new List<Vector3D>
         {
             xLow, xHigh, yLow, yHigh, zLow, zHigh

@@ -64,12 +64,12 @@ internal sealed class UtilityHelpers
         var halfY = Math.Abs(min.Y - max.Y) / 2.0;
         var halfZ = Math.Abs(min.Z - max.Z) / 2.0;
 
-        var left = new Vector3D(center.X - halfX, 0.0, 0.0);
-        var right = new Vector3D(center.X + halfX, 0.0, 0.0);
-        var front = new Vector3D(0.0, center.Y - halfY, 0.0);
-        var back = new Vector3D(0.0, center.Y + halfY, 0.0);
-        var bottom = new Vector3D(0.0, 0.0, center.Z - halfZ);
-        var top = new Vector3D(0.0, 0.0, center.Z + halfZ);
+        var left = new Vector3D(center.X - halfX, center.Y, center.Z);
+        var right = new Vector3D(center.X + halfX, center.Y, center.Z);
+        var front = new Vector3D(center.X, center.Y - halfY, center.Z);
+        var back = new Vector3D(center.X, center.Y + halfY, center.Z);
+        var bottom = new Vector3D(center.X, center.Y, center.Z - halfZ);
+        var top = new Vector3D(center.X, center.Y, center.Z + halfZ);
 
         return new List<Vector3D> { left, right, front, back, bottom, top };
     }
