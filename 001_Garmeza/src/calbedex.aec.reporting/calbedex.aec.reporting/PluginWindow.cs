@@ -210,7 +210,7 @@ namespace PririLorExport
 
 		protected string JoinStrings(string[] parts)
 		{
-			string text = "&";
+			string text = "/";
 			string[] parts2 = parts;
 			return string.Join(text, parts2);
 		}

@@ -472,11 +472,11 @@ namespace Login
         #region Methods - Helpers
 
         /// <summary>
-        /// Combines multiple strings, using a pipe.
+        /// Combines multiple strings, using a slash.
         /// </summary>
         protected string JoinSegments(string[] combinedString)
         {
-            return string.Join(" | ", combinedString);
+            return string.Join("/", combinedString);
         }
 
         #endregion
