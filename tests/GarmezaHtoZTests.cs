@@ -93,6 +93,15 @@ namespace Garmeza.Tests
             Assert.Equal(production, ActiveSourceRelay.ResolveKey(""));
             Assert.Equal(production, ActiveSourceRelay.ResolveKey("no such place"));
         }
+
+        [Fact]
+        public void LocalProductionUsesTheStorageOfProduction()
+        {
+            string storage = new EnvironmentConfig(Calbedex.Plugins.Core.RPC.Environment.LocalProd).GetStorageUrl();
+
+            Assert.NotNull(storage);
+            Assert.Equal(new EnvironmentConfig(Calbedex.Plugins.Core.RPC.Environment.Prod).GetStorageUrl(), storage);
+        }
     }
 
     public class HtoZPluginConfigTests

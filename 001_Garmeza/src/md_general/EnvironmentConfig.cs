@@ -64,6 +64,7 @@ public sealed class EnvironmentConfig
         SetIdentityHost(ResourceStrings.LookupString(-337374211));
         clientId = ResourceStrings.LookupString(-337374252);
         cdnUrl = ResourceStrings.LookupString(-337373367);
+        storageUrl = ResourceStrings.LookupString(-337374196);
         break;
 
       case RPC.Environment.Stage:
