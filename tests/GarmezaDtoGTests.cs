@@ -8,6 +8,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Xml.Linq;
 using Calbedex.Plugins.Core.Client.Shared.Models;
 using Calbedex.Plugins.Core.Comments;
 using Calbedex.Plugins.Core.Comments.Models;
@@ -410,6 +411,21 @@ namespace Garmeza.Tests
             Assert.Equal(new[] { 3, 0, 1, 3, 1, 2 }, mesh.VertexIds);
             Assert.Equal(4, mesh.Points.Count);
             Assert.Equal(new[] { 3, 0, 1, 2 }, Assert.Single(mesh.GetCycles()));
+        }
+    }
+
+    public class FileReferenceXmlTests
+    {
+        [Fact]
+        public void LinkedDocumentIsWrittenUnderItsOwnElementName()
+        {
+            DocumentReference data = new DocumentReference("Data.xml") { IsLinked = true };
+
+            XElement link = data.ToLinkXml(new Vector3D(0, 0, 0));
+
+            Assert.Equal("data", link.Name.LocalName);
+            Assert.Equal("Data.xml", (string)link.Attribute("name"));
+            Assert.Equal("CloudTransferModelRootElement", new NamedFileReference("a.xml").ToXmlWithSource("hash").Name.LocalName);
         }
     }
 }

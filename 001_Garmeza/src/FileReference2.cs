@@ -6,8 +6,6 @@ public abstract class FileReference2
 {
     public string FilePath;
     public bool IsLinked;
-    private readonly string _name;
-    private readonly string _nameOnserver;
 
     public abstract string GetAssetType();
 
@@ -18,12 +16,12 @@ public abstract class FileReference2
 
     public virtual string GetDocumentTag()
     {
-        return _name;
+        return GetAssetType();
     }
 
     public virtual string GetLinkTag()
     {
-        return _nameOnserver;
+        return GetAssetType();
     }
 
     public virtual XElement ToXmlElement(Vector3D context)

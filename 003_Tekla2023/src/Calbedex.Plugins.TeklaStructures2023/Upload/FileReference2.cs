@@ -6,8 +6,6 @@ public abstract class FileReference2
 {
     public string FilePath;
     public bool IsLinked;
-    private readonly string primaryName;
-    private readonly string simpleName;
 
     public abstract string GetKindName();
 
@@ -18,12 +16,12 @@ public abstract class FileReference2
 
     public virtual string GetPrimaryName()
     {
-        return primaryName;
+        return GetKindName();
     }
 
     public virtual string GetSimpleName()
     {
-        return simpleName;
+        return GetKindName();
     }
 
     public virtual XElement ToPurePdfXml(Vector3D offset)
