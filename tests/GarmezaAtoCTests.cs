@@ -564,6 +564,8 @@ namespace Garmeza.Tests
             CallDispatcher<object, object> dispatcher = new CallDispatcher<object, object>(new object(), new EmptyOnNull());
 
             Assert.Equal("{\"value\":{\"a\":1}}", dispatcher.ExtractPayload("call@GetInfo@{\"value\":{\"a\":1}}"));
+        }
+    }
 
     public class AtoCTempReaderTests
     {

@@ -345,8 +345,6 @@ namespace Garmeza.Tests
         }
     }
 
-
-
     public class HtoZHashHelperTests
     {
         [Fact]
@@ -365,6 +363,8 @@ namespace Garmeza.Tests
                 i => actual[i] = HashHelper2.HashIfNeeded(guids[i], "model-guid", null));
 
             Assert.Equal(expected, actual);
+        }
+    }
 
     public class HtoZBoxSubdivisionTests
     {
