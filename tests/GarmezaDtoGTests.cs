@@ -428,4 +428,24 @@ namespace Garmeza.Tests
             Assert.Equal("CloudTransferModelRootElement", new NamedFileReference("a.xml").ToXmlWithSource("hash").Name.LocalName);
         }
     }
+
+    public class GeoPlacementXmlTests
+    {
+        [Fact]
+        public void PlacementIsReadBackFromItsOwnXmlWithItsPointsAxesAndNote()
+        {
+            GeoLayer.GeoPlacement placement = new GeoLayer.GeoPlacement
+            {
+                Identifier = "p1", Description = "Level 1", Note = "north wing",
+                Start = new Vector2D(1, 2), End = new Vector2D(3, 4),
+                Origin = new Vector3D(5, 6, 7), AxisU = new Vector3D(1, 0, 0), AxisV = new Vector3D(0, 1, 0)
+            };
+
+            GeoLayer.GeoPlacement read = GeoLayer.GeoPlacement.FromXml(placement.ToXml(new Vector3D(0, 0, 0)), new Vector3D(0, 0, 0));
+
+            Assert.Equal("north wing", read.Note);
+            Assert.Equal(new[] { 1.0, 2, 3, 4 }, new[] { read.Start.X, read.Start.Y, read.End.X, read.End.Y });
+            Assert.Equal(new[] { 1.0, 0, 0, 1 }, new[] { read.AxisU.X, read.AxisU.Y, read.AxisV.X, read.AxisV.Y });
+        }
+    }
 }
