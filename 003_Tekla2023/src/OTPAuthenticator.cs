@@ -126,7 +126,7 @@ internal sealed partial class OtpGenerator : IDisposable
         if (Math.Abs(GetTimeOffset()) > 900L)
             return false;
 
-        if (string.IsNullOrEmpty(pin) || (GetListener() != null && !GetListener().HasMetadata(pin)))
+        if (string.IsNullOrEmpty(pin) || (GetListener() != null && GetListener().HasMetadata(pin)))
             return false;
 
         long offset = GetOffsetCounter(-windowBehind);

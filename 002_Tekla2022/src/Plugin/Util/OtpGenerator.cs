@@ -81,7 +81,7 @@ internal sealed partial class OtpGenerator : IDisposable
         {
             return false;
         }
-        if (string.IsNullOrEmpty(totp) || GetValidator() != null && !GetValidator().Exists(totp))
+        if (string.IsNullOrEmpty(totp) || GetValidator() != null && GetValidator().Exists(totp))
         {
             return false;
         }

@@ -20,5 +20,5 @@ internal sealed class StringList : IStorageWriter
         this.items.AddRange(queryStrings);
     }
 
-    public bool Exists(string query) => !this.items.Contains(query);
+    public bool Exists(string query) => this.items.Contains(query);
 }

@@ -241,7 +241,7 @@ internal sealed class NameFilter : IFileMetadataWriter
 
   public bool HasMetadata(string value)
   {
-    return !list.Contains(value);
+    return list.Contains(value);
   }
 }
 
