@@ -141,7 +141,7 @@ namespace Wizard
             for (int i = 0; i < menuList.Items.Count; i++)
             {
                 ((Label)menuList.Items[i]).Foreground = new SolidColorBrush(
-                    GetViewState().MenuSelectedIndex == i ? System.Windows.Media.Colors.White : menuModel.steps[i].IsEnabled() ? System.Windows.Media.Colors.DarkGray : System.Windows.Media.Colors.Black);
+                    GetViewState().MenuSelectedIndex == i ? System.Windows.Media.Colors.White : menuModel.steps[i].IsEnabled() ? System.Windows.Media.Colors.Black : System.Windows.Media.Colors.DarkGray);
                 ((Label)menuList.Items[i]).Background = new SolidColorBrush(
                     GetViewState().MenuSelectedIndex == i ? System.Windows.Media.Color.FromRgb(8, 36, 107) : System.Windows.Media.Colors.Transparent);
             }
