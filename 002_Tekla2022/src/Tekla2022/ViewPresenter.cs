@@ -81,8 +81,8 @@ public sealed class ViewPresenter : IRecordStore<View, Identifier>
 	private static View CreateView()
 	{
 		View result = new View();
-		result.Insert();
 		result.Name = StringPool.GetString(744365810);
+		result.Insert();
 		return result;
 	}
 
