@@ -214,7 +214,7 @@ internal static class ValidatorExtensions
     }
 
     /// <summary>
-    /// Defines a validator on a property that fails when the value is contained in the given collection.
+    /// Defines a validator on a property that fails when the value is not contained in the given collection.
     /// </summary>
     /// <typeparam name="T"></typeparam>
     /// <typeparam name="T2"></typeparam>
@@ -225,7 +225,7 @@ internal static class ValidatorExtensions
     {
         return ruleBuilder.Custom((value, context) =>
         {
-            if (values.Contains(value))
+            if (!values.Contains(value))
             {
                 context.AddFailure(string.Format(StringPool.GetString(744363318), value));
             }
@@ -233,7 +233,7 @@ internal static class ValidatorExtensions
     }
 
     /// <summary>
-    /// Defines a validator on a property that fails when the value is not contained in the given collection.
+    /// Defines a validator on a property that fails when the value is contained in the given collection.
     /// </summary>
     /// <typeparam name="T"></typeparam>
     /// <typeparam name="T2"></typeparam>
@@ -244,7 +244,7 @@ internal static class ValidatorExtensions
     {
         return ruleBuilder.Custom((value, context) =>
         {
-            if (!excluded.Contains(value))
+            if (excluded.Contains(value))
             {
                 context.AddFailure(string.Format(StringPool.GetString(744363345), value));
             }
