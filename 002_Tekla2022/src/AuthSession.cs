@@ -44,7 +44,7 @@ internal sealed class AuthSession : IProjectSource
         try
         {
             ArgumentChecks.nvj(modelName, StringPool.GetString(744399986), StringPool.GetString(744399973));
-            AuthSession session = new AuthSession(modelName, placesController);
+            AuthSession session = new AuthSession(modelId, placesController);
             IItemClient client = session.clientFactory.GetBtwClient(AuthenticationKind.NordeBexAuth);
             session.shards = client.ListItems(null);
             if (session.shards.Count <= 0)
