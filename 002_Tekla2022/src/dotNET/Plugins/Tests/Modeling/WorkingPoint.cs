@@ -61,7 +61,7 @@ public sealed class ItemSelection
         double angle;
         Vector32 offset;
         this.ResolveItem(out angle, out offset);
-        return offset.Y;
+        return angle;
     }
 
     public string GetItemName()
