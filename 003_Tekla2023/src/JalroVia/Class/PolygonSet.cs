@@ -152,8 +152,8 @@ internal sealed class PolygonSet
         ReportRowList treeSolution = new ReportRowList(0);
         precision = ClampPrecision(this, other, precision);
         Clipper clipper = new Clipper(precision);
-        clipper.igb(other.paths, Orientation.Subject, useTree);
-        clipper.igb(paths, Orientation.Clip, false);
+        clipper.igb(paths, Orientation.Subject, useTree);
+        clipper.igb(other.paths, Orientation.Clip, false);
         clipper.igf(operation, ToFillRule(fillRule), solution, treeSolution);
         if (!useTree)
         {
